@@ -1,0 +1,6 @@
+/// <summary>
+/// Page controller with no members of its own beyond PageController.
+/// </summary>
+public class CommonPageController : PageController
+{
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Character delivery panel, shown with header and footer and no BGM.
+/// </summary>
+public class DebugCharaDeliverPanelDisplayOption : PanelDisplayOption {
+
+	public override APP_DEFINE.PANEL_ID panelId 
+	{
+		get
+		{
+			return APP_DEFINE.PANEL_ID.DEBUG_CHARA_DELIVER;
+		}
+	}
+
+	public override APP_DEFINE.BGM_ID bgmId
+	{
+		get 
+		{
+			return APP_DEFINE.BGM_ID.NONE;
+		}
+	}
+
+	public override string panelTitle
+	{
+		get
+		{
+			return "キャラ配布";
+		}
+	}
+
+	public override bool isHeader
+	{
+		get
+		{
+			return true;
+		}
+	}
+
+	public override bool isFooter
+	{
+		get
+		{
+			return true;
+		}
+	}
+}

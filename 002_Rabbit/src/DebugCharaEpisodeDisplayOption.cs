@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries the tapped character to the episode panel; the empty constructor leaves mstCharaData
+/// null.
+/// </summary>
+public class DebugCharaEpisodeDisplayOption : PanelDisplayOption 
+{
+	public MstCharaData mstCharaData;
+
+	public DebugCharaEpisodeDisplayOption(MstCharaData mstCharaData)
+	{
+		this.mstCharaData = mstCharaData;
+	}
+
+	public DebugCharaEpisodeDisplayOption()
+	{
+	}
+
+
+	public override APP_DEFINE.PANEL_ID panelId 
+	{
+		get
+		{
+			return APP_DEFINE.PANEL_ID.DEBUG_CHARA_EPISODE;
+		}
+	}
+
+	public override APP_DEFINE.BGM_ID bgmId
+	{
+		get 
+		{
+			return APP_DEFINE.BGM_ID.NONE;
+		}
+	}
+
+	public override string panelTitle
+	{
+		get
+		{
+			return "エピソード一覧";
+		}
+	}
+
+	public override bool isHeader
+	{
+		get
+		{
+			return true;
+		}
+	}
+
+	public override bool isFooter
+	{
+		get
+		{
+			return true;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Panel option for the owned data operation screen, with a back button.
+/// </summary>
+public class DebugDataOperatePanelDisplayOption : PanelDisplayOption
+{
+    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_DATA; } }
+    public override string panelTitle { get { return "所持データ操作"; } }
+    public override bool isBack { get { return true; } } 
+}

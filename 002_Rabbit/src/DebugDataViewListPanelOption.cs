@@ -1,0 +1,9 @@
+/// <summary>
+/// Panel option for the character data list, with a back button.
+/// </summary>
+public class DebugDataViewListPanelOption : PanelDisplayOption
+{
+    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_DATA_VIEW_LIST; } }
+    public override string panelTitle { get { return "listDabug"; } }
+    public override bool isBack { get { return true; } }
+}

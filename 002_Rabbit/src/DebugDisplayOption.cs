@@ -1,0 +1,14 @@
+/// <summary>
+/// Debug page entry point; the AppData constructor ignores its argument.
+/// </summary>
+public class DebugDisplayOption : PageDisplayOption
+{
+    public DebugDisplayOption () : base () {}
+    public DebugDisplayOption (AppData appData) : base () {}
+
+    public override APP_DEFINE.PAGE_ID pageId { get { return APP_DEFINE.PAGE_ID.DEBUG; } }
+    /// <summary>
+    /// A new panel option is returned on every read, so the debug panel always opens fresh.
+    /// </summary>
+    public override PanelDisplayOption firstPnlDispOpt { get { return new DebugPanelDisplayOption(); } }
+}

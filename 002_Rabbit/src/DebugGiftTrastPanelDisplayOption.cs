@@ -1,0 +1,11 @@
+public class DebugGiftTrastPanelDisplayOption : PanelDisplayOption
+{
+    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_TRAST; } }
+    public override string panelTitle { get { return "信頼度付与"; } }
+    public override bool isBack { get { return true; } } 
+    /// <summary>
+    /// Virtual so that a subclass can pick another list type; this class uses the plain LIST
+    /// layout.
+    /// </summary>
+    public virtual BaseCharaListLayer.CHARA_LIST_TYPE charaListType { get { return BaseCharaListLayer.CHARA_LIST_TYPE.LIST; } }
+}

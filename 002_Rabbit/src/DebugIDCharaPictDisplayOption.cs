@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// Image search panel with the header hidden and the footer shown.
+/// </summary>
+public class DebugIDCharaPictDisplayOption : PanelDisplayOption 
+{
+	public override APP_DEFINE.PANEL_ID panelId 
+	{
+		get
+		{
+			return APP_DEFINE.PANEL_ID.DEBUG_CHARA_PICT;
+		}
+	}
+
+	public override APP_DEFINE.BGM_ID bgmId
+	{
+		get 
+		{
+			return APP_DEFINE.BGM_ID.NONE;
+		}
+	}
+
+	public override string panelTitle
+	{
+		get
+		{
+			return "IDキャラ画像サーチ";
+		}
+	}
+
+	public override bool isHeader
+	{
+		get
+		{
+			return false;
+		}
+	}
+
+	public override bool isFooter
+	{
+		get
+		{
+			return true;
+		}
+	}
+
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Panel option for the level meter screen, shown without the header.
+/// </summary>
+public class DebugLevelMeterPanelDisplayOption : PanelDisplayOption
+{
+    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_LEVEL_METER; } }
+    public override string panelTitle { get { return "LEVEL_METER"; } }
+    public override bool isHeader { get { return false; } } 
+}

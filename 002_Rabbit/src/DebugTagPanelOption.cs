@@ -1,0 +1,9 @@
+/// <summary>
+/// Panel option for the tag debug screen, with a back button.
+/// </summary>
+public class DebugTagPanelOption : PanelDisplayOption
+{
+    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_TAG; } }
+    public override string panelTitle { get { return "tag"; } }
+    public override bool isBack { get { return true; } }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Panel option for the user management screen, with a back button.
+/// </summary>
+public class DebugUserControllPanelDisplayOption : PanelDisplayOption
+{
+    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_USER; } }
+    public override string panelTitle { get { return "ユーザー管理"; } }
+    public override bool isBack { get { return true; } } 
+}

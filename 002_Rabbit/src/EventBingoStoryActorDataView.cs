@@ -1,0 +1,116 @@
+using UnityEngine;
+
+/// <summary>
+/// アクターデータビュー
+/// </summary>
+public class EventBingoStoryActorDataView : BaseDataView
+{
+	/// <summary>
+	/// アニメーター
+	/// </summary>
+	public Animator actorAnimator;
+
+	/// <summary>
+	/// メインメッセージ
+	/// </summary>
+	public UILabel lblMainMessage;
+	/// <summary>
+	/// サブメッセージ
+	/// </summary>
+	public UILabel lblSubMessage;
+	/// <summary>
+	/// メインバルーン
+	/// </summary>
+	public UISprite spMainBalloon;
+	/// <summary>
+	/// サブバルーン
+	/// </summary>
+	public UISprite spSubBalloon;
+
+	/// <summary>
+	/// アクターの表示アニメーション開始時はtrue
+	/// </summary>
+	public bool isFirstView;
+	/// <summary>
+	/// メッセージ非表示中はtrue
+	/// </summary>
+	public bool isHideMessage;
+
+	/// <summary>
+	/// アクター表示状態パラメータ
+	/// </summary>
+	public string strKeyBoolActor	= "isActor";
+	/// <summary>
+	/// メッセージ表示状態パラメータ
+	/// </summary>
+	public string strKeyBoolMessage	= "isMessage";
+	/// <summary>
+	/// モーションパラメータ
+	/// </summary>
+	public string strKeyIntegerMotion = "MotionType";
+
+	/// <summary>
+	/// バルーンのフォーマット
+	/// </summary>
+	public string balloonFormat	= "balloon_{0}";
+
+	/// <summary>
+	/// アクター表示設定をします
+	/// </summary>
+	public void ViewActor( MstEventBingoStorySceneData mEventBingoStoryScene )
+	{
+		// An actorId of 0 means no actor, so the animator hides the actor instead of showing it.
+		bool isActor = ( mEventBingoStoryScene.actorId != 0 );
+		actorAnimator.SetBool( strKeyBoolActor, isActor );
+
+		// Set on every call; any reset is left to the code that reads it.
+		isFirstView = true;
+	}
+	/// <summary>
+	/// モーション設定
+	/// </summary>
+	/// <param name="mEventBingoStoryScene"></param>
+	public void MotionActor( MstEventBingoStorySceneData mEventBingoStoryScene )
+	{
+		actorAnimator.SetInteger( strKeyIntegerMotion, mEventBingoStoryScene.motionType );
+	}
+	/// <summary>
+	/// メッセージ表示設定をします
+	/// </summary>
+	/// <param name="mEventBingoStoryScene"></param>
+	public void ViewMessage( MstEventBingoStorySceneData mEventBingoStoryScene )
+	{
+		SetLabel( lblMainMessage, mEventBingoStoryScene.message );
+		SetSprite( spMainBalloon, string.Format(balloonFormat, mEventBingoStoryScene.balloonType ) );
+		SetWidgetPixelPerfect( spMainBalloon );
+
+		// An empty or null sub message hides both the sub label and its balloon.
+		bool sub = string.IsNullOrEmpty( mEventBingoStoryScene.subMessage );
+		SetActive( lblSubMessage, !sub );
+		SetActive( spSubBalloon, !sub );
+
+		// The sub label and balloon are still filled while hidden, so they hold the current
+		// scene's values.
+		SetLabel( lblSubMessage, mEventBingoStoryScene.subMessage );
+		SetSprite( spSubBalloon, string.Format( balloonFormat, mEventBingoStoryScene.subBalloonType ) );
+		SetWidgetPixelPerfect( spSubBalloon );
+
+		actorAnimator.SetBool( strKeyBoolMessage, true );
+	}
+	/// <summary>
+	/// メッセージ非表示設定をします
+	/// </summary>
+	public void HideMessage()
+	{
+		// Stays true until the hide animation calls AnimEventHideEnd, so callers can wait on it.
+		isHideMessage = true;
+		actorAnimator.SetBool( strKeyBoolMessage, false );
+	}
+	/// <summary>
+	/// メッセージ非表示のアニメーション終了イベント
+	/// </summary>
+	public void AnimEventHideEnd()
+	{
+		isHideMessage = false;
+	}
+}

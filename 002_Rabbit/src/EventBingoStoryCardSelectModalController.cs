@@ -1,0 +1,6 @@
+/// <summary>
+/// Inherits all behavior unchanged from EventBingoCardSelectModalController.
+/// </summary>
+public class EventBingoStoryCardSelectModalController : EventBingoCardSelectModalController {
+
+}

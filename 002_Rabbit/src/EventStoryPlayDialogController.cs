@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class EventStoryPlayDialogController : BaseDialogController
+{
+	/// <summary>
+	/// Does nothing when no decide action was set.
+	/// </summary>
+	public void OnDone()
+	{
+		if (decideAction != null)
+		{
+			decideAction();
+		}
+
+	}
+}

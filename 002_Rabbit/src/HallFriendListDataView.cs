@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Hall friend row with name, rank, comment and character.
+/// </summary>
+public class HallFriendListDataView : BaseDataView
+{
+    public GameObject charaImageObj;
+    public UILabel userName;
+    public UILabel userRank;
+    public UILabel userComment; 
+    public FriendParamData friendData;
+    public void SetFriendData(FriendParamData data)
+    {
+        this.friendData = data;
+        this.UtilComponent.SetLabel(userName, friendData.nickname);
+        this.UtilComponent.SetLabel(userRank, friendData.rank);
+        // An empty comment is replaced with a default greeting; a null comment would throw here.
+        if (friendData.comment.Length > 0)
+        {
+            this.UtilComponent.SetLabel(userComment, friendData.comment);
+        } else {
+            this.UtilComponent.SetLabel(userComment, "よろしくお願いします！");
+        }
+
+        var charaDataView = this.PrefabBehaviour.Load<CharaDataView>(
+            PREFAB_PATH.PARTS.CHARA.CHARA_DATA_VIEW, charaImageObj.transform);
+        charaDataView.InitFriend(friendData);
+        charaDataView.CheckURParticle();
+        charaDataView.ViewWillApper();
+    }
+}

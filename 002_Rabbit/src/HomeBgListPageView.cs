@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class HomeBgListPageView : BaseDataView
+{
+  [SerializeField]
+  private UIGrid innerContainer;
+  [SerializeField]
+  private UIWidget widget;
+
+  private int BgCount { get; set; }
+
+  internal bool CenterOnDisp { get; set; }
+
+  /// <summary>
+  /// A page's capacity is rows times columns; for example, 2 rows and a widget width of 600 over a
+  /// cell width of 200 give 6 items.
+  /// </summary>
+  internal bool CanAdd()
+  {
+    int maxPerLine = this.innerContainer.maxPerLine;
+    int num1 = Mathf.RoundToInt(this.widget.localSize.x / this.innerContainer.cellWidth);
+    int num2 = maxPerLine * num1;
+    return this.BgCount < num2;
+  }
+
+  /// <summary>
+  /// Scale and position are reset after parenting, and the grid repositions after each add.
+  /// </summary>
+  internal void Add(HomeBgListItemView item)
+  {
+    this.innerContainer.AddChild(item.transform);
+    item.transform.localScale = Vector3.one;
+    item.transform.localPosition = Vector3.zero;
+    this.innerContainer.Reposition();
+    ++this.BgCount;
+  }
+}

@@ -1,0 +1,6 @@
+public class MedleyEventPageController : EventPageController
+{
+    public EventStamina eventStamina;
+
+    MedleyEventDisplayOption eventDispOpt { get { return prefabDispOpt as MedleyEventDisplayOption; } }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OtoTextResultSceneController : MonoBehaviour {
+	protected string				_stageConfText;
+	protected string				_resultText;
+}

@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+using APP_DEFINE.FILE;
+
+/// <summary>
+/// Banner for one story part; both images are loaded by part id through their image type.
+/// </summary>
+public class PartDataView : BaseDataView
+{
+	[SerializeField]
+	private GameImageView backImage;
+
+	[SerializeField]
+	private GameImageView viewText;
+
+	[SerializeField]
+	private ButtonComponent button;
+
+	[SerializeField]
+	private UIWidget widget;
+
+	public void Init(int partId, int width, Action buttonCallback)
+	{
+		// The image type must be set before LoadImage, since it picks which asset the id refers
+		// to.
+		backImage.imageType = IMAGE_TYPE.STORY_PART_BACK;
+		backImage.LoadImage(partId);
+		viewText.imageType = IMAGE_TYPE.STORY_PART_TEXT;
+		viewText.LoadImage(partId);
+		widget.width = width;
+		button.BtnInit(buttonCallback);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Rabbit.Data
+{
+    /// <summary>
+    /// ボタン押下イベントハンドラ
+    /// </summary>
+    public delegate void EventButtonEventHandler(object sender, EventButtonEventArgs e);
+}

@@ -1,0 +1,22 @@
+using Rabbit.Presenter.Hall.Shop;
+using UnityEngine;
+
+namespace Rabbit.Generator.Hall.Shop
+{
+    public class AttributeGenerator : MonoBehaviour
+    {
+        [SerializeField] private GameObject _attributePrefab;
+
+        /// <summary>
+        /// Builds one attribute object from the prefab; the prefab must hold an AttributePresenter,
+        /// and the caller takes the returned transform to parent it.
+        /// </summary>
+        public Transform Generate(MstAvatarAttribute attribute)
+        {
+            var obj = Instantiate(_attributePrefab);
+            var presenter = obj.GetComponent<AttributePresenter>();
+            presenter.Init(attribute);
+            return presenter.transform;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Rabbit.Hall.Common
+{
+}

@@ -1,0 +1,6 @@
+namespace Rabbit.Hall.Common
+{
+    using Rabbit.Model.Common;
+    using UnityEngine;
+    using UniRx;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using Rabbit.Model.Hall.Friend;
+
+namespace Rabbit.Hall.Friend
+{
+}

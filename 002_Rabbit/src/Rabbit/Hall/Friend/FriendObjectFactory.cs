@@ -1,0 +1,8 @@
+using Rabbit.Model.Hall.Friend;
+using UniRx;
+using UnityEngine;
+using Rabbit.Scenes;
+
+namespace Rabbit.Hall.Friend
+{
+}

@@ -1,0 +1,17 @@
+using System;
+using UniRx;
+using Rabbit.Model.Hall.Friend;
+using UnityEngine;
+
+namespace Rabbit.Hall.Friend
+{
+    public interface IFriendObjectFactory
+    {
+        #region Output
+        /// <summary>
+        /// Emits the Transform of each object as it is created.
+        /// </summary>
+        IObservable<Transform> OnCreateAsObservable();
+        #endregion
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UniRx;
+using System.Collections.Concurrent;
+using Rabbit.Helper.Hall;
+
+namespace Rabbit.Hall.Preview
+{
+    /// <summary>
+    /// Has no members of its own.
+    /// </summary>
+    public class HallMotionChecker : MonoBehaviour
+    {
+
+    }
+}

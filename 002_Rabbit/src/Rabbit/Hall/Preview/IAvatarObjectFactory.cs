@@ -1,0 +1,18 @@
+using UnityEngine;
+using UniRx;
+using System;
+using Rabbit.Model.Hall.Preview;
+
+namespace Rabbit.Hall.Preview
+{
+    /// <summary>
+    /// Despite the file name, this is the factory for avatar objects. It emits each Transform
+    /// together with its use case.
+    /// </summary>
+    public interface IAvatarObjectFactory
+    {
+        #region Output
+        IObservable<Tuple<Transform, AbstractAvatarUseCase>> OnCreateAsObservable();
+        #endregion
+    }
+}

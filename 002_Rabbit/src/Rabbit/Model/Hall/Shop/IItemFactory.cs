@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using Rabbit.Cache.Api;
+using UnityEngine;
+using Rabbit.APIResponse;
+using Rabbit.Common;
+
+namespace Rabbit.Model.Hall.Shop
+{
+	/// <summary>
+	/// ショップアイテムモデル生成用ファクトリーのインターフェイス. 
+	/// </summary>
+	public interface IItemFactory
+	{
+		/// <summary>
+		/// ショップアイテムモデルリスト生成.
+		/// </summary>
+		/// <returns>ショップアイテムモデルリスト.</returns>
+		List<ItemModel> Create(UserShopIndexResponse response);
+	}
+}

@@ -1,0 +1,4 @@
+namespace Rabbit.Scenes
+{
+    using UniRx;
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class RunGameCollisionComponent : ContentsBehaviour
+{
+    /// <summary>
+    /// True while touching any block or ground; set in the trigger callbacks.
+    /// </summary>
+    public bool isGround = false;
+    private System.Action<RunGamePlayerController.ANIMATION_TYPE> changeAnim = null;
+
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        RunGameItemCollisionComponent result = collision.gameObject.GetComponent<RunGameItemCollisionComponent>();
+
+        if (result != null)
+        {
+            switch (result.itemType)
+            {
+                case RunGameItemView.RUN_GAME_ITEM_TYPE.BLOCK:
+                case RunGameItemView.RUN_GAME_ITEM_TYPE.BLOCK_LEFT:
+                case RunGameItemView.RUN_GAME_ITEM_TYPE.BLOCK_RIGHT:
+                case RunGameItemView.RUN_GAME_ITEM_TYPE.GROUND:
+                    // The run animation is requested only on the transition from air to ground.
+                    if (!isGround)
+                    {
+                        if (changeAnim != null)
+                        {
+                            changeAnim(RunGamePlayerController.ANIMATION_TYPE.RUN);
+                        }
+                    }
+                    isGround = true;
+                    break;
+            }
+        }
+    }
+
+    void OnTriggerExit2D(Collider2D collision)
+    {
+        RunGameItemCollisionComponent result = collision.gameObject.GetComponent<RunGameItemCollisionComponent>();
+
+        if (result != null)
+        {
+            switch (result.itemType)
+            {
+                case RunGameItemView.RUN_GAME_ITEM_TYPE.BLOCK:
+                case RunGameItemView.RUN_GAME_ITEM_TYPE.BLOCK_LEFT:
+                case RunGameItemView.RUN_GAME_ITEM_TYPE.BLOCK_RIGHT:
+                case RunGameItemView.RUN_GAME_ITEM_TYPE.GROUND:
+                    // Leaving one block clears the flag even if another block is still touched;
+                    // entering another block sets it again.
+                    isGround = false;
+                    break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Resets to airborne; the callback may be null, and then no animation changes are sent.
+    /// </summary>
+    public void Init(System.Action<RunGamePlayerController.ANIMATION_TYPE> changeAnim = null)
+    {
+        isGround = false;
+        this.changeAnim = changeAnim;
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+public class SubLoginBonusDisplayOption : ModalDisplayOption
+{
+	#region Public Fields
+
+	public SubLoginBonusData subLoginBonusData;
+	public Action subLoginCb;
+
+	#endregion Public Fields
+
+	/// <summary>
+	/// Both fields start null; callers assign them after construction.
+	/// </summary>
+	public SubLoginBonusDisplayOption() : base(string.Empty, false)
+	{
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using MISAZO.CustomContent;
+using MISAZO.Utility;
+using FNFSTRGUI = MISAZO.MasterData.STRING.UI;
+
+
+/// <summary>
+/// Carries a tween, the previous MoveListOption state and an index. Its methods have empty bodies.
+/// </summary>
+public class TrackingObjectComponent : PrefabBehaviour
+{
+  public TweenPosition twposition;
+  public MoveListOption.MoveState beforeState;
+  public int idx;
+
+  public void Update()
+  {
+  }
+
+  public void OnClick()
+  {
+  }
+
+  public void Init(MoveListOption moveListOpt)
+  {
+  }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// チュートリアル用フレンド選択パネルのコントローラー.
+/// </summary>
+public class TutorialLiveFriendSelectPanelController : LiveFriendSelectPanelController
+{
+}
