@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Runtime.InteropServices;
 using System;
-using UnityEngine.UI;
 
 /// <summary>
 /// Static helper only; every clipboard write goes to the Android plugin, while the iOS wrappers

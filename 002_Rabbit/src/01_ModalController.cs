@@ -48,7 +48,7 @@ public class ModalController : PrefabBehaviour
         // Throws if the display option given at load was not a ModalDisplayOption.
         modalDispOpt.Modal = this;
 
-        PlayShowAnimation();
+        ViewModalAnimation();
 
         if (modalDispOpt.option.ContainsKey("title"))
         {
@@ -148,6 +148,15 @@ public class ModalController : PrefabBehaviour
             // アニメーションだった場合、そのアニメ後に消えるのでViewDidDisappearは呼ばず。
             animatorModal.SetInteger("ModalFlg", APP_DEFINE.MODAL.displayClose);
         }
+    }
+
+    /// <summary>
+    /// 表示時のアニメーション. Subclasses that lay out their content first override it empty and
+    /// call base.ViewModalAnimation() once ready.
+    /// </summary>
+    public virtual void ViewModalAnimation()
+    {
+        PlayShowAnimation();
     }
 
     /// <summary>

@@ -46,7 +46,13 @@ public class ADVENTURE_DEFINE
         CHENGE_DEFAULT = 1,
         CHENGE_FADE,
         STOP_DEFAULT,
-        STOP_FADE
+        STOP_FADE,
+
+        // AdvCommand の呼び名
+        CHENGE = CHENGE_DEFAULT,
+        FADE = CHENGE_FADE,
+        STOP = STOP_DEFAULT,
+        STOP_FADE_OUT = STOP_FADE
     }
 
     public enum CHARA_TYPE

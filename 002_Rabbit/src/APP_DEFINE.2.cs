@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public partial class APP_DEFINE {
 
@@ -10,6 +9,7 @@ public partial class APP_DEFINE {
 	 ------------------------ */
 	public partial class LIVE {
 		public enum STAGE_KIND {
+			NONE			= -1,			// ライブ以外
 			TUTORIAL		= 0,
 			NORMAL			= 1,
 			DAILY_EVENT		= 2,
@@ -59,6 +59,7 @@ public partial class APP_DEFINE {
 			CLEARED		= 3,			// クリア
 		}
 		public enum DIFFICULTY {			//サーバー側定義（EASY...）
+			UNKOWN			= 0,			// 不明
 			EASY			= 1,			// EASY
 			NORMAL			= 2,			// NORMAL
 			HARD			= 3,			// HARD
@@ -94,6 +95,7 @@ public partial class APP_DEFINE {
 		public enum ANIMATION_TYPE {
 			NORMAL		= 1,
 			MOVIE		= 2,
+			VOICE		= 3,
 		}
 
 		public enum GROETH_TYPE {

@@ -49,7 +49,7 @@ public partial class APP_DEFINE {
 		/// <summary>
 		/// アセットバンドルに関する定義
 		/// </summary>
-		public class ASSET_BUNDLE {
+		public partial class ASSET_BUNDLE {
 			// スキルアイコン
 			public const string BUNDLE_SKILL_ICON = "music/skill_icons";
 			public const string PREFAB_SKILL_ICON_JUDGE_UP = "judgeUpSkillIcon";
@@ -431,6 +431,14 @@ public partial class APP_DEFINE {
 				RESULT_TOP_ENCORE_BG,           // 結果画面 アンコール合致モーダル背景
 
 				EVENT_HIGH_SCORE_DIALOG_BG = 701,	// ハイスコアイベントダイアログ用背景
+
+				AREA_MISSION_BACK = 801,		// エリアミッション エリア背景
+
+				MEDLEY_SELECT_BG = 901,			// メドレー 選択背景
+				MEDLEY_SELECT_BUTTON,			// メドレー 選択ボタン
+				MEDLEY_RANK_IN,					// メドレー ランクイン
+				MEDLEY_DIFFICULTY_BG,			// メドレー 難易度背景
+				MEDLEY_MISSION_BUTTON,			// メドレー ミッションボタン
 			}
 
 			// 背景ファイルパス定義
@@ -479,6 +487,14 @@ public partial class APP_DEFINE {
 				{ IMAGE_TYPE.RESULT_TOP_ENCORE_BG, "event{0:D4}/result_top_encore_bg.png" },
 
 				{ IMAGE_TYPE.EVENT_HIGH_SCORE_DIALOG_BG, "event{0:D4}/high_score_modal_bg.png" },
+
+				{ IMAGE_TYPE.AREA_MISSION_BACK, "event{0:D4}/{1}.png" },
+
+				{ IMAGE_TYPE.MEDLEY_SELECT_BG, "event{0:D4}/medley_select_bg.png" },
+				{ IMAGE_TYPE.MEDLEY_SELECT_BUTTON, "event{0:D4}/medley_select_button.png" },
+				{ IMAGE_TYPE.MEDLEY_RANK_IN, "event{0:D4}/medley_rank_in.png" },
+				{ IMAGE_TYPE.MEDLEY_DIFFICULTY_BG, "event{0:D4}/medley_difficulty_bg.png" },
+				{ IMAGE_TYPE.MEDLEY_MISSION_BUTTON, "event{0:D4}/medley_mission_button.png" },
 			};
 		}
 

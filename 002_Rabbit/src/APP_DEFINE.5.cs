@@ -267,6 +267,8 @@ public partial class APP_DEFINE
 			SECRET_CHARA_MUSIC = 128,
 			SECRET_CHARA_CARD_FRAME = 129,
 			SECRET_CHARA_CARD_FRAME_L = 130,
+			CHARA_MUSIC_CENTER = 131,			// ライブのセンター表示
+			CHARA_MUSIC_SECRET_CENTER = 132,
 
 			/* Home関連 */
 			HOME_TEAM_BG = 200,          //Homeのチームトップ画像
@@ -283,6 +285,7 @@ public partial class APP_DEFINE
 			STORY_FOOTER_PREV = 304,
 			STORY_PART_BACK = 305,
 			STORY_PART_TEXT = 306,
+			DAILY_MISSION_GRAFFITI = 307,	// デイリーミッションの落書き
 
 			/* ライブ関連 */
 			MUSIC_SCENE = 401,
@@ -386,6 +389,10 @@ public partial class APP_DEFINE
 
 			EVENT_TOUR_SS = 2102,
 			EVENT_TOUR_BACK = 2103,
+
+			// アピールイベント報酬
+			EVENT_APPEAL_MOVIE = 2110,
+			EVENT_APPEAL_STORY = 2111,
 
 			EXCHANGE_BG = 2300,
 			EXCHANGE_CUSTOM_BG = 2301,
@@ -679,6 +686,7 @@ public partial class APP_DEFINE
 		LIVE_GET_TRUST_UP = 14,
 		MEMBER_GET_EXP_UP = 20,    //経験値増加
 		MEMBER_SUCCESS_RATIO_UP = 21,    //覚醒成功率増加
+		SUPER_SUCCESS = 23,    //超成功確率増加（元データ 22 をずらす）
 	}
 	//プロフィール
 	public enum CharaProfileId : int {
@@ -753,6 +761,7 @@ public partial class APP_DEFINE
 
 		EVENT = 5000,				//期間限定イベント
 		LOOP_EVENT = 5300,			//ループイベント
+		MEDLEY_EVENT = 6400,		//メドレーイベント
 
 		HALL = 6000,			//ホール
 
@@ -769,6 +778,9 @@ public partial class APP_DEFINE
 		TUTORIAL = 100000,		//チュートリアル
 
 		DEBUG = 99999,			//デバッグ
+
+		FOOTER = 99000,			//フッター（チュートリアル中の表示制御用）
+		__NONE__ = -1,			//マスタで遷移先なし
 	}
 
 	//パネルの種類
@@ -776,6 +788,7 @@ public partial class APP_DEFINE
 		//プレハブの種類をパネルとしてまとめて定義しておく
 		
 		NONE			= 0,	//エラー
+		__NONE__		= -1,	//マスタで遷移先なし
 		
 		//PageType: Splash
 		SPLASH			= 1,	//スプラッシュ
@@ -807,6 +820,7 @@ public partial class APP_DEFINE
 		//PageType: Chara
 		CHARA_TOP		= 501, 	// キャラトップページ
 		CHARA_DETAIL	= 502, 	// キャラ詳細
+		CHARA_STAGING	= 506,	// キャラ演出
 		CHARA_LONG_TAP_DETAIL = 503, // キャラ詳細(長押し)
 		CHARA_LIST		= 504, 	// キャラ管理画面
 		CHARA_SALE		= 505,	// キャラの売却
@@ -880,6 +894,7 @@ public partial class APP_DEFINE
 		//PageType: ModelChange
 		MODEL_CHANGE_TOP= 1501, 		// 解像度変更
 
+		GALLERY_TOP		= 1601,			//ギャラリートップ
 		GALLERY_CHARA	= 1602, 		//ギャラリーメインキャラ
 		GALLERY_MOVIE	= 1603, 		//ギャラリービデオ
 		GALLERY_PHOTO	= 1604,			//ギャラリー写真
@@ -944,6 +959,8 @@ public partial class APP_DEFINE
 		EVENT_EXCHANGE		= 5001,	//リアガチャ交換画面
 		EVENT_SCENARIO		= 5002, 	//イベントシナリオ画面
 		EVENT_SCENARIO_RESULT = 5003,	//イベントシナリオリザルト画面
+		EVENT_TOP			= 5004,	//イベントTOP
+		EVENT_MUSIC_SELECT	= 5005,	//イベント楽曲選択
 		EVENT_BOX_GACHA		= 5010,	//スカウトボックス画面
 
 		//コレクションイベント
@@ -981,6 +998,20 @@ public partial class APP_DEFINE
 		// ループイベント
 		EVENT_LOOP_TOP			= 6101,	//ループイベントTOP
 		EVENT_LOOP_SET_LIST		= 6102,	//セットリスト編集画面
+
+		// アピールイベント
+		EVENT_APPEAL_TOP			= 6201,	//アピールイベントTOP
+		EVENT_APPEAL_MUSIC_SELECT	= 6202,	//選曲
+		EVENT_APPEAL_FRIEND_SELECT	= 6203,	//フレンド選択
+
+		// エリアミッションイベント
+		EVENT_AREA_MISSION_MAP		= 6301,	//マップ
+
+		// メドレーイベント (PAGE_ID.MEDLEY_EVENT)
+		EVENT_MEDLEY_TOP			= 6401,	//メドレーイベントTOP
+		EVENT_MEDLEY_MUSIC_SELECT	= 6402,	//選曲
+		EVENT_MEDLEY_FRIEND_SELECT	= 6403,	//フレンド選択
+		EVENT_MEDLEY_DECK_SELECT	= 6404,	//デッキ選択
 
 		/// <summary>
 		/// Shares 9000 with PAGE_ID.PV, unlike other pages whose panels start at the page ID plus
@@ -1037,6 +1068,8 @@ public partial class APP_DEFINE
 
 		DEBUG_DB = 900020,   //DBテーブル確認用
 		DEBUG_DB_CONTENTS = 900021,   //DBテーブル中身確認
+		DEBUG_CONFIG = 900022,   //設定
+		DEBUG_TRAST = 900023,   //プレゼント信頼度
 
 		/// <summary>
 		/// 999922 breaks from the 9000xx pattern of the other debug panels.

@@ -139,6 +139,7 @@ public partial class APP_DEFINE
     public enum SE_ID
     {
         NONE = 0,
+        None = NONE,
 
         DONE = 1,
         CANCEL = 2,

@@ -140,7 +140,7 @@ public class AdvCommand : ContentsBehaviour
 
 		var mode = ADVENTURE_DEFINE.BGM_MODE.CHENGE;
 		if(advInfoMgr.currentMstScene.parameterData.ContainsKey("mode"))
-			mode = (ADVENTURE_DEFINE.BGM_MODE)advInfoMgr.currentMstScene.parameterData["mode"];
+			mode = (ADVENTURE_DEFINE.BGM_MODE)(int)advInfoMgr.currentMstScene.parameterData["mode"];
 
 
 		switch(mode)
@@ -153,7 +153,7 @@ public class AdvCommand : ContentsBehaviour
 			// The fade-out lasts 0.5s, then the new track starts with a 1.0s fade-in.
 			case ADVENTURE_DEFINE.BGM_MODE.FADE:
 				// fadeoutしつつ切り替える
-				AppMgrs.audio.sourceBgm.FadeOut(0.5f, ()=>{
+				AppMgrs.audio.sourceBgm.FadeOut(0.5f, 0f, ()=>{
 					AppMgrs.audio.StopBgm();
 					AppMgrs.audio.PlayBgm(bgmID);
 					// フェードインもする
@@ -166,7 +166,7 @@ public class AdvCommand : ContentsBehaviour
 				break;
 			
 			case ADVENTURE_DEFINE.BGM_MODE.STOP_FADE_OUT:
-				AppMgrs.audio.sourceBgm.FadeOut(0.5f, ()=>{
+				AppMgrs.audio.sourceBgm.FadeOut(0.5f, 0f, ()=>{
 					AppMgrs.audio.StopBgm();
 				});
 				break;

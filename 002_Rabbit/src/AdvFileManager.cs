@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Adventure;
 
 // AdvCmdManager.cs からの派生仕分けスクリプト.
 public class AdvFileManager : ContentsBehaviour

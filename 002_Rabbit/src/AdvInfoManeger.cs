@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Adventure;
 
 public class AdvInfoManeger 
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using CriMana;
-using Adventure;
 
 /// <summary>
 /// 専用プレイヤーの下へシームレスにムービーを再生できるようにするスクリプト

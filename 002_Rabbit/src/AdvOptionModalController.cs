@@ -115,7 +115,7 @@ public class AdvOptionModalController : ModalController
 		Cache.kvsOption.bgmVolume = slidBgmVolume.value;
 
 		// Volume is saved and applied to the playing BGM at once.
-		AppMgrs.audio.sourceBgm.volumeBase = slidBgmVolume.value;
+		AppMgrs.audio.sourceBgm.BaseVolume = slidBgmVolume.value;
 	}
 
 	/// <summary>
@@ -125,6 +125,6 @@ public class AdvOptionModalController : ModalController
 	{
 		Cache.kvsOption.voiceVolume = slidVoiceVolume.value;
 
-		AppMgrs.audio.sourceVoice.volumeBase = slidVoiceVolume.value;
+		AppMgrs.audio.sourceVoice.BaseVolume = slidVoiceVolume.value;
 	}
 }

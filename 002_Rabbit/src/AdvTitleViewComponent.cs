@@ -38,7 +38,7 @@ public class AdvTitleViewComponent : ContentsBehaviour
 
         // Collaboration parts show the chapter subname with the story number; other parts show the
         // chapter number and story number.
-        if (mst.chapterData.mstPartData.partType == (int)STORY.PART_TYPE.COLLABO)
+        if (mst.chapterData.mstPartData.partType == (int)APP_DEFINE.STORY.PART_TYPE.COLLABO)
         {
             UtilComponent.SetLabel(lblChapterNo, mst.chapterData.chapterSubName + " " + string.Format(MST_MESSAGE.STORY.THE_STORY_NO, mst.storyNo));
         }

@@ -1,6 +1,4 @@
-using Adventure;
 using System.Collections.Generic;
-using CSVReader = SimpleCSV.Reader;
 using System;
 using System.IO;
 using System.Text;

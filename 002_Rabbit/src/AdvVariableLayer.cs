@@ -1,6 +1,4 @@
 using UnityEngine;
-using SimpleCSV;
-using Adventure;
 using System;
 
 public class AdvVariableLayer : PrefabBehaviour

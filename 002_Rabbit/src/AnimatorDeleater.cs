@@ -56,7 +56,7 @@ public class AnimatorDeleater : OtoBehavior {
 		myAnimator.SetInteger(intParamName, intValue);
 	}
 
-	public virtual void Init(string triggerName , Action<GameObject> callback){
+	public virtual void Init(string triggerName , Action<GameObject> callback = null){
 		InitState(callback);
 		myAnimator.SetTrigger(triggerName);
 	}

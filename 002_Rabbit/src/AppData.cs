@@ -54,15 +54,24 @@ public abstract class AppData : CollectionBase
     /// A null node casts to -1 for numbers and null for string, so -1 cannot be told apart from a
     /// missing value.
     /// </summary>
-    public static explicit operator int(AppData value) { return value != null ? value.Int : -1; }
-    public static explicit operator float(AppData value) { return value != null ? value.Float : -1f; }
-    public static explicit operator double(AppData value) { return value != null ? value.Double : -1d; }
-    public static explicit operator string(AppData value) { return value != null ? value.String : null; }
+    public static implicit operator int(AppData value) { return value != null ? value.Int : -1; }
+    public static implicit operator float(AppData value) { return value != null ? value.Float : -1f; }
+    public static implicit operator double(AppData value) { return value != null ? value.Double : -1d; }
+    public static implicit operator string(AppData value) { return value != null ? value.String : null; }
     /// <summary>
     /// Unlike the other casts, bool has no null fallback and reads the node directly.
     /// </summary>
-    public static explicit operator bool(AppData value) { return value.Bool; }
-    public static explicit operator DateTime(AppData value)
+    public static implicit operator bool(AppData value) { return value.Bool; }
+    /// <summary>
+    /// A value written into a node (data[key] = 1, "...", true) becomes a TreeData leaf; TreeData's
+    /// own operators are not looked up for an AppData target.
+    /// </summary>
+    public static implicit operator AppData(int value) { return new TreeData(value); }
+    public static implicit operator AppData(float value) { return new TreeData(value); }
+    public static implicit operator AppData(double value) { return new TreeData(value); }
+    public static implicit operator AppData(string value) { return new TreeData(value); }
+    public static implicit operator AppData(bool value) { return new TreeData(value); }
+    public static implicit operator DateTime(AppData value)
     {
         DateTime ret;
         // A string that cannot be parsed throws with the error code instead of giving a default

@@ -257,7 +257,7 @@ public sealed class AppKvsUser : AppKvsBase
 		var eventSkillData = this.GetAppData(KEY.EVENT_RECOMMEND_EVENT_SKILL);
 		if (eventSkillData.ContainsKey(key))
 		{
-			eventSkillData = eventSkillData[key];
+			eventSkillData = (TreeData)eventSkillData[key];
 		}
 		return eventSkillData;
 	}

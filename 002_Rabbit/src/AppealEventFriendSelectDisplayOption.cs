@@ -12,9 +12,9 @@ public class AppealEventFriendSelectDisplayOption : LiveFriendSelectPanelDisplay
     }
 
     /** パネルID */
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.EVENT_APPEAL_FRIEND_SELECT ;}}
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.EVENT_APPEAL_FRIEND_SELECT ;}}
 
-    public override bool isAnyBack {
+    public override bool HasBackAction {
         get { return true; }
     }
 }

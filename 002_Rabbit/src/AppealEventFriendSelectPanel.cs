@@ -13,7 +13,7 @@ public class AppealEventFriendSelectPanel : LiveFriendSelectPanelController
         APP_DEFINE.EVENT.LIVE_TYPE liveType = MusicInterface.Instance.appealLiveType;
         if (liveType == APP_DEFINE.EVENT.LIVE_TYPE.SPECIFIC_STAGE_MISSION)
         {
-            EventPageController controller = (EventPageController)AppMgrs.page.currentPageCtrl;
+            EventPageController controller = (EventPageController)AppMgrs.page.CurrentPage;
             controller.StageApear(false);
             controller.StopBGM();
             controller.ResetStageData();

@@ -19,7 +19,7 @@ public class AppealEventMusicDisplayOption : EventMusicSelectPanelDisplayOption
     }
 
     /** パネルID */
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.EVENT_APPEAL_MUSIC_SELECT ;}}
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.EVENT_APPEAL_MUSIC_SELECT ;}}
 
     /** 起動パラメータ */
     public AppData param { get ; protected set ;}
@@ -27,7 +27,7 @@ public class AppealEventMusicDisplayOption : EventMusicSelectPanelDisplayOption
     /// <summary>
     /// Back is always allowed from this screen.
     /// </summary>
-    public override bool isAnyBack {
+    public override bool HasBackAction {
         get { return true; }
     }
 }

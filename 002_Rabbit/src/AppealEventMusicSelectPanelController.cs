@@ -170,7 +170,7 @@ public class AppealEventMusicSelectPanelController : EventMusicSelectPanelContro
                 ratioData,
                 APP_DEFINE.LIVE.STAGE_KIND.EVENT);
 
-            EventPageController currentPageCtrl = AppMgrs.page.currentPageInfo.pageCtrl as EventPageController;
+            EventPageController currentPageCtrl = AppMgrs.page.CurrentPage as EventPageController;
             if (currentPageCtrl != null) {
                 currentPageCtrl.InitStageData(stageData, Cache.mst.eventStageGroup[stageData.stage_group_id]);
             }

@@ -185,7 +185,7 @@ class AppealEventTopPanelController : EventBasePanelController
 	/// <summary>ミッションチェックモーダルを表示するマップidを取得</summary>
 	int GetMapIdViewMissionCheckModal()
 	{
-		AppealEventTopPanelDisplayOption dispOpt = AppMgrs.page.GetCurrentPanelOpt<AppealEventTopPanelDisplayOption>();
+		AppealEventTopPanelDisplayOption dispOpt = AppMgrs.page.GetCurrentPanelOption<AppealEventTopPanelDisplayOption>();
 		if (dispOpt == null)
 		{
 			return 0;

@@ -24,7 +24,7 @@ public class AppealEventTopPanelDisplayOption : EventTopPanelDisplayOption {
     }
 
     /** パネルID */
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.EVENT_APPEAL_TOP ;}}
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.EVENT_APPEAL_TOP ;}}
 
     /** 起動パラメータ */
     public AppData param { get ; protected set ;}

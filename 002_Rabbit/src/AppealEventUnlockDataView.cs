@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 public class AppealEventUnlockDataView : EventUnlockDataView {
 

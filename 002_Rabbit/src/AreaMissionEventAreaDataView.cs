@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using APP_DEFINE;
-using OtoshigamiDataDefine;
+using static APP_DEFINE;
 
 /// <summary>
 /// エリアミッション情報データビュー

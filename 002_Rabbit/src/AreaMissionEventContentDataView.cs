@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// エリアミッション情報データビュー

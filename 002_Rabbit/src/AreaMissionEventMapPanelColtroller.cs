@@ -17,7 +17,7 @@ public class AreaMissionEventMapPanelColtroller : EventTopPanelControllerBase {
   }
 	
 	private EventPageController eventPageController {
-		get { return AppMgrs.page.currentPageInfo.pageCtrl as EventPageController; }
+		get { return AppMgrs.page.CurrentPage as EventPageController; }
 	}
 
   /// <summary>

@@ -18,7 +18,7 @@ public class AreaMissionEventMapPanelDisplayOption : EventTopPanelDisplayOption 
     }
   }
 
-  public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.EVENT_AREA_MISSION_MAP; } }
+  public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.EVENT_AREA_MISSION_MAP; } }
 
   public AppData param { get; protected set; }
 

@@ -552,10 +552,10 @@ public class AreaMissionEventMapSubViewer : ContentsBehaviour {
 
         // The next pages are opened behind the page transition so the swap and the BGM stop are
         // not seen.
-        AppMgrs.page.pageTransition.Open(() => {
+        AppMgrs.page.Transitioner.Open(() => {
             AppMgrs.audio.StopBgm();
             AppMgrs.scene.NextMulti(pageDispOpt, dispOptions.ToArray(), true);
-            AppMgrs.page.pageTransition.Close(null);
+            AppMgrs.page.Transitioner.Close(null);
         });
     }
 
@@ -620,9 +620,9 @@ public class AreaMissionEventMapSubViewer : ContentsBehaviour {
             return;
         }
 
-        if(AppMgrs.page.currentPanelCtrl != null) {
+        if(AppMgrs.page.CurrentPanel != null) {
             AppMgrs.audio.PlaySe(APP_DEFINE.SE_ID.DONE);
-            EventPanelControllerBase panelEve = AppMgrs.page.currentPanelCtrl as EventPanelControllerBase;
+            EventPanelControllerBase panelEve = AppMgrs.page.CurrentPanel as EventPanelControllerBase;
             if(panelEve) {
                 panelEve.OnExchange();
             }
@@ -651,8 +651,8 @@ public class AreaMissionEventMapSubViewer : ContentsBehaviour {
     /// </summary>
     public void InitButtons()
     {
-        if(AppMgrs.page.currentPanelCtrl != null) {
-            EventPanelControllerBase panelEve = AppMgrs.page.currentPanelCtrl as EventPanelControllerBase;
+        if(AppMgrs.page.CurrentPanel != null) {
+            EventPanelControllerBase panelEve = AppMgrs.page.CurrentPanel as EventPanelControllerBase;
             if(panelEve) {
                 panelEve.ResetTweens(twButtons);
             }

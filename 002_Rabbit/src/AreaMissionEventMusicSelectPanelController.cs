@@ -1,4 +1,3 @@
-using live;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,7 +36,7 @@ public class AreaMissionEventMusicSelectPanelController : MissionEventMusicSelec
 			MusicInterface.Instance.SetAreaMissionEventStageInfo(stageData, Cache.mst.eventStageGroup[stageData.stage_group_id],
 					eventAreaMissison, ratioData, APP_DEFINE.LIVE.STAGE_KIND.EVENT);
 
-			EventPageController ctrl = AppMgrs.page.currentPageInfo.pageCtrl as EventPageController;
+			EventPageController ctrl = AppMgrs.page.CurrentPage as EventPageController;
 			if (ctrl != null) {
 				ctrl.InitStageData(stageData, Cache.mst.eventStageGroup[stageData.stage_group_id]);
 			}

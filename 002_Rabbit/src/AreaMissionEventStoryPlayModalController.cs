@@ -2,9 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using const_sys = ConstantValue.SYSTEM;
-using const_msg = ConstantValue.MESSAGE;
-using const_path = ConstantValue.PATH;
 using const_event = APP_DEFINE.EVENT;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using live;
 using System;
 using UnityEngine;
 

@@ -129,7 +129,7 @@ public class AreaMissionStoryAnimViewer : ContentsBehaviour
     public void AnimPlayFlash(int no)
     {
         if (seFlash.Length > no)
-            AppMgrs.audio.sourceMusic.source.PlayOneShot(seFlash[no], seVolumeRate * Cache.kvsOption.seVolume);
+            AppMgrs.audio.sourceMusic.Source.PlayOneShot(seFlash[no], seVolumeRate * Cache.kvsOption.seVolume);
     }
 
     public void ColliderOn()

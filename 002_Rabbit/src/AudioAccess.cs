@@ -91,8 +91,8 @@ public class AudioAccess : ResourceAccess {
             var clip = www.GetAudioClip(false, isStreaming);
 
             // Only non-streaming clips are cached, and an existing entry is never replaced.
-            if(!this.Cache.preLoadAudioClip(isStreaming).ContainsKey(this.FileName) && isStreaming == false) {
-                this.Cache.preLoadAudioClip(isStreaming)[this.FileName] = clip;
+            if(!Cache.preLoadAudioClip(isStreaming).ContainsKey(this.FileName) && isStreaming == false) {
+                Cache.preLoadAudioClip(isStreaming)[this.FileName] = clip;
             }
 
             if(successAction != null){

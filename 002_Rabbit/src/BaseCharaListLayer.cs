@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Network;
 using System.Linq;
 using Object = UnityEngine.Object;
-using DataTable;
 
 /// <summary>
 /// 合成キャラ一覧

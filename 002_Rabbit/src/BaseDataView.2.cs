@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.UI;
 
 
 public abstract class BaseDataView : PrefabBehaviour

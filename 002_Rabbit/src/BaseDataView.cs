@@ -1,5 +1,4 @@
 using UnityEngine;
-using Quest.Adventure;
 using System;
 
 /// <summary>

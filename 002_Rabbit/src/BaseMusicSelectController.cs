@@ -661,6 +661,9 @@ public abstract class BaseMusicSelectController : PanelController
         return stageData;
     }
 
+    // 所持キャラ数が上限を超えているか（超えている場合はライブに進めない）
+    protected bool CheckOverCharaMax() { return Cache.user.isOverCharaCount; }
+
     /// <summary>
     /// transitioner
     /// </summary>

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DataTable;
-using Network;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

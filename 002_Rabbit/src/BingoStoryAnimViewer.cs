@@ -154,7 +154,7 @@ public class BingoStoryAnimViewer : ContentsBehaviour {
 		// Out-of-range flash numbers play nothing. Volume is the rate times the user's SE setting,
 		// e.g. 0.5 × 0.8 = 0.4.
 		if (seFlash.Length > no) {
-			AppMgrs.audio.sourceMusic.source.PlayOneShot(seFlash[no], (seVolumeRate * Cache.kvsOption.seVolume));
+			AppMgrs.audio.sourceMusic.Source.PlayOneShot(seFlash[no], (seVolumeRate * Cache.kvsOption.seVolume));
 		}
 	}
 

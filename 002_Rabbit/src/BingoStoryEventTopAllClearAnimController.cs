@@ -1,11 +1,7 @@
 using System;
 
 using UnityEngine;
-using UnityEngine.UI;
 
-using Rabbit.Constant;
-using Rabbit.Scene;
-using Rabbit.Const;
 
 /// <summary>
 /// ビンゴストーリーイベントTOP画面のビンゴカードアニメーション用のクラス

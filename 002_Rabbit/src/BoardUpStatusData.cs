@@ -1,4 +1,4 @@
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Running totals per attribute for one board: red goes to shout, green to beat, blue to melody.

@@ -60,7 +60,7 @@ public static class Cache
     /// <summary>
     /// アプリで共通設定のcache・プロパティを初期化
     /// </summary>
-    public static void ResetAppCache(bool resetSaveData)
+    public static void ResetAppCache(bool resetSaveData = false)
     {
         // API接続用の認証キーをクリア
         APP_DEFINE.ACCESS.AUTH_KEY = string.Empty;

@@ -1,4 +1,3 @@
-using MST;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
+using static APP_DEFINE.SORT;
 
 /// <summary>
 /// カード上限のモーダル画面のコントローラ

@@ -1,10 +1,8 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using Rabbit.Util;
 using UniRx;
 
-using Cache = CacheManager;
 
 /// <summary>
 /// Catalog banner cell: positions its background and artwork in the index-th of maxCount equal

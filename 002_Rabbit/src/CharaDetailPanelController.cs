@@ -1,11 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DataTable;
-using Network;
-using UI.Body;
-using UI.Footer;
-using UI.Header;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using AdvDataController;
 using System.Collections.Generic;
 using System.Text;
 

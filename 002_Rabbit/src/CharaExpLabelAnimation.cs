@@ -1,6 +1,5 @@
 using UnityEngine;
 using Rabbit;
-using Rabbit.CommonResource;
 
 public class CharaExpLabelAnimation : ContentsBehaviour
 {

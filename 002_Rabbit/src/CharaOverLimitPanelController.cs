@@ -4,9 +4,6 @@ using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using DG.Tweening;
 using APP = APP_DEFINE;
-using STORAGE = STORAGE_DEFINE;
-using NETWORK = NetworkDefine;
-using UI = UnityEngine.UI;
 
 /// <summary>
 /// Screen for choosing the duplicate card that pushes the selected base card past its limit. Cards

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using APP = APP_DEFINE;
-using STORAGE = STORAGE_DEFINE;
-using NETWORK = NetworkDefine;
 
 
 /// <summary>

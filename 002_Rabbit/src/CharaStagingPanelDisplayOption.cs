@@ -6,9 +6,9 @@ public class CharaStagingPanelDisplayOption : PanelDisplayOption
 
     #region --Property--
 
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.CHARA_STAGING; } }
-    public override bool isHeader { get { return false; } }
-    public override bool isFooter { get { return false; } }
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.CHARA_STAGING; } }
+    public override bool HasHeader { get { return false; } }
+    public override bool HasFooter { get { return false; } }
 
     #endregion --Property--
 

@@ -1,7 +1,5 @@
-using MST;
 using System.Collections.Generic;
 using UnityEngine;
-using CharaList;
 
 /// <summary>
 /// おしゃれカードの召喚上限ダイアログ

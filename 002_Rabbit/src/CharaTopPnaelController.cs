@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using APP_DEFINE;
+using static APP_DEFINE;
 using UnityEngine;
 
 [RequireComponent(typeof(UIPanel))]

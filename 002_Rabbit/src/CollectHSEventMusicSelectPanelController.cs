@@ -1,5 +1,5 @@
 using UnityEngine;
-using OtoAttribute;
+using static OtoAttribute;
 using System.Collections.Generic;
 using System;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using APP_DEFINE.MST_UNLOCK;
+using static APP_DEFINE.MST_UNLOCK;
 
 /// <summary>
 /// One unlock condition icon inside a story's release grid; the condition group decides which of

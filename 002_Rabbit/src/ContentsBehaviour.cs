@@ -196,7 +196,7 @@ public class ContentsBehaviour : UtilComponent
 
     }
 
-    public void CallbackWaitForFrame(System.Action action, int frame)
+    public void CallbackWaitForFrame(System.Action action, int frame = 1)
     {
         StartCoroutine(IeCallbackWaitForFrame(action, frame));
     }

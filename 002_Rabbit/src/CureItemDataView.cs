@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Cache = CacheManager;
 
 /// <summary>
 /// Row for a recovery item: icon, count, description and a use button that goes through

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DataType;
 using UnityEngine;
-using Rabbit.Extension;
 
 /// <summary>
 /// Lists the cure items the user holds for one item type, followed by a row for restoring life with

@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugAccessPanelOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_ACCESS; } }
-    public override string panelTitle { get { return "access"; } }
-    public override bool isBack { get { return true; } }
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_ACCESS; } }
+    public override string Title { get { return "access"; } }
+    public override bool ActiveBackButton { get { return true; } }
 }

@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugActorCheckPanelDisplayOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_ACTOR; } }
-    public override string panelTitle { get { return "m_chara_actor"; } }
-    public override bool isHeader { get { return false; } } 
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_ACTOR; } }
+    public override string Title { get { return "m_chara_actor"; } }
+    public override bool HasHeader { get { return false; } } 
 }

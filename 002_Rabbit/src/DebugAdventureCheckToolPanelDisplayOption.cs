@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugAdventureCheckToolPanelDisplayOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_ADVENTURE; } }
-    public override string panelTitle { get { return "アドベンチャー確認ツール"; } }
-    public override bool isHeader { get { return false; } } 
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_ADVENTURE; } }
+    public override string Title { get { return "アドベンチャー確認ツール"; } }
+    public override bool HasHeader { get { return false; } } 
 }

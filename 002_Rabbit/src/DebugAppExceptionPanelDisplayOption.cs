@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugAppExceptionPanelDisplayOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_APP_EXCEPTION; } }
-    public override string panelTitle { get { return "DEBUG_APP_EXCEPTION"; } }
-    public override bool isHeader { get { return false; } } 
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_APP_EXCEPTION; } }
+    public override string Title { get { return "DEBUG_APP_EXCEPTION"; } }
+    public override bool HasHeader { get { return false; } } 
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class DebugCharaDataPanelDisplayOption : PanelDisplayOption 
 {
-	public override APP_DEFINE.PANEL_ID panelId 
+	public override APP_DEFINE.PANEL_ID PanelId 
 	{
 		get
 		{
@@ -13,7 +13,7 @@ public class DebugCharaDataPanelDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override APP_DEFINE.BGM_ID bgmId
+	public override APP_DEFINE.BGM_ID BgmId
 	{
 		get 
 		{
@@ -21,7 +21,7 @@ public class DebugCharaDataPanelDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override string panelTitle
+	public override string Title
 	{
 		get
 		{
@@ -29,7 +29,7 @@ public class DebugCharaDataPanelDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override bool isBack
+	public override bool ActiveBackButton
 	{
 		get 
 		{

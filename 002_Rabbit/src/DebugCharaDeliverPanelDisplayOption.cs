@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class DebugCharaDeliverPanelDisplayOption : PanelDisplayOption {
 
-	public override APP_DEFINE.PANEL_ID panelId 
+	public override APP_DEFINE.PANEL_ID PanelId 
 	{
 		get
 		{
@@ -14,7 +14,7 @@ public class DebugCharaDeliverPanelDisplayOption : PanelDisplayOption {
 		}
 	}
 
-	public override APP_DEFINE.BGM_ID bgmId
+	public override APP_DEFINE.BGM_ID BgmId
 	{
 		get 
 		{
@@ -22,7 +22,7 @@ public class DebugCharaDeliverPanelDisplayOption : PanelDisplayOption {
 		}
 	}
 
-	public override string panelTitle
+	public override string Title
 	{
 		get
 		{
@@ -30,7 +30,7 @@ public class DebugCharaDeliverPanelDisplayOption : PanelDisplayOption {
 		}
 	}
 
-	public override bool isHeader
+	public override bool HasHeader
 	{
 		get
 		{
@@ -38,7 +38,7 @@ public class DebugCharaDeliverPanelDisplayOption : PanelDisplayOption {
 		}
 	}
 
-	public override bool isFooter
+	public override bool HasFooter
 	{
 		get
 		{

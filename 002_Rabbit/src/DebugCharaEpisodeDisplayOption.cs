@@ -18,7 +18,7 @@ public class DebugCharaEpisodeDisplayOption : PanelDisplayOption
 	}
 
 
-	public override APP_DEFINE.PANEL_ID panelId 
+	public override APP_DEFINE.PANEL_ID PanelId 
 	{
 		get
 		{
@@ -26,7 +26,7 @@ public class DebugCharaEpisodeDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override APP_DEFINE.BGM_ID bgmId
+	public override APP_DEFINE.BGM_ID BgmId
 	{
 		get 
 		{
@@ -34,7 +34,7 @@ public class DebugCharaEpisodeDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override string panelTitle
+	public override string Title
 	{
 		get
 		{
@@ -42,7 +42,7 @@ public class DebugCharaEpisodeDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override bool isHeader
+	public override bool HasHeader
 	{
 		get
 		{
@@ -50,7 +50,7 @@ public class DebugCharaEpisodeDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override bool isFooter
+	public override bool HasFooter
 	{
 		get
 		{

@@ -17,7 +17,7 @@ public class DebugCharaRabiChatDisplayOption : PanelDisplayOption
 		this.charaEpisodeData = charaEpisodeData;
 	}
 
-	public override APP_DEFINE.PANEL_ID panelId 
+	public override APP_DEFINE.PANEL_ID PanelId 
 	{
 		get
 		{
@@ -26,7 +26,7 @@ public class DebugCharaRabiChatDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override string panelTitle
+	public override string Title
 	{
 		get
 		{

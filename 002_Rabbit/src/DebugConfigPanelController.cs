@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Debug panel that stores config overrides in the debug KVS and reapplies APP_CONFIG.

@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugDataOperatePanelDisplayOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_DATA; } }
-    public override string panelTitle { get { return "所持データ操作"; } }
-    public override bool isBack { get { return true; } } 
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_DATA; } }
+    public override string Title { get { return "所持データ操作"; } }
+    public override bool ActiveBackButton { get { return true; } } 
 }

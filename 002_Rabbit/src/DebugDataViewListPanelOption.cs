@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugDataViewListPanelOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_DATA_VIEW_LIST; } }
-    public override string panelTitle { get { return "listDabug"; } }
-    public override bool isBack { get { return true; } }
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_DATA_VIEW_LIST; } }
+    public override string Title { get { return "listDabug"; } }
+    public override bool ActiveBackButton { get { return true; } }
 }

@@ -6,9 +6,9 @@ public class DebugDisplayOption : PageDisplayOption
     public DebugDisplayOption () : base () {}
     public DebugDisplayOption (AppData appData) : base () {}
 
-    public override APP_DEFINE.PAGE_ID pageId { get { return APP_DEFINE.PAGE_ID.DEBUG; } }
+    public override APP_DEFINE.PAGE_ID PageId { get { return APP_DEFINE.PAGE_ID.DEBUG; } }
     /// <summary>
     /// A new panel option is returned on every read, so the debug panel always opens fresh.
     /// </summary>
-    public override PanelDisplayOption firstPnlDispOpt { get { return new DebugPanelDisplayOption(); } }
+    public override PanelDisplayOption FirstPanelDisplayOption { get { return new DebugPanelDisplayOption(); } }
 }

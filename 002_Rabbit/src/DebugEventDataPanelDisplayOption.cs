@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugEventDataPanelDisplayOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_EVENT; } }
-    public override string panelTitle { get { return "イベントデータ"; } }
-    public override bool isBack { get { return true; } } 
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_EVENT; } }
+    public override string Title { get { return "イベントデータ"; } }
+    public override bool ActiveBackButton { get { return true; } } 
 }

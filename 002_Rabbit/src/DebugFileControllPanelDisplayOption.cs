@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugFileControllPanelDisplayOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_FILE; } }
-    public override string panelTitle { get { return "ファイル管理"; } }
-    public override bool isBack { get { return true; } } 
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_FILE; } }
+    public override string Title { get { return "ファイル管理"; } }
+    public override bool ActiveBackButton { get { return true; } } 
 }

@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugGooglePlayPanelDisplayOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_GOOGLE_PLAY; } }
-    public override string panelTitle { get { return "DEBUG_GOOGLE_PLAY"; } }
-    public override bool isHeader { get { return false; } } 
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_GOOGLE_PLAY; } }
+    public override string Title { get { return "DEBUG_GOOGLE_PLAY"; } }
+    public override bool HasHeader { get { return false; } } 
 }

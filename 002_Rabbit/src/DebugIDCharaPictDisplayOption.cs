@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class DebugIDCharaPictDisplayOption : PanelDisplayOption 
 {
-	public override APP_DEFINE.PANEL_ID panelId 
+	public override APP_DEFINE.PANEL_ID PanelId 
 	{
 		get
 		{
@@ -13,7 +13,7 @@ public class DebugIDCharaPictDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override APP_DEFINE.BGM_ID bgmId
+	public override APP_DEFINE.BGM_ID BgmId
 	{
 		get 
 		{
@@ -21,7 +21,7 @@ public class DebugIDCharaPictDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override string panelTitle
+	public override string Title
 	{
 		get
 		{
@@ -29,7 +29,7 @@ public class DebugIDCharaPictDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override bool isHeader
+	public override bool HasHeader
 	{
 		get
 		{
@@ -37,7 +37,7 @@ public class DebugIDCharaPictDisplayOption : PanelDisplayOption
 		}
 	}
 
-	public override bool isFooter
+	public override bool HasFooter
 	{
 		get
 		{

@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugLevelMeterPanelDisplayOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_LEVEL_METER; } }
-    public override string panelTitle { get { return "LEVEL_METER"; } }
-    public override bool isHeader { get { return false; } } 
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_LEVEL_METER; } }
+    public override string Title { get { return "LEVEL_METER"; } }
+    public override bool HasHeader { get { return false; } } 
 }

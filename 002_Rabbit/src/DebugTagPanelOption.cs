@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugTagPanelOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_TAG; } }
-    public override string panelTitle { get { return "tag"; } }
-    public override bool isBack { get { return true; } }
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_TAG; } }
+    public override string Title { get { return "tag"; } }
+    public override bool ActiveBackButton { get { return true; } }
 }

@@ -6,7 +6,7 @@ using System.Linq;
 
 using LitJson;
 
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Test-plays a local MIDI chart with a local audio file, and remembers both paths in PlayerPrefs.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Its Start and Update do nothing.

@@ -3,7 +3,7 @@
 /// </summary>
 public class DebugUserControllPanelDisplayOption : PanelDisplayOption
 {
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.DEBUG_USER; } }
-    public override string panelTitle { get { return "ユーザー管理"; } }
-    public override bool isBack { get { return true; } } 
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_USER; } }
+    public override string Title { get { return "ユーザー管理"; } }
+    public override bool ActiveBackButton { get { return true; } } 
 }

@@ -14,14 +14,14 @@ public class DiscountInfoComponent : ContentsBehaviour
 
     public void SetDiscountInfo(int count, int quantity, string effective, bool isPaidOnly, bool isSale = true, bool isSetMaxGachaCount = true)
     {
-        this.UtilComponent.SetLabel(this.lblCount, string.Format(MST_MESSAGE.GACHA.DISCOUNT_GACHA_COUNT, count));
-        this.UtilComponent.SetLabel(this.lblQuantity, string.Format(MST_MESSAGE.ITEM.DEFAULT_UNIT, quantity));
-        this.UtilComponent.SetLabel(this.lblEffective, effective);
-        this.UtilComponent.SetLabel(this.lblPaidOnly, MST_MESSAGE.GACHA.TEXT_PAID_ONLY);
+        UtilComponent.SetLabel(this.lblCount, string.Format(MST_MESSAGE.GACHA.DISCOUNT_GACHA_COUNT, count));
+        UtilComponent.SetLabel(this.lblQuantity, string.Format(MST_MESSAGE.ITEM.DEFAULT_UNIT, quantity));
+        UtilComponent.SetLabel(this.lblEffective, effective);
+        UtilComponent.SetLabel(this.lblPaidOnly, MST_MESSAGE.GACHA.TEXT_PAID_ONLY);
 
         // The validity label is hidden when the text is null or empty.
-        this.UtilComponent.SetActive(this.lblEffective, !string.IsNullOrEmpty(effective));
-        this.UtilComponent.SetActive(this.objPaidOnly, isPaidOnly);
+        UtilComponent.SetActive(this.lblEffective, !string.IsNullOrEmpty(effective));
+        UtilComponent.SetActive(this.objPaidOnly, isPaidOnly);
 
         // Without a sale, every sale element hides and the paid-only mark moves to take their
         // place; a null array leaves the layout unchanged.
@@ -32,7 +32,7 @@ public class DiscountInfoComponent : ContentsBehaviour
             }
             foreach (var obj in objSaleDisplayArray)
             {
-                this.UtilComponent.SetActive(obj, false);
+                UtilComponent.SetActive(obj, false);
             }
             // With a maximum draw count the mark sits 10 units higher in size 22, otherwise it
             // stays at the origin in size 25.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Rabbit.Enum.Event;
 
 /// <summary>
 /// Read-only view over one ranking row; every property casts straight from the wrapped AppData on

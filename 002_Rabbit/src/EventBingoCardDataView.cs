@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using dbms;
 using System;
 using UniRx;
 using System.Linq;

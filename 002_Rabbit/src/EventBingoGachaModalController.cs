@@ -118,7 +118,7 @@ public class EventBingoGachaModalController : ModalController {
 		if(modalDispOpt.action.ContainsKey(BTN_TYPE.DONE)) {
 			modalDispOpt.action[BTN_TYPE.DONE].Done();
 		} else {
-			AppMgrs.scene.HideModal(modalDispOpt.isSystemModal, null, modalDispOpt.isContinuityModal);
+			AppMgrs.scene.HideModal(modalDispOpt.IsSystemModal, null, modalDispOpt.isContinuityModal);
 		}
 	}
 
@@ -129,7 +129,7 @@ public class EventBingoGachaModalController : ModalController {
 		if(modalDispOpt.action.ContainsKey(BTN_TYPE.CANCEL)) {
 			modalDispOpt.action[BTN_TYPE.CANCEL].Done();
 		} else {
-			AppMgrs.scene.HideModal(modalDispOpt.isSystemModal, null, modalDispOpt.isContinuityModal);
+			AppMgrs.scene.HideModal(modalDispOpt.IsSystemModal, null, modalDispOpt.isContinuityModal);
 
 		}
 	}

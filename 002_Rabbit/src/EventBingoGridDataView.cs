@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using dbms;
 
 /// <summary>
 /// グリット用の情報が表示できるViewクラス
@@ -440,7 +439,7 @@ public class EventBingoGridDataView : BaseDataView
 				var stgDiff = string.Empty;
 
 				// ステージによらない場合
-				if (bingoGridData.stageDifficulty == APP_DEFINE.LIVE.DIFFICULTY.UNKOWN)
+				if ((int)bingoGridData.stageDifficulty == (int)APP_DEFINE.LIVE.DIFFICULTY.UNKOWN)
 				{
 					stgDiff = MST_MESSAGE.EVENT.BINGO_NONE_STAGE_DIFFICULTY;
 				}

@@ -1,4 +1,3 @@
-using dbms;
 using UnityEngine;
 using DG.Tweening;
 

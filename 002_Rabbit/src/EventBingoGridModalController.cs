@@ -1,4 +1,3 @@
-using MessagePack;
 using UnityEngine;
 
 public class EventBingoGridModalDisplayOption : ModalDisplayOption {

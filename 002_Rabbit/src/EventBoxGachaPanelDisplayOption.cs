@@ -1,4 +1,4 @@
-using APP_DEFINE;
+using static APP_DEFINE;
 
 public class EventBoxGachaPanelDisplayOption : EventPanelDisplayOptionBase
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ServerDataDefine;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Dialog shown before a box gacha reset, listing the prize items of the step that follows the

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
-using ServerDataDefine;
 using UnityEngine;
+using Constant = APP_DEFINE;
+using static APP_DEFINE;
 
 
 /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Picks an exchange count with a slider running from 0 to 1 in equal steps and sends it to the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using KeyValueGameObjectsTable = APP_DEFINE.KeyValueGameObjectsTable;
 /// <summary>
 /// Plays the reveal animation for one draw result, showing only the objects keyed to the best
 /// rarity won and restoring header, footer and BGM when the result dialog is closed.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KeyValueGameObjectTable = APP_DEFINE.KeyValueGameObjectTable;
 /// <summary>
 /// One rarity block: shows the matching title, the rarity's share of all draws, and a row per item.
 /// </summary>
@@ -11,7 +10,7 @@ public class EventGachaRatioRareTitleDataView : BaseDataView
 	
 	// -------------------------------------------------- variable
 	
-	public KeyValueGameObjectTable[] titleObjects;
+	public APP_DEFINE.KeyValueGameObjectTable[] titleObjects;
 	
 	public UILabel lblRareRatio;
 	
@@ -26,7 +25,7 @@ public class EventGachaRatioRareTitleDataView : BaseDataView
 
 	public void InitEventGachaRareTitle(int rare, List<MstEventBingoGachaItemData> bingoItemList, int rareRatioSum, int maxRatio)
 	{
-		foreach(KeyValueGameObjectTable table in titleObjects)
+		foreach(APP_DEFINE.KeyValueGameObjectTable table in titleObjects)
 		{
 			bool isActiveObj = (table.Key == rare);
 			UtilComponent.SetActive(table.Value, isActiveObj);

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using ServerDataDefine;
 using UnityEngine;
+using Constant = APP_DEFINE;
 
 
 /// <summary>

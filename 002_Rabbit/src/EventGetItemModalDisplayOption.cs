@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Goods list plus the event skill rate taken from MusicInterface.

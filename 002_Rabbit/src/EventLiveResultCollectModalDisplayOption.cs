@@ -1,5 +1,5 @@
 using UnityEngine;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Red, green and blue item counts from the stage result; the bonus rate is read only for

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using APP_DEFINE;
-using MESSAGE_DEFINE;
+using static APP_DEFINE;
 
 public class EventMedleyGiftModalController : EventGiftModalController
 {

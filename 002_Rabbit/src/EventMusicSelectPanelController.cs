@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using OtoLogics;
 
 /// <summary>
 /// Song selection panel for one event. Stages come from the event master tables and the server's
@@ -27,7 +26,7 @@ public class EventMusicSelectPanelController  : BaseMusicSelectController
 
     private EventPageController eventPageController
     {
-        get { return AppMgrs.page.currentPageInfo.pageCtrl as EventPageController; }
+        get { return AppMgrs.page.CurrentPage as EventPageController; }
     }
 
 
@@ -417,7 +416,7 @@ public class EventMusicSelectPanelController  : BaseMusicSelectController
             }
 
             // ページコントローラにイベントステージを登録
-            EventPageController ctrl = AppMgrs.page.currentPageInfo.pageCtrl as EventPageController;
+            EventPageController ctrl = AppMgrs.page.CurrentPage as EventPageController;
             if (ctrl != null)
             {
                 ctrl.InitStageData(mst, collectData);
@@ -497,10 +496,10 @@ public class EventMusicSelectPanelController  : BaseMusicSelectController
         {
             // The base disappearance runs only once the transition covers the screen, so the
             // teardown stays hidden.
-            AppMgrs.page.pageTransition.Open(() =>
+            AppMgrs.page.Transitioner.Open(() =>
             {
                 base.ViewActionWillDisappear();
-                AppMgrs.page.pageTransition.Close();
+                AppMgrs.page.Transitioner.Close();
             });
         }
         else

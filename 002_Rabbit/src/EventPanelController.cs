@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using OtoLogics;
-using OtoApis;
 
 /// <summary>
 /// Event top panel. It downloads the event images and BGM, then asks the server for rank, points,
@@ -37,7 +35,7 @@ public class EventPanelController : PanelController
 
     private EventPageController eventPageController
     {
-        get { return AppMgrs.page.currentPageInfo.pageCtrl as EventPageController; }
+        get { return AppMgrs.page.CurrentPage as EventPageController; }
     }
 
     #region override
@@ -268,10 +266,10 @@ public class EventPanelController : PanelController
     {
         // The next panel is shown while the transition covers the screen and the cover is removed
         // afterwards.
-        AppMgrs.page.pageTransition.Open(() =>
+        AppMgrs.page.Transitioner.Open(() =>
         {
             AppMgrs.scene.Next(dispOpt);
-            AppMgrs.page.pageTransition.Close();
+            AppMgrs.page.Transitioner.Close();
         });
     }
     #endregion

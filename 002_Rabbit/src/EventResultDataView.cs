@@ -18,6 +18,7 @@ using UnityEngine;
             COUNT_UPPING_NOWPT,
             COUNT_UPPING_ALLPT,
             WAIT_END,
+            COUNT_UPPING_SCORE,
         }
     	public Animator openAnimator;
 		public string keyBoolOpen = "isActive";

@@ -1,5 +1,4 @@
 using UnityEngine;
-using dbms;
 
 /// <summary>
 /// イベントリザルトのアイテム表示用DataView

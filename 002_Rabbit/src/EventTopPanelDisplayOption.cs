@@ -78,8 +78,17 @@ public class EventTopPanelDisplayOption : EventPanelDisplayOptionBase
 		}
 	}
 
+	/// <summary>
+	/// Hook for event kinds whose top panel the switch below does not know; runs first.
+	/// </summary>
+	protected virtual void SetPanelId(int eventId)
+	{
+	}
+
 	private void UniqueConstruct()
 	{
+		SetPanelId(this.eventId);
+
 		// eventId of 0 or less leaves the panel id at its default, no header, and not closable.
 		if(this.eventId <= 0)
 		{

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Rabbit.Data;
-using Rabbit.Enum.Event;
-using Rabbit.DataQuery;
 
 public class EventTopUiData{
 

@@ -27,18 +27,18 @@ public class FriendListDataView : BaseDataView
 
     public void SetFriendData(FriendParamData data)
     {
-		this.UtilComponent.SetLabel(this.lblRemoveBtn, MST_MESSAGE.FRIEND.FRIEND_MEMBER_BTN_TEXT);
-		this.UtilComponent.SetLabel(this.lblCancelBtn, MST_MESSAGE.FRIEND.FRIEND_CANCEL_BTN_TEXT);
-		this.UtilComponent.SetLabel(this.lblAcceptBtn, MST_MESSAGE.FRIEND.FRIEND_AGREEMENT_BTN_TEXT);
-		this.UtilComponent.SetLabel(this.lblRequestCancelBtn, MST_MESSAGE.FRIEND.FRIEND_REQUEST_BTN_TEXT);
+		UtilComponent.SetLabel(this.lblRemoveBtn, MST_MESSAGE.FRIEND.FRIEND_MEMBER_BTN_TEXT);
+		UtilComponent.SetLabel(this.lblCancelBtn, MST_MESSAGE.FRIEND.FRIEND_CANCEL_BTN_TEXT);
+		UtilComponent.SetLabel(this.lblAcceptBtn, MST_MESSAGE.FRIEND.FRIEND_AGREEMENT_BTN_TEXT);
+		UtilComponent.SetLabel(this.lblRequestCancelBtn, MST_MESSAGE.FRIEND.FRIEND_REQUEST_BTN_TEXT);
         friendData = data;
-        this.UtilComponent.SetLabel(this.userName, friendData.nickname);
-		this.UtilComponent.SetLabel(this.userRank, friendData.rank);
-		this.UtilComponent.SetLabel(this.lblUserCommentTitle, MST_MESSAGE.FRIEND.COMMENT_TITLE);
-        this.UtilComponent.SetLabel(this.userComment, friendData.comment);
-		this.UtilComponent.SetLabel(this.lastLogin, string.Format(MST_MESSAGE.FRIEND.LOGIN_BEFORE, Util.GetDiffDateTime(AppDateTime.GetDateTime(), friendData.lastLoginDate)));
-		this.UtilComponent.SetLabel(this.lblLastLoginTitle, MST_MESSAGE.FRIEND.LAST_LOGIN_TITLE);
-        var charaDataView = this.PrefabBehaviour.Load<CharaDataView>(
+        UtilComponent.SetLabel(this.userName, friendData.nickname);
+		UtilComponent.SetLabel(this.userRank, friendData.rank);
+		UtilComponent.SetLabel(this.lblUserCommentTitle, MST_MESSAGE.FRIEND.COMMENT_TITLE);
+        UtilComponent.SetLabel(this.userComment, friendData.comment);
+		UtilComponent.SetLabel(this.lastLogin, string.Format(MST_MESSAGE.FRIEND.LOGIN_BEFORE, Util.GetDiffDateTime(AppDateTime.GetDateTime(), friendData.lastLoginDate)));
+		UtilComponent.SetLabel(this.lblLastLoginTitle, MST_MESSAGE.FRIEND.LAST_LOGIN_TITLE);
+        var charaDataView = PrefabBehaviour.Load<CharaDataView>(
             PREFAB_PATH.PARTS.CHARA.CHARA_DATA_VIEW, this.charaImageObj.transform);
         charaDataView.InitFriend(friendData);
         charaDataView.SetBroochIcon(friendData.BroochList);
@@ -46,24 +46,24 @@ public class FriendListDataView : BaseDataView
         charaDataView.ViewWillApper();
         // Every action button is hidden first so a reused row never keeps buttons from an earlier
         // state.
-        this.UtilComponent.SetActive(this.cancelBtn.gameObject, false);
-        this.UtilComponent.SetActive(this.acceptBtn.gameObject, false);
-        this.UtilComponent.SetActive(this.removeBtn.gameObject, false);
-        this.UtilComponent.SetActive(this.requestCancelBtn.gameObject, false);
+        UtilComponent.SetActive(this.cancelBtn.gameObject, false);
+        UtilComponent.SetActive(this.acceptBtn.gameObject, false);
+        UtilComponent.SetActive(this.removeBtn.gameObject, false);
+        UtilComponent.SetActive(this.requestCancelBtn.gameObject, false);
         // Status 1 shows cancel and accept, 2 shows remove and 3 shows request cancel; any other
         // value leaves all four hidden.
         if (friendData.friendStatus == 1)
         {
-            this.UtilComponent.SetActive(this.cancelBtn.gameObject, true);
-            this.UtilComponent.SetActive(this.acceptBtn.gameObject, true);
+            UtilComponent.SetActive(this.cancelBtn.gameObject, true);
+            UtilComponent.SetActive(this.acceptBtn.gameObject, true);
         }
         else if (friendData.friendStatus == 2)
         {
-            this.UtilComponent.SetActive(this.removeBtn.gameObject, true);
+            UtilComponent.SetActive(this.removeBtn.gameObject, true);
         }
         else if (friendData.friendStatus == 3)
         {
-            this.UtilComponent.SetActive(this.requestCancelBtn.gameObject, true);
+            UtilComponent.SetActive(this.requestCancelBtn.gameObject, true);
         }
         // The pins image is optional in the prefab, so a null reference just skips the icon.
         if (null != pinsImage)

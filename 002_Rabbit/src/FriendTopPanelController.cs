@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using MESSAGE_DEFINE = MESSAGE_DEFINE_MST;
-using Beltelio;
-using mst;
-using APP_DEFINE;
-using SCENE_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Friends screen with three list tabs (friends, pending, sent requests) and a search by invite

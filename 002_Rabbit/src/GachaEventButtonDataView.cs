@@ -33,7 +33,7 @@ public class GachaEventButtonDataView : GachaBaseButtonDataView
     {
         if (isSingleGacha)
         {
-            this.UtilComponent.SetActive(this.eventOne, true);
+            UtilComponent.SetActive(this.eventOne, true);
             // Moves the collider right to fit the wider single-draw layout; the normal layout
             // keeps it centred.
             this.buttonCollider.center = new Vector3(150f, 0, 0);
@@ -55,11 +55,11 @@ public class GachaEventButtonDataView : GachaBaseButtonDataView
             this.normalButton.SetActive(true);
             this.buttonCollider.center = Vector3.zero;
         }
-        this.UtilComponent.SetActive(btnIcon, false);
-        this.UtilComponent.SetTexture(btnBack, matBackOrange);
-        this.UtilComponent.SetTexture(btnDent, matDentOrange);
-        this.UtilComponent.SetSprite(btnIcon, string.Empty);
-        this.UtilComponent.SetSprite(lblArrow, "gacha_arrow2_2");
+        UtilComponent.SetActive(btnIcon, false);
+        UtilComponent.SetTexture(btnBack, matBackOrange);
+        UtilComponent.SetTexture(btnDent, matDentOrange);
+        UtilComponent.SetSprite(btnIcon, string.Empty);
+        UtilComponent.SetSprite(lblArrow, "gacha_arrow2_2");
         EventSaleInfo(data);
         SetBand(data.bandType);
 
@@ -70,7 +70,7 @@ public class GachaEventButtonDataView : GachaBaseButtonDataView
             lblGacheExcute.fontSize = 24;
         }
 
-        this.UtilComponent.SetLabel(lblGacheExcute, MST_MESSAGE.GACHA.EVENT_GACHA_EXECUTE);
+        UtilComponent.SetLabel(lblGacheExcute, MST_MESSAGE.GACHA.EVENT_GACHA_EXECUTE);
     }
 
     /// <summary>

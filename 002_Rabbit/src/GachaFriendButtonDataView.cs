@@ -17,18 +17,18 @@ public class GachaFriendButtonDataView : GachaBaseButtonDataView
     protected override void CreateGachaButton(BaseGachaData data, APP_DEFINE.GACHA.GACHA_STATUS status)
     {
         if (gachaData.isOneFree) {
-            this.UtilComponent.SetLabel(lblFriendFree, MST_MESSAGE.GACHA.GACHA_FREE_FORMAT);
+            UtilComponent.SetLabel(lblFriendFree, MST_MESSAGE.GACHA.GACHA_FREE_FORMAT);
             freeFriend.SetActive(true);
         }else {
             normalFriend.SetActive(true);
-            this.UtilComponent.SetLabel(lblFriend1Text, string.Format(MST_MESSAGE.GACHA.FRIEND_ONE_TXT, data.coin));
-            this.UtilComponent.SetLabel(lblFriend10Text, string.Format(MST_MESSAGE.GACHA.FRIEND_TEN_TXT, data.multipleCoin, data.multipleCount));
+            UtilComponent.SetLabel(lblFriend1Text, string.Format(MST_MESSAGE.GACHA.FRIEND_ONE_TXT, data.coin));
+            UtilComponent.SetLabel(lblFriend10Text, string.Format(MST_MESSAGE.GACHA.FRIEND_TEN_TXT, data.multipleCoin, data.multipleCount));
         }
         // The friend layout always uses the shifted collider, whichever panel is shown.
         buttonCollider.center = new Vector3(150f, 0, 0);
 
-        this.UtilComponent.SetLabel(lblFriendFree, MST_MESSAGE.GACHA.GACHA_FREE_FORMAT);
-        this.UtilComponent.SetLabel(lblGacheExcute, MST_MESSAGE.GACHA.FRIEND_GACHA_EXECUHTE);
-        this.UtilComponent.SetLabel(lblFreeGachaExecute, MST_MESSAGE.GACHA.FRIEND_FREE_GACHA_EXECUHTE);
+        UtilComponent.SetLabel(lblFriendFree, MST_MESSAGE.GACHA.GACHA_FREE_FORMAT);
+        UtilComponent.SetLabel(lblGacheExcute, MST_MESSAGE.GACHA.FRIEND_GACHA_EXECUHTE);
+        UtilComponent.SetLabel(lblFreeGachaExecute, MST_MESSAGE.GACHA.FRIEND_FREE_GACHA_EXECUHTE);
     }
 }

@@ -1,13 +1,8 @@
 using UnityEngine;
 using DG.Tweening;
-using SONIC_DEFINE;
-using mst;
-using Beltelio;
 using Rect = UnityEngine.Rect;
 using Vector3 = UnityEngine.Vector3;
-using APP_DEFINE;
-using SCENE_DEFINE;
-using MESSAGE_DEFINE = MESSAGE_DEFINE_MST;
+using static APP_DEFINE;
 
 /// <summary>
 /// Page controller for gacha. It keeps a pair of result views that can be reused between draws.

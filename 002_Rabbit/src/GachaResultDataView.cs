@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using book.CameraAction.Master;
 
 /// <summary>
 /// ガチャ結果を表示するView.

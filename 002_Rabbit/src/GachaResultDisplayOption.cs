@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// ガチャ結果オプション

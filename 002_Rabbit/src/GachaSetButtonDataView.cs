@@ -14,8 +14,8 @@ public class GachaSetButtonDataView : GachaBaseButtonDataView
     protected override void CreateGachaButton(BaseGachaData data, APP_DEFINE.GACHA.GACHA_STATUS status)
     {
         base.CreateGachaButton(data, status);
-        this.UtilComponent.SetLabel(lblGacheExcute, MST_MESSAGE.GACHA.SET_GACHA_EXECUTE);
-        this.UtilComponent.SetTexture(btnBack, _setBackMaterial);
-        this.UtilComponent.SetTexture(btnDent, _setDentMaterial);
+        UtilComponent.SetLabel(lblGacheExcute, MST_MESSAGE.GACHA.SET_GACHA_EXECUTE);
+        UtilComponent.SetTexture(btnBack, _setBackMaterial);
+        UtilComponent.SetTexture(btnDent, _setDentMaterial);
     }
 }

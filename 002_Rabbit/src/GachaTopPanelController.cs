@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
+using Rabbit.Gacha.Top;
 
 /// <summary>
 /// Gacha top screen: loads open banners, event gachas and scout catalogs, builds one view per group

@@ -17,7 +17,8 @@ public class GalleryCharaListController : PanelController
 	{
 		NOT,			// 未取得
 		DISPLAY,		// 所持
-		SHADOW			// 影絵
+		SHADOW,			// 影絵
+		LOCK = NOT,		// 未取得（画像なし）
 	}
 
 	private GalleryCharaPanelDisplayOption charaListDispOpt

@@ -5,15 +5,15 @@ using UnityEngine;
 /// </summary>
 public class GalleryTopPanelDisplayOption : PanelDisplayOption {
 	//--- パネルID -------------------------------------
-	public override APP_DEFINE.PANEL_ID panelId {
+	public override APP_DEFINE.PANEL_ID PanelId {
 		get { return APP_DEFINE.PANEL_ID.GALLERY_TOP; }
 	}
 	//--- タイトル -------------------------------------
-	public override string panelTitle {
+	public override string Title {
 		get { return "ギャラリー"; }
 	}
 	//--- 戻る -----------------------------------------
-	public override bool isBack {
+	public override bool ActiveBackButton {
 		get { return false; }
 	}
 	public GalleryTopPanelDisplayOption(){

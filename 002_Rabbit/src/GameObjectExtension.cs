@@ -12,7 +12,7 @@ public static class GameObjectExtension
     /// </summary>
     /// <param name="self"></param>
     /// <param name="value"></param>
-    public static void SafeActive(this GameObject self, bool value)
+    public static void SafeActive(this GameObject self, bool value = true)
     {
         if (self != null)
         {
@@ -25,7 +25,7 @@ public static class GameObjectExtension
     /// </summary>
     /// <param name="self"></param>
     /// <param name="value"></param>
-    public static void SafeActive(this MonoBehaviour self, bool value)
+    public static void SafeActive(this MonoBehaviour self, bool value = true)
     {
         if (self != null)
         {

@@ -4,12 +4,12 @@ using UnityEngine;
 /// <summary>
 /// 目的のアルファに移行します
 /// </summary>
-public class GarnotiaAlphaTo : GarnotiaBehavior
+public class OtoAlphaTo : OtoBehavior
 {
 	public UIWidget myWidget;
 	public SpriteRenderer myRenderer;
 	public UIPanel myPanel;
-	public Action<GarnotiaAlphaTo> EndCalBack;
+	public Action<OtoAlphaTo> EndCalBack;
 
 	public float alphaSpeed = 1f;
 	public float AlphaTo;
@@ -93,7 +93,7 @@ public class GarnotiaAlphaTo : GarnotiaBehavior
 		}
 	}
 
-	public void SetAlphaTo(float alpha, Action<GarnotiaAlphaTo> action = null)
+	public void SetAlphaTo(float alpha, Action<OtoAlphaTo> action = null)
 	{
 		this.AlphaTo = alpha;
 		EndCalBack = action;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 
 [ExecuteInEditMode]
-public class GarnotiaAnimatedAlpha : MonoBehaviour
+public class OtoAnimatedAlpha : MonoBehaviour
 {
 	protected UIWidget _widget;
 	protected Material _material;

@@ -5,9 +5,9 @@ using System;
 /// 複数取得してアルファ値をセットするやつ
 /// </summary>
 [ExecuteInEditMode]
-public class GarnotiaAnimatedAlphaPlural : TransitionParamatorBase
+public class OtoAnimatedAlphaPlural : TransitionParamatorBase
 {
-	public GarnotiaAnimatedAlpha[] alphas;
+	public OtoAnimatedAlpha[] alphas;
 	public SpriteRenderer[] sprites;
 	public UIWidget[] widgets;
 	public float alpha = 0;
@@ -20,7 +20,7 @@ public class GarnotiaAnimatedAlphaPlural : TransitionParamatorBase
 	{
 		// MinValue never equals alpha, so the first Update always pushes the value.
 		preAlpha = float.MinValue;
-		if (alphas == null)	alphas = new GarnotiaAnimatedAlpha[0];
+		if (alphas == null)	alphas = new OtoAnimatedAlpha[0];
 		if (sprites == null) sprites = new SpriteRenderer[0];
 		if (widgets == null) widgets = new UIWidget[0];
 	}

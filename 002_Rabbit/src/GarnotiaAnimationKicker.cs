@@ -1,11 +1,14 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using GarnotiaAnimationEntry = OtoAnimationEntry;
+using GarnotiaTimeSpan = OtoTimeSpan;
+using GarnotiaUIUtil = OtoUIUtil;
 
 /// <summary>
 /// Turns animation clips on and off as the current time enters or leaves each entry's time span.
 /// </summary>
-public class GarnotiaAnimationKicker : GarnotiaBeatSyncBehaviour {
+public class OtoAnimationKicker : OtoBeatSyncBehaviour {
   public GarnotiaAnimationEntry[] Entries;
   protected int _prevTime;
 

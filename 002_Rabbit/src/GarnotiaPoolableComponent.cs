@@ -1,11 +1,11 @@
 using UnityEngine;
 
-public abstract class GarnotiaPoolableComponent<T> : MonoBehaviour where T : Component
+public abstract class OtoPoolableComponent<T> : MonoBehaviour where T : Component
 {
-    protected internal GarnotiaComponentPool<T> Pool;
+    protected internal OtoComponentPool<T> Pool;
     protected internal bool IsInUse;
 
-    protected GarnotiaPoolableComponent()
+    protected OtoPoolableComponent()
     {}
 
     public virtual void Awake()

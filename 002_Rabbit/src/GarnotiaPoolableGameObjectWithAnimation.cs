@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GarnotiaPoolableGameObjectWithAnimation : GarnotiaPoolableGameObject
+public class GarnotiaPoolableGameObjectWithAnimation : OtoPoolableGameObject
 {
     protected Animation _animation;
 

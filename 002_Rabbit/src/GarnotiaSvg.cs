@@ -5,10 +5,10 @@ using System.Xml;
 
 // GarnotiaVectorPath is offering functionalities to
 // render SVG paths using Unity3D asset system.
-public class GarnotiaSvg {
+public class OtoSvg {
   public List<GarnotiaSvgPath> Paths;
 
-  public GarnotiaSvg() {
+  public OtoSvg() {
     Paths = new List<GarnotiaSvgPath>();
   }
 
@@ -54,7 +54,7 @@ public class GarnotiaSvg {
   /// Rebuilds Paths from every &lt;path&gt; element at any depth in the document.
   /// </summary>
   public void Read(XmlElement svg) {
-    GarnotiaVectorPathData.Validators.Register();
+    OtoVectorPathData.Validators.Register();
 
     Paths.Clear();
     var paths = svg.GetElementsByTagName("path");

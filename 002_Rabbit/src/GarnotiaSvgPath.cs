@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
 using System.Text.RegularExpressions;
+using GarnotiaVectorPathData = OtoVectorPathData;
 
 // GarnotiaVectorPath is offering functionalities to
 // render SVG paths using Unity3D asset system.

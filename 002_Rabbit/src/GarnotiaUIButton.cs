@@ -2,7 +2,7 @@ using UnityEngine;
 
 [RequireComponent(typeof(UIButton))]
 [RequireComponent(typeof(Collider))]
-public class GarnotiaUIButton : MonoBehaviour {
+public class OtoUIButton : MonoBehaviour {
     protected Collider _collider = null;
 
     public void Awake() {

@@ -1,5 +1,4 @@
-using APP_DEFINE;
-using CACHE_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Costume panel option; the item id defaults to 0 and the event id to -1 unless a constructor sets

@@ -19,16 +19,16 @@ public class HallFriendAvatatDataView : BaseDataView
     {
         this.friendData = data;
         // A fresh character view is loaded under charaImageObj on each call.
-        var charaDataView = this.PrefabBehaviour.Load<CharaDataView>(
+        var charaDataView = PrefabBehaviour.Load<CharaDataView>(
             PREFAB_PATH.PARTS.CHARA.CHARA_DATA_VIEW, charaImageObj.transform);
         charaDataView.InitFriend(friendData);
-        this.UtilComponent.SetActive(charaDataView.transform.gameObject, true);
-        this.UtilComponent.SetActive(userHere.gameObject, false);
-        this.UtilComponent.SetActive(userMessage.gameObject, false);
-        this.UtilComponent.SetActive(userReply.gameObject, false);
+        UtilComponent.SetActive(charaDataView.transform.gameObject, true);
+        UtilComponent.SetActive(userHere.gameObject, false);
+        UtilComponent.SetActive(userMessage.gameObject, false);
+        UtilComponent.SetActive(userReply.gameObject, false);
 
-        this.UtilComponent.SetLabel(userRank, friendData.rank);
-        this.UtilComponent.SetLabel(userName, friendData.nickname);
+        UtilComponent.SetLabel(userRank, friendData.rank);
+        UtilComponent.SetLabel(userName, friendData.nickname);
         // Name, rank and reply start hidden until SetActive_user or SetActive_Reply turns them on.
         SetActive_user(false);
         SetActive_Reply(false);
@@ -37,25 +37,25 @@ public class HallFriendAvatatDataView : BaseDataView
     // ユーザ名表示
     public void SetActive_user(bool _IsActive)
     {
-        this.UtilComponent.SetActive(userRankName, _IsActive);
+        UtilComponent.SetActive(userRankName, _IsActive);
     }
 
     // リプライ表示
     public void SetActive_Reply(bool _IsActive)
     {
-        this.UtilComponent.SetActive(this.userReply, _IsActive);
+        UtilComponent.SetActive(this.userReply, _IsActive);
     }
 
     // 会社中にいます表示
     public void SetActive_Here(bool _IsActive)
     {
-        this.UtilComponent.SetActive(this.userHere, _IsActive);
+        UtilComponent.SetActive(this.userHere, _IsActive);
     }
 
     // メッセージ表示
     public void SetActive_Message(bool _IsActive)
     {
-        this.UtilComponent.SetActive(this.userMessage, _IsActive);
+        UtilComponent.SetActive(this.userMessage, _IsActive);
     }
 
     public void OnAvatarButton() {

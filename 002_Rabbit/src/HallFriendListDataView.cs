@@ -13,17 +13,17 @@ public class HallFriendListDataView : BaseDataView
     public void SetFriendData(FriendParamData data)
     {
         this.friendData = data;
-        this.UtilComponent.SetLabel(userName, friendData.nickname);
-        this.UtilComponent.SetLabel(userRank, friendData.rank);
+        UtilComponent.SetLabel(userName, friendData.nickname);
+        UtilComponent.SetLabel(userRank, friendData.rank);
         // An empty comment is replaced with a default greeting; a null comment would throw here.
         if (friendData.comment.Length > 0)
         {
-            this.UtilComponent.SetLabel(userComment, friendData.comment);
+            UtilComponent.SetLabel(userComment, friendData.comment);
         } else {
-            this.UtilComponent.SetLabel(userComment, "よろしくお願いします！");
+            UtilComponent.SetLabel(userComment, "よろしくお願いします！");
         }
 
-        var charaDataView = this.PrefabBehaviour.Load<CharaDataView>(
+        var charaDataView = PrefabBehaviour.Load<CharaDataView>(
             PREFAB_PATH.PARTS.CHARA.CHARA_DATA_VIEW, charaImageObj.transform);
         charaDataView.InitFriend(friendData);
         charaDataView.CheckURParticle();

@@ -1,5 +1,4 @@
-using APP_DEFINE;
-using CACHE_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Ornament panel option; its Title feeds the ornament header model.

@@ -1,5 +1,4 @@
-using APP_DEFINE;
-using CACHE_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Page option for the hall; the first panel depends on which constructor was used.

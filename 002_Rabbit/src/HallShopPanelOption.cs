@@ -1,4 +1,4 @@
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Shop panel option; the hall shop controller reads its PanelId for the sub-tutorial check.

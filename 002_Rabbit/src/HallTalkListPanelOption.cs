@@ -1,5 +1,4 @@
-using APP_DEFINE;
-using CACHE_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Talk list option; it carries no data, only panel identity and hall music.

@@ -1,5 +1,4 @@
-using APP_DEFINE;
-using CACHE_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Talk panel option holding both a talk id and a unique id; the two are stored separately and

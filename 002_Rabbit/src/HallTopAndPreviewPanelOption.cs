@@ -1,4 +1,4 @@
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Hall top panel: hall music, with no header, footer or back handling.

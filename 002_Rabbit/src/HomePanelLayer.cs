@@ -1,4 +1,5 @@
 using UnityEngine;
+using Rabbit.SubLoginBonus;
 
 public class HomePanelLayer : PanelController {
 

@@ -1,6 +1,4 @@
-using HoloTools.DOTweenEx;
 using DG.Tweening;
-using DataType;
 using System;
 using System.Collections;
 using System.Collections.Generic;

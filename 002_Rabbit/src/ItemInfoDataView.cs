@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cache = CacheManager;
 
 /// <summary>
 /// Shared reward view: resolves a drop type and id into a name, icon or character card and a

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GarvarenIgnore;
 
 /// <summary>
 /// Plays the short preview of the selected song, fading the old track out before starting the new

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MultiLanguage;
 /// <summary>
 /// Monthly login-reward calendar: downloads the month's icons and greeting voice, lays out up to
 /// maxDisplayCount cells, then plays the stamp and pop-up sequence for today's reward.
@@ -132,7 +131,7 @@ public class LoginBonusModalController : ModalController
 			accessKeeper.AddAcb (acbList [i], AppCriAtom.BIND_TYPE.TEMP, true);
 		}
 
-		AppMgrs.access.AccessKeeperSet (accessKeeper, AP.APP_DEFINE.ACCESS.LOADER_TYPE.Download);
+		AppMgrs.access.AccessKeeperSet (accessKeeper, APP_DEFINE.ACCESS.LOADER_TYPE.Download);
 	}
 
 	private void ResourceDownloadSuccessed(AccessKeeper accesskeeper){
@@ -266,10 +265,10 @@ public class LoginBonusModalController : ModalController
 			string itemName = APP_DEFINE.ITEM.GetItemName (loginData.dropType, loginData.itemId);
 			// Only currency-like rewards get a quantity suffix; other drops show their name alone.
 			switch (loginData.dropType) {
-			case AP.APP_DEFINE.DROP_TYPE.PAID_COIN:
-			case AP.APP_DEFINE.DROP_TYPE.FREE_PAID_COIN:
-			case AP.APP_DEFINE.DROP_TYPE.GAME_COIN:
-			case AP.APP_DEFINE.DROP_TYPE.GACHA_PT:
+			case APP_DEFINE.DROP_TYPE.PAID_COIN:
+			case APP_DEFINE.DROP_TYPE.FREE_PAID_COIN:
+			case APP_DEFINE.DROP_TYPE.GAME_COIN:
+			case APP_DEFINE.DROP_TYPE.GACHA_PT:
 				itemName += string.Format(APP_DEFINE.ITEM.DROP_UNIT_FORMAT[loginData.dropType] , loginData.itemQuantity);
 				break;
 			default:
@@ -280,10 +279,10 @@ public class LoginBonusModalController : ModalController
 			if (nextLoginData != null) {
 				nextItemName = APP_DEFINE.ITEM.GetItemName (nextLoginData.dropType, nextLoginData.itemId);
 				switch (nextLoginData.dropType) {
-				case AP.APP_DEFINE.DROP_TYPE.PAID_COIN:
-				case AP.APP_DEFINE.DROP_TYPE.FREE_PAID_COIN:
-				case AP.APP_DEFINE.DROP_TYPE.GAME_COIN:
-				case AP.APP_DEFINE.DROP_TYPE.GACHA_PT:
+				case APP_DEFINE.DROP_TYPE.PAID_COIN:
+				case APP_DEFINE.DROP_TYPE.FREE_PAID_COIN:
+				case APP_DEFINE.DROP_TYPE.GAME_COIN:
+				case APP_DEFINE.DROP_TYPE.GACHA_PT:
 					nextItemName += string.Format(APP_DEFINE.ITEM.DROP_UNIT_FORMAT[nextLoginData.dropType] , nextLoginData.itemQuantity);
 					break;
 				default:

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Purchasing;
-using UnityEngine.Assertions;
 
 // ログインボーナスを一括管理
 public class LoginBonusModel {

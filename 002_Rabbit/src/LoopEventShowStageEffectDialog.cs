@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Extensions;
 
 /// <summary>
 /// Loopイベント(一章)演出表示モーダル

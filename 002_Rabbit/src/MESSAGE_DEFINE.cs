@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// UI text. The private helpers read the "message" field of the cached mMessage master; every other
 /// member is a fixed string.
 /// </summary>
-public static class MESSAGE_DEFINE 
+public static partial class MESSAGE_DEFINE 
 {
 	private static AppData mst{
 		get
@@ -226,6 +226,10 @@ public static class MESSAGE_DEFINE
 		public static readonly string GUERRILLA_NEED_SCORE = "必要スコア：{0:d4}";
 
 		public static readonly string GUERRILLA_COUNT = "{0}回目";
+
+		// アピールイベント
+		public static readonly string APPEAL_POINT = "アピールポイント";
+		public static readonly string APPEAL_POINT_COUNT = "{0:#,0}pt";
 	}
 
 
@@ -255,6 +259,11 @@ public static class MESSAGE_DEFINE
 		public static readonly string CLOSE = "閉じる";
 		public static readonly string YES = "はい";
 		public static readonly string NO = "いいえ";
+		public static string OK { get { return MST_MESSAGE.BUTTON.OK; } }
+		public static string BACK { get { return MST_MESSAGE.BUTTON.BACK; } }
+		public static string INCREMENT { get { return MST_MESSAGE.BUTTON.INCREMENT; } }
+		public static string MODEL_CODE_OK { get { return MST_MESSAGE.MODEL_CHANGE.MODEL_CODE_OK; } }
+		public static string MODEL_CODE_CANCEL { get { return MST_MESSAGE.MODEL_CHANGE.MODEL_CODE_CANCEL; } }
 	}
 
 	public class HELP

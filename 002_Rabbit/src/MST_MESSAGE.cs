@@ -32,6 +32,8 @@ public static partial class MST_MESSAGE
 	/// </summary>
 	public static string DAILY_MISSION_NONE_TEXT { get { return GetStr("DAILY_MISSION_NONE_TEXT"); } }
 	public static string BINGO_STORY_CLEARED_TEXT { get { return GetStr("BINGO_STORY_CLEARED_TEXT"); } }
+	// メドレー 次のステージへ進まず留まる
+	public static string EVENT_MEDLEY_STAY { get { return GetStr("EVENT_MEDLEY_STAY"); } }
 	
 	// ゲリラライブ発見可能なフレンドが存在しない
 	public static string EVENT_GUERRILLA_NOT_FRIEND { get { return GetStr("EVENT_GUERRILLA_NOT_FRIEND"); } }

@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UniRx;
 using System;
-using Template.AssetBundle;
-using Override.UnityEngine;
-using Template;
 using Syrobex;
 using System.Text.RegularExpressions;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logic;
 
 /// <summary>
 /// One gift row in a mail, with an optional button that jumps to the item catalog.

@@ -1,5 +1,5 @@
 using System;
-using APP_DEFINE.MST_UNLOCK;
+using static APP_DEFINE.MST_UNLOCK;
 
 /// <summary>
 /// Main-story variant whose message shows the stage group name or the chapter and story numbers in

@@ -11,9 +11,9 @@ public class MedleyEventDisplayOption : EventDisplayOption
 
     public MedleyEventDisplayOption(AppData appData) : base(appData) { }
 
-    public override APP_DEFINE.PAGE_ID pageId { get { return APP_DEFINE.PAGE_ID.MEDLEY_EVENT; } }
+    public override APP_DEFINE.PAGE_ID PageId { get { return APP_DEFINE.PAGE_ID.MEDLEY_EVENT; } }
 
-    public override PanelDisplayOption firstPnlDispOpt
+    public override PanelDisplayOption FirstPanelDisplayOption
     {
         get
         {
@@ -27,7 +27,7 @@ public class MedleyEventDisplayOption : EventDisplayOption
 /// </summary>
 public class EventMedleyTopPanelDisplayOption : EventTopPanelDisplayOption
 {
-    public EventMedleyTopPanelDisplayOption() { }
+    public EventMedleyTopPanelDisplayOption() : base(0) { }
 
     public EventMedleyTopPanelDisplayOption(int eventId) : base(eventId) { }
 
@@ -77,15 +77,15 @@ public class EventMedleyMusicSelectPanelDisplayOption : EventPanelDisplayOptionB
         SetPanelId(eventId);
     }
 
-    public override APP_DEFINE.PANEL_ID panelId { get { return _panelId; } }
+    public override APP_DEFINE.PANEL_ID PanelId { get { return _panelId; } }
 
     public MedleyTopEventApiData eventApiData { get; private set; }
 
-    public override string panelTitle { get { return "セットリスト選曲"; } }
+    public override string Title { get { return "セットリスト選曲"; } }
 
-    public override bool isAnyBack { get { return true; } }
+    public override bool HasBackAction { get { return true; } }
 
-    public override APP_DEFINE.BGM_ID bgmId { get { return APP_DEFINE.BGM_ID.CONTINUE; } }
+    public override APP_DEFINE.BGM_ID BgmId { get { return APP_DEFINE.BGM_ID.CONTINUE; } }
 
     private void SetPanelId(int eventId)
     {
@@ -120,13 +120,13 @@ public class MedleyFriendSelectPanelDisplayOption : LiveFriendSelectPanelDisplay
     }
 
 
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.EVENT_MEDLEY_FRIEND_SELECT; } }
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.EVENT_MEDLEY_FRIEND_SELECT; } }
 
-    public override bool isHeader { get { return isFrame; } }
+    public override bool HasHeader { get { return isFrame; } }
 
-    public override bool isFooter { get { return isFrame; } }
+    public override bool HasFooter { get { return isFrame; } }
 
-    public override bool isAnyBack { get { return true; } }
+    public override bool HasBackAction { get { return true; } }
 }
 
 /// <summary>
@@ -152,9 +152,9 @@ public class MedleyDeckSelectPanelDisplayOption : LiveDeckSelectPanelDisplayOpti
         }
     }
 
-    public override APP_DEFINE.PANEL_ID panelId { get { return APP_DEFINE.PANEL_ID.EVENT_MEDLEY_DECK_SELECT; } }
+    public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.EVENT_MEDLEY_DECK_SELECT; } }
 
-    public override bool isHeader { get { return isFrame; } }
+    public override bool HasHeader { get { return isFrame; } }
 
-    public override bool isFooter { get { return isFrame; } }
+    public override bool HasFooter { get { return isFrame; } }
 }

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using OtoshigamiDataDefine;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// MEDLEYイベント 難易度選択データビュー

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
-using OtoshigamiDataDefine;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 public class MedleyEventListView : StageDataView
 {

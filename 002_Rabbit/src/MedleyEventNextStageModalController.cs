@@ -1,5 +1,4 @@
 using UnityEngine;
-using AP;
 
 /// <summary>
 /// Between medley songs: either carries the running score on into the next stage or lets the player

@@ -1,4 +1,3 @@
-using AP;
 /// <summary>
 /// Carries the finished stage's result and the next medley stage from the result screen into the
 /// next-stage modal.

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using OtoshigamiDataDefine;
-using APP_DEFINE;
-using OtoLiveSetting;
+using static APP_DEFINE;
 
 public class MedleyEventResultDataView : EventResultDataView
 {

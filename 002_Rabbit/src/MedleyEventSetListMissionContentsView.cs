@@ -1,8 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using APP_DEFINE;
-using OtoshigamiDataDefine;
+using static APP_DEFINE;
 
 public class MedleyEventSetListMissionContentsView : BaseDataView
 {

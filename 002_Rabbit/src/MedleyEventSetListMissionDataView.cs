@@ -1,6 +1,5 @@
 using UnityEngine;
-using APP_DEFINE;
-using OtoshigamiDataDefine;
+using static APP_DEFINE;
 
 /// <summary>
 /// MEDLEYイベント難易度ごと演目ミッションデータビュー

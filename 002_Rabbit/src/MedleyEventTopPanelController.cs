@@ -139,10 +139,10 @@ public class MedleyEventTopPanelController : EventTopPanelControllerBase
         // Passes the already fetched API data on, so music select does not fetch it again.
         var option = new EventMedleyMusicSelectPanelDisplayOption(targetEventId, eventApiData);
 
-        AppMgrs.page.pageTransition.Open(() =>
+        AppMgrs.page.Transitioner.Open(() =>
         {
             AppMgrs.scene.Next(option, false);
-            AppMgrs.page.pageTransition.Close();
+            AppMgrs.page.Transitioner.Close();
         });
     }
 
@@ -178,7 +178,7 @@ public class MedleyEventTopPanelController : EventTopPanelControllerBase
     {
         // This assumes the current page is a MedleyEventPageController; any other page makes page
         // null and the next line throws.
-        var page = AppMgrs.page.currentPageCtrl as MedleyEventPageController;
+        var page = AppMgrs.page.CurrentPage as MedleyEventPageController;
 
         // At or above the event's max stamina, only a message is shown and no cure modal opens.
         if (page.eventStamina.stamina >= Cache.mst.mstEventData[targetEventId].maxStamina)//Max値チェック

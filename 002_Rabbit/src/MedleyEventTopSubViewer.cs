@@ -86,7 +86,7 @@ public class MedleyEventTopSubViewer : ContentsBehaviour
 
     public void InitEventStamina()
     {
-        medleyPageController = AppMgrs.page.currentPageCtrl as MedleyEventPageController;
+        medleyPageController = AppMgrs.page.CurrentPage as MedleyEventPageController;
 
         int life = eventApiData.stamina;
         var date = eventApiData.changeStaminaDate;

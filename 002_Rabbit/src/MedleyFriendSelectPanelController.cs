@@ -40,7 +40,7 @@ public class MedleyFriendSelectPanelController : LiveFriendSelectPanelController
 			if(skillList == null || skillList.Count == 0) {
 				isNotExistEventCheck = true;
 			}
-			friendDataView.Init(supporterData, MusicInterface.Instance.mstStageData, this.displayOption.isHeader, this.displayOption.isFooter, isNotExistEventCheck);
+			friendDataView.Init(supporterData, MusicInterface.Instance.mstStageData, this.displayOption.HasHeader, this.displayOption.HasFooter, isNotExistEventCheck);
 			friendDataView.InitBtn(friendDataView.btnComp, TapFriendObj);
 			
 			this.transitionerItems.rightObjects.Add(friendDataView.gameObject);
@@ -63,7 +63,7 @@ public class MedleyFriendSelectPanelController : LiveFriendSelectPanelController
 	/// フレンドタップ時の更新
 	/// </summary>
 	protected override void MoveNext() {
-		var medleyDeckSelectDispOpt = new MedleyDeckSelectPanelDisplayOption(displayOption.bgmId, displayOption.isFrame);
+		var medleyDeckSelectDispOpt = new MedleyDeckSelectPanelDisplayOption(displayOption.BgmId, displayOption.isFrame);
 		AppMgrs.scene.Next(medleyDeckSelectDispOpt);
 	}
 
@@ -72,18 +72,18 @@ public class MedleyFriendSelectPanelController : LiveFriendSelectPanelController
 	/// </summary>
 	public override void OnBack() {
 		// With no earlier panel to return to, back does nothing.
-		if(AppMgrs.page.beforePanelCtrl == null) {
+		if(AppMgrs.page.PreviousPanel == null) {
 			return;
 		}
 
-		BaseLivePageController liveController = AppMgrs.page.currentPageInfo.pageCtrl as BaseLivePageController;
+		BaseLivePageController liveController = AppMgrs.page.CurrentPage as BaseLivePageController;
 		if (liveController)
 		{
 			liveController.StageApear(false);
 		}
 		// This cast is dereferenced without a null check, so back here assumes the current page is
 		// a MedleyEventPageController.
-		var ctrl = AppMgrs.page.currentPageInfo.pageCtrl as MedleyEventPageController;
+		var ctrl = AppMgrs.page.CurrentPage as MedleyEventPageController;
         ctrl.FadeOutBGM(0.5f);
 
 		AppMgrs.scene.BackPanel(APP_DEFINE.PANEL_ID.EVENT_MEDLEY_MUSIC_SELECT);

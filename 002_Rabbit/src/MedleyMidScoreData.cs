@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using RabbitRheo.Tables;
-using Rabbit.Enum.Event;
 using Rabbit.Data;
 
 /// <summary>

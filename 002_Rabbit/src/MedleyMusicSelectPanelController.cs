@@ -21,7 +21,7 @@ public class MedleyMusicSelectPanelController : EventPanelControllerBase {
 
   // EventPageControllerに引っ付いているスクリプトを保持するプロパティ
   private MedleyEventPageController eventPageController {
-    get { return AppMgrs.page.currentPageInfo.pageCtrl as MedleyEventPageController; }
+    get { return AppMgrs.page.CurrentPage as MedleyEventPageController; }
   }
 
   private EventMedleyMusicSelectPanelDisplayOption medleyDispOpt {
@@ -40,7 +40,7 @@ public class MedleyMusicSelectPanelController : EventPanelControllerBase {
 	// The event BGM is restarted only when a different track is playing, so returning to this
 	// panel does not cut the music.
 	var bgmName = string.Format(APP_DEFINE.EVENT.BGM_NAME, Cache.mst.mstEventData[getEventId].bgmId);
-	if(AppMgrs.audio.sourceBgm.currentName != bgmName) {
+	if(AppMgrs.audio.sourceBgm.CurrentCueName != bgmName) {
 		AppMgrs.audio.PlayBgm(bgmName);
 	}
 

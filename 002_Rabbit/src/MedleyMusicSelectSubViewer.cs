@@ -204,7 +204,7 @@ public class MedleyMusicSelectSubViewer : ContentsBehaviour {
       {
         var eventStageData = Cache.mst.eventStage[setListDataView.groupData.medleyGroupId][mstList.medleyListId];
 
-        var pageCtrl = AppMgrs.page.currentPageInfo.pageCtrl as EventPageController;
+        var pageCtrl = AppMgrs.page.CurrentPage as EventPageController;
         if (pageCtrl != null) {
           pageCtrl.InitMedleyStageData(eventStageData, Cache.mst.eventStageGroup[setListDataView.groupData.medleyGroupId]);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Rabbit.Enum.Event;
 using Rabbit.Data;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using System;
-using UIWidgets;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class MissionEventConsumeCheckDialogController : BaseDialogController
 {

@@ -13,7 +13,7 @@ public class MissionEventMapPanelColtroller : EventTopPanelControllerBase {
 	AppData resultData;
 	public MissionEventMapSubViewer missionMapSubViewer;
 	EventPageController eventPageController {
-		get { return AppMgrs.page.currentPageInfo.pageCtrl as EventPageController;}
+		get { return AppMgrs.page.CurrentPage as EventPageController;}
 	}
 	public GameObject backGroundViewer;
 

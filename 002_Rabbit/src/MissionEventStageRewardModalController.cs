@@ -1,7 +1,4 @@
 using System;
-using const_sys = ConstantValue.SYSTEM;
-using const_msg = ConstantValue.MESSAGE;
-using const_path = ConstantValue.PATH;
 using const_event = APP_DEFINE.EVENT;
 
 /// <summary>

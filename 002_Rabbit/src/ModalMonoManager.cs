@@ -36,7 +36,7 @@ public class ModalMonoManager : ContentsBehaviour
 			tmp = UnityEngine.Object.Instantiate(modal);
 			if (tmp != null)
 			{
-				tmp.Initialize(modalDisplayOption, tr);
+				tmp.Initialize(modalDisplayOption, tr, null);
 			}
 		}
 		else

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MultiLanguage;
 
 /// <summary>
 /// Checks the current account password and, on success, shows the transfer ID with that password.

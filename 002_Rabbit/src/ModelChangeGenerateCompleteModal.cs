@@ -1,5 +1,4 @@
 using UnityEngine;
-using MultiLanguage;
 
 /// <summary>
 /// Shows the account id and password handed over in the display option.

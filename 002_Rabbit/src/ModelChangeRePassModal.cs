@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using App;
 
 /// <summary>
 /// Dialog for changing the account password: the current password plus every entry in uiInput must

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Utage;
 
 /// <summary>
 /// 上下移動などをする時のリストのオプションデータ

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 
-using SM;
 
 /// <summary>
 /// Holds one tour mission row. The reward and mission_content columns are parsed from JSON once, at

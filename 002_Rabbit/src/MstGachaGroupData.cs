@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using SM;
-using XmlSaveDataCreator;
 
 /// <summary>
 /// ガチャグループテーブル

@@ -31,6 +31,7 @@ public class MstSkillData {
 		EFFECT_BLUE_GREEN_STATUS_UP,//青緑ステータスアップ
 		EFFECT_RED_BLUE_STATUS_UP,//赤青ステータスアップ
 
+		EFFECT_SCORE_UP = 30,			//スコアアップ（ピンズ）
 		EFFECT_SCORE_UP_SOLID = 31,		//スコア上昇値
 		EFFECT_SCORE_UP_RATIO,			//スコアUP率
 

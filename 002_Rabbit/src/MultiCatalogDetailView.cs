@@ -1,6 +1,4 @@
 using UnityEngine;
-using RabbitScrollerCSForUnity;
-using DeviceKit;
 using System.Collections.Generic;
 using System;
 using Rabbit.Hall;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using APP_DEFINE;
+using static APP_DEFINE;
 using UnityEngine;
 
 public class MusicBreakData : BreakDataBase
@@ -111,7 +111,8 @@ public class MusicBreakData : BreakDataBase
 		RESULT_API_START,
 		RESULT_API_END,
 		READ_RESULT_PAGE_2,
-		READ_SCENARIO_LIVE_PAGE
+		READ_SCENARIO_LIVE_PAGE,
+		MEDLEY_STAY				// メドレーの次ステージ前で中断
 	}
 
 	public TreeData GetTreeData

@@ -1453,7 +1453,7 @@ public class MusicInterface{
 
 		var ret = OtoGameLauncher.Instance.LaunchOtoGame(playConf);
 		// A failed launch is only logged, and no screen change happens here.
-		if (ret != OtoGameLauncher.ERROR.SUCCESS)
+		if (ret != OtoGameLauncher.ERROR.NONE)
 		{
 			AppDebug.LogError("err:" + ret.ToString());
 		}

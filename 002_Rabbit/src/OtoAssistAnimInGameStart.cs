@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CP;
 
 /// <summary>
 /// Stage-start animation that shows copies of the assist item icons, drives their alpha from an

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CP;
 
 /// <summary>
 /// Fills in the image and caption of an assist icon from its item id.

@@ -23,6 +23,14 @@ public class OtoAttribute
 	public ATTRIB attribute;
 
 	/// <summary>
+	/// 属性なし（呼ぶたびに新しいインスタンス）.
+	/// </summary>
+	public static OtoAttribute NONE
+	{
+		get { return new OtoAttribute(); }
+	}
+
+	/// <summary>
 	/// 初期化.
 	/// </summary>
 	public OtoAttribute()

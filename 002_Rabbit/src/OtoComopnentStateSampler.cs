@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public abstract class OtoComopnentStateSampler : MonoBehaviour {
 	protected abstract void _sampleNeutralState();

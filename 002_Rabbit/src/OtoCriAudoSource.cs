@@ -69,7 +69,7 @@ public class OtoCriAudoSource : OtoAudioSource
 
     public override void Play()
     {
-        Debug.Log("Play!!" + criClipPos);
+        UnityEngine.Debug.Log("Play!!" + criClipPos);
         // Playback starts from the stored clip position, so Resume after Pause continues where it
         // stopped.
         _atomSource.startTime = (int)criClipPos;
@@ -127,7 +127,7 @@ public class OtoCriAudoSource : OtoAudioSource
             case PLAY_STATUS.PLAY:
                 if (isWaitingStartTime)
                 {
-                    nowPlaying += (long)(Time.deltaTime * msec);
+                    nowPlaying += (long)(UnityEngine.Time.deltaTime * msec);
                     // Play fires on the frame the virtual time crosses the start, so it is called
                     // once.
                     if (!isWaitingStartTime)
@@ -139,7 +139,7 @@ public class OtoCriAudoSource : OtoAudioSource
                 else
                 {
                     nowPlaying = _atomSource.time;
-                    nowPlayingB += (long)(Time.deltaTime * msec);
+                    nowPlayingB += (long)(UnityEngine.Time.deltaTime * msec);
                 }
                 break;
             case PLAY_STATUS.PAUSE:

@@ -39,6 +39,7 @@ public sealed class OtoGameLauncher
         NONE = 0,
         INVALID_MUSICAL_SCORE = 1,
         INVALID_TIMELINE_SHAPE = 2,
+        SUCCEEDED = NONE,
     }
 
 	/// <summary>

@@ -1,5 +1,4 @@
-using AppData;
-using DSResource;
+using static AppData;
 using UnityEngine;
 
 /// <summary>

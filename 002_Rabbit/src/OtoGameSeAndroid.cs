@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using AppData;
-using DSResource;
+using static AppData;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DSResource;
 using UnityEngine;
 using UnityEngine.Audio;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
-using AppData;
-using DSResource;
+using static AppData;
 using UnityEngine;
 
 /// <summary>

@@ -13,7 +13,9 @@ public class OtoJudge
         MISS = 1,
 		BAD = 2,
 		GOOD = 3,
-		GREAT = 4
+		GREAT = 4,
+		BEFORE = -3, // まだ判定していない
+		DAMAGED = -4, // フリックの被弾
 	}
 
 	public class QualityCompare : IEqualityComparer<QUALITY>

@@ -88,6 +88,13 @@ public class OtoLeveledParticleDeleater : OtoBehavior{
 	}
 
 	/// <summary>
+	/// Keeps the animatorIndex already set and ends from Update.
+	/// </summary>
+	public void Init(OtoComponentPool<OtoLeveledParticleDeleater> pool, Action<OtoComponentPool<OtoLeveledParticleDeleater> , OtoLeveledParticleDeleater> callback){
+		Init(pool, callback, animatorIndex, true);
+	}
+
+	/// <summary>
 	/// Same as the other Init but for the generic pool. EndParticle prefers the leveled callback if
 	/// both have been set.
 	/// </summary>

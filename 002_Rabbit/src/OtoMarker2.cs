@@ -18,6 +18,7 @@ public abstract class OtoMarker2 : OtoBehavior {
 		MISSED_DISAPPEARING,	// 最後まで叩けず消失中
 		IGNORED_DISAPPEARING,	// 放置して消失中
 		DONE,
+		WAITING = INITIAL,	// 叩かれるのを待っている（INITIAL の別名）
 	}
 
 	public STATE State;

@@ -465,7 +465,7 @@ public class OtoMidi4Converter
 	{
 		return new OtoEventData.SetTempoEvent() {
 				type = OtoEventData.EVENT_TYPE.SET_TEMPO,
-				spans = new OtoEventData.Spans() { from = 0, to = 0 },
+				spans = new OtoEventData.TimeSpan() { from = 0, to = 0 },
 				timeSignatureNumerator = 4,
 				timeSignatureDenominator = 4,
 				ticksPerQuarterNote = 480,

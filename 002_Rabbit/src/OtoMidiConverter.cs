@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Policy;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 using OtoEventData;
 using static OtoEventData.Validators;

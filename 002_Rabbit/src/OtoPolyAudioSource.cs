@@ -212,7 +212,7 @@ public class OtoPolyAudioSource : OtoAudioSource
 	/// @brief オーディオクリップの再生
 	/// @{
 
-	public override void PlayClipDuring(double startTime, double endTime, AudioClip clip, double clipPosition)
+	public override void PlayClipDuring(double startTime, double endTime, AudioClip clip, double clipPosition = 0)
 	{
 		PlayClipDuringWithObserver(startTime, endTime, clip, clipPosition, null);
 	}

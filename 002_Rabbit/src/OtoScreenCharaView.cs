@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using System;
-using Commons;
 
 public class OtoScreenCharaView :OtoBehavior {
 	public GameImageView viewer;

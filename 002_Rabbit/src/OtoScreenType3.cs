@@ -124,13 +124,13 @@ public class OtoScreenType3 : OtoScreenBase {
 			if(chara != null && charaImages.Length > backIndex) {
 				var charaScreen = charaImages[ backIndex ];
 				charaScreen.InitCharaData(conf, chara);
-				charaScreen.InitBroochIcon(Cache.user.GetCharaEquipBroochDataList( chara.charaUniqueId ), dictBroochIcon, isSetImage: true);
+				charaScreen.InitBroochIcon(Cache.user.GetCharaEquipBroochDataList( chara.charaUniqueId ), dictBroochIcon, _activeBroochSkill: true);
 			}
 		});
 
 		if(supportData != null) {
 			charaImages[ 3 ].InitCharaData(conf, supportData);
-			charaImages[ 3 ].InitBroochIcon( conf.supportChara.BroochList, dictBroochIcon, isOtherUser: conf.supportChara.isFriend );
+			charaImages[ 3 ].InitBroochIcon( conf.supportChara.BroochList, dictBroochIcon, _activeBroochSkill: conf.supportChara.isFriend );
 		}
 
 		// Textures are copied into the cut-ins after 3 frames, once the chara images have produced

@@ -3,8 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using DSResource;
-using AppData;
+using static AppData;
 
 /// <summary>
 /// Copies files from the streaming assets folder into the Android external cache, then runs the

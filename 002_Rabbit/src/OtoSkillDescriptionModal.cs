@@ -24,7 +24,7 @@ public class OtoSkillDescriptionModal : ModalController {
         animatorModal.SetInteger("ModalFlg", APP_DEFINE.MODAL.displayClose);
     }
     
-    public override void AnimExitCloseState()
+    public void AnimExitCloseState()
     {
         // Runs when the close animation ends; the modal is destroyed, so reopening needs a new
         // instance.

@@ -102,8 +102,8 @@ public class OtoStageConf : ScriptableObject
 	public String MusicalScorePath;
 	#endif
 	public OtoJsonContainer MusicalScore = null;
-	[NonSerialized] public OtoEventData.EventSequence ExpandedMusicalScore = null;
-	[NonSerialized] public OtoEventData.EventSequence ExpandedTimingScore = null;
+	[NonSerialized] public OtoEventData.EventSequence ExpandedMusicalScore;
+	[NonSerialized] public OtoEventData.EventSequence ExpandedTimingScore;
 	public bool CheckMusicalExpandedScore( OtoEventData.EventSequence sequence ){
 		if( sequence.events == null || sequence.events.Length == 0 )
 		{

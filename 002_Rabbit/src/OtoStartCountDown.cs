@@ -40,7 +40,7 @@ public class OtoStartCountDown : OtoBehavior
         countDownActions = new Action[] { };
 	}
 
-    public void SetCountDownActions(Action[] actions)
+    public void SetCountDownActions(params Action[] actions)
     {
         countDownActions = actions;
     }

@@ -59,6 +59,11 @@ public abstract class OtoTapEffectBase : OtoBehavior
 
     public abstract void HitEffect(OtoJudge.QUALITY quality, int lineNumber, int param);
 
+    public void HitEffect(OtoJudge.QUALITY quality, int lineNumber)
+    {
+        HitEffect(quality, lineNumber, 0);
+    }
+
     public virtual void HitEffect(OtoJudge.QUALITY quality, int lineNumber, int param, Vector3 position)
     {
         HitEffect(quality, lineNumber, param);

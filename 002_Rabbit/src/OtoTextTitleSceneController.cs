@@ -215,7 +215,7 @@ public class OtoTextTitleSceneController : MonoBehaviour
 			config.ExpandedMusicalScore = OtoJsonContainer.ExtractEventSequence(config.MusicalScore.Json, config.TrackNumber);
 
 			var err = OtoGameLauncher.Instance.LaunchOtoGame(config);
-			if (err != OtoGameLauncher.ERROR.SUCCEEDED)
+			if (err != OtoGameLauncher.ERROR.NONE)
 			{
 				OtoDebug.Log("LaunchOtoGame failed. err = " + err);
 			}

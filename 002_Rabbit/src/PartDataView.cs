@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using APP_DEFINE.FILE;
+using static APP_DEFINE.FILE;
 
 /// <summary>
 /// Banner for one story part; both images are loaded by part id through their image type.

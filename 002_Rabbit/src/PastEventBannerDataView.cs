@@ -45,9 +45,9 @@ public class PastEventBannerDataView : BaseDataView
                     limitDateMsg = string.Format(MST_MESSAGE.COMMON.OPEN_LIMIT, closeDate.ToString("yyyy/MM/dd HH:mm"));
                     break;
             }
-            this.UtilComponent.SetLabel(this.lblExchageLimit, limitDateMsg);
+            UtilComponent.SetLabel(this.lblExchageLimit, limitDateMsg);
         }
-        this.UtilComponent.SetLabel(this.lblGetRewardButton, MST_MESSAGE.PAST_EVENT.GET_REWARD_BUTTON);
+        UtilComponent.SetLabel(this.lblGetRewardButton, MST_MESSAGE.PAST_EVENT.GET_REWARD_BUTTON);
         // The reward type's enum value indexes spriteColors; types at or beyond the array length,
         // a null sprite or a null array leave the colour unchanged.
         var t = (int)type;
@@ -89,8 +89,8 @@ public class PastEventBannerDataView : BaseDataView
                 APP_DEFINE.SE_ID.DONE,
                 callback)
             .SetCancelButton(MST_MESSAGE.BUTTON.NO);
-        this.UtilComponent.SetLabel(this.lblGetRewardButton, MST_MESSAGE.PAST_EVENT.GOT_REWARD_BUTTON);
-        this.UtilComponent.SetBoxCollider(this.bannerCollider, false);
-        this.UtilComponent.SetBoxCollider(this.buttonCollider, false);
+        UtilComponent.SetLabel(this.lblGetRewardButton, MST_MESSAGE.PAST_EVENT.GOT_REWARD_BUTTON);
+        UtilComponent.SetBoxCollider(this.bannerCollider, false);
+        UtilComponent.SetBoxCollider(this.buttonCollider, false);
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameScout;
 
 public class PickUpAnnounceModalController : ModalController
 {

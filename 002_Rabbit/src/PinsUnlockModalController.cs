@@ -1,5 +1,3 @@
-using App;
-using GameScout;
 
 public class PinsUnlockModalController : ModalController
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DeviceKit;
 using Debug = UnityEngine.Debug;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using OrbitUtils;
-using Ralvatia;
 
 /// <summary>
 /// Keeps the state of one purchase at a time in fields: the product, the transaction id and the

@@ -1,5 +1,3 @@
-using App;
-using GameScout;
 
 public class PurchaseModalController : ModalController
 {
@@ -45,7 +43,7 @@ public class PurchaseModalController : ModalController
 						return;
 		
 				ShopListDestroy ();
-				AppMgrs.purchase.ApiPurchasePrepare (shopData.shopData); 
+				AppMgrs.purchase.RequestShopTransactionPrepareIndex (shopData.shopData); 
 		}
 
 		/// 決済方法の記載の表示
@@ -53,7 +51,7 @@ public class PurchaseModalController : ModalController
 		{
 				// The settlement text is shown only after this dialog has hidden; closing it goes
 				// straight on to PurchaseStart.
-				AppMgrs.scene.HideModal (modalDispOpt.isSystemModal, () => {
+				AppMgrs.scene.HideModal (modalDispOpt.IsSystemModal, () => {
 						var option = new ModalDisplayOption (PREFAB_PATH.MODAL.SCROLL_TEXT_MODAL);
 						option.option ["message"] = MST_CONFING.SETTLEMENT_ANDROID;
 						option.action [BTN_TYPE.CANCEL] = new ModalBtnOption (MESSAGE_DEFINE.BUTTON.CLOSE, APP_DEFINE.SE_ID.DONE, (modalDispOpt) => {

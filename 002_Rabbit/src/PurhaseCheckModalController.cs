@@ -1,5 +1,4 @@
-using GameScout;
-
+using UnityEngine;
 public class PurhaseCheckModalController : ModalController
 {
 		public GameObject objASCT;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GameScout;
 
 /// <summary>
 /// Shows the list in pages of PAGE_VIEW_ITEM_COUNT, adding one page each time "read more" is

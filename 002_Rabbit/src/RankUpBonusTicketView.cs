@@ -1,4 +1,4 @@
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// ランクアップボーナス表示処理(招待券などのアイテム専用クラス)

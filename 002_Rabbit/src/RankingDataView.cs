@@ -89,27 +89,27 @@ public class RankingDataView : BaseDataView
 
         foreach (var i in labelRank)
         {
-            this.SetLabel(i, rankingString);
+            UtilComponent.SetLabel(i, rankingString);
             i.SetActive(!rankingFlg);
         }
 
-        this.SetActive(this.objectNoRanking, rankingFlg);
+        UtilComponent.SetActive(this.objectNoRanking, rankingFlg);
 
         // スコアを入力する
-        this.SetLabel(this.labelScore, string.Format(this.labelScoreFormat, score));
+        UtilComponent.SetLabel(this.labelScore, string.Format(this.labelScoreFormat, score));
 
         // ランキング順位によってアイコンをOn/Offする
         for (int i = 0; i < rankIcon.Length; i++) 
 		{
 			// Icon i lights for rank i + 1, so with three icons only ranks 1 to 3 get a medal and
 			// rank 0 lights none.
-			this.SetActive(rankIcon[i], (i + 1) == rank);
+			UtilComponent.SetActive(rankIcon[i], (i + 1) == rank);
 		}
 
 		// 背景切り替え3位以内はtop3の背景
 		bool isTopBg = rank <= 3;
-        this.SetActive(this.topBg, isTopBg);
-        this.SetActive(this.normalBg, !isTopBg);
+        UtilComponent.SetActive(this.topBg, isTopBg);
+        UtilComponent.SetActive(this.normalBg, !isTopBg);
     }
 
     /// <summary>
@@ -124,12 +124,12 @@ public class RankingDataView : BaseDataView
         }
 
         // ユーザーネーム
-        this.SetLabel(this.labelUserName, nickname);
+        UtilComponent.SetLabel(this.labelUserName, nickname);
 
         // 自分のランキングはランク数字、他のユーザーはユーザー確認で表示
-        this.SetLabel(this.labelUserRank, userRank.ToString());
+        UtilComponent.SetLabel(this.labelUserRank, userRank.ToString());
         // Shows the own-rank marker only when this row's user id matches the cached player id.
-        this.SetActive(this.myRankObject, userId == Cache.user.param.userId);
+        UtilComponent.SetActive(this.myRankObject, userId == Cache.user.param.userId);
     }
 
     /// <summary>
@@ -142,7 +142,7 @@ public class RankingDataView : BaseDataView
         {
             this.charaDataView.Init(new ViewCharaData(Cache.mst.chara[mainCenterCharaId], isCenterCharaSecret));
             this.charaDataView.SetBroochIcon(broochList);
-            this.SetLabel(this.lblCharaLevel, string.Format(formatCharaLevel, mainCenterCharaLv));
+            UtilComponent.SetLabel(this.lblCharaLevel, string.Format(formatCharaLevel, mainCenterCharaLv));
         }
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using static APP_DEFINE.SORT;
 
 public class RaretyCheckModal : ModalController
 {

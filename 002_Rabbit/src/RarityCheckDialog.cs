@@ -1,4 +1,4 @@
-using APP_DEFINE;
+using static APP_DEFINE;
 using System.Collections.Generic;
 using System.Linq;
 using UniRx;

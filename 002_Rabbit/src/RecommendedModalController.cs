@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static APP_DEFINE.SORT;
 
 public class RecommendedModalController : ModalController
 {

@@ -1,4 +1,3 @@
-using DSResource;
 using UnityEngine;
 
 /// <summary>

@@ -99,8 +99,8 @@ public class ScenarioLiveConditionAnimator : ContentsBehaviour
     private void SetInfo(string key, int value, Color color) { this.SetInfo(key, value.ToString(), color); }
     private void SetInfo(string key, string value, Color color)
     {
-        this.SetLabel(lblKey, key);
-        this.SetLabel(lblValue, value);
+        UtilComponent.SetLabel(lblKey, key);
+        UtilComponent.SetLabel(lblValue, value);
         this.lblKey.color = color;
         this.lblValue.color = color;
     }

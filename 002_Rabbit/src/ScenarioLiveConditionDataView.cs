@@ -26,16 +26,16 @@ public class ScenarioLiveConditionDataView : ConditionsDataView
         switch (status)
         {
             case APP_DEFINE.STORY.MISSION_STATUS.CLEAR:
-                this.SetSprite(this.spStatusBg, this.clearColor);
-                this.SetLabel(this.lblStatusText, this.clearText);
+                UtilComponent.SetSprite(this.spStatusBg, this.clearColor);
+                UtilComponent.SetLabel(this.lblStatusText, this.clearText);
                 break;
             case APP_DEFINE.STORY.MISSION_STATUS.NOT_CLEAR:
-                this.SetSprite(this.spStatusBg, this.notClearColor);
-                this.SetLabel(this.lblStatusText, this.notClearText);
+                UtilComponent.SetSprite(this.spStatusBg, this.notClearColor);
+                UtilComponent.SetLabel(this.lblStatusText, this.notClearText);
                 break;
             case APP_DEFINE.STORY.MISSION_STATUS.CLEARED:
-                this.SetSprite(this.spStatusBg, this.clearedColor);
-                this.SetLabel(this.lblStatusText, this.clearedText);
+                UtilComponent.SetSprite(this.spStatusBg, this.clearedColor);
+                UtilComponent.SetLabel(this.lblStatusText, this.clearedText);
                 break;
         }
     }

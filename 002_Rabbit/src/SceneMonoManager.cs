@@ -2,12 +2,11 @@ using System;
 using UnityEngine;
 using Rabbit.LocalNotification;
 
-using APP_DEFINE = AppDefine;
 
 /// <summary>
 /// シーンマネージャー規定クラス.
 /// </summary>
-public class SceneMonoManager : ContentsBehaviour
+public partial class SceneMonoManager : ContentsBehaviour
 {
     /// <summary>
     /// ページマネージャー.
@@ -443,6 +442,9 @@ public class SceneMonoManager : ContentsBehaviour
             return;
         }
 
+        ModalMonoManager modalMonoManager = isSystemModal ? this.sysModalMgr : this.modalMgr;
+        if (null != modalMonoManager && null != modalMonoManager.CurrentModal) { modalMonoManager.HideModal(destroyAction, activeShadow); return; }
+
         DialogManager.Hide();
     }
 
@@ -459,6 +461,8 @@ public class SceneMonoManager : ContentsBehaviour
             return;
         }
 
+        if (null != this.modalMgr) { this.modalMgr.HideModal(destroyAction); }
+        if (null != this.sysModalMgr && this.sysModalMgr != this.modalMgr) { this.sysModalMgr.HideModal(null); }
         DialogManager.HideAll();
     }
 

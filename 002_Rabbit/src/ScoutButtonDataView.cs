@@ -7,7 +7,7 @@ public class ScoutButtonDataView : GachaBaseButtonDataView
     /// </summary>
     protected override void CreateGachaButton(BaseGachaData data, APP_DEFINE.GACHA.GACHA_STATUS status)
     {
-        this.UtilComponent.SetLabel(lblGacheExcute, MST_MESSAGE.SCOUT_CATALOG.NEXT_TO_CATALOG);
+        UtilComponent.SetLabel(lblGacheExcute, MST_MESSAGE.SCOUT_CATALOG.NEXT_TO_CATALOG);
     }
 
     public void OnScoutCatlog() {

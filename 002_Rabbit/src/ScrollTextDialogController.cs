@@ -1,5 +1,5 @@
 using UnityEngine;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// スクロールテキストダイアログコントローラー

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using APP_DEFINE;			//defines
-using MOBILE;				//ブックカバー
-using MOBILE.HomeHeader;	//ヘッダ
+using static APP_DEFINE;			//defines
 
 
 /// <summary>

@@ -501,7 +501,7 @@ public class ServerAccess : Access
 		return string.Format(MESSAGE_DEFINE.ERROR.FW.APP_SERVER_ERROR_BASE, access.Response.Message, access.Response.Code);
 	}
 
-	public ServerAccess IgnoreRebootResponse(bool isIgnoreRebootResponse)
+	public ServerAccess IgnoreRebootResponse(bool isIgnoreRebootResponse = true)
 	{
 		this.isIgnoreRebootResponse = isIgnoreRebootResponse;
 		return this;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Skill description panel; also exposes its marquee through IMarquee.
@@ -30,13 +29,13 @@ public class SkillDataView : BaseDataView, IMarquee
             return;
         }
 
-        this.SetLabel(this.lblSkillName, skill.name);
-        this.SetLabel(this.lblSkillDescription, skill.liveComment);
-        this.SetLabel(this.lblSkillComment, skill.comment);
-        this.SetLabel(this.lblSkillLv, string.Format(skillLvFormat, skill.lv));
+        UtilComponent.SetLabel(this.lblSkillName, skill.name);
+        UtilComponent.SetLabel(this.lblSkillDescription, skill.liveComment);
+        UtilComponent.SetLabel(this.lblSkillComment, skill.comment);
+        UtilComponent.SetLabel(this.lblSkillLv, string.Format(skillLvFormat, skill.lv));
 
-        this.SetActive(this.objSkillActive, true);
-        this.SetActive(this.objSkillUnActive, false);
+        UtilComponent.SetActive(this.objSkillActive, true);
+        UtilComponent.SetActive(this.objSkillUnActive, false);
 
         if (marquees != null)
         {
@@ -49,15 +48,15 @@ public class SkillDataView : BaseDataView, IMarquee
     /// </summary>
     public void InitDefaultText()
     {
-        this.SetLabel(this.lblSkillName, MST_MESSAGE.CHARA.CHARA_SKILL);
-        this.SetLabel(this.lblSkillDescription, MST_MESSAGE.CHARA.CHARA_NO_SKILL);
-        this.SetLabel(this.lblSkillComment, MST_MESSAGE.CHARA.CHARA_NO_SKILL_DESCRIPTION);
+        UtilComponent.SetLabel(this.lblSkillName, MST_MESSAGE.CHARA.CHARA_SKILL);
+        UtilComponent.SetLabel(this.lblSkillDescription, MST_MESSAGE.CHARA.CHARA_NO_SKILL);
+        UtilComponent.SetLabel(this.lblSkillComment, MST_MESSAGE.CHARA.CHARA_NO_SKILL_DESCRIPTION);
 
         // The placeholder skillLv goes through the same format, so the default shows "Lv.-".
-        this.SetLabel(this.lblSkillLv, string.Format(skillLvFormat, skillLv));
+        UtilComponent.SetLabel(this.lblSkillLv, string.Format(skillLvFormat, skillLv));
 
-        this.SetActive(this.objSkillActive, false);
-        this.SetActive(this.objSkillUnActive, true);
+        UtilComponent.SetActive(this.objSkillActive, false);
+        UtilComponent.SetActive(this.objSkillUnActive, true);
     }
     public void ResetMarquee()
     {

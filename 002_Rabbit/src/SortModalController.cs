@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using static APP_DEFINE.SORT;
 
 /// <summary>
 /// Modal for choosing card sort order, priority cell and filter; the result goes back through

@@ -19,7 +19,7 @@ public class StageCategoryDataView : BaseDataView
         this.tapAction = tapAction;
 
         //カテゴリ名の表示
-        this.SetLabel(this.lblCategoryName, mStageCategory.name);
+        UtilComponent.SetLabel(this.lblCategoryName, mStageCategory.name);
     }
 
     public void OnTapCategory()

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.UI;
 
 
 /// <summary>
@@ -165,19 +164,19 @@ public class StageDataView : BaseDataView
                 this.bestScoreLabel.enabled = true;
                 this.bestScoreLabel.InitCountUp(0, highScore);
             }
-            this.SetLabel(this.bestScoreUILabel, highScore);
+            UtilComponent.SetLabel(this.bestScoreUILabel, highScore);
         }
 
         if (maxCombo > highestCombo)
         {
             // 最大コンボ数
-            this.SetLabel(this.maxComboLabel, string.Format(this.formatMaxCombo, maxCombo));
+            UtilComponent.SetLabel(this.maxComboLabel, string.Format(this.formatMaxCombo, maxCombo));
         }
 
         if (clearCount > highestClearCount)
         {
             // クリア回数
-            this.SetLabel(this.clearCountLabel, string.Format(this.formatClearCount, clearCount));
+            UtilComponent.SetLabel(this.clearCountLabel, string.Format(this.formatClearCount, clearCount));
         }
     }
 
@@ -219,9 +218,9 @@ public class StageDataView : BaseDataView
         }
 
         // 難易度名テキスト
-        this.SetLabel(difficultyLabel, difficultStr);
+        UtilComponent.SetLabel(difficultyLabel, difficultStr);
         // 難易度ID(難易度テキストに+nしている数値 )
-        this.SetLabel(difficultyStartCount, mstStageData.difficulty_id.ToString());
+        UtilComponent.SetLabel(difficultyStartCount, mstStageData.difficulty_id.ToString());
         // 難易度ゲージ
 
         if (this.difficultyStarGrid != null) this.difficultyStarGrid.SetStar(mstStageData.difficulty_id);
@@ -236,14 +235,14 @@ public class StageDataView : BaseDataView
 
     protected virtual void SetUsePoint() 
     {
-        this.SetLabel(needHeartLabel, string.Format(formatneedHeart, mstStageData.lost_hp.ToString()));
+        UtilComponent.SetLabel(needHeartLabel, string.Format(formatneedHeart, mstStageData.lost_hp.ToString()));
     }
 
     protected virtual void SetBgWidgetColor(Color difficultColor)
     {
         foreach (UIWidget difficultWidget in difficultColorWidget)
         {
-            this.SetWidgetColor(difficultWidget, difficultColor);
+            UtilComponent.SetWidgetColor(difficultWidget, difficultColor);
         }
     }
 
@@ -256,16 +255,16 @@ public class StageDataView : BaseDataView
 
             if (scoreIsFormatLeading)
             {
-                this.SetLabel(this.bestScoreUILabel,
+                UtilComponent.SetLabel(this.bestScoreUILabel,
                               Util.GetLeadingAndSeparatFormatValue(0, scoreLeadingDispCount, 3, ",", "0", false));
             }
             else
             {
-                this.SetLabel(this.bestScoreUILabel, string.Format(this.formatBestScore, 0));
+                UtilComponent.SetLabel(this.bestScoreUILabel, string.Format(this.formatBestScore, 0));
             }
 
-            this.SetLabel(this.maxComboLabel, string.Format(this.formatMaxCombo, 0));
-            this.SetLabel(this.clearCountLabel, string.Format(this.formatClearCount, 0));
+            UtilComponent.SetLabel(this.maxComboLabel, string.Format(this.formatMaxCombo, 0));
+            UtilComponent.SetLabel(this.clearCountLabel, string.Format(this.formatClearCount, 0));
 
             if (this.rankTexture != null)
             {
@@ -276,8 +275,8 @@ public class StageDataView : BaseDataView
             }
 
             if (this.challengeCountNow != null) this.challengeCountNow.InitCountUp(0, 0);
-            this.SetActive(this.fullComboIcon, false);
-            this.SetActive(this.perfectComboIcon, false);
+            UtilComponent.SetActive(this.fullComboIcon, false);
+            UtilComponent.SetActive(this.perfectComboIcon, false);
         }
         else
         {
@@ -294,11 +293,11 @@ public class StageDataView : BaseDataView
             }
             else
             {
-                this.SetLabel(bestScoreUILabel, string.Format(formatBestScore, userStageData.maxScore));
+                UtilComponent.SetLabel(bestScoreUILabel, string.Format(formatBestScore, userStageData.maxScore));
             }
 
-            this.SetLabel(this.maxComboLabel, string.Format(this.formatMaxCombo, userStageData.maxCombo));
-            this.SetLabel(this.clearCountLabel, string.Format(this.formatClearCount, userStageData.clearCount));
+            UtilComponent.SetLabel(this.maxComboLabel, string.Format(this.formatMaxCombo, userStageData.maxCombo));
+            UtilComponent.SetLabel(this.clearCountLabel, string.Format(this.formatClearCount, userStageData.clearCount));
 
             if (this.rankTexture != null)
             {
@@ -313,7 +312,7 @@ public class StageDataView : BaseDataView
             // all-clear mark.
             const int CHALLENGE_MAX_COUNT = 12;
 
-            this.SetLabel(this.challengeCountMax, CHALLENGE_MAX_COUNT.ToString());
+            UtilComponent.SetLabel(this.challengeCountMax, CHALLENGE_MAX_COUNT.ToString());
             if (this.challengeCountNow != null)
             {
                 this.challengeCountNow.InitCountUp(0, userStageData.challengeCount);
@@ -323,13 +322,13 @@ public class StageDataView : BaseDataView
             {
                 // In exclusive mode a master combo hides the full combo badge, so at most one
                 // badge shows.
-                this.SetActive(this.fullComboIcon, userStageData.isFullCombo && !userStageData.isMasterCombo);
-                this.SetActive(this.perfectComboIcon, userStageData.isMasterCombo);
+                UtilComponent.SetActive(this.fullComboIcon, userStageData.isFullCombo && !userStageData.isMasterCombo);
+                UtilComponent.SetActive(this.perfectComboIcon, userStageData.isMasterCombo);
             }
             else
             {
-                this.SetActive(this.fullComboIcon, userStageData.isFullCombo);
-                this.SetActive(this.perfectComboIcon, userStageData.isMasterCombo);
+                UtilComponent.SetActive(this.fullComboIcon, userStageData.isFullCombo);
+                UtilComponent.SetActive(this.perfectComboIcon, userStageData.isMasterCombo);
             }
         }
     }
@@ -358,13 +357,13 @@ public class StageDataView : BaseDataView
         // NEW marks a playable stage that has never been cleared, including one the user never
         // played.
         var newStageFlag = playableStatus != APP_DEFINE.LIVE.STAGE_STATUS.UNPLAYABLE && ( userStageData == null || userStageData.clearCount == 0);
-        this.SetActive(this.newStageObject, newStageFlag);
+        UtilComponent.SetActive(this.newStageObject, newStageFlag);
 
         if (allChallengeClearObject != null)
         {
             // Lit once the challenge count reaches 12 or more.
             var allChallengeClearFlag = userStageData != null && userStageData.challengeCount >= 12 ? true : false;
-            this.SetActive(allChallengeClearObject, allChallengeClearFlag);
+            UtilComponent.SetActive(allChallengeClearObject, allChallengeClearFlag);
         }
     }
 
@@ -405,7 +404,7 @@ public class StageDataView : BaseDataView
         this.isShortHp = isShortHp;
 
         Color color = isShortHp ? APP_DEFINE.COLOR.red : APP_DEFINE.COLOR.white;
-        this.SetWidgetColor(needHeartLabel, color);
+        UtilComponent.SetWidgetColor(needHeartLabel, color);
     }
 
     public void SetCostRatio(int costRatio)

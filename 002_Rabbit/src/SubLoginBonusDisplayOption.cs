@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Rabbit.SubLoginBonus;
 
 public class SubLoginBonusDisplayOption : ModalDisplayOption
 {

@@ -1,7 +1,7 @@
 using WelvoTo.Util;
 using UnityEngine;
 
-public class SwipeContents : GestureComponent {
+public class SwipeContents : WelvoTo.Util.GestureComponent {
     public LoopContents roopContents;
     private bool isDraggEnd;
 
@@ -9,7 +9,7 @@ public class SwipeContents : GestureComponent {
     /// The direction is truncated to a whole number; anything beyond ±1 ends the drag once, and the
     /// flag prevents a second end until a small drag happens again.
     /// </summary>
-    protected override void EventDragging(GestureComponent.DragInfo dragInfo, Vector2 diff) {
+    protected override void EventDragging(DragInfo dragInfo, Vector2 diff) {
         var direction = this.GetDrirection(diff);
         var directionInt = Mathf.FloorToInt(direction);
         if (Mathf.Abs(directionInt) > 1) {
@@ -23,7 +23,7 @@ public class SwipeContents : GestureComponent {
         this.roopContents.Dragging(direction);
     }
 
-    protected override void EventDraggingEnd(GestureComponent.DragInfo dragInfo, Vector2 diff) {
+    protected override void EventDraggingEnd(DragInfo dragInfo, Vector2 diff) {
         this.roopContents.DraggingEnd(GetDrirection(diff));
     }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using APP_DEFINE_LOCALIZE;
+using static APP_DEFINE_LOCALIZE;
 
 /// <summary>
 /// Language choice button; the sprite shows whether it is selected.

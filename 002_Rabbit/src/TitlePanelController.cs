@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Linq;
-using ModelCommon;
 using System.Collections.Generic;
 using Rabbit.LocalNotification;
 using System;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utage;
 
 /// <summary>
 /// 選曲とxi選曲のリストの管理

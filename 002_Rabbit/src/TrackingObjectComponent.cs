@@ -1,8 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
-using MISAZO.CustomContent;
-using MISAZO.Utility;
-using FNFSTRGUI = MISAZO.MasterData.STRING.UI;
 
 
 /// <summary>

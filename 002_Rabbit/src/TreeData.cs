@@ -398,27 +398,27 @@ public class TreeData : AppData
     }
 
     #region operator
-    public static explicit operator TreeData(int val)
+    public static implicit operator TreeData(int val)
     {
         return new TreeData(val);
     }
 
-    public static explicit operator TreeData(float val)
+    public static implicit operator TreeData(float val)
     {
         return new TreeData(val);
     }
 
-    public static explicit operator TreeData(double val)
+    public static implicit operator TreeData(double val)
     {
         return new TreeData(val);
     }
 
-    public static explicit operator TreeData(string val)
+    public static implicit operator TreeData(string val)
     {
         return new TreeData(val);
     }
 
-    public static explicit operator TreeData(bool val)
+    public static implicit operator TreeData(bool val)
     {
         return new TreeData(val);
     }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Rabbit.Core.Object;
 using UnityEngine;
 
 /// <summary>

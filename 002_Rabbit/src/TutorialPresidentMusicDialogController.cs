@@ -1,4 +1,3 @@
-using Rabbit.Core.Object;
 using UnityEngine;
 
 /// <summary>

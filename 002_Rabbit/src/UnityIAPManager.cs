@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using OrbitUtils;
 
 /// <summary>
 /// Variant of the shop entry that skips the birth date step. Its shop list callback is handed to

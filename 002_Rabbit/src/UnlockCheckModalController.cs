@@ -99,7 +99,7 @@ public class UnlockCheckModalController : ModalController
             {
                 case APP_DEFINE.MST_UNLOCK.CONDITION_GROUP.RANK:
                     conditionGroup = unlockStats.Key;
-                    if (!unlockStats.Value && AppMgrs.page.currentPageDispOpt.pageId != APP_DEFINE.PAGE_ID.LIVE) 
+                    if (!unlockStats.Value && AppMgrs.page.CurrentPageDisplayOption.PageId != APP_DEFINE.PAGE_ID.LIVE) 
                     {
                         nextPageId = APP_DEFINE.PAGE_ID.LIVE;
                         UtilComponent.SetLabel(lblButtonName, MESSAGE_DEFINE.MODAL.UNLOCK_CHECK_LIVE_BUTTON);
@@ -107,7 +107,7 @@ public class UnlockCheckModalController : ModalController
                     break;
                 case APP_DEFINE.MST_UNLOCK.CONDITION_GROUP.LIVE:
                     conditionGroup = unlockStats.Key;
-                    if (!unlockStats.Value && AppMgrs.page.currentPageDispOpt.pageId != APP_DEFINE.PAGE_ID.LIVE) 
+                    if (!unlockStats.Value && AppMgrs.page.CurrentPageDisplayOption.PageId != APP_DEFINE.PAGE_ID.LIVE) 
                     {
                         nextPageId = APP_DEFINE.PAGE_ID.LIVE;
                         UtilComponent.SetLabel(lblButtonName, MESSAGE_DEFINE.MODAL.UNLOCK_CHECK_LIVE_BUTTON);
@@ -115,7 +115,7 @@ public class UnlockCheckModalController : ModalController
                     break;
                 case APP_DEFINE.MST_UNLOCK.CONDITION_GROUP.STORY:
                     conditionGroup = unlockStats.Key;
-                    if (!unlockStats.Value && AppMgrs.page.currentPageDispOpt.pageId != APP_DEFINE.PAGE_ID.STORY)
+                    if (!unlockStats.Value && AppMgrs.page.CurrentPageDisplayOption.PageId != APP_DEFINE.PAGE_ID.STORY)
                     {
                         nextPageId = APP_DEFINE.PAGE_ID.STORY;
                         UtilComponent.SetLabel(lblButtonName, MESSAGE_DEFINE.MODAL.UNLOCK_CHECK_STORY_BUTTON);

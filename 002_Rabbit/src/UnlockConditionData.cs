@@ -1,5 +1,5 @@
 using System;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// One unlock condition row, holding its parsed type and the message format for that type.

@@ -5,7 +5,6 @@ using UnityEngine;
 using Rabbit.Generator.Chara;
 using Rabbit.Model.Chara;
 using Rabbit.Presenter.Chara;
-using Rabbit.View.Chara;
 
 /// <summary>
 /// Lists the stat bonuses either for the members of one deck or for the entries of a board bonus

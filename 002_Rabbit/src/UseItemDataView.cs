@@ -1,6 +1,4 @@
-using CatalogDailyBonus;
 using Rabbit;
-using Rabbit.UI;
 using UnityEngine;
 
 public class UseItemDataView : BaseDataView {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// Per-user state of one event mission map, built from master content data merged with the user's

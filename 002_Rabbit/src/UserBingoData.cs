@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Network;
 
 /// <summary>
 /// Card state built from the master grid list plus server strings; grid and line dictionaries are

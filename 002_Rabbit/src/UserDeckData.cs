@@ -1,4 +1,3 @@
-using DeviceKit.Data;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
-using AppAssets;
 
 /// <summary>
 /// Read-only wrapper over the server's user record. Every property casts straight from appData, so

@@ -6,9 +6,8 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Globalization;
 using System.IO;
-using APP_DEFINE;
+using static APP_DEFINE;
 
-using _UASMgr = UASManager;
 
 public class Util {
 

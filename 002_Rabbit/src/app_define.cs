@@ -233,6 +233,7 @@ public partial class APP_DEFINE
             DEV02 = 22,
             DEV03 = 23,
             DEV04 = 24,
+            DEV05 = 25,
             LOCAL = 100,
         }
 
@@ -682,7 +683,7 @@ public partial class APP_DEFINE
 	/// <summary>
 	/// ストーリー情報
 	/// </summary>
-	public class STORY
+	public partial class STORY
 	{
 		public enum CHAPTER_TYPE
 		{
@@ -698,6 +699,8 @@ public partial class APP_DEFINE
 		{
 			MAIN = 1,
 			SPECIAL,
+			SIDE_STORY,
+			COLLABO,
 		}
 
 

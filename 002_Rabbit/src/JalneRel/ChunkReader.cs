@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Linq;
-using GarnotiaMidi;
+using OtoMidi;
 
 namespace JalneRel {
 /// <summary>

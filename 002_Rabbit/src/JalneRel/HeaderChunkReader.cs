@@ -1,5 +1,5 @@
 using UnityEngine;
-using GarnotiaMidi;
+using OtoMidi;
 
 namespace JalneRel {
 /// <summary>

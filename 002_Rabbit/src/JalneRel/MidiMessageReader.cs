@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
-using GarnotiaMidi;
+using OtoMidi;
 
 namespace JalneRel {
 /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using GarnotiaMidi;
+using OtoMidi;
 
 namespace JalneRel {
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GarnotiaMidi;
+using OtoMidi;
 
 namespace JalneRel {
 public class TrackChunkReader : ChunkReader {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace NCMB {
 	using NCMB.Internal.MiniJSON;

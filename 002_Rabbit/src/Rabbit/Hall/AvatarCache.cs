@@ -245,7 +245,7 @@ namespace Rabbit.Hall
 
         public void Dump()
         {
-            _avatarDictionary.Foreach(e => { Debug.LogError(e.Key); });
+            _avatarDictionary.Foreach(e => { UnityEngine.Debug.LogError(e.Key); });
         }
 
         public void RemoveAvatar(int avatarItemId)

@@ -1,4 +1,3 @@
-using Rabbit.Model.Mail;
 
 namespace Rabbit.Mail
 {

@@ -2,7 +2,6 @@ namespace Rabbit.Mail
 {
 	using System;
 	using UniRx;
-	using Rabbit.Model.Mail;
 
 	/// <summary>
 	/// メール一覧のインターフェース.

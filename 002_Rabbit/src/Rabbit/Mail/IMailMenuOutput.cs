@@ -3,7 +3,6 @@ namespace Rabbit.Mail
     using System;
     using UnityEngine;
     using UniRx;
-    using Rabbit.Model.Mail;
 
     /// <summary>
     /// メールメニューのインターフェース.

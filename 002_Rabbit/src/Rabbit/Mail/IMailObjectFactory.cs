@@ -2,10 +2,8 @@ namespace Rabbit.Mail
 {
     using System;
     using UnityEngine;
-    using UnityEngine.UI;
     using UniRx;
     using UniRx.Triggers;
-    using Rabbit.Model.Mail;
     using Rabbit.Scenes;
 
     /// <summary>

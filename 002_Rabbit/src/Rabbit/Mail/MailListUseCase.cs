@@ -4,15 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Collections.Generic;
 using UniRx;
-using FlatBuffers;
-using CruFramework;
-using CruFramework.Audio;
-using CruFramework.Extensions;
-using CruFramework.Engine;
-using CruFramework.Page;
-using CruFramework.ResourceManagement;
-using CruFramework.UI;
-using CruFramework.Engine.Popup;
 
 namespace Rabbit.Mail
 {

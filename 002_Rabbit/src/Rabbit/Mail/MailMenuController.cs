@@ -1,4 +1,3 @@
-using CellHeight.Transition;
 using UniRx;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Rabbit.DataAccess;
 using UnityEngine;
 using System;
 using Rabbit.Mail;

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MESSAGE.DIALOG;
-using MESSAGE.ERROR_API;
-using MESSAGE.ERROR_DIALOG;
 
 namespace Rabbit.Model {
 	/// <summary>

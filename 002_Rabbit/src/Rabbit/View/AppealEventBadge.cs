@@ -1,6 +1,6 @@
 using UnityEngine;
 using Rabbit.Data;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 namespace Rabbit.View { 
 public class AppealEventBadge : UtilComponent {

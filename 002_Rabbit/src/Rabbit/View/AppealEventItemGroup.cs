@@ -16,7 +16,7 @@ namespace Rabbit.View
         /// イベントアイテム初期化
         /// </summary>
         /// <param name="eventItemDataList">イベントアイテムデータリスト</param>
-        internal override void InitEventItems(List<IEventItemData> eventItemDataList)
+        public override void InitEventItems(List<IEventItemData> eventItemDataList)
         {
             // The list is replaced rather than cleared, so old views are no longer tracked but are
             // not destroyed here.
@@ -35,7 +35,7 @@ namespace Rabbit.View
             }
             
             // Called once after all items are added, so the grid lays them out in one pass.
-            _grid.Reposition();
+            grid.Reposition();
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace Rabbit.View
         /// <returns></returns>
         protected override EventItem CreateEventItem(int itemID)
         {
-            var eventItem = PrefabBehaviour.Load<AppealEventItemView>(PREFAB_PATH.PARTS.EVENT.APPEAL_EVENT_ITEM, _grid.transform);
+            var eventItem = PrefabBehaviour.Load<AppealEventItemView>(PREFAB_PATH.PARTS.EVENT.APPEAL_EVENT_ITEM, grid.transform);
             eventItem.ItemID = itemID;
 
             return eventItem;

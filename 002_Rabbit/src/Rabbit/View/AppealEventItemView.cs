@@ -70,7 +70,7 @@ namespace Rabbit.View
         /// <param name="target">消費目標</param>
         /// <param name="midAction">消費アニメション中動作</param>
         /// <param name="endAction">終了アニメション動作</param>
-        public void ShootItemEffect(int itemCount, Transform target, Action midAction, Action endAction)
+        public void ShootItemEffect(int itemCount, Transform target, Action midAction, Action endAction = null)
         {
             // With neither animator nor bullet the end action runs only if an earlier shot left
             // _isAction set.

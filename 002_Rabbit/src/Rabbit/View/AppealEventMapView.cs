@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Rabbit.Data;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 namespace Rabbit.View {
 public class AppealEventMapView : BaseDataView {
@@ -64,11 +64,11 @@ public class AppealEventMapView : BaseDataView {
     /// </summary>
     internal void PlayOpenAnimation(AppealEventTopUIData uiData, Action<int> endCallBack = null) {
         if (_openAnimCtrl != null) {
-            _openAnimCtrl.Init(isJustChange: false, isAddCollider: true,
-                actionMiddleWay: () => {
+            _openAnimCtrl.Init(false, true,
+                midAction: () => {
                     UpdateMapObj(uiData);
                 },
-                actionEnd: () => {
+                endAction: () => {
                     if (endCallBack != null) {
                         endCallBack(this._mapId);
                     }

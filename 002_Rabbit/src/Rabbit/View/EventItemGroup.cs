@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Rabbit.Data;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace Rabbit.View
 {

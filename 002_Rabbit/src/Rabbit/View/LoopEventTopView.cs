@@ -5,8 +5,6 @@ namespace Rabbit.View
 	using UnityEngine;
 	using UnityEngine.SceneManagement;
 	using Rabbit.Data;
-	using Rabbit.Definition;
-	using Rabbit.Repositories;
 
 	/// <summary>
 	/// ループイベント(ライブイベント)トップ画面

@@ -34,7 +34,17 @@ namespace Rabbit.Data.RabbitNote
 			Bottom,
 			BottomLeft,
 			Left,
-			TopLeft
+			TopLeft,
+
+			// GridModel の呼び名
+			UpStraight = Top,
+			RightUp = TopRight,
+			RightStraight = Right,
+			RightDown = BottomRight,
+			DownStrate = Bottom,
+			LeftDown = BottomLeft,
+			LeftStraight = Left,
+			LeftUp = TopLeft
 		}
 
 		public enum GridIconType

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Rabbit.Event;
-using Rabbit.CommonUI;
 
 namespace Rabbit.Editor.Event
 {

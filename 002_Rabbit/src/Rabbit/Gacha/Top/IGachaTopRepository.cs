@@ -5,9 +5,7 @@ namespace Rabbit.Gacha.Top
     using System.Collections.Generic;
     using UniRx;
     using Rabbit.Helper;
-    using Rabbit.Helper.Hall.AssetBundleManager;
     using Rabbit.Model;
-    using Rabbit.Model.Gacha.Top;
 
     /// <summary>
     /// ガチャトップのRepositoryのインターフェース.

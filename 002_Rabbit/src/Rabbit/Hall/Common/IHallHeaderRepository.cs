@@ -1,6 +1,5 @@
 namespace Rabbit.Hall.Common
 {
-    using Rabbit.Model.Common;
     using UnityEngine;
     using UniRx;
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Rabbit.Model.Hall.Friend;
 
 namespace Rabbit.Hall.Friend
 {

@@ -1,6 +1,5 @@
 namespace Rabbit.Hall.Friend
 {
-    using Rabbit.Hall.UseCase;
     using UniRx;
     using UnityEngine;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UniRx;
-using APP_DEFINE.ACCESS;
+using static APP_DEFINE.ACCESS;
 
 namespace Rabbit.Hall.Friend {
 	public class FriendMenuRepository : IFriendMenuRepository {

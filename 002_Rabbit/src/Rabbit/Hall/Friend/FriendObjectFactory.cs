@@ -1,4 +1,3 @@
-using Rabbit.Model.Hall.Friend;
 using UniRx;
 using UnityEngine;
 using Rabbit.Scenes;

@@ -1,6 +1,5 @@
 namespace Rabbit.Hall.Friend
 {
-	using Metis;
 	using Rabbit.Model;
 	using UniRx;
 	using UnityEngine;

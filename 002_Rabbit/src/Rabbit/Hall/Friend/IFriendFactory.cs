@@ -1,4 +1,3 @@
-using Rabbit.Model.Hall.Friend;
 
 namespace Rabbit.Hall.Friend
 {

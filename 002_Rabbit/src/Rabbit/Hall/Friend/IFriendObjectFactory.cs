@@ -1,6 +1,5 @@
 using System;
 using UniRx;
-using Rabbit.Model.Hall.Friend;
 using UnityEngine;
 
 namespace Rabbit.Hall.Friend

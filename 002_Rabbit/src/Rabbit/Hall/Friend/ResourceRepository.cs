@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UniRx;
-using APP_DEFINE.ACCESS;
+using static APP_DEFINE.ACCESS;
 
 namespace Rabbit.Hall.Friend {
 	/// <summary>

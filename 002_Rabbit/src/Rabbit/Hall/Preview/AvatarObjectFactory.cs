@@ -1,5 +1,4 @@
 using UniRx;
-using Rabbit.Model.Hall.Preview;
 using UnityEngine;
 using Rabbit.Scenes;
 

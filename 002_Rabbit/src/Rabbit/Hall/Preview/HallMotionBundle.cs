@@ -1,6 +1,5 @@
 using UnityEngine;
 using UniRx;
-using System.Collections.Concurrent;
 using Rabbit.Helper.Hall;
 
 

@@ -3,8 +3,6 @@ using Rabbit.Model.Hall.Common;
 using UniRx;
 using UnityEngine;
 using System;
-using Rabbit.Model.Hall.Friend;
-using Rabbit.Model.Hall.Preview;
 
 namespace Rabbit.Hall.Preview
 {

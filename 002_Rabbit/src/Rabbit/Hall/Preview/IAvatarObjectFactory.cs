@@ -1,7 +1,6 @@
 using UnityEngine;
 using UniRx;
 using System;
-using Rabbit.Model.Hall.Preview;
 
 namespace Rabbit.Hall.Preview
 {

@@ -2,7 +2,6 @@ namespace Rabbit.Hall.Preview
 {
     using UnityEngine;
     using UniRx;
-    using Rabbit.Model.Hall.Preview;
 
     /// <summary>
     /// アイドルプレビューのロジックのインターフェース.

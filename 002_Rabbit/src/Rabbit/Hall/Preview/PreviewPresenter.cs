@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Rabbit.Hall.Common;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UniRx;
 
 namespace Rabbit.Hall.Preview

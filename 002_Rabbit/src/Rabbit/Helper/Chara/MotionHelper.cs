@@ -3,6 +3,5 @@ namespace Rabbit.Helper.Chara
     using Rabbit.Model.Chara;
     using Rabbit.Scenes;
     using UnityEngine;
-    using UnityEngine.UI;
     using Spine;
 }

@@ -2,7 +2,6 @@ namespace Rabbit.Helper.Hall
 {
     using Rabbit.Model.Hall;
     using UnityEngine;
-    using UnityEngine.UI;
 
     public interface IAttributeIconPool
     {

@@ -96,7 +96,7 @@ namespace Rabbit.Helper.Hall
                 var target = _skeletonAnimation.skeleton.FindBone(boneName);
                 if (target == null)
                 {
-                    Debug.Log("Bone not found: " + boneName, this);
+                    UnityEngine.Debug.Log("Bone not found: " + boneName, this);
                 }
                 else
                 {

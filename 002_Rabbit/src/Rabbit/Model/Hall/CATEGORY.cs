@@ -37,5 +37,8 @@ namespace Rabbit.Model.Hall
 
         //! おすすめ
         Recommend = 99,
+
+        //! 絞り込みなし（全カテゴリ）
+        DEFAULT = None,
     };
 }

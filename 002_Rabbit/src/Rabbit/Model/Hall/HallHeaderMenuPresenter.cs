@@ -1,6 +1,5 @@
 namespace Rabbit.Model.Hall
 {
-	using Rabbit.Hall.BackStage.Ornament;
 	using UniRx;
 	using UnityEngine;
 

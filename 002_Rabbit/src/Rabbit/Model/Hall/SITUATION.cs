@@ -37,6 +37,10 @@ namespace Rabbit.Model.Hall
 		UNLOCK_MOTION2 = 14,
 		/// <summary> モーション解放3. </summary>
 		UNLOCK_MOTION3    = 15,
+		/// <summary> つまみ上げ（配置中）. </summary>
+		PICKUP_IN        = 16,
+		/// <summary> つまみ上げ終了. </summary>
+		PICKUP_OUT       = 17,
 		/// <summary> ランダム. </summary>
 		LIVE_RANDOM = 1000,
 		/// <summary> エフェクト. </summary>

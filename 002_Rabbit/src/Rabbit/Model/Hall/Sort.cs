@@ -48,6 +48,11 @@ namespace Rabbit.Model.Hall
 
 		/// <summary> 降順. </summary>
 		DESCENDING,
+
+		// 呼び出し側の綴り
+		ASC = ASCENDING,
+		DESCENDTING = DESCENDING,
+		Decending = DESCENDING,
 	}
 
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using Rabbit.Presenter.RabbitNote.Map;
 using Rabbit.Model.RabbitNote.Map;
 using Rabbit.Data.RabbitNote;
-using Rabbit.Data.RabbitNote.Defines;
+using static Rabbit.Data.RabbitNote.Defines;
 
 namespace Rabbit.Generator.RabbitNote.Map
 {

@@ -1,5 +1,6 @@
 namespace Rabbit.Helper.Hall.Costume
 {
+    using System.Linq;
     using UnityEngine;
 
     /// <summary>

@@ -3,7 +3,6 @@ namespace Rabbit.Helper.Hall.Costume
     using DG.Tweening;
     using UniRx;
     using UnityEngine;
-    using Logger = Utility.Logger;
 
     /// <summary>
     /// アイドルアイコン群

@@ -1,6 +1,8 @@
+using System.Linq;
 using System.Collections;
 using UniRx;
 using UnityEngine;
+using Rabbit.Model.Hall.Shop;
 
 namespace Rabbit.Helper.Hall.Shop
 {

@@ -1,3 +1,4 @@
+using System.Linq;
 using Rabbit.Presenter.Hall.TopAndPreview;
 using UnityEngine;
 

@@ -82,7 +82,7 @@ namespace Rabbit.Helper.Hall.TopAndPreview
 
             // This Spine event subscription goes to _eventDisposables. StopMotion does not clear
             // it, so it lasts across motions until Unsubscribe.
-            Observable.FromEvent<Spine.AnimationState.EventDelegate, Tuple<Spine.AnimationState, int, Event>>(
+            Observable.FromEvent<Spine.AnimationState.EventDelegate, Tuple<Spine.AnimationState, int, Spine.Event>>(
                     handler => (state, trackIndex, ev) => handler(Tuple.Create(state, trackIndex, ev)),
                     handler => _skeletonAnimation.AnimationState.Event += handler,
                     handler => _skeletonAnimation.AnimationState.Event -= handler)

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Rabbit.Model.RabbitNote.Map;
-using Rabbit.Data.RabbitNote.Defines;
+using static Rabbit.Data.RabbitNote.Defines;
 
 namespace Rabbit.Helper.RabbitNote.Map
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Rabbit.Helper.Hall;
 using UniRx;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UniRx;
-using Rabbit.APIResponse;
 using Rabbit.Model.Hall.Common;
 
 namespace Rabbit.Model.Hall.Costume

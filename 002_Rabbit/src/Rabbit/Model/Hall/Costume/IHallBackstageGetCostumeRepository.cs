@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UniRx;
-using Rabbit.APIResponse;
 
 namespace Rabbit.Model.Hall.Costume
 {

@@ -1,4 +1,3 @@
-using Rabbit.APIResponse;
 using UnityEngine;
 
 namespace Rabbit.Model.Hall.Costume

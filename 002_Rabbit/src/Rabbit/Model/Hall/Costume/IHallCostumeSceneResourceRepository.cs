@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UniRx;
-using Rabbit.APIResponse;
-using Rabbit.Model.Hall.SubResource;
 using Rabbit.Model.Hall.Common;
 
 namespace Rabbit.Model.Hall.Costume

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UniRx;
-using Rabbit.Cache.Api;
 using Rabbit.Model.Hall.Common;
 using System.Collections;
 

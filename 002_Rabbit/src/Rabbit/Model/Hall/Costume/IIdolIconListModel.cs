@@ -1,7 +1,6 @@
 using UnityEngine;
 using Rabbit.Model.Hall.TopAndPreview;
 using UniRx;
-using Rabbit.Common;
 
 namespace Rabbit.Model.Hall.Costume
 {

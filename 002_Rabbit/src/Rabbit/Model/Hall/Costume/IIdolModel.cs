@@ -1,8 +1,6 @@
 using UnityEngine;
-using Rabbit.Model.Hall.View;
 using Rabbit.Helper.Hall;
 using UniRx;
-using Rabbit.Common;
 using Rabbit.Hall;
 
 namespace Rabbit.Model.Hall.Costume

@@ -1,10 +1,7 @@
 using System;
-using Rabbit.Log;
 using UnityEngine;
-using Rabbit.APIResponse;
 using UniRx;
 using Rabbit.Model.Hall.Shop;
-using Rabbit.Storage;
 using Rabbit.Model.Hall.Common;
 
 namespace Rabbit.Model.Hall.Ornament

@@ -1,8 +1,6 @@
 using Rabbit.Model.Hall.TopAndPreview;
 using UniRx;
 using Rabbit.Helper.Hall;
-using Rabbit.Log;
-using Rabbit.Common;
 using Rabbit.Model.Hall.Common;
 
 namespace Rabbit.Model.Hall.Ornament

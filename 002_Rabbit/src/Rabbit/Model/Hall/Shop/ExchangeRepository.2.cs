@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UniRx;
-using Rabbit.APIResponse;
 
 namespace Rabbit.Model.Hall.Shop
 {

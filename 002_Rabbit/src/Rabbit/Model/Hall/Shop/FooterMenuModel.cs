@@ -3,7 +3,6 @@ namespace Rabbit.Model.Hall.Shop
     using System.Collections.Generic;
     using System.Linq;
     using UniRx;
-    using Rabbit.Components.Hall.Shop;
 
     /// <summary>
     /// Footer state: forwards sort controls to SortModel and cycles the sample banners on a timer.

@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UniRx;
-using Rabbit.Common;
 using Rabbit.Helper.Hall.Shop;
-using Rabbit.APIResponse;
 using Rabbit.Helper.Hall;
-using Rabbit.Storage;
 
 namespace Rabbit.Model.Hall.Shop
 {

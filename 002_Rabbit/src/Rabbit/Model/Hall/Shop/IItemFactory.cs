@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using Rabbit.Cache.Api;
 using UnityEngine;
-using Rabbit.APIResponse;
-using Rabbit.Common;
 
 namespace Rabbit.Model.Hall.Shop
 {

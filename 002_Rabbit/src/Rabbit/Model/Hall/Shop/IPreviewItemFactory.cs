@@ -1,6 +1,4 @@
 using System.Collections;
-using Rabbit.APIResponse;
-using Rabbit.Common;
 using System.Collections.Generic;
 using Rabbit.Helper.Hall.Shop;
 using Rabbit.Model.Hall.Common;

@@ -1,6 +1,6 @@
+using System.Linq;
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using UniRx;
 
 namespace Rabbit.Model.Hall.TopAndPreview

@@ -1,5 +1,3 @@
-using Rabbit.APIResponse;
-using Rabbit.Common;
 using Rabbit.Model.Hall.Common;
 using UniRx;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using Rabbit.Common;
-using Rabbit.APIResponse;
 using UnityEngine;
 using UniRx;
 

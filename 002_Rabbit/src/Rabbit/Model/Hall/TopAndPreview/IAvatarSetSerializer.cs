@@ -11,6 +11,6 @@ namespace Rabbit.Model.Hall.TopAndPreview
 		/// JSONに変換.
 		/// </summary>
 		/// <returns>JSON化したアバターのセット.</returns>
-		List<Common.UserHallTopIndexResponse.AvatarSet.Body> ToBody();
+		List<UserHallTopIndexResponse.AvatarSet.Body> ToBody();
 	}
 }

@@ -1,5 +1,3 @@
-using Rabbit.Common;
-using Rabbit.APIResponse;
 using UnityEngine;
 using System;
 using Rabbit.Model.Hall.Common;

@@ -1,5 +1,4 @@
  using System.Collections.Generic;
-using Rabbit.Helpers;
 
 namespace Rabbit.Model.Hall.TopAndPreview
 {

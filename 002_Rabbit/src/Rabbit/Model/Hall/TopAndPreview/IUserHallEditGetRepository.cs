@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UniRx;
-using Rabbit.APIResponse;
 
 /// <summary>
 /// 色んなアバター表示をホール画面に編集.

@@ -1,5 +1,4 @@
 using UniRx;
-using Rabbit.APIResponse;
 
 /// <summary>
 /// 色んなアバター表示をホール画面に編集.

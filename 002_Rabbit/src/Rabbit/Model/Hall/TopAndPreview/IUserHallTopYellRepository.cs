@@ -1,4 +1,3 @@
-using Rabbit.APIResponse;
 using UniRx;
 
 namespace Rabbit.Model.Hall.TopAndPreview

@@ -76,7 +76,7 @@ namespace Rabbit.Model.Hall.TopAndPreview
 		public void CheckSave()
 		{
 			var slotNumber = _slots.Single(e => e.Selected.Value).SlotNumber;
-			Debug.Log("slotNumber" + slotNumber);
+			UnityEngine.Debug.Log("slotNumber" + slotNumber);
 			//selectedフラグのついたものをセーブする
 			_onCheckSave.OnNext(Tuple.Create(slotNumber, _slots[slotNumber-1].Name.Value,_onSaveAvatarSetObserver));
 		}

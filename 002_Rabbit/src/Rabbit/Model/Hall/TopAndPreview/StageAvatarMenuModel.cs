@@ -1,8 +1,6 @@
 using System;
 using UniRx;
 using UnityEngine;
-using Modules.Panel;
-using Modules.Page;
 
 
 namespace Rabbit.Model.Hall.TopAndPreview

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UniRx;
 using System.Linq;
-using APP_DEFINE;
+using static APP_DEFINE;
 using Rabbit.Data.RabbitNote;
 
 namespace Rabbit.Model.RabbitNote.Map

@@ -1,7 +1,7 @@
 using UniRx;
 using UnityEngine;
 using Rabbit.Data.RabbitNote;
-using Rabbit.Data.RabbitNote.Defines;
+using static Rabbit.Data.RabbitNote.Defines;
 
 /// <summary>
 /// ノートMAPview.

@@ -1,8 +1,8 @@
 using UniRx;
 using UnityEngine;
 using Rabbit.Data.RabbitNote;
-using Rabbit.Data.RabbitNote.Defines;
-using APP_DEFINE;
+using static Rabbit.Data.RabbitNote.Defines;
+using static APP_DEFINE;
 
 /// <summary>
 /// ノートMAPview.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UniRx;
 using Rabbit.Data.RabbitNote;
-using APP_DEFINE;
+using static APP_DEFINE;
 
 /// <summary>
 /// ノートMAPview.

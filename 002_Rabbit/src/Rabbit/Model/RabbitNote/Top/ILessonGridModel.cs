@@ -1,7 +1,7 @@
 using UniRx;
 using Rabbit.Data.RabbitNote;
-using Rabbit.Data.RabbitNote.Defines;
-using APP_DEFINE;
+using static Rabbit.Data.RabbitNote.Defines;
+using static APP_DEFINE;
 
 namespace Rabbit.Model.RabbitNote.Top
 {

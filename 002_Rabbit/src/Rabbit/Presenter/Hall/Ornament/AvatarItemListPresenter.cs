@@ -2,7 +2,6 @@ namespace Rabbit.Presenter.Hall.Ornament
 {
 	using System.Collections;
 	using System.Collections.Generic;
-	using Metis;
 	using Rabbit.Helper.Hall.Ornament;
 	using Rabbit.Model.Hall.Ornament;
 	using UniRx;

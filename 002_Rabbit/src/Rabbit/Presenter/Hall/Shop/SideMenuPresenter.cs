@@ -1,5 +1,4 @@
 using UnityEngine;
-using layout_key_hall;
 using Rabbit.Hall;
 
 using System;

@@ -1,6 +1,6 @@
 namespace Rabbit.Presenter.Hall.TopAndPreview
 {
-    using APP_DEFINE;
+    using static APP_DEFINE;
     using Rabbit.Helper.Hall.TopAndPreview;
     using Rabbit.Model.Hall.TopAndPreview;
     using UniRx;

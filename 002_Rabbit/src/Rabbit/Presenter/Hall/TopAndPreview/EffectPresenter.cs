@@ -1,7 +1,5 @@
 using UniRx;
 using UnityEngine;
-using UnityEngine.UI;
-using layout_key_hall;
 using Rabbit.Model.Hall.TopAndPreview;
 using Rabbit.Helper.Hall;
 using Rabbit.Hall;

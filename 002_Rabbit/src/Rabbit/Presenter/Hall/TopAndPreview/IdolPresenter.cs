@@ -9,7 +9,6 @@ using Rabbit.Model.Hall.TopAndPreview;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Rabbit.Presenter.Hall.TopAndPreview
 {

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using Rabbit.Helper.Hall.TopAndPreview;
 using Rabbit.Model.Hall.TopAndPreview;

@@ -5,8 +5,6 @@ using UniRx;
 namespace Rabbit.Presenter.RabbitNote.Map
 {
     using Model.RabbitNote.Map;
-    using Data.RabbitNote.DataConverter;
-    using Data.RabbitNote.OutGame;
 
     /// <summary>
     /// Binds one item model to its row of labels, image and flags; every subscription is tied to

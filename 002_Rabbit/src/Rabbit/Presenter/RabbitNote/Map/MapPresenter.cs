@@ -2,10 +2,8 @@ namespace Rabbit.Presenter.RabbitNote.Map
 {
     using UnityEngine;
     using UniRx;
-    using Manager;
     using Model.RabbitNote.Map;
-    using Data.RabbitNote.OutGame;
-    using Data.RabbitNote.Defines;
+    using static Data.RabbitNote.Defines;
     using Model.RabbitNote.Common;
     using System.Collections.Generic;
 

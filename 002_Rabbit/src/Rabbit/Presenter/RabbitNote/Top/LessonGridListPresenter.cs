@@ -2,7 +2,6 @@ using UnityEngine;
 
 namespace Rabbit.Presenter.RabbitNote.Top
 {
-    using Manager;
 
     /// <summary>
     /// Holds no behaviour; kept as a component on the lesson cell list.

@@ -7,7 +7,6 @@ using System;
 namespace Rabbit.Presenter.RabbitNote.Top
 {
     using Model.RabbitNote.Top;
-    using Utility;
 
     /// <summary>
     /// Shows a note page's title and its scrolling list of lesson cells.

@@ -7,8 +7,6 @@ using System.Collections.Generic;
 namespace Rabbit.Presenter.RabbitNote.Top
 {
     using Model.RabbitNote.Top;
-    using Manager;
-    using Utility;
 
     /// <summary>
     /// Page tabs for a board, centring the tab of the selected route and swapping the board image.

@@ -1,0 +1,197 @@
+// The host: the Unity player's part of the game, short. It tells the engine stand-in which root objects each
+// scene has (built with the game's own classes), drives frames on simulated time, reads typed commands and
+// prints the screen as text. Everything else is done by the game's code.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+static class Program
+{
+	const int SettleLimit = 3600;
+
+	static int Main(string[] args)
+	{
+		string runDir = Environment.GetEnvironmentVariable("RABBIT_RUN_DIR");
+		string server = Environment.GetEnvironmentVariable("RABBIT_SERVER_URL");
+		TextReader input = Console.In;
+		for (int i = 0; i + 1 < args.Length; i += 2)
+		{
+			switch (args[i])
+			{
+				case "--run-dir": runDir = args[i + 1]; break;
+				case "--server": server = args[i + 1]; break;
+				case "--script": input = new StringReader(File.ReadAllText(args[i + 1])); break;
+				default: Console.Error.WriteLine("usage: RabbitHost [--run-dir DIR] [--server URL] [--script FILE]"); return 2;
+			}
+		}
+		if (runDir != null) Environment.SetEnvironmentVariable("RABBIT_RUN_DIR", Path.GetFullPath(runDir));
+		if (server != null) Environment.SetEnvironmentVariable("RABBIT_SERVER_URL", server);
+
+		HostScenes.Register();
+		Player.LoadScene(HostScenes.First);
+		Console.WriteLine("commands: run N | settle | screen | tap PATH-or-LABEL | type TEXT | submit | back | pause | resume | quit");
+		string line;
+		while (!Player.QuitRequested && (line = input.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try { if (!Command(line)) break; }
+			catch (Exception e) { Console.WriteLine("error: " + e); }
+		}
+		return 0;
+	}
+
+	static bool Command(string line)
+	{
+		int sp = line.IndexOf(' ');
+		string verb = sp < 0 ? line : line.Substring(0, sp);
+		string arg = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+		switch (verb)
+		{
+			case "run": Player.Frames(arg.Length == 0 ? 1 : int.Parse(arg)); break;
+			case "settle": Console.WriteLine("settled after " + Settle() + " frames"); break;
+			case "screen": Console.Write(HostScreen.Print()); break;
+			case "tap":
+				var target = HostScreen.Find(arg);
+				if (target == null) { Console.WriteLine("no such object: " + arg); break; }
+				UICamera.Tap(target, Vector2.zero);
+				Player.Frame();
+				break;
+			case "type":
+				if (UIInput.selection == null) { Console.WriteLine("no input is selected (tap one first)"); break; }
+				UIInput.selection.Insert(arg);
+				Player.Frame();
+				break;
+			case "submit": UICamera.Submit(); Player.Frame(); break;
+			case "back": HostInput.PressKey(KeyCode.Escape); Player.Frames(2); break;
+			case "pause": Player.ApplicationPause(true); Player.Frame(); break;
+			case "resume": Player.ApplicationPause(false); Player.Frame(); break;
+			case "quit": return false;
+			default: Console.WriteLine("unknown command: " + verb); break;
+		}
+		return true;
+	}
+
+	/// <summary>Runs frames until the printed screen stays the same for one simulated second (or a minute passes).</summary>
+	static int Settle()
+	{
+		string last = HostScreen.Print();
+		int same = 0, n = 0;
+		while (n < SettleLimit && same < 60 && !Player.QuitRequested)
+		{
+			Player.Frame(); n++;
+			string now = HostScreen.Print();
+			same = now == last ? same + 1 : 0;
+			last = now;
+		}
+		return n;
+	}
+}
+
+/// <summary>The scenes of the build (Main, Loading, OtoGame) and their root objects.</summary>
+static class HostScenes
+{
+	public const string First = "Main";
+
+	static readonly Dictionary<string, string[]> Roots = new Dictionary<string, string[]>
+	{
+		{ "Main", new[] { "MainSceneMonoManager" } },
+		{ "Loading", new[] { "OtoGameLoadingScene" } },
+		{ "OtoGame", new[] { "OtoGameSceneMonoManager" } },
+	};
+
+	public static void Register()
+	{
+		Player.SceneNames.AddRange(Roots.Keys);
+		foreach (var scene in Roots) Prefabs.Define("Scenes/" + scene.Key, scene.Value);
+		Player.SceneBuilder = Build;
+	}
+
+	/// <summary>A scene's root object is built like a prefab: the scene's manager and the objects its fields name.</summary>
+	static IEnumerable<GameObject> Build(string name)
+	{
+		if (!Roots.ContainsKey(name)) throw new ArgumentException("no such scene: " + name);
+		var root = (GameObject)UnityEngine.Object.Instantiate(Prefabs.Prefab("Scenes/" + name));
+		root.name = name;
+		return new[] { root };
+	}
+}
+
+/// <summary>The screen as text: the active objects with their labels' text, sprites' names and buttons.</summary>
+static class HostScreen
+{
+	public static string Print()
+	{
+		var sb = new StringBuilder();
+		foreach (var root in Player.RootObjects())
+			if (root.activeInHierarchy && root.hideFlags == HideFlags.None) Node(root.transform, 0, sb);
+		return sb.ToString();
+	}
+
+	static bool Node(Transform t, int depth, StringBuilder sb)
+	{
+		var go = t.gameObject;
+		var own = Describe(go);
+		var children = new StringBuilder();
+		for (int i = 0; i < t.childCount; i++)
+		{
+			var c = t.GetChild(i);
+			if (c.gameObject.activeInHierarchy) Node(c, depth + 1, children);
+		}
+		if (own.Length == 0 && children.Length == 0 && depth > 1) return false;
+		sb.Append(' ', depth * 2).Append(go.name);
+		if (own.Length > 0) sb.Append("  ").Append(own);
+		sb.Append('\n').Append(children);
+		return true;
+	}
+
+	static string Describe(GameObject go)
+	{
+		var parts = new List<string>();
+		var label = go.GetComponent<UILabel>();
+		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
+		var sprite = go.GetComponent<UISprite>();
+		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("[sprite " + sprite.spriteName + "]");
+		if (IsButton(go)) parts.Add(go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled ? "(button, off)" : "(button)");
+		var input = go.GetComponent<UIInput>();
+		if (input != null) parts.Add("(input \"" + input.value + "\")");
+		return string.Join(" ", parts.ToArray());
+	}
+
+	static bool IsButton(GameObject go)
+	{
+		return go.GetComponent<UIButton>() != null || go.GetComponent<UIEventListener>() != null || go.GetComponent<UIToggle>() != null
+			|| go.GetComponent<UIEventTrigger>() != null;
+	}
+
+	/// <summary>An object by path (with '/') or by the text of its label; a label's tap goes to its nearest tappable ancestor.</summary>
+	public static GameObject Find(string what)
+	{
+		var all = new List<GameObject>();
+		foreach (var root in Player.RootObjects()) Collect(root.transform, all);
+		if (what.IndexOf('/') >= 0)
+		{
+			var byPath = GameObject.Find(what);
+			if (byPath != null) return byPath;
+		}
+		var hit = all.FirstOrDefault(g => g.name == what && IsButton(g))
+			?? all.FirstOrDefault(g => { var l = g.GetComponent<UILabel>(); return l != null && l.text == what; })
+			?? all.FirstOrDefault(g => { var l = g.GetComponent<UILabel>(); return l != null && l.text != null && l.text.Contains(what); })
+			?? all.FirstOrDefault(g => g.name == what);
+		for (var t = hit != null ? hit.transform : null; t != null; t = t.parent)
+			if (IsButton(t.gameObject) || t.GetComponent<Collider>() != null) return t.gameObject;
+		return hit;
+	}
+
+	static void Collect(Transform t, List<GameObject> all)
+	{
+		if (!t.gameObject.activeInHierarchy) return;
+		all.Add(t.gameObject);
+		for (int i = 0; i < t.childCount; i++) Collect(t.GetChild(i), all);
+	}
+}

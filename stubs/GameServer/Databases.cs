@@ -1,0 +1,196 @@
+// The stand-in game server (stubs/GameServer): the download side. Builds master.db from the game's schema file
+// (002_Rabbit/data/master_schema.sql) and its rows (master_data.sql), resource.db from resource_data.sql, and the
+// sys_info file from the seed; serves each at the hashed path the client asks for (FileManager.ToHash:
+// md5(dir + salt)/md5(file + salt), lowercase hex) as the client decrypts it (ResourceAccess: DB and INFO are AES).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using Microsoft.Data.Sqlite;
+
+namespace GameServer
+{
+	public class Databases
+	{
+		readonly Seed seed;
+		readonly string dataDir;
+		readonly string outDir;
+		readonly Dictionary<string, Func<byte[]>> served = new Dictionary<string, Func<byte[]>>(StringComparer.Ordinal);
+		readonly object gate = new object();
+
+		public int MasterVersion { get; private set; }
+		public int ResourceVersion { get; private set; }
+		public string MasterPath { get { return Path.Combine(outDir, "master.db"); } }
+		public string ResourcePath { get { return Path.Combine(outDir, "resource.db"); } }
+
+		byte[] masterBytes;
+		byte[] resourceBytes;
+
+		public Databases(Seed seed, string dataDir, string outDir)
+		{
+			this.seed = seed;
+			this.dataDir = dataDir;
+			this.outDir = outDir;
+		}
+
+		public void Build()
+		{
+			SqliteConnection.ClearAllPools();
+			BuildDb(MasterPath, new[] { "master_schema.sql", "master_data.sql" });
+			BuildDb(ResourcePath, new[] { "resource_data.sql" });
+			MasterVersion = ReadVersion(MasterPath, "m_version", "MASTER");
+			ResourceVersion = ReadVersion(ResourcePath, "resource_version", "RESOURCE");
+			masterBytes = Encrypt(File.ReadAllBytes(MasterPath));
+			resourceBytes = Encrypt(File.ReadAllBytes(ResourcePath));
+
+			// DbAccess: FileName = "db/master.db" (APP_DEFINE.FILE.GetFilePathDb), URL = resource base + ToHash(FileName).
+			served[Hash("db/master.db")] = () => masterBytes;
+			served[Hash("db/resource.db")] = () => resourceBytes;
+			// InfoJsonAccess: FileName = "sys_info/sys_info.json", URL = info base + ToHash(FileName).
+			served[Hash("sys_info/sys_info.json")] = () => Encrypt(InfoJson());
+		}
+
+		void BuildDb(string path, string[] sqlFiles)
+		{
+			if (File.Exists(path)) { File.Delete(path); }
+			using (SqliteConnection c = new SqliteConnection("Data Source=" + path + ";Pooling=False"))
+			{
+				c.Open();
+				using (SqliteTransaction tx = c.BeginTransaction())
+				{
+					foreach (string f in sqlFiles)
+					{
+						string p = Path.Combine(dataDir, f);
+						if (!File.Exists(p)) { throw new FileNotFoundException("GameServer: data file missing", p); }
+						using (SqliteCommand cmd = c.CreateCommand())
+						{
+							cmd.Transaction = tx;
+							cmd.CommandText = File.ReadAllText(p, Encoding.UTF8);
+							cmd.ExecuteNonQuery();
+						}
+					}
+					tx.Commit();
+				}
+			}
+		}
+
+		static int ReadVersion(string path, string table, string type)
+		{
+			using (SqliteConnection c = new SqliteConnection("Data Source=" + path + ";Mode=ReadOnly;Pooling=False"))
+			{
+				c.Open();
+				using (SqliteCommand cmd = c.CreateCommand())
+				{
+					cmd.CommandText = "SELECT version FROM " + table + " WHERE type = $type";
+					cmd.Parameters.AddWithValue("$type", type);
+					object v = cmd.ExecuteScalar();
+					if (v == null || v is DBNull) { throw new InvalidDataException("GameServer: no " + type + " row in " + table + " of " + path); }
+					return int.Parse(Convert.ToString(v), System.Globalization.CultureInfo.InvariantCulture);
+				}
+			}
+		}
+
+		/// <summary>Rows of a master table, each as column -> text (for the server's own rules: rewards, steps, ranks).</summary>
+		public List<Dictionary<string, string>> MasterRows(string table)
+		{
+			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
+			lock (gate)
+			{
+				using (SqliteConnection c = new SqliteConnection("Data Source=" + MasterPath + ";Mode=ReadOnly;Pooling=False"))
+				{
+					c.Open();
+					using (SqliteCommand cmd = c.CreateCommand())
+					{
+						cmd.CommandText = "SELECT * FROM \"" + table.Replace("\"", "") + "\"";
+						using (SqliteDataReader r = cmd.ExecuteReader())
+						{
+							while (r.Read())
+							{
+								Dictionary<string, string> row = new Dictionary<string, string>(StringComparer.Ordinal);
+								for (int i = 0; i < r.FieldCount; i++)
+								{
+									row[r.GetName(i)] = r.IsDBNull(i) ? null : Convert.ToString(r.GetValue(i), System.Globalization.CultureInfo.InvariantCulture);
+								}
+								rows.Add(row);
+							}
+						}
+					}
+				}
+			}
+			return rows;
+		}
+
+		/// <summary>The m_chara row of a card id (empty when the master has none).</summary>
+		public Dictionary<string, string> Chara(int charaId)
+		{
+			foreach (Dictionary<string, string> r in MasterRows("m_chara"))
+			{
+				if (IntOf(r, "chara_id") == charaId) { return r; }
+			}
+			return new Dictionary<string, string>();
+		}
+
+		public static int IntOf(Dictionary<string, string> row, string col, int def = 0)
+		{
+			string v;
+			int i;
+			if (row != null && row.TryGetValue(col, out v) && int.TryParse(v, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out i)) { return i; }
+			return def;
+		}
+
+		/// <summary>The served bytes for a request path whose last two segments are a hashed dir/file, or null.</summary>
+		public byte[] Lookup(string urlPath)
+		{
+			string[] parts = urlPath.Trim('/').Split('/');
+			if (parts.Length < 2) { return null; }
+			string key = parts[parts.Length - 2] + "/" + parts[parts.Length - 1];
+			Func<byte[]> f;
+			return served.TryGetValue(key, out f) ? f() : null;
+		}
+
+		public int InfoVersion { get { return seed.InfoVersion; } }
+
+		/// <summary>sys_info.json as SystemDataPack.UpdateSysInfoData reads it: {"version": n, "data": {id: {...}}}.</summary>
+		byte[] InfoJson()
+		{
+			Dictionary<string, object> root = new Dictionary<string, object>();
+			root["version"] = seed.InfoVersion;
+			root["data"] = seed.Info;
+			return JsonSerializer.SerializeToUtf8Bytes(root);
+		}
+
+		/// <summary>FileManager.ToHash(path, false): md5(dir + salt) + "/" + md5(file + salt).</summary>
+		public string Hash(string path)
+		{
+			string dir = Path.GetDirectoryName(path) ?? string.Empty;
+			string file = Path.GetFileName(path);
+			return Md5(dir + seed.Salt) + "/" + Md5(file + seed.Salt);
+		}
+
+		static string Md5(string s)
+		{
+			byte[] h = MD5.HashData(Encoding.UTF8.GetBytes(s));
+			StringBuilder sb = new StringBuilder();
+			foreach (byte b in h) { sb.Append(b.ToString("x2")); }
+			return sb.ToString();
+		}
+
+		/// <summary>AES-256-CBC, PKCS7, the key and IV the client is given (APP_CONFIG.SECURITY.RIJINDAEL_MANAGED).</summary>
+		byte[] Encrypt(byte[] plain)
+		{
+			using (Aes aes = Aes.Create())
+			{
+				aes.Key = Encoding.UTF8.GetBytes(seed.AesKey);
+				aes.IV = Encoding.UTF8.GetBytes(seed.AesIv);
+				aes.Mode = CipherMode.CBC;
+				aes.Padding = PaddingMode.PKCS7;
+				using (ICryptoTransform t = aes.CreateEncryptor())
+				{
+					return t.TransformFinalBlock(plain, 0, plain.Length);
+				}
+			}
+		}
+	}
+}
