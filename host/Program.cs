@@ -31,6 +31,7 @@ static class Program
 		if (runDir != null) Environment.SetEnvironmentVariable("RABBIT_RUN_DIR", Path.GetFullPath(runDir));
 		if (server != null) Environment.SetEnvironmentVariable("RABBIT_SERVER_URL", server);
 
+		HostScenes.PresetStreamingAssets();
 		HostScenes.Register();
 		Player.LoadScene(HostScenes.First);
 		Console.WriteLine("commands: run N | settle | screen | tap PATH-or-LABEL | type TEXT | submit | back | pause | resume | quit");
@@ -110,6 +111,45 @@ static class HostScenes
 		Player.SceneNames.AddRange(Roots.Keys);
 		foreach (var scene in Roots) Prefabs.Define("Scenes/" + scene.Key, scene.Value);
 		Player.SceneBuilder = Build;
+	}
+
+	/// <summary>
+	/// What the build ships in StreamingAssets: the preset local databases (db/local.db, db/user.db, db/system.db),
+	/// made on first run from the game's schema file 002_Rabbit/data/local_schema.sql.
+	/// </summary>
+	public static void PresetStreamingAssets()
+	{
+		var dir = Path.Combine(Application.streamingAssetsPath, "db");
+		Directory.CreateDirectory(dir);
+		var schema = File.ReadAllText(DataFile("local_schema.sql"));
+		foreach (var name in new[] { "local.db", "user.db", "system.db" })
+		{
+			var path = Path.Combine(dir, name);
+			if (File.Exists(path)) continue;
+			var db = new SQLiteDB();
+			db.Open(path);
+			foreach (var statement in schema.Split(';'))
+			{
+				var sql = string.Join("\n", statement.Split('\n').Where(l => !l.TrimStart().StartsWith("--")).ToArray()).Trim();
+				if (sql.Length == 0) continue;
+				var query = new SQLiteQuery(db, sql);
+				query.Step();
+				query.Release();
+			}
+			db.Close();
+		}
+	}
+
+	/// <summary>A file of 002_Rabbit/data, looked for above the current and the program's folder.</summary>
+	static string DataFile(string name)
+	{
+		foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
+			{
+				var f = Path.Combine(d.FullName, "002_Rabbit", "data", name);
+				if (File.Exists(f)) return f;
+			}
+		throw new FileNotFoundException(name);
 	}
 
 	/// <summary>A scene's root object is built like a prefab: the scene's manager and the objects its fields name.</summary>

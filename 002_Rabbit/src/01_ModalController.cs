@@ -191,6 +191,51 @@ public class ModalController : PrefabBehaviour
         AppMgrs.scene.HideModal(modalDispOpt.IsSystemModal, destroyAction, activeShadow);
     }
 
+    #region リスト表示モーダル
+
+    /// <summary>
+    /// リスト表示モーダルの準備. 中身を並べ終わるまで表示アニメーションを止めてから準備完了にする.
+    /// </summary>
+    protected void ListModalSetInActionPrep(Action viewPreped, UIScrollView scrollView)
+    {
+        if (animatorModal != null)
+        {
+            animatorModal.speed = 0;
+        }
+        viewPreped();
+    }
+
+    /// <summary>
+    /// リスト表示モーダルの表示. 表示処理の後、1フレームずつ待ってテーブルとスクロールを並べ直し、
+    /// 表示アニメーションを再開する. 行が無い(count が 0 以下)ときはテーブルを並べ直さない.
+    /// </summary>
+    protected void ListModalSetInActionWillApper(Action viewWillApper, UIScrollView scrollView, UITable table, int count)
+    {
+        viewWillApper();
+        StartCoroutine(IEListModalReposition(scrollView, table, count));
+    }
+
+    private System.Collections.IEnumerator IEListModalReposition(UIScrollView scrollView, UITable table, int count)
+    {
+        yield return null;
+        if (table != null && count > 0)
+        {
+            table.Reposition();
+        }
+        yield return null;
+        if (scrollView != null)
+        {
+            scrollView.ResetPosition();
+        }
+        if (animatorModal != null)
+        {
+            animatorModal.speed = 1;
+        }
+        PlayShowAnimation();
+    }
+
+    #endregion
+
     #region アニメーションイベントハンドラー
 
     /// <summary>

@@ -1171,8 +1171,8 @@ public partial class APP_DEFINE
 			PERFECT			= 5,
 			MISS			= 6,
 			GAME_GRADE		= 7,
-			NO_SELECTED		= 98,
-			UNKNOWN			= 99,
+			NO_SELECTED		= 99,	// 中央のマス（最初から達成済み）
+			UNKNOWN			= NO_SELECTED,
 		}
 
 		// クエスト進行難易度 (mst stage_difficulty_id, LIVE.DIFFICULTY と同じ値)

@@ -788,8 +788,8 @@ public abstract class Access {
     /// </summary>
     private void ShowRetryDialog()
     {
-        DialogManager.Show<ButtonStandardDialogController>(isPop: true)
-            .SetMessage(GetMessage(), DialogInsideMessage.VERTICAL_TEXT_ALIGN.DOWN)
+        DialogManager.Show<ButtonStandardDialogController>(true)
+            .SetMessage(GetMessage())
             .SetButtonType(APP_DEFINE.MODAL.BUTTON_TYPE.TWO)
             .SetDecideButton(MESSAGE_DEFINE.ACCESS.RETRY_BTN, APP_DEFINE.SE_ID.DONE, _ =>
             {
@@ -810,9 +810,9 @@ public abstract class Access {
     /// </summary>
     public void ShowCancelDialog(Action quitAction = null)
     {
-        DialogManager.Show<ButtonStandardDialogController>(isPop: true)
+        DialogManager.Show<ButtonStandardDialogController>(true)
             .SetButtonType(APP_DEFINE.MODAL.BUTTON_TYPE.ONE)
-            .SetMessage(GetMessage(), DialogInsideMessage.VERTICAL_TEXT_ALIGN.DOWN)
+            .SetMessage(GetMessage())
             .SetDecideButton(MESSAGE_DEFINE.ACCESS.RESUME_BTN, APP_DEFINE.SE_ID.CANCEL, _ =>
             {
                 // After a time-out the full Cancel with the quit action runs even when a

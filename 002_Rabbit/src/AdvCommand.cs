@@ -115,7 +115,7 @@ public class AdvCommand : ContentsBehaviour
 				advInfoMgr.sequenceState = ADVENTURE_DEFINE.STATE.WAIT;
 				var ending = PrefabBehaviour.Load<EndingView>(PREFAB_PATH.PARTS.ENDING.ENDING_VIEWR, gameObject.transform);
 				ending.ViewWillApper();
-				ending.Init(()=>{
+				ending.Init(Cache.storySelectData.mStory.endingType, ()=>{
 					// The ending image is looked up with the staff roll count as its key.
 					var c = Cache.mst.mEndingStaffRoll.Count;
 					adventureUi.bgImageView.LoadImageName(Cache.mst.mEndingStaffRoll[c].imageName, false);

@@ -53,7 +53,7 @@ public class AdvFileManager : ContentsBehaviour
         // turned into scene data.
         if ( csv.IsArray)
         {
-            foreach ( var chapterData in csv.GetArray())
+            foreach ( AppData chapterData in csv.GetArray())
             {
                 mstSceneData = new MstSceneData( chapterData);
                 Cache.mst.CreateSceneData( mstSceneData);

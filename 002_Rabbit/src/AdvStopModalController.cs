@@ -9,9 +9,9 @@ public class AdvStopModalController : ModalController
 	public void OnStopButton()
 	{
 		// When no callback is set, the button does nothing.
-		if (modalDispOpt.callback != null)
+		if (modalDispOpt.Callback != null)
 		{
-			modalDispOpt.callback();
+			modalDispOpt.Callback();
 		}
 	}
 

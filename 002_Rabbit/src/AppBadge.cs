@@ -11,9 +11,9 @@ public static class AppBadge
             // Loaded from the store once and then cached; anything that is not a map is replaced
             // by an empty map.
             if (_appBadgeOffDateAppDatas != null) { return _appBadgeOffDateAppDatas; }
-            AppData data = UserSqlite.instance.GetKVS( string.Empty );
+            AppData data = UserSqlite.Instance.GetRecordByKey( string.Empty );
             _appBadgeOffDateAppDatas = new TreeData( data );
-            if ( _appBadgeOffDateAppDatas.isMap == false ) { _appBadgeOffDateAppDatas = TreeData.Map; }
+            if ( _appBadgeOffDateAppDatas.IsMap == false ) { _appBadgeOffDateAppDatas = TreeData.Map; }
             return _appBadgeOffDateAppDatas;
         }
         set { _appBadgeOffDateAppDatas = value; }
@@ -98,9 +98,9 @@ public static class AppBadge
     private static bool UpdateBadgeOffData( TreeData appData )
     {
         // Null or non-map input gives false.
-        if (appData == null || !appData.isMap) { return false; }
+        if (appData == null || !appData.IsMap) { return false; }
         IDictionary<string,string> data = new Dictionary<string, string>();
-        foreach (var kvp in appData)
+        foreach (KeyValuePair<object, object> kvp in appData)
         {
             data.Add(kvp.Key.ToString(), (string)(kvp.Value as AppData));
         }
@@ -110,7 +110,7 @@ public static class AppBadge
 	public static void InitializeBadgeOnDateValues(AppData serverBadgeOnDate)
 	{
 		// A non-map payload is ignored and the previous on-dates are kept.
-		if (!serverBadgeOnDate.isMap) { return; }
+		if (!serverBadgeOnDate.IsMap) { return; }
 		appBadgeOnDateAppDatas = serverBadgeOnDate;
 		AppDataDump.DumpData(appBadgeOnDateAppDatas, "appBadgeOnDateAppDatas");
 		AppDataDump.DumpData(appBadgeOffDateAppDatas, "appBadgeOffDateAppDatas");

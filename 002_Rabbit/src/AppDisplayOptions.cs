@@ -51,6 +51,7 @@ public static class AppDisplayOptions
 			case APP_DEFINE.PAGE_ID.PUDDING_FACTORY:		return new Rabbit.PuddingFactory.PuddingFactoryPageDisplayOption(param);
 			case APP_DEFINE.PAGE_ID.PV:						return new PVPageDisplayOption(param);
 			case APP_DEFINE.PAGE_ID.LOOP_EVENT:				return new LoopEventDisplayOption(param);
+			case APP_DEFINE.PAGE_ID.MEDLEY_EVENT:			return new MedleyEventDisplayOption(param);
 			
 			// Mofu game options sit in Rabbit.MofuGame and are named in full, like the three panel
 			// cases for the same mode.
@@ -194,6 +195,14 @@ public static class AppDisplayOptions
 			case APP_DEFINE.PANEL_ID.PAST_EVENT_LIST:			return new PastEventPanelDisplayOption( param );
 			case APP_DEFINE.PANEL_ID.PUDDING_FACTORY_TOP:		return new Rabbit.PuddingFactory.PuddingFactoryTopPanelDisplayOption( param );
 			case APP_DEFINE.PANEL_ID.PV:						return new PVPanelDisplayOption( param );
+			case APP_DEFINE.PANEL_ID.EVENT_APPEAL_TOP:			return new AppealEventTopPanelDisplayOption( param );
+			case APP_DEFINE.PANEL_ID.EVENT_APPEAL_MUSIC_SELECT:	return new AppealEventMusicDisplayOption( param );
+			case APP_DEFINE.PANEL_ID.EVENT_APPEAL_FRIEND_SELECT:	return new AppealEventFriendSelectDisplayOption( param );
+			case APP_DEFINE.PANEL_ID.EVENT_AREA_MISSION_MAP:	return new AreaMissionEventMapPanelDisplayOption( param );
+			case APP_DEFINE.PANEL_ID.EVENT_MEDLEY_TOP:			return new EventMedleyTopPanelDisplayOption( param );
+			case APP_DEFINE.PANEL_ID.EVENT_MEDLEY_MUSIC_SELECT:	return new EventMedleyMusicSelectPanelDisplayOption( param );
+			case APP_DEFINE.PANEL_ID.EVENT_MEDLEY_FRIEND_SELECT:	return new MedleyFriendSelectPanelDisplayOption( param );
+			case APP_DEFINE.PANEL_ID.EVENT_MEDLEY_DECK_SELECT:	return new MedleyDeckSelectPanelDisplayOption( param );
 			default:
 				// Panel ids without a case throw here; add a case for each new PANEL_ID, because
 				// nothing falls back to a generic option.

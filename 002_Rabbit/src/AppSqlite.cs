@@ -200,6 +200,47 @@ public class AppSqlite
         }
     }
 
+    /// <summary>
+    /// Open の別名(デバッグツール用). rekey は Open の reset と同じ.
+    /// </summary>
+    public void OpenDB(bool rekey = false)
+    {
+        this.Open(rekey);
+    }
+
+    /// <summary>
+    /// Close の別名(デバッグツール用).
+    /// </summary>
+    public void CloseDB(bool forceClose = true)
+    {
+        this.Close(forceClose);
+    }
+
+    /// <summary>
+    /// Every row of the table in table order, each a map of column name to string value, for
+    /// wrapping in a TreeData. The connection must be open.
+    /// </summary>
+    public List<object> GetListAll(string tableName)
+    {
+        List<object> list = new List<object>();
+        SQLiteQuery query = this.CreateOuery("SELECT * FROM " + tableName);
+        if (query == null)
+        {
+            return list;
+        }
+        while (query.Step())
+        {
+            Dictionary<string, object> row = new Dictionary<string, object>();
+            foreach (string column in query.Names)
+            {
+                row[column] = query.GetString(column);
+            }
+            list.Add(row);
+        }
+        query.Release();
+        return list;
+    }
+
     public bool Query(string sql)
     {
         // Opens only when needed, and closes in finally only if this call did the opening. A

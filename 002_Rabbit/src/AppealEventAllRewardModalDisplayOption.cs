@@ -412,10 +412,10 @@ public class AppealEventAllRewardModalController : ModalController
 				//アイテム内容設定
 				giftDataView.SetItemLabel((APP_DEFINE.DROP_TYPE)giftData.itemType, giftData.itemId, giftData.itemQuantity);
 				//特典内容
-				giftDataView.SetGiftInfo( giftData, _userAppealPt);
+				giftDataView.SetGiftInfo( giftData, _userAppealPt, MESSAGE_DEFINE.EVENT.APPEAL_POINT_COUNT);
 			}
 			else {
-				giftDataView.SetActiveNote(giftData);
+				giftDataView.SetActiveNote(giftData, MESSAGE_DEFINE.EVENT.APPEAL_POINT_COUNT);
 			}
 			giftDataView.ViewWillApper();
 		}

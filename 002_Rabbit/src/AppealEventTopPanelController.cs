@@ -47,9 +47,9 @@ class AppealEventTopPanelController : EventBasePanelController
 	protected override void ViewActionPrep()
 	{
 		// 必要なデータの取得
-		_eventId = ((EventTopPanelDisplayOption)panelDispOpt).eventId;
-		_eventModel = new EventPanelModel(_eventId);
-		_eventSubTutorialModel = new EventSubTutorialModel(_eventId, Cache.mst.mstEventData[_eventId].eventType, APP_DEFINE.EVENT.PANEL_ID.TOP_PAGE);
+		eventId = ((EventTopPanelDisplayOption)panelDispOpt).eventId;
+		eventModel = new EventPanelModel(eventId);
+		eventSubTutorialModel = new EventSubTutorialModel(eventId, Cache.mst.mstEventData[eventId].eventType, APP_DEFINE.EVENT.PANEL_ID.TOP_PAGE);
 		ApiGetEventData();
 	}
 
@@ -59,11 +59,11 @@ class AppealEventTopPanelController : EventBasePanelController
 	void ApiGetEventData()
 	{
 		var sendData = new Dictionary<object, object>() {
-			{"event_id",_eventId},
+			{"event_id",eventId},
 		};
 
 		var apiAccess = new ApiAccess(
-		string.Format("event/{0}/top/index", _eventId),
+		string.Format("event/{0}/top/index", eventId),
 		sendData,
 		ApiSuccessGetEventData,
 		ApiErrorViewApper);
@@ -80,8 +80,8 @@ class AppealEventTopPanelController : EventBasePanelController
 	{
 		var responceData = resultData["action"];
 
-		_eventModel.SetCacheEventItemData(responceData);
-		_appealEventModel = new AppealEventModel(responceData, _eventId);
+		eventModel.SetCacheEventItemData(responceData);
+		_appealEventModel = new AppealEventModel(responceData, eventId);
 
 		// A pre-placed top view is used for layout checks; only without it are the event assets
 		// downloaded and the bundle loaded.
@@ -104,7 +104,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		var resourceDl = new ResourceDownLoad(
 		this.OnSuccessDownloadEventResouce,
 		this.ResourseDownLoadError);
-		var resourceData = _eventModel.GetEventCommonResourceDataList();
+		var resourceData = eventModel.GetEventCommonResourceDataList();
 		var appealDetailResourceDataList = _appealEventModel.GetEventResourceDataList();
 		// Event-specific resources come first and common resources are appended, so both go into
 		// one download request.
@@ -162,7 +162,7 @@ class AppealEventTopPanelController : EventBasePanelController
 
 	void LoadAssetBundle()
 	{
-		var abName = _eventModel.GetAssetBandleFileName(EVENT_BUNDLE_TYPE.TOP);
+		var abName = eventModel.GetAssetBandleFileName(EVENT_BUNDLE_TYPE.TOP);
 		this.InstantiateAssetBundle(
 		abName,
 		APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_TOP,
@@ -203,7 +203,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		{
 			return;
 		}
-		var abName = string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.BUNDLE_EVENT_STORY, _eventId);
+		var abName = string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.BUNDLE_EVENT_STORY, eventId);
 		var prefabName = string.Format(
 		APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_STORY_ANIM_CHIP,
 		sceneId);
@@ -327,7 +327,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		// With no panel option the id is 0, so the mission check pop-up only appears if 0 is a key
 		// in the map master data for this event.
 		var mapId = GetMapIdViewMissionCheckModal();
-		if (Cache.mst.eventAppealMapData[_eventId].ContainsKey(mapId))
+		if (Cache.mst.eventAppealMapData[eventId].ContainsKey(mapId))
 		{
 			while (_isViewModal)
 			{
@@ -383,7 +383,7 @@ class AppealEventTopPanelController : EventBasePanelController
 				OnPushSubTutorial();
 				break;
 			case EVENT_BUTTON_TYPE.EVENT_TOP:
-				_eventModel.OnPushEventButton();
+				eventModel.OnPushEventButton();
 				break;
 		}
 
@@ -434,7 +434,7 @@ class AppealEventTopPanelController : EventBasePanelController
 				OpenStoryViewer(_appealEventModel.GetUserMapData(mapId)._mstMapData.sceneId);
 			});
 		};
-		var abName = _eventModel.GetAssetBandleFileName(EVENT_BUNDLE_TYPE.MODAL);
+		var abName = eventModel.GetAssetBandleFileName(EVENT_BUNDLE_TYPE.MODAL);
 		var prefabName = APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_STORY_PLAY_MODAL;
 		AppMgrs.scene.ShowModalWithPrefab(modalOpt, abName, prefabName);
 	}
@@ -461,7 +461,7 @@ class AppealEventTopPanelController : EventBasePanelController
 			//mapを開放した場合はmissionIdを渡す
 			MissionSelectProcessing(missionId);
 		};
-		var abName = _eventModel.GetAssetBandleFileName(EVENT_BUNDLE_TYPE.MODAL);
+		var abName = eventModel.GetAssetBandleFileName(EVENT_BUNDLE_TYPE.MODAL);
 		var prefabName = APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_APPEAL_MISSION_CHECK_MODAL;
 		AppMgrs.scene.ShowModalWithPrefab(modalOpt, abName, prefabName, true, false);
 	}
@@ -496,7 +496,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		{
 			// The movie is downloaded before checking clear status, so the scene is ready
 			// whichever branch runs.
-			var sceneId = Cache.mst.eventAppealContentData[_eventId][missionId].GetSceneIdInMission();
+			var sceneId = Cache.mst.eventAppealContentData[eventId][missionId].GetSceneIdInMission();
 			
 			//ミッションにあるsceneのストーリーが見ていないことが確認されるまでにDLしておく
 			_appealEventModel.LoadMovie(sceneId, () =>
@@ -529,7 +529,7 @@ class AppealEventTopPanelController : EventBasePanelController
 	{
 		string api = string.Empty;
 		IDictionary<object, object> sendData = new Dictionary<object, object>(){
-			{"event_id" , _eventId}
+			{"event_id" , eventId}
 		};
 
 		var mapId = _appealEventModel.GetMapIdFromMissionId(missionId);
@@ -537,12 +537,12 @@ class AppealEventTopPanelController : EventBasePanelController
 		//ミッションに空きがある
 		if (string.IsNullOrEmpty(userContentData._missionUniqueId))
 		{
-			api = string.Format("event/{0}/mission/addmission/index", _eventId);
+			api = string.Format("event/{0}/mission/addmission/index", eventId);
 			sendData.Add("mission_id", missionId);
 		}
 		else //ミッションに空きがない
 		{
-			api = string.Format("event/{0}/mission/change/index" , _eventId);
+			api = string.Format("event/{0}/mission/change/index" , eventId);
 			var missionUniqueId = userContentData._missionUniqueId;
 			var missionData = new Dictionary<string, int>();
 			missionData.Add(missionUniqueId, userContentData._missionId);
@@ -565,7 +565,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		if (responceData.ContainsKey("add_mission_unique_ids"))
 		{
 			IDictionary<int, string> tmpCategoryData = new Dictionary<int, string>();
-			foreach (var item in responceData["add_mission_unique_ids"])
+			foreach (KeyValuePair<object, object> item in responceData["add_mission_unique_ids"])
 			{
 				missionId = int.Parse((string)item.Key);
 				tmpCategoryData.Add(missionId, (string)(AppData)item.Value);
@@ -614,7 +614,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		{
 			yield return null;
 		}
-		var sceneId = Cache.mst.eventAppealContentData[_eventId][missionId].GetSceneIdInMission();
+		var sceneId = Cache.mst.eventAppealContentData[eventId][missionId].GetSceneIdInMission();
 		// Once the story ends, the server is told it was read.
 		OpenStoryViewer(sceneId, () => ReadStoryEndAction(missionId));
 	}
@@ -622,10 +622,10 @@ class AppealEventTopPanelController : EventBasePanelController
 	void ReadStoryEndAction(int missionId)
 	{
 		IDictionary<object, object> sendData = new Dictionary<object, object>(){
-		{"event_id",_eventId},
+		{"event_id",eventId},
 		};
 		var apiAccess = new ApiAccess(
-		string.Format("event/{0}/scenario/result/index", _eventId),
+		string.Format("event/{0}/scenario/result/index", eventId),
 		sendData,
 		SuccessApiReadStoryEnd);
 
@@ -645,7 +645,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		{
 			OpenMap(mapId);
 		};
-		var abName = _eventModel.GetAssetBandleFileName(EVENT_BUNDLE_TYPE.MODAL);
+		var abName = eventModel.GetAssetBandleFileName(EVENT_BUNDLE_TYPE.MODAL);
 		var prefabName = APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_APPEAL_MAP_RELEASE_MODAL;
 		AppMgrs.scene.ShowModalWithPrefab(modalOpt, abName, prefabName);
 		
@@ -654,11 +654,11 @@ class AppealEventTopPanelController : EventBasePanelController
 	void OpenMap(int mapId)
 	{
 		IDictionary<object, object> sendData = new Dictionary<object, object>(){
-		{"event_id",_eventId},
+		{"event_id",eventId},
 		{"map_id" , mapId}
 		};
 		var apiAccess = new ApiAccess(
-		string.Format("event/{0}/map/open/index", _eventId),
+		string.Format("event/{0}/map/open/index", eventId),
 		sendData,
 		(serverAccess, resultData) =>
 		{
@@ -676,7 +676,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		// follows it.
 		this.ProcessIncrement();
 		var responceData = resultData["action"];
-		_eventModel.SetCacheEventItemData(responceData);
+		eventModel.SetCacheEventItemData(responceData);
 		_appealEventTopView.PlayOpenMapAnim(_appealEventModel.GetUIData(), (mapId) =>
 		{
 			ViewUseItemMapOpenModal(mapId);
@@ -685,8 +685,8 @@ class AppealEventTopPanelController : EventBasePanelController
 
 	void ViewUseItemMapOpenModal(int mapId)
 	{
-		var modalOpt = new AppealEventUseItemMapOpenModalDisplayOption(_eventId, mapId);
-		var abName = _eventModel.GetAssetBandleFileName(EVENT_BUNDLE_TYPE.MODAL);
+		var modalOpt = new AppealEventUseItemMapOpenModalDisplayOption(eventId, mapId);
+		var abName = eventModel.GetAssetBandleFileName(EVENT_BUNDLE_TYPE.MODAL);
 		var prefabName = APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_APPEAL_USE_ITEM_MAP_OPEN_MODAL;
 		modalOpt.action[BTN_TYPE.DONE] = new ModalBtnOption(
 			MESSAGE_DEFINE.BUTTON.OK,
@@ -721,7 +721,7 @@ class AppealEventTopPanelController : EventBasePanelController
 
 		_isViewModal = true;
 		var mapId = mapIds[count];
-		var modalOpt = new AppealEventMapOpenModalDisplayOption(Cache.mst.eventAppealMapData[_eventId][mapId],
+		var modalOpt = new AppealEventMapOpenModalDisplayOption(Cache.mst.eventAppealMapData[eventId][mapId],
 			() =>
 			{
 				// Jumping to the mission check ends the chain early, so the flag is cleared here.
@@ -738,7 +738,7 @@ class AppealEventTopPanelController : EventBasePanelController
 
 	void OnOpenRewardCheckModal()
 	{
-		var modalOpt = new AppealEventAllRewardModalDisplayOption(PREFAB_PATH.MODAL.EVENT_APPEAL_REWARD_MODAL, _eventId, _appealEventModel.GetCurrentAppealPoint(), _appealEventModel.GetUIData());
+		var modalOpt = new AppealEventAllRewardModalDisplayOption(PREFAB_PATH.MODAL.EVENT_APPEAL_REWARD_MODAL, eventId, _appealEventModel.GetCurrentAppealPoint(), _appealEventModel.GetUIData());
 		
 		AppMgrs.scene.ShowModal(modalOpt, false, true);
 	}
@@ -779,7 +779,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		if (_eventStoryAnimViewer == null)
 		{
 			_isViewModal = true;
-			var abName = string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.BUNDLE_EVENT_STORY, _eventId);
+			var abName = string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.BUNDLE_EVENT_STORY, eventId);
 			var prefabName = string.Format(
 			APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_STORY_ANIM_CHIP,
 			sceneId);
@@ -790,7 +790,7 @@ class AppealEventTopPanelController : EventBasePanelController
 			(instance) =>
 			{
 				var animViewer = instance.GetComponent<EventStoryAnimViewer>();
-				animViewer.InitAnim(_eventId, sceneId, () =>
+				animViewer.InitAnim(eventId, sceneId, () =>
 				{
 					_isViewModal = false;
 					if (apiCallBack != null)
@@ -807,7 +807,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		else
 		{
 			UtilComponent.SetActive(_eventStoryAnimViewer, true);
-			_eventStoryAnimViewer.InitAnim(_eventId, sceneId, () =>
+			_eventStoryAnimViewer.InitAnim(eventId, sceneId, () =>
 			{
 				_isViewModal = false;
 				if (apiCallBack != null)

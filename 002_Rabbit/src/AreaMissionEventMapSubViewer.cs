@@ -520,7 +520,7 @@ public class AreaMissionEventMapSubViewer : ContentsBehaviour {
                 if(mstEventStageData != null) {
                     isCureUserHP = UserParamDataView.isLostHpValid(mstEventStageData.lost_hp,
                         AppMgrs.scene.headerCtrl.userParamData.getCurrentHp,
-                        ApiSuccessLifeCure);
+                        () => ApiSuccessLifeCure(null, null));
                     // When HP is short, the recovery flow takes over; after a successful recovery
                     // ApiSuccessLifeCure calls this method again.
                     if(!isCureUserHP) {

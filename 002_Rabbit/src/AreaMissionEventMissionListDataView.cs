@@ -163,7 +163,7 @@ public class AreaMissionEventMissionListDataView : BaseDataView
                 // HPが足りているか
                 bool isLostOk = UserParamDataView.isLostHpValid(stageData.lost_hp,
                 AppMgrs.scene.headerCtrl.userParamData.getCurrentHp,
-                ApiSuccessLifeCure);
+                () => ApiSuccessLifeCure(null, null));
                 // When HP is short the row releases its process count and closes the modal;
                 // ApiSuccessLifeCure runs only after a cure succeeds.
                 if (!isLostOk)

@@ -709,7 +709,7 @@ public class BaseCharaListController : BaseCharaListLayer
 
                             case APP_DEFINE.SORT.CARD_FILTER_TYPE.CHARA_PROFILE_ID:
                                 charaListInfo = new CharaListInfo(item);
-                                foreach (var charaProfileId in currentTabButton.charaFilterIds)
+                                foreach (int charaProfileId in currentTabButton.charaFilterIds)
                                 {
                                     if (item.mstChara.mstCharaStyle.charaFilterIds.Contains(charaProfileId))
                                     {
@@ -804,7 +804,7 @@ public class BaseCharaListController : BaseCharaListLayer
 
                         case APP_DEFINE.SORT.CARD_FILTER_TYPE.CHARA_PROFILE_ID:
                             charaListInfo = new CharaListInfo(userCharaStorageData);
-                            foreach (var charaProfileId in currentTabButton.charaFilterIds)
+                            foreach (int charaProfileId in currentTabButton.charaFilterIds)
                             {
                                 if (userCharaStorageData.mstChara.mstCharaStyle.charaFilterIds.Contains(charaProfileId) == true)
                                 {

@@ -561,9 +561,9 @@ public abstract class BaseMusicSelectController : PanelController
         }
 
         // When a background image exists, it is switched only on a group change or when its state
-        // is BACK. Otherwise false is returned and preBackGroundID and preDifficultyLabel stay
+        // is NONE. Otherwise false is returned and preBackGroundID and preDifficultyLabel stay
         // unchanged.
-        if (isChangeStageGroupId || backGroundImage.state == LiveBackGroundImage.State.BACK)
+        if (isChangeStageGroupId || backGroundImage.state == LiveBackGroundImage.STATE.NONE)
         {
             backGroundImage.ChangeBackGroundImage(newIcon, newDifficult);
             preBackGroundID = newIcon;

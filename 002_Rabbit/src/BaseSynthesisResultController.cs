@@ -120,8 +120,8 @@ public class BaseSynthesisResultController : PanelController
 		
 		iconView.SetSprite(
 			charaData.mstChara,
-			arousal:true,
-			secret:false);
+			isOn:true,
+			isMaxArousalCountOver:false);
 		
 		int arousalCount = charaData.arousalCount;
 		// UR-or-higher cards count arousal with arousalUrCount instead of arousalCount.

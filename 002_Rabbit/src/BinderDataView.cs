@@ -94,7 +94,7 @@ public class BinderDataView : BaseDataView
     /// HorizontalScrolling stays true until the tween is killed. OnKill also runs when the tween
     /// completes normally, so the flag is cleared both on finishing and on cancelling.
     /// </summary>
-    public void DoScroll(Vector3 from, Vector3 to, float duration, Action onFinished)
+    public void DoScroll(Vector3 from, Vector3 to, float duration, Action onFinished = null)
     {
         transform.localPosition = from;
         HorizontalScrolling = true;

@@ -15,7 +15,6 @@ public class BingoEventCharaSelectViewer : ContentsBehaviour
 
 	[Multiline] public string strFormatCheckCharaSelect = MESSAGE_DEFINE.EVENT.EVENT_CHARA_SELECT_MESSAGE;
 
-	private int eventId;
 	private Action<int> selectAction;
 	private int selectCharaId;
 	private int selectId;
@@ -28,7 +27,6 @@ public class BingoEventCharaSelectViewer : ContentsBehaviour
 	/// <param name="selectAction">キャラ決定時の処理(キャラ選択ID)</param>
 	public void Init(int eventId, Action<int> selectAction)
 	{
-		this.eventId = eventId;
 		this.selectAction = selectAction;
 		this.selectIndex = 0;
 

@@ -51,7 +51,7 @@ public class BingoEventTopPanelController : EventTopPanelControllerBase
 			var prefabFileName = APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_TOP;
 
 			InstantiateAssetBundle (bundleFileName, prefabFileName, tranPrefabRoot
-				, InstantiatedTopBundle, isInstantiateLoading: false, loader: APP_DEFINE.ACCESS.LOADER_TYPE.WALL);
+				, InstantiatedTopBundle, loaderType: APP_DEFINE.ACCESS.LOADER_TYPE.WALL);
 		}
 	}
 
@@ -117,7 +117,7 @@ public class BingoEventTopPanelController : EventTopPanelControllerBase
 				, (GameObject instance) => {
 					charaSelectViewer = instance.GetComponent<BingoEventCharaSelectViewer> ();
 					base.ViewActionInstantiate ();
-				}, isInstantiateLoading: false, loader: APP_DEFINE.ACCESS.LOADER_TYPE.WALL);
+				}, loaderType: APP_DEFINE.ACCESS.LOADER_TYPE.WALL);
 		}
 	}
 
@@ -186,7 +186,7 @@ public class BingoEventTopPanelController : EventTopPanelControllerBase
 
 		AppMgrs.page.Transitioner.Open(() => {
 			AppMgrs.scene.Next ( 
-				new EventStoryAdventurePanelDisplayOption ( getEventId ), isForce : false
+				new EventStoryAdventurePanelDisplayOption ( getEventId )
 			);
 		});
 	}

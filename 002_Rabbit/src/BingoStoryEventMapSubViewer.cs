@@ -63,7 +63,6 @@ public class BingoStoryEventMapSubViewer : BingoBaseEventSubViewer
 		AppMgrs.scene.Next ( 
 			new EventDisplayOption ( eventId ), 
 			new BingoEventCardPanelDisplayOption( eventId, mBingoCardData.bingoCardId )
-			, isForce : true
 		);
 	}
 

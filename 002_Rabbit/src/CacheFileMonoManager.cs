@@ -577,7 +577,7 @@ public class CacheFileMonoManager : ContentsBehaviour
             string filePath = file.Replace(APP_DEFINE.FILE.TEMP_PATH, string.Empty);
 
             // ハッシュ化するファイルパス
-            string filePathHash = FileManager.Instance.ToHash(filePath);
+            string filePathHash = FileManager.Instance.ToHash(filePath, false);
 
             // 既にハッシュ化済みファイルが存在する場合、削除する (原因不明、キャッシュは削除したほうが良さそう)
             if (File.Exists(APP_DEFINE.FILE.TEMP_PATH + filePathHash))

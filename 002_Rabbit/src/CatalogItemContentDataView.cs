@@ -35,7 +35,7 @@ public class CatalogItemContentDataView : ItemInfoDataView
 
 		var charaData = Cache.mst.chara[_itemApiData.itemId];
 		var isSecret = _itemApiData.dropType == APP_DEFINE.DROP_TYPE.SECRET_CHARA;
-		var displayOption = new CharaDetailPanelDisplayOption(new ViewCharaData(charaData, isSecret), isAlreadyGacha: false);
+		var displayOption = new CharaDetailPanelDisplayOption(new ViewCharaData(charaData, isSecret), false);
 		AppMgrs.scene.Next(displayOption);
 	}
 }

@@ -59,26 +59,26 @@ public class CatalogItemSelectModalController : ModalController
 		var mstCatalogItemData =(MstCatalogItemData) modalDispOpt.option["mstCatalogItemData"];
 
 		// アイテムを隠すフラグがたっていたらアイドルカードデータは生成しない
-		if (mstCatalogData.isItemDisplay) {
+		if (mstCatalogData.ItemDisplayFlg) {
 
 			UtilComponent.SetActive(trImageRoot, false);
 			UtilComponent.SetActive(objHideItemRoot, true);
 
-		}else if (mstCatalogItemData.dropType == APP_DEFINE.DROP_TYPE.CHARA) {
+		}else if (mstCatalogItemData.GetItemData().dropType == APP_DEFINE.DROP_TYPE.CHARA) {
 			//プレハブを引っ張ってきて、子として付ける
 			var child = PrefabBehaviour.Load<CharaCardDataView>(PREFAB_PATH.PARTS.CHARA.CHARA_CARD_DATA_VIEW, trImageRoot);
 			// For a chara drop, itemId is used as the key into the chara master.
-			child.InitMaster(Cache.mst.chara[mstCatalogItemData.itemId]);
+			child.InitMaster(new ViewCharaData(Cache.mst.chara[mstCatalogItemData.GetItemData().itemId]));
 			child.ViewWillApper();
 		}
 
 		// アイテム情報表示を初期化
 		if (itemDataView != null) {
-			itemDataView.SetItemLabel(mstCatalogItemData);
+			itemDataView.SetItemLabel(mstCatalogItemData.GetItemData());
 		}
 
 		// 保有しているアイテム
-		MstItemData mstItemData = Cache.mst.item[mstCatalogData.itemId];
+		MstItemData mstItemData = Cache.mst.item[mstCatalogData.ItemId];
 
 		// The count shown is before and after using one item. For example, holding 3 shows "3→2".
 		if( Cache.user.useItemHaving != null && Cache.user.useItemHaving.ContainsKey( mstItemData.itemId ) ) {
@@ -89,7 +89,7 @@ public class CatalogItemSelectModalController : ModalController
 
 		} else {
 			// 保持していない場合は表示しない
-			UtilComponent.SetLabel ( lblDecideCharaText, string.Format (MESSAGE_DEFINE.MODAL.DECIDE_CHARA_TEXT, mstCatalogItemData.itemName) );
+			UtilComponent.SetLabel ( lblDecideCharaText, string.Format (MESSAGE_DEFINE.MODAL.DECIDE_CHARA_TEXT, mstCatalogItemData.GetItemName()) );
 			UtilComponent.SetLabel ( lblItemName, string.Empty );
 			UtilComponent.SetLabel ( lblUserHaving, string.Empty);
 		}

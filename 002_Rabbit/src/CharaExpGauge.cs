@@ -100,7 +100,7 @@ public class CharaExpGauge : PrefabBehaviour {
       // CharaDataView設定
       if(charaDataView != null) {
         charaDataView.Init(userCharaData);
-        List<MstBroochData> eqBrooches = Cache.user.GetCharaEquipBroochDataList(userCharaData.charaUniqueId);
+        List<UserBroochData> eqBrooches = Cache.user.GetCharaEquipBroochDataList(userCharaData.charaUniqueId);
         charaDataView.SetBroochIcon(eqBrooches);
       }
 

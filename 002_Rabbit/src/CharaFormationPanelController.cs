@@ -648,7 +648,7 @@ public class CharaFormationPanelController : PanelController
 	//! 発現ブローチボタン
 	public void OnActiveBroochButton()
 	{
-		var skillIdList = OtoSkillUtility.GetActiveBroochIdList( activeDeckData.userDeckData );
+		var skillIdList = OtoSkillUtility.GetActiveBroochIdList( activeDeckData.userDeckData, null, 0 );
 		activeDeckData.SetActiveBroochData( skillIdList, false );
 		activeDeckData.OnActiveBroochButton();
 	}

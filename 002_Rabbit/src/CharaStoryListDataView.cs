@@ -115,11 +115,11 @@ public class CharaStoryListDataView : BaseDataView
 				// the dialog with no message set.
 				if (mstCharaData.mstCharaRare.rareId == 4)
 				{
-					dialogController.SetMessage(MST_MESSAGE.CHARA.OVERLIMIT_UR, cancelType: MessageButtonComponent.DiscardType.BUTTON_OK);
+					dialogController.SetMessage(MST_MESSAGE.CHARA.OVERLIMIT_UR);
 				}
 				else if (mstCharaData.mstCharaRare.rareId <= 3)
 				{
-					dialogController.SetMessage(MST_MESSAGE.CHARA.OVERLIMIT_SSR, cancelType: MessageButtonComponent.DiscardType.BUTTON_OK);
+					dialogController.SetMessage(MST_MESSAGE.CHARA.OVERLIMIT_SSR);
 				}
 				break;
 			case CharaStoryItemDataView.STATUS.DISPLAY:

@@ -408,7 +408,7 @@ public class CharaTopPnaelController : PanelController
     {
         AppMgrs.audio.PlaySe(SE_ID.DONE);
         var userDeckData = Cache.user.deck[Cache.user.param.mainDeckNo];
-        var broochIdList = OtoSkillUtility.GetActiveBroochIdList(userDeckData);
+        var broochIdList = OtoSkillUtility.GetActiveBroochIdList(userDeckData, null, 0);
 
         DialogManager.Show<ActiveBroochDetailDialogController>(false)
             .SetData(broochIdList, userDeckData);

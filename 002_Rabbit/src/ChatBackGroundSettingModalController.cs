@@ -85,7 +85,7 @@ public class ChatBackGroundSettingModalController : ModalController {
 		AppMgrs.audio.PlaySe(APP_DEFINE.SE_ID.DONE, null);
 		// The setting is stored before the callback runs, so the callback sees the new value.
 		Cache.kvsUser.chatBackgroundSetting = backgroundType;
-		this.modalDispOpt.callback.Invoke();
+		this.modalDispOpt.Callback.Invoke();
 		AppMgrs.scene.HideModal(false);
 	}
 }

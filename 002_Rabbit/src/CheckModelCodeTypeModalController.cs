@@ -18,7 +18,7 @@ public class CheckModelCodeTypeModalController : ModalController {
 	public void OnModelCode() {
 		ModalDisplayOption modalDispOpt = new ModalDisplayOption(PREFAB_PATH.MODAL.MODEL_INPUT_CHANGE_CODE_MODAL);
 		modalDispOpt.action[BTN_TYPE.DONE] = new ModalBtnOption(MESSAGE_DEFINE.BUTTON.DONE, APP_DEFINE.SE_ID.DONE, delegate(ModalDisplayOption _modalDispOpt) {
-			TextInputModalController modalCtrl = (TextInputModalController)modalDispOpt.modalCtrl;
+			TextInputModalController modalCtrl = (TextInputModalController)modalDispOpt.Modal;
 			// The code is bound to this device's stored uuid, which becomes the account's new id
 			// on the server.
 			string uuid = KeyChainAccess.BindGetKeyChainUser("uuid");

@@ -231,8 +231,7 @@ public class CollectEventMusicSelectPanelController : EventMusicSelectPanelContr
             }
 
             eventItemViewMain.LoadImageName(
-                string.Format(APP_DEFINE.FILE.EVENT.IMAGE_PATHS[targetMain], mstEventStageData.eventId),
-                isSetNativeSize: false);
+                string.Format(APP_DEFINE.FILE.EVENT.IMAGE_PATHS[targetMain], mstEventStageData.eventId));
 
             // formatEventItemHaving turns a count of 12 into "×12".
             UtilComponent.SetLabel(lblEventItemHaving, string.Format(formatEventItemHaving, eventItemHaving));

@@ -18,8 +18,8 @@ public class CriAcbAccess : ResourceAccess {
     {
         this.SetPath(APP_DEFINE.FILE.RESOURCE_TYPE.CRI_ACB, path, false);
         
-        // The success callback is kept in eme.
-        eme = successAction;
+        // The success callback is kept in resourceSuccessAction.
+        resourceSuccessAction = successAction;
         this.AccessQuitAction = quitAction;
 
         this.bindType = bindType;

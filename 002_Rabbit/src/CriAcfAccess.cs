@@ -11,7 +11,7 @@ using System.Collections.Generic;
 			/// </summary>
 			public CriAcfAccess(string path, Action<ResourceAccess, byte[]> successAction, Action<Access> quitAction) {
 				this.SetPath(APP_DEFINE.FILE.RESOURCE_TYPE.CRI_ACF, path, false);
-				this.SuccessAction = successAction;
+				this.resourceSuccessAction = successAction;
 				this.AccessQuitAction = quitAction;
 			}
 

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 
 			public CriCpkAccess(string path, Action<ResourceAccess, byte[]> successAction, Action<Access> quitAction, CriFileManager.BIND_TYPE bindType = CriFileManager.BIND_TYPE.TEMP) {
 				this.SetPath(APP_DEFINE.FILE.RESOURCE_TYPE.CRI_CPK, path, false);
-				this.SuccessAction = successAction;
+				this.resourceSuccessAction = successAction;
 				this.AccessQuitAction = quitAction;
 				this.bindType = bindType;
 			}

@@ -19,7 +19,12 @@ public class CureItemDataView : BaseDataView
     public UILabel lbluse;
 
 
-    UserCureItemData cureItemData;
+    public UserCureItemData cureItemData;
+
+    //選択表示 (CureItemShowModalController の選択リスト用)
+    public GameObject spSelect;
+    public GameObject spShadow;
+    public bool isSelect;
 
     Rabbit.Model.CureItemModel model;
 

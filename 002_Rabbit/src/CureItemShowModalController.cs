@@ -49,9 +49,9 @@ public class CureItemShowModalController : ModalController {
 
         foreach (var item in itemHavingData) {
             // Items with zero count or of another type get no view and cannot be picked.
-            if (item.Value.itemCount != 0 && item.Value.mstCureItemData.itemType == (int)this.itemType) {
+            if (item.Value.itemCount != 0 && item.Value.mstCureItemData.itemType == this.itemType) {
                 CureItemDataView cureItem = PrefabBehaviour.Load<CureItemDataView>(PREFAB_PATH.PARTS.ITEM.CURE_ITEM_DATA_VIEW, parentTr, "item");
-                cureItem.InitItem(item.Value, OnItem);
+                cureItem.InitItem(item.Value, () => OnItem(cureItem));
                 itemDataViewList.Add(cureItem);
                 cureItem.ViewWillApper(null);
             }
@@ -66,7 +66,7 @@ public class CureItemShowModalController : ModalController {
     /// makes it the only one selected.
     /// </summary>
     private void OnItem(CureItemDataView itemDataView) {
-        if (itemDataView.cureItemData.itemId == selectItemId) {
+        if (itemDataView.cureItemData.mstCureItemData.itemId == selectItemId) {
             isItemSelect = false;
             selectItemId = 0;
             for (int i = 0; i < itemDataViewList.Count; i++) {
@@ -74,9 +74,9 @@ public class CureItemShowModalController : ModalController {
             }
         } else {
             isItemSelect = true;
-            selectItemId = itemDataView.cureItemData.itemId;
+            selectItemId = itemDataView.cureItemData.mstCureItemData.itemId;
             for (int i = 0; i < itemDataViewList.Count; i++) {
-                if (selectItemId != itemDataViewList[i].cureItemData.itemId) {
+                if (selectItemId != itemDataViewList[i].cureItemData.mstCureItemData.itemId) {
                     itemDataViewList[i].isSelect = false;
                 }
                 UtilComponent.SetActive(itemDataViewList[i].spSelect, itemDataViewList[i].isSelect);

@@ -147,7 +147,7 @@ public class DebugAllCharaIconViewPanelController : PanelController {
 	{
 		//キャラ選択モーダルを開く
 		ModalDisplayOption option = new ModalDisplayOption(PREFAB_PATH.MODAL.DEBUG_TEAM_SELECT,false);
-		option.SetCharaSelectCallback(DisplaySelectedCharaNameIcon);
+		option.CharaSelectAction = DisplaySelectedCharaNameIcon;
 		AppMgrs.scene.ShowModal(option);
 	}
 

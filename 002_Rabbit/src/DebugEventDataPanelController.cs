@@ -55,7 +55,7 @@ public class DebugEventDataPanelController : PanelController
         // Reads the typed text when DONE is pressed; text that isn't an integer means no
         // notification is scheduled.
         opt.action [BTN_TYPE.DONE] = new ModalBtnOption (MESSAGE_DEFINE.BUTTON.DONE, APP_DEFINE.SE_ID.DONE, (ModalDisplayOption _modalDispOpt)=>{
-            TextInputModalController textInputModalController = (TextInputModalController)opt.modalCtrl;
+            TextInputModalController textInputModalController = (TextInputModalController)opt.Modal;
             int delayTime;
             if (int.TryParse(textInputModalController.uiInput.label.text, out delayTime))
             {

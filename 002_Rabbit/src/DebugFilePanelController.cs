@@ -14,6 +14,6 @@ public class DebugFilePanelController : PanelController
     {
         // The deletion runs as a coroutine on this panel, so it stops if the panel's GameObject is
         // destroyed.
-        StartCoroutine (AppMgrs.scene.cacheFileMgr.DeleteStartIE ());
+        StartCoroutine (AppMgrs.scene.cacheFileMgr.CacheClearCoroutine(false));
     }
 }

@@ -108,7 +108,7 @@ public class DebugGiftTrastCharaDataView : CharaDataView
         IDictionary<object, object> param = new Dictionary<object, object>();
 
         // Reset is keyed by chara style id, while the grant uses chara id.
-        param.Add("chara_style_id", mstCharaData.charaStyleId);
+        param.Add("chara_style_id", userCharaData.mstChara.charaStyleId);
 
         ApiAccess apiAccess = new ApiAccess("test/trust/reset_trust", param,
                                             delegate(ServerAccess serverAceess, AppData resultData)

@@ -5,6 +5,9 @@ using System.Collections.Generic;
 /// </summary>
 public class DebugGiftTrastPanelController : BaseCharaListController
 {
+	// キャラ情報リスト
+	private List<CharaListInfo> charaList;
+
 	// メソッド -------------------------
 	/**
 	 * 表示準備の前面処理

@@ -34,7 +34,7 @@ public class DebugPanelController : PanelController
 
     public void CacheFileDelete()
     {
-        StartCoroutine(AppMgrs.scene.cacheFileMgr.DeleteStartIE());
+        StartCoroutine(AppMgrs.scene.cacheFileMgr.CacheClearCoroutine(false));
     }
 
     public void AllFileDl()
@@ -61,7 +61,7 @@ public class DebugPanelController : PanelController
         Cache.kvsUser.Reset();
         Cache.kvsLocal.Reset();
 
-        StartCoroutine(AppMgrs.scene.cacheFileMgr.DeleteStartIE());
+        StartCoroutine(AppMgrs.scene.cacheFileMgr.CacheClearCoroutine(false));
         
     }
 
@@ -117,8 +117,8 @@ public class DebugPanelController : PanelController
             APP_DEFINE.SE_ID.DONE,
             (ModalDisplayOption _modalDispOpt) =>
             {
-                // modalCtrl is read when DONE fires, after ShowModal has attached the controller.
-                TextInputModalController ss = opt.modalCtrl as TextInputModalController;
+                // Modal is read when DONE fires, after ShowModal has attached the controller.
+                TextInputModalController ss = opt.Modal as TextInputModalController;
                 IDictionary<object, object> param = new Dictionary<object, object>();
                 param.Add("time", ss.uiInput.label.text);
                 var apiAccess = new ApiAccess("test/time/index", param, delegate(ServerAccess s, AppData a)
@@ -182,7 +182,7 @@ public class DebugPanelController : PanelController
     
     public void OnRenameToHash()
     {
-        StartCoroutine(AppMgrs.scene.cacheFileMgr.RenameToHash());
+        StartCoroutine(AppMgrs.scene.cacheFileMgr.ToHashCoroutine());
     }
 
     private void newInfoApiSuccess(Access access, AppData resultData)

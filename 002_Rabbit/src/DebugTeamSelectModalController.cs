@@ -70,13 +70,13 @@ public class DebugTeamSelectModalController : ModalController
 		// selection.
 		mdo.action[BTN_TYPE.CANCEL] = new ModalBtnOption(
 				MESSAGE_DEFINE.BUTTON.CLOSE,
-				se_id: APP_DEFINE.SE_ID.CANCEL,
-				callback: (modalBtnOpt) =>
+				seId: APP_DEFINE.SE_ID.CANCEL,
+				action: (modalBtnOpt) =>
 				{
 					AppMgrs.scene.ShowModal(modalDispOpt);
 				});
 		// The chosen profile IDs come back through SelectedCharaNameToId.
-		mdo.SetCharaSelectCallback(SelectedCharaNameToId);
+		mdo.CharaSelectAction = SelectedCharaNameToId;
 		AppMgrs.scene.ShowModal(mdo);
 	}
 
@@ -101,6 +101,6 @@ public class DebugTeamSelectModalController : ModalController
 
 		// Hides this modal before handing the IDs to the caller's callback.
 		HideModal();
-		modalDispOpt.charaSelectCallback(charaIdList);
+		modalDispOpt.CharaSelectAction(charaIdList);
 	}
 }

@@ -22,7 +22,7 @@ public class DebugUserPanelController : PanelController
 
 		// File deletion runs as a coroutine on this panel, so it continues only while this object
 		// stays active.
-		StartCoroutine(AppMgrs.scene.cacheFileMgr.DeleteStartIE());
+		StartCoroutine(AppMgrs.scene.cacheFileMgr.CacheClearCoroutine(false));
 	}
 
 	/// <summary>
@@ -98,7 +98,7 @@ public class DebugUserPanelController : PanelController
 			(_modalDispOpt) => {
 				// Reads the typed text when DONE is pressed and sends it as a string without
 				// parsing.
-				TextInputModalController controller = (TextInputModalController)mdo.modalCtrl;
+				TextInputModalController controller = (TextInputModalController)mdo.Modal;
 				//テキスト入力ウィンドウ側で0以下の値を入力はできないので0以下対策はやっていない
 
 				IDictionary<object, object> dataDic = new Dictionary<object, object>() {
@@ -181,7 +181,7 @@ public class DebugUserPanelController : PanelController
 								  APP_DEFINE.SE_ID.DONE,
 			(_modalDispOpt) => {
 				// Deletes user.db, local.db and the Temp files as a coroutine on this panel.
-				StartCoroutine(AppMgrs.scene.cacheFileMgr.DeleteUserDbLocalDbIE());
+				StartCoroutine(AppMgrs.scene.cacheFileMgr.CacheClearCoroutine(true));
 		});
 		AppMgrs.scene.ShowModal(mdo);
 	}

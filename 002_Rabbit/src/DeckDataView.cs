@@ -310,7 +310,7 @@ public class DeckDataView : BaseDataView
 
 			if( kvp.Value != null )
 			{
-                List<MstBroochUserData> broochList = Cache.user.GetCharaEquipBroochDataList(kvp.Value.charaUniqueId);
+                List<UserBroochData> broochList = Cache.user.GetCharaEquipBroochDataList(kvp.Value.charaUniqueId);
 				charaObj.SetBroochIcon(broochList);
 
 				// ブローチエフェクトを出すかの判別・表示

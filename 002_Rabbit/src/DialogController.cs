@@ -281,7 +281,7 @@ public class DialogController : PrefabBehaviour
         return SetDecideButton(option, callback);
     }
 
-    public virtual DialogController SetDecideButton(BtnOption option, ButtonEvent callback)
+    public virtual DialogController SetDecideButton(BtnOption option, ButtonEvent callback = null)
     {
         if (null != decideButton)
         {
@@ -308,7 +308,7 @@ public class DialogController : PrefabBehaviour
     /// <param name="seId">ボタン押下時に再生するSEID</param>
     /// <param name="callback">コールバック</param>
     /// <returns></returns>
-    public virtual DialogController SetCancelButton(string name, APP_DEFINE.SE_ID seId, ButtonEvent callback = null, int fontSize = 0)
+    public virtual DialogController SetCancelButton(string name, APP_DEFINE.SE_ID seId = APP_DEFINE.SE_ID.CANCEL, ButtonEvent callback = null, int fontSize = 0)
     {
         var option = new BtnOption(name, seId, this.OnCancelButton, fontSize);
         return SetCancelButton(option, callback);

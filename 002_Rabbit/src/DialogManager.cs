@@ -176,7 +176,7 @@ public class DialogManager : ContentsBehaviour
         {
             var work = ObjectManager.Instantiate(prefab);
             dialog = work.GetComponent<DialogController>();
-            dialog.Initialize(new DisplayOption(), target);
+            dialog.Initialize(new DisplayOption(), target, null);
         }
 
         // Error用カメラの指定がある場合、カメラ指定を変更する

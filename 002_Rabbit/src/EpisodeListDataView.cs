@@ -179,11 +179,11 @@ public class EpisodeListDataView : BaseDataView
 			// and 3.
 			if (viewCharaData.MCharaData.mstCharaRare.rareId == 5)
 			{
-				dialogController.SetMessage(MST_MESSAGE.CHARA.OVERLIMIT_UR, cancelType: MessageButtonComponent.DiscardType.BUTTON_OK);
+				dialogController.SetMessage(MST_MESSAGE.CHARA.OVERLIMIT_UR);
 			}
 			else if (viewCharaData.MCharaData.mstCharaRare.rareId <= 4)
 			{
-				dialogController.SetMessage(MST_MESSAGE.CHARA.OVERLIMIT_SSR, cancelType: MessageButtonComponent.DiscardType.BUTTON_OK);
+				dialogController.SetMessage(MST_MESSAGE.CHARA.OVERLIMIT_SSR);
 			}
 			CallbackWaitForSeconds(ViewCharaEpisodeProcessDecrement, 0.6f);
 			return;

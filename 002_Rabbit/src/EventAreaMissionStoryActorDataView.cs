@@ -72,7 +72,7 @@ public class EventAreaMissionStoryActorDataView : BaseDataView
 	/// <param name="mEventBingoStoryScene"></param>
 	public void MotionActor( MstEventStorySceneData mEventBingoStoryScene )
 	{
-		actorAnimator.SetInteger( strKeyIntegerMotion, mEventBingoStoryScene.motionType );
+		actorAnimator.SetInteger( strKeyIntegerMotion, !string.IsNullOrEmpty(mEventBingoStoryScene.motionType) ? int.Parse(mEventBingoStoryScene.motionType) : 0 );
 	}
 	/// <summary>
 	/// メッセージ表示設定をします

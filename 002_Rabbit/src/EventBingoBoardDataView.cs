@@ -360,7 +360,7 @@ public class EventBingoBoardDataView : BaseDataView {
             }
 
     		// 画面遷移
-            AppMgrs.scene.NextMulti(eventDisplayOption, options.ToArray(), isStackReserve: true);
+            AppMgrs.scene.NextMulti(eventDisplayOption, options.ToArray());
 			//画面遷移完了のタイミングで解除
 			this.CallbackWaitForSeconds(this.ProcessDecrement, 2.0f);
     	}

@@ -81,8 +81,7 @@ public class EventBingoGachaResultDialogController : BaseDialogController{
 		// The numbered suffix keeps sibling names unique and sortable for the grid.
 		view.name = this.prefabItenInfo.name + string.Format("{0:D4}", num);
 		view.SetItemLabel(
-			getItemData,
-			ItemInfoDataView.VIEW_ITEM_VALUE_TYPE_FLG.ITEM_COUNT_NOT_CARE
+			getItemData
 		);
 		view.SetActive(true);
 

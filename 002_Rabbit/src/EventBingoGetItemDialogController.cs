@@ -60,8 +60,7 @@ public class EventBingoGetItemDialogController : EventDialogController
 			);
 		}
 		this.itemInfoDataView.SetItemLabel(
-            itemData,
-			ItemInfoDataView.VIEW_ITEM_VALUE_TYPE_FLG.ITEM_COUNT_NOT_CARE
+            itemData
 		);
 
         // The converted view is used only when both the data and the view exist; otherwise the

@@ -44,7 +44,7 @@ public class EventExchangeCheckModalController : ModalController {
 
         exchangeItemDataView.SetItemLabel((DROP_TYPE)exchangeItemData.getItemType, exchangeItemData.getItemId, exchangeItemData.getItemCount, exchangeItemData.getItemCount);
 
-        foreach (var useItemData in exchangeItemData.needItemData.Values)
+        foreach (var useItemData in exchangeItemData.needItemData[APP_DEFINE.DROP_TYPE.EVENT_ITEM].Values)
         {
             var exchangeUserItemDataView = PrefabBehaviour.Load<EventExchangeUserItemDataView>(PREFAB_PATH.PARTS.EVENT.EVENT_CHECK_EXCHANGE_ITEM_DATA_VIEW, gridUseItem.transform);
             var userItemData = Cache.user.eventItemHaving[useItemData.itemId];

@@ -37,7 +37,7 @@ public class EventExchangeUserItemDataView : BaseDataView
         {
             // Shows the stock left after count exchanges, e.g. 10 owned, 2 exchanges needing 3
             // each gives 4; the result can go below zero.
-            UtilComponent.SetLabel(lblAfterCount, String.Format(format, userData.itemCount - (count * exchangeItemData.needItemData[userData.itemId].itemQuantity)));
+            UtilComponent.SetLabel(lblAfterCount, String.Format(format, userData.itemCount - (count * exchangeItemData.needItemData[APP_DEFINE.DROP_TYPE.EVENT_ITEM][userData.itemId].itemQuantity)));
         }
     }
 
@@ -51,6 +51,6 @@ public class EventExchangeUserItemDataView : BaseDataView
         imageView.LoadImageName(itemData.imageUrl);
         UtilComponent.SetActive(objBack, true);
         // Throws KeyNotFoundException if the exchange does not need this item.
-        UtilComponent.SetLabel(lblCount, String.Format(format, exchangeItemData.needItemData[itemData.itemId].itemQuantity));
+        UtilComponent.SetLabel(lblCount, String.Format(format, exchangeItemData.needItemData[APP_DEFINE.DROP_TYPE.EVENT_ITEM][itemData.itemId].itemQuantity));
     }
 }

@@ -233,7 +233,7 @@ public class EventGuerrillaResultModalController : ModalController
         yield return null;
 
         var trParent = tblFriend.transform;
-        foreach (var appData in friendRankData)
+        foreach (AppData appData in friendRankData)
         {
             var dataView = PrefabBehaviour.Load<GuerrillaHighScoreFrindDataView>(PREFAB_PATH.PARTS.EVENT.EVENT_GUERRILLA_HIGHSCORE_FRIEND_DATA_VIEW, trParent);
             dataView.Init(eventId, appData);

@@ -29,7 +29,7 @@ using UnityEngine;
 
         bool isCallEndEffect = false;
 
-        public void InitEvnetItemData(MstEventItemData itemData, UserEventItemData userData)
+        public void InitEvnetItemData(MstEventItemData itemData, UserEventItemData userData = null)
         {
             if(userData != null)
             {

@@ -186,7 +186,7 @@ public class EventMofuExchangeDialogController : BaseDialogController
                 messageConvert = MST_MESSAGE.EXCHANGE.EXCHANGE_DIRECT;
             }
 
-            DialogManager.Show<ButtonStandardDialogController>(isAddContentCanvas: false)
+            DialogManager.Show<ButtonStandardDialogController>()
             .SetMessage(messageConvert)
             .SetButtonType(APP_DEFINE.MODAL.BUTTON_TYPE.ONE);
 

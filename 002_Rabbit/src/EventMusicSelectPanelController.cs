@@ -82,9 +82,8 @@ public class EventMusicSelectPanelController  : BaseMusicSelectController
 
         if (eventButton != null)
         {
-            // The switch button is set to its non-event side, and flipping it leaves for the
-            // normal live selection.
-            eventButton.InitSwitch(false, MoveToLivePage);
+            // Flipping the switch button leaves for the normal live selection.
+            eventButton.SetCallback(MoveToLivePage);
         }
     }
 
@@ -419,14 +418,15 @@ public class EventMusicSelectPanelController  : BaseMusicSelectController
             EventPageController ctrl = AppMgrs.page.CurrentPage as EventPageController;
             if (ctrl != null)
             {
-                ctrl.InitStageData(mst, collectData);
+                ctrl.InitStageData(mst, Cache.mst.eventStageGroup[mst.stage_group_id], collectData);
             }
 
             // LiveのBaseUIに設定
             ProcessIncrement();
-            MusicInterface.Instance.SetEventStageInfo(mst
+            MusicInterface.Instance.SetCollectEventStageInfo(mst
                                                     , Cache.mst.eventStageGroup[mst.stage_group_id]
                                                     , dateCount
+                                                    , Cache.mst.GetEventStageRatioData(eventId, mst.stage_id), null
                                                     , APP_DEFINE.LIVE.STAGE_KIND.EVENT);
 
             ProcessDecrement();
@@ -479,6 +479,7 @@ public class EventMusicSelectPanelController  : BaseMusicSelectController
             appData,
             APP_DEFINE.PANEL_ID.EVENT_MUSIC_SELECT,
             appData,
+            true,
             panelOptions
         );
     }

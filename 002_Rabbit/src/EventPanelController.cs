@@ -69,7 +69,7 @@ public class EventPanelController : PanelController
 
         var resource = new ResourceDownLoad(ApiGetEventData, ResourseDownLoadError);
         // 必要なリソースダウンロード
-        resource.AddEventImage(targetEventId);
+        resource.AddEventImage(targetEventId, 0, new List<APP_DEFINE.FILE.EVENT.IMAGE_TYPE>(APP_DEFINE.FILE.EVENT.IMAGE_PATHS.Keys));
         resource.AddAcb(
             string.Format(
                 APP_DEFINE.FILE.FORMAT_ACB_FILE_NAME.FORMAT_ACB_BGM_EVENT,

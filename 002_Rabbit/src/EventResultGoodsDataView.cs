@@ -31,7 +31,7 @@ public class EventResultGoodsDataView : BaseDataView
 	/// <param name="num">アイテム所持数</param>
 	/// <param name="addNum">外部加算が行われた値</param>
 	/// <param name="skillValue">スキルの効果</param>
-	public void SetGoodsInfo(int itemId, int num, int addNum, int skillValue)
+	public void SetGoodsInfo(int itemId, int num, int addNum = 0, int skillValue = 0)
 	{
 		// Skill elements, including the add amount, are shown only for a positive skillValue. With
 		// 0 or below, addNum is not displayed.

@@ -152,7 +152,7 @@ public class EventStoryAnimViewer : ContentsBehaviour
 		
 		
 		//=== 動画再生.
-		if( String.IsNullOrEmpty(mEventScene.moviePath) == false) {
+		if( string.IsNullOrEmpty(mEventScene.moviePath) == false) {
 			var filePathName = mEventScene.moviePath;
 			// The index is advanced before the movie so the callback's OnTapScreen moves on to the
 			// next row.

@@ -37,12 +37,12 @@ public class GachaBtnDataView : BaseDataView
 	public void InitGachaData (GachaData gachaData, GACHA.GACHA_STATUS gachaStatus)
 	{
 		this.gachaData = gachaData;
-		MstGachaData mstGachaData = this.gachaData.mstGachaData;
+		BaseGachaData mstGachaData = this.gachaData.baseGachaData;
 
 		switch (gachaStatus) {
 		// 友情ガシャ
 		case GACHA.GACHA_STATUS.FRIEND:
-			if (this.gachaData.oneFreeFlg) {
+			if (this.gachaData.isOneFree) {
 				// 無料
 				freeFriend.SetActive (true);
 

@@ -79,7 +79,7 @@ public class GachaDataView : BaseDataView
 		}
 
 		// The balance is shown in the unit of this draw's type, the same way as the price.
-		string tUserPrice = APP_DEFINE.GACHA.GetPrice (tBaseData.gachaType, Cache.user.param);
+		string tUserPrice = APP_DEFINE.GACHA.GetPrice (tBaseData.gachaType, APP_DEFINE.GACHA.GetHaveCount(tBaseData.gachaType, Cache.user.param));
 		UtilComponent.SetLabel (userHaving, string.Format (formatUserHaving, tUserPrice));
 
 		UtilComponent.SetLabel (gachaPriceUnit, string.Format (MST_MESSAGE.GACHA.GACHA_PRICE_UNIT_FORMAT, APP_DEFINE.GACHA.GetPriceUnit (tBaseData.gachaType)));

@@ -191,7 +191,7 @@ public class GachaPickUpCharaDetailDialog : BaseDialogController
             }
         }
 
-        urMovieAnimationObject.SafeActive(Cache.mst.charaStyle[styleKeyId].AnimationType == eAnimType.Movie);
+        urMovieAnimationObject.SafeActive(Cache.mst.charaStyle[styleKeyId].AnimationType == (int)APP_DEFINE.CARD.ANIMATION_TYPE.MOVIE);
 
         //詳細データ更新
         detailDataview.Init(new ViewCharaData(Cache.mst.chara[nextVisualId]));

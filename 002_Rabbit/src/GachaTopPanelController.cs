@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Rabbit.Gacha.Top;
 
 /// <summary>
 /// Gacha top screen: loads open banners, event gachas and scout catalogs, builds one view per group
@@ -167,7 +166,7 @@ public class GachaTopPanelController : GachaTopPanelLayer {
 	private void AddNormalGachaData(AppData opneGachaData) {
 		// Groups gachas by their gacha group id and creates the list the first time a group
 		// appears.
-		foreach (var keyModel in opneGachaData) {
+		foreach (KeyValuePair<object, object> keyModel in opneGachaData) {
 			int id = int.Parse(keyModel.Key.ToString());
 			AppData appData = keyModel.Value as AppData;
 			BaseGachaData mst = Cache.mst.gacha[id];
@@ -185,7 +184,7 @@ public class GachaTopPanelController : GachaTopPanelLayer {
 	// イベントガチャ
 	private void AddEventGachaData(AppData opneGachaData) {
 		eventGachaGroupList = new List<GachaData>();
-		foreach (var keyModel in opneGachaData) {
+		foreach (KeyValuePair<object, object> keyModel in opneGachaData) {
 			// Set inside the loop, so an empty event list leaves isOpenEventGacha false.
 			isOpenEventGacha = true;
 			int id = int.Parse(keyModel.Key.ToString());

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Rabbit.Gacha.Top;
 
 /// <summary>
 /// Holds the inspector references and shared state for the gacha top screen.

@@ -36,7 +36,7 @@ public class GameImageView : ImageComponent
     /// </summary>
     /// <param name="charaId">キャラクターID</param>
     /// <param name="isSecret">シークレット画像かどうか</param>
-    public void LoadCharaImage(int charaId, bool isSecret)
+    public void LoadCharaImage(int charaId, bool isSecret = false)
     {
         // ConvertCharaImageType picks the format key from imageType and the secret flag, so the
         // stored imageType itself is unchanged.

@@ -50,7 +50,7 @@ public class GuerrillaHighScoreFrindDataView : BaseDataView
 
 		if (charaDataView != null)
 		{
-			charaDataView.Init(Cache.mst.chara[charaId], true);
+			charaDataView.Init(new ViewCharaData(Cache.mst.chara[charaId]));
 		}
 
 		UtilComponent.SetLabel(lblScore, score, false);

@@ -171,7 +171,7 @@ public class GuerrillaStageGroupDataView : StageGroupDataView
 		IDictionary<int, MstStageData> mStages = new Dictionary<int, MstStageData>();
 		// Event stages are copied into a fresh dictionary; later duplicate keys overwrite earlier
 		// ones.
-		if(mstStageGroupData.isGuerrillaStage)
+		if(mstStageGroupData is MstEventStageGroupData)
 		{
 			var eventStages = Cache.mst.eventStage[mstStageGroupData.stage_group_id];
 			foreach(var pair in eventStages)

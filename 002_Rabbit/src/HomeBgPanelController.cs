@@ -122,7 +122,7 @@ public class HomeBgPanelController : PanelController
 
 	private HomeBgListItemView CreateHomeBgListItem( MstBackgroundData bgData )
 	{
-		HomeBgListItemView itemView = PrefabBehaviour.Load<HomeBgListItemView>(PREFAB_PATH.PARTS.OPTION.BACKGROUND_LIST_ITEM_VIEW);
+		HomeBgListItemView itemView = PrefabBehaviour.Load<HomeBgListItemView>(PREFAB_PATH.PARTS.OPTION.BACKGROUND_LIST_ITEM_VIEW, null);
 		UtilComponent.SetActive(itemView, true);
 
 		itemView.Init();
@@ -182,7 +182,7 @@ public class HomeBgPanelController : PanelController
 
 	private HomeBgListPageView CreateHomeBgListPage()
 	{
-		HomeBgListPageView bgListPage = PrefabBehaviour.Load<HomeBgListPageView>(PREFAB_PATH.PARTS.OPTION.BACKGROUND_LIST_PAGE_VIEW);
+		HomeBgListPageView bgListPage = PrefabBehaviour.Load<HomeBgListPageView>(PREFAB_PATH.PARTS.OPTION.BACKGROUND_LIST_PAGE_VIEW, null);
 		UtilComponent.SetActive(bgListPage, true);
 		return bgListPage;
 	}

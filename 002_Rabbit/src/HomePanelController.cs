@@ -189,7 +189,7 @@ public class HomePanelController : PanelController
 		// 立ち絵
 		MstCharaProfileData mstCharaProfile = Cache.mst.charaProfile[centerCharaData.MCharaData.charaProfileId];
 		// SDカード、特別に主人公色を設定されないキャラの場合色を変わらない
-		if (mstCharaProfile.charaType == APP_DEFINE.CARD.CHARA_TYPE.MAIN && mstCharaProfile.haveMainColor)
+		if (mstCharaProfile.charaType == (int)APP_DEFINE.CARD.CHARA_TYPE.MAIN && mstCharaProfile.haveMainColor)
 		{
 			centerCharaShadow.texture.color = mstCharaProfile.mainCol;
 			centerCharaShadow.gameObject.SetActive(true);

@@ -33,7 +33,7 @@ public class ItemApiData
 			}
 			else if(additional_brooch.IsMap)
 			{
-				foreach(var ap in additional_brooch)	{
+				foreach(KeyValuePair<object, object> ap in additional_brooch)	{
 					_broochDataList.Add(new UserBroochData(ap.Value as AppData));
 				}
 			}
@@ -221,7 +221,7 @@ public class ItemApiData
         }
         else if(appData.IsMap) {
             // For a map only the values become items; the keys are ignored.
-            foreach(var item in appData) {
+            foreach(KeyValuePair<object, object> item in appData) {
                 resultData.Add(new ItemApiData(item.Value as AppData));
             }
         }

@@ -20,7 +20,7 @@ public class LabelTypingAnimator : ContentsBehaviour
     public UILabel typingLabel;
     public string typingText = string.Empty;
 
-    public void SetLabel (string text, bool isDirectStart)
+    public void SetLabel (string text, bool isDirectStart = false)
     {
         typingText = text;
         now = 0;

@@ -1070,7 +1070,7 @@ public class LiveDeckSelectPanelController : PanelController
             if (eventSkillList == null || eventSkillList.Count == 0) {
                 useUnCharaSkill = true;
             }
-            supportDataView.Init(supportParamData, supportParamData.BroochList, isEnableCharaDetail: true, isEnableBroochDetail: true, isDisableSkill: useUnCharaSkill);
+            supportDataView.Init(supportParamData, supportParamData.BroochList, isHideEventSkill: useUnCharaSkill);
             supportDataView.ActivateTapShowCharaDetail();
 
             var selectFirstDeckNo = GetFirstSelectDeckNo();

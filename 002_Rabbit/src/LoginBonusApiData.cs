@@ -173,7 +173,7 @@ public class LoginBonusApiData
 			int day = (int)dic["day"];
 
 			// This loop only acts on the item_data key, so each entry adds its items once.
-			foreach(var d in dic) {
+			foreach(KeyValuePair<object, object> d in dic) {
 				if (d.Key.ToString() != "item_data") {
 					continue;
 				}
@@ -189,7 +189,7 @@ public class LoginBonusApiData
 					}	
 				}
 				else if(itemData.IsMap) {
-					foreach(var item in itemData)	{
+					foreach(KeyValuePair<object, object> item in itemData)	{
 						var data_ = new ItemApiData(item.Value as AppData);
 						this.CareerBonusDataQueue.Enqueue(new Tuple<int, ItemApiData>(day, data_));
 					}

@@ -132,7 +132,7 @@ public class LoopEventTopPanelController : EventBasePanelController
 
 		// TOP View は時短のため Preload にする
 		if( this.preLayoutTopView == null ){
-			var fileName = eventModel.GetAssetBandleFileName(newData: Rabbit.Data.EVENT_BUNDLE_TYPE.TOP);
+			var fileName = eventModel.GetAssetBandleFileName(type: Rabbit.Data.EVENT_BUNDLE_TYPE.TOP);
 			base.InstantiateAssetBundle(fileName, APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_TOP, viewRoot, callback, false);
 		}else{
 			// A top view already in the scene is used as it is, skipping the bundle load.
@@ -142,7 +142,7 @@ public class LoopEventTopPanelController : EventBasePanelController
 
 	private void LoadBackView(object _obj, System.Action _callback)
 	{
-		var topBgFileName = eventModel.GetAssetBandleFileName(newData: Rabbit.Data.EVENT_BUNDLE_TYPE.TOP);
+		var topBgFileName = eventModel.GetAssetBandleFileName(type: Rabbit.Data.EVENT_BUNDLE_TYPE.TOP);
 		var backPrefabName = string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_LOOP_BACK_VIEW, userLoopEventData.MstListData.AssetBundleId);
 
 		System.Action<UnityEngine.GameObject> callback = _ => {

@@ -474,6 +474,26 @@ public static class MST_CONFING
 	/// </summary>
 	public static string REVIEW_INDUCTION_REWARD_TEXT_RECEIVED { get { return GetStr("REVIEW_INDUCTION_REWARD_TEXT_RECEIVED"); } }
 
+	/// <summary>
+	/// お気に入り誘導の文言
+	/// </summary>
+	public static string REVIEW_INDUCTION_TEXT { get { return GetStr("REVIEW_INDUCTION_TEXT"); } }
+
+	/// <summary>
+	/// お気に入り誘導の文言（受取済み）
+	/// </summary>
+	public static string REVIEW_INDUCTION_TEXT_RECEIVED { get { return GetStr("REVIEW_INDUCTION_TEXT_RECEIVED"); } }
+
+	/// <summary>
+	/// 資金決済法に基づく表示の文言（Android）
+	/// </summary>
+	public static string SETTLEMENT_ANDROID { get { return GetStr("SETTLEMENT_ANDROID"); } }
+
+	/// <summary>
+	/// 特定商取引法に基づく表示の文言（Android）
+	/// </summary>
+	public static string ASCT_ANDROID { get { return GetStr("ASCT_ANDROID"); } }
+
 
 	/// <summary>
 	/// 輪回イベント:サブチュートリアルJSONファイルのパス

@@ -135,7 +135,7 @@ public class MailTopPanelController : PanelController {
 			// Any reply with a message list shows a dialog: results if it has entries, a no-mail
 			// notice if empty.
 			if(0 < getItemData.Count){
-				MailItemGetCompleteModal(getItemData.GetData());
+				MailItemGetCompleteModal(getItemData.GetArray());
 			//一個もなかった場合を考慮して、メールはありませんを用意しておく。
 			}else{
 				DialogManager.Show<MessageDialogController>(false)

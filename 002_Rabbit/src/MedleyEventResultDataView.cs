@@ -59,7 +59,7 @@ public class MedleyEventResultDataView : EventResultDataView
         UtilComponent.SetActive(sprScoreActive, scoreIsClear);
 
         // The base initialiser runs last, after the mission sprites are already set.
-        InitEventDataView(resultApiData, stageData, endEvent);
+        InitEventDataView(resultApiData, stageData, MusicInterface.Instance.eventCostRatioData, endEvent);
     }
 
     /// <summary>
@@ -135,7 +135,7 @@ public class MedleyEventResultDataView : EventResultDataView
     protected override void CountUpEnd()
     {
         UtilComponent.SetActive(objGetPtByEventSkillRoot, (eventApiData.ptRatioByEventSkil > 0));
-        UtilComponent.SetLabel(lblGetPtByEventSkill, string.Format(strFormatGetPtByEventSkill, eventApiData.ptRatioByEventSkil));
+        UtilComponent.SetLabel(lblGetPtByEventSkill, string.Format(MESSAGE_DEFINE.EVENT.GET_PT_BY_EVENT_SKILL, eventApiData.ptRatioByEventSkil));
         // CheckMissionCrear is the completion callback, so mission handling waits for the total
         // points.
         allEventPoint.InitCountUp(0, ptAllEvent, CheckMissionCrear);

@@ -40,7 +40,7 @@ public class MedleyFriendSelectPanelController : LiveFriendSelectPanelController
 			if(skillList == null || skillList.Count == 0) {
 				isNotExistEventCheck = true;
 			}
-			friendDataView.Init(supporterData, MusicInterface.Instance.mstStageData, this.displayOption.HasHeader, this.displayOption.HasFooter, isNotExistEventCheck);
+			friendDataView.Init(supporterData, supporterData.BroochList, MusicInterface.Instance.mstStageData, this.displayOption.HasHeader, this.displayOption.HasFooter, isNotExistEventCheck);
 			friendDataView.InitBtn(friendDataView.btnComp, TapFriendObj);
 			
 			this.transitionerItems.rightObjects.Add(friendDataView.gameObject);

@@ -206,7 +206,7 @@ public class MedleyMusicSelectSubViewer : ContentsBehaviour {
 
         var pageCtrl = AppMgrs.page.CurrentPage as EventPageController;
         if (pageCtrl != null) {
-          pageCtrl.InitMedleyStageData(eventStageData, Cache.mst.eventStageGroup[setListDataView.groupData.medleyGroupId]);
+          pageCtrl.InitStageData(eventStageData, Cache.mst.eventStageGroup[setListDataView.groupData.medleyGroupId], null);
         }
 
         // 通信処理開始

@@ -19,8 +19,8 @@ public class MenuModalController : ModalController
 	protected override void ViewActionPrep ()
 	{
 		// When appStatus is set, the serial-code and model-change buttons are hidden.
-		UtilComponent.SetActive (objSerialBtn, !FileManager.instance.appStatus);
-		UtilComponent.SetActive (objModelChange, !FileManager.instance.appStatus);
+		UtilComponent.SetActive (objSerialBtn, !FileManager.Instance.AppStatus);
+		UtilComponent.SetActive (objModelChange, !FileManager.Instance.AppStatus);
 
 		// The debug info button is never shown from here.
 		UtilComponent.SetActive (objDebugInfo, false);
@@ -31,7 +31,7 @@ public class MenuModalController : ModalController
 	protected override void ViewActionWillApper (){
 		// The grid is re-laid out only when buttons were hidden, to close their gaps before the
 		// modal appears.
-		if (FileManager.instance.appStatus) {
+		if (FileManager.Instance.AppStatus) {
 			buttonGrid.Reposition ();
 		}
 		base.ViewActionWillApper ();

@@ -7,6 +7,22 @@ using UnityEngine;
 public class MissionApiData : MonoBehaviour
 {
     public AppData appData { get; protected set; }
+
+    /// <summary>
+    /// デイリーミッションID
+    /// </summary>
+    public int missionId { get { return (int)appData["mission_id"]; } }
+
+    /// <summary>
+    /// 達成回数
+    /// </summary>
+    public int completeCount { get { return (int)appData["complete_count"]; } }
+
+    /// <summary>
+    /// デイリーミッションマスタ
+    /// </summary>
+    public MstMissionData mstMissionData { get { return Cache.mst.mstDailyMission[missionId]; } }
+
     private List<UserDailyMissionData> _missionDataList;
     public List<UserDailyMissionData> missionDataList
     {

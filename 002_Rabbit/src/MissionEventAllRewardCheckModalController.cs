@@ -155,7 +155,7 @@ public class MissionEventAllRewardCheckModalController : ModalController {
             var contentId = missionContentData.mapId;
             // Despite their names, mapId holds the content id and contentId holds the map id; the
             // lookups use them accordingly.
-            var isClear = apiData.uEventData[currentAreaId].uMapDatas[contentId].userMissionContentData[mapId]
+            var isClear = apiData.uEventData[currentAreaId].uMapDataDict[contentId].userMissionContentData[mapId]
                 .missionStatus == APP_DEFINE.EVENT.MISSION_STATUS.CLEAR;
 
             areaRewardView.CreateRewardData(areaMapReward.Value, isClear, Cache.mst.eventMissionContentData[eventId][areaMapReward.Key]);

@@ -76,7 +76,7 @@ public class MissionEventData{
 		}
 
 		// The active map is only built once. Later calls keep the existing activeMapData.
-		if (activeMapData == null && !appData["user_event_mission"].isNull) {
+		if (activeMapData == null && !appData["user_event_mission"].IsNull) {
 			SetActiveMapData(eventId, activeMapId, appData);
 		}
 

@@ -21,9 +21,9 @@ public class MissionEventMapSubViewer : MissionEventSubViewerBase
         }
     }
 
-    override public void Init(int eventId, AppData appData = null)
+    public void Init(int eventId, AppData appData = null)
     {
-        base.Init(eventId, appData);
+        base.Init(eventId, new MissionEventTopApiData(appData, eventId));
 
         SetMapInfo();
     }

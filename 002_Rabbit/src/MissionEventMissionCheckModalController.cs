@@ -114,7 +114,7 @@ public class MissionEventMissionCheckModalController : ModalController {
 			// 複製
 			GameObject listObj = UtilComponent.CopyGameObject(missionDataViewBase.gameObject, tblList.transform, true, null);
 			MissionEventUnlockDataView dataView = listObj.GetComponent<MissionEventUnlockDataView>();
-			dataView.Init(uContent);
+			dataView.Init(uContent, SelectMission, null);
 
 			// 決定ボタン
 			dataView.InitBtn(dataView.buttonComponent, SelectMission);

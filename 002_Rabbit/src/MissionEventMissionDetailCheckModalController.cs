@@ -46,7 +46,7 @@ public class MissionEventMissionDetailCheckModalController : ModalController
 		// The chip reuses the caller's sprite list so both views show the same area state.
 		areaChipDataView.Init (userContentData, 0, null);
 		// ミッション状態
-		unlockDataView.Init (userContentData);
+		unlockDataView.Init (userContentData, null, null);
 
 		// Buttons are chosen before ViewPreped so the grid is repositioned with the final set.
 		CheckActiveButton ();

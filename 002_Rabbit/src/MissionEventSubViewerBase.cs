@@ -367,7 +367,7 @@ public class MissionEventSubViewerBase : ContentsBehaviour
 		bundleName = string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.BUNDLE_EVENT_STORY, topApiData.eventId);
 		assetName = string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_STORY_ANIM_CHIP, sceneId);
 
-		InstantiateAssetBundle<GameObject>(bundleName, assetName, tr, (GameObject instance) =>
+		InstantiateAssetBundle(bundleName, assetName, tr, (GameObject instance) =>
 			{
 				EventStoryAnimViewer animViewer = instance.GetComponent<EventStoryAnimViewer>();
 				// The header and footer return only in this completion callback, or in

@@ -118,12 +118,12 @@ public class MissionEventTargetCheckModalController : ModalController {
 	void CreateMissionContent(){
 		MissionEventTargetCheckModalDislpayOption dispOpt = this.modalDispOpt as MissionEventTargetCheckModalDislpayOption;
 		UtilComponent.SetLabel(lblMissionName, userContentData.mContentData.missionName);
-		UtilComponent.SetLabel(lblMissionContent, userContentData.mContentData.missionContent);
+		UtilComponent.SetLabel(lblMissionContent, userContentData.mContentData.missionText);
 		// One gift view is created per reward item under the reward grid. The grid is laid out
 		// later, in SetMissionContent.
 		foreach(ItemApiData itemData in userContentData.mContentData.reward){
 			MissionEventGiftDataView giftDataView = PrefabBehaviour.Load<MissionEventGiftDataView>(PREFAB_PATH.PARTS.EVENT.EVENT_MISSION_GIFT_DATA_VIEW,  gridRewardItem.transform, "item");
-			giftDataView.InitEventMissionGift(userContentData, itemData);
+			giftDataView.InitEventGift(userContentData.missionStatus == APP_DEFINE.EVENT.MISSION_STATUS.CLEAR, itemData);
 			giftDataView.ViewWillApper();
 		}
 	}

@@ -19,6 +19,8 @@ public class MissionEventUnlockDataView : EventUnlockDataView {
 
 	public GameObject objLiveButton;
 	public GameObject objItemButton;
+	// 詳細ボタン(ない場合はnull)
+	public ButtonComponent detailButtonComponent;
 
 	public UILabel lblTitleReward;
 	public UILabel lblBtnChallenge;

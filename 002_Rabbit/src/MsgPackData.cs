@@ -32,6 +32,46 @@ public class MsgPackData : AppData
         return new MsgPackData(appData);
     }
 
+    /// <summary>
+    /// アプリ形式のデータを messagepack で Pack できるオブジェクトに変換
+    /// 連想配列は Dictionary&lt;object, object&gt;(キーは文字列)、配列は object[]、値は bool 以外は文字列になる
+    /// </summary>
+    /// <param name="appData">アプリ形式のデータ</param>
+    public static object Serialize(AppData appData)
+    {
+        if (appData == null || appData.IsNull)
+        {
+            return null;
+        }
+        if (appData.IsMap)
+        {
+            Dictionary<object, object> dic = new Dictionary<object, object>();
+            foreach (KeyValuePair<object, object> kv in appData)
+            {
+                dic[kv.Key.ToString()] = Serialize(kv.Value as AppData);
+            }
+            return dic;
+        }
+        if (appData.IsArray)
+        {
+            List<object> list = new List<object>();
+            foreach (AppData child in appData)
+            {
+                list.Add(Serialize(child));
+            }
+            return list.ToArray();
+        }
+        // TreeData と同じく値は文字列で持つ(bool は MsgPackData で読めるようそのまま)
+        MsgPackData msgPackData = appData as MsgPackData;
+        TreeData treeData = appData as TreeData;
+        object value = msgPackData != null ? msgPackData.data : treeData != null ? treeData.holdingObject : null;
+        if (value is bool)
+        {
+            return value;
+        }
+        return (string)appData;
+    }
+
 
     /// <summary>
     /// MessagePack形式のデータを構築するクラス

@@ -28,13 +28,13 @@ public class MstEventAppealContentData
         reward = new List<AppealEventRewardApiData>();
         if( !string.IsNullOrEmpty( jsonText ) ) {
             AppData rewardData = MiniJsonData.Deserialize(jsonText);
-            if(rewardData.isArray) {
+            if(rewardData.IsArray) {
                 foreach (AppData item in rewardData) {
                     AppealEventRewardApiData rewardApiData = new AppealEventRewardApiData(item, null);
                     reward.Add(rewardApiData);
                 }
             }
-            else if(rewardData.isMap) {
+            else if(rewardData.IsMap) {
                 foreach (KeyValuePair<object, object> entry in rewardData) {
                     AppData item = entry.Value as AppData;
                     AppealEventRewardApiData rewardApiData = new AppealEventRewardApiData(item, null);
@@ -70,13 +70,13 @@ public class MstEventAppealContentData
 		missionContent = new Dictionary<int,EventUnlockApiData>();
 		if( !string.IsNullOrEmpty( jsonText ) ) {
             AppData missionContentData = MiniJsonData.Deserialize(jsonText);
-            if(missionContentData.isArray) {
+            if(missionContentData.IsArray) {
                 foreach (AppData item in missionContentData) {
                     EventUnlockApiData eventUnlockData = new EventUnlockApiData(item);
                     missionContent.Add(eventUnlockData.eventUnlockId, eventUnlockData);
                 }
             }
-            else if(missionContentData.isMap) {
+            else if(missionContentData.IsMap) {
                 foreach (KeyValuePair<object, object> entry in missionContentData) {
                     AppData item = entry.Value as AppData;
                     EventUnlockApiData eventUnlockData = new EventUnlockApiData(item);

@@ -22,13 +22,13 @@ public class MstEventAppealData
         allClearReward = new List<AppealEventRewardApiData>();
         if( !string.IsNullOrEmpty( jsonText ) ) {
             AppData rewardData = MiniJsonData.Deserialize(jsonText);
-            if(rewardData.isArray) {
+            if(rewardData.IsArray) {
                 foreach (AppData item in rewardData) {
                     AppealEventRewardApiData rewardApiData = new AppealEventRewardApiData(item, null);
                     allClearReward.Add(rewardApiData);
                 }
             }
-            else if(rewardData.isMap) {
+            else if(rewardData.IsMap) {
                 foreach (KeyValuePair<object, object> entry in rewardData) {
                     AppData item = entry.Value as AppData;
                     AppealEventRewardApiData rewardApiData = new AppealEventRewardApiData(item, null);

@@ -71,7 +71,7 @@ public class MstEventGuerrillaRankData
                 ItemApiData itemApiData;
                 // The reward JSON may be an array or a keyed map; for a map only the values are
                 // used, and any other shape gives an empty list.
-                if (responseRewardList.isArray)
+                if (responseRewardList.IsArray)
                 {
                     // 配列だった場合
                     foreach (AppData rewardData in responseRewardList)
@@ -80,7 +80,7 @@ public class MstEventGuerrillaRankData
                         rewardItemDataList.Add(itemApiData);
                     }
                 }
-                else if (responseRewardList.isMap)
+                else if (responseRewardList.IsMap)
                 {
                     // マップだった場合
                     foreach (KeyValuePair<object, object> pair in responseRewardList)

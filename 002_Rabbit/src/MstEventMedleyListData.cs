@@ -137,7 +137,7 @@ public class MstEventMedleyListData
             AppData responseRewardList = MiniJsonData.Deserialize(rewardJson);
 
             ItemApiData itemApiData;
-            if (responseRewardList.isArray)
+            if (responseRewardList.IsArray)
             {
                 // 配列だった場合
                 foreach (AppData rewardData in responseRewardList)
@@ -146,7 +146,7 @@ public class MstEventMedleyListData
                     returnRewardList.Add(itemApiData);
                 }
             }
-            else if (responseRewardList.isMap)
+            else if (responseRewardList.IsMap)
             {
                 // マップだった場合
                 foreach (KeyValuePair<object, object> pair in responseRewardList)

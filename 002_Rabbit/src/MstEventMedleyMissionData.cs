@@ -87,7 +87,7 @@ public class MstEventMedleyMissionData
             AppData responseRewardList = MiniJsonData.Deserialize(rewardJson);
 
             ItemApiData itemApiData;
-            if (responseRewardList.isArray)
+            if (responseRewardList.IsArray)
             {
                 // 配列だった場合
                 foreach (AppData rewardData in responseRewardList)
@@ -96,7 +96,7 @@ public class MstEventMedleyMissionData
                     returnRewardList.Add(itemApiData);
                 }
             }
-            else if (responseRewardList.isMap)
+            else if (responseRewardList.IsMap)
             {
                 // マップだった場合
                 foreach (KeyValuePair<object, object> pair in responseRewardList)

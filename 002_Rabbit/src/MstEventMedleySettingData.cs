@@ -65,7 +65,7 @@ public class MstEventMedleySettingData
 
         AppData responseJson = MiniJsonData.Deserialize(tapJson);
 
-        if (responseJson.isMap)
+        if (responseJson.IsMap)
         {
             val = (int)responseJson[key];
         }

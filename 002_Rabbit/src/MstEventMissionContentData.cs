@@ -82,6 +82,34 @@ public class MstEventMissionContentData
     }
 
     /// <summary>
+    /// ミッション種別(最初の解放条件のもの)
+    /// </summary>
+    public APP_DEFINE.EVENT.MISSION_TYPE missionType
+    {
+        get { return FirstContent().missionType; }
+    }
+
+    /// <summary>
+    /// クリアに必要な値(最初の解放条件のもの)
+    /// </summary>
+    public int clearScore
+    {
+        get { return FirstContent().clearScore; }
+    }
+
+    /// <summary>
+    /// 最初の解放条件. 条件が無ければ例外.
+    /// </summary>
+    private EventUnlockApiData FirstContent()
+    {
+        foreach (EventUnlockApiData content in missionContent.Values)
+        {
+            return content;
+        }
+        throw new InvalidOperationException("mission has no content: " + missionId);
+    }
+
+    /// <summary>
     /// ミッションゲージ加減区分
     /// </summary>
     public APP_DEFINE.EVENT.MISSION_COUNT_TYPE countType

@@ -3,6 +3,16 @@
 /// </summary>
 public class MstItemData
 {
+	/// <summary>
+	/// 報酬の種類: the drop type values a reward row carries (ホーム背景/チャット背景, ロビー小物, アバター).
+	/// </summary>
+	public enum ITEM_TYPE
+	{
+		BG				= (int)APP_DEFINE.DROP_TYPE.HOME_CUSTOM_BG,
+		HALL_ITEM		= (int)APP_DEFINE.DROP_TYPE.HALL_ORNAMENT,
+		PARTNER_ITEM	= (int)APP_DEFINE.DROP_TYPE.HALL_AVATAR,
+	}
+
 	public MstItemData(AppData appData)
 	{
 		this.appData = appData;

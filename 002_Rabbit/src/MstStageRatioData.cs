@@ -13,10 +13,10 @@ public class MstStageRatioData
         // Ratios are copied into the dictionary at construction, so all four ratio keys must exist
         // in the row or the constructor throws.
         dictDifficultyRatio = new Dictionary<int, int>();
-        dictDifficultyRatio.Add((int)ePartsDifficult.EASY, easyRatio);
-        dictDifficultyRatio.Add((int)ePartsDifficult.NORMAL, normalRatio);
-        dictDifficultyRatio.Add((int)ePartsDifficult.HARD, hardRatio);
-        dictDifficultyRatio.Add((int)ePartsDifficult.EXPERT, expertRatio);
+        dictDifficultyRatio.Add((int)APP_DEFINE.LIVE.DIFFICULTY.EASY, easyRatio);
+        dictDifficultyRatio.Add((int)APP_DEFINE.LIVE.DIFFICULTY.NORMAL, normalRatio);
+        dictDifficultyRatio.Add((int)APP_DEFINE.LIVE.DIFFICULTY.HARD, hardRatio);
+        dictDifficultyRatio.Add((int)APP_DEFINE.LIVE.DIFFICULTY.EXPERT, expertRatio);
     }
 
 

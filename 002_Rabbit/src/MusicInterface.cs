@@ -47,6 +47,12 @@ public class MusicInterface{
 	public MstEventStageRatioData eventStageRatioData;
 	public MstEventCostRatioData eventCostRatioData;
 	public int eventMissionAreaId;
+	public Dictionary<int, int> eventAreaMissionData { get; private set; }	//エリアミッション：ミッションとマップの対応
+	public APP_DEFINE.EVENT.LIVE_TYPE appealLiveType { get; set; }			//アピール：ライブの種類
+	public MstEventMedleyListData mstListData { get; private set; }			//メドレー：セットリスト
+	public MedleyMidScoreData midScoreData { get; private set; }				//メドレー：前の曲までのスコア
+	public List<int> medleyRankinListIds = new List<int>();					//メドレー：ランクインしたセットリスト
+	public EventStamina stamina { get; set; }								//メドレー：イベントスタミナ
 
 	private AudioClip selectClip;
 	private bool skipGame;
@@ -268,6 +274,15 @@ public class MusicInterface{
 						case APP_DEFINE.EVENT.EVENT_TYPE.LOOP:
 							SetLoopEventNextPageInfo();
 							break;
+						case APP_DEFINE.EVENT.EVENT_TYPE.APPEAL:
+							SetAppealEventNextPageInfo(false, 0);
+							break;
+						case APP_DEFINE.EVENT.EVENT_TYPE.AREA_MISSION:
+							SetAreaMissionEventNextPageInfo();
+							break;
+						case APP_DEFINE.EVENT.EVENT_TYPE.MEDLEY:
+							SetMedleyEventNextPageInfo();
+							break;
 					}
 				}
 				break;
@@ -408,6 +423,38 @@ public class MusicInterface{
 		SetNextPageInfo(APP_DEFINE.PAGE_ID.LOOP_EVENT, param, APP_DEFINE.PANEL_ID.EVENT_LOOP_TOP, preb, true, prebPageMakeSet);
 	}
 
+	//アピールイベント：マップを指定すると、そのマップのミッション確認から始める
+	public void SetAppealEventNextPageInfo(bool isViewMissionCheck, int mapId)
+	{
+		//結果
+		SetResultPageInfo(APP_DEFINE.PAGE_ID.LIVE, APP_DEFINE.PANEL_ID.LIVE_RESULT, null);
+		//イベントトップ
+		var param = TreeData.Map;
+		param["event_id"] = (TreeData)playEventId;
+		if(isViewMissionCheck) param["map_id"] = (TreeData)mapId;
+		SetNextPageInfo(APP_DEFINE.PAGE_ID.EVENT, param, APP_DEFINE.PANEL_ID.EVENT_APPEAL_TOP, param);
+	}
+
+	public void SetAreaMissionEventNextPageInfo()
+	{
+		//結果
+		SetResultPageInfo(APP_DEFINE.PAGE_ID.LIVE, APP_DEFINE.PANEL_ID.LIVE_RESULT, null);
+		//マップ
+		var param = TreeData.Map;
+		param["event_id"] = (TreeData)playEventId;
+		SetNextPageInfo(APP_DEFINE.PAGE_ID.EVENT, param, APP_DEFINE.PANEL_ID.EVENT_AREA_MISSION_MAP, param);
+	}
+
+	public void SetMedleyEventNextPageInfo()
+	{
+		//結果
+		SetResultPageInfo(APP_DEFINE.PAGE_ID.LIVE, APP_DEFINE.PANEL_ID.LIVE_RESULT, null);
+		//イベントトップ
+		var param = TreeData.Map;
+		param["event_id"] = (TreeData)playEventId;
+		SetNextPageInfo(APP_DEFINE.PAGE_ID.MEDLEY_EVENT, param, APP_DEFINE.PANEL_ID.EVENT_MEDLEY_TOP, param);
+	}
+
 	//シナリオ楽曲選択
 	public void SetScenarioLiveNextPageInfo()
 	{
@@ -450,7 +497,7 @@ public class MusicInterface{
 
 
 	//ライブプレイ結果画面の情報
-	private void SetResultPageInfo(APP_DEFINE.PAGE_ID resultPageID, APP_DEFINE.PANEL_ID resultPanelID, AppData param)
+	public void SetResultPageInfo(APP_DEFINE.PAGE_ID resultPageID, APP_DEFINE.PANEL_ID resultPanelID, AppData param = null)
 	{
 		this.resultPageID = resultPageID;
 		this.resultPanelID = resultPanelID;
@@ -464,7 +511,7 @@ public class MusicInterface{
 	}
 
 	//ライブプレイ結果画面遷移後、...一旦戻る楽曲選択画面の情報
-	private void SetNextPageInfo(APP_DEFINE.PAGE_ID nextPageID, AppData pageParam, APP_DEFINE.PANEL_ID nextPanelID, AppData panelParam, bool isSaveBreakData = true, List<AppDisplayOptions.PanelMakeSet> prepDispOptions = null)
+	public void SetNextPageInfo(APP_DEFINE.PAGE_ID nextPageID, AppData pageParam, APP_DEFINE.PANEL_ID nextPanelID, AppData panelParam, bool isSaveBreakData = true, List<AppDisplayOptions.PanelMakeSet> prepDispOptions = null)
 	{
 		this.nextPageID = nextPageID;
 		this.nextPanelID = nextPanelID;
@@ -948,6 +995,64 @@ public class MusicInterface{
 		//一般選曲遷移をワーク用に使用する
 		SetLoopEventNextPageInfo();
 	}
+	//アピール類遷移情報
+	public void SetAppealEventStageInfo(MstEventStageData evStageData, MstEventStageGroupData evStageGroupData,
+	                                    MstEventStageRatioData eventRatio, APP_DEFINE.LIVE.STAGE_KIND kind = APP_DEFINE.LIVE.STAGE_KIND.EVENT)
+	{
+		ResetStageInfo();
+		playEventId = evStageData.eventId;
+
+		this.stageKind = kind;
+		this.mstStageData = evStageData;
+		this.mstStageGroup = evStageGroupData;
+		this.mstMusicData = Cache.mst.music[this.mstStageGroup.music_id];
+		forceAttribute = OtoAttribute.ATTRIB.NONE;
+		eventStageRatioData = eventRatio;
+		eventCostRatioData = null;
+
+		SetAppealEventNextPageInfo(false, 0);
+	}
+
+	//エリアミッション類遷移情報
+	public void SetAreaMissionEventStageInfo(MstEventStageData evStageData, MstEventStageGroupData evStageGroupData, Dictionary<int, int> missionData,
+	                                         MstEventStageRatioData eventRatio, APP_DEFINE.LIVE.STAGE_KIND kind = APP_DEFINE.LIVE.STAGE_KIND.EVENT)
+	{
+		ResetStageInfo();
+		playEventId = evStageData.eventId;
+
+		this.stageKind = kind;
+		this.mstStageData = evStageData;
+		this.mstStageGroup = evStageGroupData;
+		this.mstMusicData = Cache.mst.music[this.mstStageGroup.music_id];
+		forceAttribute = OtoAttribute.ATTRIB.NONE;
+		eventStageRatioData = eventRatio;
+		eventCostRatioData = null;
+		eventAreaMissionData = missionData;
+
+		SetAreaMissionEventNextPageInfo();
+	}
+
+	//メドレー類遷移情報：stageCountはセットリストの何曲目か(0始まり)
+	public void SetMedleyEventStageInfo(MstEventStageData evStageData, MstEventMedleyListData listData, MedleyMidScoreData midScoreData, int stageCount,
+	                                    APP_DEFINE.LIVE.STAGE_KIND kind = APP_DEFINE.LIVE.STAGE_KIND.EVENT)
+	{
+		ResetStageInfo();
+		playEventId = evStageData.eventId;
+
+		this.stageKind = kind;
+		this.mstStageData = evStageData;
+		this.mstStageGroup = Cache.mst.eventStageGroup[evStageData.stage_group_id];
+		this.mstMusicData = Cache.mst.music[this.mstStageGroup.music_id];
+		forceAttribute = OtoAttribute.ATTRIB.NONE;
+		eventStageRatioData = Cache.mst.GetEventStageRatioData(evStageData.eventId, evStageData.stage_id);
+		eventCostRatioData = null;
+		this.stageCount = stageCount;
+		this.mstListData = listData;
+		this.midScoreData = midScoreData;
+
+		SetMedleyEventNextPageInfo();
+	}
+
 	//シナリオ遷移情報
 	public void SetScenarioLiveInfo(MstScenarioStageData mstScenarioStageData, MstScenarioStageGroupData mstScenarioStageGroupData, int storyId, bool isRelease, APP_DEFINE.LIVE.STAGE_KIND kind = APP_DEFINE.LIVE.STAGE_KIND.SCENARIO)
 	{

@@ -76,7 +76,7 @@ public class MusicInterfaceGetDeck
     /// Returns null for a null chara. Otherwise it looks up the chara's skills under the current
     /// playEventId and gives an empty list if there are none.
     /// </summary>
-    public static List<MstEventSkillData> GetEventSkill(MstCharaData charaData, bool isDisplayAll)
+    public static List<MstEventSkillData> GetEventSkill(MstCharaData charaData, bool isDisplayAll = false)
     {
         if (charaData == null)
         {

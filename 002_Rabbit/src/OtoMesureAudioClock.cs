@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Unity の AudioSource（OtoPolyAudioSource）の再生位置を測る時計.
 /// 時刻 = 音源の再生位置 + オフセット - レイテンシ.
-/// AudioSource の位置は DSP バッファ単位でしか進まないので、前回から位置が変わらないフレームでは
-/// 1フレーム分（samplesPerFrame）進めて補い、位置が動いたらその値に合わせ直す.
+/// AudioSource の位置は DSP バッファ単位でしか進まないので、再生中に位置が変わらないフレームでは
+/// 1フレーム分（samplesPerFrame）進めて補い、位置が動いたらその値に合わせ直す（戻りはしない）.
+/// ReloadSample takes the source position as it is, also backwards (after a skip).
 /// </summary>
 public class OtoMesureAudioClock : OtoClock
 {
@@ -150,12 +151,15 @@ public class OtoMesureAudioClock : OtoClock
 			int frame = Time.frameCount;
 			if (measured != _measured)
 			{
+				// The time never goes back: after running ahead, it waits for the source to catch
+				// up.
 				_measured = measured;
-				_position = measured;
+				_position = System.Math.Max(_position, measured);
 			}
-			else if (frame != _lastFrame)
+			else if (frame != _lastFrame && _source.IsPlaying(_source.Now))
 			{
-				// Two Update calls in one frame advance the time only once.
+				// Only a source that is sounding is extrapolated, so the time stays put before a
+				// scheduled start. Two Update calls in one frame advance the time only once.
 				_position += _samplesPerFrame;
 			}
 			_lastFrame = frame;

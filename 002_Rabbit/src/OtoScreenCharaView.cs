@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using System;
+using System.Linq;
 
 public class OtoScreenCharaView :OtoBehavior {
 	public GameImageView viewer;
@@ -330,7 +331,7 @@ public class OtoScreenCharaView :OtoBehavior {
 				broochIcon.GetComponentsInChildren<SpriteRenderer>().Foreach(e => e.sprite = broochSprite);
 
 				dictBroochAnimator[broochId] = broochIcon.GetComponent<Animator>();
-			}
+			}, null
 		);
 		AppMgrs.access.AccessSet(access);
 		

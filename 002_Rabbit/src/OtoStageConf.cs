@@ -87,6 +87,7 @@ public class OtoStageConf : ScriptableObject
 		TUNING,
 		TUNING_CONFILM,
         TUNING_REALTIME,
+        NONE,	// ステージ種別が不明（ライブ以外の画面）
     };
 	public STAGE_TYPE StageType = STAGE_TYPE.LIVE;
 	public string Title = null;

@@ -59,6 +59,8 @@ public sealed class OtoStageResult
 
 	public int totalGoodCount;
 
+	public int encoreReachScore;
+
 	public bool isTuning
 	{
 		get { switch (StageType) {

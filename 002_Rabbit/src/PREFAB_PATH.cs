@@ -117,6 +117,8 @@ public static class PREFAB_PATH
         { APP_DEFINE.PAGE_ID.EVENT,                       ROOT_PAGES + "Event/EventPage" },
         // 12_ループイベント
         { APP_DEFINE.PAGE_ID.LOOP_EVENT,                  ROOT_PAGES + "Event/12_LoopEvent/LoopEventPage"},
+        // メドレーイベント
+        { APP_DEFINE.PAGE_ID.MEDLEY_EVENT,                ROOT_PAGES + "Event/EventPage" },
         // チュートリアル
         { APP_DEFINE.PAGE_ID.TUTORIAL,                    ROOT + "Common/CommonPage" },
         // デバッグ
@@ -184,6 +186,7 @@ public static class PREFAB_PATH
         { APP_DEFINE.PANEL_ID.CHARA_TOP,                        ROOT_PAGES + "Chara/CharaTopPanel" },
         // キャラクター：キャラ詳細
         { APP_DEFINE.PANEL_ID.CHARA_DETAIL,                     ROOT_PAGES + "Chara/CharaDetailPanel" },
+        { APP_DEFINE.PANEL_ID.CHARA_STAGING,                    ROOT_PAGES + "Chara/CharaStagingPanel" },
         // キャラクター：カードの長押し詳細
         { APP_DEFINE.PANEL_ID.CHARA_LONG_TAP_DETAIL,            ROOT_PAGES + "Chara/CharaDetailPanel" },
         // キャラクター：キャラリスト
@@ -294,6 +297,7 @@ public static class PREFAB_PATH
         { APP_DEFINE.PANEL_ID.USER_TERM_TOP,                    ROOT_PAGES + "UserTerm/UserTermPanel" },
 
         // ギャラリー：キャラ
+        { APP_DEFINE.PANEL_ID.GALLERY_TOP,                      ROOT_PAGES + "Gallery/GalleryTopPanel" },
         { APP_DEFINE.PANEL_ID.GALLERY_CHARA,                    ROOT_PAGES + "Gallery/GalleryCharaPanel" },
         //ギャラリー：フォト
         { APP_DEFINE.PANEL_ID.GALLERY_PHOTO,                    ROOT_PAGES + "Gallery/GalleryPhotoPanel" },
@@ -388,6 +392,18 @@ public static class PREFAB_PATH
 
         //12.ループイベント
         { APP_DEFINE.PANEL_ID.EVENT_LOOP_TOP,           ROOT_PAGES + "Event/12_LoopEvent/LoopEventTopPanel" },
+
+        // アピールイベント
+        { APP_DEFINE.PANEL_ID.EVENT_APPEAL_TOP,             ROOT_PAGES + "Event/AppealEvent/AppealEventTopPanel" },
+        { APP_DEFINE.PANEL_ID.EVENT_APPEAL_MUSIC_SELECT,    ROOT_PAGES + "Event/AppealEvent/AppealEventMusicSelectPanel" },
+        { APP_DEFINE.PANEL_ID.EVENT_APPEAL_FRIEND_SELECT,   ROOT_PAGES + "Event/AppealEvent/AppealEventFriendSelectPanel" },
+        // エリアミッションイベント
+        { APP_DEFINE.PANEL_ID.EVENT_AREA_MISSION_MAP,       ROOT_PAGES + "Event/AreaMissionEvent/AreaMissionEventMapPanel" },
+        // メドレーイベント
+        { APP_DEFINE.PANEL_ID.EVENT_MEDLEY_TOP,             ROOT_PAGES + "Event/MedleyEvent/MedleyEventTopPanel" },
+        { APP_DEFINE.PANEL_ID.EVENT_MEDLEY_MUSIC_SELECT,    ROOT_PAGES + "Event/MedleyEvent/MedleyMusicSelectPanel" },
+        { APP_DEFINE.PANEL_ID.EVENT_MEDLEY_FRIEND_SELECT,   ROOT_PAGES + "Event/MedleyEvent/MedleyFriendSelectPanel" },
+        { APP_DEFINE.PANEL_ID.EVENT_MEDLEY_DECK_SELECT,     ROOT_PAGES + "Event/MedleyEvent/MedleyDeckSelectPanel" },
         { APP_DEFINE.PANEL_ID.EVENT_LOOP_SET_LIST,      ROOT_PAGES + "Event/12_LoopEvent/LoopEventSetListPanel" },
 
         //--------
@@ -505,6 +521,8 @@ public static class PREFAB_PATH
         { APP_DEFINE.PANEL_ID.DEBUG_DB,                    ROOT + "Debug/DB/DebugDBPanel" },
         // DB内のデータを一覧
         { APP_DEFINE.PANEL_ID.DEBUG_DB_CONTENTS,           ROOT + "Debug/DB/DebugDBContentsPanel" },
+        { APP_DEFINE.PANEL_ID.DEBUG_CONFIG,                ROOT + "Debug/DebugConfigPanel" },
+        { APP_DEFINE.PANEL_ID.DEBUG_TRAST,                 ROOT + "Debug/DebugGiftTrastPanel" },
         // サーバーの一覧
         { APP_DEFINE.PANEL_ID.DEBUG_API_LIST,              ROOT + "Debug/DebugApiListPanel" },
     };
@@ -571,6 +589,8 @@ public static class PREFAB_PATH
             public static readonly string DEBUG_CHARA_SELECT = ROOT + "Debug/DebugCharaSelectDataView";
             // デバッグ：トラストキャラデータ一覧
             public static readonly string DEBUG_TRUST_CHARA_DATA_VIEW = ROOT + "Debug/DebugTrustCharaDataView";
+            // デバッグ：信頼度付与キャラ一覧
+            public static readonly string DEBUG_GIFT_TRAST_CHARA_VIEW = ROOT + "Debug/DebugGiftTrastCharaDataView";
             // デバッグ：キャラ見出し部分確認用
             public static readonly string DEBUG_CHARA_HEADLINE      = ROOT + "Debug/DebugCharaHeadlineView";
         }
@@ -758,13 +778,15 @@ public static class PREFAB_PATH
         }
 
         /// <summary>
-        /// The single daily mission part sits one level deeper, under "DailyMission/Live/".
+        /// The daily mission parts sit one level deeper, under "DailyMission/Live/" or "DailyMission/Event/".
         /// Example: "Prefabs/Parts/DailyMission/Live/ParameterDataView".
         /// </summary>
         public class DAILY_MISSION
         {
             // デイリーミッション：楽曲結果　パラメーター
             public static readonly string PARAMETER_DATA_VIEW = ROOT_PARTS + "DailyMission/Live/ParameterDataView";
+            // デイリーミッション：付箋
+            public static readonly string STICKY_DATA_VIEW = ROOT_PARTS + "DailyMission/Event/StickyDataView";
         }
 
         //--------
@@ -911,6 +933,8 @@ public static class PREFAB_PATH
             /// event folder.
             /// </summary>
             public static readonly string EVENT_ITEM = ROOT_PARTS + "Event/EventItem";
+            // イベント：アピールイベントのアイテム
+            public static readonly string APPEAL_EVENT_ITEM = ROOT_PARTS + "Event/AppealEvent/AppealEventItem";
 
             // ループイベント
             static readonly string ROOT_LOOP = ROOT_PARTS + "Event/12_LoopEvent/";
@@ -940,6 +964,28 @@ public static class PREFAB_PATH
             public static readonly string EVENT_BOX_GACHA_GET_ITEM_DATA_VIEW = ROOT_PARTS + "Event/EventBoxGachaGetItemDataView";
             // イベント：ボックスガチャの演出結果でのの商品ビュー
             public static readonly string EVENT_BOX_GACHA_RESULT_DATA_VIEW = ROOT_PARTS + "Event/EventBoxGachaResultDataView";
+
+            // ゲリライベント：ハイスコア報酬
+            public static readonly string EVENT_GUERRILLA_HIGHSCORE_REWARD_GROUP = ROOT_PARTS + "Event/GuerrillaEvent/GuerrillaHighScoreRewardGroup";
+            public static readonly string EVENT_GUERRILLA_HIGHSCORE_REWARD_ITEM = ROOT_PARTS + "Event/GuerrillaEvent/GuerrillaHighScoreRewardItem";
+            // ゲリライベント：ハイスコアフレンド
+            public static readonly string EVENT_GUERRILLA_HIGHSCORE_FRIEND_DATA_VIEW = ROOT_PARTS + "Event/GuerrillaEvent/GuerrillaHighScoreFrindDataView";
+
+            // アピールイベント：報酬
+            public static readonly string APPEA_EVENT_REWARD_GROUP_VIEW = ROOT_PARTS + "Event/AppealEvent/AppealEventRewardGroupView";
+            public static readonly string APPEA_EVENT_REWARD_VIEW = ROOT_PARTS + "Event/AppealEvent/AppealEventRewardView";
+
+            // エリアミッションイベント：報酬
+            public static readonly string EVENT_AREA_MISSION_REWARD_GROUP = ROOT_PARTS + "Event/AreaMissionEvent/AreaMissionRewardGroupDataView";
+            public static readonly string EVENT_AREA_MISSION_REWARD_DATA_VIEW = ROOT_PARTS + "Event/AreaMissionEvent/AreaMissionEventRewardDataView";
+
+            // メドレーイベント：セットリスト
+            public static readonly string EVENT_MEDLEY_SET_LIST_DATA_VIEW = ROOT_PARTS + "Event/MedleyEvent/MedleyEventGroupDataView";
+            public static readonly string EVENT_MEDLEY_SET_LIST_DIFFICULTY_DATA_VIEW = ROOT_PARTS + "Event/MedleyEvent/MedleyEventGroupDifficultyDataView";
+            public static readonly string EVENT_MEDLEY_MUSIC_DATA_VIEW = ROOT_PARTS + "Event/MedleyEvent/MedleyEventMusicJacketView";
+            // メドレーイベント：セットリストミッション
+            public static readonly string EVENT_MEDLEY_SET_LIST_MISSION_DATA_VIEW = ROOT_PARTS + "Event/MedleyEvent/MedleyEventSetListMissionDataView";
+            public static readonly string EVENT_MEDLEY_SET_LIST_REWARD_DATA_VIEW = ROOT_PARTS + "Event/MedleyEvent/MedleyEventSetListRewardDataView";
         }
 
         //--------
@@ -1051,6 +1097,8 @@ public static class PREFAB_PATH
             public static readonly string GACHA_RESULT_DATA_VIEW = ROOT_PARTS + "Gacha/GachaResultDataView";
             // ガチャ：付属
             public static readonly string GACHA_ADDITIONAL_ITEM_DATA_VIEW = ROOT_PARTS + "Gacha/GachaAdditionalItemDataView";
+            // ガチャ：履歴
+            public static readonly string GACHA_HISTORY_DATA_VIEW = ROOT_PARTS + "Gacha/GachaHistoryDataView";
 
             // GachaTop
             public static readonly string GACHA_TOP_HEADER = ROOT_PARTS + "Gacha/Top/GachaTopHeaderDataView";
@@ -1101,6 +1149,10 @@ public static class PREFAB_PATH
             /// List container for gallery photos. The rows inside it use PHOTO_DATA_VIEW above.
             /// </summary>
             public static readonly string PHOTO_DATA_VIEW_PANEL = ROOT_PARTS + "Gallery/GalleryPhotoListView";
+            /// <summary>
+            /// One page of the gallery movie list.
+            /// </summary>
+            public static readonly string MOVIE_DATA_VIEW_PANEL = ROOT_PARTS + "Gallery/GalleryMovieListView";
  
             /// <summary>
             /// Single photo view, under the same gallery parts folder.
@@ -1402,6 +1454,8 @@ public static class PREFAB_PATH
         public static string UP_STATUS_CHECK_MODAL = ROOT_MODAL + "UpStatusCheckModal";
 		// フィルター
 		public static string CHARA_FILER_MODAL = ROOT_MODAL + "CharaFilterModal" ;
+		// ギャラリーのフィルター
+		public static string GALLERY_FILER_MODAL = ROOT_MODAL + "GalleryFilterModal" ;
 		// 保管庫に移動確認ダイアログ
 		public static string CHECK_MOVE_CHARA_MODAL = ROOT_MODAL + "CheckMoveCharaModal" ;
 		// キャラクター保管庫オーバーモーダル
@@ -1527,6 +1581,9 @@ public static class PREFAB_PATH
         //機種変更確認ダイアログ
         public static string CHECK_MODEL_CHANGE_CODE_TYOE_MODAL = ROOT_MODAL + "CheckModelChangeTypeModal";
 
+        //機種変更コード入力ダイアログ
+        public static string MODEL_INPUT_CHANGE_CODE_MODAL = ROOT_MODAL + "ModelInputChangeCodeModal";
+
 		//ログインボーナスダイアログ
         public static string LOGINBONUS_MODAL = ROOT_MODAL + "LoginBonusModal";
 
@@ -1595,6 +1652,8 @@ public static class PREFAB_PATH
 		public static string EVENT_BINGO_CARD_SELECT_MODAL = ROOT_MODAL + "EventBingoCardSelectModal";
 		//// イベント：ビンゴ：モーダル演出
 		public static string EVENT_BINGO_STORY_TITLE_ANIM = ROOT_MODAL + "EventBingoStoryTitleAnimator";
+		//// イベントビンゴ：マス詳細モーダル
+		public static string EVENT_BINGO_GRID_MODAL = ROOT_MODAL + "EventBingoGridModal";
 
 		//// イベント：交換所チェックモーダル
 		public static string EVENT_EXCHANGE_CHECK_MODAL = ROOT_MODAL + "Event/Exchange/EventExchangeCheckModal";
@@ -1634,6 +1693,13 @@ public static class PREFAB_PATH
 		//================================
 		//// 交流規約モーダル
 		public static string EVENT_LOOP_GIFT = ROOT_MODAL + "Event/12_LoopEvent/LoopEventGiftModal";
+
+		//// アピールイベント：報酬一覧モーダル
+		public static string EVENT_APPEAL_REWARD_MODAL = ROOT_MODAL + "Event/AppealEvent/AppealEventAllRewardModal";
+		//// メドレーイベント：報酬モーダル
+		public static string EVENT_MEDLEY_GIFT_MODAL = ROOT_MODAL + "Event/MedleyEvent/EventMedleyGiftModal";
+		//// メドレーイベント：セットリストミッションモーダル
+		public static string EVENT_MEDLEY_MISSION_MODAL = ROOT_MODAL + "Event/MedleyEvent/MedleyEventSetListMissionModal";
 
 
 		//// イベント：ボックスガチャの注意点用

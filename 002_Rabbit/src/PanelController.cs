@@ -473,7 +473,7 @@ public abstract class PanelController : PrefabBehaviour
 #endregion
 
 #region - Notice -
-  protected void ShowNotice( System.Action endAction )
+  protected void ShowNotice( System.Action endAction = null )
   {
     var param = Cache.kvsLocal.HoldNotice;
     if( !param.IsArray || param.Count == 0)

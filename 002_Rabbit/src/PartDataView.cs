@@ -30,4 +30,18 @@ public class PartDataView : BaseDataView
 		widget.width = width;
 		button.BtnInit(buttonCallback);
 	}
+
+	/// <summary>
+	/// Part master and badge when the banner is built from a part-list entry (StoryPartChangeModalController).
+	/// </summary>
+	public MstScenarioPartData mPartData;
+	public APP_DEFINE.STORY.PART_BADGE_TYPE badgeType;
+	public ButtonComponent selectButton { get { return button; } }
+
+	public void Init(MstScenarioPartData partData, AppData json)
+	{
+		mPartData = partData;
+		badgeType = UtilComponent.ConvertEnumVaule<APP_DEFINE.STORY.PART_BADGE_TYPE>((int)json["badge_type"]);
+		Init(partData.partId, widget.width, null);
+	}
 }

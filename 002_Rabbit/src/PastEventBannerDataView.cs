@@ -82,7 +82,7 @@ public class PastEventBannerDataView : BaseDataView
         });
 
 
-        this.DialogManager.Show<ButtonStandardDialogController>()
+        DialogManager.Show<ButtonStandardDialogController>()
             .SetButtonType(APP_DEFINE.MODAL.BUTTON_TYPE.TWO)
             .SetMessage(MESSAGE_DEFINE.EVENT.EVENT_GET_REWARD)
             .SetDecideButton(MST_MESSAGE.BUTTON.YES,

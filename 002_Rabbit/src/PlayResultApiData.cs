@@ -201,6 +201,9 @@ public class PlayResultApiData
     //ハイスコア更新されたか
     public bool isUpdateHighScore { get; private set; }
 
+    //メドレーイベント：セットリストミッション(combo/miss/score ごとの status, is_new)
+    public AppData medleyMissionData { get; private set; }
+
     public PlayResultApiData(AppData appData)
     {
         this.appData = appData;
@@ -294,6 +297,11 @@ public class PlayResultApiData
         if (this.appData.ContainsKey("update_high_score_flg"))
         {
             this.isUpdateHighScore = (bool)this.appData["update_high_score_flg"];
+        }
+
+        if (this.appData.ContainsKey("medley_mission"))
+        {
+            this.medleyMissionData = this.appData["medley_mission"];
         }
     }
 }

@@ -36,6 +36,21 @@ public class PlayResultEventApiData
 
     public Dictionary<int, int> getRewardEventItemData { get; private set; }
 
+    //アピールイベント：獲得アピールポイント(基本)
+    public int appealPoint { get; private set; }
+
+    //アピールイベント：獲得アピールポイント(スキルボーナス)
+    public int skillAppealPoint { get; private set; }
+
+    //アピールイベント：獲得アピールポイント(コンボボーナス)
+    public int comboBonusAppealPoint { get; private set; }
+
+    //アピールイベント：プレイ後の累計アピールポイント
+    public int totalAppealPoint { get; private set; }
+
+    //アピールイベント：今回解放されたマップ
+    public List<int> openMapIds { get; private set; }
+
 	public PlayResultEventApiData(AppData appData)
     {
         getEventPt      = 0;
@@ -70,6 +85,35 @@ public class PlayResultEventApiData
 
         //最新のptを演算
         allEventPt = preAllEventPt + getEventPt + challengeEventPt;
+
+        if (appData.ContainsKey("get_appeal_pt"))
+        {
+            appealPoint = (int)appData["get_appeal_pt"];
+        }
+
+        if (appData.ContainsKey("get_skill_appeal_pt"))
+        {
+            skillAppealPoint = (int)appData["get_skill_appeal_pt"];
+        }
+
+        if (appData.ContainsKey("get_combo_bonus_appeal_pt"))
+        {
+            comboBonusAppealPoint = (int)appData["get_combo_bonus_appeal_pt"];
+        }
+
+        if (appData.ContainsKey("appeal_pt"))
+        {
+            totalAppealPoint = (int)appData["appeal_pt"];
+        }
+
+        openMapIds = new List<int>();
+        if (appData.ContainsKey("open_map_ids"))
+        {
+            foreach (AppData openMap in appData["open_map_ids"])
+            {
+                openMapIds.Add((int)openMap);
+            }
+        }
 
         if (appData.ContainsKey("get_event_reward"))
         {

@@ -67,9 +67,9 @@ public class PurchaseLocalizeDialogController : BaseDialogController
         //キャンペーン期間を表示
         lblCampaignTerm.SetLabel(string.Format(MST_MESSAGE.SHOP.SHOP_CAMPAIGN_END_DATE_FORMAT,MST_CONFING.GetCampaignCloseDate().ToString("yyyy/M/d H:mm")));
         //キャンペーン詳細のボタン生成
-        campaignDetailButton.BtnInit(new BtnOption(message: MST_MESSAGE.SHOP.SHOP_CAMPAIGN_DETAIL, seId: APP_DEFINE.SE_ID.DONE, onClick: new System.Action(() =>
+        campaignDetailButton.BtnInit(new BtnOption(name: MST_MESSAGE.SHOP.SHOP_CAMPAIGN_DETAIL, seId: APP_DEFINE.SE_ID.DONE, action: new System.Action(() =>
         {
-            DialogManager.Show<ShopCampaignInfoDialogController>(isQueue: false).
+            DialogManager.Show<ShopCampaignInfoDialogController>(false).
                 SetTitle(MST_MESSAGE.SHOP.SHOP_CAMPAIGN_TITLE).
                 SetMessage(MST_MESSAGE.SHOP.SHOP_CAMPAIGN_DETAIL_TEXT).
                 SetCancelButton(MESSAGE_DEFINE.BUTTON.CANCEL, seId: APP_DEFINE.SE_ID.CANCEL);
@@ -155,7 +155,7 @@ public class PurchaseLocalizeDialogController : BaseDialogController
 
         grid.RepositionNow();
 
-        scrollListComponent.SetViewPrep();
+        scrollListComponent.SetViewPrep(true);
         ViewPreped();
 
     }

@@ -149,7 +149,7 @@ public class RabbitNoteMapPanelController : PanelController
 						var mstGrid = gridModel.GetMstGrid();
 						// Only status-up icons carry a boost; any status-up icon other than Beat
 						// or Melody falls back to RED.
-						if(mstGrid.icon_type.ConvertGroup().Equals(Defines.LessonGridStatusGroup.StatusUp))
+						if(Defines.ConvertGroup(mstGrid.icon_type).Equals(Defines.LessonGridStatusGroup.StatusUp))
 						{
 							APP_DEFINE.CARD.ATTRIBUTE attr = APP_DEFINE.CARD.ATTRIBUTE.RED;
 							switch (mstGrid.icon_type) 
@@ -514,7 +514,7 @@ public class RabbitNoteMapPanelController : PanelController
 				continue;
 			}
 
-			var statusGroup = mstGrid.icon_type.ConvertGroup();
+			var statusGroup = Defines.ConvertGroup(mstGrid.icon_type);
 			if(!statusGroup.Equals(Defines.LessonGridStatusGroup.StatusUp))
 			{
 				continue;

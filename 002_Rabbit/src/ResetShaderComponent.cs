@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Linq;
 
 public class ResetShaderComponent : MonoBehaviour {
 	[SerializeField]private ResetMode resetMode = ResetMode.None;

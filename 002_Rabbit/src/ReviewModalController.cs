@@ -31,8 +31,8 @@ public class ReviewModalController : ModalController
 
 				}
 
-				if (modalDispOpt.callback != null) {
-						callback = modalDispOpt.callback;
+				if (modalDispOpt.Callback != null) {
+						callback = modalDispOpt.Callback;
 
 				}
 

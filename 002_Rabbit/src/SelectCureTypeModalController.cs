@@ -194,7 +194,7 @@ public class SelectCureTypeModalController : ModalController {
 		// Only items of the current cure type with a nonzero count enable the item button.
 		bool isHaveCureItem = false;
 		foreach(UserCureItemData data in Cache.user.userCureItemHaving.Values){
-			if( data.mstCureItemData.itemType == (int)cureType && data.itemCount != 0 ){
+			if( data.mstCureItemData.itemType == cureType && data.itemCount != 0 ){
 				isHaveCureItem = true;
 				break;
 			}

@@ -101,14 +101,13 @@ public class ShopExpandManager
         {
             // At or above the cap the player only sees a notice, and its OK button reports
             // ReachExpand rather than Cancel.
-            MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(isCache: false);
+            MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(false);
 
-            mdiag.SetMessage(MST_MESSAGE.SHOP_MAX_CARD, (int)DIALOGUE_LAYER.CLOSE);
+            mdiag.SetMessage(MST_MESSAGE.SHOP_MAX_CARD);
             mdiag.SetDecideButton(
-                buttonText: MST_MESSAGE.BUTTON.OK,
-                se: APP_DEFINE.SE_ID.DONE,
-                callback:(object[] args) => Callback(CallbackType.ReachExpand),
-                layer: (int)DIALOGUE_LAYER.CLOSE);
+                name: MST_MESSAGE.BUTTON.OK,
+                seId: APP_DEFINE.SE_ID.DONE,
+                callback:(object[] args) => Callback(CallbackType.ReachExpand));
             return;
 
         }
@@ -125,18 +124,16 @@ public class ShopExpandManager
         // the list must hold at least two entries.
         List<int> costList = UtilComponent.GetAfterConsumedStoneCountList(APP_DEFINE.SHOP.needExtensionPurchase);
 
-        ExtensionDialogController extensionDialog = DialogManager.Show<ExtensionDialogController>(isCache: false)
-            .SetTitle(string.Format(MST_MESSAGE.SHOP_PURCHASE_CARD, APP_DEFINE.SHOP.needExtensionPurchase), (int)DIALOGUE_LAYER.CLOSE)
+        ExtensionDialogController extensionDialog = DialogManager.Show<ExtensionDialogController>(false)
+            .SetTitle(string.Format(MST_MESSAGE.SHOP_PURCHASE_CARD, APP_DEFINE.SHOP.needExtensionPurchase))
             .SetDecideButton(
-                buttonText: MST_MESSAGE.BUTTON.INCREMENT,
-                se: APP_DEFINE.SE_ID.DONE,
-                callback: (object[] args) => ApiCardIncrement(),
-                layer: (int)DIALOGUE_LAYER.CLOSE)
+                name: MST_MESSAGE.BUTTON.INCREMENT,
+                seId: APP_DEFINE.SE_ID.DONE,
+                callback: (object[] args) => ApiCardIncrement())
             .SetCancelButton(
-                buttonText: MESSAGE_DEFINE.BUTTON.CANCEL,
-                se: APP_DEFINE.SE_ID.CANCEL,
-                callback: (object[] args) => Callback(CallbackType.Cancel),
-                layer: (int)DIALOGUE_LAYER.CLOSE) as ExtensionDialogController;
+                name: MESSAGE_DEFINE.BUTTON.CANCEL,
+                seId: APP_DEFINE.SE_ID.CANCEL,
+                callback: (object[] args) => Callback(CallbackType.Cancel)) as ExtensionDialogController;
 
         // Shows current count and count after one step, e.g. 100 and 100 + INCREMENT_MAX_CARD; the
         // cap check above uses charaMax instead.
@@ -159,8 +156,8 @@ public class ShopExpandManager
         IDictionary<object, object> param = new Dictionary<object, object>();
 
         ApiAccess api = new ApiAccess("user/card/count/increment", param,
-            success: (ServerAccess access, AppData resultData) => ApiSuccessCardIncrement(access, resultData),
-            failed: (Access accessError) => {
+            successAction: (ServerAccess access, AppData resultData) => ApiSuccessCardIncrement(access, resultData),
+            quitAction: (Access accessError) => {
                 isAccess = false;
                 Callback(CallbackType.Failed);
             });
@@ -181,13 +178,12 @@ public class ShopExpandManager
         APP_DEFINE.METAPS.TrackSpendStone(APP_DEFINE.METAPS.SUBCATEGORY_SPEND_CARD_INCREMENT, APP_DEFINE.SHOP.needExtensionPurchase);
 
 
-        MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(isCache: false);
-        mdiag.SetMessage(MST_MESSAGE.SHOP_EXTENTION_CARD, (int)DIALOGUE_LAYER.CLOSE);
+        MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(false);
+        mdiag.SetMessage(MST_MESSAGE.SHOP_EXTENTION_CARD);
         mdiag.SetDecideButton(
-            buttonText: MST_MESSAGE.BUTTON.OK,
-            se: APP_DEFINE.SE_ID.DONE,
-            callback: (object[] args) => Callback(CallbackType.Success),
-            layer: (int)DIALOGUE_LAYER.CLOSE);
+            name: MST_MESSAGE.BUTTON.OK,
+            seId: APP_DEFINE.SE_ID.DONE,
+            callback: (object[] args) => Callback(CallbackType.Success));
     }
     /// <summary>
     /// *************** END アイドル保管箱拡張処理 ***************
@@ -206,13 +202,12 @@ public class ShopExpandManager
         //最大拡張上限に到達していた時
         if (Cache.user.param.materialStorageMax >= MST_CONFING.MAX_MATERIAL_STORAGE)
         {
-            MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(isCache: false);
-            mdiag.SetMessage(MST_MESSAGE.SHOP_MAX_MATERIAL_STORAGE, (int)DIALOGUE_LAYER.CLOSE);
+            MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(false);
+            mdiag.SetMessage(MST_MESSAGE.SHOP_MAX_MATERIAL_STORAGE);
             mdiag.SetDecideButton(
-                buttonText: MST_MESSAGE.BUTTON.OK,
-                se: APP_DEFINE.SE_ID.DONE,
-                callback: (object[] args) => Callback(CallbackType.ReachExpand),
-                layer: (int)DIALOGUE_LAYER.CLOSE);
+                name: MST_MESSAGE.BUTTON.OK,
+                seId: APP_DEFINE.SE_ID.DONE,
+                callback: (object[] args) => Callback(CallbackType.ReachExpand));
             return;
 
         }
@@ -228,18 +223,16 @@ public class ShopExpandManager
 
         //必要石数
         List<int> costList = UtilComponent.GetAfterConsumedStoneCountList(MST_CONFING.EXPAND_MAX_MATERIAL_STORAGE_PAID_COIN);
-        ExtensionDialogController extensionDialog = DialogManager.Show<ExtensionDialogController>(isCache: false)
-            .SetTitle(string.Format(MST_MESSAGE.SHOP_PURCHASE_MATERIAL_STORAGE, MST_CONFING.EXPAND_MAX_MATERIAL_STORAGE_PAID_COIN), (int)DIALOGUE_LAYER.CLOSE)
+        ExtensionDialogController extensionDialog = DialogManager.Show<ExtensionDialogController>(false)
+            .SetTitle(string.Format(MST_MESSAGE.SHOP_PURCHASE_MATERIAL_STORAGE, MST_CONFING.EXPAND_MAX_MATERIAL_STORAGE_PAID_COIN))
             .SetDecideButton(
-                buttonText: MST_MESSAGE.BUTTON.INCREMENT, 
-                se: APP_DEFINE.SE_ID.DONE, 
-                callback: (object[] args) => ApiMaterialStorageIncrement(),
-                layer: (int)DIALOGUE_LAYER.CLOSE)
+                name: MST_MESSAGE.BUTTON.INCREMENT, 
+                seId: APP_DEFINE.SE_ID.DONE, 
+                callback: (object[] args) => ApiMaterialStorageIncrement())
             .SetCancelButton(
-                buttonText: MESSAGE_DEFINE.BUTTON.CANCEL, 
-                se: APP_DEFINE.SE_ID.CANCEL, 
-                callback: (object[] args) => Callback(CallbackType.Cancel),
-                layer: (int)DIALOGUE_LAYER.CLOSE) as ExtensionDialogController;
+                name: MESSAGE_DEFINE.BUTTON.CANCEL, 
+                seId: APP_DEFINE.SE_ID.CANCEL, 
+                callback: (object[] args) => Callback(CallbackType.Cancel)) as ExtensionDialogController;
 
         // Reuses the card-count message format with material storage values: current max and
         // current max plus EXPAND_MAX_MATERIAL_STORAGE.
@@ -259,8 +252,8 @@ public class ShopExpandManager
         IDictionary<object, object> param = new Dictionary<object, object>();
         // api 送る処理
         ApiAccess api = new ApiAccess("user/card/count/expand_material_storage", param,
-            success: (ServerAccess access, AppData resultData) => ApiSuccessMaterialStorageIncrement(access, resultData),
-            failed: (Access accessError) => {
+            successAction: (ServerAccess access, AppData resultData) => ApiSuccessMaterialStorageIncrement(access, resultData),
+            quitAction: (Access accessError) => {
                 isAccess = false;
                 Callback(CallbackType.Failed);
             });
@@ -274,13 +267,12 @@ public class ShopExpandManager
         APP_DEFINE.METAPS.TrackSpendStone(APP_DEFINE.METAPS.SUBCATEGORY_SPEND_CARD_INCREMENT, MST_CONFING.EXPAND_MAX_MATERIAL_STORAGE_PAID_COIN);
 
 
-        MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(isCache: false);
-        mdiag.SetMessage(MST_MESSAGE.SHOP_EXTENTION_MATERIAL_STORAGE, (int)DIALOGUE_LAYER.CLOSE);
+        MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(false);
+        mdiag.SetMessage(MST_MESSAGE.SHOP_EXTENTION_MATERIAL_STORAGE);
         mdiag.SetDecideButton(
-            buttonText: MST_MESSAGE.BUTTON.OK,
-            se: APP_DEFINE.SE_ID.DONE,
-            callback: (object[] args) => Callback(CallbackType.Success),
-            layer: (int)DIALOGUE_LAYER.CLOSE);
+            name: MST_MESSAGE.BUTTON.OK,
+            seId: APP_DEFINE.SE_ID.DONE,
+            callback: (object[] args) => Callback(CallbackType.Success));
 
 
 
@@ -306,8 +298,8 @@ public class ShopExpandManager
         IDictionary<object, object> param = new Dictionary<object, object>();
 
         ApiAccess api = new ApiAccess("card/storage/expand", param,
-            success: (ServerAccess access, AppData resultData) => ApiSuccessMemberStorageIncrement(access, resultData),
-            failed: (Access accessError) => {
+            successAction: (ServerAccess access, AppData resultData) => ApiSuccessMemberStorageIncrement(access, resultData),
+            quitAction: (Access accessError) => {
                 isAccess = false;
                 Callback(CallbackType.Failed);
             });
@@ -321,13 +313,12 @@ public class ShopExpandManager
         // Unlike the other success handlers, isAccess is cleared only after the dialog is set up.
         APP_DEFINE.METAPS.TrackSpendStone(APP_DEFINE.METAPS.SUBCATEGORY_MEMBER_STORAGE_INCREMENT, MST_CONFING.MEMBER_STORAGE_EXPAND_NEED_STONE_VALUE);
 
-        MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(isCache: false);
-        mdiag.SetMessage(MST_MESSAGE.SHOP_EXPAND_MEMBER_STORAGE_SUCCESS, (int)DIALOGUE_LAYER.CLOSE);
+        MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(false);
+        mdiag.SetMessage(MST_MESSAGE.SHOP_EXPAND_MEMBER_STORAGE_SUCCESS);
         mdiag.SetDecideButton(
-            buttonText: MST_MESSAGE.BUTTON.OK,
-            se: APP_DEFINE.SE_ID.DONE,
-            callback: (object[] args) => Callback(CallbackType.Success),
-            layer: (int)DIALOGUE_LAYER.CLOSE);
+            name: MST_MESSAGE.BUTTON.OK,
+            seId: APP_DEFINE.SE_ID.DONE,
+            callback: (object[] args) => Callback(CallbackType.Success));
 
         isAccess = false;
     }
@@ -340,13 +331,12 @@ public class ShopExpandManager
         // 最大拡張上限に達していた時
         if (Cache.user.param.charaStorageMax >= MST_CONFING.MEMBER_STORAGE_EXPAND_MAX_VALUE)
         {
-            MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(isCache: false);
-            mdiag.SetMessage(MST_MESSAGE.CHARA.NOTICE_CANNOT_EXPAND_CHARA_STORAGE, (int)DIALOGUE_LAYER.CLOSE);
+            MessageDialogController mdiag = DialogManager.Show<MessageDialogController>(false);
+            mdiag.SetMessage(MST_MESSAGE.CHARA.NOTICE_CANNOT_EXPAND_CHARA_STORAGE);
             mdiag.SetDecideButton(
                 MST_MESSAGE.BUTTON.OK,
                 APP_DEFINE.SE_ID.DONE,
-                callback: (object[] args) => Callback(CallbackType.ReachExpand),
-                layer: (int)DIALOGUE_LAYER.CLOSE);
+                callback: (object[] args) => Callback(CallbackType.ReachExpand));
             return;
         }
 
@@ -360,18 +350,16 @@ public class ShopExpandManager
 
         // 必要石数
         List<int> costList = UtilComponent.GetAfterConsumedStoneCountList(MST_CONFING.MEMBER_STORAGE_EXPAND_NEED_STONE_VALUE);
-        ExtensionDialogController extensionDialog = DialogManager.Show<ExtensionDialogController>(isCache: false)
-            .SetTitle(string.Format(MST_MESSAGE.SHOP_PURCHASE_MEMBER_STORAGE, MST_CONFING.MEMBER_STORAGE_EXPAND_NEED_STONE_VALUE), (int)DIALOGUE_LAYER.CLOSE)
+        ExtensionDialogController extensionDialog = DialogManager.Show<ExtensionDialogController>(false)
+            .SetTitle(string.Format(MST_MESSAGE.SHOP_PURCHASE_MEMBER_STORAGE, MST_CONFING.MEMBER_STORAGE_EXPAND_NEED_STONE_VALUE))
             .SetDecideButton(
-                buttonText: MST_MESSAGE.BUTTON.INCREMENT, 
-                se: APP_DEFINE.SE_ID.DONE, 
-                callback: (object[] args) => ApiMemberStorageIncrement(),
-                layer: (int)DIALOGUE_LAYER.CLOSE)
+                name: MST_MESSAGE.BUTTON.INCREMENT, 
+                seId: APP_DEFINE.SE_ID.DONE, 
+                callback: (object[] args) => ApiMemberStorageIncrement())
             .SetCancelButton(
-                buttonText: MESSAGE_DEFINE.BUTTON.CANCEL, 
-                se: APP_DEFINE.SE_ID.CANCEL, 
-                callback: (object[] args) => Callback(CallbackType.Cancel), 
-                layer: (int)DIALOGUE_LAYER.CLOSE) as ExtensionDialogController;
+                name: MESSAGE_DEFINE.BUTTON.CANCEL, 
+                seId: APP_DEFINE.SE_ID.CANCEL, 
+                callback: (object[] args) => Callback(CallbackType.Cancel)) as ExtensionDialogController;
 
         extensionDialog.charaText
             .SetLabel(string.Format(MST_MESSAGE.SHOP.SHOP_MY_PURCHASE_CARD, Cache.user.param.charaStorageMax, Cache.user.param.charaStorageMax + MST_CONFING.MEMBER_STORAGE_EXPAND_VALUE));

@@ -47,7 +47,7 @@ public class SkillFilterModalController : ModalController {
 		foreach (KeyValuePair<int, string> keyValue in skillTypeData) {
 			var view = PrefabBehaviour.Load<SkillFilterButtonDataView>( PREFAB_PATH.PARTS.FILTER.SKILL_FILTER_BUTTON_VIEW, gridFilterButtonParent.transform, keyValue.Value );
 			// Each button starts selected if its key is already in the group.
-			view.Init( keyValue, selectSkillGroup.Contains(keyValue.Key) );
+			view.Init( keyValue.Key, keyValue.Value, selectSkillGroup.Contains(keyValue.Key) );
 			view.InitBtn( view.buttonComponent, OnFilterButton );
 			view.ViewWillApper();
 		}
@@ -58,7 +58,7 @@ public class SkillFilterModalController : ModalController {
 	public void OnFilterButton(BaseDataView data){
 		SkillFilterButtonDataView skillView = data as SkillFilterButtonDataView;
 
-		int skillType = skillView.skillFilterType.Key;
+		int skillType = skillView.filterType;
 		// The list toggles on the button's isSelect before it changes, so a not-yet-selected
 		// button adds its key.
 		if (skillView.isSelect == false) {

@@ -45,7 +45,7 @@ public class StageGroupDataView : BaseDataView
     // guerrilla state shown before.
     if ((bool)(Object)accDifficultColor)
     {
-      accDifficultColor.OnButton(false, (GameObject)null);
+      accDifficultColor.OnButton(false, null);
     }
     // The animator is retriggered before the colour changes, so the new tint appears inside the
     // change animation.
@@ -131,7 +131,7 @@ public class StageGroupDataView : BaseDataView
   {
     if (this.musicDataView == null)
       return;
-    this.musicDataView.Init(Cache.mst.music[stageGroupData.music_id], (PlayableSound) null, false);
+    this.musicDataView.Init(Cache.mst.music[stageGroupData.music_id], (GameObject) null, false);
   }
 
   /// <summary>
@@ -141,7 +141,7 @@ public class StageGroupDataView : BaseDataView
   {
     if (this.musicDataView == null)
       return;
-    this.musicDataView.Init(Cache.mst.music[stageGroupData.music_id], (PlayableSound) null, true);
+    this.musicDataView.Init(Cache.mst.music[stageGroupData.music_id], (GameObject) null, true);
   }
 
   /// <summary>
@@ -275,7 +275,7 @@ public class StageGroupDataView : BaseDataView
     if (this.selectStageAnimator != null)
       this.selectStageAnimator.SetTrigger(this.selectStageAnimatorTriggerName);
     if ((bool)(Object)this.accDifficultColor)
-      this.accDifficultColor.OnButton(isActive, (GameObject) null);
+      this.accDifficultColor.OnButton(isActive, null);
     if (isActive)
       return;
     Color setColor = APP_DEFINE.COLOR.colorGuerrillaInactive;

@@ -41,6 +41,26 @@ public class StoryItemDataView : StoryDataView
 		UtilComponent.SetLabel(lblStoryNo, string.Format(MST_MESSAGE.STORY.CHAPTER_NO, mStoryData.chapterData.chapterNo) + string.Format(MST_MESSAGE.STORY.STORY_NO, mStoryData.storyNo));
 	}
 
+	/// <summary>
+	/// Set by StoryItemCheckModalController: when the unlock check is cancelled, a row of the
+	/// whole-part list (isReturnModal) runs storyDataAction to reopen the list modal; any other row
+	/// runs the list modal's own cancel action.
+	/// </summary>
+	private Action storyDataAction;
+	private bool isReturnModal;
+	private Action<ModalDisplayOption> modalCancelButtonCallback;
+
+	public void SetStoryDataAction(Action action, bool isReturnModal)
+	{
+		this.storyDataAction = action;
+		this.isReturnModal = isReturnModal;
+	}
+
+	public void SetModalCancelButtonCallback(Action<ModalDisplayOption> callback)
+	{
+		this.modalCancelButtonCallback = callback;
+	}
+
 	public void OnStoryData()
 	{
 		StoryUnlockCheckDialogController storyUnlockCheckDialogController = DialogManager.Show<StoryUnlockCheckDialogController>();
@@ -60,6 +80,14 @@ public class StoryItemDataView : StoryDataView
 				SelectionScenarioLive();
 			}
 		});
+		if (storyDataAction != null || modalCancelButtonCallback != null)
+		{
+			storyUnlockCheckDialogController.SetCancelAction(delegate(object[] args)
+			{
+				if (isReturnModal && storyDataAction != null) { storyDataAction(); }
+				else if (modalCancelButtonCallback != null) { modalCancelButtonCallback(null); }
+			});
+		}
 	}
 
 	private void SelectionScenarioLive()

@@ -33,7 +33,7 @@ public class StoryPageController : PageController
 		header.UpdateData(partId, GetPartDict(partList)[partId]);
 	}
 
-	public void ActiveHeaderFooter(bool isHeader, bool isFooter)
+	public void ActiveHeaderFooter(bool isHeader = true, bool isFooter = true)
 	{
 		header.SetActive(isHeader);
 		footer.SetActive(isFooter);

@@ -90,14 +90,14 @@ public class StoryPartChangeModalController : ModalController
 			partDataView.ViewWillApper(null);		// serverのis_open結果を持たせてる。
 			if ((json.ContainsKey("reward_data")) && ((string)json ["reward_data"] != string.Empty)) {
 				AppData rewardData = MiniJsonData.Deserialize ((string)json ["reward_data"]);
-				if (rewardData.isArray) {
+				if (rewardData.IsArray) {
 					foreach (AppData data in rewardData) {
 						ItemApiData itemData = new ItemApiData (data);
 						// Add throws on a duplicate key, so a part may carry only one reward
 						// entry.
 						itemDataList.Add (partDataView.mPartData.partId, itemData);
 					}
-				} else if( rewardData.isMap ) {
+				} else if( rewardData.IsMap ) {
 					foreach( KeyValuePair<object, object> m2 in rewardData) {
 						ItemApiData itemData = new ItemApiData (m2.Value as AppData);
 						itemDataList.Add (partDataView.mPartData.partId, itemData);
@@ -209,7 +209,7 @@ public class StoryPartChangeModalController : ModalController
 			// 報酬の受け渡し
 			if (itemDataList [isNewPartId].dropType == APP_DEFINE.DROP_TYPE.CHARA) {
 				MstCharaData mstChara = Cache.mst.chara [(itemDataList [isNewPartId].itemId)];
-				charaCardDataView.InitMaster (mstChara);
+				charaCardDataView.InitMaster (new ViewCharaData(mstChara));
 				UtilComponent.SetLabel (lblGetItemName, mstChara.name);
 			} else {
 				itemDataView.SetItemLabel (itemDataList [isNewPartId], 0);

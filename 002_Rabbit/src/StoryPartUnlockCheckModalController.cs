@@ -57,7 +57,7 @@ public class StoryPartUnlockCheckModalController : UnlockCheckModalController
 
 		// もらえるアイテム
 		if (itemData.dropType == APP_DEFINE.DROP_TYPE.CHARA) {
-			cardDataView.InitMaster (Cache.mst.chara [itemData.itemId]);
+			cardDataView.InitMaster (new ViewCharaData(Cache.mst.chara [itemData.itemId]));
 			UtilComponent.SetLabel (lblGetItemText, string.Format (MESSAGE_DEFINE.MODAL.STORY_UNLOCK_REWARD_CARD_TEXT,Cache.mst.scenarioPart[partId].partNo, cardDataView.lblCharaName.text));
 			UtilComponent.SetActive(cardDataView, true);
 			UtilComponent.SetActive(itemDataView, false);

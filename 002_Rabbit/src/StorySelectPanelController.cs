@@ -230,10 +230,10 @@ public class StorySelectPanelController : PanelController
         else
         {
             var auguments = new ApiAccess(
-                apiEndpoint: "scenario/list/story_list_by_chapter",
-                param: param,
-                successCallback: successCallback,
-                apiErrorCallback: apiErrorCallback);
+                path: "scenario/list/story_list_by_chapter",
+                parameters: param,
+                successAction: successCallback,
+                quitAction: apiErrorCallback);
 
             AppMgrs.access.AccessSet(auguments, APP_DEFINE.ACCESS.LOADER_TYPE.ClearWall);
         }
@@ -251,7 +251,7 @@ public class StorySelectPanelController : PanelController
         if (resultData["view_list"][chapterNo].ContainsKey("side"))
         {
             foreach (
-                var sideDataByStoryNo in
+                KeyValuePair<object, object> sideDataByStoryNo in
                     resultData["view_list"][chapterNo]["side"] as AppData)
             {
                 var viewSideStoryDataList = sideDataByStoryNo.Value as AppData;
@@ -280,7 +280,7 @@ public class StorySelectPanelController : PanelController
         {
             partListApp = resultData["part_list"];
 
-            foreach (var part in partListApp)
+            foreach (KeyValuePair<object, object> part in partListApp)
             {
                 var partKey = int.Parse(part.Key.ToString());
                 AppData partData = (AppData)part.Value;
@@ -303,7 +303,7 @@ public class StorySelectPanelController : PanelController
         {
             int eventId = -1;
 
-            foreach (var mainData in viewListMainData)
+            foreach (KeyValuePair<object, object> mainData in viewListMainData)
             {
                 int storyId = int.Parse(mainData.Key.ToString());
                 int unlockId = Cache.mst.scenarioStory[storyId].selfUnlockId;
@@ -340,17 +340,17 @@ public class StorySelectPanelController : PanelController
         };
 
         var auguments = new ApiAccess(
-            apiEndpoint: "scenario/event/item/index",
-            param: param,
-            successCallback: ApiSuccessGetEventItemCount,
-            apiErrorCallback: apiErrorCallback);
+            path: "scenario/event/item/index",
+            parameters: param,
+            successAction: ApiSuccessGetEventItemCount,
+            quitAction: apiErrorCallback);
 
         AppMgrs.access.AccessSet(auguments, APP_DEFINE.ACCESS.LOADER_TYPE.Clear);
     }
 
     private void ApiSuccessGetEventItemCount(Access access, AppData resultData)
     {
-        foreach (var eventItemData in resultData["action"]["user_event_item"] as AppData)
+        foreach (KeyValuePair<object, object> eventItemData in resultData["action"]["user_event_item"] as AppData)
         {
             int eventId = int.Parse(eventItemData.Key.ToString());
             var data = (AppData)eventItemData.Value;

@@ -12,7 +12,7 @@ public class SubTutorialLoadPagePrefab : SubTutorialObjectBase
     //--------------------------------------------
     // 公開メソッド
     //--------------------------------------------
-	public virtual void InitLoadPagePrefab(GameObject mainTarget, GameObject[] subTargets = null)
+	public virtual void InitLoadPagePrefab(GameObject mainTarget = null, GameObject[] subTargets = null)
 	{
 		// Created once and reused; if isLoadDisplayOnlyTarget is false and nothing is assigned,
 		// setting a target throws.

@@ -23,7 +23,7 @@ public class SupportRequestModalController : ModalController {
 		// preparing.
 		if(this.supportDataView != null){
 			//表示するサポート編成データを渡す
-			this.supportDataView.Init(friendParam, null, true, true, false);
+			this.supportDataView.Init(friendParam, null, null, true, true, false);
 		}
 	}
 }

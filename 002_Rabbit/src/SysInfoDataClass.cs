@@ -226,7 +226,7 @@ public class SysInfoData
 					if (val.ContainsKey("sub_login_bonus_data"))
 					{
 						SubLoginBonusManager subLoginBonusManager = new SubLoginBonusManager(val["sub_login_bonus_data"]);
-						subLoginBonusManager.Init();
+						subLoginBonusManager.Init(null, false);
 					}
 				});
 				AppMgrs.access.AccessSet(access);
@@ -237,7 +237,7 @@ public class SysInfoData
 				{
 					callback();
 				}
-				new SpecialLoginBonusManager(mInfoData.spLoginBonusId).Init();
+				new SpecialLoginBonusManager(mInfoData.spLoginBonusId).Init(null, false);
 				break;
 			}
 		}

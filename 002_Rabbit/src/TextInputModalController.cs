@@ -38,10 +38,10 @@ public class TextInputModalController : ModalController {
 		// Both buttons of the confirmation run the same callback of this modal, so the choice does
 		// not change the outcome.
 		nextModalDispOpt.action[BTN_TYPE.DONE] = new ModalBtnOption(MESSAGE_DEFINE.BUTTON.DONE, APP_DEFINE.SE_ID.DONE, delegate(ModalDisplayOption _modalDispOpt) {
-			this.modalDispOpt.callback.Invoke();
+			this.modalDispOpt.Callback.Invoke();
 		});
 		nextModalDispOpt.action[BTN_TYPE.CANCEL] = new ModalBtnOption(MESSAGE_DEFINE.BUTTON.CANCEL, APP_DEFINE.SE_ID.CANCEL, delegate(ModalDisplayOption _modalDispOpt) {
-			this.modalDispOpt.callback.Invoke();
+			this.modalDispOpt.Callback.Invoke();
 		});
 		
 		//モーダルの表示依頼

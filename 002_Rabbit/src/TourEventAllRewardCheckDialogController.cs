@@ -136,7 +136,7 @@ public class TourEventAllRewardCheckDialogController : BaseDialogController
             // Every mission of the area must have an entry in userMissionData, or the indexer
             // throws.
             var isClear = apiData.userMissionData[currentAreaId][rewardGroup.Key].missionStatus == APP_DEFINE.EVENT.MISSION_STATUS.CLEAR;
-            prefab.CreateRewardData(rewardGroup.Value, isClear: isClear, missionData: Cache.mst.eventTourMissionData[eventId][rewardGroup.Key]);
+            prefab.CreateRewardData(rewardGroup.Value, isClear: isClear, mMissionData: Cache.mst.eventTourMissionData[eventId][rewardGroup.Key]);
         }
 
         StartCoroutine(WaitMoldingTime());

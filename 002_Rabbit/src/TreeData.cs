@@ -315,6 +315,14 @@ public class TreeData : AppData
     }
 
     /// <summary>
+    /// 指定したkeyに値を設定する
+    /// </summary>
+    public void Set(string key, AppData value)
+    {
+        this[key] = value;
+    }
+
+    /// <summary>
     /// TreeDataから指定したkeyを削除する
     /// </summary>
     /// <param name="key">keyになるstringのデータ</param>

@@ -69,7 +69,7 @@ public class TutorialPanelControllerBase : PanelController
 	/// An actorId of 0 means the default mentor. Messages from appPanelParam under appKey replace
 	/// the passed list entirely; a single value becomes a one-item list.
 	/// </summary>
-	protected void LoadPrecidentModal (int actorId , List<string> messageList, string appKey)
+	protected void LoadPrecidentModal (int actorId , List<string> messageList, string appKey = "message")
 	{
 		if (actorId == 0) {
 			actorId = APP_DEFINE.TUTORIAL.DEFAULT_ACTOR_ID;

@@ -13,14 +13,14 @@ public class TutorialSelectCharaModalController : ModalController {
 		MstCharaData mstCharaData = (MstCharaData)modalDispOpt.option["mstCharaData"];
 
 		CharaCardDataView cardImage = PrefabBehaviour.Load<CharaCardDataView>(PREFAB_PATH.PARTS.CHARA.CHARA_CARD_DATA_VIEW, trImageRoot.transform, null);
-		cardImage.InitMaster(mstCharaData);
+		cardImage.InitMaster(new ViewCharaData(mstCharaData));
 		cardImage.ViewWillApper();
 		
 		UtilComponent.SetLabel(lblCharaName, mstCharaData.name);
 		// The decision text uses the profile name, while the name label uses the character's own
 		// name.
 		UtilComponent.SetLabel(lblDecideCharaText, string.Format(MESSAGE_DEFINE.MODAL.DECIDE_CHARA_TEXT,mstCharaData.mstProfile.name));
-		charaDataView.Init(mstCharaData);
+		charaDataView.Init(new ViewCharaData(mstCharaData));
 		
 		this.ViewPreped();
 	}

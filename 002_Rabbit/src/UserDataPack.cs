@@ -130,7 +130,7 @@ public class UserDataPack
 		else if (_userCharaStyleData == null) {
 			_userCharaStyleData = new Dictionary<int, UserCharaStyleData>();
 		}
-		foreach (var dataPair in usrData)
+		foreach (KeyValuePair<object, object> dataPair in usrData)
 		{
 			var data = new UserCharaStyleData(dataPair.Value as AppData);
 			if (_userCharaStyleData.ContainsKey(data.charaStyleId))
@@ -168,7 +168,7 @@ public class UserDataPack
 		// this batch, not the whole dictionary. Only characters whose materialStorageFlg is 0 are
 		// counted, and isOverCharaCard compares against this count.
 		charaCount = 0;
-		foreach (var dataPair in userData)
+		foreach (KeyValuePair<object, object> dataPair in userData)
 		{
 			var data = new UserCharaData(dataPair.Value as AppData);
 			if (_userCharaData.ContainsKey(data.charaUniqueId))
@@ -204,7 +204,7 @@ public class UserDataPack
             _userCharaStorageData = new Dictionary<string, UserCharaStorageData>();
         }
 
-        foreach (var dataPair in userData)
+        foreach (KeyValuePair<object, object> dataPair in userData)
         {
             var data = new UserCharaStorageData(dataPair.Value as AppData);
             if (_userCharaStorageData.ContainsKey(data.id))
@@ -239,7 +239,7 @@ public class UserDataPack
 			_userDeckData = new Dictionary<int, UserDeckData>();
 		}
 
-		foreach (var dataPair in deckParams)
+		foreach (KeyValuePair<object, object> dataPair in deckParams)
 		{
 			var param = (AppData)dataPair.Value;
 			// Each deck reads Cache.user.chara, so "user_chara" must be applied before this runs
@@ -264,7 +264,7 @@ public class UserDataPack
 	private void SetUserDeckSlot(AppData deckSlots) {
 		// With no deck params loaded yet, slot data is dropped here rather than creating decks.
 		if (_userDeckData == null) { return; }
-		foreach (var pair in deckSlots) {
+		foreach (KeyValuePair<object, object> pair in deckSlots) {
 			var param = (AppData)pair.Value;
 			int deckNo = (int)param["deck_no"];
 			if (_userDeckData.ContainsKey(deckNo)) {
@@ -342,7 +342,7 @@ public class UserDataPack
             useItemHaving = new Dictionary<int, UserUseItemData>();
         }
 
-        foreach (var item in appData)
+        foreach (KeyValuePair<object, object> item in appData)
         {
             var itemData = new UserUseItemData(item.Value as AppData);
             useItemHaving[itemData.itemId] = itemData;
@@ -360,7 +360,7 @@ public class UserDataPack
         userCureItemHaving = new Dictionary<int, UserCureItemData>();
         if(appData.IsMap)
         {
-            foreach (var item in appData)
+            foreach (KeyValuePair<object, object> item in appData)
             {
                 var itemData = new UserCureItemData(item.Value as AppData);
                 // Items are keyed by their master item id, so two rows for the same master item
@@ -387,7 +387,7 @@ public class UserDataPack
 		_eventItemHaving = new Dictionary<int,UserEventItemData>();
 		if(appData.IsMap)
 		{
-			foreach (var item in appData)
+			foreach (KeyValuePair<object, object> item in appData)
 			{
 				var itemData = new UserEventItemData(item.Value as AppData);
 				_eventItemHaving[itemData.itemId] = itemData;
@@ -452,7 +452,7 @@ public class UserDataPack
         {
             _userChallengeData = new Dictionary<int, ChallengeClearApiData>();
         }
-        foreach (var data in userChallengeList)
+        foreach (KeyValuePair<object, object> data in userChallengeList)
         {
             // Map keys are stage ids as text, for example "1203" becomes 1203. A non-numeric key
             // makes int.Parse throw partway through, leaving the entries read so far in place.
@@ -585,7 +585,7 @@ public class UserDataPack
 		// The dictionary is cleared in place, keeping the reference from puddingItemCountDict
 		// valid. Add throws if the same item_id appears twice in one payload.
 		_puddingItemCountDict.Clear();
-		foreach (var puddingData in puddingItemData)
+		foreach (KeyValuePair<object, object> puddingData in puddingItemData)
 		{
 			var kvp = (AppData)puddingData.Value;
 			int itemId = (int)kvp["item_id"];
@@ -661,7 +661,7 @@ public class UserDataPack
         {
             _userBroochData = new Dictionary<string,UserBroochData>();
         }
-        foreach( var item in appdata)
+        foreach( KeyValuePair<object, object> item in appdata)
         {
             var data = item.Value as AppData;
             var brooch = new UserBroochData(data);
@@ -693,6 +693,23 @@ public class UserDataPack
         return charaEquipBroochDataList;
     }
 
+    /// <summary>
+    /// メインデッキのキャラがブローチを装備しているか
+    /// </summary>
+    public bool HasMainDeckCharaBrooch()
+    {
+        return deck != null && deck.ContainsKey(param.mainDeckNo) && HasSelectionDeckBrooch(deck[param.mainDeckNo], null);
+    }
+
+    /// <summary>
+    /// デッキのキャラ、またはフレンドの支援キャラがブローチを装備しているか
+    /// </summary>
+    public bool HasSelectionDeckBrooch(UserDeckData deckData, FriendParamData support)
+    {
+        if (support != null && support.isFriend && support.BroochList.Count > 0) { return true; }
+        return deckData != null && deckData.slotList.Values.Any(e => e != null && GetCharaEquipBroochDataList(e.charaUniqueId).Count > 0);
+    }
+
     public IDictionary<string, UserCharaBroochData> userCharaBrooch { get { if (_userCharaBroochData == null) { _userCharaBroochData = new Dictionary<string, UserCharaBroochData>(); } return _userCharaBroochData; } }
 
     public void SetUserCharaBroochData(AppData appdata, bool isReset = true)
@@ -701,7 +718,7 @@ public class UserDataPack
         {
             _userCharaBroochData = new Dictionary<string, UserCharaBroochData>();
         }
-        foreach (var item in appdata)
+        foreach (KeyValuePair<object, object> item in appdata)
         {
             var data = item.Value as AppData;
             var userCharaBroochData = new UserCharaBroochData(data);

@@ -49,14 +49,14 @@ public class UserEventAppealContentData {
         if (!string.IsNullOrEmpty(dataJson))
         {
             AppData decodeData = MiniJsonData.Deserialize(dataJson);
-            if (decodeData.isArray)
+            if (decodeData.IsArray)
             {
                 foreach (AppData mData in decodeData)
                 {
                     _missionContentData[(int)mData["id"]].UpdateEventUnlockApiData(mData);
                 }
             }
-            else if (decodeData.isMap)
+            else if (decodeData.IsMap)
             {
                 foreach (KeyValuePair<object, object> mMap in decodeData)
                 {

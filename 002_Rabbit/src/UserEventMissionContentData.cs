@@ -63,8 +63,71 @@ public class UserEventMissionContentData
 			}
 		}
 	}
+	/// <summary>
+	/// 達成値(最初の解放条件の進捗. 減算型は残りの値)
+	/// </summary>
+	public int score
+	{
+		get
+		{
+			foreach (EventUnlockApiData content in this.missionContentData.Values)
+			{
+				return content.progressScore;
+			}
+			return 0;
+		}
+	}
+
+	/// <summary>
+	/// ゲージに出す値. 加算型は達成値をクリア値で頭打ちにしたもの、減算型は残りの値.
+	/// </summary>
+	public int displayScore
+	{
+		get
+		{
+			if (this.mContentData.countType == AppDefine.MISSION_COUNT_TYPE.COUNT_UP)
+			{
+				return System.Math.Min(this.score, this.mContentData.clearScore);
+			}
+			return this.score;
+		}
+	}
+
+	private int? displayedScore;
+	/// <summary>
+	/// ゲージに表示済みの値. 初めて読まれた時の displayScore で、UpdateScoreProgress で displayScore に追いつく.
+	/// 差があればゲージが scoreProgress から displayScore へ動く.
+	/// </summary>
+	public int scoreProgress
+	{
+		get
+		{
+			if (this.displayedScore == null)
+			{
+				this.displayedScore = this.displayScore;
+			}
+			return this.displayedScore.Value;
+		}
+	}
+
+	/// <summary>
+	/// クリア演出中か
+	/// </summary>
+	public bool isPaleyClearAnimation { get; private set; }
+
+	public void SetIsPalyAnimation(bool isPlay)
+	{
+		this.isPaleyClearAnimation = isPlay;
+	}
+
+	public void SetClearMissionStatus()
+	{
+		this.missionStatus = AppDefine.MISSION_STATUS.CLEAR;
+	}
+
 	public void UpdateScoreProgress()
 	{
+		this.displayedScore = this.displayScore;
 	}
 		
 	public void SetMissionContent(string missionUniqueId)
@@ -72,6 +135,19 @@ public class UserEventMissionContentData
 		this.missionStatus = AppDefine.MISSION_STATUS.ACTIVE;
 		this.missionUniqueId = missionUniqueId;
 		this.isSelect = true;
+	}
+
+	/// <summary>
+	/// 状態を指定して設定する. missionUniqueId が null なら今の値のまま.
+	/// </summary>
+	public void SetMissionContent(AppDefine.MISSION_STATUS missionStatus, string missionUniqueId = null)
+	{
+		this.missionStatus = missionStatus;
+		if (missionUniqueId != null)
+		{
+			this.missionUniqueId = missionUniqueId;
+		}
+		this.isSelect = missionStatus == AppDefine.MISSION_STATUS.ACTIVE;
 	}
 
 	public void ReleaseMissionContent()

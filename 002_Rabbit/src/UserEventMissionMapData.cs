@@ -178,6 +178,87 @@ public class UserEventMissionMapData
 	}
 
 	/// <summary>
+	/// 直近の UpdateUserMissionContentData でクリアになったミッションID
+	/// </summary>
+	public List<int> clearMissionIds { get; private set; } = new List<int>();
+
+	/// <summary>
+	/// マップの公開日前か
+	/// </summary>
+	public bool isCloseDate { get { return AppDateTime.IsFuture(this.mMapData.openDate); } }
+
+	/// <summary>
+	/// クリア(全クリアを含む)したマップか
+	/// </summary>
+	public bool isClear { get { return this.mapStatus == AppDefine.MAP_STATUS.CLEAR || this.mapStatus == AppDefine.MAP_STATUS.COMPLETE; } }
+
+	/// <summary>
+	/// ミッション未選択のマップか
+	/// </summary>
+	public bool isNotSelect { get { return this.mapStatus == AppDefine.MAP_STATUS.NOT_SELECT; } }
+
+	/// <summary>
+	/// appData["user_event_mission"](ミッションIDをキーにした連想配列)のうちこのマップのミッションの状態を設定し、
+	/// マップの状態を更新する. all_mission_clear_count が無ければ今の値を使う.
+	/// </summary>
+	public void SetUserMissionContentData(int eventId, AppData appData)
+	{
+		if (appData.ContainsKey("user_event_mission"))
+		{
+			foreach (KeyValuePair<object, object> kv in appData["user_event_mission"])
+			{
+				int missionId = int.Parse(kv.Key.ToString());
+				if (this.userMissionContentData.ContainsKey(missionId))
+				{
+					this.userMissionContentData[missionId].UpdataUserMissionContentData(kv.Value as AppData, eventId);
+				}
+			}
+		}
+		int clearCount = appData.ContainsKey("all_mission_clear_count") ? (int)appData["all_mission_clear_count"] : this.allMissionClearCount;
+		UpdataMapData(clearCount);
+	}
+
+	/// <summary>
+	/// ミッションの状態を更新し、この更新でクリアになったミッションを clearMissionIds に残す.
+	/// </summary>
+	public void UpdateUserMissionContentData(AppData appData)
+	{
+		List<int> beforeClearIds = new List<int>();
+		foreach (KeyValuePair<int, UserEventMissionContentData> pair in this.userMissionContentData)
+		{
+			if (pair.Value.missionStatus == AppDefine.MISSION_STATUS.CLEAR)
+			{
+				beforeClearIds.Add(pair.Key);
+			}
+		}
+		SetUserMissionContentData(this.eventId, appData);
+		this.clearMissionIds = new List<int>();
+		foreach (KeyValuePair<int, UserEventMissionContentData> pair in this.userMissionContentData)
+		{
+			if (pair.Value.missionStatus == AppDefine.MISSION_STATUS.CLEAR && !beforeClearIds.Contains(pair.Key))
+			{
+				this.clearMissionIds.Add(pair.Key);
+			}
+		}
+	}
+
+	/// <summary>
+	/// 挑戦中のミッションを全て中断にして選択を外す(クリア済みはそのまま).
+	/// </summary>
+	public void ResetMissionStatus()
+	{
+		foreach (KeyValuePair<int, UserEventMissionContentData> pair in this.userMissionContentData)
+		{
+			if (pair.Value.missionStatus != AppDefine.MISSION_STATUS.CLEAR && (pair.Value.isSelect || pair.Value.missionStatus == AppDefine.MISSION_STATUS.ACTIVE))
+			{
+				pair.Value.ReleaseMissionContent();
+			}
+		}
+		this.selectMissionIds.Clear();
+		this.mapStatus = this.CheckMapStatus();
+	}
+
+	/// <summary>
 	/// True when one of the given missions belongs to this map and exactly one mission here is
 	/// cleared.
 	/// </summary>

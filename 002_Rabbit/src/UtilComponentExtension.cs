@@ -78,4 +78,20 @@ public static class UtilComponentExtension
 	{
 		UtilComponent.DestroyChildren(self);
 	}
+
+	/// <summary>
+	/// オブジェクトを破棄する(NULLセーフ).
+	/// </summary>
+	public static void DestroyObj(this Component self)
+	{
+		UtilComponent.DestroyObj(self);
+	}
+
+	/// <summary>
+	/// 数値を列挙値に変換する. 定義されていない値は既定値になる.
+	/// </summary>
+	public static T ConvertEnumVaule<T>(this int self)
+	{
+		return UtilComponent.ConvertEnumVaule<T>(self);
+	}
 }

@@ -53,6 +53,13 @@ namespace GameServer
 				Fail(c, 240, "uuid missing", "90240");
 				return;
 			}
+			User known = st.FindByUuid(uuid);
+			if (known != null && known.Status != 0 && known.Status != 200)
+			{
+				// a banned or limited account (230, 250, 260) gets its status and no auth key
+				Fail(c, known.Status, null, "9" + known.Status.ToString(CultureInfo.InvariantCulture));
+				return;
+			}
 			bool created;
 			User u = st.Login(uuid, out created);
 			c.User = u;
@@ -334,7 +341,10 @@ namespace GameServer
 				r.TryGetValue("yyyymm", out ry);
 				if (ry == yyyymm && Databases.IntOf(r, "no") == u.BonusCount)
 				{
-					st.Give(u, Databases.IntOf(r, "item_type"), Databases.IntOf(r, "item_id"), Databases.IntOf(r, "item_quantity"));
+					// MstLoginBonusData: the item_data JSON is the reward list; without it the row itself is the reward
+					string json;
+					if (r.TryGetValue("item_data", out json) && !string.IsNullOrEmpty(json)) { GiveItemData(st, u, r); }
+					else { st.Give(u, Databases.IntOf(r, "item_type"), Databases.IntOf(r, "item_id"), Databases.IntOf(r, "item_quantity")); }
 				}
 			}
 			return true;

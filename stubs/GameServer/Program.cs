@@ -29,7 +29,7 @@ namespace GameServer
 			}
 			if (port <= 0 || port > 65535) { return Usage("a port is required"); }
 
-			seedPath = seedPath ?? FindUp(AppContext.BaseDirectory, "seed.json") ?? Path.Combine(Directory.GetCurrentDirectory(), "stubs/GameServer/seed.json");
+			seedPath = seedPath ?? FindUp(Directory.GetCurrentDirectory(), "stubs/GameServer/seed.json") ?? FindUp(AppContext.BaseDirectory, "seed.json") ?? "seed.json";
 			dataDir = dataDir ?? FindUp(Directory.GetCurrentDirectory(), "002_Rabbit/data") ?? FindUp(AppContext.BaseDirectory, "002_Rabbit/data");
 			if (!File.Exists(seedPath)) { return Usage("seed file not found: " + seedPath); }
 			if (dataDir == null || !Directory.Exists(dataDir)) { return Usage("data folder (002_Rabbit/data) not found; give --data"); }

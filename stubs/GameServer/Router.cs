@@ -72,7 +72,8 @@ namespace GameServer
 					if (state.HttpMaintenance)
 					{
 						// WWWExtension.IsForceMaintenance: the STATUS header holds "210"; the body is the message text.
-						Send(ctx, 210, Encoding.UTF8.GetBytes(state.StatusMessage ?? ""), "text/plain");
+						string text = string.IsNullOrEmpty(state.StatusMessage) ? Wire.Str(state.Seed.StatusMessages, "210", "") : state.StatusMessage;
+						Send(ctx, 210, Encoding.UTF8.GetBytes(text), "text/plain");
 						return;
 					}
 					answer = Api(path, body, req.Headers["X-AuthKey"]);
@@ -97,7 +98,7 @@ namespace GameServer
 			call.Action = root.TryGetValue("action", out object a) && a is Map am ? am : new Map();
 			call.Common = root.TryGetValue("common", out object c) && c is Map cm ? cm : new Map();
 
-			if (state.ServerStatus != 200) { return Error(state.ServerStatus, state.StatusMessage, state.StatusCode, state.RetryFlg); }
+			if (state.ServerStatus != 200) { return Error(state.ServerStatus, string.IsNullOrEmpty(state.StatusMessage) ? null : state.StatusMessage, state.StatusCode, state.ServerStatus == 500 ? 1 : 0); }
 
 			Handler h;
 			if (!handlers.TryGetValue(path, out h)) { return Error(404, "unknown api: " + path, "90404", 0); }
@@ -106,14 +107,14 @@ namespace GameServer
 				call.User = state.ByAuthKey(authKey);
 				// ACCESS.SERVER_STATUS 220: authentication failed (the client reboots to log in again).
 				if (call.User == null) { return Error(220, "not logged in", "90220", 0); }
-				if (call.User.Status != 0 && call.User.Status != 200) { return Error(call.User.Status, state.StatusMessage, "9" + call.User.Status, 0); }
+				if (call.User.Status != 0 && call.User.Status != 200) { return Error(call.User.Status, null, "9" + call.User.Status, 0); }
 				state.Recover(call.User);
 			}
 			h(state, call);
 			if (call.User != null && call.Status == 200 && call.User.Status != 0 && call.User.Status != 200)
 			{
 				// login of a banned account (230) answers the ban status, after the account was found
-				return Error(call.User.Status, state.StatusMessage, "9" + call.User.Status, 0);
+				return Error(call.User.Status, null, "9" + call.User.Status, 0);
 			}
 			if (call.Status != 200) { return Error(call.Status, call.Message, call.Code, 0); }
 
@@ -144,7 +145,9 @@ namespace GameServer
 		byte[] Error(int status, string message, string code, int retry)
 		{
 			Map common = CommonBlock(status);
-			common["message"] = message ?? "";
+			// the seed's status_messages give the text of a status when the caller has none
+			if (message == null) { message = Wire.Str(state.Seed.StatusMessages, status.ToString(System.Globalization.CultureInfo.InvariantCulture), ""); }
+			common["message"] = message;
 			if (!string.IsNullOrEmpty(code)) { common["code"] = code; }
 			if (status == 211) { common["url"] = state.UpdateUrl ?? ""; }
 			if (state.ErrorType >= 0) { common["error_type"] = state.ErrorType; }

@@ -23,6 +23,7 @@ namespace GameServer
 		public Map Tutorial;
 		public int ReviewAfterLogins;
 		public List<object> Users;
+		public Map StatusMessages;
 
 		public static Seed Load(string path)
 		{
@@ -43,6 +44,7 @@ namespace GameServer
 			s.NewUser = m.TryGetValue("new_user", out object nu) && nu is Map nm ? nm : new Map();
 			s.Tutorial = m.TryGetValue("tutorial", out object tu) && tu is Map tm ? tm : new Map();
 			s.ReviewAfterLogins = Wire.Int(m, "review_after_logins", 0);
+			s.StatusMessages = m.TryGetValue("status_messages", out object smm) && smm is Map smap ? smap : new Map();
 			s.Users = m.TryGetValue("users", out object us) && us is List<object> ul ? ul : new List<object>();
 			return s;
 		}

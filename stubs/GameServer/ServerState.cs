@@ -131,6 +131,12 @@ namespace GameServer
 
 		public IEnumerable<User> AllUsers() { return byUuid.Values; }
 
+		public User FindByUuid(string uuid)
+		{
+			User u;
+			return byUuid.TryGetValue(uuid, out u) ? u : null;
+		}
+
 		public User ByAuthKey(string key)
 		{
 			if (string.IsNullOrEmpty(key)) { return null; }
@@ -214,9 +220,10 @@ namespace GameServer
 			{
 				foreach (KeyValuePair<string, object> kv in items) { u.Items[int.Parse(kv.Key, CultureInfo.InvariantCulture)] = Wire.Int(items, kv.Key); }
 			}
-			// deck 1 holds the first five cards, the first one in the center
+			// deck 1 holds the first five cards, the first one in the center (slot 3, APP_DEFINE.CARD.DECK_CENTER_SLOT_NO)
 			string[] slots = new string[5] { "", "", "", "", "" };
-			for (int i = 0; i < 5 && i < u.Charas.Count; i++) { slots[i] = u.Charas[i].UniqueId; }
+			int[] order = { 2, 0, 1, 3, 4 };
+			for (int i = 0; i < 5 && i < u.Charas.Count; i++) { slots[order[i]] = u.Charas[i].UniqueId; }
 			u.Decks[1] = slots;
 			return u;
 		}
@@ -240,11 +247,30 @@ namespace GameServer
 		public void Recover(User u)
 		{
 			DateTime now = Now;
+			int step = RecoverSeconds;
 			if (u.Hp >= u.HpMax) { u.HpDate = now; return; }
-			int gained = (int)((now - u.HpDate).TotalSeconds / Seed.HpRecoverSeconds);
+			int gained = (int)((now - u.HpDate).TotalSeconds / step);
 			if (gained <= 0) { return; }
 			u.Hp = Math.Min(u.HpMax, u.Hp + gained);
-			u.HpDate = u.Hp >= u.HpMax ? now : u.HpDate.AddSeconds((double)gained * Seed.HpRecoverSeconds);
+			u.HpDate = u.Hp >= u.HpMax ? now : u.HpDate.AddSeconds((double)gained * step);
+		}
+
+		/// <summary>Seconds per stamina point: the master's MST_CONFING CURE_HP_SECOND (what the client's timer counts), else the seed's.</summary>
+		public int RecoverSeconds
+		{
+			get
+			{
+				foreach (Dictionary<string, string> r in Dbs.MasterRows("m_config"))
+				{
+					string k;
+					if (r.TryGetValue("key", out k) && k == "CURE_HP_SECOND")
+					{
+						int v = Databases.IntOf(r, "config_value");
+						if (v > 0) { return v; }
+					}
+				}
+				return Seed.HpRecoverSeconds;
+			}
 		}
 
 		/// <summary>The life (stamina maximum) of a rank from the master's m_user_rank, or def.</summary>

@@ -165,7 +165,7 @@ namespace UnityEngine
 		public bool Resize(int width, int height) { m_width = width; m_height = height; return true; }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
-		public Color[] GetPixels() { return new Color[Math.Max(0, m_width * m_height)]; }
+		public Color[] GetPixels(int miplevel) { return new Color[Math.Max(0, (m_width >> miplevel) * (m_height >> miplevel))]; }
 		public void SetPixels(Color[] colors) { }
 	}
 

@@ -107,7 +107,7 @@ namespace UnityEngine
 			Vector3 wp = Vector3.zero, ws = Vector3.one; Quaternion wr = Quaternion.identity;
 			if (worldPositionStays) { wp = position; wr = rotation; ws = lossyScale; }
 			bool was = gameObject.activeInHierarchy;
-			if (m_parent != null) m_parent.m_children.Remove(this);
+			if (m_parent != null) m_parent.m_children.RemoveAll(x => ReferenceEquals(x, this));
 			m_parent = p;
 			if (p != null) p.m_children.Add(this);
 			if (worldPositionStays)
@@ -137,7 +137,7 @@ namespace UnityEngine
 		{
 			if (m_parent == null) return;
 			var l = m_parent.m_children;
-			l.Remove(this);
+			l.RemoveAll(x => ReferenceEquals(x, this));
 			if (index < 0) index = 0;
 			if (index > l.Count) index = l.Count;
 			l.Insert(index, this);

@@ -311,7 +311,7 @@ namespace UnityEngine.StandIn
 				if (go.IsLive && go.activeInHierarchy) Deactivate(go);
 				DestroyTree(go);
 				var p = go.m_transform.m_parent;
-				if (p != null) p.m_children.Remove(go.m_transform);
+				if (p != null) p.m_children.RemoveAll(x => ReferenceEquals(x, go.m_transform));
 				return;
 			}
 			var c = obj as Component;
@@ -326,7 +326,7 @@ namespace UnityEngine.StandIn
 					Scheduler.StopAll(mb); Scheduler.CancelInvoke(mb, null);
 				}
 				c.m_destroyed = true;
-				if (c.m_gameObject != null) c.m_gameObject.m_components.Remove(c);
+				if (c.m_gameObject != null) c.m_gameObject.m_components.RemoveAll(x => ReferenceEquals(x, c));
 				return;
 			}
 			obj.m_destroyed = true;

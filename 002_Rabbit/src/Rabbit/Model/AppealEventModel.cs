@@ -472,7 +472,7 @@ namespace Rabbit.Model
                 // When HP is short, the callback offers a recovery modal: DONE retries this method
                 // and CANCEL calls callBack. The code after this line still runs whatever the
                 // result.
-                bool isEnough = UserParamDataView.isLostHpValid(mstStageData.lost_hp, AppMgrs.scene.headerCtrl.userParamData.getCurrentHp, (ServerAccess serverAccess, AppData appData) =>
+                bool isEnough = UserParamDataView.isLostHpValid(mstStageData.lost_hp, AppMgrs.scene.headerCtrl.userParamData.getCurrentHp, () =>
                 {
                     //お花石購入
                     APP_DEFINE.METAPS.TrackSpendStone(APP_DEFINE.METAPS.SUBCATEGORY_SPEND_CURE_HP, APP_DEFINE.SHOP.needCurePurchase);

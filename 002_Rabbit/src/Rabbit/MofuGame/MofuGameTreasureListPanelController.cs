@@ -67,8 +67,8 @@ namespace Rabbit.MofuGame
                 // Owned and new ids are merged and sorted by ItemId. An id present in both lists
                 // yields two models, and the later lookup by id takes the first one, which is the
                 // non-new entry.
-                hasItemList = getList.Select(id => new ItemModel(Cache.mst.EventMofuItem[id], isHas: true, isNew: false))
-                    .Concat(newList.Select(id => new ItemModel(Cache.mst.EventMofuItem[id], isHas: true, isNew: true)))
+                hasItemList = getList.Select(id => new ItemModel(Cache.mst.EventMofuItem[id], has: true, isNew: false))
+                    .Concat(newList.Select(id => new ItemModel(Cache.mst.EventMofuItem[id], has: true, isNew: true)))
                     .OrderBy(e => e.EventMofuItem.ItemId)
                     .ToList();
                 
@@ -111,7 +111,7 @@ namespace Rabbit.MofuGame
 
                     // Items the player does not own still get a cell, built from master data with
                     // isHas false.
-                    var item = hasItemList.FirstOrDefault(e => e.EventMofuItem.ItemId == id) ?? new ItemModel(Cache.mst.EventMofuItem[id], isHas: false, isNew:false);
+                    var item = hasItemList.FirstOrDefault(e => e.EventMofuItem.ItemId == id) ?? new ItemModel(Cache.mst.EventMofuItem[id], has: false, isNew:false);
 
                     // Only the first owned item across all pages gets first: true, and its page
                     // becomes the list's starting page.
@@ -120,18 +120,18 @@ namespace Rabbit.MofuGame
                         first = false;
                         firstObjectPage = page;
                         itemPresenter.Init(
-                            onSelected: onSelectedSubject,
-                            onUpdate: updateSubject,
+                            _onSelectedObserver: onSelectedSubject,
+                            onUpdateAsObservable: updateSubject,
                             model: item,
-                            first: true);
+                            _isSelected: true);
                     }
                     else
                     {
                         itemPresenter.Init(
-                            onSelected: onSelectedSubject,
-                            onUpdate: updateSubject,
+                            _onSelectedObserver: onSelectedSubject,
+                            onUpdateAsObservable: updateSubject,
                             model: item,
-                            first: false);
+                            _isSelected: false);
                     }
                 }
 
@@ -165,13 +165,13 @@ namespace Rabbit.MofuGame
                 
                 grid.Reposition();
                 
-                itemDetailPresenter.Init(onSelected: onSelectedSubject);
+                itemDetailPresenter.Init(onChangeItem: onSelectedSubject);
 
                 itemListPresenter.Init(
-                    onSelected: onSelectedSubject,
-                    onUpdate: updateSubject,
+                    onTapAsObservable: onSelectedSubject,
+                    onUpdateOnserver: updateSubject,
                     scrollPoint: scrollPoint,
-                    page: firstObjectPage);
+                    listIndex: firstObjectPage);
                 
                 // Selects the lowest-id owned item, or sends null when nothing is owned.
                 onSelectedSubject.OnNext(hasItemList.FirstOrDefault());

@@ -178,7 +178,7 @@ namespace Rabbit.Gacha.Top
                 if (index < 0)
                 {
                     index = repository.GetOpenGachaGroups()
-                        .Select((mstGachaGroup, tmp) => new xx<MstGachaGroupData, int>(mstGachaGroup, tmp))
+                        .Select((mstGachaGroup, tmp) => new { GachaGroup = mstGachaGroup, Index = tmp })
                         .FindMax(e => e.GachaGroup.viewPriority)
                         .Index;
                 }

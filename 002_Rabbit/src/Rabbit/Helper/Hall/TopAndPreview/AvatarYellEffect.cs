@@ -79,7 +79,7 @@ namespace Rabbit.Helper.Hall.TopAndPreview
             };
             // Loading is asynchronous, so _yell keeps its previous sprite until the completion
             // runs.
-            var access = new ImageAccess(name, completion);
+            var access = new ImageAccess(name, completion, null);
             AppMgrs.access.AccessSet(access, APP_DEFINE.ACCESS.LOADER_TYPE.Normal);
         }
         /// <summary>

@@ -22,7 +22,7 @@ namespace Rabbit.Model.Hall.Costume
 			// アイドルのアイコン.
 			// Monst取り出し.
 			Cache.mst.AvatarItem
-				.Where(e => e.Value.Category == (int)ACCESS_AVATAR_ITEM_CATEGORY.IDOL)
+				.Where(e => e.Value.Category == (int)CATEGORY.Idol)
 				.Select(e => e.Value.CharaProfileID)
 				.Distinct()
 				.Foreach(e =>
@@ -34,7 +34,7 @@ namespace Rabbit.Model.Hall.Costume
 				});
 
 			// Monst取り出し. 着るアバターのアセットバンドル.
-			Cache.mst.AvatarItem.Where(e => e.Value.Category == (int)ACCESS_AVATAR_ITEM_CATEGORY.IDOL)
+			Cache.mst.AvatarItem.Where(e => e.Value.Category == (int)CATEGORY.Idol)
 				.Where(e => e.Value.ReleaseDate <= AppDateTime.Now)
 				.Select(e => e.Value.AvatarItemID)
 				.Foreach(e =>

@@ -75,14 +75,14 @@ namespace Rabbit.Model.Hall.Shop
 						switch (e.Category)
 						{
 							// 着せ替え
-							case (int)MST_AVATAR_EXCHANGE.CATEGORY_ROBE:
+							case (int)CATEGORY.StageItem:
 							// Robe and unknown categories share the avatar item icon; idols use
 							// the costume icon.
 							default:
 								resourceDownload.AddImage(string.Format(APP_DEFINE.FILE.FORMAT_IMAGE_NAMES[APP_DEFINE.FILE.IMAGE_TYPE.HALL_AVATAR_ITEM_ICON], e.AvatarItemID));
 								break;
 							// アイドル
-							case (int)MST_AVATAR_EXCHANGE.CATEGORY_IDOL:
+							case (int)CATEGORY.Idol:
 								resourceDownload.AddImage(string.Format(APP_DEFINE.FILE.FORMAT_IMAGE_NAMES[APP_DEFINE.FILE.IMAGE_TYPE.HALL_COSUTUME_ICON], avatarItem.AvatarItemID));
 								break;
 						}

@@ -125,7 +125,7 @@ namespace Rabbit.Model.Hall.Shop
 
 			// Any category other than robe can be owned only once. This overrides the limit check
 			// above, so a non-robe item with count 1 is sold out whatever its limit type.
-			if (_itemData.Category != (int)MST_AVATAR_EXCHANGE.CATEGORY_ROBE)
+			if (_itemData.Category != (int)CATEGORY.StageItem)
 			{
 				isSoldOut = _itemCount >= 1;
 			}

@@ -95,7 +95,7 @@ namespace Rabbit.Model.Hall.Shop
 		{
 			get
 			{
-				return ItemData.Category == (int)MST_AVATAR_EXCHANGE.CATEGORY_IDOL;
+				return ItemData.Category == (int)CATEGORY.Idol;
 			}
 		}
 

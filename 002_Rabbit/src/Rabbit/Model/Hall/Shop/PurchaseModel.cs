@@ -96,7 +96,7 @@ namespace Rabbit.Model.Hall.Shop
 			// Non-robe items are capped at one. Robes get 99 when unlimited, else the remaining
 			// allowance. For example, limit 5 with 3 bought gives 2. The cap is never below 1,
 			// even when already used up.
-			if (data.Category != (int)MST_AVATAR_EXCHANGE.CATEGORY_ROBE)
+			if (data.Category != (int)CATEGORY.StageItem)
 			{
 				_maxReserveCount = 1;
 			}
@@ -203,7 +203,7 @@ namespace Rabbit.Model.Hall.Shop
 		{
 			var reservedNum = reservedItems.Sum(e => e.Value);
 
-			var isIdol = (int)MST_AVATAR_EXCHANGE.CATEGORY_IDOL == category;
+			var isIdol = (int)CATEGORY.Idol == category;
 			var verifyOrnament = _ornamentCount + reservedNum <= _ornamentMax || isIdol;
 
 			if (!verifyOrnament)

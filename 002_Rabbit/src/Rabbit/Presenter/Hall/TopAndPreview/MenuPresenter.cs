@@ -105,11 +105,11 @@ namespace Rabbit.Presenter.Hall.TopAndPreview
             _shopButtonLabel.text = MST_MESSAGE.HALL.SHOP_BUTTON;
             _backstageButtonLabel.text = MST_MESSAGE.HALL.BACKSTAGE_BUTTON;
             _friendButtonLabel.text = MST_MESSAGE.HALL.FRIEND_BUTTON;
-            // While the menu animates the avatar icon list is inactive; once it stops the list
-            // goes back to INIT, and the model mirrors the flag.
+            // While the menu animates the avatar icon list is in StartAnimation; once it stops the list
+            // goes to EndAnimation, and the model mirrors the flag.
             _menuAnimator.OnAnimatingAsObservable.Subscribe(e =>
             {
-                _avatarIconListModel.SetAvatarIconListState(e == false ? (AvatarIconListState.INIT) : AvatarIconListState.INACTIVE);
+                _avatarIconListModel.SetAvatarIconListState(e == false ? (AvatarIconListState.EndAnimation) : AvatarIconListState.StartAnimation);
                 _menuModel.Animating.Value = e;
             }).AddTo(this);
             // Only the first unread value sets the badge, so later changes while this menu is open

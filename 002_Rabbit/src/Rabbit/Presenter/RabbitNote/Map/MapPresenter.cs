@@ -128,18 +128,18 @@ namespace Rabbit.Presenter.RabbitNote.Map
             MstGrowthBoardGridData mst = gridModel.GetMstGrid();
 
             // ステータスアップのマス目であるなら増加値を算出
-            if (mst.icon_type.ConvertGroup().Equals(LessonGridStatusGroup.StatusUp))
+            if (ConvertGroup(mst.icon_type).Equals(LessonGridStatusGroup.StatusUp))
             {
                 // Red is the default attribute; the constant and attractiveness icon types switch
                 // it to green and blue.
                 var attribute = APP_DEFINE.CARD.ATTRIBUTE.RED;
 
-                if (mst.icon_type.Equals((int)fld.GROWTH_BOARD_GRID_ICON_TYPE.CONST_UP))
+                if (mst.icon_type.Equals((int)GridIconType.StatusBeat))
                 {
                     attribute = APP_DEFINE.CARD.ATTRIBUTE.GREEN;
                 }
 
-                if (mst.icon_type.Equals((int)fld.GROWTH_BOARD_GRID_ICON_TYPE.ATTRACT_UP))
+                if (mst.icon_type.Equals((int)GridIconType.StatusMelody))
                 {
                     attribute = APP_DEFINE.CARD.ATTRIBUTE.BULE;
                 }
