@@ -128,9 +128,10 @@ static class HostScenes
 			if (File.Exists(path)) continue;
 			var db = new SQLiteDB();
 			db.Open(path);
-			foreach (var statement in schema.Split(';'))
+			var code = string.Join("\n", schema.Split('\n').Where(l => !l.TrimStart().StartsWith("--")).ToArray());
+			foreach (var statement in code.Split(';'))
 			{
-				var sql = string.Join("\n", statement.Split('\n').Where(l => !l.TrimStart().StartsWith("--")).ToArray()).Trim();
+				var sql = statement.Trim();
 				if (sql.Length == 0) continue;
 				var query = new SQLiteQuery(db, sql);
 				query.Step();

@@ -35,9 +35,9 @@ public class AdvInfoManeger
 	{
 		get
 		{
-			// Sequence numbers start at 1, so the end is reached once sequenceNo passes the row
-			// count. For example, with 10 rows, sequence 11 is the end.
-			return sequenceNo > sceneDataDic.Count;
+			// The end is reached once sequenceNo passes the highest sequence number, so rows after
+			// a gap in the numbering still play.
+			return sequenceNo > System.Linq.Enumerable.Max(sceneDataDic.Keys);
 		}
 	}
 

@@ -548,6 +548,9 @@ public class OtoEventList{
 						feverStart = periodEvent.Spans.From;
 						feverEnd = periodEvent.Spans.To;
 						break;
+					case OtoEventData.EVENT_TYPE.END_OF_SEQUENCE:
+						periodEvent = null;
+						break;
 					default:
 						OtoTimingEvent evt = new OtoTimingEvent(from, to);
 						this._timingEvents.Add(evt);

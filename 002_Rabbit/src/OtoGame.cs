@@ -627,7 +627,7 @@ public class OtoGame
             if (result.IsFullCombo)
             {
                 c.bonusScore += Params.FullComboBonus;
-                if (result.NumGoodPerformance == 0)
+                if (c.NumGoodPerformance == 0)
                 {
                     c.bonusScore += Params.MasterComboBonus;
                 }

@@ -740,11 +740,11 @@ public class OtoMidiConverter
                                 case EVENT_TYPE.FLICK_NOTE_A:
                                     evTrack.NumFlickNotes++;
                                     break;
-                                case EVENT_TYPE.SUSTAINED_NOTE:
+                                case EVENT_TYPE.SUSTAINED_FLICK:
                                     evTrack.NumLongFlickNotes++;
                                     evTrack.NumLongFlickNoteCount += 2;
                                     break;
-                                case EVENT_TYPE.SUSTAINED_FLICK:
+                                case EVENT_TYPE.SUSTAINED_NOTE:
                                     evTrack.NumSustainedNotes++;
                                     evTrack.NumSustainedNoteCount += 2;
                                     break;

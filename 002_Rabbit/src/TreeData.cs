@@ -353,8 +353,14 @@ public class TreeData : AppData
                     // An empty string reads as -1, not 0.
                     return -1;
                 }
-                // The text is parsed as a float first, so "3.7" gives 3. Parsing follows the
-                // current culture.
+                // Fault mended: whole numbers went through float only, so values above 2^24 (e.g. the
+                // id 20270207) came back changed. They are parsed as int first; other text still goes
+                // through float, so "3.7" gives 3. Parsing follows the current culture.
+                int intVal;
+                if (int.TryParse(str, out intVal))
+                {
+                    return intVal;
+                }
                 float val = float.Parse(str);
                 return (int)val;
             }
