@@ -8,17 +8,26 @@ using Xunit;
 using EV = OtoEventData.EVENT_TYPE;
 
 /// <summary>Computational cores (JOBS 11, 49 MIDI, 15, 39, 40, 41, 21, 20) driven through the game's own entries.</summary>
-public class CoreTests
+public class CoreTests : IDisposable
 {
+	/// <summary>Master tables a test filled in are read from master.db again afterwards.</summary>
+	public void Dispose()
+	{
+		foreach (var table in new[] { "_mstPins", "_puddingFactoryCategory", "_puddingFactoryItem", "_puddingFactoryDefaultItem", "_growthBoardGridRewardData" })
+			SetMst(table, null);
+	}
+
 	// ---- job 11: chart JSON -> OtoEventList -> skip play ----
 
-	/// <summary>A chart at 480 ticks per quarter, 120 BPM, 4/4: one tap at tick 480 and one hold 960-1920, plus extra events.</summary>
-	static string Chart(string extra = "")
+	/// <summary>One tap at tick 480 and one hold over ticks 960-1920.</summary>
+	const string TapHold = "{\"type\":2,\"lineNum\":0,\"spans\":{\"from\":480,\"to\":480}},{\"type\":3,\"lineNum\":1,\"spans\":{\"from\":960,\"to\":1920}}";
+
+	/// <summary>A chart at 480 ticks per quarter, 120 BPM, 4/4, with the given events.</summary>
+	static string Chart(string events)
 	{
 		return "{\"clockFrequency\":48000,\"clockOffset\":0,\"tempoMap\":[{\"type\":1,\"spans\":{\"from\":0,\"to\":0},"
 			+ "\"ticksPerQuarterNote\":480,\"microsecPerQuarterNote\":500000,\"timeSignatureNumerator\":4,\"timeSignatureDenominator\":4}],"
-			+ "\"events\":[{\"type\":2,\"lineNum\":0,\"spans\":{\"from\":480,\"to\":480}},"
-			+ "{\"type\":3,\"lineNum\":1,\"spans\":{\"from\":960,\"to\":1920}}" + extra + "]}";
+			+ "\"events\":[" + events + "]}";
 	}
 
 	static OtoEventData.EventSequence Seq(string json)
@@ -30,7 +39,7 @@ public class CoreTests
 	public void ChartJsonBecomesEventsInSamples()
 	{
 		var list = new OtoEventList(48000, 1);
-		list.ReadEventSequence(Seq(Chart()), ScriptableObject.CreateInstance<OtoStageConf>());
+		list.ReadEventSequence(Seq(Chart(TapHold)), ScriptableObject.CreateInstance<OtoStageConf>());
 
 		Assert.Equal(3, list.NumEssentialNotes);
 		Assert.Equal(new[] { 24000, 48000, 144000 }, list.getEvents.Select(e => e.Spans.From).ToArray());
@@ -41,11 +50,10 @@ public class CoreTests
 	[Fact]
 	public void CommonTrackTurnsBeatsNotItsEndIntoTimingEvents()
 	{
-		var common = Seq(Chart(",{\"type\":10,\"lineNum\":0,\"spans\":{\"from\":0,\"to\":1920}},"
+		var common = Seq(Chart("{\"type\":10,\"lineNum\":0,\"spans\":{\"from\":0,\"to\":1920}},"
 			+ "{\"type\":14,\"lineNum\":0,\"spans\":{\"from\":480,\"to\":480}},{\"type\":20,\"lineNum\":0,\"spans\":{\"from\":1920,\"to\":1920}}"));
-		common.events = common.events.Skip(2).ToArray();
 		var list = new OtoEventList(48000, 1);
-		list.ReadEventSequence(Seq(Chart()), ScriptableObject.CreateInstance<OtoStageConf>());
+		list.ReadEventSequence(Seq(Chart(TapHold)), ScriptableObject.CreateInstance<OtoStageConf>());
 		list.ReadCommonEvent(common);
 
 		Assert.Single(list.getPeriodEvents);
@@ -57,7 +65,7 @@ public class CoreTests
 	[Fact]
 	public void SlideStepsAttachInsideTheSlide()
 	{
-		var chart = Seq(Chart(",{\"type\":6,\"lineNum\":1,\"spans\":{\"from\":2400,\"to\":3840}},"
+		var chart = Seq(Chart(TapHold + ",{\"type\":6,\"lineNum\":1,\"spans\":{\"from\":2400,\"to\":3840}},"
 			+ "{\"type\":62,\"lineNum\":1,\"spans\":{\"from\":2880,\"to\":2880}},{\"type\":61,\"lineNum\":1,\"spans\":{\"from\":3360,\"to\":3360}},"
 			+ "{\"type\":61,\"lineNum\":1,\"spans\":{\"from\":3840,\"to\":3840}}"));
 		var list = new OtoEventList(48000, 1);
@@ -73,9 +81,8 @@ public class CoreTests
 	{
 		LocalDbs();
 		var conf = ScriptableObject.CreateInstance<OtoStageConf>();
-		conf.ExpandedMusicalScore = Seq(Chart());
-		conf.ExpandedTimingScore = Seq(Chart(",{\"type\":10,\"lineNum\":0,\"spans\":{\"from\":0,\"to\":3000}}"));
-		conf.ExpandedTimingScore.events = conf.ExpandedTimingScore.events.Skip(2).ToArray();
+		conf.ExpandedMusicalScore = Seq(Chart(TapHold));
+		conf.ExpandedTimingScore = Seq(Chart("{\"type\":10,\"lineNum\":0,\"spans\":{\"from\":0,\"to\":3000}}"));
 		conf.GameParams = ScriptableObject.CreateInstance<OtoGameParameters>();
 		conf.GameParams.BaseScoreFactor = 0.025f;
 		conf.GameParams.FullComboBonus = 1000;
@@ -104,7 +111,7 @@ public class CoreTests
 
 	/// <summary>Windows in samples around a note at 48000 (great ±1000, good ±2000, the note's inner ring ±500, outer
 	/// ±800, as InitializeTimeSpan leaves them): the note's rings shifted by the tap's delay grade it by the first target
-	/// ring they touch; no tap misses only after the timeout.</summary>
+	/// ring they touch; with no tap (a negative tapAt is the clock) it misses only after the 2000-sample timeout.</summary>
 	[Theory]
 	[InlineData(48000, OtoJudge.QUALITY.GREAT)]
 	[InlineData(50000, OtoJudge.QUALITY.GOOD)]
