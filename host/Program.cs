@@ -34,7 +34,7 @@ static class Program
 		HostScenes.PresetStreamingAssets();
 		HostScenes.Register();
 		Player.LoadScene(HostScenes.First);
-		Console.WriteLine("commands: run N | settle | screen | tap PATH-or-LABEL | type TEXT | submit | back | pause | resume | quit");
+		Console.WriteLine("commands: run N | settle | screen | tap PATH-or-LABEL | type TEXT | submit | back | pause | resume | fields PATH-or-LABEL | quit");
 		string line;
 		while (!Player.QuitRequested && (line = input.ReadLine()) != null)
 		{
@@ -44,6 +44,9 @@ static class Program
 			try { if (!Command(line)) break; }
 			catch (Exception e) { Console.WriteLine("error: " + e); }
 		}
+		Console.Out.Flush();
+		// The player's end also ends the game's worker threads.
+		Environment.Exit(0);
 		return 0;
 	}
 
@@ -72,20 +75,21 @@ static class Program
 			case "back": HostInput.PressKey(KeyCode.Escape); Player.Frames(2); break;
 			case "pause": Player.ApplicationPause(true); Player.Frame(); break;
 			case "resume": Player.ApplicationPause(false); Player.Frame(); break;
+			case "fields": Console.Write(HostScreen.Fields(arg)); break;
 			case "quit": return false;
 			default: Console.WriteLine("unknown command: " + verb); break;
 		}
 		return true;
 	}
 
-	/// <summary>Runs frames until the printed screen stays the same for one simulated second (or a minute passes).</summary>
+	/// <summary>Runs frames until the printed screen stays the same for four simulated seconds (or a minute passes); the screen is compared every quarter second.</summary>
 	static int Settle()
 	{
 		string last = HostScreen.Print();
 		int same = 0, n = 0;
-		while (n < SettleLimit && same < 60 && !Player.QuitRequested)
+		while (n < SettleLimit && same < 16 && !Player.QuitRequested)
 		{
-			Player.Frame(); n++;
+			Player.Frames(15); n += 15;
 			string now = HostScreen.Print();
 			same = now == last ? same + 1 : 0;
 			last = now;
@@ -101,9 +105,15 @@ static class HostScenes
 
 	static readonly Dictionary<string, string[]> Roots = new Dictionary<string, string[]>
 	{
-		{ "Main", new[] { "MainSceneMonoManager" } },
+		{ "Main", new[] { "MainSceneMonoManager", "DialogManager" } },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
-		{ "OtoGame", new[] { "OtoGameSceneMonoManager" } },
+		{ "OtoGame", new[] { "OtoGameSceneMonoManager", "DialogManager" } },
+	};
+
+	/// <summary>Components that a scene's objects hold beside the one their manager's field names (scene, object, components).</summary>
+	static readonly string[][] Extras =
+	{
+		new[] { "Main", "gestureCustom", "BasicDetector", "TapDetector", "DragDetector", "SwipeDetector" },
 	};
 
 	public static void Register()
@@ -114,11 +124,18 @@ static class HostScenes
 	}
 
 	/// <summary>
-	/// What the build ships in StreamingAssets: the preset local databases (db/local.db, db/user.db, db/system.db),
+	/// What the build ships in StreamingAssets: the CRI sound files the game lists (blank, as the sound stand-in
+	/// plays nothing) and the preset local databases (db/local.db, db/user.db, db/system.db),
 	/// made on first run from the game's schema file 002_Rabbit/data/local_schema.sql.
 	/// </summary>
 	public static void PresetStreamingAssets()
 	{
+		foreach (var sound in StreamingAssetsSetting.FILE_PATHS)
+		{
+			var file = Path.Combine(Application.streamingAssetsPath, sound);
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			if (!File.Exists(file)) File.WriteAllBytes(file, new byte[0]);
+		}
 		var dir = Path.Combine(Application.streamingAssetsPath, "db");
 		Directory.CreateDirectory(dir);
 		var schema = File.ReadAllText(DataFile("local_schema.sql"));
@@ -159,6 +176,12 @@ static class HostScenes
 		if (!Roots.ContainsKey(name)) throw new ArgumentException("no such scene: " + name);
 		var root = (GameObject)UnityEngine.Object.Instantiate(Prefabs.Prefab("Scenes/" + name));
 		root.name = name;
+		foreach (var extra in Extras)
+		{
+			if (extra[0] != name) continue;
+			var target = root.transform.Find(extra[1]);
+			for (int i = 2; i < extra.Length; i++) target.gameObject.AddComponent(Prefabs.FindType(extra[i]));
+		}
 		return new[] { root };
 	}
 }
@@ -184,7 +207,7 @@ static class HostScreen
 			var c = t.GetChild(i);
 			if (c.gameObject.activeInHierarchy) Node(c, depth + 1, children);
 		}
-		if (own.Length == 0 && children.Length == 0 && depth > 1) return false;
+		if (own.Length == 0 && children.Length == 0 && depth > 0) return false;
 		sb.Append(' ', depth * 2).Append(go.name);
 		if (own.Length > 0) sb.Append("  ").Append(own);
 		sb.Append('\n').Append(children);
@@ -194,6 +217,8 @@ static class HostScreen
 	static string Describe(GameObject go)
 	{
 		var parts = new List<string>();
+		var view = go.GetComponent<PrefabBehaviour>();
+		if (view != null) parts.Add("<" + view.GetType().Name + ">");
 		var label = go.GetComponent<UILabel>();
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
 		var sprite = go.GetComponent<UISprite>();
@@ -204,14 +229,49 @@ static class HostScreen
 		return string.Join(" ", parts.ToArray());
 	}
 
+	/// <summary>The field values of an object's scripts (for looking into a state the screen doesn't show).</summary>
+	public static string Fields(string what)
+	{
+		var go = Find(what, false);
+		if (go == null) return "no such object: " + what + "\n";
+		var sb = new StringBuilder();
+		foreach (var c in go.GetComponents<Component>())
+		{
+			sb.Append(c.GetType().Name).Append('\n');
+			for (var t = c.GetType(); t != null && t.Assembly == c.GetType().Assembly && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+				{
+					object v; try { v = f.GetValue(c); } catch (Exception) { continue; }
+					var o = v as UnityEngine.Object;
+					sb.Append("  ").Append(f.Name).Append(" = ").Append(o != null ? o.name + (o is GameObject ? ((GameObject)o).activeInHierarchy ? " (active)" : " (inactive)" : "") : v == null ? "null" : v.ToString()).Append('\n');
+				}
+		}
+		return sb.ToString();
+	}
+
+	static readonly Dictionary<Type, bool> Tappable = new Dictionary<Type, bool>();
+
+	/// <summary>An object that takes taps: NGUI's buttons and triggers, or a script of the game that receives OnClick or OnPress.</summary>
 	static bool IsButton(GameObject go)
 	{
-		return go.GetComponent<UIButton>() != null || go.GetComponent<UIEventListener>() != null || go.GetComponent<UIToggle>() != null
-			|| go.GetComponent<UIEventTrigger>() != null;
+		if (go.GetComponent<UIButton>() != null || go.GetComponent<UIEventListener>() != null || go.GetComponent<UIToggle>() != null
+			|| go.GetComponent<UIEventTrigger>() != null) return true;
+		foreach (var c in go.GetComponents<MonoBehaviour>())
+		{
+			var t = c.GetType();
+			bool yes;
+			if (!Tappable.TryGetValue(t, out yes))
+			{
+				const System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+				Tappable[t] = yes = t.GetMethod("OnClick", all) != null || t.GetMethod("OnPress", all) != null;
+			}
+			if (yes && c.enabled) return true;
+		}
+		return false;
 	}
 
 	/// <summary>An object by path (with '/') or by the text of its label; a label's tap goes to its nearest tappable ancestor.</summary>
-	public static GameObject Find(string what)
+	public static GameObject Find(string what, bool tappable = true)
 	{
 		var all = new List<GameObject>();
 		foreach (var root in Player.RootObjects()) Collect(root.transform, all);
@@ -224,7 +284,7 @@ static class HostScreen
 			?? all.FirstOrDefault(g => { var l = g.GetComponent<UILabel>(); return l != null && l.text == what; })
 			?? all.FirstOrDefault(g => { var l = g.GetComponent<UILabel>(); return l != null && l.text != null && l.text.Contains(what); })
 			?? all.FirstOrDefault(g => g.name == what);
-		for (var t = hit != null ? hit.transform : null; t != null; t = t.parent)
+		for (var t = hit != null && tappable ? hit.transform : null; t != null; t = t.parent)
 			if (IsButton(t.gameObject) || t.GetComponent<Collider>() != null) return t.gameObject;
 		return hit;
 	}

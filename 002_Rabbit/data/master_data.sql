@@ -27,6 +27,7 @@ INSERT INTO m_message (key, message) VALUES ('TITLE_RE_INSTALL_CHECK_MESSAGE', '
 INSERT INTO m_message (key, message) VALUES ('MODEL_CHANGE_CONTINUE_START_BTN_TEXT', 'Continue');
 INSERT INTO m_message (key, message) VALUES ('MODEL_CHANGE_NEW_START_BTN_TEXT', 'New game');
 INSERT INTO m_message (key, message) VALUES ('TITLE_CHECK_VOICE_DOWNLOAD', 'Download the story voices now?');
+INSERT INTO m_message (key, message) VALUES ('TITLE_VOICE_DOWNLOAD_TUTORIAL', 'The story voices can be downloaded later from the options.');
 INSERT INTO m_message (key, message) VALUES ('NAME_INPUT_TITLE', 'Your name');
 INSERT INTO m_message (key, message) VALUES ('NAME_INPUT_NOTE', 'Up to 10 characters.');
 INSERT INTO m_message (key, message) VALUES ('NO_NAME_INPUT_WARNING', 'Please enter a name.');

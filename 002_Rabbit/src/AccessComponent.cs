@@ -131,11 +131,16 @@ public class AccessComponent
 			}
 		}
 
+		// 完了処理(IsDoing の中で呼ばれる)の時点では、そのキーパーは実行中に数えない.
 		while (keeperList.Count > 0)
 		{
 			AccessKeeper keeper = keeperList[0];
-			if (keeper.IsDoing()) break;
-			keeperList.Remove(keeper);
+			keeperList.RemoveAt(0);
+			if (keeper.IsDoing())
+			{
+				keeperList.Insert(0, keeper);
+				break;
+			}
 		}
 
 		UpdateLoader();
@@ -257,7 +262,12 @@ public class AccessComponent
 				return;
 			}
 			loaderView = PrefabBehaviour.Load<LoaderView>(PREFAB_PATH.LOADER[loaderType], loaderParent, loaderType.ToString());
-			if (loaderView == null) return;
+			if (loaderView == null)
+			{
+				// LoaderView のないプレハブは一度だけ試す.
+				isNoLoaderPrefab = true;
+				return;
+			}
 			if (keeperList.Count > 0)
 			{
 				loaderView.Init(keeperList[0]);

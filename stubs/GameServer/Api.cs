@@ -32,6 +32,11 @@ namespace GameServer
 			h["shop/transaction/commit"] = ShopCommit;
 			h["shop/transaction/recovery"] = ShopCommit;
 			h["shop/transaction/cancel"] = ShopCancel;
+			Api_Live.Register(h);
+			Api_Chara.Register(h);
+			Api_Story.Register(h);
+			Api_Menu.Register(h);
+			Api_Shop.Register(h);
 		}
 
 		static void Fail(Call c, int status, string message, string code)

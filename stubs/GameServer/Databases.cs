@@ -38,7 +38,7 @@ namespace GameServer
 		public void Build()
 		{
 			SqliteConnection.ClearAllPools();
-			BuildDb(MasterPath, new[] { "master_schema.sql", "master_data.sql" });
+			BuildDb(MasterPath, new[] { "master_schema.sql", "master_data.sql", "master_data_live.sql", "master_data_chara.sql", "master_data_menu.sql", "master_data_shop.sql", "master_data_story.sql" });
 			BuildDb(ResourcePath, new[] { "resource_data.sql" });
 			MasterVersion = ReadVersion(MasterPath, "m_version", "MASTER");
 			ResourceVersion = ReadVersion(ResourcePath, "resource_version", "RESOURCE");
@@ -50,6 +50,19 @@ namespace GameServer
 			served[Hash("db/resource.db")] = () => resourceBytes;
 			// InfoJsonAccess: FileName = "sys_info/sys_info.json", URL = info base + ToHash(FileName).
 			served[Hash("sys_info/sys_info.json")] = () => Encrypt(InfoJson());
+			// JsonAccess (charts, AES): FileName = "music_json/" + the file name of each chart in data/charts.
+			string charts = Path.Combine(dataDir, "charts");
+			foreach (string chart in Directory.Exists(charts) ? Directory.GetFiles(charts, "*.json") : new string[0]) { byte[] b = Encrypt(File.ReadAllBytes(chart)); served[Hash("music_json/" + Path.GetFileName(chart))] = () => b; }
+			// ResourceAccess (AES) of the scripts in data/scenarios: scenario_{id:D5} in "scenario/" (SCENARIO),
+			// scenario_chara_{id:D5} in "scenario_chara/" (SCENARIO_CHARA), scene_story_{id:D5} in "chara_story/" (CHARA_STORY).
+			string scenarios = Path.Combine(dataDir, "scenarios");
+			foreach (string sc in Directory.Exists(scenarios) ? Directory.GetFiles(scenarios) : new string[0])
+			{
+				string name = Path.GetFileName(sc);
+				string dir = name.StartsWith("scenario_chara_", StringComparison.Ordinal) ? "scenario_chara/" : name.StartsWith("scene_story_", StringComparison.Ordinal) ? "chara_story/" : "scenario/";
+				byte[] b = Encrypt(File.ReadAllBytes(sc));
+				served[Hash(dir + name)] = () => b;
+			}
 		}
 
 		void BuildDb(string path, string[] sqlFiles)
@@ -147,7 +160,9 @@ namespace GameServer
 			if (parts.Length < 2) { return null; }
 			string key = parts[parts.Length - 2] + "/" + parts[parts.Length - 1];
 			Func<byte[]> f;
-			return served.TryGetValue(key, out f) ? f() : null;
+			if (served.TryGetValue(key, out f)) { return f(); }
+			// a resource the stand-in holds no content for (sound banks, actor packs, images): a blank file, encrypted like the others
+			return urlPath.StartsWith("assets/", StringComparison.Ordinal) ? Encrypt(new byte[0]) : null;
 		}
 
 		public int InfoVersion { get { return seed.InfoVersion; } }

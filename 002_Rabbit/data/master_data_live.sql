@@ -1,0 +1,27 @@
+-- Master rows of the Live area (song select, live preparation, rhythm play, result), loaded after master_data.sql
+-- by the stand-in game server (stubs/GameServer/Databases.cs). The song is music 1 ("First Step", m_music in
+-- master_data.sql); its charts are charts/music_score_0001_{00..04}.json (score id 1, difficulty 1-4, 00 = common
+-- track). m_unlock conditions are read by MstUnlockData / UnlockConditionApiData ([{"type":..., "stage_id":...}]).
+
+-- m_config (MST_CONFING): stamina cure price (APP_DEFINE.SHOP.needCurePurchase)
+INSERT INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('CURE_HP_PAID_COIN', '50', '50', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+
+-- MstStageCategory
+INSERT INTO m_stage_category (category_id, name, sort) VALUES ('1', 'Songs', '1');
+
+-- MstStageGroupData
+INSERT INTO m_stage_group (stage_group_id, name, music_id, music_score_id, record_jacket, fever_movie_id, rare_fever_movie_id, red_marker_rate, blue_marker_rate, green_marker_rate, background_id, sort_no, category_ids) VALUES ('1', 'First Step', '1', '1', '1', '0', '0', '34', '33', '33', '1', '1', '1');
+
+-- MstStageData: difficulty_label 1-4 is the difficulty slot of the song row; self_unlock_id names the m_unlock rule
+INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('10', '5', '101', '1', '1', '1', '1000', '20', '2000', '40', '20', '50', '300', '10', '60000', '45000', '30000', '15000', '5000', '0', '0', '0', '0', '0', '0', '', '0', '');
+INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('10', '5', '102', '1', '2', '2', '1500', '30', '3000', '60', '30', '80', '400', '12', '90000', '70000', '50000', '25000', '8000', '0', '0', '0', '0', '0', '0', '', '0', '');
+INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('10', '5', '103', '1', '3', '3', '2000', '45', '4000', '90', '45', '120', '500', '15', '140000', '110000', '80000', '40000', '12000', '0', '0', '0', '0', '0', '0', '', '103', '');
+INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('10', '5', '104', '1', '4', '4', '2500', '60', '5000', '120', '60', '160', '600', '18', '180000', '140000', '100000', '50000', '15000', '0', '0', '0', '0', '0', '0', '', '104', '');
+
+-- MstUnlockData: HARD opens after clearing NORMAL, EXTRA after clearing HARD
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('103', '', '[]', '[{"type":"LIVE_CLEAR","stage_id":102}]', '103', '0', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('104', '', '[]', '[{"type":"LIVE_CLEAR","stage_id":103}]', '104', '0', '0');
+
+-- MstCureItemData: item_type 2 = CURE_ITEM_TYPE.NOMAL; cure_type 1 MAX, 2 FIXED, 3 PERCENT
+INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_value, event_id) VALUES ('1', 'Stamina Drink', 'Restores stamina to its maximum.', '2', '1', '0', '0');
+INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_value, event_id) VALUES ('2', 'Stamina Drink Half', 'Restores half of the maximum stamina.', '2', '3', '50', '0');

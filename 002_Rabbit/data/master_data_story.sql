@@ -1,0 +1,60 @@
+-- Master rows of the story area (main story, adventure scenes, character episodes, friends, pins), read by the
+-- stand-in game server (stubs/GameServer) after master_data.sql. Every column has a value (no NULL cells); dates
+-- parse; JSON columns hold valid JSON. Texts are this project's own placeholders.
+-- A story's scene_id equals its story_id (AdvTitleViewComponent looks the story up by the scene id), and the
+-- scene's script is 002_Rabbit/data/scenarios/scenario_{scene_id:D5}.
+-- Read only by the server: reward_id = the user exp of a story's first clear; first_clear_reward = a JSON list of
+-- rewards {item_type (DROP_TYPE), item_id, item_quantity} given on the first clear.
+
+-- m_scenario_part: part 101 is the first main part (StoryChapterSelectPanelController falls back to it)
+INSERT INTO m_scenario_part (part_id, part_no, part_name, part_color, part_item_flg, part_type) VALUES ('101', '1', 'Part One', '{"main":{"r":255,"g":128,"b":170},"sub":{"r":120,"g":40,"b":80}}', '0', '1');
+
+-- m_scenario_chapter: chapter numbers count within a part; view_list answers key chapters by chapter_no
+INSERT INTO m_scenario_chapter (chapter_id, chapter_no, chapter_type, part_id, chapter_name, chapter_sub_name, chapter_img_name) VALUES ('1', '1', '1', '101', 'First Steps', 'Chapter 1', 'story/chapter_0001.png');
+
+-- m_scenario_story: story 101 is open from the start (StoryFooter.OnPrevStory falls back to story 101), 102 opens
+-- when 101 is cleared, 103 when 102 is cleared
+INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('101', '1', '1', 'The Audition', '101', 'story_background/bg_0001.png', '30', '0', '0', '1001', '', '2000-01-01 00:00:00', '[{"item_type":2,"item_id":0,"item_quantity":10},{"item_type":3,"item_id":0,"item_quantity":500}]', '0');
+INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('102', '2', '1', 'After School Practice', '102', 'story_background/bg_0002.png', '30', '0', '0', '1002', '', '2000-01-01 00:00:00', '[{"item_type":3,"item_id":0,"item_quantity":500}]', '0');
+INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('103', '3', '1', 'The First Stage', '103', 'story_background/bg_0001.png', '40', '0', '0', '1003', '', '2000-01-01 00:00:00', '[{"item_type":2,"item_id":0,"item_quantity":20}]', '0');
+
+-- m_unlock (MstUnlockData): story_id names the story the unlock opens. Main stories open in order (the server
+-- opens a story once the one before it is cleared), so unlock_condition stays '[]' here: UnlockConditionApiData
+-- takes its text from MST_MESSAGE.MST_UNLOCK.CONDITIONS_TYPE_MESSAGE_FORMAT, which holds only four condition
+-- types (no RANK or STORY_CLEAR), so listing those would throw on the story list.
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1001', '', '', '[]', '0', '101', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1002', '', '', '[]', '0', '102', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1003', '', '', '[]', '0', '103', '0');
+
+-- m_message (MST_MESSAGE.STORY): labels of the story screens
+INSERT INTO m_message (key, message) VALUES ('STORY_PART_NO', 'Part {0}');
+INSERT INTO m_message (key, message) VALUES ('STORY_CHAPTER_NO', 'Chapter {0}');
+INSERT INTO m_message (key, message) VALUES ('STORY_THE_CHAPTER_NO', 'Chapter {0} ');
+INSERT INTO m_message (key, message) VALUES ('STORY_STORY_NO', 'Story {0}');
+INSERT INTO m_message (key, message) VALUES ('STORY_THE_STORY_NO', 'Story {0}');
+INSERT INTO m_message (key, message) VALUES ('STORY_READ', 'Read');
+INSERT INTO m_message (key, message) VALUES ('STORY_START_READ', 'Start reading Part {0}?');
+INSERT INTO m_message (key, message) VALUES ('STORY_PART_CHANGE_TITLE', 'Main Story');
+INSERT INTO m_message (key, message) VALUES ('SHIORI', 'Latest');
+
+-- m_chara_episode (character episodes, chat scenes scenario_chara_{scene_episode_id:D5}) and m_chara_story
+-- (character stories, adventure scenes scene_story_{scene_story_id:D5}). Their unlocks read "lv" / "trust" from
+-- unlock_condition (EpisodeItemDataView / CharaStoryItemDataView.CreateUnlockIcon); STYLE_LV is met when a card
+-- of that style reaches the level.
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100101', '1001', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100102', '1001', '2', '1002', 'Late Night Lessons', '2002', '', 'Raise Mio to Lv.5');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100201', '1002', '1', '1011', 'A Message from Rin', '2001', '', 'Open from the start');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100501', '1005', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('110101', '1101', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('110201', '1102', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100601', '1006', '1', '1011', 'A Message from Rin', '2001', '', 'Open from the start');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100301', '1003', '1', '1021', 'A Message from Sora', '2001', '', 'Open from the start');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100401', '1004', '1', '1031', 'A Message from Hana', '2001', '', 'Open from the start');
+INSERT INTO m_chara_story (chara_story_id, chara_style_id, episode_no, scene_story_id, title, self_unlock_id, other_unlock_id, unlock_message, voice_flg, bg_image_name) VALUES ('100101', '1001', '1', '1001', 'Mio on Air', '2001', '', 'Open from the start', '0', 'story_background/bg_0001.png');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('2001', '', '', '[]', '0', '0', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('2002', '', '', '[{"type":"STYLE_LV","chara_style_id":1001,"lv":5}]', '0', '0', '0');
+
+-- m_config (MST_CONFING): caps of the friend screen's lists (requests received / requests sent); the server
+-- refuses a request beyond FRIEND_PENDING_MAX, friends beyond m_user_rank.friend_max
+INSERT INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('FRIEND_REQUEST_MAX', '30', '30', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('FRIEND_PENDING_MAX', '30', '30', '2000-01-01 00:00:00', '2099-12-31 23:59:59');

@@ -1,0 +1,333 @@
+// The stand-in game server (stubs/GameServer): the menu screens. Gallery (photo, movie, character, profile,
+// arousal lists), options (player and story names, review state, home backgrounds), account transfer (a
+// transfer password per account; the account moves to the uuid of the device that enters it). Each handler
+// reads what the client's caller sends and answers the keys its reader reads, computed from the account.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+
+namespace GameServer
+{
+	public static class Api_Menu
+	{
+		/// <summary>What the menu screens keep per account (the account classes are not partial, so it lives here).</summary>
+		class MenuState
+		{
+			/// <summary>Transfer password; null while no transfer code was issued.</summary>
+			public string TransferPass;
+			/// <summary>Owned photos: photo id -> photo unique id, and the ones not yet looked at.</summary>
+			public Dictionary<int, string> Photos = new Dictionary<int, string>();
+			public HashSet<string> NewPhotos = new HashSet<string>(StringComparer.Ordinal);
+			public int NextPhotoSeq = 1;
+			/// <summary>Owned home backgrounds (besides the master's had_flg ones), and the ones not yet shown.</summary>
+			public List<int> Backgrounds = new List<int>();
+			public HashSet<int> NewBackgrounds = new HashSet<int>();
+		}
+
+		static readonly Dictionary<User, MenuState> states = new Dictionary<User, MenuState>();
+
+		static MenuState Of(User u)
+		{
+			MenuState s;
+			if (!states.TryGetValue(u, out s))
+			{
+				s = new MenuState();
+				states[u] = s;
+			}
+			return s;
+		}
+
+		public static void Register(Dictionary<string, Handler> h)
+		{
+			h["user/gallery/photo/index"] = GalleryPhoto;
+			h["user/gallery/read/photo"] = GalleryReadPhoto;
+			h["user/gallery/movie/index"] = GalleryMovie;
+			h["user/gallery/chara/index"] = GalleryChara;
+			h["user/gallery/arusal/index"] = GalleryArousal;
+			h["user/gallery/profile"] = GalleryProfile;
+			h["user/name/index"] = SetName;
+			h["user/name/set_story_name"] = SetStoryName;
+			h["user/option/index"] = OptionIndex;
+			h["user/background/top/index"] = BackgroundTop;
+			h["user/modelchange/code/get"] = ModelChangeCodeGet;
+			h["user/modelchange/issue/account"] = ModelChangeIssue;
+			h["user/modelchange/check/pass"] = ModelChangeCheckPass;
+			h["user/modelchange/overwrite/index"] = ModelChangeOverwrite;
+			h["auth/overwrite/account"] = OverwriteAccount;
+		}
+
+		static void Fail(Call c, int status, string message, string code)
+		{
+			c.Status = status;
+			c.Message = message;
+			c.Code = code;
+		}
+
+		// ---- what other handlers may give (rewards of DROP_TYPE STILL 18 and HOME_CUSTOM_BG 19) ----
+
+		/// <summary>Gives a photo (DROP_TYPE.STILL); a photo already owned stays as it is.</summary>
+		public static void GivePhoto(User u, int photoId)
+		{
+			MenuState s = Of(u);
+			if (s.Photos.ContainsKey(photoId)) { return; }
+			string uniqueId = Api_UserData.UserId(u) + "-p" + (s.NextPhotoSeq++).ToString(CultureInfo.InvariantCulture);
+			s.Photos[photoId] = uniqueId;
+			s.NewPhotos.Add(uniqueId);
+		}
+
+		/// <summary>Gives a home background (DROP_TYPE.HOME_CUSTOM_BG).</summary>
+		public static void GiveBackground(User u, int backgroundId)
+		{
+			MenuState s = Of(u);
+			if (s.Backgrounds.Contains(backgroundId)) { return; }
+			s.Backgrounds.Add(backgroundId);
+			s.NewBackgrounds.Add(backgroundId);
+		}
+
+		/// <summary>user_param.account_id as ModelChangePanelController reads it: the transfer id once a code was issued, else "".</summary>
+		public static string AccountId(User u)
+		{
+			MenuState s;
+			return states.TryGetValue(u, out s) && s.TransferPass != null ? Api_UserData.UserId(u) : "";
+		}
+
+		// ---- gallery ----
+
+		/// <summary>GalleryPhotoPanelController: photo_data {photo id: {photo_unique_id, new_flg}} of the owned photos.</summary>
+		static void GalleryPhoto(ServerState st, Call c)
+		{
+			MenuState s = Of(c.User);
+			Map data = new Map();
+			foreach (KeyValuePair<int, string> p in s.Photos)
+			{
+				Map m = new Map();
+				m["photo_unique_id"] = p.Value;
+				m["new_flg"] = s.NewPhotos.Contains(p.Value) ? 1 : 0;
+				data[p.Key.ToString(CultureInfo.InvariantCulture)] = m;
+			}
+			c.Out["photo_data"] = data;
+		}
+
+		/// <summary>GalleryPhotoPanelController.ApiSetPhotoNewFlg {photo_unique_id}: the photo is no longer new.</summary>
+		static void GalleryReadPhoto(ServerState st, Call c)
+		{
+			string uniqueId = Wire.Str(c.Action, "photo_unique_id", "");
+			MenuState s = Of(c.User);
+			if (!s.Photos.ContainsValue(uniqueId)) { Fail(c, 500, "unknown photo_unique_id " + uniqueId, "40201"); return; }
+			s.NewPhotos.Remove(uniqueId);
+			c.Out["photo_unique_id"] = uniqueId;
+		}
+
+		/// <summary>
+		/// GalleryMoviePanelController: movie_data [{movie_id}], the movies the account may play. Nothing in the game
+		/// gives movies one by one (no drop type), so every movie of m_movie is open.
+		/// </summary>
+		static void GalleryMovie(ServerState st, Call c)
+		{
+			List<object> list = new List<object>();
+			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_movie"))
+			{
+				Map m = new Map();
+				m["movie_id"] = Databases.IntOf(r, "movie_id");
+				list.Add(m);
+			}
+			c.Out["movie_data"] = list;
+		}
+
+		/// <summary>
+		/// GalleryCharaListController: chara_ids / secret_chara_ids {chara id: CHARA_STATUS}; 1 (DISPLAY) for a card
+		/// the account holds, 2 (SHADOW) for the other cards of a profile it holds. The account keeps no secret cards.
+		/// </summary>
+		static void GalleryChara(ServerState st, Call c)
+		{
+			HashSet<int> owned = new HashSet<int>();
+			foreach (UserChara uc in c.User.Charas) { owned.Add(uc.CharaId); }
+			HashSet<int> profiles = new HashSet<int>();
+			List<Dictionary<string, string>> charas = st.Dbs.MasterRows("m_chara");
+			foreach (Dictionary<string, string> r in charas)
+			{
+				if (owned.Contains(Databases.IntOf(r, "chara_id"))) { profiles.Add(Databases.IntOf(r, "chara_profile_id")); }
+			}
+			Map ids = new Map();
+			foreach (Dictionary<string, string> r in charas)
+			{
+				int id = Databases.IntOf(r, "chara_id");
+				if (owned.Contains(id)) { ids[id.ToString(CultureInfo.InvariantCulture)] = 1; }
+				else if (profiles.Contains(Databases.IntOf(r, "chara_profile_id"))) { ids[id.ToString(CultureInfo.InvariantCulture)] = 2; }
+			}
+			c.Out["chara_ids"] = ids;
+			c.Out["secret_chara_ids"] = new Map();
+		}
+
+		/// <summary>GalleryCharaDetailPanelController: arusal_max_chara_ids {chara id: 1} of the cards awakened to the maximum.</summary>
+		static void GalleryArousal(ServerState st, Call c)
+		{
+			// the account keeps no awakening count (user_chara arousal_count is 0), so no card is at the maximum
+			c.Out["arusal_max_chara_ids"] = new Map();
+		}
+
+		/// <summary>GalleryProfilePanelController: user_profile_gallery_condition {chara_profile_id: "true"/"false"}, open when the account holds a card of it.</summary>
+		static void GalleryProfile(ServerState st, Call c)
+		{
+			HashSet<int> owned = new HashSet<int>();
+			foreach (UserChara uc in c.User.Charas) { owned.Add(uc.CharaId); }
+			HashSet<int> open = new HashSet<int>();
+			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_chara"))
+			{
+				if (owned.Contains(Databases.IntOf(r, "chara_id"))) { open.Add(Databases.IntOf(r, "chara_profile_id")); }
+			}
+			Map cond = new Map();
+			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_chara_profile"))
+			{
+				int id = Databases.IntOf(r, "chara_profile_id");
+				cond[id.ToString(CultureInfo.InvariantCulture)] = open.Contains(id) ? "true" : "false";
+			}
+			c.Out["user_profile_gallery_condition"] = cond;
+		}
+
+		// ---- options ----
+
+		/// <summary>OptionTopPanelController.ApiSetName {name}: the client shows user_param.nickname afterwards.</summary>
+		static void SetName(ServerState st, Call c)
+		{
+			string name = Wire.Str(c.Action, "name", "");
+			if (name.Length == 0) { Fail(c, 500, "name is required", "40301"); return; }
+			c.User.Nickname = name;
+		}
+
+		/// <summary>OptionTopPanelController.ApiSetStoryName {story_name}: the client shows user_param.story_name afterwards.</summary>
+		static void SetStoryName(ServerState st, Call c)
+		{
+			string name = Wire.Str(c.Action, "story_name", "");
+			if (name.Length == 0) { Fail(c, 500, "story_name is required", "40302"); return; }
+			c.User.StoryName = name;
+		}
+
+		/// <summary>OptionTopPanelController.ApiReviewConfirm: is_review 1 while the account has not reviewed (REVIEW_STATUS 3), else 0.</summary>
+		static void OptionIndex(ServerState st, Call c)
+		{
+			c.Out["is_review"] = c.User.ReviewState == 3 ? 0 : 1;
+		}
+
+		/// <summary>HomeBgPanelController: get_background_list (owned ids) and new_background_ids (owned since the last look; cleared now).</summary>
+		static void BackgroundTop(ServerState st, Call c)
+		{
+			MenuState s = Of(c.User);
+			List<object> have = new List<object>();
+			foreach (int id in s.Backgrounds) { have.Add(id); }
+			List<object> fresh = new List<object>();
+			foreach (int id in s.Backgrounds) { if (s.NewBackgrounds.Contains(id)) { fresh.Add(id); } }
+			s.NewBackgrounds.Clear();
+			c.Out["get_background_list"] = have;
+			c.Out["new_background_ids"] = fresh;
+		}
+
+		// ---- account transfer ----
+
+		/// <summary>
+		/// The answer's user_data with user_param.account_id as the transfer screens read it ("" until a code is
+		/// issued), so the panel opens in create mode for an account without a code.
+		/// </summary>
+		static void TransferUserData(ServerState st, Call c)
+		{
+			Map d = Api_UserData.Build(st, c.User);
+			Map param = d["user_param"] as Map;
+			if (param != null) { param["account_id"] = AccountId(c.User); }
+			c.OutCommon["user_data"] = d;
+		}
+
+		/// <summary>ModelChangeController: 8 to 12 characters with at least one digit and one ASCII letter.</summary>
+		static bool ValidPass(string p)
+		{
+			if (p == null || p.Length < 8 || p.Length > 12) { return false; }
+			bool digit = false, letter = false;
+			foreach (char ch in p)
+			{
+				if (ch >= '0' && ch <= '9') { digit = true; }
+				else if ((ch >= 'A' && ch <= 'Z') || (ch >= 'a' && ch <= 'z')) { letter = true; }
+			}
+			return digit && letter;
+		}
+
+		/// <summary>ModelChangePanelController: google_flg is left out (the sign-in stand-in is signed out, so linking is not offered).</summary>
+		static void ModelChangeCodeGet(ServerState st, Call c)
+		{
+			TransferUserData(st, c);
+			c.Out["account_id"] = AccountId(c.User);
+		}
+
+		/// <summary>ModelChangeController.CreateModelChangeAccount {account_pass}: issues the transfer code (id = the account's id).</summary>
+		static void ModelChangeIssue(ServerState st, Call c)
+		{
+			string pass = Wire.Str(c.Action, "account_pass", "");
+			if (!ValidPass(pass)) { Fail(c, 500, "The password must be 8 to 12 letters and digits.", "40401"); return; }
+			Of(c.User).TransferPass = pass;
+			TransferUserData(st, c);
+			c.Out["account_id"] = AccountId(c.User);
+		}
+
+		/// <summary>ModelChangeCheckPassDialog {account_pass}: the password matches the account's transfer code.</summary>
+		static void ModelChangeCheckPass(ServerState st, Call c)
+		{
+			MenuState s = Of(c.User);
+			if (s.TransferPass == null) { Fail(c, 500, "No transfer code was issued for this account.", "40402"); return; }
+			if (Wire.Str(c.Action, "account_pass", "") != s.TransferPass) { Fail(c, 500, "The password does not match.", "40403"); return; }
+			TransferUserData(st, c);
+			c.Out["account_id"] = AccountId(c.User);
+		}
+
+		/// <summary>ModelChangeRePassDialog {now_account_pass, new_account_pass}: changes the transfer password.</summary>
+		static void ModelChangeOverwrite(ServerState st, Call c)
+		{
+			MenuState s = Of(c.User);
+			if (s.TransferPass == null) { Fail(c, 500, "No transfer code was issued for this account.", "40402"); return; }
+			if (Wire.Str(c.Action, "now_account_pass", "") != s.TransferPass) { Fail(c, 500, "The current password does not match.", "40403"); return; }
+			string pass = Wire.Str(c.Action, "new_account_pass", "");
+			if (!ValidPass(pass)) { Fail(c, 500, "The password must be 8 to 12 letters and digits.", "40401"); return; }
+			s.TransferPass = pass;
+			TransferUserData(st, c);
+			c.Out["account_id"] = AccountId(c.User);
+		}
+
+		/// <summary>
+		/// ModelChangeController.LoginAccount {account_id, account_pass, new_uuid}: the account of that transfer code
+		/// moves to new_uuid (the device's); the account the device had is dropped. The client then reboots and logs in.
+		/// </summary>
+		static void OverwriteAccount(ServerState st, Call c)
+		{
+			string accountId = Wire.Str(c.Action, "account_id", "");
+			string pass = Wire.Str(c.Action, "account_pass", "");
+			string newUuid = Wire.Str(c.Action, "new_uuid", "");
+			if (string.IsNullOrEmpty(newUuid) || newUuid == "-1") { Fail(c, 500, "new_uuid is required", "40404"); return; }
+			User target = null;
+			foreach (User u in st.AllUsers())
+			{
+				if (AccountId(u) == accountId && accountId.Length > 0) { target = u; break; }
+			}
+			if (target == null || Of(target).TransferPass != pass) { Fail(c, 500, "The transfer ID or password is wrong.", "40405"); return; }
+			if (target.Status != 0 && target.Status != 200) { Fail(c, target.Status, null, "9" + target.Status.ToString(CultureInfo.InvariantCulture)); return; }
+			if (target != c.User)
+			{
+				MoveAccount(st, target, newUuid);
+			}
+			c.User = null;
+			c.Out["account_id"] = accountId;
+		}
+
+		/// <summary>
+		/// Files the account under the new uuid and drops its old uuid and auth key. ServerState keeps accounts in a
+		/// private uuid map and has no method for this, so its map is reached here.
+		/// </summary>
+		static void MoveAccount(ServerState st, User target, string newUuid)
+		{
+			User onDevice = st.FindByUuid(newUuid);
+			if (onDevice != null && onDevice != target) { st.Reset(onDevice); states.Remove(onDevice); }
+			st.Reset(target);
+			target.AuthKey = null;
+			target.Uuid = newUuid;
+			FieldInfo f = typeof(ServerState).GetField("byUuid", BindingFlags.NonPublic | BindingFlags.Instance);
+			((Dictionary<string, User>)f.GetValue(st))[newUuid] = target;
+		}
+	}
+}
