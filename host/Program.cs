@@ -105,7 +105,12 @@ static class HostScenes
 
 	static readonly Dictionary<string, string[]> Roots = new Dictionary<string, string[]>
 	{
-		{ "Main", new[] { "MainSceneMonoManager", "DialogManager" } },
+		{ "Main", new[] { "MainSceneMonoManager", "DialogManager",
+			// The footer's buttons, wired to FooterController as the scene wires them.
+			"footerCtrl/btnHome/UIButton.onClick>OnHome", "footerCtrl/btnMember/UIButton.onClick>OnMember",
+			"footerCtrl/btnLive/UIButton.onClick>OnLive", "footerCtrl/btnStory/UIButton.onClick>OnStory",
+			"footerCtrl/btnGacha/UIButton.onClick>OnAudition", "footerCtrl/btnShop/UIButton.onClick>OnShop",
+			"footerCtrl/btnHall/UIButton.onClick>OnHall", "footerCtrl/btnMenu/UIButton.onClick>OnMenu" } },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
 		{ "OtoGame", new[] { "OtoGameSceneMonoManager", "DialogManager" } },
 	};
@@ -114,12 +119,21 @@ static class HostScenes
 	static readonly string[][] Extras =
 	{
 		new[] { "Main", "gestureCustom", "BasicDetector", "TapDetector", "DragDetector", "SwipeDetector" },
+		new[] { "OtoGame", "gestureCustom", "BasicDetector", "TapDetector", "DragDetector", "SwipeDetector" },
+	};
+
+	/// <summary>A scene's further root objects (scene, object name, components): the rhythm game's 2D UI root holds its runner (an Animator-driven state machine); SBR_Main holds its timeline data.</summary>
+	static readonly string[][] MoreRoots =
+	{
+		new[] { "OtoGame", "UI Root (2D)", "UIRoot", "Animator", "OtoGameRunner" },
+		new[] { "OtoGame", "SBR_Main", "SBR_Main" },
 	};
 
 	public static void Register()
 	{
 		Player.SceneNames.AddRange(Roots.Keys);
 		foreach (var scene in Roots) Prefabs.Define("Scenes/" + scene.Key, scene.Value);
+		foreach (var more in MoreRoots) Prefabs.Define("Scenes/" + more[0] + "/" + more[1], more.Skip(2).ToArray());
 		Player.SceneBuilder = Build;
 	}
 
@@ -182,7 +196,15 @@ static class HostScenes
 			var target = root.transform.Find(extra[1]);
 			for (int i = 2; i < extra.Length; i++) target.gameObject.AddComponent(Prefabs.FindType(extra[i]));
 		}
-		return new[] { root };
+		var roots = new List<GameObject> { root };
+		foreach (var more in MoreRoots)
+		{
+			if (more[0] != name) continue;
+			var other = (GameObject)UnityEngine.Object.Instantiate(Prefabs.Prefab("Scenes/" + more[0] + "/" + more[1]));
+			other.name = more[1];
+			roots.Add(other);
+		}
+		return roots;
 	}
 }
 

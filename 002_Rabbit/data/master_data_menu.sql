@@ -1,8 +1,7 @@
 -- Master rows of the menu screens (gallery and PV, options and home backgrounds, account transfer, info/help/terms,
 -- local notifications), the stand-in game server's data: stubs/GameServer builds master.db from master_schema.sql,
--- master_data.sql and the area files. INSERT OR IGNORE: a key another file already holds (m_message, m_config) keeps
--- that file's row. Every column has a value; texts are this project's own placeholders.
-
+-- master_data.sql and the area files. INSERT OR IGNORE: where another data file gives the same key (m_message,
+-- m_config), the file read first keeps its row. Every column has a value; texts are this project's own placeholders.
 
 -- m_background (MstBackgroundData): 1 is the default (HomeBackgroundView: id 1 = no custom background, had_flg 1);
 -- 2 and 3 are shown while their display window is open; 4 is shown only once owned
@@ -84,7 +83,7 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTIFICATION_PUDDING', '
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTIFICATION_CAUTION', 'Notifications also depend on the device settings.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONFIRM_LOCAL_MOVIE_FILE_DELETE', 'Delete the downloaded movies?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONFIRM_LOCAL_VOICE_FILE_DELETE', 'Delete the downloaded voices?');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_NON_INVITE_ID_MESSAGE', 'Please enter a name.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_NON_INVITE_ID_MESSAGE', 'Nothing was entered.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MODEL_CHANGE_DESCRIPTION', 'Issue a transfer ID and password here, then enter both on the title screen of the new device.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MODEL_CHANGE_ID_MODEL_CHANGE', 'Transfer ID');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MODEL_CHANGE_GOOGLE_MODEL_CHANGE', 'Google Play');

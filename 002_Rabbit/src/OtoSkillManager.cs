@@ -131,7 +131,7 @@ public class OtoSkillManager
             }
         }
 
-        if (_game != null && _game.Conf != null && _game.Conf.BroochSkills != null)
+        if (_game != null && _game.Conf != null && _game.Conf.BroochSkills != null && MusicInterface.Instance.mstMusicData != null)
         {
             // Brooch skills that share the same skill are reduced to one by the comparer before
             // their skill data is looked up.

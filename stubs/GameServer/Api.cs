@@ -37,6 +37,8 @@ namespace GameServer
 			Api_Story.Register(h);
 			Api_Menu.Register(h);
 			Api_Shop.Register(h);
+			Api_Event.Register(h);
+			Api_Hall.Register(h);
 		}
 
 		static void Fail(Call c, int status, string message, string code)
@@ -206,7 +208,10 @@ namespace GameServer
 				UserChara ch = Api_UserData.Find(u, Convert.ToString(o, CultureInfo.InvariantCulture));
 				if (ch == null) { continue; }
 				ch.Exp += charaGain;
-				charaExp[ch.UniqueId] = charaGain;
+				Map e = new Map();
+				e["get_exp"] = charaGain;
+				e["now_exp"] = ch.Exp;
+				charaExp[ch.UniqueId] = e;
 			}
 			c.Out["now_exp"] = u.Exp;
 			c.Out["get_exp"] = exp;
@@ -236,16 +241,16 @@ namespace GameServer
 			if (row != null && Databases.IntOf(row, "next_step_id") > 0) { u.TutorialStep = Databases.IntOf(row, "next_step_id"); }
 		}
 
-		/// <summary>Grade letter from the stage's score borders (grade_ss ... grade_c).</summary>
+		/// <summary>Grade from the stage's score borders (grade_ss ... grade_c), lowercase as PlayResultApiData.grade_strings.</summary>
 		static string Grade(Dictionary<string, string> stage, int score)
 		{
 			string[] grades = { "ss", "s", "a", "b", "c" };
 			foreach (string g in grades)
 			{
 				int border = Databases.IntOf(stage, "grade_" + g, int.MaxValue);
-				if (score >= border) { return g.ToUpperInvariant(); }
+				if (score >= border) { return g; }
 			}
-			return "D";
+			return "d";
 		}
 
 		/// <summary>TutorialCharactorSlectPanelController: view_chara_ids {gift_type: chara_id} (seed tutorial.view_chara_ids).</summary>

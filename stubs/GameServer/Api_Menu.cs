@@ -116,7 +116,6 @@ namespace GameServer
 			MenuState s = Of(c.User);
 			if (!s.Photos.ContainsValue(uniqueId)) { Fail(c, 500, "unknown photo_unique_id " + uniqueId, "40201"); return; }
 			s.NewPhotos.Remove(uniqueId);
-			c.Out["photo_unique_id"] = uniqueId;
 		}
 
 		/// <summary>
@@ -136,35 +135,47 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// GalleryCharaListController: chara_ids / secret_chara_ids {chara id: CHARA_STATUS}; 1 (DISPLAY) for a card
-		/// the account holds, 2 (SHADOW) for the other cards of a profile it holds. The account keeps no secret cards.
+		/// GalleryCharaListController: chara_ids / secret_chara_ids {chara id: CHARA_STATUS}; 1 (DISPLAY) for each card
+		/// the account holds (the others read as NOT). The account keeps no secret cards.
 		/// </summary>
 		static void GalleryChara(ServerState st, Call c)
 		{
-			HashSet<int> owned = new HashSet<int>();
-			foreach (UserChara uc in c.User.Charas) { owned.Add(uc.CharaId); }
-			HashSet<int> profiles = new HashSet<int>();
-			List<Dictionary<string, string>> charas = st.Dbs.MasterRows("m_chara");
-			foreach (Dictionary<string, string> r in charas)
-			{
-				if (owned.Contains(Databases.IntOf(r, "chara_id"))) { profiles.Add(Databases.IntOf(r, "chara_profile_id")); }
-			}
 			Map ids = new Map();
-			foreach (Dictionary<string, string> r in charas)
-			{
-				int id = Databases.IntOf(r, "chara_id");
-				if (owned.Contains(id)) { ids[id.ToString(CultureInfo.InvariantCulture)] = 1; }
-				else if (profiles.Contains(Databases.IntOf(r, "chara_profile_id"))) { ids[id.ToString(CultureInfo.InvariantCulture)] = 2; }
-			}
+			foreach (UserChara uc in c.User.Charas) { ids[uc.CharaId.ToString(CultureInfo.InvariantCulture)] = 1; }
 			c.Out["chara_ids"] = ids;
 			c.Out["secret_chara_ids"] = new Map();
 		}
 
-		/// <summary>GalleryCharaDetailPanelController: arusal_max_chara_ids {chara id: 1} of the cards awakened to the maximum.</summary>
+		/// <summary>
+		/// GalleryCharaDetailPanelController: arusal_max_chara_ids {chara id: 1} of the cards awakened to their style's
+		/// max_arousal_count (max_ur_arousal_count for cards over UR), by the arousal counts the card screens keep.
+		/// </summary>
 		static void GalleryArousal(ServerState st, Call c)
 		{
-			// the account keeps no awakening count (user_chara arousal_count is 0), so no card is at the maximum
-			c.Out["arusal_max_chara_ids"] = new Map();
+			Map d = Api_UserData.Build(st, c.User);
+			Map charas = d.ContainsKey("user_chara") ? d["user_chara"] as Map : null;
+			Map ids = new Map();
+			if (charas != null)
+			{
+				foreach (KeyValuePair<string, object> kv in charas)
+				{
+					Map uc = kv.Value as Map;
+					if (uc == null) { continue; }
+					int charaId = Convert.ToInt32(uc["chara_id"], CultureInfo.InvariantCulture);
+					Dictionary<string, string> m = st.Dbs.Chara(charaId);
+					bool ur = Databases.IntOf(m, "rare_id") > 4;
+					Dictionary<string, string> style = null;
+					foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_chara_style"))
+					{
+						if (Databases.IntOf(r, "chara_style_id") == Databases.IntOf(m, "chara_style_id")) { style = r; break; }
+					}
+					if (style == null) { continue; }
+					int max = Databases.IntOf(style, ur ? "max_ur_arousal_count" : "max_arousal_count");
+					int done = Convert.ToInt32(uc.ContainsKey(ur ? "arousal_ur_count" : "arousal_count") ? uc[ur ? "arousal_ur_count" : "arousal_count"] : 0, CultureInfo.InvariantCulture);
+					if (max > 0 && done >= max) { ids[charaId.ToString(CultureInfo.InvariantCulture)] = 1; }
+				}
+			}
+			c.Out["arusal_max_chara_ids"] = ids;
 		}
 
 		/// <summary>GalleryProfilePanelController: user_profile_gallery_condition {chara_profile_id: "true"/"false"}, open when the account holds a card of it.</summary>
@@ -254,7 +265,6 @@ namespace GameServer
 		static void ModelChangeCodeGet(ServerState st, Call c)
 		{
 			TransferUserData(st, c);
-			c.Out["account_id"] = AccountId(c.User);
 		}
 
 		/// <summary>ModelChangeController.CreateModelChangeAccount {account_pass}: issues the transfer code (id = the account's id).</summary>
@@ -264,7 +274,6 @@ namespace GameServer
 			if (!ValidPass(pass)) { Fail(c, 500, "The password must be 8 to 12 letters and digits.", "40401"); return; }
 			Of(c.User).TransferPass = pass;
 			TransferUserData(st, c);
-			c.Out["account_id"] = AccountId(c.User);
 		}
 
 		/// <summary>ModelChangeCheckPassDialog {account_pass}: the password matches the account's transfer code.</summary>
@@ -274,7 +283,6 @@ namespace GameServer
 			if (s.TransferPass == null) { Fail(c, 500, "No transfer code was issued for this account.", "40402"); return; }
 			if (Wire.Str(c.Action, "account_pass", "") != s.TransferPass) { Fail(c, 500, "The password does not match.", "40403"); return; }
 			TransferUserData(st, c);
-			c.Out["account_id"] = AccountId(c.User);
 		}
 
 		/// <summary>ModelChangeRePassDialog {now_account_pass, new_account_pass}: changes the transfer password.</summary>
@@ -287,7 +295,6 @@ namespace GameServer
 			if (!ValidPass(pass)) { Fail(c, 500, "The password must be 8 to 12 letters and digits.", "40401"); return; }
 			s.TransferPass = pass;
 			TransferUserData(st, c);
-			c.Out["account_id"] = AccountId(c.User);
 		}
 
 		/// <summary>
@@ -312,7 +319,6 @@ namespace GameServer
 				MoveAccount(st, target, newUuid);
 			}
 			c.User = null;
-			c.Out["account_id"] = accountId;
 		}
 
 		/// <summary>

@@ -1,6 +1,7 @@
 // The stand-in game server (stubs/GameServer): common.user_data as Cache.user.UpdateUserData reads it:
 // user_param (UserParamData), user_chara (UserCharaData), user_deck_param / user_deck_slot (UserDeckData),
-// user_item_list (UserUseItemData), user_opened_step; all built from the account's state.
+// user_item_list (UserUseItemData), user_opened_step, user_cure_item (Api_Live); all built from the account's state,
+// then Api_Chara.Decorate adds what the card screens read.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -47,8 +48,12 @@ namespace GameServer
 			d["user_deck_param"] = deckParams;
 			d["user_deck_slot"] = deckSlots;
 			Map items = new Map();
+			HashSet<int> known = new HashSet<int>();
+			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_item")) { known.Add(Databases.IntOf(r, "item_id")); }
 			foreach (KeyValuePair<int, int> it in u.Items)
 			{
+				// only the items of m_item (UserUseItemData looks each one up in the master)
+				if (!known.Contains(it.Key)) { continue; }
 				Map m = new Map();
 				m["item_id"] = it.Key;
 				m["count"] = it.Value;
@@ -58,6 +63,8 @@ namespace GameServer
 			}
 			d["user_item_list"] = items;
 			d["user_opened_step"] = new List<object>(u.OpenedSteps.ConvertAll(x => (object)x));
+			d["user_cure_item"] = Api_Live.CureItems(st, u);
+			d = Api_Chara.Decorate(st, u, d);
 			return d;
 		}
 

@@ -38,7 +38,7 @@ namespace GameServer
 		public void Build()
 		{
 			SqliteConnection.ClearAllPools();
-			BuildDb(MasterPath, new[] { "master_schema.sql", "master_data.sql", "master_data_live.sql", "master_data_chara.sql", "master_data_menu.sql", "master_data_shop.sql", "master_data_story.sql" });
+			BuildDb(MasterPath, new[] { "master_schema.sql", "master_data.sql", "master_data_live.sql", "master_data_chara.sql", "master_data_menu.sql", "master_data_shop.sql", "master_data_story.sql", "master_data_event.sql", "master_data_hall.sql" });
 			BuildDb(ResourcePath, new[] { "resource_data.sql" });
 			MasterVersion = ReadVersion(MasterPath, "m_version", "MASTER");
 			ResourceVersion = ReadVersion(ResourcePath, "resource_version", "RESOURCE");

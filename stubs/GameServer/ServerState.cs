@@ -316,6 +316,7 @@ namespace GameServer
 				case 4: u.GachaPt += quantity; break;
 				case 5: for (int i = 0; i < Math.Max(1, quantity); i++) { AddChara(u, itemId); } break;
 				case 14: u.Sp += quantity; break;
+				case 17: Api_Live.GiveCureItem(this, u, itemId, quantity); break;
 				default:
 					int have;
 					u.Items.TryGetValue(itemId, out have);

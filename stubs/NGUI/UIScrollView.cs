@@ -7,6 +7,7 @@ using UnityEngine;
 /// offset the other, so the view region slides over the content. ResetPosition lines the content
 /// up with the view by contentPivot.
 /// </summary>
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	public static List<UIScrollView> list = new List<UIScrollView>();

@@ -136,6 +136,7 @@ namespace UnityEngine
 			s_all.RemoveAll(a => a.m_destroyed);
 			foreach (var a in s_all.ToArray())
 				if (a.m_enabled && a.gameObject != null && a.gameObject.IsLive && a.gameObject.activeInHierarchy) a.Tick();
+			Animation.TickAll();
 		}
 
 		void Tick()
@@ -256,6 +257,8 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
+			// An enabled animator is in its default state from its first frame on, before its first update.
+			if (layerIndex == 0 && m_current == null && m_enabled && Graph != null && Graph.States.Count > 0) Enter(Graph.States[0], 0f);
 			int full, sh; float start;
 			m_stateFull.TryGetValue(layerIndex, out full); m_stateShort.TryGetValue(layerIndex, out sh);
 			if (!m_stateStart.TryGetValue(layerIndex, out start)) start = 0f;
@@ -283,8 +286,8 @@ namespace UnityEngine
 	/// <summary>A playing clip of a legacy Animation.</summary>
 	public sealed class AnimationState
 	{
-		internal float m_start;
-		internal bool m_playing;
+		internal float m_start, m_eventTime;
+		internal bool m_playing, m_startSent;
 		public AnimationState() { speed = 1f; weight = 1f; }
 		public AnimationClip clip { get; internal set; }
 		public string name { get; set; }
@@ -299,21 +302,60 @@ namespace UnityEngine
 		public float normalizedTime { get { return length > 0f ? time / length : 1f; } set { time = value * length; } }
 	}
 
-	/// <summary>Legacy clip player: a clip plays for its length (times speed) unless it loops.</summary>
+	/// <summary>
+	/// Legacy clip player: a clip plays for its length (times speed) unless it loops; its events are sent to the
+	/// object (SendMessage) when the clip's time passes them. The clips an object's prefab gives its Animation come
+	/// from StandIn.AnimationClips (002_Rabbit/data/animations.tsv), by the object's script types.
+	/// </summary>
 	public sealed class Animation : Behaviour, IEnumerable
 	{
+		static readonly List<Animation> s_all = new List<Animation>();
 		readonly List<AnimationState> m_states = new List<AnimationState>();
+		bool m_clipsResolved;
 		public AnimationClip clip { get; set; }
 		public bool playAutomatically { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public Animation() { playAutomatically = true; }
+		public Animation() { playAutomatically = true; s_all.Add(this); }
 
 		public AnimationState this[string name]
 		{
 			get
 			{
+				ResolveClips();
 				foreach (var s in m_states) if (s.name == name) return s;
 				return null;
+			}
+		}
+
+		void ResolveClips()
+		{
+			if (m_clipsResolved || gameObject == null) return;
+			m_clipsResolved = true;
+			foreach (var c in StandIn.AnimationClips.For(gameObject))
+				if (!m_states.Exists(x => x.name == c.name)) AddClip(c, c.name);
+		}
+
+		/// <summary>Sends the events that the playing clips of the live, enabled players passed this frame.</summary>
+		internal static void TickAll()
+		{
+			s_all.RemoveAll(a => a.m_destroyed);
+			foreach (var a in s_all.ToArray())
+			{
+				if (!a.m_enabled || a.gameObject == null || !a.gameObject.IsLive || !a.gameObject.activeInHierarchy) continue;
+				foreach (var s in a.m_states.ToArray())
+				{
+					if (!s.m_playing || s.clip == null) continue;
+					float now = s.time, from = s.m_eventTime;
+					s.m_eventTime = now;
+					foreach (var e in s.clip.events)
+						if (e.time > from && e.time <= now || (from == 0f && e.time == 0f && now > 0f && !s.m_startSent))
+						{
+							if (e.time == 0f) s.m_startSent = true;
+							if (e.stringParameter.Length > 0) a.gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
+							else a.gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+							if (!s.m_playing) break;
+						}
+				}
 			}
 		}
 		public void AddClip(AnimationClip clip, string newName)
@@ -345,7 +387,7 @@ namespace UnityEngine
 			var s = StateFor(animation);
 			if (s == null) return false;
 			foreach (var o in m_states) o.m_playing = false;
-			s.m_playing = true; s.enabled = true; s.m_start = Time.time;
+			s.m_playing = true; s.enabled = true; s.m_start = Time.time; s.m_eventTime = 0f; s.m_startSent = false;
 			return true;
 		}
 		public void CrossFade(string animation) { Play(animation); }
@@ -353,7 +395,7 @@ namespace UnityEngine
 		public void Stop() { foreach (var s in m_states) { s.m_playing = false; s.enabled = false; } }
 		public void Stop(string name) { var s = this[name]; if (s != null) { s.m_playing = false; s.enabled = false; } }
 		public void Sample() { }
-		public IEnumerator GetEnumerator() { if (clip != null) StateFor(clip.name); return m_states.ToArray().GetEnumerator(); }
+		public IEnumerator GetEnumerator() { ResolveClips(); if (clip != null) StateFor(clip.name); return m_states.ToArray().GetEnumerator(); }
 
 		internal override void CopyEngineState(Component source, Func<object, object> remap)
 		{

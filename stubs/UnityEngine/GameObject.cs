@@ -155,12 +155,16 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			var r = new List<T>();
+			// The object's own component is found even while the object is inactive (MenuDialogController
+			// walks its grid's Transform while the dialog is still hidden); only children are skipped then.
+			foreach (var c in m_components) if (c is T && !c.m_destroyed) return (T)(object)c;
 			CollectDown(this, r, includeInactive, true);
 			return r.Count > 0 ? r[0] : default(T);
 		}
 		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
+			foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
 			var all = GetComponentsInChildren(type, includeInactive);
 			return all.Length > 0 ? all[0] : null;
 		}

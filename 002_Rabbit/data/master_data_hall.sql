@@ -1,0 +1,154 @@
+-- Master rows of the hall and the minigames (hall stage and save slots, wardrobe, shop, friend visits; Rabbit Run;
+-- Mofu; pudding factory), the stand-in game server's data: stubs/GameServer builds master.db from master_schema.sql,
+-- master_data.sql and the area files. INSERT OR IGNORE: a key another file already holds (m_config) keeps that
+-- file's row. Every column has a value; texts are this project's own placeholders.
+
+
+-- m_config (MST_CONFING): the hall's cheer gauge (one point each ADD_YELL_SECOND), ornament storage (a new
+-- account's size HALL_ORNAMENT_START_MAX, the server's own key; expansion by INCREMENT_MAX_ORNAMENT up to
+-- MAX_ORNAMENT), the gold a like of a friend's hall gives (the server's own key), Rabbit Run revision, Mofu care
+-- (points per care, cool time, visitor interval)
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('ADD_YELL_SECOND', '60', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MAX_ORNAMENT', '100', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('HALL_ORNAMENT_START_MAX', '30', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('INCREMENT_MAX_ORNAMENT', '10', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('INCREMENT_MAX_ORNAMENT_PAID_COIN', '10', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MAX_ORNAMENT_LOCATE_COUNT', '20', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('HALL_LIKE_REWARD_GAME_COIN', '20', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('HALL_EFFECT_FLAG', '1', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('RUN_GAME_REVISION', '1', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_CARE_COOLTIME', '60', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_CARE_RISE_PT', '10', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_VISITOR_INTERVAL_SECOND', '3600', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_DUST_STACK_MINUTES', '30', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_NIGHT_TIME', '22:00-06:00', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+
+-- m_avatar_attribute (MstAvatarAttribute)
+INSERT OR IGNORE INTO m_avatar_attribute (attribute_id, name) VALUES ('1', 'Cute');
+INSERT OR IGNORE INTO m_avatar_attribute (attribute_id, name) VALUES ('2', 'Cool');
+INSERT OR IGNORE INTO m_avatar_attribute (attribute_id, name) VALUES ('3', 'Pop');
+
+-- m_avatar_item (MstAvatarItem): category = Rabbit.Model.Hall.CATEGORY (1 idol, 2 stage item, 3 background,
+-- 4 stage wall, 5 stage roof). Idols: one item per chara_profile_id and costume_id (101-104 the first costumes,
+-- owned from the start; 111 a second costume sold in the shop). Items with no m_avatar_exchange row are the ones
+-- a new account owns. Level curve: max_exp spread evenly over max_lv; pool_exp = cheer gauge size.
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('101', '1', '0', '0', '1', '3', '1', '1', 'Mio (stage wear)', 'Mio in her first stage costume.', '5', '400', '30', '1', '10', '0', '0', '1', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('102', '1', '0', '0', '1', '3', '2', '1', 'Rin (stage wear)', 'Rin in her first stage costume.', '5', '400', '30', '1', '10', '0', '0', '2', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('103', '1', '0', '0', '1', '3', '3', '1', 'Sora (stage wear)', 'Sora in her first stage costume.', '5', '400', '30', '1', '10', '0', '0', '3', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('104', '1', '0', '0', '1', '3', '4', '1', 'Hana (stage wear)', 'Hana in her first stage costume.', '5', '400', '30', '1', '10', '0', '0', '1,3', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('111', '1', '0', '0', '1', '4', '1', '2', 'Mio (summer wear)', 'Mio in a light summer outfit.', '5', '400', '30', '1', '15', '0', '0', '1', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('201', '2', '0', '0', '0', '1', '0', '0', 'Flower stand', 'A stand of flowers for the stage side.', '1', '0', '0', '1', '2', '50', '0', '1', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('202', '2', '0', '0', '0', '2', '0', '0', 'Balloon bunch', 'Balloons that sway above the stage.', '1', '0', '0', '1', '3', '80', '0', '3', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('301', '3', '0', '0', '0', '1', '0', '0', 'Starry backdrop', 'A night sky behind the stage.', '1', '0', '0', '0', '1', '0', '0', '2', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('401', '4', '0', '0', '0', '1', '0', '0', 'Brick wall', 'The hall''s first wall.', '1', '0', '0', '0', '1', '0', '0', '1', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('501', '5', '0', '0', '0', '1', '0', '0', 'Spotlight roof', 'A roof rigged with spotlights.', '1', '0', '0', '0', '1', '0', '0', '3', '2000-01-01 00:00:00');
+
+-- m_avatar_motion (MstAvatarMotion): motion_category = MOTION_CATEGORY (1 hall, 2 talk, 3 special, 4 ornament),
+-- situation = SITUATION (1 walk, 2 run, 3 standby, 6 tap, 7 appeal, 8 drag, 9 back stage, 13-15 unlock motions,
+-- 16/17 pickup) and MST_AVATAR_MOTION (18 natural, 19 fatigue, 20 daydreaming); file_name = the spine animation
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('1', 'Walk', 'Walks across the stage.', 'walk', '0', '1', '1');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('2', 'Run', 'Runs across the stage.', 'run', '0', '1', '2');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('3', 'Standby', 'Waits in place.', 'standby', '0', '1', '3');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('4', 'Tap', 'Reacts to a tap.', 'tap', '0', '1', '6');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('5', 'Appeal', 'Strikes a pose.', 'appeal', '1', '1', '7');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('6', 'Drag', 'Dangles while carried.', 'drag', '0', '1', '8');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('7', 'Back stage', 'Gets ready behind the curtain.', 'backstage', '0', '1', '9');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('8', 'Pickup in', 'Is lifted up.', 'pickup_in', '0', '1', '16');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('9', 'Pickup out', 'Is set down.', 'pickup_out', '0', '1', '17');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('10', 'Natural', 'Stands at ease.', 'natural', '0', '1', '18');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('11', 'Tired', 'Catches her breath.', 'fatigue', '0', '1', '19');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('12', 'Dozing', 'Nods off.', 'daydreaming', '0', '1', '20');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('13', 'Wave', 'Waves to the audience.', 'unlock1', '0', '1', '13');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('14', 'Spin', 'Spins on the spot.', 'unlock2', '0', '1', '14');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('15', 'Jump', 'Jumps for joy.', 'unlock3', '0', '1', '15');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('16', 'Chat', 'Talks with a friend.', 'talk', '0', '2', '3');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('17', 'Sparkle', 'Shines in the spotlight.', 'special', '2', '3', '7');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('18', 'Sway', 'Sways gently.', 'sway', '0', '4', '3');
+
+-- m_avatar_unlock (MstAvatarUnlock): motions an idol learns on reaching unlock_lv (the server's motion_list)
+INSERT OR IGNORE INTO m_avatar_unlock (avatar_unlock_id, avatar_item_id, unlock_lv, avatar_motion_id, motion_id, bonus_item) VALUES ('1', '101', '2', '13', '13', '0');
+INSERT OR IGNORE INTO m_avatar_unlock (avatar_unlock_id, avatar_item_id, unlock_lv, avatar_motion_id, motion_id, bonus_item) VALUES ('2', '101', '3', '14', '14', '0');
+INSERT OR IGNORE INTO m_avatar_unlock (avatar_unlock_id, avatar_item_id, unlock_lv, avatar_motion_id, motion_id, bonus_item) VALUES ('3', '101', '5', '17', '17', '0');
+INSERT OR IGNORE INTO m_avatar_unlock (avatar_unlock_id, avatar_item_id, unlock_lv, avatar_motion_id, motion_id, bonus_item) VALUES ('4', '102', '2', '13', '13', '0');
+INSERT OR IGNORE INTO m_avatar_unlock (avatar_unlock_id, avatar_item_id, unlock_lv, avatar_motion_id, motion_id, bonus_item) VALUES ('5', '102', '3', '15', '15', '0');
+INSERT OR IGNORE INTO m_avatar_unlock (avatar_unlock_id, avatar_item_id, unlock_lv, avatar_motion_id, motion_id, bonus_item) VALUES ('6', '103', '2', '14', '14', '0');
+INSERT OR IGNORE INTO m_avatar_unlock (avatar_unlock_id, avatar_item_id, unlock_lv, avatar_motion_id, motion_id, bonus_item) VALUES ('7', '104', '2', '15', '15', '0');
+INSERT OR IGNORE INTO m_avatar_unlock (avatar_unlock_id, avatar_item_id, unlock_lv, avatar_motion_id, motion_id, bonus_item) VALUES ('8', '111', '2', '13', '13', '0');
+INSERT OR IGNORE INTO m_avatar_unlock (avatar_unlock_id, avatar_item_id, unlock_lv, avatar_motion_id, motion_id, bonus_item) VALUES ('9', '201', '1', '18', '18', '0');
+
+-- m_avatar_skill (MstAvatarSkill): the skill an idol has from avatar_lv (the server's skill_id)
+INSERT OR IGNORE INTO m_avatar_skill (skill_id, avatar_item_id, name, description, avatar_lv) VALUES ('1', '101', 'Bright smile', 'Cheers gather a little faster.', '1');
+INSERT OR IGNORE INTO m_avatar_skill (skill_id, avatar_item_id, name, description, avatar_lv) VALUES ('2', '101', 'Radiant smile', 'Cheers gather faster.', '4');
+INSERT OR IGNORE INTO m_avatar_skill (skill_id, avatar_item_id, name, description, avatar_lv) VALUES ('3', '102', 'Cool gaze', 'Fans stay longer.', '1');
+INSERT OR IGNORE INTO m_avatar_skill (skill_id, avatar_item_id, name, description, avatar_lv) VALUES ('4', '103', 'Sky voice', 'The hall sounds brighter.', '1');
+INSERT OR IGNORE INTO m_avatar_skill (skill_id, avatar_item_id, name, description, avatar_lv) VALUES ('5', '104', 'Flower step', 'Dances light as petals.', '1');
+INSERT OR IGNORE INTO m_avatar_skill (skill_id, avatar_item_id, name, description, avatar_lv) VALUES ('6', '111', 'Summer breeze', 'Cheers gather a little faster.', '1');
+
+-- m_avatar_message (MstAvatarMessage): speech bubbles on the hall stage
+INSERT OR IGNORE INTO m_avatar_message (message_id, avatar_item_id, text) VALUES ('1', '101', 'Let''s do our best today!');
+INSERT OR IGNORE INTO m_avatar_message (message_id, avatar_item_id, text) VALUES ('2', '101', 'Did you come to watch?');
+INSERT OR IGNORE INTO m_avatar_message (message_id, avatar_item_id, text) VALUES ('3', '102', 'Keep up with me.');
+INSERT OR IGNORE INTO m_avatar_message (message_id, avatar_item_id, text) VALUES ('4', '103', 'The sky is so clear!');
+INSERT OR IGNORE INTO m_avatar_message (message_id, avatar_item_id, text) VALUES ('5', '104', 'The flowers smell nice.');
+INSERT OR IGNORE INTO m_avatar_message (message_id, avatar_item_id, text) VALUES ('6', '111', 'Summer is here!');
+
+-- m_avatar_exchange (MstAvatarExchange): the hall shop; price_item_type = PriceItemType (3 gold, 14 sp);
+-- limit_type 0 none, 1 total (limit_count over all time), 2 daily
+INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('1', '111', 'Mio (summer wear)', 'A new costume for Mio.', '1', '3', '500', '1', '1', '1', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('2', '201', 'Flower stand', 'Decorate the stage side.', '2', '3', '100', '0', '0', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('3', '202', 'Balloon bunch', 'Balloons over the stage.', '2', '14', '5', '2', '3', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+
+-- m_event_mofu_chara (MstEventMofuChara): the mofu and its visitors (type 1 the mofu, 2 a visitor idol)
+INSERT OR IGNORE INTO m_event_mofu_chara (mofu_chara_id, type, chara_profile_id) VALUES ('1', '1', '0');
+INSERT OR IGNORE INTO m_event_mofu_chara (mofu_chara_id, type, chara_profile_id) VALUES ('2', '2', '1');
+INSERT OR IGNORE INTO m_event_mofu_chara (mofu_chara_id, type, chara_profile_id) VALUES ('3', '2', '2');
+
+-- m_event_mofu_item (MstEventMofuItem): item_type 1 the mofu coin, 2 care items (usable), 3 treasures (collected)
+INSERT OR IGNORE INTO m_event_mofu_item (item_id, item_type, mofu_chara_id, name, description) VALUES ('1', '1', '0', 'Mofu coin', 'Trade these for ornaments.');
+INSERT OR IGNORE INTO m_event_mofu_item (item_id, item_type, mofu_chara_id, name, description) VALUES ('11', '2', '1', 'Carrot', 'The mofu''s favourite snack.');
+INSERT OR IGNORE INTO m_event_mofu_item (item_id, item_type, mofu_chara_id, name, description) VALUES ('12', '2', '1', 'Soft brush', 'Makes the fur extra fluffy.');
+INSERT OR IGNORE INTO m_event_mofu_item (item_id, item_type, mofu_chara_id, name, description) VALUES ('21', '3', '1', 'Shiny pebble', 'Found by the mofu in the garden.');
+INSERT OR IGNORE INTO m_event_mofu_item (item_id, item_type, mofu_chara_id, name, description) VALUES ('22', '3', '2', 'Hair ribbon', 'Mio left it behind.');
+INSERT OR IGNORE INTO m_event_mofu_item (item_id, item_type, mofu_chara_id, name, description) VALUES ('23', '3', '3', 'Guitar pick', 'Rin dropped it.');
+
+-- m_event_mofu_exchange_item (MstEventMofuExchangeItem): coins for hall ornaments (get_item_id = avatar item)
+INSERT OR IGNORE INTO m_event_mofu_exchange_item (exchange_id, need_coin, get_item_id, max_exchnage_count) VALUES ('1', '20', '201', '3');
+INSERT OR IGNORE INTO m_event_mofu_exchange_item (exchange_id, need_coin, get_item_id, max_exchnage_count) VALUES ('2', '40', '202', '1');
+
+-- m_event_mofu_motion (MstEventMofuMotion): motions per character and situation, picked by rate as weight
+-- (GetEventMofuMotionBySituation); situations 1-5 cover the commands' defaultSituationId (set on the prefabs) and
+-- MofuGameAvatarIdleCommand.leaveSituation (2): 1 idle, 2 leave, 3 item/meal, 4 reward, 5 sleep
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('1', '101', '1', 'idle', '0', '10', '1');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('2', '102', '1', 'idle_sniff', '0', '5', '1');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('3', '103', '1', 'leave', '0', '10', '2');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('4', '104', '1', 'eat', '0', '10', '3');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('5', '105', '1', 'happy', '0', '10', '4');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('6', '106', '1', 'sleep', '0', '10', '5');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('7', '201', '2', 'idle', '0', '10', '1');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('8', '202', '2', 'leave', '0', '10', '2');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('9', '203', '2', 'give_item', '0', '10', '3');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('10', '204', '2', 'happy', '0', '10', '4');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('11', '301', '3', 'idle', '0', '10', '1');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('12', '302', '3', 'leave', '0', '10', '2');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('13', '303', '3', 'give_item', '0', '10', '3');
+INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('14', '304', '3', 'happy', '0', '10', '4');
+
+-- m_pudding_factory_category (MstPuddingFactoryCategory): one part per layer depth (0 base, 1 sauce, 2 topping, 3 plate)
+INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('1', '1', '0');
+INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('2', '2', '1');
+INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('3', '3', '2');
+INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('4', '4', '3');
+
+-- m_pudding_factory_item (MstPuddingFactoryItem): change_color 1 = can be recoloured (only for depth > 0)
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('1', '1', '1', 'Classic pudding', '0', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('2', '1', '2', 'Tall pudding', '0', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('3', '1', '3', 'Heart pudding', '0', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('4', '2', '1', 'Caramel sauce', '1', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('5', '2', '2', 'Drizzle sauce', '1', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('6', '3', '1', 'Whipped cream', '1', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('7', '3', '2', 'Cherry', '0', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('8', '4', '1', 'Round plate', '1', '2000-01-01 00:00:00');
+
+-- m_pudding_factory_default_item (MstPuddingFactoryDefaultItem): the pudding a reset starts from
+INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, color) VALUES ('0', '1', '#F6D37B');
+INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, color) VALUES ('1', '4', '#7A4A1E');
