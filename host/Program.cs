@@ -99,7 +99,7 @@ static class Program
 }
 
 /// <summary>The scenes of the build (Main, Loading, OtoGame) and their root objects.</summary>
-static class HostScenes
+public static class HostScenes
 {
 	public const string First = "Main";
 
@@ -127,6 +127,8 @@ static class HostScenes
 	{
 		new[] { "OtoGame", "UI Root (2D)", "UIRoot", "Animator", "OtoGameRunner" },
 		new[] { "OtoGame", "SBR_Main", "SBR_Main" },
+		// the scene's camera tagged MainCamera (Camera.main), e.g. TutorialCharactorSelectCardOne anchors its card to it
+		new[] { "Main", "Main Camera", "Camera" },
 	};
 
 	public static void Register()
@@ -202,6 +204,7 @@ static class HostScenes
 			if (more[0] != name) continue;
 			var other = (GameObject)UnityEngine.Object.Instantiate(Prefabs.Prefab("Scenes/" + more[0] + "/" + more[1]));
 			other.name = more[1];
+			if (other.GetComponent<Camera>() != null) other.tag = "MainCamera";
 			roots.Add(other);
 		}
 		return roots;
@@ -209,7 +212,7 @@ static class HostScenes
 }
 
 /// <summary>The screen as text: the active objects with their labels' text, sprites' names and buttons.</summary>
-static class HostScreen
+public static class HostScreen
 {
 	public static string Print()
 	{

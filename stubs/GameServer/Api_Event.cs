@@ -1,8 +1,10 @@
 // The stand-in game server (stubs/GameServer): the Events area. The daily lesson event (event/daily/loto, commit,
 // start, result: the day's lesson drawn from m_daily_event_stage_group, its stages from m_daily_event_stage), the
 // daily missions (user/mission/mission/index, countup: ranks of m_daily_mission_rank reached by the day's plays),
-// and the events of m_event (event/{id}/...): top, song list, event lives with event points, ranking, the point
-// rewards and the exchange. Everything is computed from the request, the master rows and the account's state.
+// and the events of m_event (event/{id}/...): top, song list, event lives with event points and drops, ranking,
+// point rewards, ranking gifts, past events, exchange, box gacha, event stamina, and by event type the loop set
+// list, tour missions, appeal maps and missions, map / area missions, bingo cards and their gacha, medley set lists.
+// Everything is computed from the request, the master rows (master_data_event.sql) and the account's state.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,12 +30,11 @@ namespace GameServer
 			public Dictionary<int, bool> SeenComplete = new Dictionary<int, bool>();
 			public Dictionary<int, int> CompleteCount = new Dictionary<int, int>();
 			public string LastLiveToken;
-			// events: points, high scores and stage records by event, rewards taken, exchanges done
+			// events: points and stage records by event, exchanges done
 			public Dictionary<int, int> Points = new Dictionary<int, int>();
 			public Dictionary<int, int> PlayingEventStage = new Dictionary<int, int>();
 			public Dictionary<int, int> EventStageHighScores = new Dictionary<int, int>();
 			public Dictionary<int, int> EventStageClears = new Dictionary<int, int>();
-			public Dictionary<int, int> RewardsTaken = new Dictionary<int, int>();     // event id -> highest point border given
 			public Dictionary<int, int> Exchanged = new Dictionary<int, int>();        // exchange id -> times
 			public Dictionary<int, int> EventItems = new Dictionary<int, int>();       // event item id -> count (DROP_TYPE.EVENT_ITEM)
 			public Dictionary<int, bool> RankingGiftTaken = new Dictionary<int, bool>();
@@ -57,6 +58,36 @@ namespace GameServer
 			// appeal events: the maps opened, the maps opened since the last look, all missions cleared (shown once)
 			public Dictionary<int, List<int>> OpenMaps = new Dictionary<int, List<int>>();
 			public Dictionary<int, List<int>> OpenMapsNew = new Dictionary<int, List<int>>();
+			// bingo events: the account's cards, and the maps / events whose completion reward was given
+			public List<BingoCard> BingoCards = new List<BingoCard>();
+			public List<int> BingoMapsRewarded = new List<int>();
+			public List<int> BingoAllRewarded = new List<int>();
+			public int BingoSeq;
+			// medley events: the running totals of the set list being played, mission statuses, best totals by list
+			public Dictionary<int, int[]> MedleyRun = new Dictionary<int, int[]>();          // list id -> {score, combo, miss}
+			public Dictionary<int, int[]> MedleyMission = new Dictionary<int, int[]>();      // medley mission id -> {combo, miss, score} status
+			public Dictionary<int, int> MedleyBest = new Dictionary<int, int>();             // list id -> best total score
+			// mission events: the character chosen, and the areas / maps reached since the last look
+			public Dictionary<int, int> CharaSelect = new Dictionary<int, int>();
+			public Dictionary<int, List<int>> AreasSeen = new Dictionary<int, List<int>>();
+			public Dictionary<int, List<int>> MapsCleared = new Dictionary<int, List<int>>();
+			public Dictionary<int, List<int>> AreasCleared = new Dictionary<int, List<int>>();
+			public Dictionary<int, List<int>> OpenAreaNew = new Dictionary<int, List<int>>();
+			public Dictionary<int, List<int>> ClearMapNew = new Dictionary<int, List<int>>();
+			public Dictionary<int, List<int>> ClearAreaNew = new Dictionary<int, List<int>>();
+		}
+
+		/// <summary>A bingo card of the account: grids cleared, grids that may be cleared, lines made.</summary>
+		class BingoCard
+		{
+			public int EventId;
+			public int CardId;
+			public string UniqueId;
+			public List<int> Cleared = new List<int>();
+			public List<int> Possible = new List<int>();
+			public List<int> Lines = new List<int>();
+			public int ClearCount;
+			public DateTime Updated;
 		}
 
 		/// <summary>A tour mission taken by the account: status (MISSION_STATUS 1 active, 2 clear, 3 interrupted) and progress by content id.</summary>
@@ -84,6 +115,19 @@ namespace GameServer
 		const int EVENT_TYPE_TOUR = 6;
 		/// <summary>APP_DEFINE.EVENT.EVENT_TYPE.APPEAL</summary>
 		const int EVENT_TYPE_APPEAL = 12;
+		/// <summary>APP_DEFINE.EVENT.EVENT_TYPE.MEDLEY</summary>
+		const int EVENT_TYPE_MEDLEY = 14;
+		/// <summary>APP_DEFINE.EVENT.EVENT_TYPE.MISSION (map missions)</summary>
+		const int EVENT_TYPE_MISSION = 5;
+		/// <summary>APP_DEFINE.EVENT.EVENT_TYPE.AREA_MISSION</summary>
+		const int EVENT_TYPE_AREA_MISSION = 13;
+
+		/// <summary>Mission and area-mission events share the m_event_mission_* tables.</summary>
+		static bool IsMapMission(Dictionary<string, string> ev)
+		{
+			int type = Databases.IntOf(ev, "event_type");
+			return type == EVENT_TYPE_MISSION || type == EVENT_TYPE_AREA_MISSION;
+		}
 
 		public static void Register(Dictionary<string, Handler> h)
 		{
@@ -112,6 +156,17 @@ namespace GameServer
 				h[e + "mission/addmission/index"] = MissionAdd;
 				h[e + "mission/change/index"] = MissionChange;
 				h[e + "map/open/index"] = AppealMapOpen;
+				h[e + "mission/index"] = MedleyMissions;
+				h[e + "mission/top/index"] = AreaMissionTop;
+				h[e + "mission/release/index"] = MissionRelease;
+				h[e + "mission/consume/index"] = MissionConsume;
+				h[e + "chara/select/index"] = MissionCharaSelect;
+				h[e + "bingo/top"] = BingoTop;
+				h[e + "bingo/card"] = BingoTop;
+				h[e + "bingo/change"] = BingoChange;
+				h[e + "bingo/addstory"] = BingoAddStory;
+				h[e + "bingo/check/index"] = BingoCheck;
+				h[e + "gacha/result"] = BingoGacha;
 				h[e + "scenario/result/index"] = EventScenarioResult;
 				h[e + "top/unset_user_mission"] = AppealUnset;
 				h[e + "top/index"] = EventTop;
@@ -264,12 +319,37 @@ namespace GameServer
 			st.Recover(u);
 			int lostHp = Databases.IntOf(stage, "lost_hp");
 			if (u.Hp < lostHp) { Fail(c, 500, "not enough stamina", "40105"); return; }
+			int coins;
+			if (!AssistCoins(st, c, true, out coins)) { return; }
 			if (u.Hp >= u.HpMax && u.Hp - lostHp < u.HpMax) { u.HpDate = st.Now; }
 			u.Hp -= lostHp;
+			u.GameCoin -= coins;
 			s.PlayingDailyStage = stageId;
 			c.Out["stage_id"] = stageId;
 			c.Out["life"] = u.Hp;
 			c.Out["life_update_date"] = Wire.Date(u.HpDate);
+		}
+
+		/// <summary>
+		/// The coins of the assist items sent (assist_item_ids: m_assist_item lost_coin, lost_coin_discount inside its
+		/// discount dates), as the Live area's start charges them; false (and the call failed) when an item is unknown,
+		/// not allowed, or the coins are short.
+		/// </summary>
+		static bool AssistCoins(ServerState st, Call c, bool allowed, out int coins)
+		{
+			coins = 0;
+			foreach (object o in Wire.List(c.Action, "assist_item_ids"))
+			{
+				int id;
+				if (!int.TryParse(Convert.ToString(o, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out id)) { continue; }
+				Dictionary<string, string> r = st.Dbs.MasterRows("m_assist_item").Find(x => Databases.IntOf(x, "item_id") == id);
+				if (r == null || !allowed) { Fail(c, 500, "assist item " + id + " cannot be used here", "40107"); return false; }
+				DateTime now = st.Now;
+				bool discount = now >= DateOf(r, "discount_open_date", DateTime.MaxValue) && now <= DateOf(r, "discount_close_date", DateTime.MinValue);
+				coins += discount ? Databases.IntOf(r, "lost_coin_discount") : Databases.IntOf(r, "lost_coin");
+			}
+			if (c.User.GameCoin < coins) { Fail(c, 500, "not enough coins for the assist items", "40108"); return false; }
+			return true;
 		}
 
 		/// <summary>LiveResultPanelController (daily kind): the lesson's result as PlayResultApiData; counts for the daily missions.</summary>
@@ -794,6 +874,8 @@ namespace GameServer
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_LOOP) { LoopTop(st, c, s, ev); }
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_TOUR) { TourTop(st, c, s, eventId); }
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_APPEAL) { AppealTop(st, c, s, eventId); }
+			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_MEDLEY) { MedleyTop(st, c, s, ev); }
+			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_MISSION) { MapMissionTop(st, c, s, eventId); }
 			if (!EventOpen(st, ev) && st.Now > DateOf(ev, "close_date", DateTime.MaxValue))
 			{
 				bool taken;
@@ -875,12 +957,20 @@ namespace GameServer
 				Fail(c, 500, "this stage is not the next of the set list", "40701");
 				return;
 			}
+			if (IsBingo(ev) && s.BingoCards.Find(b => b.EventId == eventId && b.UniqueId == Wire.Str(c.Action, "bingo_card_unique_id")) == null)
+			{
+				Fail(c, 500, "the bingo card is not the account's", "41001");
+				return;
+			}
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_TOUR && !TourStageAllowed(st, s, eventId, stageId)
-				|| Databases.IntOf(ev, "event_type") == EVENT_TYPE_APPEAL && AppealMissionsOf(st, s, eventId, stageId).Count == 0)
+				|| Databases.IntOf(ev, "event_type") == EVENT_TYPE_APPEAL && AppealMissionsOf(st, s, eventId, stageId).Count == 0
+				|| IsMapMission(ev) && MapMissionsOf(st, s, eventId, stageId).Count == 0)
 			{
 				Fail(c, 500, "this stage is not the stage of the mission taken", "40801");
 				return;
 			}
+			int coins;
+			if (!AssistCoins(st, c, Databases.IntOf(ev, "assist_flg") == 1, out coins)) { return; }
 			int lostItems = Databases.IntOf(stage, "lost_item_count");
 			if (lostItems > 0)
 			{
@@ -908,6 +998,7 @@ namespace GameServer
 				if (u.Hp >= u.HpMax && u.Hp - lostHp < u.HpMax) { u.HpDate = st.Now; }
 				u.Hp -= lostHp;
 			}
+			u.GameCoin -= coins;
 			s.PlayingEventStage[eventId] = stageId;
 			bool ownStamina = lostItems <= 0 && Databases.IntOf(ev, "max_stamina") > 0;
 			c.Out["stage_id"] = stageId;
@@ -990,6 +1081,17 @@ namespace GameServer
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_LOOP) { LoopAdvance(st, u, s, eventId, grade); }
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_TOUR) { TourProgress(st, c, s, eventId, stageId, score, grade); }
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_APPEAL) { AppealProgress(st, c, s, eventId, stageId, score, grade); }
+			if (IsBingo(ev)) { BingoProgress(st, c, s, eventId, stage, score, grade); }
+			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_MEDLEY) { MedleyProgress(st, c, s, eventId, stageId, score, grade); }
+			if (IsMapMission(ev))
+			{
+				List<Dictionary<string, string>> rows = MapMissionRows(st, eventId);
+				foreach (TourMission m in MapMissionsOf(st, s, eventId, stageId))
+				{
+					Dictionary<string, string> row = rows.Find(r => Databases.IntOf(r, "mission_id") == m.MissionId);
+					if (UpdateContents(c, m, row, score, grade)) { MapMissionCleared(st, u, s, eventId, m, row); }
+				}
+			}
 			int rankAfter = RankOf(Standings(st, eventId, false), u);
 			c.Out["get_event_pt"] = got;
 			c.Out["event_pt"] = before;
@@ -1793,6 +1895,7 @@ namespace GameServer
 			int type = Databases.IntOf(ev, "event_type");
 			if (type == EVENT_TYPE_TOUR) { TourAddMission(st, c); }
 			else if (type == EVENT_TYPE_APPEAL) { AppealAddMission(st, c, ev); }
+			else if (IsMapMission(ev)) { MapMissionAdd(st, c, ev); }
 			else { Fail(c, 500, "the event has no missions of this kind", "40809"); }
 		}
 
@@ -1804,6 +1907,7 @@ namespace GameServer
 			int type = Databases.IntOf(ev, "event_type");
 			if (type == EVENT_TYPE_TOUR) { TourChangeMission(st, c); }
 			else if (type == EVENT_TYPE_APPEAL) { AppealChangeMission(st, c, ev); }
+			else if (IsMapMission(ev)) { MapMissionChange(st, c, ev); }
 			else { Fail(c, 500, "the event has no missions of this kind", "40809"); }
 		}
 
@@ -2029,7 +2133,8 @@ namespace GameServer
 			if (ev == null) { return; }
 			int eventId = Databases.IntOf(ev, "event_id");
 			EventState s = State(st, c.User);
-			List<Dictionary<string, string>> rows = AppealMissionRows(st, eventId);
+			bool map = IsMapMission(ev);
+			List<Dictionary<string, string>> rows = map ? MapMissionRows(st, eventId) : AppealMissionRows(st, eventId);
 			List<object> cleared = new List<object>();
 			foreach (TourMission m in new List<TourMission>(s.TourMissions.Values))
 			{
@@ -2046,10 +2151,846 @@ namespace GameServer
 					if (!done) { all = false; }
 				}
 				if (!story) { continue; }
-				if (all) { AppealMissionCleared(st, c.User, s, eventId, m, row); cleared.Add(m.MissionId); }
+				if (!all) { continue; }
+				if (map) { MapMissionCleared(st, c.User, s, eventId, m, row); } else { AppealMissionCleared(st, c.User, s, eventId, m, row); }
+				cleared.Add(m.MissionId);
 			}
 			c.Out["clear_mission_ids"] = cleared;
-			c.Out["user_event_appeal_mission"] = AppealMissionsOut(s, eventId);
+			if (map) { c.Out["user_event_mission"] = MapMissionsOut(s, eventId); }
+			else { c.Out["user_event_appeal_mission"] = AppealMissionsOut(s, eventId); }
+		}
+		// ---- bingo and bingo-story events (m_event_bingo, _card, _grid, _list, _gacha) ----
+
+		/// <summary>EVENT_TYPE.BINGO 1 and BINGO_STORY 4.</summary>
+		static bool IsBingo(Dictionary<string, string> ev)
+		{
+			int type = Databases.IntOf(ev, "event_type");
+			return type == 1 || type == 4;
+		}
+
+		static List<Dictionary<string, string>> BingoGrids(ServerState st, int cardId)
+		{
+			return st.Dbs.MasterRows("m_event_bingo_grid").FindAll(r => Databases.IntOf(r, "card_id") == cardId);
+		}
+
+		static Dictionary<string, string> BingoCardRow(ServerState st, int eventId, int cardId)
+		{
+			return st.Dbs.MasterRows("m_event_bingo_card").Find(r => Databases.IntOf(r, "event_id") == eventId && Databases.IntOf(r, "card_id") == cardId);
+		}
+
+		static BingoCard NewBingoCard(ServerState st, User u, EventState s, int eventId, int cardId)
+		{
+			BingoCard b = new BingoCard { EventId = eventId, CardId = cardId, Updated = st.Now };
+			b.UniqueId = Api_UserData.UserId(u) + "-b" + S(++s.BingoSeq);
+			foreach (Dictionary<string, string> g in BingoGrids(st, cardId))
+			{
+				if (Databases.IntOf(g, "achievement_type") == 99) { b.Cleared.Add(Databases.IntOf(g, "grid_no")); }   // the free centre
+			}
+			s.BingoCards.Add(b);
+			return b;
+		}
+
+		/// <summary>A plain bingo event hands the account every card of the event at first; a bingo story adds them by invitation (addstory).</summary>
+		static void BingoStart(ServerState st, User u, EventState s, Dictionary<string, string> ev)
+		{
+			int eventId = Databases.IntOf(ev, "event_id");
+			if (Databases.IntOf(ev, "event_type") != 1 || s.BingoCards.Exists(b => b.EventId == eventId)) { return; }
+			List<Dictionary<string, string>> cards = st.Dbs.MasterRows("m_event_bingo_card").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
+			cards.Sort((a, b) => Databases.IntOf(b, "sort_num").CompareTo(Databases.IntOf(a, "sort_num")));
+			foreach (Dictionary<string, string> card in cards) { NewBingoCard(st, u, s, eventId, Databases.IntOf(card, "card_id")); }
+		}
+
+		/// <summary>Collect-item grids may be cleared while the account holds their items.</summary>
+		static void RefreshItemGrids(ServerState st, User u, BingoCard b)
+		{
+			foreach (Dictionary<string, string> g in BingoGrids(st, b.CardId))
+			{
+				if (Databases.IntOf(g, "achievement_type") != 1) { continue; }
+				int no = Databases.IntOf(g, "grid_no");
+				if (b.Cleared.Contains(no)) { continue; }
+				bool enough = Have(st, u, 1002, Databases.IntOf(g, "achievement_id")) >= Databases.IntOf(g, "achievement_quantity");
+				if (enough && !b.Possible.Contains(no)) { b.Possible.Add(no); }
+				if (!enough) { b.Possible.Remove(no); }
+			}
+		}
+
+		static string Joined(List<int> list)
+		{
+			List<int> sorted = new List<int>(list);
+			sorted.Sort();
+			return string.Join(",", sorted.ConvertAll(x => S(x)).ToArray());
+		}
+
+		static bool CardCleared(ServerState st, BingoCard b)
+		{
+			return BingoGrids(st, b.CardId).TrueForAll(g => b.Cleared.Contains(Databases.IntOf(g, "grid_no")));
+		}
+
+		static List<object> BingoCardList(ServerState st, User u, EventState s, int eventId)
+		{
+			List<object> list = new List<object>();
+			foreach (BingoCard b in s.BingoCards)
+			{
+				if (b.EventId != eventId) { continue; }
+				RefreshItemGrids(st, u, b);
+				Map m = new Map();
+				m["card_id"] = b.CardId;
+				m["card_unique_id"] = b.UniqueId;
+				m["update_date"] = Wire.Date(b.Updated);
+				m["clear_flg"] = CardCleared(st, b) ? 1 : 0;
+				m["clear_count"] = b.ClearCount;
+				m["clear_grid_nos"] = Joined(b.Cleared);
+				m["clear_possible_grid_nos"] = Joined(b.Possible);
+				m["clear_bingo_nos"] = Joined(b.Lines);
+				list.Add(m);
+			}
+			return list;
+		}
+
+		/// <summary>Whether every card of a map (or of the whole event when mapId is 0) is cleared.</summary>
+		static bool BingoComplete(ServerState st, EventState s, int eventId, int mapId)
+		{
+			List<Dictionary<string, string>> cards = st.Dbs.MasterRows("m_event_bingo_card").FindAll(r => Databases.IntOf(r, "event_id") == eventId && (mapId == 0 || Databases.IntOf(r, "map_id") == mapId));
+			if (cards.Count == 0) { return false; }
+			return cards.TrueForAll(r => s.BingoCards.Exists(b => b.EventId == eventId && b.CardId == Databases.IntOf(r, "card_id") && CardCleared(st, b)));
+		}
+
+		static BingoCard ActiveBingo(EventState s, int eventId)
+		{
+			BingoCard last = null;
+			foreach (BingoCard b in s.BingoCards)
+			{
+				if (b.EventId == eventId && (last == null || b.Updated >= last.Updated)) { last = b; }
+			}
+			return last;
+		}
+
+		/// <summary>The keys BingoEventData.SetBingoMustData reads: chara_select_id, map_complete_flg, all_complete_flg, user_card_list, user_event_item.</summary>
+		static void BingoState(ServerState st, Call c, EventState s, int eventId)
+		{
+			BingoCard active = ActiveBingo(s, eventId);
+			Dictionary<string, string> row = active != null ? BingoCardRow(st, eventId, active.CardId) : null;
+			c.Out["chara_select_id"] = 0;
+			c.Out["map_complete_flg"] = row != null && BingoComplete(st, s, eventId, Databases.IntOf(row, "map_id")) ? 1 : 0;
+			c.Out["all_complete_flg"] = BingoComplete(st, s, eventId, 0) ? 1 : 0;
+			c.Out["user_card_list"] = BingoCardList(st, c.User, s, eventId);
+			c.Out["user_event_item"] = EventItemData(st, s, eventId);
+		}
+
+		/// <summary>BingoEventTopPanelController (bingo/top) and BingoEventCardPanelController (bingo/card): the account's cards and items.</summary>
+		static void BingoTop(ServerState st, Call c)
+		{
+			Dictionary<string, string> ev = EventOf(st, c);
+			if (ev == null) { return; }
+			if (!IsBingo(ev)) { Fail(c, 500, "not a bingo event", "41002"); return; }
+			EventState s = State(st, c.User);
+			BingoStart(st, c.User, s, ev);
+			BingoState(st, c, s, Databases.IntOf(ev, "event_id"));
+		}
+
+		/// <summary>EventBingoCardSelect* {event_id, bingo_card_unique_id}: that card becomes the one played (the last updated).</summary>
+		static void BingoChange(ServerState st, Call c)
+		{
+			Dictionary<string, string> ev = EventOf(st, c);
+			if (ev == null) { return; }
+			int eventId = Databases.IntOf(ev, "event_id");
+			EventState s = State(st, c.User);
+			string unique = Wire.Str(c.Action, "bingo_card_unique_id", "");
+			BingoCard b = s.BingoCards.Find(x => x.EventId == eventId && x.UniqueId == unique);
+			if (b == null) { Fail(c, 500, "unknown bingo card", "41003"); return; }
+			b.Updated = st.Now;
+			BingoState(st, c, s, eventId);
+		}
+
+		/// <summary>
+		/// EventBingoCardAddDialogController {event_id, card_type, bingo_card_id, map_id}: a bingo-story card is added for
+		/// use_quantity of the event's first item (the invitations), unless the account has it and duplicates are not allowed.
+		/// </summary>
+		static void BingoAddStory(ServerState st, Call c)
+		{
+			Dictionary<string, string> ev = EventOf(st, c);
+			if (ev == null) { return; }
+			int eventId = Databases.IntOf(ev, "event_id");
+			User u = c.User;
+			EventState s = State(st, u);
+			int cardId = Wire.Int(c.Action, "bingo_card_id");
+			Dictionary<string, string> card = BingoCardRow(st, eventId, cardId);
+			if (card == null) { Fail(c, 500, "unknown bingo card " + cardId, "41004"); return; }
+			Dictionary<string, string> bingo = st.Dbs.MasterRows("m_event_bingo").Find(r => Databases.IntOf(r, "event_id") == eventId);
+			if (Databases.IntOf(bingo, "duplicate_flg") == 0 && s.BingoCards.Exists(b => b.EventId == eventId && b.CardId == cardId)) { Fail(c, 500, "the card is already held", "41005"); return; }
+			Dictionary<string, string> map = st.Dbs.MasterRows("m_event_bingo_story_map").Find(r => Databases.IntOf(r, "map_id") == Databases.IntOf(card, "map_id"));
+			if (map != null && st.Now < DateOf(map, "open_date", DateTime.MinValue)) { Fail(c, 500, "the map opens later", "41006"); return; }
+			int cost = Databases.IntOf(card, "use_quantity");
+			if (cost > 0)
+			{
+				List<Dictionary<string, string>> items = st.Dbs.MasterRows("m_event_item").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
+				items.Sort((a, b) => Databases.IntOf(a, "item_id").CompareTo(Databases.IntOf(b, "item_id")));
+				int itemId = items.Count > 0 ? Databases.IntOf(items[0], "item_id") : 0;
+				if (Have(st, u, 1002, itemId) < cost) { Fail(c, 500, "not enough invitations", "41007"); return; }
+				Give(st, u, 1002, itemId, -cost);
+			}
+			NewBingoCard(st, u, s, eventId, cardId);
+			BingoState(st, c, s, eventId);
+		}
+
+		/// <summary>
+		/// A live on a bingo card: each grid of the card not yet cleared whose stage (event_stage_id, or any stage of
+		/// stage_difficulty_id; over_stage_difficulty_flg: that difficulty or higher) was played and whose achievement
+		/// (2 score, 3 combo, 4 full combo, 5 perfects, 6 misses at most, 7 grade (1 SS ... 5 C) at least) was met may
+		/// now be cleared.
+		/// </summary>
+		static void BingoProgress(ServerState st, Call c, EventState s, int eventId, Dictionary<string, string> stage, int score, int grade)
+		{
+			string unique = Wire.Str(c.Action, "bingo_card_unique_id", "");
+			BingoCard b = s.BingoCards.Find(x => x.EventId == eventId && x.UniqueId == unique);
+			if (b == null) { return; }
+			int stageId = Databases.IntOf(stage, "stage_id");
+			int difficulty = Databases.IntOf(stage, "difficulty_label");
+			int combo = Math.Max(0, Wire.Int(c.Action, "combo_count"));
+			int perfect = Math.Max(0, Wire.Int(c.Action, "perfect_count"));
+			int miss = Math.Max(0, Wire.Int(c.Action, "miss_count"));
+			bool fullCombo = Flag(c.Action, "full_combo_flg") == 1;
+			int gradeRank = grade >= 1 ? 6 - grade : 99;
+			foreach (Dictionary<string, string> g in BingoGrids(st, b.CardId))
+			{
+				int no = Databases.IntOf(g, "grid_no");
+				if (b.Cleared.Contains(no) || b.Possible.Contains(no)) { continue; }
+				int gStage = Databases.IntOf(g, "event_stage_id"), gDiff = Databases.IntOf(g, "stage_difficulty_id");
+				bool stageOk = gStage > 0 ? gStage == stageId : gDiff == 0 || (Databases.IntOf(g, "over_stage_difficulty_flg") == 1 ? difficulty >= gDiff : difficulty == gDiff);
+				if (!stageOk) { continue; }
+				int q = Databases.IntOf(g, "achievement_quantity");
+				bool met;
+				switch (Databases.IntOf(g, "achievement_type"))
+				{
+					case 2: met = score >= q; break;
+					case 3: met = combo >= q; break;
+					case 4: met = fullCombo; break;
+					case 5: met = perfect >= q; break;
+					case 6: met = grade >= 1 && miss <= q; break;
+					case 7: met = gradeRank <= q; break;
+					default: met = false; break;
+				}
+				if (met) { b.Possible.Add(no); }
+			}
+			b.Updated = st.Now;
+		}
+
+		/// <summary>
+		/// EventBingoBoardDataView {event_id, bingo_card_id, bingo_card_unique_id, grid_no}: a grid that may be cleared is
+		/// cleared (a collect-item grid spends its items); lines made give their reward (user_bingo_result
+		/// {n: {bingo_no, bingo_pattern}}); a map or the whole event completed gives its reward once.
+		/// </summary>
+		static void BingoCheck(ServerState st, Call c)
+		{
+			Dictionary<string, string> ev = EventOf(st, c);
+			if (ev == null) { return; }
+			int eventId = Databases.IntOf(ev, "event_id");
+			User u = c.User;
+			EventState s = State(st, u);
+			string unique = Wire.Str(c.Action, "bingo_card_unique_id", "");
+			BingoCard b = s.BingoCards.Find(x => x.EventId == eventId && x.UniqueId == unique);
+			if (b == null) { Fail(c, 500, "unknown bingo card", "41003"); return; }
+			int no = Wire.Int(c.Action, "grid_no");
+			Dictionary<string, string> grid = BingoGrids(st, b.CardId).Find(g => Databases.IntOf(g, "grid_no") == no);
+			RefreshItemGrids(st, u, b);
+			if (grid == null || b.Cleared.Contains(no) || !b.Possible.Contains(no)) { Fail(c, 500, "the grid cannot be cleared", "41008"); return; }
+			if (Databases.IntOf(grid, "achievement_type") == 1) { Give(st, u, 1002, Databases.IntOf(grid, "achievement_id"), -Databases.IntOf(grid, "achievement_quantity")); }
+			b.Possible.Remove(no);
+			b.Cleared.Add(no);
+			b.Updated = st.Now;
+			List<object> got = new List<object>();
+			Map lines = new Map();
+			foreach (Dictionary<string, string> line in st.Dbs.MasterRows("m_event_bingo_list"))
+			{
+				if (Databases.IntOf(line, "card_id") != b.CardId) { continue; }
+				int bingoNo = Databases.IntOf(line, "bingo_no");
+				string pattern = line["bingo_grid_no"] ?? "";
+				if (b.Lines.Contains(bingoNo) || pattern.Length == 0) { continue; }
+				bool made = Array.TrueForAll(pattern.Split(','), p => b.Cleared.Contains(int.Parse(p, CultureInfo.InvariantCulture)));
+				if (!made) { continue; }
+				b.Lines.Add(bingoNo);
+				int type = Databases.IntOf(line, "reword_type"), id = Databases.IntOf(line, "reword_id"), qty = Databases.IntOf(line, "reword_quantity");
+				Give(st, u, type, id, qty);
+				Map item = new Map();
+				item["item_type"] = type;
+				item["item_id"] = id;
+				item["item_quantity"] = qty;
+				got.Add(item);
+				Map r = new Map();
+				r["bingo_no"] = bingoNo;
+				r["bingo_pattern"] = pattern;
+				lines[S(lines.Count)] = r;
+			}
+			Dictionary<string, string> bingo = st.Dbs.MasterRows("m_event_bingo").Find(r => Databases.IntOf(r, "event_id") == eventId);
+			if (CardCleared(st, b))
+			{
+				b.ClearCount++;
+				int mapId = Databases.IntOf(BingoCardRow(st, eventId, b.CardId), "map_id");
+				if (BingoComplete(st, s, eventId, mapId) && !s.BingoMapsRewarded.Contains(eventId * 10000 + mapId))
+				{
+					s.BingoMapsRewarded.Add(eventId * 10000 + mapId);
+					GiveItems(st, u, JsonItems(bingo, "map_complete_reward"));
+				}
+				if (BingoComplete(st, s, eventId, 0) && !s.BingoAllRewarded.Contains(eventId))
+				{
+					s.BingoAllRewarded.Add(eventId);
+					GiveItems(st, u, JsonItems(bingo, "all_complete_reward"));
+				}
+			}
+			BingoState(st, c, s, eventId);
+			c.Out["user_bingo_result"] = lines;
+			c.Out["get_item_data"] = got;
+		}
+
+		/// <summary>
+		/// EventItemGachaManager {event_id, event_bingo_gacha_id, count}: count draws (each costing the gacha's item) from its
+		/// items by ratio; result {gacha_item_list (user_event_item), gacha_data_unique_id [ids as text]}.
+		/// </summary>
+		static void BingoGacha(ServerState st, Call c)
+		{
+			Dictionary<string, string> ev = EventOf(st, c);
+			if (ev == null) { return; }
+			int eventId = Databases.IntOf(ev, "event_id");
+			User u = c.User;
+			EventState s = State(st, u);
+			int gachaId = Wire.Int(c.Action, "event_bingo_gacha_id");
+			int count = Math.Max(1, Wire.Int(c.Action, "count", 1));
+			Dictionary<string, string> gacha = st.Dbs.MasterRows("m_event_bingo_gacha").Find(r => Databases.IntOf(r, "event_bingo_gacha_id") == gachaId && Databases.IntOf(r, "event_id") == eventId);
+			if (gacha == null) { Fail(c, 500, "unknown gacha " + gachaId, "41009"); return; }
+			if (st.Now < DateOf(gacha, "start_date", DateTime.MinValue) || st.Now > DateOf(gacha, "end_date", DateTime.MaxValue)) { Fail(c, 500, "the gacha is closed", "41010"); return; }
+			int costType = Databases.IntOf(gacha, "item_type"), costId = Databases.IntOf(gacha, "item_id"), cost = Databases.IntOf(gacha, "item_quantity") * count;
+			if (Have(st, u, costType, costId) < cost) { Fail(c, 500, "not enough items to draw", "41011"); return; }
+			List<Dictionary<string, string>> items = st.Dbs.MasterRows("m_event_bingo_gacha_item").FindAll(r => Databases.IntOf(r, "event_bingo_gacha_data_id") == Databases.IntOf(gacha, "event_bingo_gacha_data_id"));
+			int total = 0;
+			foreach (Dictionary<string, string> it in items) { total += Math.Max(0, Databases.IntOf(it, "ratio")); }
+			if (total <= 0) { Fail(c, 500, "the gacha has no items", "41012"); return; }
+			Give(st, u, costType, costId, -cost);
+			List<object> ids = new List<object>();
+			for (int i = 0; i < count; i++)
+			{
+				int pick = rng.Next(total);
+				foreach (Dictionary<string, string> it in items)
+				{
+					int w = Math.Max(0, Databases.IntOf(it, "ratio"));
+					if (pick >= w) { pick -= w; continue; }
+					Give(st, u, Databases.IntOf(it, "item_type"), Databases.IntOf(it, "item_id"), Databases.IntOf(it, "item_quantity"));
+					ids.Add(S(Databases.IntOf(it, "gacha_data_unique_id")));
+					break;
+				}
+			}
+			Map result = new Map();
+			result["gacha_item_list"] = EventItemData(st, s, eventId);
+			result["gacha_data_unique_id"] = ids;
+			c.Out["result"] = result;
+		}
+		// ---- medley events (m_event_medley_group, _list, _mission) ----
+
+		static List<Dictionary<string, string>> MedleyLists(ServerState st, int eventId)
+		{
+			List<int> groups = new List<int>();
+			foreach (Dictionary<string, string> g in st.Dbs.MasterRows("m_event_medley_group"))
+			{
+				if (Databases.IntOf(g, "event_id") == eventId) { groups.Add(Databases.IntOf(g, "medley_group_id")); }
+			}
+			return st.Dbs.MasterRows("m_event_medley_list").FindAll(r => groups.Contains(Databases.IntOf(r, "medley_group_id")));
+		}
+
+		static List<string> Ids(Dictionary<string, string> row, string column)
+		{
+			string v;
+			List<string> list = new List<string>();
+			if (row == null || !row.TryGetValue(column, out v) || string.IsNullOrEmpty(v)) { return list; }
+			foreach (string p in v.Split(',')) { if (p.Trim().Length > 0) { list.Add(p.Trim()); } }
+			return list;
+		}
+
+		/// <summary>MedleyEventTopPanelController: user_ranking, user_highscore_ranking, user_event_point, highscore, event_item_data, life / life_update_date, rankin_list_ids.</summary>
+		static void MedleyTop(ServerState st, Call c, EventState s, Dictionary<string, string> ev)
+		{
+			int eventId = Databases.IntOf(ev, "event_id");
+			int best = 0;
+			List<object> lists = new List<object>();
+			foreach (Dictionary<string, string> l in MedleyLists(st, eventId))
+			{
+				int v;
+				if (s.MedleyBest.TryGetValue(Databases.IntOf(l, "medley_list_id"), out v) && v > 0) { lists.Add(Databases.IntOf(l, "medley_list_id")); best = Math.Max(best, v); }
+			}
+			c.Out["user_highscore_ranking"] = RankOf(Standings(st, eventId, true), c.User);
+			c.Out["highscore"] = best;
+			c.Out["life"] = Databases.IntOf(ev, "max_stamina") > 0 ? EventStamina(st, s, ev) : c.User.Hp;
+			c.Out["life_update_date"] = Wire.Date(Databases.IntOf(ev, "max_stamina") > 0 ? s.StaminaDate[eventId] : c.User.HpDate);
+			c.Out["rankin_list_ids"] = lists;
+		}
+
+		static Map MedleyMissionMap(int[] status, int[] before)
+		{
+			string[] names = { "combo", "miss", "score" };
+			Map m = new Map();
+			for (int i = 0; i < 3; i++)
+			{
+				Map one = new Map();
+				one["status"] = status[i];
+				one["is_new"] = before != null && status[i] == 1 && before[i] == 0 ? 1 : 0;
+				m[names[i]] = one;
+			}
+			return m;
+		}
+
+		/// <summary>MedleyEventGroupDifficultyDataView {event_id, mission_ids}: mission_list {id: {combo, miss, score: {status}}}.</summary>
+		static void MedleyMissions(ServerState st, Call c)
+		{
+			Dictionary<string, string> ev = EventOf(st, c);
+			if (ev == null) { return; }
+			EventState s = State(st, c.User);
+			Map list = new Map();
+			foreach (object o in Wire.List(c.Action, "mission_ids"))
+			{
+				int id;
+				if (!int.TryParse(Convert.ToString(o, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out id)) { continue; }
+				int[] status;
+				if (!s.MedleyMission.TryGetValue(id, out status)) { status = new int[3]; }
+				list[S(id)] = MedleyMissionMap(status, null);
+			}
+			c.Out["mission_list"] = list;
+		}
+
+		/// <summary>
+		/// A song of a set list (the list whose stage_ids or encore_stage_ids hold the stage): the list's totals go on (a
+		/// first song starts them over); its mission (combo_norma, miss_norma at most, score_norma on the totals; the
+		/// misses once the list is done) is checked: medley_mission {combo, miss, score: {status, is_new}}; the last
+		/// song records the list's best total; an encore song cleared gives is_encore_clear.
+		/// </summary>
+		static void MedleyProgress(ServerState st, Call c, EventState s, int eventId, int stageId, int score, int grade)
+		{
+			string sid = S(stageId);
+			Dictionary<string, string> list = MedleyLists(st, eventId).Find(l => Ids(l, "stage_ids").Contains(sid) || Ids(l, "encore_stage_ids").Contains(sid));
+			int[] none = new int[3];
+			if (list == null) { c.Out["medley_mission"] = MedleyMissionMap(none, none); return; }
+			int listId = Databases.IntOf(list, "medley_list_id");
+			List<string> stages = Ids(list, "stage_ids");
+			bool encore = Ids(list, "encore_stage_ids").Contains(sid);
+			int[] run;
+			if (!s.MedleyRun.TryGetValue(listId, out run) || (stages.Count > 0 && stages[0] == sid)) { run = new int[3]; s.MedleyRun[listId] = run; }
+			run[0] += score;
+			run[1] += Math.Max(0, Wire.Int(c.Action, "combo_count"));
+			run[2] += Math.Max(0, Wire.Int(c.Action, "miss_count"));
+			bool last = stages.Count > 0 && stages[stages.Count - 1] == sid;
+			int missionId = Databases.IntOf(list, "medley_mission_id");
+			Dictionary<string, string> mission = st.Dbs.MasterRows("m_event_medley_mission").Find(r => Databases.IntOf(r, "medley_mittion_id") == missionId);
+			int[] status;
+			if (!s.MedleyMission.TryGetValue(missionId, out status)) { status = new int[3]; s.MedleyMission[missionId] = status; }
+			int[] before = (int[])status.Clone();
+			if (mission != null)
+			{
+				if (run[1] >= Databases.IntOf(mission, "combo_norma")) { status[0] = 1; }
+				if (last && grade >= 1 && run[2] <= Databases.IntOf(mission, "miss_norma")) { status[1] = 1; }
+				if (run[0] >= Databases.IntOf(mission, "score_norma")) { status[2] = 1; }
+			}
+			if (last)
+			{
+				int best;
+				s.MedleyBest.TryGetValue(listId, out best);
+				s.MedleyBest[listId] = Math.Max(best, run[0]);
+			}
+			c.Out["medley_mission"] = MedleyMissionMap(status, before);
+			if (encore) { c.Out["is_encore_clear"] = grade >= 1 ? 1 : 0; }
+		}
+		// ---- mission events (m_event_mission, _area, _map, _content) ----
+
+		static List<Dictionary<string, string>> MapMissionRows(ServerState st, int eventId)
+		{
+			return st.Dbs.MasterRows("m_event_mission_content").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
+		}
+
+		static List<int> ListOf(Dictionary<int, List<int>> d, int eventId)
+		{
+			List<int> l;
+			if (!d.TryGetValue(eventId, out l)) { l = new List<int>(); d[eventId] = l; }
+			return l;
+		}
+
+		static bool MissionDone(EventState s, int missionId)
+		{
+			TourMission m;
+			return s.TourMissions.TryGetValue(missionId, out m) && m.Status == 2;
+		}
+
+		/// <summary>Missions cleared that count (clear_exclude_flg 0).</summary>
+		static int ClearedCount(ServerState st, EventState s, int eventId)
+		{
+			return MapMissionRows(st, eventId).FindAll(r => Databases.IntOf(r, "clear_exclude_flg") == 0 && MissionDone(s, Databases.IntOf(r, "mission_id"))).Count;
+		}
+
+		static bool MapDone(ServerState st, EventState s, int eventId, int mapId)
+		{
+			List<Dictionary<string, string>> rows = MapMissionRows(st, eventId).FindAll(r => Databases.IntOf(r, "map_id") == mapId);
+			return rows.Count > 0 && rows.TrueForAll(r => MissionDone(s, Databases.IntOf(r, "mission_id")));
+		}
+
+		/// <summary>
+		/// The areas open: open_date passed and either force_open_flg or the missions cleared (clear_mission_count) and maps
+		/// cleared (clear_map_count) reached; an area newly open is remembered to be shown once (open_area_ids).
+		/// </summary>
+		static List<int> OpenAreas(ServerState st, EventState s, int eventId)
+		{
+			int missions = ClearedCount(st, s, eventId);
+			List<Dictionary<string, string>> maps = st.Dbs.MasterRows("m_event_mission_map").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
+			int mapsDone = maps.FindAll(m => MapDone(st, s, eventId, Databases.IntOf(m, "map_id"))).Count;
+			List<int> open = new List<int>();
+			List<int> seen = ListOf(s.AreasSeen, eventId);
+			List<Dictionary<string, string>> areas = st.Dbs.MasterRows("m_event_mission_area").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
+			areas.Sort((a, b) => Databases.IntOf(a, "area_no").CompareTo(Databases.IntOf(b, "area_no")));
+			foreach (Dictionary<string, string> a in areas)
+			{
+				if (st.Now < DateOf(a, "open_date", DateTime.MinValue)) { continue; }
+				bool ok = Databases.IntOf(a, "force_open_flg") == 1 || (missions >= Databases.IntOf(a, "clear_mission_count") && mapsDone >= Databases.IntOf(a, "clear_map_count"));
+				if (!ok) { continue; }
+				int id = Databases.IntOf(a, "area_id");
+				open.Add(id);
+				if (!seen.Contains(id))
+				{
+					seen.Add(id);
+					if (Databases.IntOf(a, "area_no") > 1) { ListOf(s.OpenAreaNew, eventId).Add(id); }
+				}
+			}
+			return open;
+		}
+
+		static Map MapMissionMap(TourMission m)
+		{
+			Map o = TourMissionMap(m);
+			o.Remove("tour_mission_id");
+			o["mission_id"] = m.MissionId;
+			return o;
+		}
+
+		static Map MapMissionsOut(EventState s, int eventId)
+		{
+			Map all = new Map();
+			foreach (TourMission m in s.TourMissions.Values)
+			{
+				if (m.EventId == eventId) { all[S(m.MissionId)] = MapMissionMap(m); }
+			}
+			return all;
+		}
+
+		static List<object> Shown(Dictionary<int, List<int>> d, int eventId)
+		{
+			List<int> l = ListOf(d, eventId);
+			List<object> r = l.ConvertAll(x => (object)x);
+			l.Clear();
+			return r;
+		}
+
+		/// <summary>
+		/// MissionEventTopPanelColtroller / MissionEventMapPanelColtroller: user_event_mission, opened_area_data,
+		/// challenge_mission_ids, select_id, map_id (the map being played), all_mission_clear_count, get_mission_select_flg,
+		/// all_map_clear_flg, map_mission_clear_count, user_event_item; shown once: open_area_ids, open_map_ids,
+		/// clear_area_ids, clear_map_ids, clear_mission_ids, all_mission_clear_flg.
+		/// </summary>
+		static void MapMissionTop(ServerState st, Call c, EventState s, int eventId)
+		{
+			List<int> areas = OpenAreas(st, s, eventId);
+			Map opened = new Map();
+			foreach (int a in areas)
+			{
+				Map one = new Map();
+				one["area_id"] = a;
+				opened[S(a)] = one;
+			}
+			List<object> challenge = new List<object>();
+			int activeMap = 0;
+			List<Dictionary<string, string>> rows = MapMissionRows(st, eventId);
+			foreach (TourMission m in s.TourMissions.Values)
+			{
+				if (m.EventId != eventId || m.Status != 1) { continue; }
+				challenge.Add(m.MissionId);
+				activeMap = Databases.IntOf(rows.Find(r => Databases.IntOf(r, "mission_id") == m.MissionId), "map_id");
+			}
+			List<Dictionary<string, string>> maps = st.Dbs.MasterRows("m_event_mission_map").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
+			maps.Sort((a, b) => Databases.IntOf(a, "map_no").CompareTo(Databases.IntOf(b, "map_no")));
+			if (activeMap == 0 && maps.Count > 0) { activeMap = Databases.IntOf(maps[0], "map_id"); }
+			Map perMap = new Map();
+			foreach (Dictionary<string, string> map in maps)
+			{
+				int id = Databases.IntOf(map, "map_id");
+				perMap[S(id)] = rows.FindAll(r => Databases.IntOf(r, "map_id") == id && MissionDone(s, Databases.IntOf(r, "mission_id"))).Count;
+			}
+			bool complete;
+			s.TourCompleteNew.TryGetValue(eventId, out complete);
+			int select;
+			s.CharaSelect.TryGetValue(eventId, out select);
+			c.Out["user_event_mission"] = MapMissionsOut(s, eventId);
+			c.Out["opened_area_data"] = opened;
+			c.Out["challenge_mission_ids"] = challenge;
+			if (select > 0) { c.Out["select_id"] = select; }   // MissionEventTopApiBase looks it up in m_event_chara_select
+			c.Out["map_id"] = activeMap;
+			c.Out["all_mission_clear_count"] = ClearedCount(st, s, eventId);
+			c.Out["get_mission_select_flg"] = challenge.Count > 0 ? 1 : 0;
+			c.Out["all_map_clear_flg"] = maps.Count > 0 && maps.TrueForAll(m => MapDone(st, s, eventId, Databases.IntOf(m, "map_id"))) ? 1 : 0;
+			c.Out["map_mission_clear_count"] = perMap;
+			c.Out["user_event_item"] = EventItemData(st, s, eventId);
+			c.Out["open_area_ids"] = Shown(s.OpenAreaNew, eventId);
+			c.Out["open_map_ids"] = new List<object>();
+			c.Out["clear_area_ids"] = Shown(s.ClearAreaNew, eventId);
+			c.Out["clear_map_ids"] = Shown(s.ClearMapNew, eventId);
+			List<int> cleared;
+			if (!s.TourClearedNew.TryGetValue(eventId, out cleared)) { cleared = new List<int>(); }
+			c.Out["clear_mission_ids"] = cleared.ConvertAll(x => (object)x);
+			c.Out["all_mission_clear_flg"] = complete ? 1 : 0;
+			s.TourClearedNew[eventId] = new List<int>();
+			s.TourCompleteNew[eventId] = false;
+		}
+
+		static TourMission TakeMission(ServerState st, User u, EventState s, int eventId, Dictionary<string, string> row)
+		{
+			int missionId = Databases.IntOf(row, "mission_id");
+			TourMission m;
+			if (s.TourMissions.TryGetValue(missionId, out m)) { return m; }
+			m = new TourMission { EventId = eventId, MissionId = missionId };
+			m.UniqueId = Api_UserData.UserId(u) + "-" + S(++s.TourSeq);
+			foreach (Map content in JsonItems(row, "mission_content"))
+			{
+				int id = Wire.Int(content, "id", Wire.Int(content, "mission_id"));
+				int type = Wire.Int(content, "mission_type");
+				m.Progress[id] = type == 2 || type == 3 ? -1 : 0;
+				m.ContentClear[id] = false;
+			}
+			s.TourMissions[missionId] = m;
+			return m;
+		}
+
+		/// <summary>The missions being played are set aside (interrupted) before others are taken.</summary>
+		static void InterruptAll(EventState s, int eventId)
+		{
+			foreach (TourMission m in s.TourMissions.Values)
+			{
+				if (m.EventId == eventId && m.Status == 1) { m.Status = 3; }
+			}
+		}
+
+		/// <summary>
+		/// MissionEventAreaChipListView {event_id, mission_id}: the mission, with the missions of its mission_group on the same
+		/// map, is taken (the others played before are interrupted); add_mission_unique_ids {mission id: unique id}.
+		/// </summary>
+		static void MapMissionAdd(ServerState st, Call c, Dictionary<string, string> ev)
+		{
+			int eventId = Databases.IntOf(ev, "event_id");
+			EventState s = State(st, c.User);
+			int missionId = Wire.Int(c.Action, "mission_id");
+			List<Dictionary<string, string>> rows = MapMissionRows(st, eventId);
+			Dictionary<string, string> row = rows.Find(r => Databases.IntOf(r, "mission_id") == missionId);
+			if (row == null) { Fail(c, 500, "unknown mission " + missionId, "40802"); return; }
+			if (MissionDone(s, missionId)) { Fail(c, 500, "the mission is already cleared", "40807"); return; }
+			Dictionary<string, string> map = st.Dbs.MasterRows("m_event_mission_map").Find(r => Databases.IntOf(r, "map_id") == Databases.IntOf(row, "map_id"));
+			if (map == null || !OpenAreas(st, s, eventId).Contains(Databases.IntOf(map, "area_id")) || st.Now < DateOf(map, "open_date", DateTime.MinValue)
+				|| ClearedCount(st, s, eventId) < Databases.IntOf(map, "clear_mission_count"))
+			{
+				Fail(c, 500, "the map is not open", "40804");
+				return;
+			}
+			InterruptAll(s, eventId);
+			int group = Databases.IntOf(row, "mission_group");
+			Map added = new Map();
+			foreach (Dictionary<string, string> r in rows)
+			{
+				bool same = Databases.IntOf(r, "mission_id") == missionId
+					|| (group > 0 && Databases.IntOf(r, "mission_group") == group && Databases.IntOf(r, "map_id") == Databases.IntOf(row, "map_id"));
+				if (!same || MissionDone(s, Databases.IntOf(r, "mission_id"))) { continue; }
+				TourMission m = TakeMission(st, c.User, s, eventId, r);
+				m.Status = 1;
+				added[S(m.MissionId)] = m.UniqueId;
+			}
+			c.Out["add_mission_unique_ids"] = added;
+			c.Out["user_event_mission"] = MapMissionsOut(s, eventId);
+		}
+
+		static List<TourMission> ByUniqueIds(EventState s, int eventId, Map ids)
+		{
+			List<TourMission> list = new List<TourMission>();
+			if (ids == null) { return list; }
+			foreach (KeyValuePair<string, object> kv in ids)
+			{
+				int missionId = Wire.Int(ids, kv.Key);
+				TourMission m;
+				if (s.TourMissions.TryGetValue(missionId, out m) && m.EventId == eventId && m.UniqueId == kv.Key) { list.Add(m); }
+			}
+			return list;
+		}
+
+		/// <summary>{event_id, change_mission_ids {unique id: mission id}}: interrupted missions are taken up again; change_mission_unique_ids.</summary>
+		static void MapMissionChange(ServerState st, Call c, Dictionary<string, string> ev)
+		{
+			int eventId = Databases.IntOf(ev, "event_id");
+			EventState s = State(st, c.User);
+			Map ids = c.Action.ContainsKey("change_mission_ids") ? c.Action["change_mission_ids"] as Map : null;
+			List<TourMission> list = ByUniqueIds(s, eventId, ids);
+			if (list.Count == 0 || list.Exists(m => m.Status == 2)) { Fail(c, 500, "unknown or cleared mission", "40806"); return; }
+			InterruptAll(s, eventId);
+			Map changed = new Map();
+			foreach (TourMission m in list)
+			{
+				m.Status = 1;
+				changed[S(m.MissionId)] = m.UniqueId;
+			}
+			c.Out["change_mission_unique_ids"] = changed;
+			c.Out["user_event_mission"] = MapMissionsOut(s, eventId);
+		}
+
+		/// <summary>{event_id, release_mission_ids {unique id: mission id}}: the missions are given up for now (interrupted).</summary>
+		static void MissionRelease(ServerState st, Call c)
+		{
+			Dictionary<string, string> ev = EventOf(st, c);
+			if (ev == null) { return; }
+			int eventId = Databases.IntOf(ev, "event_id");
+			EventState s = State(st, c.User);
+			Map ids = c.Action.ContainsKey("release_mission_ids") ? c.Action["release_mission_ids"] as Map : null;
+			List<TourMission> list = ByUniqueIds(s, eventId, ids);
+			if (list.Count == 0) { Fail(c, 500, "unknown mission", "40806"); return; }
+			foreach (TourMission m in list) { if (m.Status == 1) { m.Status = 3; } }
+			c.Out["user_event_mission"] = MapMissionsOut(s, eventId);
+		}
+
+		/// <summary>
+		/// {event_id, area_id, mission_id}: an event-item mission (MISSION_TYPE 9: clear_score of event_item_id) is cleared
+		/// by spending the items; user_event_item, clear_mission_ids.
+		/// </summary>
+		static void MissionConsume(ServerState st, Call c)
+		{
+			Dictionary<string, string> ev = EventOf(st, c);
+			if (ev == null) { return; }
+			int eventId = Databases.IntOf(ev, "event_id");
+			User u = c.User;
+			EventState s = State(st, u);
+			int missionId = Wire.Int(c.Action, "mission_id");
+			Dictionary<string, string> row = MapMissionRows(st, eventId).Find(r => Databases.IntOf(r, "mission_id") == missionId);
+			if (row == null) { Fail(c, 500, "unknown mission " + missionId, "40802"); return; }
+			if (MissionDone(s, missionId)) { Fail(c, 500, "the mission is already cleared", "40807"); return; }
+			List<Map> items = JsonItems(row, "mission_content").FindAll(m => Wire.Int(m, "mission_type") == 9);
+			if (items.Count == 0) { Fail(c, 500, "the mission is not cleared with items", "40808"); return; }
+			foreach (Map n in items)
+			{
+				if (Have(st, u, 1002, Wire.Int(n, "event_item_id")) < Wire.Int(n, "clear_score")) { Fail(c, 500, "not enough event items", "40304"); return; }
+			}
+			TourMission t = TakeMission(st, u, s, eventId, row);
+			foreach (Map n in items)
+			{
+				Give(st, u, 1002, Wire.Int(n, "event_item_id"), -Wire.Int(n, "clear_score"));
+				int id = Wire.Int(n, "id", Wire.Int(n, "mission_id"));
+				t.Progress[id] = Wire.Int(n, "clear_score");
+				t.ContentClear[id] = true;
+			}
+			bool all = true;
+			foreach (bool done in t.ContentClear.Values) { if (!done) { all = false; } }
+			if (all) { MapMissionCleared(st, u, s, eventId, t, row); }
+			c.Out["user_event_item"] = EventItemData(st, s, eventId);
+			c.Out["clear_mission_ids"] = all ? new List<object> { missionId } : new List<object>();
+			c.Out["user_event_mission"] = MapMissionsOut(s, eventId);
+		}
+
+		/// <summary>MissionEventAreaChipListView {event_id, select_id}: the character of m_event_chara_select chosen for the event.</summary>
+		static void MissionCharaSelect(ServerState st, Call c)
+		{
+			Dictionary<string, string> ev = EventOf(st, c);
+			if (ev == null) { return; }
+			int eventId = Databases.IntOf(ev, "event_id");
+			EventState s = State(st, c.User);
+			s.CharaSelect[eventId] = Wire.Int(c.Action, "select_id");
+			c.Out["select_id"] = s.CharaSelect[eventId];
+		}
+
+		/// <summary>The map missions being played that a stage counts for (their stage_id list holds it, or is empty).</summary>
+		static List<TourMission> MapMissionsOf(ServerState st, EventState s, int eventId, int stageId)
+		{
+			List<TourMission> list = new List<TourMission>();
+			List<Dictionary<string, string>> rows = MapMissionRows(st, eventId);
+			foreach (TourMission m in s.TourMissions.Values)
+			{
+				if (m.EventId != eventId || m.Status != 1) { continue; }
+				Dictionary<string, string> row = rows.Find(r => Databases.IntOf(r, "mission_id") == m.MissionId);
+				string ids;
+				if (row == null) { continue; }
+				row.TryGetValue("stage_id", out ids);
+				if (string.IsNullOrEmpty(ids) || Array.IndexOf(ids.Split(','), S(stageId)) >= 0) { list.Add(m); }
+			}
+			return list;
+		}
+
+		/// <summary>A map mission reached: its reward; then its map's and area's clear_reward when they are done, and the event's all_clear_reward.</summary>
+		static void MapMissionCleared(ServerState st, User u, EventState s, int eventId, TourMission m, Dictionary<string, string> row)
+		{
+			m.Status = 2;
+			GiveItems(st, u, JsonItems(row, "reward"));
+			List<int> news;
+			if (!s.TourClearedNew.TryGetValue(eventId, out news)) { news = new List<int>(); s.TourClearedNew[eventId] = news; }
+			news.Add(m.MissionId);
+			int mapId = Databases.IntOf(row, "map_id");
+			Dictionary<string, string> map = st.Dbs.MasterRows("m_event_mission_map").Find(r => Databases.IntOf(r, "map_id") == mapId);
+			List<int> mapsDone = ListOf(s.MapsCleared, eventId);
+			if (MapDone(st, s, eventId, mapId) && !mapsDone.Contains(mapId))
+			{
+				mapsDone.Add(mapId);
+				ListOf(s.ClearMapNew, eventId).Add(mapId);
+				GiveItems(st, u, JsonItems(map, "clear_reward"));
+				int areaId = Databases.IntOf(map, "area_id");
+				List<Dictionary<string, string>> areaMaps = st.Dbs.MasterRows("m_event_mission_map").FindAll(r => Databases.IntOf(r, "area_id") == areaId);
+				List<int> areasDone = ListOf(s.AreasCleared, eventId);
+				if (areaMaps.TrueForAll(r => MapDone(st, s, eventId, Databases.IntOf(r, "map_id"))) && !areasDone.Contains(areaId))
+				{
+					areasDone.Add(areaId);
+					ListOf(s.ClearAreaNew, eventId).Add(areaId);
+					GiveItems(st, u, JsonItems(st.Dbs.MasterRows("m_event_mission_area").Find(r => Databases.IntOf(r, "area_id") == areaId), "clear_reward"));
+				}
+			}
+			if (MapMissionRows(st, eventId).TrueForAll(r => MissionDone(s, Databases.IntOf(r, "mission_id"))))
+			{
+				s.TourCompleteNew[eventId] = true;
+				GiveItems(st, u, JsonItems(st.Dbs.MasterRows("m_event_mission").Find(r => Databases.IntOf(r, "event_id") == eventId), "all_clear_reward"));
+			}
+		}
+		// ---- area-mission events (the m_event_mission_* tables, maps read as stories) ----
+
+		/// <summary>
+		/// AreaMissionEventMapPanelColtroller (event/{id}/mission/top/index): user_event_mission {id: {mission_id, score (the
+		/// first content's progress), mission_unique_id, clear_flg, status}}, cleared_area_ids, all_map_clear_flg,
+		/// user_event_item; shown once: clear_mission_ids, clear_area_ids, map_clear_flg.
+		/// </summary>
+		static void AreaMissionTop(ServerState st, Call c)
+		{
+			Dictionary<string, string> ev = EventOf(st, c);
+			if (ev == null) { return; }
+			if (!IsMapMission(ev)) { Fail(c, 500, "not a mission event", "41101"); return; }
+			int eventId = Databases.IntOf(ev, "event_id");
+			EventState s = State(st, c.User);
+			OpenAreas(st, s, eventId);
+			Map missions = new Map();
+			foreach (TourMission m in s.TourMissions.Values)
+			{
+				if (m.EventId != eventId) { continue; }
+				int first = 0;
+				foreach (int v in m.Progress.Values) { first = v; break; }
+				Map o = new Map();
+				o["mission_id"] = m.MissionId;
+				o["score"] = Math.Max(0, first);
+				o["mission_unique_id"] = m.UniqueId;
+				o["clear_flg"] = m.Status == 2 ? 1 : 0;
+				o["status"] = m.Status;
+				missions[S(m.MissionId)] = o;
+			}
+			List<Dictionary<string, string>> maps = st.Dbs.MasterRows("m_event_mission_map").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
+			List<int> clearedMaps = ListOf(s.ClearMapNew, eventId);
+			List<int> cleared;
+			if (!s.TourClearedNew.TryGetValue(eventId, out cleared)) { cleared = new List<int>(); }
+			c.Out["user_event_mission"] = missions;
+			c.Out["cleared_area_ids"] = ListOf(s.AreasCleared, eventId).ConvertAll(x => (object)x);
+			c.Out["all_map_clear_flg"] = maps.Count > 0 && maps.TrueForAll(m => MapDone(st, s, eventId, Databases.IntOf(m, "map_id"))) ? 1 : 0;
+			c.Out["map_clear_flg"] = clearedMaps.Count > 0 ? 1 : 0;
+			c.Out["clear_mission_ids"] = cleared.ConvertAll(x => (object)x);
+			c.Out["clear_area_ids"] = Shown(s.ClearAreaNew, eventId);
+			c.Out["user_event_item"] = EventItemData(st, s, eventId);
+			clearedMaps.Clear();
+			s.TourClearedNew[eventId] = new List<int>();
+			s.TourCompleteNew[eventId] = false;
 		}
 	}
 }

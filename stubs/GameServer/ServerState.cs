@@ -199,6 +199,7 @@ namespace GameServer
 			u.AddCharaMax = I("add_chara_max", 0);
 			u.MaterialStorageMax = I("material_storage_max", 50);
 			u.TutorialStep = I("tutorial_step", 1);
+			u.PinsId = I("pins_id", 1); // a real m_pins row: the client indexes m_pins by it unchecked
 			u.UserStep = I("user_step", 1);
 			u.TermsVersion = I("terms_version", 0);
 			u.PolicyVersion = I("policy_version", 0);

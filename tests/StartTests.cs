@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+using Xunit.Abstractions;
+
+// The start runs the engine stand-in's simulated clock forward: it goes after the other tests of the process.
+[assembly: TestCollectionOrderer("StartTestsLast", "Rabbit.Tests")]
+
+/// <summary>Keeps the test collections' order, with StartTests' collection last.</summary>
+public class StartTestsLast : ITestCollectionOrderer
+{
+	public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+	{
+		return testCollections.OrderBy(c => c.DisplayName.EndsWith(" StartTests") ? 1 : 0).ToList();
+	}
+}
+
+/// <summary>
+/// End to end: the stand-in game server on 127.0.0.1:8080 and the game started through the host's own scene set-up,
+/// driven by frames and taps as the host delivers them. The engine stand-in is one per process, so this process
+/// starts the game once; further starts run the host program itself as a child process.
+/// </summary>
+public class StartTests
+{
+	const string Url = "http://127.0.0.1:8080/";
+
+	/// <summary>Jobs 1-3, 6: boot, splash, title, terms, new account, tutorial name entry; then a second start logs in as the same account.</summary>
+	[Fact]
+	public void NewUserNamesHimselfInTheTutorialAndComesBackAsTheSameUser()
+	{
+		using (new Server(FindUp("stubs/GameServer/seed.json")))
+		{
+			// Other tests of this process may have read the settings and filled the caches: the game's own resets, as on a reboot.
+			Environment.SetEnvironmentVariable("RABBIT_SERVER_URL", Url);
+			APP_CONFIG.Reset();
+			MasterDataPack.Reset();
+			UserDataPack.Reset();
+			string uuid;
+			// The player's end also ends the game's worker thread (ThreadMonoManager), so the test process can exit.
+			try { uuid = NameANewUser(); }
+			finally { Player.ApplicationQuit(); }
+
+			// Second start on the same run folder: the title shows the same account's id and no account is added.
+			var title = RunHost(TestSetup.RunDir, "run 200", "tap SplashPanel", "run 600", "settle", "screen")[1];
+			var again = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean());
+			Assert.Equal(uuid, again.GetProperty("uuid").GetString());
+			Assert.Contains("lblUserId  \"ID " + again.GetProperty("param").GetProperty("my_invite_code").GetString() + "\"", title);
+		}
+	}
+
+	/// <summary>The first start in this process: the host's Main scene, splash and title taps, terms, voice download, name entry; the account's uuid.</summary>
+	static string NameANewUser()
+	{
+		HostScenes.PresetStreamingAssets();
+		HostScenes.Register();
+		Player.LoadScene(HostScenes.First);
+		Player.Frames(200);
+		Assert.Contains("<SplashPanelController>", Screen());
+		Tap("SplashPanel");
+		Player.Frames(600);
+		Settle();
+		Assert.Contains("<TitlePanelController>", Screen());
+		Tap("TitlePanel");
+		Settle();
+		Assert.Contains("<CheckTermsPrivacyPolicyDialog>", Screen());
+		Tap("Agree");
+		Settle();
+		Tap("No");
+		Settle();
+		Tap("Next");
+		Settle();
+		Assert.Contains("<TutorialNameInputDialogController>", Screen());
+		var before = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean());
+		Tap("inputUserName");
+		UIInput.selection.Insert("Usagi");
+		Player.Frame();
+		Tap("decideButton");
+		Settle();
+		var after = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean());
+		Assert.Equal(before.GetProperty("uuid").GetString(), after.GetProperty("uuid").GetString());
+		Assert.Equal("Usagi", after.GetProperty("param").GetProperty("nickname").GetString());
+		Assert.True(after.GetProperty("param").GetProperty("tutorial_step").GetInt32() > before.GetProperty("param").GetProperty("tutorial_step").GetInt32(), Screen());
+		// The client moved on to the tutorial's next step: the calibration panel with the president's dialog.
+		Assert.DoesNotContain("inputUserName", Screen());
+		Assert.Contains("<TutorialCallCalibrationPanelController>", Screen());
+		return before.GetProperty("uuid").GetString();
+	}
+
+	/// <summary>Jobs 7, 8, 25, 26: an account past the tutorial reaches Home with the login bonus, enters a serial code and receives its mail.</summary>
+	[Fact]
+	public void HomeLoginBonusSerialCodeAndMailRaiseTheCoins()
+	{
+		var seed = JsonNode.Parse(File.ReadAllText(FindUp("stubs/GameServer/seed.json")));
+		seed["new_user"]["tutorial_step"] = 100;
+		seed["new_user"]["nickname"] = "Usagi";
+		var runDir = Path.Combine(Path.GetTempPath(), "rabbit-e2e-home-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(runDir);
+		File.WriteAllText(Path.Combine(runDir, "seed.json"), seed.ToJsonString());
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "screen",
+				"tap decideButton", "settle", "tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type RABBIT2026", "tap btnSendCode", "settle",
+				"tap decideButton", "settle", "tap btnMenu", "settle", "tap menuMail", "settle", "screen", "tap btnReadAll", "settle", "screen");
+			Assert.True(screens.Length == 4, string.Join("\n", screens));
+			Assert.Contains("<HomePanelController>", screens[1]);
+			Assert.Contains("<LoginBonusDialogController>", screens[1]);
+			Assert.Contains("lblGameCoin  \"4,000\"", screens[1]);
+			Assert.Contains("\"Serial code gift\"", screens[2]);
+			Assert.Contains("<MailAllGetDialogController>", screens[3]);
+			Assert.Contains("lblGameCoin  \"14,000\"", screens[3]);
+			var account = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param");
+			Assert.Equal(14000, account.GetProperty("game_coin").GetInt32());
+		}
+		try { Directory.Delete(runDir, true); } catch (IOException) { }
+	}
+
+	static string Screen() { return HostScreen.Print(); }
+
+	/// <summary>Runs frames until the screen stays the same for four simulated seconds (at most a simulated minute); each quarter second also waits 100 ms of real time for the server's answers.</summary>
+	static void Settle()
+	{
+		string last = Screen();
+		for (int n = 0, same = 0; n < 3600 && same < 16 && !Player.QuitRequested; n += 15)
+		{
+			Player.Frames(15);
+			System.Threading.Thread.Sleep(100);
+			string now = Screen();
+			same = now == last ? same + 1 : 0;
+			last = now;
+		}
+	}
+
+	static void Tap(string what)
+	{
+		var target = HostScreen.Find(what);
+		Assert.True(target != null, "no " + what + " on the screen:\n" + Screen());
+		UICamera.Tap(target, Vector2.zero);
+		Player.Frame();
+	}
+
+	/// <summary>The server's accounts (its /admin/users list).</summary>
+	static JsonElement[] Accounts()
+	{
+		using (var http = new HttpClient())
+			return JsonDocument.Parse(http.GetStringAsync(Url + "admin/users").Result).RootElement.EnumerateArray().ToArray();
+	}
+
+	static string FindUp(string rel)
+	{
+		for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+			if (File.Exists(Path.Combine(d.FullName, rel))) return Path.Combine(d.FullName, rel);
+		throw new FileNotFoundException(rel);
+	}
+
+	/// <summary>The host program (another start of the game) on a run folder with a script; its output split at each "screen" command.</summary>
+	static string[] RunHost(string runDir, params string[] commands)
+	{
+		var script = Path.Combine(runDir, "script.txt");
+		// The host's settle counts simulated frames only: each is given twice, so that a late server answer still lands.
+		File.WriteAllLines(script, commands.SelectMany(c => c == "settle" ? new[] { c, c } : new[] { c }).Concat(new[] { "quit" }));
+		var output = Run("RabbitHost.dll", "--run-dir", runDir, "--server", Url, "--script", script);
+		var text = output.StandardOutput.ReadToEndAsync();
+		if (!output.WaitForExit(300000)) output.Kill();
+		output.Dispose();
+		return text.Result.Split("\n> screen\n");
+	}
+
+	static Process Run(params string[] args)
+	{
+		var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+		info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, args[0]));
+		foreach (var a in args.Skip(1)) info.ArgumentList.Add(a);
+		var p = Process.Start(info);
+		p.ErrorDataReceived += (s, e) => { };
+		p.BeginErrorReadLine();
+		return p;
+	}
+
+	/// <summary>The stand-in game server as a child process on port 8080 (its built files in a temporary folder), stopped on Dispose.</summary>
+	sealed class Server : IDisposable
+	{
+		readonly Process process;
+		readonly string outDir = Path.Combine(Path.GetTempPath(), "rabbit-e2e-server-" + Guid.NewGuid().ToString("N"));
+
+		public Server(string seed)
+		{
+			process = Run("GameServer.dll", "8080", "--out", outDir, "--seed", seed);
+			for (int i = 0; i < 100; i++)
+			{
+				var line = process.StandardOutput.ReadLine();
+				if (line == null || line.Contains("listening")) break;
+			}
+			new System.Threading.Thread(() => process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
+		}
+
+		public void Dispose()
+		{
+			if (!process.HasExited) process.Kill();
+			process.WaitForExit(5000);
+			process.Dispose();
+			try { Directory.Delete(outDir, true); } catch (IOException) { }
+		}
+	}
+}
