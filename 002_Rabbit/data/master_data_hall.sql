@@ -44,8 +44,9 @@ INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, s
 INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('501', '5', '0', '0', '0', '1', '0', '0', 'Spotlight roof', 'A roof rigged with spotlights.', '1', '0', '0', '0', '1', '0', '0', '3', '2000-01-01 00:00:00');
 
 -- m_avatar_motion (MstAvatarMotion): motion_category = MOTION_CATEGORY (1 hall, 2 talk, 3 special, 4 ornament),
--- situation = SITUATION (1 walk, 2 run, 3 standby, 6 tap, 7 appeal, 8 drag, 9 back stage, 13-15 unlock motions,
--- 16/17 pickup) and MST_AVATAR_MOTION (18 natural, 19 fatigue, 20 daydreaming); file_name = the spine animation
+-- situation = SITUATION (1 walk, 2 run, 3 standby, 4 auto, 5 jump, 6 tap, 7 appeal, 8 drag, 9 back stage, 10-12 live,
+-- 13-15 unlock motions, 16/17 pickup, 1000/1001 live random/effect) and MST_AVATAR_MOTION (18 natural, 19 fatigue,
+-- 20 daydreaming); file_name = the spine animation
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('1', 'Walk', 'Walks across the stage.', 'walk', '0', '1', '1');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('2', 'Run', 'Runs across the stage.', 'run', '0', '1', '2');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('3', 'Standby', 'Waits in place.', 'standby', '0', '1', '3');
@@ -64,6 +65,13 @@ INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, 
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('16', 'Chat', 'Talks with a friend.', 'talk', '0', '2', '3');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('17', 'Sparkle', 'Shines in the spotlight.', 'special', '2', '3', '7');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('18', 'Sway', 'Sways gently.', 'sway', '0', '4', '3');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('19', 'Auto', 'Moves on her own.', 'auto', '0', '1', '4');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('20', 'Jump', 'Hops in place.', 'jump', '0', '1', '5');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('21', 'Live', 'Sings on stage.', 'live', '0', '1', '10');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('22', 'Before live', 'Warms up for the live.', 'before_live', '0', '1', '11');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('23', 'After live', 'Bows after the live.', 'after_live', '0', '1', '12');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('24', 'Live dance', 'Dances during the live.', 'live_random', '0', '1', '1000');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('25', 'Live spark', 'Shines during the live.', 'live_effect', '1', '1', '1001');
 
 -- m_avatar_unlock (MstAvatarUnlock): motions an idol learns on reaching unlock_lv (the server's motion_list)
 INSERT OR IGNORE INTO m_avatar_unlock (avatar_unlock_id, avatar_item_id, unlock_lv, avatar_motion_id, motion_id, bonus_item) VALUES ('1', '101', '2', '13', '13', '0');
