@@ -63,6 +63,8 @@ static class Program
 			case "tap":
 				var target = HostScreen.Find(arg);
 				if (target == null) { Console.WriteLine("no such object: " + arg); break; }
+				// A touch is also the engine's mouse button 0 ("Fire1"), which some screens poll (e.g. the gacha draw animation).
+				HostInput.Click(Vector2.zero);
 				UICamera.Tap(target, Vector2.zero);
 				Player.Frame();
 				break;

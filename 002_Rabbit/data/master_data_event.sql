@@ -402,3 +402,17 @@ INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_
 INSERT INTO m_event_stage_ratio (id, event_id, stage_id, drop_item_id_1, drop_item_id_2, drop_item_id_3, drop_item_id_4, drop_item_ratio_1, drop_item_ratio_2, drop_item_ratio_3, drop_item_ratio_4) VALUES ('1001', '10', '40011', '1001', '1002', '0', '0', '40', '60', '0', '0');
 INSERT INTO m_event_stage_ratio (id, event_id, stage_id, drop_item_id_1, drop_item_id_2, drop_item_id_3, drop_item_id_4, drop_item_ratio_1, drop_item_ratio_2, drop_item_ratio_3, drop_item_ratio_4) VALUES ('1002', '10', '40012', '1001', '1002', '0', '0', '60', '90', '0', '0');
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('101', '10', '2,000 coins', '3', '0', '2000', '300', '0', '0', '1');
+INSERT INTO m_chara_actor (chara_actor_id, chara_actor_name, name_plate_id, chara_type, chara_profile_id) VALUES ('20201', 'Trainer', '0', '2', '0');
+INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION', 'Daily Missions');
+INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_LIVE_COUNT_TEXT', '{0} {1}');
+INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_LIVE_DESCRIPTION_TEXT', '{0} ({{0}})');
+INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_LIVE_CLEAR', 'Done!');
+INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_LIVE_LAST_COUNT', '{0} {1} to go');
+INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_NON_NOTICE', 'No missions are open today.');
+INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_ACHIEVED', 'Achieved');
+INSERT INTO m_message (key, message) VALUES ('DAILY_LESSON', 'Daily Lesson');
+INSERT INTO m_message (key, message) VALUES ('DAITY_FIRST_MESSAGE', 'Spin the roulette to pick today''s lesson!');
+INSERT INTO m_message (key, message) VALUES ('DAITY_THIRD_MESSAGE', 'That is today''s lesson. Let''s go!');
+INSERT INTO m_message (key, message) VALUES ('DAITY_FORCE_MESSAGE', 'Choose a difficulty.');
+INSERT INTO m_message (key, message) VALUES ('ROULETTE_START', 'Start');
+INSERT INTO m_message (key, message) VALUES ('ROULETTE_STOP', 'Stop');

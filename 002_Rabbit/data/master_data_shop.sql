@@ -62,3 +62,27 @@ INSERT OR IGNORE INTO m_over_limit_item (item_id, name, comment) VALUES ('4001',
 
 -- texts a mail can cite as content_id=N
 INSERT OR IGNORE INTO m_mail_content (content_id, content) VALUES ('1', 'Thank you for entering a serial code. Please receive your reward.');
+UPDATE m_gacha_group SET display_probability_chara_data_title1 = 'Rare gacha', display_probability_chara_data_id_before1 = '1', display_probability_chara_data_id_after1 = '1' WHERE gacha_group_id = '1';
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_HISTORY', 'History');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_PROB', 'Odds');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_HISTORY_TITLE', 'Gacha history');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_HISTORY_NOTES_TITLE', 'Notes');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_HISTORY_NOTES', 'Your most recent draws are shown.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_PROB_TITLE', 'Odds');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_PROB_NOTES_TITLE', 'Notes');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_PROB_NOTES', 'Rates are rounded; the sum may not be exactly 100%.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SPEND_HISTORY', 'Spent');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHARA_GET_HISTORY', 'Members drawn');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_COUNT_FORMAT', '{0} x{1}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_NAME_RARE', 'Rare gacha');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_NAME_COMMON', 'Friend gacha');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_FREE', 'Friend points');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_COIN', 'Stones');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_TICKET', 'Tickets');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_COUNT', 'Draws');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_RETRY', 'Draw again');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_END_DATE_FORMAT', 'Ends {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_END_DATE_FORMAT_TEXT', 'yyyy/MM/dd HH:mm');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_FREE_PRICE', '{0} pts');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_COIN_PRICE', '{0} stones');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_TICKET_PRICE', '{0} tickets');

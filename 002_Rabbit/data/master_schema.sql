@@ -1954,6 +1954,15 @@ CREATE TABLE m_gacha_group (
 	icon_type TEXT,
 	end_datetime_display_flg TEXT,
 	view_effect_type TEXT,
+	display_probability_chara_data_title1 TEXT DEFAULT '',
+	display_probability_chara_data_id_before1 TEXT DEFAULT '0',
+	display_probability_chara_data_id_after1 TEXT DEFAULT '0',
+	display_probability_chara_data_title2 TEXT DEFAULT '',
+	display_probability_chara_data_id_before2 TEXT DEFAULT '0',
+	display_probability_chara_data_id_after2 TEXT DEFAULT '0',
+	display_probability_chara_data_title3 TEXT DEFAULT '',
+	display_probability_chara_data_id_before3 TEXT DEFAULT '0',
+	display_probability_chara_data_id_after3 TEXT DEFAULT '0',
 	PRIMARY KEY (gacha_group_id)
 );
 

@@ -157,9 +157,9 @@ public partial class APP_DEFINE
 
 		public enum CARD_TAB_TYPE
 		{
-			NONE		= 0,
-			IDOL		= 1,	// アイドル
-			MATERIAL	= 2,	// 素材
+			NONE		= -1,
+			IDOL		= 0,	// アイドル (tabButtons index and materialStorageFlg)
+			MATERIAL	= 1,	// 素材
 		}
 
 		public enum CARD_SORT_TYPE

@@ -140,7 +140,7 @@ public class EventMusicSelectPanelController  : BaseMusicSelectController
         // Rebuilt from scratch on each response, so an empty list from the server leaves the song
         // list empty.
         unloackedStageIds = new List<int>();
-        foreach (var stage in unlocked_stages_data)
+        foreach (AppData stage in unlocked_stages_data)
         {
             unloackedStageIds.Add((int)stage);
         }

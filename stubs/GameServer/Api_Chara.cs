@@ -123,6 +123,29 @@ namespace GameServer
 				up[kv.Key.ToString(CultureInfo.InvariantCulture)] = m;
 			}
 			d["user_chara_up_status"] = up;
+			// one entry per owned style (UserCharaStyleData): the best level and arousal counts of its cards; no trust is kept
+			Map styles = new Map();
+			foreach (UserChara c in u.Charas)
+			{
+				int styleId = Databases.IntOf(st.Dbs.Chara(c.CharaId), "chara_style_id");
+				string key = styleId.ToString(CultureInfo.InvariantCulture);
+				Map m = styles.ContainsKey(key) ? styles[key] as Map : null;
+				if (m == null)
+				{
+					m = new Map();
+					m["style_unique_id"] = u.Id.ToString(CultureInfo.InvariantCulture) + "_" + key;
+					m["chara_style_id"] = styleId;
+					m["max_lv"] = 0;
+					m["max_arousal_count"] = 0;
+					m["max_arousal_ur_count"] = 0;
+					m["trust"] = 0;
+					styles[key] = m;
+				}
+				m["max_lv"] = Math.Max((int)m["max_lv"], c.Lv);
+				m["max_arousal_count"] = Math.Max((int)m["max_arousal_count"], Get(s.Arousal, c.UniqueId));
+				m["max_arousal_ur_count"] = Math.Max((int)m["max_arousal_ur_count"], Get(s.ArousalUr, c.UniqueId));
+			}
+			d["user_chara_style"] = styles;
 			return d;
 		}
 

@@ -47,6 +47,7 @@ namespace GameServer
 			h["stage/result/index"] = StageResult;
 			h["stage/ranking/index"] = StageRanking;
 			h["user/item/list/cure"] = CureItemList;
+			h["user/item/list/assist"] = AssistItemList;
 			h["user/cure/item/index"] = CureItem;
 			h["user/cure/hp/index"] = CureHp;
 		}
@@ -531,6 +532,18 @@ namespace GameServer
 		static void CureItemList(ServerState st, Call c)
 		{
 			c.Out["item_list"] = CureList(State(st, c.User));
+		}
+
+		/// <summary>LiveDeckSelectPanelController.UseAssistItem -> item_list: the account's assist items (m_assist_item ids it holds), item id -> count.</summary>
+		static void AssistItemList(ServerState st, Call c)
+		{
+			Map list = new Map();
+			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_assist_item"))
+			{
+				int id = Databases.IntOf(r, "item_id"), n;
+				if (c.User.Items.TryGetValue(id, out n) && n > 0) { list[id.ToString(CultureInfo.InvariantCulture)] = n; }
+			}
+			c.Out["item_list"] = list;
 		}
 
 		static int ConfigInt(ServerState st, string key, int def)

@@ -16,6 +16,8 @@ namespace GameServer
 		{
 			/// <summary>Transfer password; null while no transfer code was issued.</summary>
 			public string TransferPass;
+			/// <summary>Transfer ID (8 to 12 characters, as ModelChangeController checks the ID field); set when the first code is issued.</summary>
+			public string TransferId;
 			/// <summary>Owned photos: photo id -> photo unique id, and the ones not yet looked at.</summary>
 			public Dictionary<int, string> Photos = new Dictionary<int, string>();
 			public HashSet<string> NewPhotos = new HashSet<string>(StringComparer.Ordinal);
@@ -89,7 +91,7 @@ namespace GameServer
 		public static string AccountId(User u)
 		{
 			MenuState s;
-			return states.TryGetValue(u, out s) && s.TransferPass != null ? Api_UserData.UserId(u) : "";
+			return states.TryGetValue(u, out s) && s.TransferPass != null ? s.TransferId : "";
 		}
 
 		// ---- gallery ----
@@ -272,7 +274,9 @@ namespace GameServer
 		{
 			string pass = Wire.Str(c.Action, "account_pass", "");
 			if (!ValidPass(pass)) { Fail(c, 500, "The password must be 8 to 12 letters and digits.", "40401"); return; }
-			Of(c.User).TransferPass = pass;
+			MenuState s = Of(c.User);
+			if (s.TransferId == null) { s.TransferId = Api_UserData.UserId(c.User).PadLeft(10, '0'); }
+			s.TransferPass = pass;
 			TransferUserData(st, c);
 		}
 

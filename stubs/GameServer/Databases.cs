@@ -63,6 +63,9 @@ namespace GameServer
 				byte[] b = Encrypt(File.ReadAllBytes(sc));
 				served[Hash(dir + name)] = () => b;
 			}
+			// ResourceAccess (AES) of the run minigame's data in data/rungame (RUNGAME_CONFIG: "scenario/rungame_config/").
+			string rungame = Path.Combine(dataDir, "rungame");
+			foreach (string rg in Directory.Exists(rungame) ? Directory.GetFiles(rungame) : new string[0]) { byte[] b = Encrypt(File.ReadAllBytes(rg)); served[Hash("scenario/rungame_config/" + Path.GetFileName(rg))] = () => b; }
 		}
 
 		void BuildDb(string path, string[] sqlFiles)

@@ -33,6 +33,15 @@ public class EventDelegate
 		Set(target, methodName);
 	}
 
+	/// <summary>The arguments a prefab sets for a method that takes parameters.</summary>
+	[SerializeField] UnityEngine.Object[] mArguments;
+
+	public EventDelegate(MonoBehaviour target, string methodName, UnityEngine.Object[] arguments)
+	{
+		Set(target, methodName);
+		mArguments = arguments;
+	}
+
 	public MonoBehaviour target
 	{
 		get { return mTarget; }
@@ -89,8 +98,11 @@ public class EventDelegate
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
 		MethodInfo mi = mTarget.GetType().GetMethod(mMethodName,
 			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+		if (mi == null && mArguments != null)
+			foreach (var m in mTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (m.Name == mMethodName && m.GetParameters().Length == mArguments.Length) { mi = m; break; }
 		if (mi == null) return false;
-		mi.Invoke(mTarget, null);
+		mi.Invoke(mTarget, mi.GetParameters().Length > 0 ? mArguments : null);
 		return true;
 	}
 

@@ -78,6 +78,7 @@ namespace UnityEngine
 		StandIn.AnimatorGraph m_graph;
 		bool m_graphResolved;
 		StandIn.AnimatorGraph.State m_current;
+		float m_eventTime; // seconds of the current state already passed for its animation events
 		readonly Dictionary<StandIn.AnimatorGraph.State, List<StateMachineBehaviour>> m_behaviours = new Dictionary<StandIn.AnimatorGraph.State, List<StateMachineBehaviour>>();
 
 		readonly Dictionary<int, object> m_params = new Dictionary<int, object>();
@@ -124,6 +125,7 @@ namespace UnityEngine
 			}
 			StandIn.AnimatorGraph.Prepare(s);
 			m_current = s;
+			m_eventTime = -1f;
 			SetStateRaw(0, s.FullHash, s.ShortHash, normalizedTime);
 			var ni = GetCurrentAnimatorStateInfo(0);
 			foreach (var b in BehavioursOf(s).ToArray()) Guard(() => b.OnStateEnter(this, ni, 0));
@@ -139,6 +141,21 @@ namespace UnityEngine
 			Animation.TickAll();
 		}
 
+		/// <summary>
+		/// A clip's curve on a script's field, kept in the graph as an event "@child/.../Type.field" whose text is the
+		/// value: sets that field of the script on that object under the Animator's object.
+		/// </summary>
+		void SetCurve(string spec, string value)
+		{
+			int slash = spec.LastIndexOf('/'), dot = spec.LastIndexOf('.');
+			var t = dot > slash ? (slash > 0 ? transform.Find(spec.Substring(0, slash)) : transform) : null;
+			var type = t != null ? StandIn.Prefabs.FindType(spec.Substring(slash + 1, dot - slash - 1)) : null;
+			var c = type != null ? t.gameObject.GetComponent(type) : null;
+			var f = c != null ? type.GetField(spec.Substring(dot + 1)) : null;
+			if (f == null) { Debug.LogWarning("animator: no field " + spec + " under " + gameObject.name); return; }
+			f.SetValue(c, f.FieldType == typeof(bool) ? (object)(value == "1" || value.ToLowerInvariant() == "true") : Convert.ChangeType(value, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+		}
+
 		void Tick()
 		{
 			var g = Graph;
@@ -146,6 +163,21 @@ namespace UnityEngine
 			if (m_current == null) { Enter(g.States[0], 0f); return; }
 			var info = GetCurrentAnimatorStateInfo(0);
 			foreach (var b in BehavioursOf(m_current).ToArray()) Guard(() => b.OnStateUpdate(this, info, 0));
+			if (m_current.Events.Count > 0)
+			{
+				var state = m_current;
+				float now = info.normalizedTime * info.length, from = m_eventTime;
+				m_eventTime = now;
+				foreach (var e in state.Events)
+				{
+					if (m_current != state) break;
+					if (e.time <= from || e.time > now) continue;
+					if (e.functionName.StartsWith("@")) { SetCurve(e.functionName.Substring(1), e.stringParameter); continue; }
+					if (e.stringParameter.Length > 0) gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
+					else gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+				}
+				if (m_current != state) return;
+			}
 			foreach (var tr in g.Transitions)
 			{
 				if (tr.From != "Any" && tr.From != m_current.FullName) continue;

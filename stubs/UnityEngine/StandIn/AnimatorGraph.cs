@@ -12,7 +12,10 @@ namespace UnityEngine.StandIn
 	/// time). The first state is the default one. Graphs come from 002_Rabbit/data/animators.tsv (rows
 	/// "key TAB state TAB fullName TAB length TAB loop TAB behaviours" and "key TAB transition TAB from TAB to TAB
 	/// conditions TAB exitTime"; conditions "Param", "!Param", "Param>1", "Param<1", "Param==1", "Param!=1" joined by
-	/// ";") or from <see cref="Define"/>. An Animator uses the graph whose key is the name of a script type on its
+	/// ";") or from <see cref="Define"/>. A state row may add a seventh column: the animation events of the clip the
+	/// state plays, "time:Function" or "time:Function:text" (time in seconds from the state's start) joined by ";",
+	/// sent (SendMessage) to the Animator's GameObject when the state's time passes them; an event "time:@child/Type.field:value"
+	/// is the clip's curve on a script's field instead (sets the field of that script under the Animator's object). An Animator uses the graph whose key is the name of a script type on its
 	/// GameObject (or a base type of one), else its GameObject's name; with none it only keeps parameters.
 	/// </summary>
 	public sealed class AnimatorGraph
@@ -23,6 +26,7 @@ namespace UnityEngine.StandIn
 			public float Length = 1f;
 			public bool Loop;
 			public List<string> Behaviours = new List<string>();
+			public List<AnimationEvent> Events = new List<AnimationEvent>();
 			internal int FullHash, ShortHash;
 		}
 		public sealed class Condition
@@ -73,6 +77,13 @@ namespace UnityEngine.StandIn
 						if (p.Length > 3 && p[3].Length > 0) st.Length = float.Parse(p[3], CultureInfo.InvariantCulture);
 						if (p.Length > 4) st.Loop = p[4] == "1";
 						if (p.Length > 5) foreach (var b in p[5].Split(',')) if (b.Trim().Length > 0) st.Behaviours.Add(b.Trim());
+						if (p.Length > 6)
+							foreach (var e in p[6].Split(';'))
+							{
+								var q = e.Trim().Split(':');
+								if (q.Length < 2) continue;
+								st.Events.Add(new AnimationEvent { time = float.Parse(q[0], CultureInfo.InvariantCulture), functionName = q[1], stringParameter = q.Length > 2 ? q[2] : "" });
+							}
 						g.States.Add(st);
 					}
 					else if (p[1] == "transition" && p.Length > 3)
