@@ -102,7 +102,6 @@ namespace GameServer
 		}
 
 		static readonly Dictionary<User, EventState> states = new Dictionary<User, EventState>();
-		static readonly string[] GradeNames = { "d", "c", "b", "a", "s", "ss" };
 		static readonly Random rng = new Random();
 
 		/// <summary>Mission categories counted by the server (m_daily_mission_rank.category_id).</summary>
@@ -367,105 +366,23 @@ namespace GameServer
 			Count(st, u, CATEGORY_DAILY_LESSON);
 		}
 
-		static int GradeOf(Dictionary<string, string> stage, int score)
-		{
-			for (int g = 5; g >= 1; g--)
-			{
-				if (score >= Databases.IntOf(stage, "grade_" + GradeNames[g], int.MaxValue)) { return g; }
-			}
-			return 0;
-		}
-
-		static int Flag(Map m, string key)
-		{
-			string v = Wire.Str(m, key, "0");
-			return v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase) ? 1 : 0;
-		}
-
 		/// <summary>The result keys PlayResultApiData reads, from a stage row: exp, coins, card exp, grade drops, records.</summary>
 		static void StageResult(ServerState st, Call c, Dictionary<string, string> stage, Dictionary<int, int> highScores, Dictionary<int, int> clears, int eventPoint)
 		{
-			User u = c.User;
 			int stageId = Databases.IntOf(stage, "stage_id");
 			int score = Math.Max(0, Wire.Int(c.Action, "score"));
-			int combo = Math.Max(0, Wire.Int(c.Action, "combo_count"));
-			bool master = Flag(c.Action, "master_flg") == 1;
-			int grade = GradeOf(stage, score);
+			bool master = Api_Live.Flag(c.Action, "master_flg") == 1;
+			int grade = Api_Live.GradeOf(stage, score);
 			int before, count;
 			highScores.TryGetValue(stageId, out before);
 			clears.TryGetValue(stageId, out count);
 			count++;
 			clears[stageId] = count;
 			highScores[stageId] = Math.Max(before, score);
-			int beforeRank = u.Rank;
-			int exp = Databases.IntOf(stage, "base_user_exp");
-			int coin = Databases.IntOf(stage, "base_game_coin");
-			u.GameCoin += coin;
-			bool up = st.AddExp(u, exp);
-			int friendPoint = 0;
-			if (c.Action.ContainsKey("support_user_id"))
-			{
-				friendPoint = Flag(c.Action, "support_is_friend") == 1 ? Databases.IntOf(stage, "friend_gacha_pt") : Databases.IntOf(stage, "guest_gacha_pt");
-				u.GachaPt += friendPoint;
-			}
-			Map charaExp = new Map();
-			int charaGain = Databases.IntOf(stage, "base_chara_exp");
-			foreach (object o in Wire.List(c.Action, "chara_unique_ids"))
-			{
-				UserChara ch = Api_UserData.Find(u, Convert.ToString(o, CultureInfo.InvariantCulture));
-				if (ch == null || charaExp.ContainsKey(ch.UniqueId)) { continue; }
-				ch.Exp += charaGain;
-				Map e = new Map();
-				e["get_exp"] = charaGain;
-				e["now_exp"] = ch.Exp;
-				charaExp[ch.UniqueId] = e;
-			}
-			List<object> items = new List<object>();
-			if (grade > 0) { Drop(st, u, items, Databases.IntOf(stage, "drop_grade_" + GradeNames[grade] + "_item_id")); }
-			if (master) { Drop(st, u, items, Databases.IntOf(stage, "drop_perfect_item_id")); }
-			Map o2 = c.Out;
-			o2["now_exp"] = u.Exp;
-			o2["get_exp"] = exp;
-			o2["clear_count"] = count;
-			o2["finish_count"] = count;
-			o2["get_coin"] = coin;
-			o2["high_score"] = Math.Max(before, score);
-			o2["before_high_score"] = before;
-			o2["last_hi_score"] = before;
-			o2["update_high_score_flg"] = score > before;
-			o2["max_combo"] = combo;
-			o2["get_friend_point"] = friendPoint;
-			o2["stage_type"] = Databases.IntOf(stage, "difficulty_id");
-			o2["pins_effect_flg"] = 0;
-			o2["grade"] = GradeNames[grade];
-			o2["before_trusts"] = new Map();
-			o2["after_trusts"] = new Map();
-			o2["chara_exp"] = charaExp;
-			o2["get_item_data"] = items;
-			o2["notice_trust"] = new List<object>();
-			o2["clear_data"] = new List<object>();
-			o2["before_challenge_clear_counts"] = new Map();
-			o2["after_challenge_clear_counts"] = new Map();
-			o2["rank_up_flg"] = up ? 1 : 0;
-			if (up)
-			{
-				Map rankUp = new Map();
-				rankUp["before_rank"] = beforeRank;
-				rankUp["after_rank"] = u.Rank;
-				rankUp["modals"] = new List<object>();
-				o2["rank_up_data"] = rankUp;
-			}
-		}
-
-		static void Drop(ServerState st, User u, List<object> items, int itemId)
-		{
-			if (itemId <= 0) { return; }
-			st.Give(u, 6, itemId, 1);
-			Map m = new Map();
-			m["item_type"] = 6;
-			m["item_id"] = itemId;
-			m["item_quantity"] = 1;
-			items.Add(m);
+			Api_Live.ResultRewards(st, c, stage, score, before, count, grade, master);
+			c.Out["clear_data"] = new List<object>();
+			c.Out["before_challenge_clear_counts"] = new Map();
+			c.Out["after_challenge_clear_counts"] = new Map();
 		}
 
 		// ---- daily missions ----
@@ -1032,7 +949,7 @@ namespace GameServer
 			s.EventStageHighScores.TryGetValue(stageId, out stageHigh);
 			int rankBefore = RankOf(Standings(st, eventId, false), u);
 			StageResult(st, c, stage, s.EventStageHighScores, s.EventStageClears, 0);
-			int grade = GradeOf(stage, score);
+			int grade = Api_Live.GradeOf(stage, score);
 			int got = Databases.IntOf(stage, "event_point") * (10 + 2 * grade) / 10;
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_APPEAL)
 			{
@@ -1113,40 +1030,7 @@ namespace GameServer
 			if (ev == null) { return; }
 			int eventId = Databases.IntOf(ev, "event_id");
 			bool byScore = Databases.IntOf(ev, "event_type") == 3;   // COLLECT_HIGHSCORE ranks the high score
-			List<KeyValuePair<User, int>> list = Standings(st, eventId, byScore);
-			Map all = new Map();
-			Map around = new Map();
-			int myIndex = list.FindIndex(p => p.Key == c.User);
-			int rank = 0, last = -1;
-			for (int i = 0; i < list.Count; i++)
-			{
-				if (list[i].Value != last) { rank = i + 1; last = list[i].Value; }
-				Map row = RankingRow(st, list[i].Key, rank, list[i].Value);
-				if (i < 100) { all[S(i + 1)] = row; }
-				if (myIndex >= 0 && Math.Abs(i - myIndex) <= 2) { around[S(i + 1)] = row; }
-			}
-			c.Out["my_rank"] = RankOf(list, c.User);
-			c.Out["my_score"] = myIndex >= 0 ? list[myIndex].Value : 0;
-			c.Out["rankig_data"] = all;
-			c.Out["my_around_rankig_data"] = around;
-			c.Out["ranking_user_brooch"] = new Map();
-		}
-
-		static Map RankingRow(ServerState st, User u, int rank, int score)
-		{
-			Map p = Api_UserData.Param(st, u);
-			Map m = new Map();
-			m["rank"] = rank;
-			m["user_id"] = Api_UserData.UserId(u);
-			m["user_rank"] = u.Rank;
-			m["nickname"] = u.Nickname;
-			m["pins_id"] = u.PinsId;
-			m["main_center_chara_id"] = p["main_center_chara_id"];
-			m["main_center_chara_lv"] = p["main_center_chara_lv"];
-			m["main_center_chara_secret_flg"] = 0;
-			m["main_center_chara_set_brooch_unique_ids"] = "";
-			m["score"] = score;
-			return m;
+			Api_Live.RankingAnswer(st, c, Standings(st, eventId, byScore));
 		}
 
 		/// <summary>
@@ -1578,7 +1462,7 @@ namespace GameServer
 				string k;
 				if (r.TryGetValue("key", out k) && k == "LOOP_EVENT_CLEAR_BORDER") { border = r["config_value"] ?? border; }
 			}
-			if (grade < Array.IndexOf(GradeNames, border.ToLowerInvariant())) { return; }
+			if (grade < Array.IndexOf(Api_Live.GradeNames, border.ToLowerInvariant())) { return; }
 			int last = 0;
 			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_event_loop_list"))
 			{
@@ -2349,7 +2233,7 @@ namespace GameServer
 			int combo = Math.Max(0, Wire.Int(c.Action, "combo_count"));
 			int perfect = Math.Max(0, Wire.Int(c.Action, "perfect_count"));
 			int miss = Math.Max(0, Wire.Int(c.Action, "miss_count"));
-			bool fullCombo = Flag(c.Action, "full_combo_flg") == 1;
+			bool fullCombo = Api_Live.Flag(c.Action, "full_combo_flg") == 1;
 			int gradeRank = grade >= 1 ? 6 - grade : 99;
 			foreach (Dictionary<string, string> g in BingoGrids(st, b.CardId))
 			{

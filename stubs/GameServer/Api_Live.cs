@@ -36,7 +36,7 @@ namespace GameServer
 		}
 
 		static readonly Dictionary<User, LiveState> states = new Dictionary<User, LiveState>();
-		static readonly string[] GradeNames = { "d", "c", "b", "a", "s", "ss" };   // PlayResultApiData.grade_strings (gradeIdx)
+		internal static readonly string[] GradeNames = { "d", "c", "b", "a", "s", "ss" };   // PlayResultApiData.grade_strings (gradeIdx)
 
 		public static void Register(Dictionary<string, Handler> h)
 		{
@@ -215,6 +215,13 @@ namespace GameServer
 				if (State(st, u).Stages.TryGetValue(stageId, out rec) && rec.MaxScore > 0) { scores.Add(new KeyValuePair<User, int>(u, rec.MaxScore)); }
 			}
 			scores.Sort((a, b) => b.Value != a.Value ? b.Value.CompareTo(a.Value) : a.Key.Id.CompareTo(b.Key.Id));
+			RankingAnswer(st, c, scores);
+		}
+
+		/// <summary>The ranking answer of a list sorted best first: my_rank, my_score, rankig_data (top 100),
+		/// my_around_rankig_data (two places each side); equal values share a rank.</summary>
+		internal static void RankingAnswer(ServerState st, Call c, List<KeyValuePair<User, int>> scores)
+		{
 			Map all = new Map();
 			Map around = new Map();
 			int myIndex = scores.FindIndex(p => p.Key == c.User);
@@ -343,7 +350,7 @@ namespace GameServer
 
 		// ---- result ----
 
-		static int GradeOf(Dictionary<string, string> stage, int score)
+		internal static int GradeOf(Dictionary<string, string> stage, int score)
 		{
 			for (int g = 5; g >= 1; g--)
 			{
@@ -352,7 +359,7 @@ namespace GameServer
 			return 0;
 		}
 
-		static int Flag(Map m, string key)
+		internal static int Flag(Map m, string key)
 		{
 			string v = Wire.Str(m, key, "0");
 			return v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase) ? 1 : 0;
@@ -401,37 +408,7 @@ namespace GameServer
 			rec.Updated = st.Now;
 			s.PlayingStageId = 0;
 
-			int beforeRank = u.Rank;
-			int exp = Databases.IntOf(stage, "base_user_exp");
-			int coin = Databases.IntOf(stage, "base_game_coin");
-			u.GameCoin += coin;
-			bool up = st.AddExp(u, exp);
-
-			// the supporter's gacha points: friend_gacha_pt for a friend, guest_gacha_pt for a guest
-			int friendPoint = 0;
-			if (c.Action.ContainsKey("support_user_id"))
-			{
-				friendPoint = Flag(c.Action, "support_is_friend") == 1 ? Databases.IntOf(stage, "friend_gacha_pt") : Databases.IntOf(stage, "guest_gacha_pt");
-				u.GachaPt += friendPoint;
-			}
-
-			Map charaExp = new Map();
-			int charaGain = Databases.IntOf(stage, "base_chara_exp");
-			foreach (object o in Wire.List(c.Action, "chara_unique_ids"))
-			{
-				UserChara ch = Api_UserData.Find(u, Convert.ToString(o, CultureInfo.InvariantCulture));
-				if (ch == null || charaExp.ContainsKey(ch.UniqueId)) { continue; }
-				ch.Exp += charaGain;
-				Map e = new Map();
-				e["get_exp"] = charaGain;
-				e["now_exp"] = ch.Exp;
-				charaExp[ch.UniqueId] = e;
-			}
-
-			// drops: the item of the grade reached and of a perfect (master) combo (DROP_TYPE.ITEM)
-			List<object> items = new List<object>();
-			if (grade > 0) { Drop(st, u, items, Databases.IntOf(stage, "drop_grade_" + GradeNames[grade] + "_item_id")); }
-			if (master) { Drop(st, u, items, Databases.IntOf(stage, "drop_perfect_item_id")); }
+			ResultRewards(st, c, stage, score, before, rec.ClearCount, grade, master);
 
 			List<object> newlyOpened = new List<object>();
 			foreach (int id in UnlockedIds(st, u))
@@ -446,12 +423,63 @@ namespace GameServer
 
 			Map afterChallenge = ChallengeMap(rec);
 			Map o2 = c.Out;
+			o2["clear_data"] = newlyOpened;
+			o2["before_challenge_clear_counts"] = beforeChallenge;
+			o2["after_challenge_clear_counts"] = afterChallenge;
+			Map ud = new Map();
+			Map udCounts = new Map();
+			udCounts[stageId.ToString(CultureInfo.InvariantCulture)] = afterChallenge;
+			ud["after_challenge_clear_counts"] = udCounts;
+			o2["user_data"] = ud;
+			s.LastResultToken = token;
+			s.LastResult = new Map();
+			foreach (KeyValuePair<string, object> kv in o2) { s.LastResult[kv.Key] = kv.Value; }
+		}
+
+		/// <summary>
+		/// What every live result gives and answers (PlayResultApiData): user exp and coins (with the rank-up), the
+		/// supporter's gacha points, card exp, the grade's and the perfect combo's drops, the score record. clear_data
+		/// and the challenge counts are the caller's.
+		/// </summary>
+		internal static void ResultRewards(ServerState st, Call c, Dictionary<string, string> stage, int score, int before, int count, int grade, bool master)
+		{
+			User u = c.User;
+			int combo = Math.Max(0, Wire.Int(c.Action, "combo_count"));
+			int beforeRank = u.Rank;
+			int exp = Databases.IntOf(stage, "base_user_exp");
+			int coin = Databases.IntOf(stage, "base_game_coin");
+			u.GameCoin += coin;
+			bool up = st.AddExp(u, exp);
+			// the supporter's gacha points: friend_gacha_pt for a friend, guest_gacha_pt for a guest
+			int friendPoint = 0;
+			if (c.Action.ContainsKey("support_user_id"))
+			{
+				friendPoint = Flag(c.Action, "support_is_friend") == 1 ? Databases.IntOf(stage, "friend_gacha_pt") : Databases.IntOf(stage, "guest_gacha_pt");
+				u.GachaPt += friendPoint;
+			}
+			Map charaExp = new Map();
+			int charaGain = Databases.IntOf(stage, "base_chara_exp");
+			foreach (object o in Wire.List(c.Action, "chara_unique_ids"))
+			{
+				UserChara ch = Api_UserData.Find(u, Convert.ToString(o, CultureInfo.InvariantCulture));
+				if (ch == null || charaExp.ContainsKey(ch.UniqueId)) { continue; }
+				ch.Exp += charaGain;
+				Map e = new Map();
+				e["get_exp"] = charaGain;
+				e["now_exp"] = ch.Exp;
+				charaExp[ch.UniqueId] = e;
+			}
+			// drops: the item of the grade reached and of a perfect (master) combo (DROP_TYPE.ITEM)
+			List<object> items = new List<object>();
+			if (grade > 0) { Drop(st, u, items, Databases.IntOf(stage, "drop_grade_" + GradeNames[grade] + "_item_id")); }
+			if (master) { Drop(st, u, items, Databases.IntOf(stage, "drop_perfect_item_id")); }
+			Map o2 = c.Out;
 			o2["now_exp"] = u.Exp;
 			o2["get_exp"] = exp;
-			o2["clear_count"] = rec.ClearCount;
-			o2["finish_count"] = rec.ClearCount;
+			o2["clear_count"] = count;
+			o2["finish_count"] = count;
 			o2["get_coin"] = coin;
-			o2["high_score"] = rec.MaxScore;
+			o2["high_score"] = Math.Max(before, score);
 			o2["before_high_score"] = before;
 			o2["last_hi_score"] = before;
 			o2["update_high_score_flg"] = score > before;
@@ -465,14 +493,6 @@ namespace GameServer
 			o2["chara_exp"] = charaExp;
 			o2["get_item_data"] = items;
 			o2["notice_trust"] = new List<object>();
-			o2["clear_data"] = newlyOpened;
-			o2["before_challenge_clear_counts"] = beforeChallenge;
-			o2["after_challenge_clear_counts"] = afterChallenge;
-			Map ud = new Map();
-			Map udCounts = new Map();
-			udCounts[stageId.ToString(CultureInfo.InvariantCulture)] = afterChallenge;
-			ud["after_challenge_clear_counts"] = udCounts;
-			o2["user_data"] = ud;
 			o2["rank_up_flg"] = up ? 1 : 0;
 			if (up)
 			{
@@ -482,9 +502,6 @@ namespace GameServer
 				rankUp["modals"] = new List<object>();
 				o2["rank_up_data"] = rankUp;
 			}
-			s.LastResultToken = token;
-			s.LastResult = new Map();
-			foreach (KeyValuePair<string, object> kv in o2) { s.LastResult[kv.Key] = kv.Value; }
 		}
 
 		static void Drop(ServerState st, User u, List<object> items, int itemId)
