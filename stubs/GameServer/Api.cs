@@ -417,7 +417,8 @@ namespace GameServer
 			}
 		}
 
-		static bool Within(Dictionary<string, string> row, DateTime now)
+		/// <summary>Whether a master row's open_date..close_date (either may be empty) holds now.</summary>
+		internal static bool Within(Dictionary<string, string> row, DateTime now)
 		{
 			string o, cl;
 			DateTime open, close;

@@ -408,17 +408,6 @@ namespace GameServer
 			s.CompleteCount.Clear();
 		}
 
-		static bool Open(Dictionary<string, string> row, DateTime now)
-		{
-			string o, cl;
-			DateTime open, close;
-			row.TryGetValue("open_date", out o);
-			row.TryGetValue("close_date", out cl);
-			if (!string.IsNullOrEmpty(o) && DateTime.TryParse(o, CultureInfo.InvariantCulture, DateTimeStyles.None, out open) && now < open) { return false; }
-			if (!string.IsNullOrEmpty(cl) && DateTime.TryParse(cl, CultureInfo.InvariantCulture, DateTimeStyles.None, out close) && now > close) { return false; }
-			return true;
-		}
-
 		/// <summary>The ranks of one category of a mission type, by rank.</summary>
 		static List<Dictionary<string, string>> Ranks(ServerState st, int missionType, int category)
 		{
@@ -493,7 +482,7 @@ namespace GameServer
 
 		static List<Dictionary<string, string>> OpenMissions(ServerState st, int missionType)
 		{
-			List<Dictionary<string, string>> rows = st.Dbs.MasterRows("m_daily_mission").FindAll(r => Open(r, st.Now) && (missionType == 0 || Databases.IntOf(r, "mission_type") == missionType));
+			List<Dictionary<string, string>> rows = st.Dbs.MasterRows("m_daily_mission").FindAll(r => Api.Within(r, st.Now) && (missionType == 0 || Databases.IntOf(r, "mission_type") == missionType));
 			rows.Sort((a, b) => Databases.IntOf(a, "mission_id").CompareTo(Databases.IntOf(b, "mission_id")));
 			return rows;
 		}
