@@ -1955,11 +1955,10 @@ namespace GameServer
 			c.Out["user_event_item"] = EventItemData(st, s, eventId);
 		}
 
-		/// <summary>The appeal missions being played that a stage counts for: their stage_id list holds it, or is empty (any stage).</summary>
-		static List<TourMission> AppealMissionsOf(ServerState st, EventState s, int eventId, int stageId)
+		/// <summary>The missions of an event being played that a stage counts for: their row's stage_id list holds it, or is empty (any stage).</summary>
+		static List<TourMission> MissionsPlaying(EventState s, int eventId, int stageId, List<Dictionary<string, string>> rows)
 		{
 			List<TourMission> list = new List<TourMission>();
-			List<Dictionary<string, string>> rows = AppealMissionRows(st, eventId);
 			foreach (TourMission m in s.TourMissions.Values)
 			{
 				if (m.EventId != eventId || m.Status != 1) { continue; }
@@ -1970,6 +1969,12 @@ namespace GameServer
 				if (string.IsNullOrEmpty(ids) || Array.IndexOf(ids.Split(','), S(stageId)) >= 0) { list.Add(m); }
 			}
 			return list;
+		}
+
+		/// <summary>The appeal missions being played that a stage counts for: their stage_id list holds it, or is empty (any stage).</summary>
+		static List<TourMission> AppealMissionsOf(ServerState st, EventState s, int eventId, int stageId)
+		{
+			return MissionsPlaying(s, eventId, stageId, AppealMissionRows(st, eventId));
 		}
 
 		/// <summary>An appeal mission reached: its reward, and when every mission is done the event's all_clear_reward.</summary>
@@ -2775,18 +2780,7 @@ namespace GameServer
 		/// <summary>The map missions being played that a stage counts for (their stage_id list holds it, or is empty).</summary>
 		static List<TourMission> MapMissionsOf(ServerState st, EventState s, int eventId, int stageId)
 		{
-			List<TourMission> list = new List<TourMission>();
-			List<Dictionary<string, string>> rows = MapMissionRows(st, eventId);
-			foreach (TourMission m in s.TourMissions.Values)
-			{
-				if (m.EventId != eventId || m.Status != 1) { continue; }
-				Dictionary<string, string> row = rows.Find(r => Databases.IntOf(r, "mission_id") == m.MissionId);
-				string ids;
-				if (row == null) { continue; }
-				row.TryGetValue("stage_id", out ids);
-				if (string.IsNullOrEmpty(ids) || Array.IndexOf(ids.Split(','), S(stageId)) >= 0) { list.Add(m); }
-			}
-			return list;
+			return MissionsPlaying(s, eventId, stageId, MapMissionRows(st, eventId));
 		}
 
 		/// <summary>A map mission reached: its reward; then its map's and area's clear_reward when they are done, and the event's all_clear_reward.</summary>
