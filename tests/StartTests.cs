@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 using Xunit.Abstractions;
+using static E2E;
 
 // The start runs the engine stand-in's simulated clock forward: it goes after the other tests of the process.
 [assembly: TestCollectionOrderer("StartTestsLast", "Rabbit.Tests")]
@@ -30,8 +31,6 @@ public class StartTestsLast : ITestCollectionOrderer
 /// </summary>
 public class StartTests
 {
-	const string Url = "http://127.0.0.1:8080/";
-
 	/// <summary>Jobs 1-3, 6: boot, splash, title, terms, new account, tutorial name entry; then a second start logs in as the same account.</summary>
 	[Fact]
 	public void NewUserNamesHimselfInTheTutorialAndComesBackAsTheSameUser()
@@ -98,12 +97,7 @@ public class StartTests
 	[Fact]
 	public void HomeLoginBonusSerialCodeAndMailRaiseTheCoins()
 	{
-		var seed = JsonNode.Parse(File.ReadAllText(FindUp("stubs/GameServer/seed.json")));
-		seed["new_user"]["tutorial_step"] = 100;
-		seed["new_user"]["nickname"] = "Usagi";
-		var runDir = Path.Combine(Path.GetTempPath(), "rabbit-e2e-home-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(runDir);
-		File.WriteAllText(Path.Combine(runDir, "seed.json"), seed.ToJsonString());
+		var runDir = RunDirWithSeed();
 		using (new Server(Path.Combine(runDir, "seed.json")))
 		{
 			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "screen",
@@ -120,93 +114,5 @@ public class StartTests
 			Assert.Equal(14000, account.GetProperty("game_coin").GetInt32());
 		}
 		try { Directory.Delete(runDir, true); } catch (IOException) { }
-	}
-
-	static string Screen() { return HostScreen.Print(); }
-
-	/// <summary>Runs frames until the screen stays the same for four simulated seconds (at most a simulated minute); each quarter second also waits 100 ms of real time for the server's answers.</summary>
-	static void Settle()
-	{
-		string last = Screen();
-		for (int n = 0, same = 0; n < 3600 && same < 16 && !Player.QuitRequested; n += 15)
-		{
-			Player.Frames(15);
-			System.Threading.Thread.Sleep(100);
-			string now = Screen();
-			same = now == last ? same + 1 : 0;
-			last = now;
-		}
-	}
-
-	static void Tap(string what)
-	{
-		var target = HostScreen.Find(what);
-		Assert.True(target != null, "no " + what + " on the screen:\n" + Screen());
-		UICamera.Tap(target, Vector2.zero);
-		Player.Frame();
-	}
-
-	/// <summary>The server's accounts (its /admin/users list).</summary>
-	static JsonElement[] Accounts()
-	{
-		using (var http = new HttpClient())
-			return JsonDocument.Parse(http.GetStringAsync(Url + "admin/users").Result).RootElement.EnumerateArray().ToArray();
-	}
-
-	static string FindUp(string rel)
-	{
-		for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-			if (File.Exists(Path.Combine(d.FullName, rel))) return Path.Combine(d.FullName, rel);
-		throw new FileNotFoundException(rel);
-	}
-
-	/// <summary>The host program (another start of the game) on a run folder with a script; its output split at each "screen" command.</summary>
-	static string[] RunHost(string runDir, params string[] commands)
-	{
-		var script = Path.Combine(runDir, "script.txt");
-		// The host's settle counts simulated frames only: each is given twice, so that a late server answer still lands.
-		File.WriteAllLines(script, commands.SelectMany(c => c == "settle" ? new[] { c, c } : new[] { c }).Concat(new[] { "quit" }));
-		var output = Run("RabbitHost.dll", "--run-dir", runDir, "--server", Url, "--script", script);
-		var text = output.StandardOutput.ReadToEndAsync();
-		if (!output.WaitForExit(300000)) output.Kill();
-		output.Dispose();
-		return text.Result.Split("\n> screen\n");
-	}
-
-	static Process Run(params string[] args)
-	{
-		var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
-		info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, args[0]));
-		foreach (var a in args.Skip(1)) info.ArgumentList.Add(a);
-		var p = Process.Start(info);
-		p.ErrorDataReceived += (s, e) => { };
-		p.BeginErrorReadLine();
-		return p;
-	}
-
-	/// <summary>The stand-in game server as a child process on port 8080 (its built files in a temporary folder), stopped on Dispose.</summary>
-	sealed class Server : IDisposable
-	{
-		readonly Process process;
-		readonly string outDir = Path.Combine(Path.GetTempPath(), "rabbit-e2e-server-" + Guid.NewGuid().ToString("N"));
-
-		public Server(string seed)
-		{
-			process = Run("GameServer.dll", "8080", "--out", outDir, "--seed", seed);
-			for (int i = 0; i < 100; i++)
-			{
-				var line = process.StandardOutput.ReadLine();
-				if (line == null || line.Contains("listening")) break;
-			}
-			new System.Threading.Thread(() => process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
-		}
-
-		public void Dispose()
-		{
-			if (!process.HasExited) process.Kill();
-			process.WaitForExit(5000);
-			process.Dispose();
-			try { Directory.Delete(outDir, true); } catch (IOException) { }
-		}
 	}
 }

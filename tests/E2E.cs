@@ -1,0 +1,120 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+/// <summary>
+/// End-to-end helpers: the stand-in game server on 127.0.0.1:8080 as a child process, the host program on a run
+/// folder with a script, and the in-process screen, taps and settle as the host delivers them.
+/// </summary>
+static class E2E
+{
+	public const string Url = "http://127.0.0.1:8080/";
+
+	public static string Screen() { return HostScreen.Print(); }
+
+	/// <summary>Runs frames until the screen stays the same for four simulated seconds (at most a simulated minute); each quarter second also waits 100 ms of real time for the server's answers.</summary>
+	public static void Settle()
+	{
+		string last = Screen();
+		for (int n = 0, same = 0; n < 3600 && same < 16 && !Player.QuitRequested; n += 15)
+		{
+			Player.Frames(15);
+			System.Threading.Thread.Sleep(100);
+			string now = Screen();
+			same = now == last ? same + 1 : 0;
+			last = now;
+		}
+	}
+
+	public static void Tap(string what)
+	{
+		var target = HostScreen.Find(what);
+		Assert.True(target != null, "no " + what + " on the screen:\n" + Screen());
+		UICamera.Tap(target, Vector2.zero);
+		Player.Frame();
+	}
+
+	/// <summary>A fresh run folder holding a copy of seed.json whose new user is past the tutorial (named Usagi), edited by the caller.</summary>
+	public static string RunDirWithSeed(Action<JsonNode> edit = null)
+	{
+		var seed = JsonNode.Parse(File.ReadAllText(FindUp("stubs/GameServer/seed.json")));
+		seed["new_user"]["tutorial_step"] = 100;
+		seed["new_user"]["nickname"] = "Usagi";
+		if (edit != null) edit(seed);
+		var runDir = Path.Combine(Path.GetTempPath(), "rabbit-e2e-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(runDir);
+		File.WriteAllText(Path.Combine(runDir, "seed.json"), seed.ToJsonString());
+		return runDir;
+	}
+
+	/// <summary>The server's accounts (its /admin/users list).</summary>
+	public static JsonElement[] Accounts()
+	{
+		using (var http = new HttpClient())
+			return JsonDocument.Parse(http.GetStringAsync(Url + "admin/users").Result).RootElement.EnumerateArray().ToArray();
+	}
+
+	public static string FindUp(string rel)
+	{
+		for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+			if (File.Exists(Path.Combine(d.FullName, rel))) return Path.Combine(d.FullName, rel);
+		throw new FileNotFoundException(rel);
+	}
+
+	/// <summary>The host program (another start of the game) on a run folder with a script; its output split at each "screen" command.</summary>
+	public static string[] RunHost(string runDir, params string[] commands)
+	{
+		var script = Path.Combine(runDir, "script.txt");
+		// The host's settle counts simulated frames only: each is given twice, so that a late server answer still lands.
+		File.WriteAllLines(script, commands.SelectMany(c => c == "settle" ? new[] { c, c } : new[] { c }).Concat(new[] { "quit" }));
+		var output = Run("RabbitHost.dll", "--run-dir", runDir, "--server", Url, "--script", script);
+		var text = output.StandardOutput.ReadToEndAsync();
+		if (!output.WaitForExit(300000)) output.Kill();
+		output.Dispose();
+		return text.Result.Split("\n> screen\n");
+	}
+
+	public static Process Run(params string[] args)
+	{
+		var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+		info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, args[0]));
+		foreach (var a in args.Skip(1)) info.ArgumentList.Add(a);
+		var p = Process.Start(info);
+		p.ErrorDataReceived += (s, e) => { };
+		p.BeginErrorReadLine();
+		return p;
+	}
+
+	/// <summary>The stand-in game server as a child process on port 8080 (its built files in a temporary folder), stopped on Dispose.</summary>
+	public sealed class Server : IDisposable
+	{
+		readonly Process process;
+		readonly string outDir = Path.Combine(Path.GetTempPath(), "rabbit-e2e-server-" + Guid.NewGuid().ToString("N"));
+
+		public Server(string seed)
+		{
+			process = Run("GameServer.dll", "8080", "--out", outDir, "--seed", seed);
+			for (int i = 0; i < 100; i++)
+			{
+				var line = process.StandardOutput.ReadLine();
+				if (line == null || line.Contains("listening")) break;
+			}
+			new System.Threading.Thread(() => process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
+		}
+
+		public void Dispose()
+		{
+			if (!process.HasExited) process.Kill();
+			process.WaitForExit(5000);
+			process.Dispose();
+			try { Directory.Delete(outDir, true); } catch (IOException) { }
+		}
+	}
+}
