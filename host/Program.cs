@@ -34,7 +34,7 @@ static class Program
 		HostScenes.PresetStreamingAssets();
 		HostScenes.Register();
 		Player.LoadScene(HostScenes.First);
-		Console.WriteLine("commands: run N | settle | screen | tap PATH-or-LABEL | type TEXT | submit | back | pause | resume | fields PATH-or-LABEL | quit");
+		Console.WriteLine("commands: run N | settle | screen | tap PATH-or-LABEL[N] | type TEXT | submit | back | pause | resume | slide PATH-or-LABEL[N] VALUE | fields PATH-or-LABEL[N] | quit");
 		string line;
 		while (!Player.QuitRequested && (line = input.ReadLine()) != null)
 		{
@@ -77,6 +77,16 @@ static class Program
 			case "back": HostInput.PressKey(KeyCode.Escape); Player.Frames(2); break;
 			case "pause": Player.ApplicationPause(true); Player.Frame(); break;
 			case "resume": Player.ApplicationPause(false); Player.Frame(); break;
+			case "slide":
+				// A drag of the slider's thumb to that share of its length (0..1), ending the drag as NGUI does.
+				int cut = arg.LastIndexOf(' ');
+				var bar = cut < 0 ? null : HostScreen.Find(arg.Substring(0, cut), false);
+				var slider = bar == null ? null : bar.GetComponentInChildren<UISlider>() ?? bar.GetComponentInParent<UISlider>();
+				if (slider == null) { Console.WriteLine("no slider: " + arg); break; }
+				slider.SetValueFromShare(float.Parse(arg.Substring(cut + 1), System.Globalization.CultureInfo.InvariantCulture));
+				if (slider.onDragFinished != null) slider.onDragFinished();
+				Player.Frame();
+				break;
 			case "fields": Console.Write(HostScreen.Fields(arg)); break;
 			case "quit": return false;
 			default: Console.WriteLine("unknown command: " + verb); break;
@@ -297,20 +307,30 @@ public static class HostScreen
 		return false;
 	}
 
-	/// <summary>An object by path (with '/') or by the text of its label; a label's tap goes to its nearest tappable ancestor.</summary>
+	/// <summary>
+	/// An object by path (with '/') or by the text of its label; a label's tap goes to its nearest tappable ancestor.
+	/// "what[N]" is the Nth (from 1, in screen order) of the objects that fit, for list rows and cards of one name.
+	/// </summary>
 	public static GameObject Find(string what, bool tappable = true)
 	{
+		int nth = 1;
+		var index = System.Text.RegularExpressions.Regex.Match(what, @"^(.+)\[(\d+)\]$");
+		if (index.Success) { what = index.Groups[1].Value; nth = int.Parse(index.Groups[2].Value); }
 		var all = new List<GameObject>();
 		foreach (var root in Player.RootObjects()) Collect(root.transform, all);
-		if (what.IndexOf('/') >= 0)
+		if (what.IndexOf('/') >= 0 && nth == 1)
 		{
 			var byPath = GameObject.Find(what);
 			if (byPath != null) return byPath;
 		}
-		var hit = all.FirstOrDefault(g => g.name == what && IsButton(g))
-			?? all.FirstOrDefault(g => { var l = g.GetComponent<UILabel>(); return l != null && l.text == what; })
-			?? all.FirstOrDefault(g => { var l = g.GetComponent<UILabel>(); return l != null && l.text != null && l.text.Contains(what); })
-			?? all.FirstOrDefault(g => g.name == what);
+		Func<GameObject, bool>[] fits =
+		{
+			g => g.name == what && IsButton(g),
+			g => { var l = g.GetComponent<UILabel>(); return l != null && l.text == what; },
+			g => { var l = g.GetComponent<UILabel>(); return l != null && l.text != null && l.text.Contains(what); },
+			g => g.name == what,
+		};
+		var hit = fits.Select(f => all.Where(f).Skip(nth - 1).FirstOrDefault()).FirstOrDefault(g => g != null);
 		for (var t = hit != null && tappable ? hit.transform : null; t != null; t = t.parent)
 			if (IsButton(t.gameObject) || t.GetComponent<Collider>() != null) return t.gameObject;
 		return hit;
