@@ -116,7 +116,8 @@ namespace GameServer
 				// login of a banned account (230) answers the ban status, after the account was found
 				return Error(call.User.Status, null, "9" + call.User.Status, 0);
 			}
-			if (call.Status != 200) { return Error(call.Status, call.Message, call.Code, 0); }
+			// a refused input (ServerResponse.IsReboot false, error_type 1): the client shows the message and the player stays on the screen
+			if (call.Status != 200) { return Error(call.Status, call.Message, call.Code, 0, 1); }
 
 			Map common = CommonBlock(200);
 			if (call.User != null && !call.OutCommon.ContainsKey("user_data")) { common["user_data"] = Api_UserData.Build(state, call.User); }
@@ -141,8 +142,11 @@ namespace GameServer
 			return common;
 		}
 
-		/// <summary>An error answer: common.status, message, code (a string: ServerResponse parses it), url for 211.</summary>
-		byte[] Error(int status, string message, string code, int retry)
+		/// <summary>
+		/// An error answer: common.status, message, code (a string: ServerResponse parses it), url for 211, retry_flg and
+		/// error_type (0: ServerAccess reboots to the splash after the dialog; another value: it does not).
+		/// </summary>
+		byte[] Error(int status, string message, string code, int retry, int errorType = 0)
 		{
 			Map common = CommonBlock(status);
 			// the seed's status_messages give the text of a status when the caller has none
@@ -150,7 +154,7 @@ namespace GameServer
 			common["message"] = message;
 			if (!string.IsNullOrEmpty(code)) { common["code"] = code; }
 			if (status == 211) { common["url"] = state.UpdateUrl ?? ""; }
-			if (state.ErrorType >= 0) { common["error_type"] = state.ErrorType; }
+			common["error_type"] = state.ErrorType >= 0 ? state.ErrorType : errorType;
 			common["retry_flg"] = state.RetryFlg >= 0 ? state.RetryFlg : retry;
 			Map answer = new Map();
 			answer["common"] = common;
