@@ -63,8 +63,8 @@ namespace GameServer
 			User known = st.FindByUuid(uuid);
 			if (known != null && known.Status != 0 && known.Status != 200)
 			{
-				// a banned or limited account (230, 250, 260) gets its status and no auth key
-				Fail(c, known.Status, null, "9" + known.Status.ToString(CultureInfo.InvariantCulture));
+				// a banned or limited account (230, 250, 260) gets no auth key: the Router answers its status (an account's, not a refused input's)
+				c.User = known;
 				return;
 			}
 			bool created;
