@@ -153,6 +153,7 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTICE_TITLE_MOFU_VISIT'
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTICE_TEXT_MOFU_VISIT', 'Come and play again!');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTICE_TITLE_MOFU_DUST', 'Mofu');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTICE_TEXT_MOFU_DUST', 'The mofu gathered a lot of dust.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_LIFE_CURE_TIME', '{0:00}:{1:00}');
 
 -- m_config (MST_CONFING): GUERRILLA_FLG is read without a presence check when the app pauses
 -- (SceneMonoManager.RegisterGuerrillaTimeTableLocalNotification -> CheckGuerrillaFlg); 0 = no guerrilla live now

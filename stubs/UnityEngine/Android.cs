@@ -4,7 +4,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	/// <summary>A Java object by class name. Known answers: Build$VERSION.SDK_INT and StatFs block counts of the run folder's disk; any other call does nothing and returns the default.</summary>
+	/// <summary>A Java object by class name. Known answers: Build$VERSION.SDK_INT and StatFs block counts of the run folder's disk; any other call returns the default, and one that returns nothing is recorded.</summary>
 	public class AndroidJavaObject : IDisposable
 	{
 		protected readonly string m_class;
@@ -48,9 +48,17 @@ namespace UnityEngine
 			return (T)Convert.ChangeType(v, typeof(T));
 		}
 
-		public void Call(string methodName, params object[] args) { }
+		/// <summary>A call that returns nothing is recorded in Player.JavaCalls (and logged): what the game hands the device.</summary>
+		void Record(string methodName, object[] args)
+		{
+			string call = m_class + "." + methodName + "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], a => Convert.ToString(a, System.Globalization.CultureInfo.InvariantCulture))) + ")";
+			StandIn.Player.JavaCalls.Add(call);
+			Debug.Log("Java " + call);
+		}
+
+		public void Call(string methodName, params object[] args) { Record(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return As<T>(Answer(methodName)); }
-		public void CallStatic(string methodName, params object[] args) { }
+		public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Answer(methodName)); }
 		public T Get<T>(string fieldName) { return As<T>(Answer(fieldName)); }
 		public T GetStatic<T>(string fieldName) { return As<T>(Answer(fieldName)); }

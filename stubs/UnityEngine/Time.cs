@@ -26,6 +26,8 @@ namespace UnityEngine
 			s_delta = step * s_scale;
 			s_time += s_delta;
 		}
+		/// <summary>A step in the background (the app paused): only the real-time clock moves.</summary>
+		internal static void Background(float step) { s_unscaled += step; }
 		internal static void LevelLoaded() { s_levelLoad = s_time; }
 	}
 }

@@ -39,9 +39,14 @@ namespace UnityEngine.StandIn
 
 		// ---------- host API ----------
 
-		/// <summary>Runs one frame: time, Start, FixedUpdate, 2D physics, Update, Invoke, coroutines, LateUpdate, end of frame, destroys, scene switch.</summary>
+		/// <summary>
+		/// Runs one frame: time, Start, FixedUpdate, 2D physics, Update, Invoke, coroutines, LateUpdate, end of frame, destroys, scene switch.
+		/// While the app is paused (in the background) no frame runs: the step passes on the real-time clock only, and in
+		/// real time too, as the game reads the device's clock (DateTime.Now) for the time spent in the background.
+		/// </summary>
 		public static void Frame()
 		{
+			if (Paused) { Time.Background(FrameStep); System.Threading.Thread.Sleep((int)(FrameStep * 1000)); return; }
 			Time.Advance(FrameStep);
 			Input.BeginFrame();
 			RunStarts();
@@ -97,8 +102,13 @@ namespace UnityEngine.StandIn
 			Messages.Send(target, message, argument, argument != null, SendMessageOptions.DontRequireReceiver);
 		}
 
-		/// <summary>Delivers OnApplicationPause(paused) to every live script.</summary>
-		public static void ApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
+		/// <summary>Set by ApplicationPause: the app is in the background.</summary>
+		public static bool Paused { get; private set; }
+		/// <summary>Java calls that return nothing (class.method(args)), oldest first: what the game hands the device (e.g. notifications).</summary>
+		public static readonly List<string> JavaCalls = new List<string>();
+
+		/// <summary>Delivers OnApplicationPause(paused) to every live script; until the app resumes, frames pass in the background.</summary>
+		public static void ApplicationPause(bool paused) { if (!paused) Paused = false; Broadcast("OnApplicationPause", paused); Paused = paused; }
 		/// <summary>Delivers OnApplicationFocus(focused) to every live script.</summary>
 		public static void ApplicationFocus(bool focused) { Broadcast("OnApplicationFocus", focused); }
 		/// <summary>Delivers OnApplicationQuit to every live script.</summary>
