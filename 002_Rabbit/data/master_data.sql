@@ -137,6 +137,19 @@ INSERT INTO m_login_bonus (item_data, login_bonus_id, yyyymm, no, login_bonus_te
 INSERT INTO m_login_bonus (item_data, login_bonus_id, yyyymm, no, login_bonus_text_id, item_quantity, item_id, item_type) VALUES ('[{"item_type":4,"item_id":0,"item_quantity":100}]', '20261206', '202612', '6', '1', '100', '0', '4');
 INSERT INTO m_login_bonus (item_data, login_bonus_id, yyyymm, no, login_bonus_text_id, item_quantity, item_id, item_type) VALUES ('[{"item_type":2,"item_id":0,"item_quantity":30}]', '20261207', '202612', '7', '1', '30', '0', '2');
 INSERT INTO m_login_bonus (item_data, login_bonus_id, yyyymm, no, login_bonus_text_id, item_quantity, item_id, item_type) VALUES ('[{"item_type":3,"item_id":0,"item_quantity":1000}]', '20270101', '202701', '1', '1', '1000', '0', '3');
+-- the other login bonus kinds, all in January 2099 (the stand-in server's "clock" setting moves it there): the cycle
+-- bonus takes the month's place (m_cycle_login_bonus yyyymm; its days in m_cycle_login_bonus_item, its chara row by
+-- cycle_login_bonus_chara_id), a sub bonus (m_sub_login_bonus open window, one item a day by no; assets_bundle_id names
+-- its dialog's bundle) and a special bonus on the 1st (m_sp_login_bonus open window, reward given with it)
+INSERT INTO m_cycle_login_bonus (cycle_login_bonus_id, yyyymm, cycle_login_bonus_item_id, cycle_login_bonus_chara_id) VALUES ('1', '209901', '1', '1');
+INSERT INTO m_cycle_login_bonus_chara (id, cycle_login_bonus_chara_id, chara_profile_id, chara_image, cue_name, text) VALUES ('1', '1', '1', 'login_chara_0001.png', '', 'A new year, a new stage!');
+INSERT INTO m_cycle_login_bonus_item (id, cycle_login_bonus_item_id, no, item_data) VALUES ('1', '1', '1', '[{"item_type":3,"item_id":0,"item_quantity":2000}]');
+INSERT INTO m_cycle_login_bonus_item (id, cycle_login_bonus_item_id, no, item_data) VALUES ('2', '1', '2', '[{"item_type":4,"item_id":0,"item_quantity":200}]');
+INSERT INTO m_cycle_login_bonus_item (id, cycle_login_bonus_item_id, no, item_data) VALUES ('3', '1', '3', '[{"item_type":2,"item_id":0,"item_quantity":20}]');
+INSERT INTO m_sub_login_bonus (sub_login_bonus_id, assets_bundle_id, open_date, close_date, mail_title, mail_content, description, outline_color) VALUES ('1', '1', '2099-01-01 00:00:00', '2099-01-31 23:59:59', 'New year bonus', 'Your new year bonus.', 'Log in every day of the new year.', 'FFFFFF');
+INSERT INTO m_sub_login_bonus_item (id, sub_login_bonus_id, no, grid_no, item_data) VALUES ('1', '1', '1', '1', '[{"item_type":4,"item_id":0,"item_quantity":10}]');
+INSERT INTO m_sub_login_bonus_item (id, sub_login_bonus_id, no, grid_no, item_data) VALUES ('2', '1', '2', '2', '[{"item_type":4,"item_id":0,"item_quantity":20}]');
+INSERT INTO m_sp_login_bonus (sp_login_bonus_id, asset_bundle_id, title, text, open_date, close_date, voice_flg, bgm_name, reward) VALUES ('1', '1', 'Happy new year!', 'Thank you for playing all year.', '2099-01-01 00:00:00', '2099-01-01 23:59:59', '0', '', '[{"item_type":2,"item_id":0,"item_quantity":100}]');
 INSERT INTO m_login_bonus (item_data, login_bonus_id, yyyymm, no, login_bonus_text_id, item_quantity, item_id, item_type) VALUES ('[{"item_type":4,"item_id":0,"item_quantity":50}]', '20270102', '202701', '2', '1', '50', '0', '4');
 INSERT INTO m_login_bonus (item_data, login_bonus_id, yyyymm, no, login_bonus_text_id, item_quantity, item_id, item_type) VALUES ('[{"item_type":3,"item_id":0,"item_quantity":1500}]', '20270103', '202701', '3', '1', '1500', '0', '3');
 INSERT INTO m_login_bonus (item_data, login_bonus_id, yyyymm, no, login_bonus_text_id, item_quantity, item_id, item_type) VALUES ('[{"item_type":2,"item_id":0,"item_quantity":10}]', '20270104', '202701', '4', '1', '10', '0', '2');

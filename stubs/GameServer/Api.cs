@@ -23,7 +23,7 @@ namespace GameServer
 			h["tutorial/gift/index"] = TutorialGift;
 			h["tutorial/complete/index"] = TutorialComplete;
 			h["user/home/index"] = Home;
-			h["user/bonus/get_login_bonus"] = GetLoginBonus;
+			h["user/bonus/get_login_bonus"] = LoginBonus;
 			h["info/loginbonus/sub_login_bonus"] = SubLoginBonus;
 			h["user/review/index"] = Review;
 			h["info/version/index"] = InfoVersion;
@@ -318,22 +318,124 @@ namespace GameServer
 		// ---- home and login bonuses ----
 
 		/// <summary>
-		/// HomePanelController.ApiHome -> LoginBonusApiData (yyyymm, is_received, login_bonus_count), is_review,
-		/// info_version, sub_login_bonus_data. The day's monthly bonus is given here on the first home of the day
-		/// (is_received 0 tells the client to show it).
+		/// HomePanelController.ApiHome -> LoginBonusApiData (see LoginBonus), is_review, info_version, sub_login_bonus_data,
+		/// sp_login_bonus_id. The day's bonuses are given here on the first home of the day.
 		/// </summary>
 		static void Home(ServerState st, Call c)
 		{
 			User u = c.User;
-			bool fresh = GrantDaily(st, u);
-			c.Out["yyyymm"] = u.BonusYyyymm;
-			c.Out["is_received"] = fresh ? 0 : 1;
-			c.Out["login_bonus_count"] = u.BonusCount;
+			LoginBonus(st, c);
 			c.Out["is_review"] = (st.Seed.ReviewAfterLogins > 0 && u.ReviewState != (int)3 && u.ReviewState != 2 && u.LoginCount >= st.Seed.ReviewAfterLogins && u.ReviewAskedOn != st.Now.Date) ? 1 : 0;
 			if ((int)c.Out["is_review"] == 1) { u.ReviewAskedOn = st.Now.Date; }
 			c.Out["info_version"] = st.Seed.InfoVersion;
 			Map sub = GrantSub(st, u);
 			if (sub.Count > 0) { c.Out["sub_login_bonus_data"] = sub; }
+			List<object> sp = GrantSpecial(st, u);
+			if (sp.Count > 0) { c.Out["sp_login_bonus_id"] = sp; }
+		}
+
+		/// <summary>
+		/// Home and LoginBonusModel.GetLoginBonusData {user_id} -> LoginBonusApiData: the month's bonus as yyyymm, is_received (0 tells the client to show it), login_bonus_count;
+		/// in a month with a m_cycle_login_bonus row, cycle_login_bonus_data on the day it is given (no yyyymm: the client
+		/// reads the cycle form); career_bonus_data when the account reaches a day of the seed's career_bonus list.
+		/// </summary>
+		static void LoginBonus(ServerState st, Call c)
+		{
+			User u = c.User;
+			bool fresh = GrantDaily(st, u);
+			Dictionary<string, string> cycle = CycleRow(st, u.BonusYyyymm);
+			if (cycle == null)
+			{
+				c.Out["yyyymm"] = u.BonusYyyymm;
+				c.Out["is_received"] = fresh ? 0 : 1;
+				c.Out["login_bonus_count"] = u.BonusCount;
+			}
+			else if (fresh) { c.Out["cycle_login_bonus_data"] = new List<object> { CycleData(st, u, cycle) }; }
+			List<object> career = GrantCareer(st, u);
+			if (career.Count > 0) { c.Out["career_bonus_data"] = career; }
+		}
+
+		static Dictionary<string, string> CycleRow(ServerState st, string yyyymm)
+		{
+			return st.Dbs.MasterRows("m_cycle_login_bonus").Find(r => { string y; r.TryGetValue("yyyymm", out y); return y == yyyymm; });
+		}
+
+		static List<Dictionary<string, string>> CycleItems(ServerState st, Dictionary<string, string> cycle)
+		{
+			List<Dictionary<string, string>> items = st.Dbs.MasterRows("m_cycle_login_bonus_item").FindAll(r => Databases.IntOf(r, "cycle_login_bonus_item_id") == Databases.IntOf(cycle, "cycle_login_bonus_item_id"));
+			items.Sort((a, b) => Databases.IntOf(a, "no").CompareTo(Databases.IntOf(b, "no")));
+			return items;
+		}
+
+		/// <summary>One cycle_login_bonus_data entry: id, count, received, the chara row (m_cycle_login_bonus_chara id) of its group, and its days (CycleLoginBonusApiData.ViewType: 0 got, 1 got now, 3 later, 4 next).</summary>
+		static Map CycleData(ServerState st, User u, Dictionary<string, string> cycle)
+		{
+			Map m = new Map();
+			m["id"] = Databases.IntOf(cycle, "cycle_login_bonus_id");
+			m["count"] = u.BonusCount;
+			m["received"] = 0;
+			Dictionary<string, string> chara = st.Dbs.MasterRows("m_cycle_login_bonus_chara").Find(r => Databases.IntOf(r, "cycle_login_bonus_chara_id") == Databases.IntOf(cycle, "cycle_login_bonus_chara_id"));
+			m["cycle_login_bonus_chara_unique_id"] = chara == null ? 0 : Databases.IntOf(chara, "id");
+			List<object> days = new List<object>();
+			foreach (Dictionary<string, string> it in CycleItems(st, cycle))
+			{
+				int no = Databases.IntOf(it, "no");
+				Map d = new Map();
+				d["day"] = no;
+				d["view_type"] = no < u.BonusCount ? 0 : no == u.BonusCount ? 1 : no == u.BonusCount + 1 ? 4 : 3;
+				string json;
+				it.TryGetValue("item_data", out json);
+				object parsed = string.IsNullOrEmpty(json) ? null : Wire.ParseJson(json);
+				d["item_data"] = parsed as List<object> ?? new List<object> { parsed };
+				days.Add(d);
+			}
+			m["items"] = days;
+			return m;
+		}
+
+		/// <summary>The seed's career_bonus days the account has reached (days since it was made) and not yet been given: given now, as career_bonus_data.</summary>
+		static List<object> GrantCareer(ServerState st, User u)
+		{
+			List<object> result = new List<object>();
+			int career = (st.Now.Date - u.Created.Date).Days;
+			foreach (object o in st.Seed.CareerBonus)
+			{
+				Map b = o as Map;
+				int day = Wire.Int(b, "day");
+				if (b == null || day > career || !u.CareerDays.Add(day)) { continue; }
+				List<object> items = Wire.List(b, "items");
+				foreach (object i in items)
+				{
+					Map m = i as Map;
+					if (m != null) { st.Give(u, Wire.Int(m, "item_type"), Wire.Int(m, "item_id"), Wire.Int(m, "item_quantity")); }
+				}
+				Map d = new Map();
+				d["day"] = day;
+				d["item_data"] = items;
+				result.Add(d);
+			}
+			return result;
+		}
+
+		/// <summary>Special login bonuses open now (m_sp_login_bonus), once a day each: their reward given, their ids answered (sp_login_bonus_id).</summary>
+		static List<object> GrantSpecial(ServerState st, User u)
+		{
+			List<object> ids = new List<object>();
+			DateTime now = st.Now;
+			foreach (Dictionary<string, string> b in st.Dbs.MasterRows("m_sp_login_bonus"))
+			{
+				int id = Databases.IntOf(b, "sp_login_bonus_id");
+				DateTime last;
+				if (!Within(b, now) || (u.SpBonusDate.TryGetValue(id, out last) && last.Date == now.Date)) { continue; }
+				u.SpBonusDate[id] = now;
+				Dictionary<string, string> reward = new Dictionary<string, string>();
+				string text;
+				b.TryGetValue("reward", out text);
+				reward["item_data"] = text;
+				GiveItemData(st, u, reward);
+				ids.Add(id);
+			}
+			return ids;
 		}
 
 		/// <summary>Gives the day's monthly login bonus once a day: count within the month, rewards of m_login_bonus (yyyymm, no).</summary>
@@ -345,6 +447,14 @@ namespace GameServer
 			if (u.BonusYyyymm != yyyymm) { u.BonusYyyymm = yyyymm; u.BonusCount = 0; }
 			u.BonusCount++;
 			u.BonusDate = now;
+			Dictionary<string, string> cycle = CycleRow(st, yyyymm);
+			if (cycle != null)
+			{
+				// a cycle month gives its m_cycle_login_bonus_item of the day in the monthly bonus's place
+				Dictionary<string, string> day = CycleItems(st, cycle).Find(r => Databases.IntOf(r, "no") == u.BonusCount);
+				if (day != null) { GiveItemData(st, u, day); }
+				return true;
+			}
 			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_login_bonus"))
 			{
 				string ry;
@@ -427,15 +537,6 @@ namespace GameServer
 			if (!string.IsNullOrEmpty(o) && DateTime.TryParse(o, CultureInfo.InvariantCulture, DateTimeStyles.None, out open) && now < open) { return false; }
 			if (!string.IsNullOrEmpty(cl) && DateTime.TryParse(cl, CultureInfo.InvariantCulture, DateTimeStyles.None, out close) && now > close) { return false; }
 			return true;
-		}
-
-		/// <summary>LoginBonusModel.GetLoginBonusData {user_id}: the month's state (given today if not yet).</summary>
-		static void GetLoginBonus(ServerState st, Call c)
-		{
-			bool fresh = GrantDaily(st, c.User);
-			c.Out["yyyymm"] = c.User.BonusYyyymm;
-			c.Out["is_received"] = fresh ? 0 : 1;
-			c.Out["login_bonus_count"] = c.User.BonusCount;
 		}
 
 		/// <summary>SysInfoDataClass (info type 2): {sub_login_bonus_id} -> sub_login_bonus_data of that bonus, to show.</summary>

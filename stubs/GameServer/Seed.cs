@@ -23,6 +23,8 @@ namespace GameServer
 		public Map Tutorial;
 		public int ReviewAfterLogins;
 		public List<object> Users;
+		/// <summary>"career_bonus": [{day, items [{item_type, item_id, item_quantity}]}]: what an account gets on that day of its career.</summary>
+		public List<object> CareerBonus;
 		public Map StatusMessages;
 
 		public static Seed Load(string path)
@@ -46,6 +48,7 @@ namespace GameServer
 			s.ReviewAfterLogins = Wire.Int(m, "review_after_logins", 0);
 			s.StatusMessages = m.TryGetValue("status_messages", out object smm) && smm is Map smap ? smap : new Map();
 			s.Users = m.TryGetValue("users", out object us) && us is List<object> ul ? ul : new List<object>();
+			s.CareerBonus = Wire.List(m, "career_bonus");
 			return s;
 		}
 

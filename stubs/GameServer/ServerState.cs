@@ -55,6 +55,8 @@ namespace GameServer
 		public DateTime ReviewAskedOn;
 		public Dictionary<int, int> SubBonusCount = new Dictionary<int, int>();
 		public Dictionary<int, DateTime> SubBonusDate = new Dictionary<int, DateTime>();
+		public Dictionary<int, DateTime> SpBonusDate = new Dictionary<int, DateTime>();
+		public HashSet<int> CareerDays = new HashSet<int>();
 		public int TransactionSeq;
 		public Dictionary<string, string> Transactions = new Dictionary<string, string>(StringComparer.Ordinal);
 		public int NextUniqueId = 1;
@@ -86,6 +88,8 @@ namespace GameServer
 		public int AppStatus;
 		/// <summary>Forced maintenance as the HTTP layer gives it: HTTP status 210 with the message as plain text.</summary>
 		public bool HttpMaintenance;
+		/// <summary>How far the server's clock stands from this machine's (the "clock" setting: the date and time it shows now).</summary>
+		public TimeSpan Clock;
 
 		public ServerState(Seed seed, Databases dbs)
 		{
@@ -111,6 +115,8 @@ namespace GameServer
 			RetryFlg = Wire.Int(m, "retry_flg", RetryFlg);
 			AppStatus = Wire.Int(m, "app_status", AppStatus);
 			HttpMaintenance = Wire.Int(m, "http_maintenance", HttpMaintenance ? 1 : 0) == 1;
+			DateTime clock;
+			if (DateTime.TryParse(Wire.Str(m, "clock", ""), CultureInfo.InvariantCulture, DateTimeStyles.None, out clock)) { Clock = clock - DateTime.Now; }
 		}
 
 		public Map ServerMap()
@@ -124,10 +130,11 @@ namespace GameServer
 			m["retry_flg"] = RetryFlg;
 			m["app_status"] = AppStatus;
 			m["http_maintenance"] = HttpMaintenance ? 1 : 0;
+			m["clock"] = Wire.Date(Now);
 			return m;
 		}
 
-		public DateTime Now { get { return DateTime.Now; } }
+		public DateTime Now { get { return DateTime.Now + Clock; } }
 
 		public IEnumerable<User> AllUsers() { return byUuid.Values; }
 
