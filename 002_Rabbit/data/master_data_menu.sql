@@ -25,6 +25,10 @@ INSERT OR IGNORE INTO m_movie (movie_id, movie_name, sort_id) VALUES ('1', 'Open
 INSERT OR IGNORE INTO m_movie (movie_id, movie_name, sort_id) VALUES ('2', 'First live', '2');
 INSERT OR IGNORE INTO m_movie (movie_id, movie_name, sort_id) VALUES ('3', 'Anniversary PV', '3');
 
+-- m_pins (MstPinsData, besides the start flow's 1): shown while display_start_date..display_end_date holds; effect 0 (none)
+INSERT OR IGNORE INTO m_pins (pins_id, name, comment, pins_challenge_id, effect_kind, effect_condition, effect_param, display_start_date, display_end_date, effect_param_type) VALUES ('2', 'Star Pin', 'Given for the first full combo.', '0', '0', '0', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '0');
+INSERT OR IGNORE INTO m_pins (pins_id, name, comment, pins_challenge_id, effect_kind, effect_condition, effect_param, display_start_date, display_end_date, effect_param_type) VALUES ('3', 'Moon Pin', 'Given for ten lives in a row.', '0', '0', '0', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '0');
+
 -- m_help / m_help_item (MstHelpData, MstHelpItemData): modal_type 1 text dialog, 2 image dialog
 INSERT OR IGNORE INTO m_help (help_id, title) VALUES ('1', 'Basics');
 INSERT OR IGNORE INTO m_help (help_id, title) VALUES ('2', 'Lives');
@@ -154,6 +158,10 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTICE_TEXT_MOFU_VISIT',
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTICE_TITLE_MOFU_DUST', 'Mofu');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTICE_TEXT_MOFU_DUST', 'The mofu gathered a lot of dust.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_LIFE_CURE_TIME', '{0:00}:{1:00}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_PINS_TOP', 'Pins');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ACHIEVEMENT', 'Collected');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ACHIEVEMENT_RATE', '{0}%');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EQUIP_BUTTON', 'Wear');
 
 -- m_config (MST_CONFING): GUERRILLA_FLG is read without a presence check when the app pauses
 -- (SceneMonoManager.RegisterGuerrillaTimeTableLocalNotification -> CheckGuerrillaFlg); 0 = no guerrilla live now

@@ -1,5 +1,5 @@
 // The stand-in game server (stubs/GameServer): the menu screens. Gallery (photo, movie, character, profile,
-// arousal lists), options (player and story names, review state, home backgrounds), account transfer (a
+// arousal lists), pins (owned, new, worn), options (player and story names, review state, home backgrounds), account transfer (a
 // transfer password per account; the account moves to the uuid of the device that enters it). Each handler
 // reads what the client's caller sends and answers the keys its reader reads, computed from the account.
 using System;
@@ -25,6 +25,9 @@ namespace GameServer
 			/// <summary>Owned home backgrounds (besides the master's had_flg ones), and the ones not yet shown.</summary>
 			public List<int> Backgrounds = new List<int>();
 			public HashSet<int> NewBackgrounds = new HashSet<int>();
+			/// <summary>Owned pins and the ones not yet looked at (null until the pins screen is first asked: then the seed's new_user pins_list and new_pins).</summary>
+			public List<int> Pins;
+			public HashSet<int> NewPins;
 		}
 
 		static readonly Dictionary<User, MenuState> states = new Dictionary<User, MenuState>();
@@ -57,6 +60,49 @@ namespace GameServer
 			h["user/modelchange/check/pass"] = ModelChangeCheckPass;
 			h["user/modelchange/overwrite/index"] = ModelChangeOverwrite;
 			h["auth/overwrite/account"] = OverwriteAccount;
+			h["user/pins/top/index"] = PinsTop;
+			h["user/pins/status/index"] = PinsStatus;
+			h["user/pins/change/index"] = PinsChange;
+		}
+
+		// ---- pins (job 28) ----
+
+		/// <summary>The account's pins: the worn one and the seed's new_user pins_list are owned, its new_pins not yet looked at.</summary>
+		static MenuState PinsOf(ServerState st, User u)
+		{
+			MenuState s = Of(u);
+			if (s.Pins != null) { return s; }
+			s.Pins = new List<int> { u.PinsId };
+			s.NewPins = new HashSet<int>();
+			foreach (object o in Wire.List(st.Seed.NewUser, "pins_list")) { int id = Convert.ToInt32(o, CultureInfo.InvariantCulture); if (!s.Pins.Contains(id)) { s.Pins.Add(id); } }
+			foreach (object o in Wire.List(st.Seed.NewUser, "new_pins")) { s.NewPins.Add(Convert.ToInt32(o, CultureInfo.InvariantCulture)); }
+			return s;
+		}
+
+		/// <summary>PinsTopPanelController: get_pins_list (owned) and clear_pins_list (owned, not yet looked at).</summary>
+		static void PinsTop(ServerState st, Call c)
+		{
+			MenuState s = PinsOf(st, c.User);
+			c.Out["get_pins_list"] = s.Pins.ConvertAll(id => (object)id);
+			List<object> fresh = new List<object>();
+			foreach (int id in s.NewPins) { fresh.Add(id); }
+			c.Out["clear_pins_list"] = fresh;
+		}
+
+		/// <summary>{pins_id}: the new pin was looked at (its unlock dialog closed); answers the lists again.</summary>
+		static void PinsStatus(ServerState st, Call c)
+		{
+			PinsOf(st, c.User).NewPins.Remove(Wire.Int(c.Action, "pins_id"));
+			PinsTop(st, c);
+		}
+
+		/// <summary>{pins_id}: wears an owned pin (user_data.pins_id); a pin not owned is refused.</summary>
+		static void PinsChange(ServerState st, Call c)
+		{
+			int id = Wire.Int(c.Action, "pins_id");
+			if (!PinsOf(st, c.User).Pins.Contains(id)) { Fail(c, 500, "You have not got this pin yet.", "60101"); return; }
+			c.User.PinsId = id;
+			PinsTop(st, c);
 		}
 
 		static void Fail(Call c, int status, string message, string code)
