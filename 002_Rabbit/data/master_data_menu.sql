@@ -162,7 +162,18 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_PINS_TOP', 'P
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('ACHIEVEMENT', 'Collected');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('ACHIEVEMENT_RATE', '{0}%');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('EQUIP_BUTTON', 'Wear');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PV_DOWNLOAD_WARNING', 'Download the PV ({0} MB)? Free space: {1} MB.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PV_SKIP_MODAL_MESSAGE', 'Stop the PV?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PV_NOT_OPENED_MESSAGE', 'The PV opens soon.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DOWNLOAD_BUTTON_TEXT', 'Download');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CANCEL', 'Cancel');
 
 -- m_config (MST_CONFING): GUERRILLA_FLG is read without a presence check when the app pauses
 -- (SceneMonoManager.RegisterGuerrillaTimeTableLocalNotification -> CheckGuerrillaFlg); 0 = no guerrilla live now
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('GUERRILLA_FLG', '0', '', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+-- the PV screen (PVPanelController, MoviePlayDialog): its movie files (comma-separated, played in order; their rows in
+-- resource_data.sql), open flag, size and banner
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('PV_FILE_NAMES', 'pv_0001.usm', '', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('PV_OPEN_FLAG', '1', '', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('PV_SIZE', '1', '', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('PV_BANNER_PATH', 'pv/pv_banner.png', '', '2000-01-01 00:00:00', '2099-12-31 23:59:59');

@@ -25,3 +25,5 @@ CREATE TABLE resource_file (
 
 INSERT INTO resource_version (type, version) VALUES ('RESOURCE', '1');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/story/footer_prev_text.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '2', '0', '16');
+-- the PV's movie (PV_FILE_NAMES) and the gallery movies (GalleryMoviePanelController), downloaded when played
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_usm/pv_0001.usm', '53', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '9999', '0', '16');
