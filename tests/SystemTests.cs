@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+using static E2E;
+
+/// <summary>
+/// End to end, host and stand-in server: pins (job 28), login bonus kinds (job 8), pause/resume (job 46), errors and
+/// maintenance (job 48), and a refused input that keeps the player on the screen.
+/// </summary>
+public class SystemTests
+{
+	static readonly string[] ToHome = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle" };
+
+	static void Admin(string json)
+	{
+		using (var http = new HttpClient())
+			http.PostAsync(Url + "admin/status", new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+	}
+
+	static string[] Home(string runDir, params string[] more)
+	{
+		return RunHost(runDir, ToHome.Concat(new[] { "tap decideButton", "settle" }).Concat(more).ToArray());
+	}
+
+	/// <summary>Job 28: a new pin opens its unlock dialog; a pin not owned is refused; wearing the new one reaches the server and the header's pin.</summary>
+	[Fact]
+	public void PinsWearANewPinAndTheHeaderShowsIt()
+	{
+		var runDir = RunDirWithSeed();
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			var s = Home(runDir, "tap btnMenu", "settle", "tap menuPins", "settle", "screen",
+				"tap buttonComponent[3]", "tap Wear", "settle", "screen", "tap decideButton", "settle",
+				"tap buttonComponent[2]", "settle", "screen", "tap decideButton", "settle", "tap Wear", "settle", "fields userParamData/pinsImage");
+			Assert.True(s.Length == 4, string.Join("\n", s));
+			Assert.Contains("lblAchievementRate  \"66%\"", s[1]);
+			Assert.Contains("You have not got this pin yet.", s[2]);
+			Assert.Contains("<PinsUnlockDialogController>", s[3]);
+			Assert.Contains("lblMessage  \"Star Pin\"", s[3]);
+			Assert.Contains("currentFileName>k__BackingField = pins/pins_0002.png", s[3]);
+			Assert.Equal(2, Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param").GetProperty("pins_id").GetInt32());
+		}
+	}
+
+	/// <summary>Job 8: on the server's 1 January 2099 the special, cycle and sub bonuses show; the next day's login shows the cycle's day 2 and the career bonus.</summary>
+	[Fact]
+	public void LoginBonusKindsAndTheNextDay()
+	{
+		var runDir = RunDirWithSeed();
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			Admin("{\"clock\":\"2099-01-01 10:00:00\"}");
+			var day1 = RunHost(runDir, ToHome.Concat(new[] { "screen", "tap itemInfoDataView", "settle", "tap objTapNext", "settle", "tap objTapEnd", "settle", "screen",
+				"tap decideButton", "settle", "screen" }).ToArray());
+			Admin("{\"clock\":\"2099-01-02 10:00:00\"}");
+			var day2 = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "settle", "screen", "tap decideButton", "settle", "screen");
+			Assert.True(day1.Length == 4 && day2.Length == 3, string.Join("\n", day1.Concat(day2)));
+			Assert.Contains("title  \"Happy new year!\"", day1[1]);
+			Assert.Contains("<CycleLoginBonusDialogController>", day1[2]);
+			Assert.Contains("dayLabel  \"--\"", day1[2]);
+			Assert.Contains("<SubLoginBonusDialog>", day1[3]);
+			Assert.Contains("<CycleLoginBonusDialogController>", day2[1]);
+			Assert.DoesNotContain("dayLabel  \"--\"", day2[1]);
+			Assert.Contains("<ManagerCareerLoginBonusDialogController>", day2[2]);
+			Assert.Contains("ItemQuantity  \"500\"", day2[2]);
+		}
+	}
+
+	static int Seconds(string screen)
+	{
+		var m = Regex.Match(screen, "lblLifeRecoveryTime  \"(\\d+):(\\d+)\"");
+		Assert.True(m.Success, screen);
+		return int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value);
+	}
+
+	/// <summary>Job 46: three seconds in the background (no frames run) move the header's stamina timer on by them after the resume.</summary>
+	[Fact]
+	public void ThePauseMovesTheStaminaTimer()
+	{
+		var runDir = RunDirWithSeed(seed => seed["new_user"]["hp"] = 5);
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			var s = Home(runDir, "screen", "pause", "run 180", "resume", "run 90", "screen");
+			Assert.True(s.Length == 3, string.Join("\n", s));
+			int before = Seconds(s[1]), after = Seconds(s[2]);
+			Assert.InRange(before - after, 3, 6);
+		}
+	}
+
+	/// <summary>Job 48: while the server answers 210 a start shows the maintenance panel with its message; once cleared, its data reboot reaches the title.</summary>
+	[Fact]
+	public void MaintenanceShowsItsPanelAndItsRebootReachesTheTitle()
+	{
+		var runDir = RunDirWithSeed();
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			Admin("{\"status\":210,\"message\":\"Down for maintenance\"}");
+			var s = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "screen");
+			Admin("{\"status\":200,\"message\":\"\"}");
+			var again = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "screen", "tap TitlePanel", "settle", "screen");
+			Assert.Contains("<MaintenancePanelController>", s[1]);
+			Assert.Contains("lblMaintenanceMessage  \"Down for maintenance\"", s[1]);
+			Assert.Contains("<TitlePanelController>", again[1]);
+			Assert.Contains("<CheckTermsPrivacyPolicyDialog>", again[2]);
+		}
+	}
+
+	/// <summary>A refused input (a wrong serial code) shows the server's message and the player stays on the screen (error_type: no reboot).</summary>
+	[Fact]
+	public void ARefusedInputKeepsThePlayerOnTheScreen()
+	{
+		var runDir = RunDirWithSeed();
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			var s = Home(runDir, "tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type WRONGCODE", "tap btnSendCode", "settle", "screen",
+				"tap decideButton", "run 700", "settle", "screen");
+			Assert.True(s.Length == 3, string.Join("\n", s));
+			Assert.Contains("This code is not valid.", s[1]);
+			Assert.Contains("<SerialTopPanelController>", s[2]);
+			Assert.DoesNotContain("<SplashPanelController>", s[2]);
+		}
+	}
+}
