@@ -86,3 +86,31 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_END_DATE_FORMAT_TE
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_FREE_PRICE', '{0} pts');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_COIN_PRICE', '{0} stones');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_TICKET_PRICE', '{0} tickets');
+
+-- texts of the gacha confirmation ("Draw again" on the result) and the stone confirmation
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_EXCUTE', 'Draw {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SET_GACHA_EXECUTE_IN_MODAL', 'Draw the set');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_PRICE_FORMAT', '{0} held');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_STONE', '{0:#,0} (paid {1:#,0})');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FREE_GACHA_WARNING_FORMAT', 'Draw {0} for free?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_GACHA_WARNING_FORMAT', 'Use {0} to draw {1}?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_PAID_GACHA_CONFIRM', 'Use paid {0} to draw {1}?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ATTENTION_CONSUME_FREE_FIRST', 'Free stones are used before paid ones.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ATTENTION_LIMITED_PAID_COIN', 'Only paid stones can be used for this gacha.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('HAVE_STONE', 'Stones held');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_CONSUME_STONE', '{0:#,0} (paid {1:#,0}) -> {2:#,0} (paid {3:#,0})');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('RARE_CONFIRM_TEXT', 'guaranteed');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DISCOUT_REMAIN_COUNT', '{0} left');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_LIMIT', 'Limited');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_COUNT_ONCE', 'Once');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_ONCE_FIRST', 'First draw');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_SALE_TYPE_DAY', 'First {0} of the day');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_SALE_TYPE_FRAME', 'First {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_PT_NAME', 'Friend points');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MELODY_STAR_NAME', 'Stones');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TICKET', 'Tickets');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_FRIENDPT_MESSAGE', 'Not enough friend points.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_STELLA_MESSAGE', '{0} more stones are needed. Buy stones?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORTAGE_PAID_COIN_MESSAGE', '{0} more paid stones are needed. Buy stones?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_TICKET_MESSAGE', 'Not enough tickets.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_ITEM_MESSAGE', 'Not enough items.');

@@ -298,7 +298,14 @@ namespace UnityEngine
 			bool loop = layerIndex == 0 && m_current != null && m_current.Loop;
 			return new AnimatorStateInfo { m_full = full, m_short = sh, m_time = (Time.time - start) * speed / len, m_length = len, m_speed = speed, m_loop = loop };
 		}
-		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+		/// <summary>The clip the current state of a graph plays: named as the state (its short name), as long as the state; none without a graph.</summary>
+		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+		{
+			var info = GetCurrentAnimatorStateInfo(layerIndex);
+			if (layerIndex != 0 || m_current == null) return new AnimatorClipInfo[0];
+			var clip = new AnimationClip { name = m_current.FullName.Substring(m_current.FullName.LastIndexOf('.') + 1), length = info.length };
+			return new[] { new AnimatorClipInfo { clip = clip, weight = 1f } };
+		}
 		public T GetBehaviour<T>() where T : StateMachineBehaviour { var all = GetBehaviours<T>(); return all.Length > 0 ? all[0] : null; }
 		public T[] GetBehaviours<T>() where T : StateMachineBehaviour
 		{

@@ -9,7 +9,7 @@ namespace UnityEngine.StandIn
 	/// <summary>
 	/// A controller's state machine: states (full names such as "Base.Playing", a length in seconds, a loop flag,
 	/// StateMachineBehaviour types) and transitions (from a state or "Any", conditions on parameters, an optional exit
-	/// time). The first state is the default one. Graphs come from 002_Rabbit/data/animators.tsv (rows
+	/// time). The first state is the default one; a state plays a clip of its short name (GetCurrentAnimatorClipInfo). Graphs come from 002_Rabbit/data/animators.tsv (rows
 	/// "key TAB state TAB fullName TAB length TAB loop TAB behaviours" and "key TAB transition TAB from TAB to TAB
 	/// conditions TAB exitTime"; conditions "Param", "!Param", "Param>1", "Param<1", "Param==1", "Param!=1" joined by
 	/// ";") or from <see cref="Define"/>. A state row may add a seventh column: the animation events of the clip the
