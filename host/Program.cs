@@ -260,7 +260,7 @@ public static class HostScreen
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
 		var sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("[sprite " + sprite.spriteName + "]");
-		if (IsButton(go)) parts.Add(go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled ? "(button, off)" : "(button)");
+		if (IsButton(go)) parts.Add((go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled) || (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled) ? "(button, off)" : "(button)");
 		var input = go.GetComponent<UIInput>();
 		if (input != null) parts.Add("(input \"" + input.value + "\")");
 		return string.Join(" ", parts.ToArray());

@@ -207,6 +207,7 @@ public partial class APP_DEFINE
 		/// message master once, when the class is first touched.
 		/// </summary>
 		public static Dictionary<CARD_SORT_TYPE, string> sortNameDic = new Dictionary<CARD_SORT_TYPE, string>() {
+			{ CARD_SORT_TYPE.NOT,					MST_MESSAGE.SORT.CARD_SORT_PRIORITY_NONE },
 			{ CARD_SORT_TYPE.ID,					MST_MESSAGE.SORT.CARD_SORT_ID },
 			{ CARD_SORT_TYPE.RARE,					MST_MESSAGE.SORT.CARD_SORT_RARE },
 			{ CARD_SORT_TYPE.LEVEL,					MST_MESSAGE.SORT.CARD_SORT_LEVEL },
@@ -262,7 +263,7 @@ public partial class APP_DEFINE
 		};
 
 		/// <summary>
-		/// ソートボタンの表示名. Types without a name (NOT, CHARA_ID ...) show nothing.
+		/// ソートボタンの表示名. Types without a name (CHARA_ID ...) show nothing.
 		/// </summary>
 		public static string GetSortName(CARD_SORT_TYPE sortType)
 		{
