@@ -122,7 +122,9 @@ public static class HostScenes
 			"footerCtrl/btnHome/UIButton.onClick>OnHome", "footerCtrl/btnMember/UIButton.onClick>OnMember",
 			"footerCtrl/btnLive/UIButton.onClick>OnLive", "footerCtrl/btnStory/UIButton.onClick>OnStory",
 			"footerCtrl/btnGacha/UIButton.onClick>OnAudition", "footerCtrl/btnShop/UIButton.onClick>OnShop",
-			"footerCtrl/btnHall/UIButton.onClick>OnHall", "footerCtrl/btnMenu/UIButton.onClick>OnMenu" } },
+			"footerCtrl/btnHall/UIButton.onClick>OnHall", "footerCtrl/btnMenu/UIButton.onClick>OnMenu",
+			// The header's stone purchase button (a ButtonComponent whose UnityEvent the scene sets).
+			"headerCtrl/userParamData/purchaseButton/ButtonComponent.unityEvent>OnPurchaseBtn" } },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
 		{ "OtoGame", new[] { "OtoGameSceneMonoManager", "DialogManager" } },
 	};

@@ -132,6 +132,9 @@ namespace UnityEngine.StandIn
 			{
 				var ac = v as AnimationCurve;
 				if (ac != null) { var c = new AnimationCurve(ac.keys); c.preWrapMode = ac.preWrapMode; c.postWrapMode = ac.postWrapMode; return c; }
+				// A UnityEvent's persistent calls go with it, their scripts remapped into the clone.
+				var ue = v as Events.UnityEvent;
+				if (ue != null) { var c = new Events.UnityEvent(); foreach (var p in ue.m_persistent) c.m_persistent.Add(new KeyValuePair<Object, string>((Object)CopyValue(p.Key, typeof(Object), map, depth + 1), p.Value)); return c; }
 				if (vt.IsValueType) return v;
 				try
 				{
