@@ -188,6 +188,7 @@ namespace GameServer
 				m["param"] = Param(st, u);
 				m["charas"] = u.Charas.ConvertAll(c => (object)c.CharaId);
 				m["items"] = u.Items;
+				m["transactions"] = u.Transactions;
 				m["login_bonus"] = new Dictionary<string, object> { { "yyyymm", u.BonusYyyymm }, { "count", u.BonusCount }, { "date", Wire.Date(u.BonusDate) } };
 				list.Add(m);
 			}
