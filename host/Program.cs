@@ -124,7 +124,9 @@ public static class HostScenes
 			"footerCtrl/btnGacha/UIButton.onClick>OnAudition", "footerCtrl/btnShop/UIButton.onClick>OnShop",
 			"footerCtrl/btnHall/UIButton.onClick>OnHall", "footerCtrl/btnMenu/UIButton.onClick>OnMenu",
 			// the header's pin (UserParamDataView.LoadPinsImage) is a pins icon
-			"headerCtrl/userParamData/pinsImage/GameImageView.imageType=PINS_ICON" } },
+			"headerCtrl/userParamData/pinsImage/GameImageView.imageType=PINS_ICON",
+			// The header's stone purchase button (a ButtonComponent whose UnityEvent the scene sets).
+			"headerCtrl/userParamData/purchaseButton/ButtonComponent.unityEvent>OnPurchaseBtn" } },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
 		{ "OtoGame", new[] { "OtoGameSceneMonoManager", "DialogManager" } },
 	};
@@ -262,7 +264,7 @@ public static class HostScreen
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
 		var sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("[sprite " + sprite.spriteName + "]");
-		if (IsButton(go)) parts.Add(go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled ? "(button, off)" : "(button)");
+		if (IsButton(go)) parts.Add((go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled) || (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled) ? "(button, off)" : "(button)");
 		var input = go.GetComponent<UIInput>();
 		if (input != null) parts.Add("(input \"" + input.value + "\")");
 		return string.Join(" ", parts.ToArray());
