@@ -109,9 +109,9 @@ public class StartTests
 			Assert.Contains("lblGameCoin  \"4,000\"", screens[1]);
 			Assert.Contains("\"Serial code gift\"", screens[2]);
 			Assert.Contains("<MailAllGetDialogController>", screens[3]);
-			Assert.Contains("lblGameCoin  \"14,000\"", screens[3]);
+			Assert.Contains("lblGameCoin  \"19,000\"", screens[3]);
 			var account = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param");
-			Assert.Equal(14000, account.GetProperty("game_coin").GetInt32());
+			Assert.Equal(19000, account.GetProperty("game_coin").GetInt32());
 		}
 		try { Directory.Delete(runDir, true); } catch (IOException) { }
 	}

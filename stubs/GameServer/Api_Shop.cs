@@ -782,13 +782,7 @@ namespace GameServer
 			string key = kind + ":" + Wire.Str(found, "code", "").ToUpperInvariant();
 			if (b.SerialsUsed.Contains(key)) { Fail(c, 500, "This code has already been used.", "40502"); return; }
 			b.SerialsUsed.Add(key);
-			List<Map> items = new List<Map>();
-			foreach (object o in Wire.List(found, "items"))
-			{
-				Map m = o as Map;
-				if (m != null) { items.Add(Item(Wire.Int(m, "item_type"), Wire.Int(m, "item_id"), Wire.Int(m, "item_quantity", Wire.Int(m, "item_count")))); }
-			}
-			SendMail(st, c.User, Wire.Str(found, "title", "Serial code"), Wire.Str(found, "content", ""), items);
+			SendMail(st, c.User, found, "Serial code");
 			c.Out["serial_code"] = code;
 		}
 
@@ -805,6 +799,18 @@ namespace GameServer
 			m.Items = items ?? new List<Map>();
 			m.Created = st.Now;
 			b.Mails.Insert(0, m);
+		}
+
+		/// <summary>Sends a mail of seed.json (a serial code's, or one of new_user.mails): title, content, items [{item_type, item_id, item_quantity}].</summary>
+		public static void SendMail(ServerState st, User u, Map seedMail, string defaultTitle)
+		{
+			List<Map> items = new List<Map>();
+			foreach (object o in Wire.List(seedMail, "items"))
+			{
+				Map m = o as Map;
+				if (m != null) { items.Add(Item(Wire.Int(m, "item_type"), Wire.Int(m, "item_id"), Wire.Int(m, "item_quantity", Wire.Int(m, "item_count")))); }
+			}
+			SendMail(st, u, Wire.Str(seedMail, "title", defaultTitle), Wire.Str(seedMail, "content", ""), items);
 		}
 
 		static bool IsRead(ShopBag.Mail m) { return m.Read != DateTime.MinValue; }

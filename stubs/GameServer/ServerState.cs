@@ -221,6 +221,11 @@ namespace GameServer
 			{
 				foreach (KeyValuePair<string, object> kv in items) { u.Items[int.Parse(kv.Key, CultureInfo.InvariantCulture)] = Wire.Int(items, kv.Key); }
 			}
+			// new_user.mails: the gift box a new account starts with
+			foreach (object o in Wire.List(over != null && over.ContainsKey("mails") ? over : d, "mails"))
+			{
+				if (o is Map mail) { Api_Shop.SendMail(this, u, mail, ""); }
+			}
 			// deck 1 holds the first five cards, the first one in the center (slot 3, APP_DEFINE.CARD.DECK_CENTER_SLOT_NO)
 			string[] slots = new string[5] { "", "", "", "", "" };
 			int[] order = { 2, 0, 1, 3, 4 };
