@@ -201,19 +201,9 @@ namespace GameServer
 			if (score > before) { u.StageHighScores[stageId] = score; }
 			u.GameCoin += coin;
 			bool up = st.AddExp(u, exp);
-			Map charaExp = new Map();
-			int charaGain = Databases.IntOf(stage, "base_chara_exp");
-			foreach (object o in Wire.List(c.Action, "chara_unique_ids"))
-			{
-				UserChara ch = Api_UserData.Find(u, Convert.ToString(o, CultureInfo.InvariantCulture));
-				if (ch == null) { continue; }
-				ch.Exp += charaGain;
-				Map e = new Map();
-				e["get_exp"] = charaGain;
-				e["now_exp"] = ch.Exp;
-				charaExp[ch.UniqueId] = e;
-			}
-			c.Out["now_exp"] = u.Exp;
+			Map charaExp = Api_Live.CharaExp(u, c, Databases.IntOf(stage, "base_chara_exp"));
+			// PlayResultApiData: now_exp the exp before the gain (after_exp = now_exp + get_exp)
+			c.Out["now_exp"] = u.Exp - exp;
 			c.Out["get_exp"] = exp;
 			c.Out["clear_count"] = clears + 1;
 			c.Out["finish_count"] = clears + 1;

@@ -457,24 +457,14 @@ namespace GameServer
 				friendPoint = Flag(c.Action, "support_is_friend") == 1 ? Databases.IntOf(stage, "friend_gacha_pt") : Databases.IntOf(stage, "guest_gacha_pt");
 				u.GachaPt += friendPoint;
 			}
-			Map charaExp = new Map();
-			int charaGain = Databases.IntOf(stage, "base_chara_exp");
-			foreach (object o in Wire.List(c.Action, "chara_unique_ids"))
-			{
-				UserChara ch = Api_UserData.Find(u, Convert.ToString(o, CultureInfo.InvariantCulture));
-				if (ch == null || charaExp.ContainsKey(ch.UniqueId)) { continue; }
-				ch.Exp += charaGain;
-				Map e = new Map();
-				e["get_exp"] = charaGain;
-				e["now_exp"] = ch.Exp;
-				charaExp[ch.UniqueId] = e;
-			}
+			Map charaExp = CharaExp(u, c, Databases.IntOf(stage, "base_chara_exp"));
 			// drops: the item of the grade reached and of a perfect (master) combo (DROP_TYPE.ITEM)
 			List<object> items = new List<object>();
 			if (grade > 0) { Drop(st, u, items, Databases.IntOf(stage, "drop_grade_" + GradeNames[grade] + "_item_id")); }
 			if (master) { Drop(st, u, items, Databases.IntOf(stage, "drop_perfect_item_id")); }
 			Map o2 = c.Out;
-			o2["now_exp"] = u.Exp;
+			// PlayResultApiData: now_exp the exp before the gain (after_exp = now_exp + get_exp)
+			o2["now_exp"] = u.Exp - exp;
 			o2["get_exp"] = exp;
 			o2["clear_count"] = count;
 			o2["finish_count"] = count;
@@ -502,6 +492,23 @@ namespace GameServer
 				rankUp["modals"] = new List<object>();
 				o2["rank_up_data"] = rankUp;
 			}
+		}
+
+		/// <summary>The stage's card exp given to the played cards (chara_unique_ids), answered as ExpApiData as DisplayResultCardExp reads it: now_exp the exp before, get_exp the exp after.</summary>
+		internal static Map CharaExp(User u, Call c, int gain)
+		{
+			Map charaExp = new Map();
+			foreach (object o in Wire.List(c.Action, "chara_unique_ids"))
+			{
+				UserChara ch = Api_UserData.Find(u, Convert.ToString(o, CultureInfo.InvariantCulture));
+				if (ch == null || charaExp.ContainsKey(ch.UniqueId)) { continue; }
+				Map e = new Map();
+				e["now_exp"] = ch.Exp;
+				ch.Exp += gain;
+				e["get_exp"] = ch.Exp;
+				charaExp[ch.UniqueId] = e;
+			}
+			return charaExp;
 		}
 
 		static void Drop(ServerState st, User u, List<object> items, int itemId)
