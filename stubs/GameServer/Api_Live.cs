@@ -73,6 +73,16 @@ namespace GameServer
 					{
 						foreach (KeyValuePair<string, object> kv in seedCure) { s.CureItems[int.Parse(kv.Key, CultureInfo.InvariantCulture)] = Wire.Int(seedCure, kv.Key); }
 					}
+					// optional seed users[].stages {stage_id: high score}: a seeded player's cleared stages (stage ranking)
+					foreach (object o in st.Seed.Users)
+					{
+						if (!(o is Map seedUser) || Wire.Str(seedUser, "uuid") != u.Uuid || !(seedUser.ContainsKey("stages") && seedUser["stages"] is Map stages)) { continue; }
+						foreach (KeyValuePair<string, object> kv in stages)
+						{
+							int id = int.Parse(kv.Key, CultureInfo.InvariantCulture);
+							s.Stages[id] = new StageRecord { StageId = id, MaxScore = Wire.Int(stages, kv.Key), ClearCount = 1, Created = st.Now, Updated = st.Now };
+						}
+					}
 					states[u] = s;
 				}
 				return s;
