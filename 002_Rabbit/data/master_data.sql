@@ -58,6 +58,13 @@ INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, f
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('102', '1', '1', 'Hello!', 'LOGO_VOICE_002', 'LOGO_VOICE', '0', '0', '1');
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('103', '1', '1', 'Hello!', 'LOGO_VOICE_003', 'LOGO_VOICE', '0', '0', '1');
 
+-- m_voice: Home voices of the centre chara (PLAY_TYPE 100 first screen R, 105/106 touch; GROUPING_ELEMENT 2 HOME), on the preset logo cue sheet
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('201', '1', '100', 'Welcome back, manager!', 'LOGO_VOICE_001', '', '0', '2', '1');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('202', '1', '105', 'Hey, that tickles!', 'LOGO_VOICE_002', '', '0', '2', '1');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('203', '1', '106', 'Are you patting my head?', 'LOGO_VOICE_003', '', '0', '2', '1');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('211', '2', '100', 'Good to see you, manager.', 'LOGO_VOICE_001', '', '0', '2', '2');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('212', '2', '105', 'Yes? Do you need something?', 'LOGO_VOICE_002', '', '0', '2', '2');
+
 -- m_user_step (feature steps); step 1 is open from the start
 INSERT INTO m_user_step (step_id, comment, open_functions, modal_type, self_unlock_id, other_unlock_id, increment_number, story_functions, part_id) VALUES ('1', 'start', '', '0', '0', '0', '1', '', '0');
 

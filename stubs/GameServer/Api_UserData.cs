@@ -1,6 +1,6 @@
 // The stand-in game server (stubs/GameServer): common.user_data as Cache.user.UpdateUserData reads it:
 // user_param (UserParamData), user_chara (UserCharaData), user_deck_param / user_deck_slot (UserDeckData),
-// user_item_list (UserUseItemData), user_opened_step, user_cure_item (Api_Live); all built from the account's state,
+// user_item_list (UserUseItemData), user_opened_step, user_cure_item (Api_Live), user_badge; all built from the account's state,
 // then Api_Chara.Decorate adds what the card screens read.
 using System;
 using System.Collections.Generic;
@@ -64,11 +64,33 @@ namespace GameServer
 			d["user_item_list"] = items;
 			d["user_opened_step"] = new List<object>(u.OpenedSteps.ConvertAll(x => (object)x));
 			d["user_cure_item"] = Api_Live.CureItems(st, u);
+			d["user_badge"] = Badges(st, u);
 			d = Api_Chara.Decorate(st, u, d);
 			return d;
 		}
 
 		public static string UserId(User u) { return u.Id.ToString(CultureInfo.InvariantCulture); }
+
+		/// <summary>user_badge (UserBadgeData: badge_id = BADGE_TYPE): MAIL while a mail is unopened, FRIEND while another player's friend request waits.</summary>
+		static List<object> Badges(ServerState st, User u)
+		{
+			List<object> badges = new List<object>();
+			if (Api_Shop.Bag(u).Mails.Exists(m => m.Read == DateTime.MinValue)) { badges.Add(Badge(u, 1)); }
+			foreach (User o in st.AllUsers())
+			{
+				if (o != u && Api_Story.Of(o).SentRequests.ContainsKey(u.Id)) { badges.Add(Badge(u, 2)); break; }
+			}
+			return badges;
+		}
+
+		static Map Badge(User u, int type)
+		{
+			Map m = new Map();
+			m["badge_unique_id"] = UserId(u) + "-" + type.ToString(CultureInfo.InvariantCulture);
+			m["badge_id"] = type;
+			m["view_flg"] = 1;
+			return m;
+		}
 
 		static string DeckId(User u, int deckNo) { return UserId(u) + "-" + deckNo.ToString(CultureInfo.InvariantCulture); }
 
