@@ -65,6 +65,23 @@ INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, f
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('211', '2', '100', 'Good to see you, manager.', 'LOGO_VOICE_001', '', '0', '2', '2');
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('212', '2', '105', 'Yes? Do you need something?', 'LOGO_VOICE_002', '', '0', '2', '2');
 
+-- m_message / m_config of Home: news topics, the review dialog (INSERT OR IGNORE: another data file may give the same key)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('INFO_VIEW_BTN', 'More');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('INFO_TITLE_IMPORTANT', 'Important');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('INFO_TITLE_MAINTENANCE', 'Maintenance');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('INFO_TITLE_EVENT', 'Event');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('INFO_TITLE_BUG_FIX', 'Fix');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_INDUCTION_TEXT', 'Enjoying the game? Please write a review!');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_INDUCTION_TEXT_RECEIVED', 'Thank you for your review!');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_REVIE_DONE', 'Write a review');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_NEXT_TO_STORE', 'Go to {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_REVIE_CANCLE', 'Not now');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_REVIEW_NAVIGATION', 'You can write a review any time from the options.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_REVIEW_CLOSE', 'Close');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('STORE_ANDROID_URL_REVIEW', 'https://store.example/app/review', 'https://store.example/app/review', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('REVIEW_INDUCTION_REWARD_TEXT', 'Review the game on {0} and receive {1}.', 'Review the game on {0} and receive {1}.', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('REVIEW_INDUCTION_REWARD_TEXT_RECEIVED', 'The review reward has been received.', 'The review reward has been received.', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+
 -- m_user_step (feature steps); step 1 is open from the start
 INSERT INTO m_user_step (step_id, comment, open_functions, modal_type, self_unlock_id, other_unlock_id, increment_number, story_functions, part_id) VALUES ('1', 'start', '', '0', '0', '0', '1', '', '0');
 

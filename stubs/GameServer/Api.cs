@@ -309,7 +309,7 @@ namespace GameServer
 
 		/// <summary>
 		/// HomePanelController.ApiHome -> LoginBonusApiData (yyyymm, is_received, login_bonus_count), is_review,
-		/// info_version, sub_login_bonus_data. The day's monthly bonus is given here on the first home of the day
+		/// info_version, sub_login_bonus_data, and the notice of arrived mails. The day's monthly bonus is given here on the first home of the day
 		/// (is_received 0 tells the client to show it).
 		/// </summary>
 		static void Home(ServerState st, Call c)
@@ -322,6 +322,15 @@ namespace GameServer
 			c.Out["is_review"] = (st.Seed.ReviewAfterLogins > 0 && u.ReviewState != (int)3 && u.ReviewState != 2 && u.LoginCount >= st.Seed.ReviewAfterLogins && u.ReviewAskedOn != st.Now.Date) ? 1 : 0;
 			if ((int)c.Out["is_review"] == 1) { u.ReviewAskedOn = st.Now.Date; }
 			c.Out["info_version"] = st.Seed.InfoVersion;
+			// common.notice, which the home holds (isHoldNotice) and shows in its queue: the mails that arrived since the last home
+			int arrived = Api_Shop.Bag(u).Mails.FindAll(m => m.Created > u.MailsNoticed).Count;
+			u.MailsNoticed = st.Now;
+			if (arrived > 0)
+			{
+				Map notice = new Map();
+				notice["message"] = arrived == 1 ? "A gift has arrived in your gift box." : arrived.ToString(CultureInfo.InvariantCulture) + " gifts have arrived in your gift box.";
+				c.OutCommon["notice"] = new List<object> { notice };
+			}
 			Map sub = GrantSub(st, u);
 			if (sub.Count > 0) { c.Out["sub_login_bonus_data"] = sub; }
 		}

@@ -53,6 +53,7 @@ namespace GameServer
 		public DateTime BonusDate = DateTime.MinValue;
 		public int ReviewState;       // REVIEW_STATUS last answered (0 none)
 		public DateTime ReviewAskedOn;
+		public DateTime MailsNoticed;      // the last home that told of arrived mails (Api.Home)
 		public Dictionary<int, int> SubBonusCount = new Dictionary<int, int>();
 		public Dictionary<int, DateTime> SubBonusDate = new Dictionary<int, DateTime>();
 		public int TransactionSeq;
