@@ -25,3 +25,45 @@ INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition,
 -- MstCureItemData: item_type 2 = CURE_ITEM_TYPE.NOMAL; cure_type 1 MAX, 2 FIXED, 3 PERCENT
 INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_value, event_id) VALUES ('1', 'Stamina Drink', 'Restores stamina to its maximum.', '2', '1', '0', '0');
 INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_value, event_id) VALUES ('2', 'Stamina Drink Half', 'Restores half of the maximum stamina.', '2', '3', '50', '0');
+
+-- m_message (MST_MESSAGE) of song select, ranking, live preparation (supporter, assist items, stamina recovery) and the result
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_NAME_LIVE', '{0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TEAM_NAME', '{0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_RANKING', 'Ranking');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SUPPORT_CENTER_SKILL_WARNING', 'The supporters center skill works in this live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CENTER_SKILL', 'Center skill');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SUPPORT_NOTICE', 'A supporter joins your live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SUPPORT', 'Supporter');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ASSIST_BTN_TITLE', 'Assist items');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ASSIST_EVERY_VIEW', 'Do not show this every time');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DEFAULT_ASSIST_DESCRIPTION', 'Choose assist items to use in this live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ASSIST_ERROR', 'Not enough coins for these assist items.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_PLAY_TIME', 'Last play');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_REGIST_DATE', 'Friends since');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_RANK', 'Rank');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_RARE', 'Rarity');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_PARAMETER', 'Appeal');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_ATTRIBUTE', 'Attribute');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CURE_ITEM_SHOW_MODAL_TITLE', 'Restore stamina');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_CURE', 'Use');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_COUNT_FORMAT', 'Held: {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_NAME_FORMAT', '{0} ({1})');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_ALL_CURE', 'full restore');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_CURE_FORMAT', 'restores {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_OVER_LIFE', 'Stamina will go over its maximum.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USE_CURE_ITEM_NOTICE', 'That many would restore more stamina than is missing.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_CURE_LIFE', 'Stamina restored by {0}.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_CURE_ALL_LIFE', 'Stamina fully restored.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_MAX_LIFE', 'Stamina is already full.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_PURCHASE_CURE', 'Use {0} stones to restore stamina?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_HAVE_STELLA_FORMAT', '{0} stones (paid {1})');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_REMAINING_STELLA_FORMAT', '{0} stones (paid {1})');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOT_ENOUGH_MAX_LIFE', 'This live needs more stamina than your maximum.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GET_GOLD', 'Coins');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GET_FP', 'Friend points');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GET_DROP', 'Drops');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_DROP', 'No drops');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GET_TRUST', 'Bond');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_SUPPORT_APPLY', 'Send a friend request to this supporter?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SUCCES_BTN', 'Send request');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_APPLY_CANCEL', 'No thanks');

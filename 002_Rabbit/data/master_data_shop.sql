@@ -86,3 +86,12 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_END_DATE_FORMAT_TE
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_FREE_PRICE', '{0} pts');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_COIN_PRICE', '{0} stones');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_UNIT_TICKET_PRICE', '{0} tickets');
+
+-- m_message (MST_MESSAGE) of the too-few-stones dialogs (gacha, stamina recovery)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_STELLA_MESSAGE', 'You need {0} more stones. Buy stones?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORTAGE_PAID_COIN_MESSAGE', 'You need {0} more paid stones. Buy stones?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_NOT_ENOUGH_STONE', 'You do not have enough stones. Buy stones?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PURCHASE', 'Buy');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MELODY_STAR_NAME', 'Stones');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_TERM_ASCT', 'Commercial transactions act');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_TERM_ASCT_2', 'Commercial transactions act');
