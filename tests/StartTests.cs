@@ -93,7 +93,7 @@ public class StartTests
 		return before.GetProperty("uuid").GetString();
 	}
 
-	/// <summary>Jobs 7, 8, 25, 26: an account past the tutorial reaches Home with the login bonus, enters a serial code and receives its mail.</summary>
+	/// <summary>Jobs 7, 8, 25, 26: an account past the tutorial reaches Home with the login bonus (then the news and the notice of its gifts), enters a serial code and receives its mail with the gifts it started with.</summary>
 	[Fact]
 	public void HomeLoginBonusSerialCodeAndMailRaiseTheCoins()
 	{
@@ -101,7 +101,8 @@ public class StartTests
 		using (new Server(Path.Combine(runDir, "seed.json")))
 		{
 			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "screen",
-				"tap decideButton", "settle", "tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type RABBIT2026", "tap btnSendCode", "settle",
+				"tap decideButton", "settle", "tap InfoTopicDialog/cancelButton", "settle", "tap ButtonStandardDialog/decideButton", "settle",
+				"tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type RABBIT2026", "tap btnSendCode", "settle",
 				"tap decideButton", "settle", "tap btnMenu", "settle", "tap menuMail", "settle", "screen", "tap btnReadAll", "settle", "screen");
 			Assert.True(screens.Length == 4, string.Join("\n", screens));
 			Assert.Contains("<HomePanelController>", screens[1]);
