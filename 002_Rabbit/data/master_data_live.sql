@@ -30,7 +30,7 @@ INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_NAME_LIVE', '{0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TEAM_NAME', '{0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_RANKING', 'Ranking');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SUPPORT_CENTER_SKILL_WARNING', 'The supporters center skill works in this live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SUPPORT_CENTER_SKILL_WARNING', 'The supporter''s center skill works in this live.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CENTER_SKILL', 'Center skill');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SUPPORT_NOTICE', 'A supporter joins your live.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SUPPORT', 'Supporter');
