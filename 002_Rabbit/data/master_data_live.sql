@@ -67,3 +67,4 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('GET_TRUST', 'Bond');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_SUPPORT_APPLY', 'Send a friend request to this supporter?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SUCCES_BTN', 'Send request');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_APPLY_CANCEL', 'No thanks');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_REQUEST_SUCCESS', 'The friend request has been sent.');
