@@ -17,6 +17,10 @@ static class E2E
 {
 	public const string Url = "http://127.0.0.1:8080/";
 
+	/// <summary>An account past the tutorial, from the splash to Home with its first queue closed: the login bonus, the news topics, the notice of the gifts that arrived.</summary>
+	public static readonly string[] ToHome = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap decideButton", "settle",
+		"tap InfoTopicDialog/cancelButton", "settle", "tap ButtonStandardDialog/decideButton", "settle" };
+
 	public static string Screen() { return HostScreen.Print(); }
 
 	/// <summary>Runs frames until the screen stays the same for four simulated seconds (at most a simulated minute); each quarter second also waits 100 ms of real time for the server's answers.</summary>

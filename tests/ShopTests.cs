@@ -12,9 +12,7 @@ using static E2E;
 /// </summary>
 public class ShopTests
 {
-	/// <summary>From the start (a seeded account past the tutorial) to Home, the login bonus closed.</summary>
-	static readonly string[] ToHome = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap decideButton", "settle" };
-
+	/// <summary>From the start (a seeded account past the tutorial) to Home, then the commands.</summary>
 	static string[] Play(string runDir, params string[] commands)
 	{
 		return RunHost(runDir, ToHome.Concat(commands).ToArray());
@@ -79,7 +77,7 @@ public class ShopTests
 			Assert.True(gained == 10 || gained == 11, screens[1] + screens[2]);
 			Assert.Contains("lblItemNum  \"x1\"", screens[2]);
 			Assert.Contains("lblLife  \"20/20\"", screens[3]);
-			Assert.Contains("\"Your stamina is already full.\"", screens[3]);
+			Assert.Contains("\"Stamina is already full.\"", screens[3]);
 			Assert.Equal(20, Account().GetProperty("param").GetProperty("hp").GetInt32());
 		}
 		Clean(runDir);

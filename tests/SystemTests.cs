@@ -13,7 +13,7 @@ using static E2E;
 /// </summary>
 public class SystemTests
 {
-	static readonly string[] ToHome = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle" };
+	static readonly string[] ToLoginBonus = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle" };
 
 	static void Admin(string json)
 	{
@@ -23,7 +23,7 @@ public class SystemTests
 
 	static string[] Home(string runDir, params string[] more)
 	{
-		return RunHost(runDir, ToHome.Concat(new[] { "tap decideButton", "settle" }).Concat(more).ToArray());
+		return RunHost(runDir, ToHome.Concat(more).ToArray());
 	}
 
 	/// <summary>Job 28: a new pin opens its unlock dialog; a pin not owned is refused; wearing the new one reaches the server and the header's pin.</summary>
@@ -54,7 +54,7 @@ public class SystemTests
 		using (new Server(Path.Combine(runDir, "seed.json")))
 		{
 			Admin("{\"clock\":\"2099-01-01 10:00:00\"}");
-			var day1 = RunHost(runDir, ToHome.Concat(new[] { "screen", "tap itemInfoDataView", "settle", "tap objTapNext", "settle", "tap objTapEnd", "settle", "screen",
+			var day1 = RunHost(runDir, ToLoginBonus.Concat(new[] { "screen", "tap itemInfoDataView", "settle", "tap objTapNext", "settle", "tap objTapEnd", "settle", "screen",
 				"tap decideButton", "settle", "screen" }).ToArray());
 			Admin("{\"clock\":\"2099-01-02 10:00:00\"}");
 			var day2 = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "settle", "screen", "tap decideButton", "settle", "screen");

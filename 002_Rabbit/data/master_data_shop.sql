@@ -106,7 +106,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_COUNT_ONCE', 'Once
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_ONCE_FIRST', 'First draw');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_SALE_TYPE_DAY', 'First {0} of the day');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_SALE_TYPE_FRAME', 'First {0}');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_PT_NAME', 'Friend points');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MELODY_STAR_NAME', 'Stones');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TICKET', 'Tickets');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_FRIENDPT_MESSAGE', 'Not enough friend points.');
@@ -161,7 +160,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('GO_TO_TOP', 'To the top'
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SCOUT_DATE', 'Date');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SCOUT_MEMBER', 'Member');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('COST', 'SP used');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('CANCEL', 'Cancel');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FILTER_ON', 'On');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FILTER_OFF', 'Off');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GET_ON', 'Not owned only');
@@ -188,17 +186,7 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('UR_OVERLIMIT_HELP', 'Lim
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DEFAULT_UNIT', 'x{0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_ITEM', 'You have no items.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('USE_ITEM', 'Use');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_MAX_LIFE', 'Your stamina is already full.');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_CURE_LIFE', '{0} stamina restored.');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_CURE_ALL_LIFE', 'Stamina fully restored.');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('USE_CURE_ITEM_NOTICE', 'That is more than your stamina needs.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CURE_ITEM_COUNT_SELECT_TITLE', 'Use stamina items');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_CURE', 'Use');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_ALL_CURE', 'restores all');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_CURE_FORMAT', 'restores {0}');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_NAME_FORMAT', '{0} ({1})');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_COUNT_FORMAT', 'Held: {0}');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_OVER_LIFE', 'Over the maximum');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_TERM_FORMAT', 'Usable until {0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_DATE_FORMAT_SHORT', 'yyyy/MM/dd');
 
@@ -232,9 +220,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('SET_ITEM_CATEGORY_NAME',
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('REMAIN_ITEM_COUNT', '{0} -> {1}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CATALOG_ITEM_LIST_MODAL_TITLE', 'Contents');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHARA_DETAIL_BUTTON_TEXT', 'Details');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('ITEM_CATEGORY_CHARA', 'member');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('ITEM_CATEGORY_ITEM', 'item');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('GAME_COIN', 'Coins');
 
 -- texts of the shop (stone purchase, birthday, paid stones, logs, expansions)
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_SHOP_TOP', 'Shop');
@@ -312,3 +297,5 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_MY_PURCHASE_ORNAMEN
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_EXTENSION_ORNAMENT', 'Ornament storage');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_EXTENTION_ORNAMENT', 'The ornament storage has been expanded.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_MAX_ORNAMENT', 'The ornament storage is at its maximum.');
+-- m_message (MST_MESSAGE) of the too-few-stones dialogs (gacha, stamina recovery)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_TERM_ASCT_2', 'Commercial transactions act');

@@ -201,19 +201,9 @@ namespace GameServer
 			if (score > before) { u.StageHighScores[stageId] = score; }
 			u.GameCoin += coin;
 			bool up = st.AddExp(u, exp);
-			Map charaExp = new Map();
-			int charaGain = Databases.IntOf(stage, "base_chara_exp");
-			foreach (object o in Wire.List(c.Action, "chara_unique_ids"))
-			{
-				UserChara ch = Api_UserData.Find(u, Convert.ToString(o, CultureInfo.InvariantCulture));
-				if (ch == null) { continue; }
-				ch.Exp += charaGain;
-				Map e = new Map();
-				e["get_exp"] = charaGain;
-				e["now_exp"] = ch.Exp;
-				charaExp[ch.UniqueId] = e;
-			}
-			c.Out["now_exp"] = u.Exp;
+			Map charaExp = Api_Live.CharaExp(u, c, Databases.IntOf(stage, "base_chara_exp"));
+			// PlayResultApiData: now_exp the exp before the gain (after_exp = now_exp + get_exp)
+			c.Out["now_exp"] = u.Exp - exp;
 			c.Out["get_exp"] = exp;
 			c.Out["clear_count"] = clears + 1;
 			c.Out["finish_count"] = clears + 1;
@@ -319,7 +309,7 @@ namespace GameServer
 
 		/// <summary>
 		/// HomePanelController.ApiHome -> LoginBonusApiData (see LoginBonus), is_review, info_version, sub_login_bonus_data,
-		/// sp_login_bonus_id. The day's bonuses are given here on the first home of the day.
+		/// sp_login_bonus_id, and the notice of arrived mails. The day's bonuses are given here on the first home of the day.
 		/// </summary>
 		static void Home(ServerState st, Call c)
 		{
@@ -328,6 +318,15 @@ namespace GameServer
 			c.Out["is_review"] = (st.Seed.ReviewAfterLogins > 0 && u.ReviewState != (int)3 && u.ReviewState != 2 && u.LoginCount >= st.Seed.ReviewAfterLogins && u.ReviewAskedOn != st.Now.Date) ? 1 : 0;
 			if ((int)c.Out["is_review"] == 1) { u.ReviewAskedOn = st.Now.Date; }
 			c.Out["info_version"] = st.Seed.InfoVersion;
+			// common.notice, which the home holds (isHoldNotice) and shows in its queue: the mails that arrived since the last home
+			int arrived = Api_Shop.Bag(u).Mails.FindAll(m => m.Created > u.MailsNoticed).Count;
+			u.MailsNoticed = st.Now;
+			if (arrived > 0)
+			{
+				Map notice = new Map();
+				notice["message"] = arrived == 1 ? "A gift has arrived in your gift box." : arrived.ToString(CultureInfo.InvariantCulture) + " gifts have arrived in your gift box.";
+				c.OutCommon["notice"] = new List<object> { notice };
+			}
 			Map sub = GrantSub(st, u);
 			if (sub.Count > 0) { c.Out["sub_login_bonus_data"] = sub; }
 			List<object> sp = GrantSpecial(st, u);

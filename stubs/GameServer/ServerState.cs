@@ -53,6 +53,7 @@ namespace GameServer
 		public DateTime BonusDate = DateTime.MinValue;
 		public int ReviewState;       // REVIEW_STATUS last answered (0 none)
 		public DateTime ReviewAskedOn;
+		public DateTime MailsNoticed;      // the last home that told of arrived mails (Api.Home)
 		public Dictionary<int, int> SubBonusCount = new Dictionary<int, int>();
 		public Dictionary<int, DateTime> SubBonusDate = new Dictionary<int, DateTime>();
 		public Dictionary<int, DateTime> SpBonusDate = new Dictionary<int, DateTime>();
@@ -227,6 +228,11 @@ namespace GameServer
 			if (items != null)
 			{
 				foreach (KeyValuePair<string, object> kv in items) { u.Items[int.Parse(kv.Key, CultureInfo.InvariantCulture)] = Wire.Int(items, kv.Key); }
+			}
+			// new_user.mails: the gift box a new account starts with
+			foreach (object o in Wire.List(over != null && over.ContainsKey("mails") ? over : d, "mails"))
+			{
+				if (o is Map mail) { Api_Shop.SendMail(this, u, mail, ""); }
 			}
 			// deck 1 holds the first five cards, the first one in the center (slot 3, APP_DEFINE.CARD.DECK_CENTER_SLOT_NO)
 			string[] slots = new string[5] { "", "", "", "", "" };
