@@ -122,7 +122,9 @@ public static class HostScenes
 			"footerCtrl/btnHome/UIButton.onClick>OnHome", "footerCtrl/btnMember/UIButton.onClick>OnMember",
 			"footerCtrl/btnLive/UIButton.onClick>OnLive", "footerCtrl/btnStory/UIButton.onClick>OnStory",
 			"footerCtrl/btnGacha/UIButton.onClick>OnAudition", "footerCtrl/btnShop/UIButton.onClick>OnShop",
-			"footerCtrl/btnHall/UIButton.onClick>OnHall", "footerCtrl/btnMenu/UIButton.onClick>OnMenu" } },
+			"footerCtrl/btnHall/UIButton.onClick>OnHall", "footerCtrl/btnMenu/UIButton.onClick>OnMenu",
+			// The BGM source loops its cue until stopped (AppCriAtomSource.Play and Repeat treat it as the looping source).
+			"audioMgr/sourceBgm/source/CriAtomSource.loop=true" } },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
 		{ "OtoGame", new[] { "OtoGameSceneMonoManager", "DialogManager" } },
 	};
