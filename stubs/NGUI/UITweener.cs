@@ -331,7 +331,7 @@ public abstract class UITweener : MonoBehaviour
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
-	/// <summary>Adds (or reuses) a tween of type T on the object and starts it from 0 over duration.</summary>
+	/// <summary>Adds (or reuses) a tween of type T on the object and starts it from 0 over duration; its onFinished stays (the game sets it before Begin: BaseDataView's move, StaffRollDataView).</summary>
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
 		return Begin<T>(go, duration, 0f);
@@ -368,8 +368,6 @@ public abstract class UITweener : MonoBehaviour
 		comp.animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
 		comp.eventReceiver = null;
 		comp.callWhenFinished = null;
-		comp.onFinished.Clear();
-		if (comp.mTemp != null) comp.mTemp.Clear();
 		comp.enabled = true;
 		return comp;
 	}
