@@ -1,7 +1,7 @@
 // Stand-in for CRI FileMajik (CriFsBinder, CriFsUtility, CriFsBindRequest, CriFsLoadFileRequest): written from the
 // game's callers, not from CRI's source. CPK archives are not read: a bind succeeds when the path exists, and
 // LoadFile reads the named file from a bound folder, from a folder beside a bound archive named like it without
-// extension, or from the path itself.
+// extension, or from the path itself; a file found nowhere while an archive is bound is a blank placeholder (no bytes).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -62,6 +62,8 @@ public class CriFsBinder : IDisposable
 		}
 		return File.Exists(path) ? path : null;
 	}
+
+	internal bool BindsArchive() { foreach (string p in bound.Values) { if (File.Exists(p)) { return true; } } return false; }
 }
 
 /// <summary>Base of the asynchronous requests; every request here is done when it is returned.</summary>
@@ -126,7 +128,11 @@ public class CriFsLoadFileRequest : CriFsRequest
 	{
 		this.path = path;
 		string found = binder != null ? binder.Find(path) : (File.Exists(path) ? path : null);
-		if (found == null)
+		if (found == null && binder != null && binder.BindsArchive())
+		{
+			bytes = new byte[0];
+		}
+		else if (found == null)
 		{
 			error = "File not found: " + path;
 		}
