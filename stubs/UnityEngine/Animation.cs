@@ -171,8 +171,9 @@ namespace UnityEngine
 				foreach (var e in state.Events)
 				{
 					if (m_current != state) break;
+					// A curve holds its last key passed while the state plays (the animator writes the field every frame).
+					if (e.functionName.StartsWith("@")) { if (e.time <= now) SetCurve(e.functionName.Substring(1), e.stringParameter); continue; }
 					if (e.time <= from || e.time > now) continue;
-					if (e.functionName.StartsWith("@")) { SetCurve(e.functionName.Substring(1), e.stringParameter); continue; }
 					if (e.stringParameter.Length > 0) gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
 					else gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
 				}
