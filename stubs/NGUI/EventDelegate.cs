@@ -33,7 +33,7 @@ public class EventDelegate
 		Set(target, methodName);
 	}
 
-	/// <summary>The arguments a prefab sets for a method that takes parameters.</summary>
+	/// <summary>The arguments a prefab sets for a method that takes parameters (an object bound to a text parameter gives its name).</summary>
 	[SerializeField] UnityEngine.Object[] mArguments;
 
 	public EventDelegate(MonoBehaviour target, string methodName, UnityEngine.Object[] arguments)
@@ -102,7 +102,9 @@ public class EventDelegate
 			foreach (var m in mTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				if (m.Name == mMethodName && m.GetParameters().Length == mArguments.Length) { mi = m; break; }
 		if (mi == null) return false;
-		mi.Invoke(mTarget, mi.GetParameters().Length > 0 ? mArguments : null);
+		object[] args = mi.GetParameters().Length > 0 ? new List<object>(mArguments).ToArray() : null;
+		for (int i = 0; args != null && i < args.Length; i++) if (mi.GetParameters()[i].ParameterType == typeof(string) && args[i] is UnityEngine.Object) args[i] = ((UnityEngine.Object)args[i]).name;
+		mi.Invoke(mTarget, args);
 		return true;
 	}
 
