@@ -225,7 +225,7 @@ public static class HostScenes
 	}
 }
 
-/// <summary>The screen as text: the active objects with their labels' text, sprites' names and buttons.</summary>
+/// <summary>The screen as text: the active objects with their labels' text, sprites' and images' names and buttons.</summary>
 public static class HostScreen
 {
 	public static string Print()
@@ -262,6 +262,8 @@ public static class HostScreen
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
 		var sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("[sprite " + sprite.spriteName + "]");
+		var image = go.GetComponent<ImageComponent>();
+		if (image != null && image.enabled && !string.IsNullOrEmpty(image.currentFileName)) parts.Add("[image " + image.currentFileName + "]");
 		if (IsButton(go)) parts.Add(go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled ? "(button, off)" : "(button)");
 		var input = go.GetComponent<UIInput>();
 		if (input != null) parts.Add("(input \"" + input.value + "\")");
