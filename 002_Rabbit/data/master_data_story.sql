@@ -13,10 +13,16 @@ INSERT INTO m_scenario_part (part_id, part_no, part_name, part_color, part_item_
 INSERT INTO m_scenario_chapter (chapter_id, chapter_no, chapter_type, part_id, chapter_name, chapter_sub_name, chapter_img_name) VALUES ('1', '1', '1', '101', 'First Steps', 'Chapter 1', 'story/chapter_0001.png');
 
 -- m_scenario_story: story 101 is open from the start (StoryFooter.OnPrevStory falls back to story 101), 102 opens
--- when 101 is cleared, 103 when 102 is cleared
-INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('101', '1', '1', 'The Audition', '101', 'story_background/bg_0001.png', '30', '0', '0', '1001', '', '2000-01-01 00:00:00', '[{"item_type":2,"item_id":0,"item_quantity":10},{"item_type":3,"item_id":0,"item_quantity":500}]', '0');
+-- when 101 is cleared, 103 when 102 is cleared. Story 101 has voices (voice_flg): its scene plays the voice of a row's voice_name.
+INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('101', '1', '1', 'The Audition', '101', 'story_background/bg_0001.png', '30', '1', '0', '1001', '', '2000-01-01 00:00:00', '[{"item_type":2,"item_id":0,"item_quantity":10},{"item_type":3,"item_id":0,"item_quantity":500}]', '0');
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('102', '2', '1', 'After School Practice', '102', 'story_background/bg_0002.png', '30', '0', '0', '1002', '', '2000-01-01 00:00:00', '[{"item_type":3,"item_id":0,"item_quantity":500}]', '0');
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('103', '3', '1', 'The First Stage', '103', 'story_background/bg_0001.png', '40', '0', '0', '1003', '', '2000-01-01 00:00:00', '[{"item_type":2,"item_id":0,"item_quantity":20}]', '0');
+
+-- m_chara_position (MstCharaPositionData): where an adventure row's position_type places its actor (x, y in screen
+-- units, a uniform scale); AdvActorCharaDataView and the move command read them
+INSERT INTO m_chara_position (position_type, position_name, position_x, position_y, scale) VALUES ('1', 'left', '-320', '0', '1');
+INSERT INTO m_chara_position (position_type, position_name, position_x, position_y, scale) VALUES ('2', 'center', '0', '0', '1');
+INSERT INTO m_chara_position (position_type, position_name, position_x, position_y, scale) VALUES ('3', 'right', '320', '0', '1');
 
 -- m_unlock (MstUnlockData): story_id names the story the unlock opens. Main stories open in order (the server
 -- opens a story once the one before it is cleared), so unlock_condition stays '[]' here: UnlockConditionApiData
