@@ -518,7 +518,7 @@ namespace GameServer
 				p.Stories[storyId] = STATUS_FIN;
 				exp = Math.Max(0, Databases.IntOf(story, "reward_id"));
 				if (exp > 0) { up = st.AddExp(u, exp); }
-				foreach (Map r in Rewards(story))
+				foreach (Map r in Rewards(story, "first_clear_reward"))
 				{
 					int type = Wire.Int(r, "item_type"), qty = Wire.Int(r, "item_quantity");
 					st.Give(u, type, Wire.Int(r, "item_id"), qty);
@@ -621,13 +621,16 @@ namespace GameServer
 			c.Out["episode_list"] = EpisodeMap(st, c.User, "m_chara_story", "chara_story_id", Of(c.User).ReadCharaStories, Wire.Int(c.Action, "chara_style_id"));
 		}
 
-		/// <summary>CharaEpisodePnaelController {episode_id}: the episode is read; read_chara_style_id once none of the style is left unread.</summary>
+		/// <summary>
+		/// CharaEpisodePnaelController {episode_id}: the episode is read; its first read gives the row's first_read_reward
+		/// (the header shows it through common.user_data); read_chara_style_id once none of the style is left unread.
+		/// </summary>
 		static void EpisodeResult(ServerState st, Call c)
 		{
 			ReadEpisode(st, c, "m_chara_episode", "episode_id", Of(c.User).ReadEpisodes);
 		}
 
-		/// <summary>CharaStoryAdvPanelController {chara_story_id}: the character story is read; read_chara_style_id as above.</summary>
+		/// <summary>CharaStoryAdvPanelController {chara_story_id}: the character story is read; first-read reward and read_chara_style_id as above.</summary>
 		static void CharaStoryResult(ServerState st, Call c)
 		{
 			ReadEpisode(st, c, "m_chara_story", "chara_story_id", Of(c.User).ReadCharaStories);
@@ -641,7 +644,10 @@ namespace GameServer
 			if (row == null) { Fail(c, "unknown " + idColumn + " " + id, "40201"); return; }
 			int status = EpisodeStatus(st, u, row, read.Contains(id));
 			if (status != EP_UNREAD && status != EP_READ) { Fail(c, "the episode is not open", "40202"); return; }
-			read.Add(id);
+			if (read.Add(id))
+			{
+				foreach (Map r in Rewards(row, "first_read_reward")) { st.Give(u, Wire.Int(r, "item_type"), Wire.Int(r, "item_id"), Wire.Int(r, "item_quantity")); }
+			}
 			int styleId = Databases.IntOf(row, "chara_style_id");
 			c.Out[idColumn] = id;
 			c.Out["status"] = EP_READ;
@@ -891,11 +897,12 @@ namespace GameServer
 			c.Out["comment"] = text;
 		}
 
-		static List<Map> Rewards(Dictionary<string, string> story)
+		/// <summary>A row's JSON list (or one object) of rewards {item_type, item_id, item_quantity} in column.</summary>
+		static List<Map> Rewards(Dictionary<string, string> row, string column)
 		{
 			List<Map> list = new List<Map>();
 			string text;
-			if (!story.TryGetValue("first_clear_reward", out text) || string.IsNullOrEmpty(text)) { return list; }
+			if (!row.TryGetValue(column, out text) || string.IsNullOrEmpty(text)) { return list; }
 			object parsed;
 			try { parsed = Wire.ParseJson(text); } catch (Exception) { return list; }
 			List<object> l = parsed as List<object> ?? new List<object> { parsed };
