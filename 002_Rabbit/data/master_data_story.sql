@@ -46,19 +46,34 @@ INSERT INTO m_message (key, message) VALUES ('SHIORI', 'Latest');
 -- m_chara_episode (character episodes, chat scenes scenario_chara_{scene_episode_id:D5}) and m_chara_story
 -- (character stories, adventure scenes scene_story_{scene_story_id:D5}). Their unlocks read "lv" / "trust" from
 -- unlock_condition (EpisodeItemDataView / CharaStoryItemDataView.CreateUnlockIcon); STYLE_LV is met when a card
--- of that style reaches the level.
-INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100101', '1001', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start');
-INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100102', '1001', '2', '1002', 'Late Night Lessons', '2002', '', 'Raise Mio to Lv.5');
-INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100201', '1002', '1', '1011', 'A Message from Rin', '2001', '', 'Open from the start');
-INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100501', '1005', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start');
-INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('110101', '1101', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start');
-INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('110201', '1102', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start');
-INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100601', '1006', '1', '1011', 'A Message from Rin', '2001', '', 'Open from the start');
-INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100301', '1003', '1', '1021', 'A Message from Sora', '2001', '', 'Open from the start');
-INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message) VALUES ('100401', '1004', '1', '1031', 'A Message from Hana', '2001', '', 'Open from the start');
-INSERT INTO m_chara_story (chara_story_id, chara_style_id, episode_no, scene_story_id, title, self_unlock_id, other_unlock_id, unlock_message, voice_flg, bg_image_name) VALUES ('100101', '1001', '1', '1001', 'Mio on Air', '2001', '', 'Open from the start', '0', 'story_background/bg_0001.png');
+-- of that style reaches the level. Read only by the server: first_read_reward = a JSON list of rewards {item_type
+-- (DROP_TYPE), item_id, item_quantity} given when the episode or story is read the first time. Style 1001 offers
+-- both kinds (m_chara_style.scenario_type 3).
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message, first_read_reward) VALUES ('100101', '1001', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start', '[{"item_type":2,"item_id":0,"item_quantity":5}]');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message, first_read_reward) VALUES ('100102', '1001', '2', '1002', 'Late Night Lessons', '2002', '', 'Raise Mio to Lv.5', '[{"item_type":2,"item_id":0,"item_quantity":5}]');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message, first_read_reward) VALUES ('100201', '1002', '1', '1011', 'A Message from Rin', '2001', '', 'Open from the start', '[]');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message, first_read_reward) VALUES ('100501', '1005', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start', '[]');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message, first_read_reward) VALUES ('110101', '1101', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start', '[]');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message, first_read_reward) VALUES ('110201', '1102', '1', '1001', 'A Message from Mio', '2001', '', 'Open from the start', '[]');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message, first_read_reward) VALUES ('100601', '1006', '1', '1011', 'A Message from Rin', '2001', '', 'Open from the start', '[]');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message, first_read_reward) VALUES ('100301', '1003', '1', '1021', 'A Message from Sora', '2001', '', 'Open from the start', '[]');
+INSERT INTO m_chara_episode (episode_id, chara_style_id, episode_no, scene_episode_id, title, self_unlock_id, other_unlock_id, unlock_message, first_read_reward) VALUES ('100401', '1004', '1', '1031', 'A Message from Hana', '2001', '', 'Open from the start', '[]');
+INSERT INTO m_chara_story (chara_story_id, chara_style_id, episode_no, scene_story_id, title, self_unlock_id, other_unlock_id, unlock_message, voice_flg, bg_image_name, first_read_reward) VALUES ('100101', '1001', '1', '1001', 'Mio on Air', '2001', '', 'Open from the start', '0', 'story_background/bg_0001.png', '[{"item_type":3,"item_id":0,"item_quantity":1000}]');
+INSERT INTO m_chara_story (chara_story_id, chara_style_id, episode_no, scene_story_id, title, self_unlock_id, other_unlock_id, unlock_message, voice_flg, bg_image_name, first_read_reward) VALUES ('100102', '1001', '2', '1002', 'Backstage Secrets', '2002', '', 'Raise Mio to Lv.5', '0', 'story_background/bg_0002.png', '[{"item_type":3,"item_id":0,"item_quantity":1000}]');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('2001', '', '', '[]', '0', '0', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('2002', '', '', '[{"type":"STYLE_LV","chara_style_id":1001,"lv":5}]', '0', '0', '0');
+
+-- m_message: labels and notices of the adventure and the episode screens (MST_MESSAGE.CHARA, MST_MESSAGE.STORY)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EPISODE_TITLE', 'Episodes');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UN_READ', 'Unread');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FULL_VIEW', 'Full View');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SEND', 'Send');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OVERLIMIT_UR', 'This episode is still locked. Raise this card to read it.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OVERLIMIT_SSR', 'This episode is still locked. Raise this card to read it.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('STORY_STORY_END', 'End');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('STORY_END_ADVENTUR_MESSAGE', 'End the story here?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('STORY_CPK_LOAD_ERROR_MESSAGE', 'The characters of this story could not be loaded.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SCENARIO_LOAD_ERROR_MESSAGE', 'The story could not be loaded.');
 
 -- m_config (MST_CONFING): caps of the friend screen's lists (requests received / requests sent); the server
 -- refuses a request beyond FRIEND_PENDING_MAX, friends beyond m_user_rank.friend_max

@@ -388,6 +388,7 @@ CREATE TABLE m_chara_episode (
 	self_unlock_id TEXT,
 	other_unlock_id TEXT,
 	unlock_message TEXT,
+	first_read_reward TEXT,
 	PRIMARY KEY (episode_id)
 );
 
@@ -403,6 +404,7 @@ CREATE TABLE m_chara_story (
 	unlock_message TEXT,
 	voice_flg TEXT,
 	bg_image_name TEXT,
+	first_read_reward TEXT,
 	PRIMARY KEY (chara_story_id)
 );
 
