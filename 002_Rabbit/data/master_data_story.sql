@@ -24,6 +24,11 @@ INSERT INTO m_chara_position (position_type, position_name, position_x, position
 INSERT INTO m_chara_position (position_type, position_name, position_x, position_y, scale) VALUES ('2', 'center', '0', '0', '1');
 INSERT INTO m_chara_position (position_type, position_name, position_x, position_y, scale) VALUES ('3', 'right', '320', '0', '1');
 
+-- m_chara_face (MstCharaFaceData): the main characters' eye blink and lip sync (face 0), parts read from their CPK
+INSERT INTO m_chara_face (id, chara_actor_id, face_type, eye_blink_flg, eye_blink_speed, eye_blink_interval, lip_sync_flg, lip_sync_speed) VALUES ('2', '2', '0', '1', '100', '3000', '1', '100');
+INSERT INTO m_chara_face (id, chara_actor_id, face_type, eye_blink_flg, eye_blink_speed, eye_blink_interval, lip_sync_flg, lip_sync_speed) VALUES ('3', '3', '0', '1', '100', '3000', '1', '100');
+INSERT INTO m_chara_face (id, chara_actor_id, face_type, eye_blink_flg, eye_blink_speed, eye_blink_interval, lip_sync_flg, lip_sync_speed) VALUES ('4', '4', '0', '1', '100', '3000', '1', '100');
+
 -- m_unlock (MstUnlockData): story_id names the story the unlock opens. Main stories open in order (the server
 -- opens a story once the one before it is cleared), so unlock_condition stays '[]' here: UnlockConditionApiData
 -- takes its text from MST_MESSAGE.MST_UNLOCK.CONDITIONS_TYPE_MESSAGE_FORMAT, which holds only four condition
