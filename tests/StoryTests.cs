@@ -1,0 +1,67 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+using static E2E;
+
+/// <summary>
+/// End to end (host program and stand-in server): a main story played in auto mode (job 15), and a card's character
+/// episode and character story (job 16).
+/// </summary>
+public class StoryTests
+{
+	/// <summary>From the start of an account past the tutorial to Home with the login bonus closed.</summary>
+	static readonly string[] ToHome = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap decideButton", "settle" };
+
+	static string[] Run(params string[] commands)
+	{
+		var runDir = RunDirWithSeed();
+		try
+		{
+			using (new Server(Path.Combine(runDir, "seed.json")))
+				return RunHost(runDir, ToHome.Concat(commands).ToArray());
+		}
+		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+	}
+
+	/// <summary>
+	/// Job 15: story 1 in auto mode goes on after each line's voice and text by itself to the result, through its
+	/// background, actor and effect commands; auto turned off with the menu closed leaves the log button working.
+	/// </summary>
+	[Fact]
+	public void MainStoryInAutoModeRunsItsCommandsAndVoiceToTheEnd()
+	{
+		var screens = Run("tap btnStory", "settle", "tap PartDataView/button", "settle", "tap selectBtn", "settle",
+			"tap StoryDataView_0101/readButtonComponent", "settle", "tap tapCollider", "settle",
+			"tap btnMenu", "run 60", "tap btnAuto", "run 200", "tap btnAuto", "run 5", "tap btnLog", "run 30", "screen",
+			"tap closeLogModeBtn", "run 30", "tap btnMenu", "run 60", "tap btnAuto", "run 300", "screen", "settle", "screen");
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("logMessageParent", screens[1]);
+		Assert.Contains("\"So this is where it all starts...\"", screens[1]);
+		Assert.Contains("bgImageView  [image story_background/bg_0002.png]", screens[2]);
+		Assert.Contains("imageViewBody  [image chara_actor_00002_0.png]", screens[2]);
+		Assert.Contains("<StoryResultPanelController>", screens[3]);
+		Assert.Contains("\"Chapter 1 Story 1  The Audition\"", screens[3]);
+	}
+
+	/// <summary>
+	/// Job 16: Mio's card detail lists her episodes; the one locked by the card's level is refused, the open one
+	/// plays to its end and its first read gives 5 stars; her character story then plays to its end and gives 1,000 gold.
+	/// </summary>
+	[Fact]
+	public void CardEpisodeAndCharacterStoryAreReadForTheirRewards()
+	{
+		var screens = Run("tap btnMember", "settle", "tap btnList", "settle", "tap CharaListView_0000000001/CharaDataView/pressBtn", "settle",
+			"tap SwitchBoxCollider", "settle", "tap buttonComponent[2]", "settle", "screen", "tap decideButton", "settle",
+			"tap buttonComponent", "settle", "run 120", "tap twTap", "settle", "screen", "back", "settle",
+			"tap SwitchBoxCollider", "settle", "tap CharaStoryItemDataView/buttonComponent", "settle", "tap tapCollider", "settle",
+			"tap btnMenu", "run 60", "tap btnSkip", "settle", "screen");
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("\"This episode is still locked. Raise this card to read it.\"", screens[1]);
+		Assert.Contains("<CharaEpisodePnaelController>", screens[2]);
+		Assert.Contains("\"Really? Thank you!\"", screens[2]);
+		Assert.Contains("lblTapText  \"End\"", screens[2]);
+		Assert.Contains("lblPaidCoin  \"55\"", screens[2]);
+		Assert.Contains("<CharaDetailPanelController>", screens[3]);
+		Assert.Contains("lblGameCoin  \"5,000\"", screens[3]);
+	}
+}
