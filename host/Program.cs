@@ -126,7 +126,9 @@ public static class HostScenes
 			// the header's pin (UserParamDataView.LoadPinsImage) is a pins icon
 			"headerCtrl/userParamData/pinsImage/GameImageView.imageType=PINS_ICON",
 			// The header's stone purchase button (a ButtonComponent whose UnityEvent the scene sets).
-			"headerCtrl/userParamData/purchaseButton/ButtonComponent.unityEvent>OnPurchaseBtn" } },
+			"headerCtrl/userParamData/purchaseButton/ButtonComponent.unityEvent>OnPurchaseBtn",
+			// The BGM source loops its cue until stopped (AppCriAtomSource.Play and Repeat treat it as the looping source).
+			"audioMgr/sourceBgm/source/CriAtomSource.loop=true" } },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
 		{ "OtoGame", new[] { "OtoGameSceneMonoManager", "DialogManager" } },
 	};
@@ -227,7 +229,7 @@ public static class HostScenes
 	}
 }
 
-/// <summary>The screen as text: the active objects with their labels' text, sprites' names and buttons.</summary>
+/// <summary>The screen as text: the active objects with their labels' text, sprites' and images' names and buttons.</summary>
 public static class HostScreen
 {
 	public static string Print()
@@ -264,6 +266,8 @@ public static class HostScreen
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
 		var sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("[sprite " + sprite.spriteName + "]");
+		var image = go.GetComponent<ImageComponent>();
+		if (image != null && image.enabled && !string.IsNullOrEmpty(image.currentFileName)) parts.Add("[image " + image.currentFileName + "]");
 		if (IsButton(go)) parts.Add((go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled) || (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled) ? "(button, off)" : "(button)");
 		var input = go.GetComponent<UIInput>();
 		if (input != null) parts.Add("(input \"" + input.value + "\")");
