@@ -38,6 +38,12 @@ public class AccessComponent
 	private List<AccessKeeper> keeperList = new List<AccessKeeper>();
 
 	/// <summary>
+	/// 前の Update 以降に登録されたアクセスキーパー. Update で進め始めるまでは実行中に数えない
+	/// (ダウンロードを始めた直後の画面遷移を止めないため).
+	/// </summary>
+	private List<AccessKeeper> addedKeeperList = new List<AccessKeeper>();
+
+	/// <summary>
 	/// 表示中のローダー.
 	/// </summary>
 	private LoaderView loaderView;
@@ -63,7 +69,7 @@ public class AccessComponent
 	/// </summary>
 	public bool isProcess
 	{
-		get { return accessList.Count > 0 || keeperList.Count > 0; }
+		get { return accessList.Count > 0 || keeperList.Exists(keeper => !addedKeeperList.Contains(keeper)); }
 	}
 
 	/// <summary>
@@ -86,6 +92,7 @@ public class AccessComponent
 	{
 		keeper.LoaderType = loaderType;
 		keeperList.Add(keeper);
+		addedKeeperList.Add(keeper);
 		UpdateLoader();
 	}
 
@@ -132,6 +139,7 @@ public class AccessComponent
 		}
 
 		// 完了処理(IsDoing の中で呼ばれる)の時点では、そのキーパーは実行中に数えない.
+		addedKeeperList.Clear();
 		while (keeperList.Count > 0)
 		{
 			AccessKeeper keeper = keeperList[0];
@@ -187,6 +195,7 @@ public class AccessComponent
 		startedList.Clear();
 		errorList.Clear();
 		keeperList.Clear();
+		addedKeeperList.Clear();
 
 		foreach (Access access in accesses)
 		{
