@@ -78,12 +78,14 @@ static class Program
 			case "pause": Player.ApplicationPause(true); Player.Frame(); break;
 			case "resume": Player.ApplicationPause(false); Player.Frame(); break;
 			case "slide":
-				// A drag of the slider's thumb to that share of its length (0..1), ending the drag as NGUI does.
+				// A drag of the slider's thumb to that share of its length (0..1): pressed, moved and released as NGUI does.
 				int cut = arg.LastIndexOf(' ');
 				var bar = cut < 0 ? null : HostScreen.Find(arg.Substring(0, cut), false);
 				var slider = bar == null ? null : bar.GetComponentInChildren<UISlider>() ?? bar.GetComponentInParent<UISlider>();
 				if (slider == null) { Console.WriteLine("no slider: " + arg); break; }
+				UICamera.Notify(slider.gameObject, "OnPress", true);
 				slider.SetValueFromShare(float.Parse(arg.Substring(cut + 1), System.Globalization.CultureInfo.InvariantCulture));
+				UICamera.Notify(slider.gameObject, "OnPress", false);
 				if (slider.onDragFinished != null) slider.onDragFinished();
 				Player.Frame();
 				break;

@@ -4,11 +4,12 @@
 -- m_config), the file read first keeps its row. Every column has a value; texts are this project's own placeholders.
 
 -- m_background (MstBackgroundData): 1 is the default (HomeBackgroundView: id 1 = no custom background, had_flg 1);
--- 2 and 3 are shown while their display window is open; 4 is shown only once owned
+-- 2 and 3 are shown while their display window is open; 4 is shown only once owned; 5 is free to set (had_flg 1)
 INSERT OR IGNORE INTO m_background (background_id, name, description, display_start_date, display_end_date, background_type, background_group_id, had_flg, sort_no) VALUES ('1', 'Standard', 'The usual home screen.', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '1', '1', '1', '1');
 INSERT OR IGNORE INTO m_background (background_id, name, description, display_start_date, display_end_date, background_type, background_group_id, had_flg, sort_no) VALUES ('2', 'Rooftop', 'The school rooftop at dusk.', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '1', '1', '0', '2');
 INSERT OR IGNORE INTO m_background (background_id, name, description, display_start_date, display_end_date, background_type, background_group_id, had_flg, sort_no) VALUES ('3', 'Stage', 'The live stage before the show.', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2', '0', '3');
 INSERT OR IGNORE INTO m_background (background_id, name, description, display_start_date, display_end_date, background_type, background_group_id, had_flg, sort_no) VALUES ('4', 'Festival', 'A summer festival night.', '2000-01-01 00:00:00', '2000-12-31 23:59:59', '2', '3', '0', '4');
+INSERT OR IGNORE INTO m_background (background_id, name, description, display_start_date, display_end_date, background_type, background_group_id, had_flg, sort_no) VALUES ('5', 'Classroom', 'The classroom after lessons.', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '1', '1', '1', '5');
 
 -- m_photo_group (MstPhotoGroupData): type = PHOTO_GALLERY.DISPLAY_TYPE (1 always, 2 always without NEW, 3 owned only)
 INSERT OR IGNORE INTO m_photo_group (photo_group_id, name, sort_id, type) VALUES ('1', 'Memories', '1', '1');
@@ -83,6 +84,15 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTIFICATION_PUDDING', '
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTIFICATION_CAUTION', 'Notifications also depend on the device settings.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONFIRM_LOCAL_MOVIE_FILE_DELETE', 'Delete the downloaded movies?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONFIRM_LOCAL_VOICE_FILE_DELETE', 'Delete the downloaded voices?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHANGE', 'Change');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXECUTION', 'Run');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_INDUCTION_TEXT', 'Are you enjoying the game? A review would cheer us on!');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_INDUCTION_TEXT_RECEIVED', 'Thank you for your review!');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_NEXT_TO_STORE', 'Go to {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_REVIE_DONE', 'Write a review');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_REVIE_CANCLE', 'Later');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_REVIEW_NAVIGATION', 'The store opens. Come back after your review.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_REVIEW_CLOSE', 'Close');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_NON_INVITE_ID_MESSAGE', 'Nothing was entered.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MODEL_CHANGE_DESCRIPTION', 'Issue a transfer ID and password here, then enter both on the title screen of the new device.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MODEL_CHANGE_ID_MODEL_CHANGE', 'Transfer ID');
