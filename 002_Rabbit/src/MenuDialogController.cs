@@ -225,7 +225,7 @@ public class MenuDialogController : BaseDialogController {
 
 	public void OnUserProfile() {
 		// The profile screen is opened for the current user's own id.
-		AppMgrs.scene.Next(new ProfilePageDisplayOption(), new ProfilePanelDisplayOption(Cache.user.param.userId), true);
+		AppMgrs.scene.Next(new ProfilePageDisplayOption(), new ProfilePanelDisplayOption(Cache.user.param.userId, false), true);
 	}
 
 	public void OnPhotoGallery() {
