@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 using static E2E;
 
@@ -8,10 +9,11 @@ using static E2E;
 public class MenuTests
 {
 	const string Home = "run 200|tap SplashPanel|run 600|settle|tap TitlePanel|settle|tap decideButton|settle|tap LoginBonusDialog/decideButton|settle";
+	const string Again = "run 200|tap SplashPanel|run 600|settle|tap TitlePanel|settle|settle";
 
-	static string[] Run(string runDir, string script)
+	static string[] Run(string runDir, string script, string start = Home)
 	{
-		return RunHost(runDir, (Home + "|" + script).Split('|'));
+		return RunHost(runDir, (start + "|" + script).Split('|'));
 	}
 
 	/// <summary>Job 29: the daily lesson's first Next after the difficulty (which starts the cast's download) opens the friend select; its live ends on the result.</summary>
@@ -27,6 +29,46 @@ public class MenuTests
 			Assert.Contains("<LiveFriendSelectPanelController>", screens[1]);
 			Assert.Contains("<LiveResultPanelController>", screens[2]);
 			Assert.Contains("lblLife  \"12/20\"", screens[2]);
+		}
+		try { Directory.Delete(runDir, true); } catch (IOException) { }
+	}
+
+	/// <summary>Job 43: volume, a setting switch and the home background set on the options screen are read back on the next start.</summary>
+	[Fact]
+	public void OptionsAreSavedAndReadBackOnTheNextStart()
+	{
+		var runDir = RunDirWithSeed();
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			Run(runDir, "tap btnMenu|settle|tap menuOption|settle|slide sliderBgmVolume 0.3|tap spswMovieSwitchOff|settle|tap ButtonStandardDialog/decideButton|settle"
+				+ "|tap btnHomeBg|settle|tap button[4]|settle|tap btnSet|settle");
+			var again = Run(runDir, "fields sourceBgm|tap btnMenu|settle|tap menuOption|settle|screen", Again);
+			Assert.True(again.Length == 2, string.Join("\n", again));
+			Assert.Contains("baseVolume = 0.3", again[0]);
+			Assert.Contains("spswMovieSwitchOff  [sprite switch_on]", again[1]);
+			Assert.Contains("lbHomeBgName  \"Classroom\"", again[1]);
+		}
+		try { Directory.Delete(runDir, true); } catch (IOException) { }
+	}
+
+	/// <summary>Job 27: the own profile from the menu; a friend request to the invite code of a second install on the same server, which approves it.</summary>
+	[Fact]
+	public void FriendRequestByInviteCodeIsApprovedFromASecondInstall()
+	{
+		var runDir = RunDirWithSeed();
+		var other = Directory.CreateDirectory(Path.Combine(runDir, "other")).FullName;
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			RunHost(other, Home.Split('|'));
+			string code = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param").GetProperty("my_invite_code").GetString();
+			var mine = Run(runDir, "tap btnMenu|settle|tap menuProfile|settle|screen|tap btnMenu|settle|tap menuFriend|settle|tap btnSearch|settle"
+				+ "|tap uiInput|type " + code + "|tap TextInputDialog/decideButton|settle|tap buttonObj|settle|tap ButtonStandardDialog/decideButton|settle|screen");
+			var theirs = Run(other, "tap btnMenu|settle|tap menuFriend|settle|tap btnRequestList|settle|tap acceptBtn|settle|tap ButtonStandardDialog/decideButton|settle|tap btnFriendList|settle|screen", Again);
+			Assert.True(mine.Length == 3 && theirs.Length == 2, string.Join("\n", mine.Concat(theirs)));
+			Assert.Contains("editCommentObj  \"Change\" (button)", mine[1]);
+			Assert.Contains("buttonObj  \"Requested\" [sprite f_demanding] (button)", mine[2]);
+			Assert.Contains("removeBtn  (button)", theirs[1]);
+			Assert.Contains("lblFriendCount  \"1/10\"", theirs[1]);
 		}
 		try { Directory.Delete(runDir, true); } catch (IOException) { }
 	}

@@ -164,6 +164,73 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTICE_TEXT_MOFU_VISIT',
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTICE_TITLE_MOFU_DUST', 'Mofu');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTICE_TEXT_MOFU_DUST', 'The mofu gathered a lot of dust.');
 
+-- m_message (MST_MESSAGE): texts of the friends and profile screens (friend list, requests, search and invite-code
+-- copy, profile, the supporter's friend request after a live) and the formats they read
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_LIST_BTN', 'Friends');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_APPLYING_BTN', 'Requested');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_AGREEMENT_LIST_BTN', 'Requests to you');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SEARCH', 'Search');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_FRIEND', 'No friends yet.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_DEMAND', 'No requests sent.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_REQUEST', 'No requests to you.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('COMMENT_TITLE', 'Comment');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LAST_LOGIN_TITLE', 'Last login');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_BEFORE', '{0} ago');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_YEAR', '{0} years');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_MONTH', '{0} months');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_DAY', '{0} days');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_HOUR', '{0} hours');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_MINUTE', '{0} minutes');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_MEMBER_BTN_TEXT', 'Remove');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_CANCEL_BTN_TEXT', 'Decline');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_AGREEMENT_BTN_TEXT', 'Accept');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_REQUEST_BTN_TEXT', 'Withdraw');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_APPLY_BTN', 'Send request');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_RELEASE_MESSAGE', 'Remove this friend?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_CANCEL_MESSAGE', 'Decline this friend request?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_ACCEPT_MESSAGE', 'Accept this friend request?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_ACCEPT_RELEASE_MESSAGE', 'Withdraw your friend request?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SEND_MESSAGE', 'Send a friend request?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_RELEASE_BTN', 'Yes');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_REQUEST_BTN', 'Accept');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SUCCES_BTN', 'Send');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_APPLY_CANCEL', 'Not now');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SERCH_TITLE', 'Find a friend');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SERCH_MESSAGE', 'Enter a friend''s ID. Your ID: {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_NOT_SEND_FRIEND_MESSAGE', 'That is your own ID.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_INVITE_ID_FAILED_MESSAGE', 'No player has that ID.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_CLIPBOARD_SUCCESS', 'Copied your ID {0}.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_SUPPORT_APPLY', 'Send a friend request to this supporter?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_REQUEST_SUCCESS', 'The friend request was sent.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SUPPORT_CENTER_SKILL_WARNING', 'The supporter''s leader skill works for friends only.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_PLAY_TIME', 'Last played');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_REGIST_DATE', 'Friends since');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_RANK', 'Rank');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_RARE', 'Rarity');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_PARAMETER', 'Appeal');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_ATTRIBUTE', 'Attribute');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SORT_UP', 'Ascending');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SORT_DOWN', 'Descending');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CANCEL', 'Cancel');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('RESET', 'Reset');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PROFILE_PLAYER_NAME', 'Player name');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('COMMENT', 'Comment');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHANGE_COMMENT', 'Enter your comment.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_DATE', 'Last login');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('START_DATE', 'Started');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MANAGER_CAREER', 'Manager for');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MANAGER_CAREER_UNIT', 'so far');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('INPUT_BIRTHDAY_DAY', ' days');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MAIN_UNIT', 'Main unit');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_BONUS_CHECK', 'Login bonus');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PERFECT_COUNT', 'Full combos');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('COUNT', 'Clears');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_TITLE', 'Most played');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_NAME_PROFILE', 'No song played yet');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PLAY_COUNT', 'Plays');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_SCORE', '{0:#,0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_DATE_FORMAT_SLASH', 'yyyy/MM/dd');
+
 -- m_config (MST_CONFING): GUERRILLA_FLG is read without a presence check when the app pauses
 -- (SceneMonoManager.RegisterGuerrillaTimeTableLocalNotification -> CheckGuerrillaFlg); 0 = no guerrilla live now
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('GUERRILLA_FLG', '0', '', '2000-01-01 00:00:00', '2099-12-31 23:59:59');

@@ -265,8 +265,9 @@ namespace GameServer
 		// ---- live preparation ----
 
 		/// <summary>
-		/// LiveFriendSelectPanelController: friend_list [FriendParamData = UserParamData + friend_flg...] of the other
-		/// accounts that have a main-deck center, most recently logged in first; friend_brooch {}.
+		/// LiveFriendSelectPanelController: friend_list [FriendParamData = UserParamData + friend_flg (1 for this account's
+		/// friends, friend_status 2 as the friend list gives it)...] of the other accounts that have a main-deck center,
+		/// most recently logged in first; friend_brooch {}.
 		/// </summary>
 		static void StageFriend(ServerState st, Call c)
 		{
@@ -282,8 +283,9 @@ namespace GameServer
 			for (int i = 0; i < others.Count && i < 20; i++)
 			{
 				Map p = Api_UserData.Param(st, others[i]);
-				p["friend_flg"] = 0;
-				p["friend_status"] = 0;
+				bool friend = Api_Story.Of(c.User).Friends.ContainsKey(others[i].Id);
+				p["friend_flg"] = friend ? 1 : 0;
+				p["friend_status"] = friend ? 2 : 0;
 				p["last_login_date"] = Wire.Date(others[i].LastLogin);
 				p["friend_update_date"] = Wire.Date(others[i].LastLogin);
 				list.Add(p);
