@@ -4,11 +4,12 @@
 -- m_config), the file read first keeps its row. Every column has a value; texts are this project's own placeholders.
 
 -- m_background (MstBackgroundData): 1 is the default (HomeBackgroundView: id 1 = no custom background, had_flg 1);
--- 2 and 3 are shown while their display window is open; 4 is shown only once owned
+-- 2 and 3 are shown while their display window is open; 4 is shown only once owned; 5 is free to set (had_flg 1)
 INSERT OR IGNORE INTO m_background (background_id, name, description, display_start_date, display_end_date, background_type, background_group_id, had_flg, sort_no) VALUES ('1', 'Standard', 'The usual home screen.', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '1', '1', '1', '1');
 INSERT OR IGNORE INTO m_background (background_id, name, description, display_start_date, display_end_date, background_type, background_group_id, had_flg, sort_no) VALUES ('2', 'Rooftop', 'The school rooftop at dusk.', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '1', '1', '0', '2');
 INSERT OR IGNORE INTO m_background (background_id, name, description, display_start_date, display_end_date, background_type, background_group_id, had_flg, sort_no) VALUES ('3', 'Stage', 'The live stage before the show.', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2', '0', '3');
 INSERT OR IGNORE INTO m_background (background_id, name, description, display_start_date, display_end_date, background_type, background_group_id, had_flg, sort_no) VALUES ('4', 'Festival', 'A summer festival night.', '2000-01-01 00:00:00', '2000-12-31 23:59:59', '2', '3', '0', '4');
+INSERT OR IGNORE INTO m_background (background_id, name, description, display_start_date, display_end_date, background_type, background_group_id, had_flg, sort_no) VALUES ('5', 'Classroom', 'The classroom after lessons.', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '1', '1', '1', '5');
 
 -- m_photo_group (MstPhotoGroupData): type = PHOTO_GALLERY.DISPLAY_TYPE (1 always, 2 always without NEW, 3 owned only)
 INSERT OR IGNORE INTO m_photo_group (photo_group_id, name, sort_id, type) VALUES ('1', 'Memories', '1', '1');
@@ -87,6 +88,8 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTIFICATION_PUDDING', '
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTIFICATION_CAUTION', 'Notifications also depend on the device settings.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONFIRM_LOCAL_MOVIE_FILE_DELETE', 'Delete the downloaded movies?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONFIRM_LOCAL_VOICE_FILE_DELETE', 'Delete the downloaded voices?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHANGE', 'Change');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXECUTION', 'Run');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_NON_INVITE_ID_MESSAGE', 'Nothing was entered.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MODEL_CHANGE_DESCRIPTION', 'Issue a transfer ID and password here, then enter both on the title screen of the new device.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MODEL_CHANGE_ID_MODEL_CHANGE', 'Transfer ID');
@@ -166,6 +169,61 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('PV_NOT_OPENED_MESSAGE', 
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DOWNLOAD_BUTTON_TEXT', 'Download');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CANCEL', 'Cancel');
 
+-- m_message (MST_MESSAGE): texts of the friends and profile screens (friend list, requests, search and invite-code
+-- copy, profile, the supporter's friend request after a live) and the formats they read
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_LIST_BTN', 'Friends');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_APPLYING_BTN', 'Requested');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_AGREEMENT_LIST_BTN', 'Requests to you');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SEARCH', 'Search');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_FRIEND', 'No friends yet.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_DEMAND', 'No requests sent.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_REQUEST', 'No requests to you.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('COMMENT_TITLE', 'Comment');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LAST_LOGIN_TITLE', 'Last login');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_BEFORE', '{0} ago');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_YEAR', '{0} years');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_MONTH', '{0} months');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_DAY', '{0} days');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_HOUR', '{0} hours');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_MINUTE', '{0} minutes');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_MEMBER_BTN_TEXT', 'Remove');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_CANCEL_BTN_TEXT', 'Decline');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_AGREEMENT_BTN_TEXT', 'Accept');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_REQUEST_BTN_TEXT', 'Withdraw');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_APPLY_BTN', 'Send request');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_RELEASE_MESSAGE', 'Remove this friend?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_CANCEL_MESSAGE', 'Decline this friend request?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_ACCEPT_MESSAGE', 'Accept this friend request?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_ACCEPT_RELEASE_MESSAGE', 'Withdraw your friend request?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SEND_MESSAGE', 'Send a friend request?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_RELEASE_BTN', 'Yes');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_REQUEST_BTN', 'Accept');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SERCH_TITLE', 'Find a friend');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SERCH_MESSAGE', 'Enter a friend''s ID. Your ID: {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_NOT_SEND_FRIEND_MESSAGE', 'That is your own ID.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_INVITE_ID_FAILED_MESSAGE', 'No player has that ID.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_CLIPBOARD_SUCCESS', 'Copied your ID {0}.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SORT_UP', 'Ascending');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SORT_DOWN', 'Descending');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('RESET', 'Reset');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PROFILE_PLAYER_NAME', 'Player name');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('COMMENT', 'Comment');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHANGE_COMMENT', 'Enter your comment.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_DATE', 'Last login');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('START_DATE', 'Started');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MANAGER_CAREER', 'Manager for');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MANAGER_CAREER_UNIT', 'so far');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('INPUT_BIRTHDAY_DAY', ' days');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MAIN_UNIT', 'Main unit');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_BONUS_CHECK', 'Login bonus');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PERFECT_COUNT', 'Full combos');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('COUNT', 'Clears');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_TITLE', 'Most played');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_NAME_PROFILE', 'No song played yet');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PLAY_COUNT', 'Plays');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_SCORE', '{0:#,0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_DATE_FORMAT_SLASH', 'yyyy/MM/dd');
+
 -- m_config (MST_CONFING): GUERRILLA_FLG is read without a presence check when the app pauses
 -- (SceneMonoManager.RegisterGuerrillaTimeTableLocalNotification -> CheckGuerrillaFlg); 0 = no guerrilla live now
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('GUERRILLA_FLG', '0', '', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
@@ -232,8 +290,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('MAIL_DELETE_ONE_MESSAGE'
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MAIL_DELETE_MESSAGE', 'Delete all opened mails that are not locked?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MAIL_ALL_TEXT_RECEPTION', 'All gifts have been received.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CATEGORY_ITEM_NAME', '{0}: {1}');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_NOT_SEND_FRIEND_MESSAGE', 'This is your own invite code.');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_INVITE_ID_FAILED_MESSAGE', 'No player has this invite code.');
 -- the gift box's item names, units (ItemApiData.dropUnit) and categories (ItemInfoDataView)
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GAME_COIN', 'Coins');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_PT_NAME', 'Friend points');

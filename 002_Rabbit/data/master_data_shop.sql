@@ -202,8 +202,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('MULTI_CATALOG_SET', 'set
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MULTI_CATALOG_MEMBER', 'member');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MULTI_CATALOG_COUNT_FORMAT', '{0} -> {1}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MULTI_CATALOG_GET_LIST', 'Received');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SORT_UP', 'Ascending');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SORT_DOWN', 'Descending');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHARA_SELECT_MESSAGE', 'Choose one reward.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CHARA_PROFILE', 'Member details');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_SET_ITEM', 'Set contents');

@@ -72,7 +72,6 @@ INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition,
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('EPISODE_TITLE', 'Episodes');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('UN_READ', 'Unread');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FULL_VIEW', 'Full View');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SEND', 'Send');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('OVERLIMIT_UR', 'This episode is still locked. Raise this card to read it.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('OVERLIMIT_SSR', 'This episode is still locked. Raise this card to read it.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('STORY_STORY_END', 'End');
