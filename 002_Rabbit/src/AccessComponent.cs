@@ -38,10 +38,10 @@ public class AccessComponent
 	private List<AccessKeeper> keeperList = new List<AccessKeeper>();
 
 	/// <summary>
-	/// 前の Update 以降に登録されたアクセスキーパー. Update で進め始めるまでは実行中に数えない
-	/// (ダウンロードを始めた直後の画面遷移を止めないため).
+	/// 前の Update 以降に登録されたアクセス・アクセスキーパー. Update で進め始めるまでは実行中に数えない
+	/// (通信やダウンロードを始めた直後の画面遷移を止めないため).
 	/// </summary>
-	private List<AccessKeeper> addedKeeperList = new List<AccessKeeper>();
+	private List<object> addedList = new List<object>();
 
 	/// <summary>
 	/// 表示中のローダー.
@@ -69,7 +69,7 @@ public class AccessComponent
 	/// </summary>
 	public bool isProcess
 	{
-		get { return accessList.Count > 0 || keeperList.Exists(keeper => !addedKeeperList.Contains(keeper)); }
+		get { return accessList.Exists(access => !addedList.Contains(access)) || keeperList.Exists(keeper => !addedList.Contains(keeper)); }
 	}
 
 	/// <summary>
@@ -82,6 +82,7 @@ public class AccessComponent
 		errorList.Remove(access);
 		startedList.Remove(access);
 		accessList.Add(access);
+		addedList.Add(access);
 		UpdateLoader();
 	}
 
@@ -92,7 +93,7 @@ public class AccessComponent
 	{
 		keeper.LoaderType = loaderType;
 		keeperList.Add(keeper);
-		addedKeeperList.Add(keeper);
+		addedList.Add(keeper);
 		UpdateLoader();
 	}
 
@@ -101,6 +102,7 @@ public class AccessComponent
 	/// </summary>
 	public void Update()
 	{
+		addedList.Clear();
 		// 再試行されたアクセスを戻し、キャンセルされたものは外す.
 		for (int i = errorList.Count - 1; i >= 0; --i)
 		{
@@ -139,7 +141,6 @@ public class AccessComponent
 		}
 
 		// 完了処理(IsDoing の中で呼ばれる)の時点では、そのキーパーは実行中に数えない.
-		addedKeeperList.Clear();
 		while (keeperList.Count > 0)
 		{
 			AccessKeeper keeper = keeperList[0];
@@ -195,7 +196,7 @@ public class AccessComponent
 		startedList.Clear();
 		errorList.Clear();
 		keeperList.Clear();
-		addedKeeperList.Clear();
+		addedList.Clear();
 
 		foreach (Access access in accesses)
 		{
