@@ -416,3 +416,12 @@ INSERT INTO m_message (key, message) VALUES ('DAITY_THIRD_MESSAGE', 'That is tod
 INSERT INTO m_message (key, message) VALUES ('DAITY_FORCE_MESSAGE', 'Choose a difficulty.');
 INSERT INTO m_message (key, message) VALUES ('ROULETTE_START', 'Start');
 INSERT INTO m_message (key, message) VALUES ('ROULETTE_STOP', 'Stop');
+
+-- m_message: texts of the event screens (collection event lives, results, ranking); shared keys are INSERT OR IGNORE
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOT_ENOUGH_TITLE', 'Not enough');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOT_ENOUGH_EVENT_ITEM', 'You do not have enough event items for this live. Play the event''s other songs to collect them.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_ITEM_GET', 'You got event items!');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_COLLECT_BOX_GACHA', 'Box Gacha');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_RANKING', 'No.{0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_RANKING', 'Your rank');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('AROUND_RANKING', 'Around you');

@@ -201,8 +201,22 @@ namespace GameServer
 		static EventState State(ServerState st, User u)
 		{
 			EventState s;
-			if (!states.TryGetValue(u, out s)) { s = new EventState(); states[u] = s; }
+			if (!states.TryGetValue(u, out s)) { s = new EventState(); states[u] = s; SeedState(st, u, s); }
 			return s;
+		}
+
+		/// <summary>An account of seed.json starts with its event_points {event id: points} and event_high_scores {stage id: score}.</summary>
+		static void SeedState(ServerState st, User u, EventState s)
+		{
+			foreach (object o in st.Seed.Users)
+			{
+				Map m = o as Map;
+				if (m == null || Wire.Str(m, "uuid") != u.Uuid) { continue; }
+				Map points = m.ContainsKey("event_points") ? m["event_points"] as Map : null;
+				Map scores = m.ContainsKey("event_high_scores") ? m["event_high_scores"] as Map : null;
+				foreach (string k in points != null ? (IEnumerable<string>)points.Keys : new string[0]) { s.Points[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(points, k); }
+				foreach (string k in scores != null ? (IEnumerable<string>)scores.Keys : new string[0]) { s.EventStageHighScores[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(scores, k); }
+			}
 		}
 
 		static string S(int v) { return v.ToString(CultureInfo.InvariantCulture); }
@@ -680,8 +694,7 @@ namespace GameServer
 			List<KeyValuePair<User, int>> list = new List<KeyValuePair<User, int>>();
 			foreach (User u in st.AllUsers())
 			{
-				EventState s;
-				if (!states.TryGetValue(u, out s)) { continue; }
+				EventState s = State(st, u);
 				int v;
 				if (byScore) { v = TotalScore(st, s, eventId); } else { s.Points.TryGetValue(eventId, out v); }
 				if (v > 0) { list.Add(new KeyValuePair<User, int>(u, v)); }
