@@ -61,6 +61,17 @@ INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, as
 
 -- MstEventHomeButtonData: the home's event button opens the collection top (page EVENT 5000, panel EVENT_COLLECT_TOP 5101)
 INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('1', '5000', '5101', 'event_id=1', 'event_0001', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+-- the other events' buttons, by type's top panel (high score 5301, loop page 5300 / 6101, tour 5901, appeal 6201, bingo 5201,
+-- medley page 6400 / 6401, mission 5701, area mission 6301, bingo story 5401); seed.json's open_event keeps one open
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('2', '5000', '5301', 'event_id=2', 'event_0002', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('3', '5300', '6101', 'event_id=3', 'event_0003', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('4', '5000', '5901', 'event_id=4', 'event_0004', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('5', '5000', '6201', 'event_id=5', 'event_0005', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('6', '5000', '5201', 'event_id=6', 'event_0006', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('7', '6400', '6401', 'event_id=7', 'event_0007', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('8', '5000', '5701', 'event_id=8', 'event_0008', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('9', '5000', '6301', 'event_id=9', 'event_0009', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('10', '5000', '5401', 'event_id=10', 'event_0010', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
 
 -- MstEventBackgroundData
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('1', '1', '1', '2020-01-01 00:00:00');

@@ -39,6 +39,7 @@ namespace GameServer
 		{
 			SqliteConnection.ClearAllPools();
 			BuildDb(MasterPath, new[] { "master_schema.sql", "master_data.sql", "master_data_live.sql", "master_data_chara.sql", "master_data_menu.sql", "master_data_shop.sql", "master_data_story.sql", "master_data_event.sql", "master_data_hall.sql" });
+			if (seed.OpenEvent > 0) { OpenOneEvent(seed.OpenEvent); }
 			BuildDb(ResourcePath, new[] { "resource_data.sql" });
 			MasterVersion = ReadVersion(MasterPath, "m_version", "MASTER");
 			ResourceVersion = ReadVersion(ResourcePath, "resource_version", "RESOURCE");
@@ -88,6 +89,26 @@ namespace GameServer
 						}
 					}
 					tx.Commit();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The seed's open_event: that event stays open and the home's event button (m_event_home_button) leads to it;
+		/// every other event of m_event is over (closed at the start of 2021, its exchange left as it is) and its button closed.
+		/// </summary>
+		void OpenOneEvent(int eventId)
+		{
+			using (SqliteConnection c = new SqliteConnection("Data Source=" + MasterPath + ";Pooling=False"))
+			{
+				c.Open();
+				using (SqliteCommand cmd = c.CreateCommand())
+				{
+					cmd.CommandText = "UPDATE m_event SET close_date = $closed WHERE event_id <> $id; UPDATE m_event_home_button SET close_date = $closed WHERE panel_params <> $params";
+					cmd.Parameters.AddWithValue("$closed", "2021-01-01 00:00:00");
+					cmd.Parameters.AddWithValue("$id", eventId.ToString(System.Globalization.CultureInfo.InvariantCulture));
+					cmd.Parameters.AddWithValue("$params", "event_id=" + eventId.ToString(System.Globalization.CultureInfo.InvariantCulture));
+					cmd.ExecuteNonQuery();
 				}
 			}
 		}

@@ -24,6 +24,8 @@ namespace GameServer
 		public int ReviewAfterLogins;
 		public List<object> Users;
 		public Map StatusMessages;
+		/// <summary>The one event of m_event that stays open (0: all as the master has them); see Databases.OpenOneEvent.</summary>
+		public int OpenEvent;
 
 		public static Seed Load(string path)
 		{
@@ -45,6 +47,7 @@ namespace GameServer
 			s.Tutorial = m.TryGetValue("tutorial", out object tu) && tu is Map tm ? tm : new Map();
 			s.ReviewAfterLogins = Wire.Int(m, "review_after_logins", 0);
 			s.StatusMessages = m.TryGetValue("status_messages", out object smm) && smm is Map smap ? smap : new Map();
+			s.OpenEvent = Wire.Int(m, "open_event", 0);
 			s.Users = m.TryGetValue("users", out object us) && us is List<object> ul ? ul : new List<object>();
 			return s;
 		}
