@@ -146,8 +146,8 @@ INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stoc
 INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('4', '3', '2', '1', '1', '1', '1', '1', '30 free coins', 'The box''s top prize.', '2', '0', '30');
 INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('5', '1', '2', '19', '19', '0', '2', '0', '500 coins', 'A prize.', '3', '0', '500');
 
--- ---- Event 3: a loop event (EVENT_TYPE.LOOP 7) with its own stamina (max_stamina 50, a point each 180 seconds) ----
-INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('3', '7', '1', 'Encore Loop Tour', 'Clear the set list again and again for round rewards!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '180', '50', 'You got event items!');
+-- ---- Event 3: a loop event (EVENT_TYPE.LOOP 7) with its own stamina (max_stamina 20, a point each 180 seconds) ----
+INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('3', '7', '1', 'Encore Loop Tour', 'Clear the set list again and again for round rewards!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '180', '20', 'You got event items!');
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('3', '3', '1', '2020-01-01 00:00:00');
 
 -- m_config: the grade a set-list live needs to move on (MST_CONFING.LOOP_EVENT_CLEAR_BORDER)
@@ -174,6 +174,9 @@ INSERT INTO m_event_loop_reward (id, event_id, round, repeat_flg, reward) VALUES
 INSERT INTO m_event_loop_reward (id, event_id, round, repeat_flg, reward) VALUES ('2', '3', '2', '1', '[{"item_type":3,"item_id":0,"item_quantity":10000}]');
 
 -- MstEventExchangeData: the loop event's point rewards
+-- the event's cure item (m_cure_item item_type 1 EVENT, event_id 3: 20 event stamina), the first point reward (DROP_TYPE.CURE_ITEM 17)
+INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_value, event_id) VALUES ('301', 'Encore Drink', 'Restores 20 stamina of the Encore Loop Tour.', '1', '2', '20', '3');
+INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('30', '3', '2 Encore Drinks', '17', '301', '2', '200', '0', '0', '1');
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('31', '3', '3,000 coins', '3', '0', '3000', '500', '0', '0', '1');
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('32', '3', '50 free coins', '2', '0', '50', '2000', '0', '0', '2');
 
@@ -436,3 +439,31 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_COLLECT_BOX_GACHA'
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_RANKING', 'No.{0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_RANKING', 'Your rank');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('AROUND_RANKING', 'Around you');
+-- the loop event's top (MST_MESSAGE.LOOP_EVENT; the callers fill {0} and {1})
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_RECOVER_TIME_FORMAT', '+1 in {0}:{1:D2}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_ROUND_FORMAT', 'Round {0}, song {1}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_TOTAL', 'Total');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_PT_FORMAT', '{0}pt');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_POINT_GET_ITEM', 'To the next reward');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_ITEM_COUNT_FORMAT', 'x{0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWARD_BUTTON', 'Rewards');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_BOX_GACHA_BUTTON', 'Box Gacha');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_TUTORIAL_BUTTON', 'How to play');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_SETLIST_BUTTON', 'Set list');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_SHOW_ANIM_BUTTON', 'Replay');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_RESULT_NOTICE_MESSAGE', 'Clear with grade C or better to move on to the next song.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWARD_TAB_FORMAT', '{0}/{1}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWARD_TAB_REPEAT_FORMAT', '{0}/repeat');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWAED_ROUND_TITLE', 'Round {0} rewards (now round {1})');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_SETLIST_ROUND_FORMAT', 'Set list of round {0}');
+-- the event stamina's cure dialog (EventStaminaCureItemDialogController and the parts it shares with the stamina cure)
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('CURE_EVENT_LIFE_PAID_COIN', '50', '50', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CURE_ITEM_SHOW_MODAL_TITLE', 'Restore stamina');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_CURE_LIFE', 'Restored {0} stamina.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_CURE_ALL_LIFE', 'Stamina is full.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_CURE', 'Use');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_OVER_LIFE', 'More than needed');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_COUNT_FORMAT', 'Held: {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_NAME_FORMAT', '{0} (+{1})');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_TERM_FORMAT', 'Usable until {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_ALL_CURE', 'all');

@@ -173,6 +173,16 @@ namespace GameServer
 				h[e + "stage/start/index"] = EventStageStart;
 				h[e + "stage/result/index"] = EventStageResult;
 			}
+			// an event's cure item (m_cure_item event_id) refills that event's stamina: the Live area's cure is wrapped
+			Handler cureItem;
+			if (h.TryGetValue("user/cure/item/index", out cureItem))
+			{
+				h["user/cure/item/index"] = (st, c) =>
+				{
+					Dictionary<string, string> item = st.Dbs.MasterRows("m_cure_item").Find(r => Databases.IntOf(r, "item_id") == Wire.Int(c.Action, "item_id"));
+					if (Databases.IntOf(item, "event_id") > 0) { EventCureItem(st, c, item); } else { cureItem(st, c); }
+				};
+			}
 			// a normal live counts for the daily missions: the Live area's result is wrapped
 			Handler liveResult;
 			if (h.TryGetValue("stage/result/index", out liveResult))
@@ -929,7 +939,7 @@ namespace GameServer
 		/// <summary>
 		/// LiveResultPanelController (event kind): the live's result plus the event's: get_event_pt (event_point of the
 		/// stage, more for a better grade), event_pt before, drops of m_event_stage_ratio (get_drop_event_item), point
-		/// rewards passed (get_event_reward, given), rankin_flg, the high score (event_score_update_flg,
+		/// rewards passed (get_event_reward with the item given), rankin_flg, the high score (event_score_update_flg,
 		/// event_total_live_score).
 		/// </summary>
 		static void EventStageResult(ServerState st, Call c)
@@ -995,6 +1005,9 @@ namespace GameServer
 				m["text"] = r["display_text"] ?? "";
 				m["display_text"] = r["display_text"] ?? "";
 				m["need_point"] = need;
+				m["item_type"] = Databases.IntOf(r, "item_type");
+				m["item_id"] = Databases.IntOf(r, "item_id");
+				m["item_quantity"] = Databases.IntOf(r, "item_quantity");
 				rewards.Add(m);
 			}
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_LOOP) { LoopAdvance(st, u, s, eventId, grade); }
@@ -1264,6 +1277,40 @@ namespace GameServer
 			c.Out["life_update_date"] = Wire.Date(st.Now);
 			c.Out["paid_coin"] = u.PaidCoin;
 			c.Out["free_paid_coin"] = u.FreePaidCoin;
+		}
+
+		/// <summary>
+		/// EventStaminaCureItemDialogController (user/cure/item/index) {item_id, item_count, event_id}: an event's cure item
+		/// (cure_type 1 to max_stamina, 2 a fixed amount, 3 a percentage of it) refills the event stamina, which may pass
+		/// its maximum; life, life_update_date, effect_value, item_list.
+		/// </summary>
+		static void EventCureItem(ServerState st, Call c, Dictionary<string, string> item)
+		{
+			int itemId = Databases.IntOf(item, "item_id");
+			int count = Math.Max(1, Wire.Int(c.Action, "item_count", 1));
+			Dictionary<string, string> ev = st.Dbs.MasterRows("m_event").Find(r => Databases.IntOf(r, "event_id") == Databases.IntOf(item, "event_id"));
+			if (ev == null || Wire.Int(c.Action, "event_id") != Databases.IntOf(ev, "event_id") || Databases.IntOf(ev, "max_stamina") <= 0) { Fail(c, 500, "the item is not this event's", "40503"); return; }
+			Map held = Api_Live.CureItems(st, c.User);
+			if (!held.ContainsKey(S(itemId)) || Wire.Int((Map)held[S(itemId)], "item_count") < count) { Fail(c, 500, "not enough of this item left", "40504"); return; }
+			EventState s = State(st, c.User);
+			int id = Databases.IntOf(ev, "event_id"), max = Databases.IntOf(ev, "max_stamina"), value = Databases.IntOf(item, "cure_value");
+			int before = EventStamina(st, s, ev), life = before;
+			for (int i = 0; i < count; i++)
+			{
+				switch (Databases.IntOf(item, "cure_type"))
+				{
+					case 1: life = Math.Max(life, max); break;
+					case 2: life += value; break;
+					default: life += max * value / 100; break;
+				}
+			}
+			Api_Live.GiveCureItem(st, c.User, itemId, -count);
+			s.Stamina[id] = life;
+			if (life >= max) { s.StaminaDate[id] = st.Now; }
+			c.Out["life"] = life;
+			c.Out["life_update_date"] = Wire.Date(s.StaminaDate[id]);
+			c.Out["effect_value"] = life - before;
+			c.Out["item_list"] = Api_Live.CureItems(st, c.User);
 		}
 
 		// ---- box gacha (m_event_box_gacha, _step, _item) ----
