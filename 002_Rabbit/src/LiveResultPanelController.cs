@@ -860,6 +860,16 @@ public class LiveResultPanelController : PanelController
 
     public virtual void MoveToNextScene()
     {
+        // メドレー: セットリストに次の曲があれば、次の曲へ進むモーダルを出す
+        var medleyList = MusicInterface.Instance.mstListData;
+        int nextCount = MusicInterface.Instance.stageCount + 1;
+        if (MusicInterface.Instance.stageKind == APP_DEFINE.LIVE.STAGE_KIND.EVENT && Cache.mst.mstEventData[MusicInterface.Instance.playEventId].eventType == APP_DEFINE.EVENT.EVENT_TYPE.MEDLEY
+            && nextCount < medleyList.stageDataList.Count)
+        {
+            AppMgrs.scene.ShowModalWithPrefab(new MedleyEventNextStageModalDisplayOption(this.stageResult, medleyList, nextCount, medleyList.stageDataList[nextCount]),
+                string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.BUNDLE_EVENT_MODAL, MusicInterface.Instance.playEventId), APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_MEDLEY_NEXT_STAGE_MODAL);
+            return;
+        }
         var boxCollider = GetComponentInChildren<BoxCollider>();
         if (boxCollider != null)
         {
