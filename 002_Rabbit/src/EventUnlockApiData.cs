@@ -57,6 +57,7 @@ public class EventUnlockApiData {
         if ( appData.ContainsKey("increment_flg") ) {
             isIncrement = (int)this.appData["increment_flg"] == 1 ? true : false;
         }
+        countType = isIncrement ? APP_DEFINE.EVENT.MISSION_COUNT_TYPE.COUNT_UP : APP_DEFINE.EVENT.MISSION_COUNT_TYPE.COUNT_DOWN;
         if (appData.ContainsKey("mission_type")) {
             missionType = UtilComponent.ConvertEnumVaule<APP_DEFINE.EVENT.MISSION_TYPE>((int)this.appData["mission_type"]);
             switch (missionType) {

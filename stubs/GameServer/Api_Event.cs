@@ -1645,15 +1645,11 @@ namespace GameServer
 			s.TourCompleteNew[eventId] = false;
 		}
 
-		/// <summary>Areas the account can play: open by date, and the first area or one whose previous area (area_no - 1) is all cleared.</summary>
+		/// <summary>Areas the account can play: open by date (TourEventTopApiData lists the areas whose open_date has passed).</summary>
 		static bool TourAreaOpen(ServerState st, EventState s, int eventId, int areaId)
 		{
-			List<Dictionary<string, string>> areas = st.Dbs.MasterRows("m_event_tour_area").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
-			Dictionary<string, string> area = areas.Find(r => Databases.IntOf(r, "tour_area_id") == areaId);
-			if (area == null || st.Now < DateOf(area, "open_date", DateTime.MinValue)) { return false; }
-			int no = Databases.IntOf(area, "area_no");
-			Dictionary<string, string> prev = areas.Find(r => Databases.IntOf(r, "area_no") == no - 1);
-			return prev == null || AreaCleared(st, s, eventId, Databases.IntOf(prev, "tour_area_id"));
+			Dictionary<string, string> area = st.Dbs.MasterRows("m_event_tour_area").Find(r => Databases.IntOf(r, "event_id") == eventId && Databases.IntOf(r, "tour_area_id") == areaId);
+			return area != null && st.Now >= DateOf(area, "open_date", DateTime.MinValue);
 		}
 
 		static bool AreaCleared(ServerState st, EventState s, int eventId, int areaId)
@@ -1741,7 +1737,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Moves a mission's contents (mission_content: MISSION_TYPE 1 clear, 10 play, 6 score and 4 combo and 5
+		/// Moves a mission's contents (mission_content: MISSION_TYPE 1 clear (a finished live), 10 play, 6 score and 4 combo and 5
 		/// perfects summed, 12 / 11 best of one live, 3 best grade (1 SS ... 5 C), 2 fewest misses) toward clear_score
 		/// with one live; true when every content is reached.
 		/// </summary>
@@ -1750,7 +1746,7 @@ namespace GameServer
 			int combo = Math.Max(0, Wire.Int(c.Action, "combo_count"));
 			int perfect = Math.Max(0, Wire.Int(c.Action, "perfect_count"));
 			int miss = Math.Max(0, Wire.Int(c.Action, "miss_count"));
-			bool cleared = grade >= 1;
+			bool cleared = true;   // a finished live counts as a clear, as a stage's clear_count counts it (the client sends no clear flag)
 			int gradeRank = grade >= 1 ? 6 - grade : 0;   // 1 SS, 2 S, 3 A, 4 B, 5 C (EventUnlockApiData.GetRankText)
 			bool all = true;
 			foreach (Map content in JsonItems(row, "mission_content"))

@@ -64,6 +64,18 @@ namespace GameServer
 				byte[] b = Encrypt(File.ReadAllBytes(sc));
 				served[Hash(dir + name)] = () => b;
 			}
+			// AssetBundleAccess (AES, UNITY_ASSET "asset/564/Android/") of each event's bundles (APP_DEFINE.FILE.ASSET_BUNDLE
+			// "event/event_{id:D4}_top" ...): their content is their own name, by which the engine stand-in tells one
+			// event's prefabs from another's (prefabs.tsv rows "event/event_0004_top/TopSubViewer").
+			foreach (Dictionary<string, string> ev in MasterRows("m_event"))
+			{
+				foreach (string kind in new[] { "top", "dialog", "modal", "title", "bg", "story", "stage", "music_item", "grade_gauge", "medley_music_select" })
+				{
+					string bundle = "event/event_" + IntOf(ev, "event_id").ToString("D4", System.Globalization.CultureInfo.InvariantCulture) + "_" + kind;
+					byte[] b = Encrypt(Encoding.UTF8.GetBytes(bundle));
+					served[Hash("asset/564/Android/" + bundle)] = () => b;
+				}
+			}
 			// ResourceAccess (AES) of the run minigame's data in data/rungame (RUNGAME_CONFIG: "scenario/rungame_config/").
 			string rungame = Path.Combine(dataDir, "rungame");
 			foreach (string rg in Directory.Exists(rungame) ? Directory.GetFiles(rungame) : new string[0]) { byte[] b = Encrypt(File.ReadAllBytes(rg)); served[Hash("scenario/rungame_config/" + Path.GetFileName(rg))] = () => b; }

@@ -72,11 +72,20 @@ namespace UnityEngine
 		public Object asset { get { return m_asset; } }
 	}
 
-	/// <summary>A bundle of placeholders: any asset name loads as Resources.Load would load it.</summary>
+	/// <summary>
+	/// A bundle of placeholders: any asset name loads as Resources.Load would load it. A bundle whose content is its own
+	/// name (the stand-in server serves the event bundles so) looks an asset up first as "bundle name/asset name".
+	/// </summary>
 	public sealed class AssetBundle : Object
 	{
 		byte[] m_bytes;
-		public static AssetBundle LoadFromMemory(byte[] binary) { return new AssetBundle { m_bytes = binary, name = "bundle" }; }
+		public static AssetBundle LoadFromMemory(byte[] binary)
+		{
+			string own = binary != null && binary.Length > 0 && binary.Length < 256 && Array.IndexOf(binary, (byte)0) < 0 ? System.Text.Encoding.UTF8.GetString(binary) : null;
+			return new AssetBundle { m_bytes = binary, name = own ?? "bundle", m_own = own };
+		}
+		string m_own;
+		string Key(string asset) { return m_own != null && Prefabs.Has(m_own + "/" + asset) ? m_own + "/" + asset : asset; }
 		public static AssetBundle LoadFromMemory(byte[] binary, uint crc) { return LoadFromMemory(binary); }
 		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
 		{
@@ -87,9 +96,9 @@ namespace UnityEngine
 		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary, uint crc) { return LoadFromMemoryAsync(binary); }
 		public static AssetBundle LoadFromFile(string path) { return System.IO.File.Exists(path) ? new AssetBundle { m_bytes = System.IO.File.ReadAllBytes(path), name = System.IO.Path.GetFileName(path) } : null; }
 		public bool Contains(string name) { return true; }
-		public Object LoadAsset(string name) { return Prefabs.LoadAsset(name, typeof(Object)); }
-		public Object LoadAsset(string name, Type type) { return Prefabs.LoadAsset(name, type); }
-		public T LoadAsset<T>(string name) where T : Object { return Prefabs.LoadAsset(name, typeof(T)) as T; }
+		public Object LoadAsset(string name) { return Prefabs.LoadAsset(Key(name), typeof(Object)); }
+		public Object LoadAsset(string name, Type type) { return Prefabs.LoadAsset(Key(name), type); }
+		public T LoadAsset<T>(string name) where T : Object { return Prefabs.LoadAsset(Key(name), typeof(T)) as T; }
 		public void Unload(bool unloadAllLoadedObjects) { m_bytes = null; }
 	}
 }
