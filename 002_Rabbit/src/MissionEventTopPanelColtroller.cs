@@ -243,11 +243,8 @@ public class MissionEventTopPanelColtroller : EventTopPanelControllerBase
     /// <param name="topPrefab">　取得したプレファブ</param>
     void InstantedTopBundle(GameObject topPrefab)
     {
-        // This activates the inspector-assigned viewer before the field is replaced by the one
-        // from the instantiated prefab below.
-        topSubViewer.SetActive(true);
-
         topSubViewer = topPrefab.GetComponent<MissionEventTopSubViewer>();
+        topSubViewer.SetActive(true);
 
         topSubViewer.Init(targetEventId, topApiData);
         topSubViewer.SetDetailButton(OnDetailType);
