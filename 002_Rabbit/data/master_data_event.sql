@@ -136,10 +136,10 @@ INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_
 INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_rank, item_type, item_id, item_quantity) VALUES ('3', '1', '1', '11', '100000', '2', '0', '50');
 
 -- MstEventBoxGachaData / StepData / ItemData: the ribbon box; a draw costs one red ribbon (DROP_TYPE.EVENT_ITEM 1002);
--- step 1 (box contents 1) is followed by step 2 (contents 2), which starts over on itself (loop_flg)
+-- step 1 (box contents 1) is followed by step 2 (contents 2), which starts over on itself (loop_flg); up to 10 draws at once (play_count)
 INSERT INTO m_event_box_gacha (id, event_id, name, description, open_date, close_date) VALUES ('1', '1', 'Ribbon Box', 'Draw prizes with red ribbons until the box is empty.', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT INTO m_event_box_gacha_step (id, event_id, event_box_gacha_id, event_box_gacha_data_id, name, description, play_count, next_step_id, loop_flg, item_type, item_id, item_quantity, step_no) VALUES ('1', '1', '1', '1', 'Box 1', 'The first box.', '0', '2', '0', '1002', '101', '1', '1');
-INSERT INTO m_event_box_gacha_step (id, event_id, event_box_gacha_id, event_box_gacha_data_id, name, description, play_count, next_step_id, loop_flg, item_type, item_id, item_quantity, step_no) VALUES ('2', '1', '1', '2', 'Box 2', 'The box after the first, again and again.', '0', '2', '1', '1002', '101', '1', '2');
+INSERT INTO m_event_box_gacha_step (id, event_id, event_box_gacha_id, event_box_gacha_data_id, name, description, play_count, next_step_id, loop_flg, item_type, item_id, item_quantity, step_no) VALUES ('1', '1', '1', '1', 'Box 1', 'The first box.', '10', '2', '0', '1002', '101', '1', '1');
+INSERT INTO m_event_box_gacha_step (id, event_id, event_box_gacha_id, event_box_gacha_data_id, name, description, play_count, next_step_id, loop_flg, item_type, item_id, item_quantity, step_no) VALUES ('2', '1', '1', '2', 'Box 2', 'The box after the first, again and again.', '10', '2', '1', '1002', '101', '1', '2');
 INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('1', '3', '1', '1', '1', '1', '1', '1', '50 free coins', 'The box''s top prize.', '2', '0', '50');
 INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('2', '2', '1', '5', '5', '0', '2', '0', '100 gacha points', 'A good prize.', '4', '0', '100');
 INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('3', '1', '1', '14', '14', '0', '3', '0', '1,000 coins', 'A prize.', '3', '0', '1000');
@@ -471,3 +471,20 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_COUNT_F
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_NAME_FORMAT', '{0} (+{1})');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_TERM_FORMAT', 'Usable until {0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_CURE_VIEW_ALL_CURE', 'all');
+-- the box gacha (MST_MESSAGE.BOX_GACHA)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_DETAIL_BUTTON', 'Lineup');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_RESET_BUTTON', 'Next box');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_ROLL_BUTTON', 'Draw {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_LIMITED_BADGE', 'Limited');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_EMPTY_BOX', 'The box is empty. Move on to the next box.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_ITEM_NOT_ENOUGH', 'You do not have enough items to draw.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_LAST_STEP', 'This is the last box.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_OUT_OF_TERM', 'The box gacha is closed.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_FORTUNE_ENOUGH', 'Draw the top prize or empty the box before moving on.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_FORTUNE_ENOUGH_NO_WINNING_PRIZE', 'Empty the box before moving on.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_WINNING_PRIZE', 'Top prize');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_LINEUP_MODAL_TITLE', 'Box lineup');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_RESET_MODAL_TITLE', 'Next box');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_RESET_MODAL_MESSAGE', 'Move on to the next box?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_OPEN_LIMIT', 'Opens later.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_TO_BE_RELEASED', 'Coming soon');

@@ -215,9 +215,14 @@ namespace GameServer
 			return s;
 		}
 
-		/// <summary>An account of seed.json starts with its event_points {event id: points} and event_high_scores {stage id: score}.</summary>
+		/// <summary>
+		/// An account of seed.json starts with its event_points {event id: points} and event_high_scores {stage id: score};
+		/// every account with new_user's event_items {event item id: count}.
+		/// </summary>
 		static void SeedState(ServerState st, User u, EventState s)
 		{
+			Map items = st.Seed.NewUser.ContainsKey("event_items") ? st.Seed.NewUser["event_items"] as Map : null;
+			foreach (string k in items != null ? (IEnumerable<string>)items.Keys : new string[0]) { s.EventItems[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(items, k); }
 			foreach (object o in st.Seed.Users)
 			{
 				Map m = o as Map;
