@@ -1,0 +1,123 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+using static E2E;
+
+/// <summary>
+/// Jobs 31-36 end to end: the stand-in server with one event open (seed.json's open_event), the host from its start to
+/// Home, the home's event button, and the event played by taps; every live is finished with no taps (notes MISS).
+/// </summary>
+public class EventTests
+{
+	/// <summary>From the start to Home (login bonus closed), then the home's event button.</summary>
+	static readonly string[] ToEvent = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "settle", "tap decideButton", "settle", "tap closeButton", "settle", "tap objSpcialEventButton", "settle" };
+
+	/// <summary>A friend, the deck's start, no assist item, the first-live hint closed, the song played out.</summary>
+	static readonly string[] Live = { "tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", "run 6000", "settle" };
+
+	static string[] Play(int openEvent, params string[] commands)
+	{
+		var runDir = RunDirWithSeed(seed => seed["open_event"] = openEvent);
+		try
+		{
+			using (new Server(Path.Combine(runDir, "seed.json")))
+				return RunHost(runDir, ToEvent.Concat(commands).ToArray());
+		}
+		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+	}
+
+	static string[] Join(params object[] parts)
+	{
+		return parts.SelectMany(p => p is string ? new[] { (string)p } : (string[])p).ToArray();
+	}
+
+	/// <summary>Job 31, issue 20.9 and 21.6: the song's next button starts an event live, its points show, and the ranking holds the seed's player and the player.</summary>
+	[Fact]
+	public void CollectionEventLiveEarnsPointsAndRanksThePlayer()
+	{
+		var screens = Play(1, Join("tap btnMusic", "settle", "screen", "tap btnNext", "settle", Live, "tap displayResultPage1/okButton", "settle",
+			"tap displayResultPage2/okButton", "settle", "tap decideButton", "settle", "screen", "tap okButtonRoot", "settle", "tap cancelButton", "settle",
+			"back", "settle", "screen", "tap btnRanking", "settle", "screen"));
+		Assert.True(screens.Length == 5, string.Join("\n", screens));
+		Assert.Contains("\"First Step (Event)\"", screens[1]);
+		Assert.Contains("<EventResultDataView>", screens[2]);
+		Assert.Contains("lblEventPoint  \"100\"", screens[3]);
+		Assert.Contains("labelUserName  \"Mimi\"", screens[4]);
+		Assert.Contains("labelScore  \"0000250\"", screens[4]);
+		Assert.Matches("labelRank0  \"2\"\\n\\s+labelUserName  \"Usagi\"\\n\\s+labelUserRank  \"1\"\\n\\s+labelScore  \"0000100\"", screens[4]);
+	}
+
+	/// <summary>Job 31: a high-score event live shows its high score dialog, earns points, and the ranking is by score.</summary>
+	[Fact]
+	public void HighScoreEventLiveEarnsPointsAndRanksByScore()
+	{
+		var screens = Play(2, Join("tap btnMusic", "settle", "tap btnNext", "settle", Live, "tap displayResultPage1/okButton", "settle", "screen",
+			"tap decideButton", "settle", "tap displayResultPage2/okButton", "settle", "tap decideButton", "settle", "tap okButtonRoot", "settle",
+			"tap cancelButton", "settle", "back", "settle", "screen", "tap btnRanking", "settle", "screen"));
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("<EventGetHighScoreDialogController>", screens[1]);
+		Assert.Contains("lblEventPoint  \"100\"", screens[2]);
+		Assert.Contains("labelScore  \"0052000\"", screens[3]);
+	}
+
+	/// <summary>Jobs 35 and 36: a loop live below the clear border keeps the set list, spends the event stamina and earns its cure item, which refills the stamina past its maximum.</summary>
+	[Fact]
+	public void LoopEventLiveSpendsEventStaminaAndItsItemRefillsIt()
+	{
+		var screens = Play(3, Join("tap stageButtonArray1/buttonAnim", "settle", "tap btnLive", "settle", Live, "tap displayResultPage1/okButton", "settle", "screen",
+			"tap cancelButton", "settle", "tap displayResultPage2/okButton", "settle", "tap okButtonRoot", "settle", "screen", "tap decideButton", "settle",
+			"tap cancelButton", "settle", "screen", "tap btnLive", "settle", "screen", "tap btnCure", "settle", "screen"));
+		Assert.True(screens.Length == 6, string.Join("\n", screens));
+		Assert.Contains("\"Clear with grade C or better to move on to the next song.\"", screens[1]);
+		Assert.Contains("<EventGetResultItemDialogController>", screens[2]);
+		Assert.Contains("totalPointLabel  \"330pt\"", screens[3]);
+		Assert.Contains("roundLabel  \"Round 1, song 1\"", screens[3]);
+		Assert.Contains("staminaLabel  \"5/20\"", screens[3]);
+		Assert.Contains("haveCountLabel  \"Held: 2\"", screens[4]);
+		Assert.Contains("staminaLabel  \"[1D79E8]5[-]+20/20\"", screens[5]);
+	}
+
+	/// <summary>Job 35: a medley's set list plays its songs one after another (the next-song modal between them) and its points show on the top.</summary>
+	[Fact]
+	public void MedleyPlaysItsSongsInARow()
+	{
+		var screens = Play(7, Join("tap btnMusic", "settle", "tap nextButtonComponent", "settle", "tap nextButtonComponent", "settle", Live,
+			"tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle", "tap cancelButton", "settle", "screen",
+			"tap btnNext", "settle", "tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "run 6000", "settle",
+			"tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle", "tap cancelButton", "settle", "screen"));
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("<MedleyEventNextStageModalController>", screens[1]);
+		Assert.Contains("<MedleyEventTopPanelController>", screens[2]);
+		Assert.Contains("lblEventPoint  \"200\"", screens[2]);
+	}
+
+	/// <summary>Job 34: a tour mission is taken and a live moves its play count on.</summary>
+	[Fact]
+	public void TourMissionMovesOnWithALive()
+	{
+		var take = new[] { "tap missionDataViewArray1/buttonComponent", "settle", "tap buttonComponent[4]", "settle" };
+		var screens = Play(4, Join("screen", take, take, take, Live, "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle",
+			"tap cancelButton", "settle", "screen"));
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("lblMissionName  \"Moonlight chain\"", screens[1]);
+		Assert.Contains("lblClearCount  \"0/1\"", screens[1]);
+		Assert.Contains("lblClearCount  \"1/1\"", screens[2]);
+	}
+
+	/// <summary>Job 36: the exchange trades ribbons for coins; the box gacha refuses its reset before the box is out, then empties it and moves to the next box.</summary>
+	[Fact]
+	public void ExchangeAndBoxGachaSpendTheRibbons()
+	{
+		var screens = Play(1, "tap btnExchange", "settle", "tap btnExchange[1]", "settle", "tap decideButton", "settle", "screen", "tap decideButton", "settle",
+			"back", "settle", "tap btnBoxGacha", "settle", "tap btnReset", "settle", "screen", "tap decideButton", "settle",
+			"tap topView/multipulButton/button", "settle", "tap backButtonTrigger", "settle", "tap topView/multipulButton/button", "settle", "tap backButtonTrigger", "settle",
+			"tap btnReset", "settle", "tap decideButton", "settle", "screen");
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("lblCount  \"25\"", screens[1]);
+		Assert.Contains("lblGameCoin  \"6,000\"", screens[1]);
+		Assert.Contains("\"Draw the top prize or empty the box before moving on.\"", screens[2]);
+		Assert.Contains("boxNameLabel  \"Box 2\"", screens[3]);
+		Assert.Contains("rollCountLabel  \"GET 0/20\"", screens[3]);
+		Assert.Contains("lblCount  \"5\"", screens[3]);
+	}
+}
