@@ -262,7 +262,7 @@ INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, as
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('6', '6', '1', '2020-01-01 00:00:00');
 INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_url) VALUES ('601', '6', 'Bingo Ticket', 'Clears a ticket grid of the bingo card.', 'Bingo Ticket', 'event_item_601');
 -- MstEventBingoData: type 1 (BINGO_EVENT_TYPE.BINGO), no character choice, no story bundle
-INSERT INTO m_event_bingo (event_id, duplicate_flg, type, chara_select_flg, story_assetbundle_flg, map_complete_reward, all_complete_reward) VALUES ('6', '0', '1', '0', '0', '[{"item_type":2,"item_id":0,"item_quantity":50}]', '[{"item_type":2,"item_id":0,"item_quantity":100}]');
+INSERT INTO m_event_bingo (event_id, duplicate_flg, type, chara_select_flg, story_assetbundle_flg, map_complete_reward, all_complete_reward) VALUES ('6', '0', '1', '0', '0', '[{"select_id":0,"reward":[{"item_type":2,"item_id":0,"item_quantity":50}]}]', '[{"select_id":0,"reward":[{"item_type":2,"item_id":0,"item_quantity":100}]}]');
 -- MstEventBingoCardData
 INSERT INTO m_event_bingo_card (card_id, event_id, card_type, chara_type, title, body, card_text, use_quantity, challenge_count, sort_num, map_id, get_border_quality) VALUES ('601', '6', '1', '0', 'Lucky Card', 'Make lines on the lucky card.', 'Clear the grids with lives and tickets.', '0', '0', '1', '1', '0');
 -- MstEventBingoGridData: grid 5 is the free centre (99); achievement_type 2 score, 3 combo, 4 full combo, 6 misses at most,
@@ -371,7 +371,7 @@ INSERT INTO m_event_background (m_event_background_id, event_id, background_id, 
 -- m_event_item: the invitation (the event's first item) pays for a story card (use_quantity)
 INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_url) VALUES ('1001', '10', 'Invitation', 'Opens a story card.', 'Invitation', 'event_item_1001');
 INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_url) VALUES ('1002', '10', 'Story Ticket', 'Clears a ticket grid of a story card.', 'Story Ticket', 'event_item_1002');
-INSERT INTO m_event_bingo (event_id, duplicate_flg, type, chara_select_flg, story_assetbundle_flg, map_complete_reward, all_complete_reward) VALUES ('10', '0', '2', '0', '0', '[{"item_type":2,"item_id":0,"item_quantity":30}]', '[{"item_type":2,"item_id":0,"item_quantity":100}]');
+INSERT INTO m_event_bingo (event_id, duplicate_flg, type, chara_select_flg, story_assetbundle_flg, map_complete_reward, all_complete_reward) VALUES ('10', '0', '2', '0', '0', '[{"select_id":0,"reward":[{"item_type":2,"item_id":0,"item_quantity":30}]}]', '[{"select_id":0,"reward":[{"item_type":2,"item_id":0,"item_quantity":100}]}]');
 -- MstEventBingoStoryMapData: two story maps, one card each
 INSERT INTO m_event_bingo_story_map (map_id, event_id, map_no, scene_id, open_date) VALUES ('1001', '10', '1', '1', '2020-01-01 00:00:00');
 INSERT INTO m_event_bingo_story_map (map_id, event_id, map_no, scene_id, open_date) VALUES ('1002', '10', '2', '2', '2020-01-01 00:00:00');

@@ -249,7 +249,7 @@ public class BingoEventTopPanelController : EventTopPanelControllerBase
 	{
 		// The event id is read again from the display option on every call, so a reopened screen
 		// always asks for the event it was opened with.
-		targetEventId = GetOption<EventTopPanelDisplayOption>().eventId;
+		targetEventId = GetOption<EventPanelDisplayOptionBase>().eventId;
 
 		var dic = new Dictionary<object, object>(){
 			{ "event_id", targetEventId }

@@ -38,7 +38,7 @@ public abstract class EventTopPanelControllerBase : EventPanelControllerBase
 	protected override void ViewActionInstantiate()
 	{
 		// The event id has to be set before the background and music lookups, which read it.
-		targetEventId = GetOption<EventTopPanelDisplayOption>().eventId;
+		targetEventId = GetOption<EventPanelDisplayOptionBase>().eventId;
 
 		LoadBackground(() =>
 		               	{

@@ -2368,17 +2368,31 @@ namespace GameServer
 				if (BingoComplete(st, s, eventId, mapId) && !s.BingoMapsRewarded.Contains(eventId * 10000 + mapId))
 				{
 					s.BingoMapsRewarded.Add(eventId * 10000 + mapId);
-					GiveItems(st, u, JsonItems(bingo, "map_complete_reward"));
+					GiveItems(st, u, SelectReward(s, eventId, JsonItems(bingo, "map_complete_reward")));
 				}
 				if (BingoComplete(st, s, eventId, 0) && !s.BingoAllRewarded.Contains(eventId))
 				{
 					s.BingoAllRewarded.Add(eventId);
-					GiveItems(st, u, JsonItems(bingo, "all_complete_reward"));
+					GiveItems(st, u, SelectReward(s, eventId, JsonItems(bingo, "all_complete_reward")));
 				}
 			}
 			BingoState(st, c, s, eventId);
 			c.Out["user_bingo_result"] = lines;
 			c.Out["get_item_data"] = got;
+		}
+
+		/// <summary>A bingo completion reward ([{select_id, reward [items]}], MstEventBingoData): the items of the account's chosen character (0: none chosen).</summary>
+		static List<Map> SelectReward(EventState s, int eventId, List<Map> bySelect)
+		{
+			int select;
+			s.CharaSelect.TryGetValue(eventId, out select);
+			List<Map> items = new List<Map>();
+			foreach (Map r in bySelect)
+			{
+				if (Wire.Int(r, "select_id") != select) { continue; }
+				foreach (object o in Wire.List(r, "reward")) { if (o is Map) { items.Add((Map)o); } }
+			}
+			return items;
 		}
 
 		/// <summary>
