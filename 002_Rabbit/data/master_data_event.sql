@@ -264,6 +264,8 @@ INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_
 -- MstEventBingoData: type 1 (BINGO_EVENT_TYPE.BINGO), no character choice, no story bundle
 INSERT INTO m_event_bingo (event_id, duplicate_flg, type, chara_select_flg, story_assetbundle_flg, map_complete_reward, all_complete_reward) VALUES ('6', '0', '1', '0', '0', '[{"select_id":0,"reward":[{"item_type":2,"item_id":0,"item_quantity":50}]}]', '[{"select_id":0,"reward":[{"item_type":2,"item_id":0,"item_quantity":100}]}]');
 -- MstEventBingoCardData
+-- the card's map (the card view reads the map of every card, MasterDataPack.GetBingoStoryMapData)
+INSERT INTO m_event_bingo_story_map (map_id, event_id, map_no, scene_id, open_date) VALUES ('1', '6', '1', '0', '2020-01-01 00:00:00');
 INSERT INTO m_event_bingo_card (card_id, event_id, card_type, chara_type, title, body, card_text, use_quantity, challenge_count, sort_num, map_id, get_border_quality) VALUES ('601', '6', '1', '0', 'Lucky Card', 'Make lines on the lucky card.', 'Clear the grids with lives and tickets.', '0', '0', '1', '1', '0');
 -- MstEventBingoGridData: grid 5 is the free centre (99); achievement_type 2 score, 3 combo, 4 full combo, 6 misses at most,
 -- 7 grade (1 SS ... 5 C), 1 bingo tickets; stage_difficulty_id / event_stage_id say which live counts

@@ -123,6 +123,7 @@ public static class AppDisplayOptions
 			case APP_DEFINE.PANEL_ID.EVENT_COLLECT_TOP:			return new EventTopPanelDisplayOption(param);
 			case APP_DEFINE.PANEL_ID.EVENT_COLLECT_RANKING:		return new EventRankingPanelDisplayOption(param);
 			case APP_DEFINE.PANEL_ID.EVENT_COLLECT_MUSIC_SELECT:return new EventMusicSelectPanelDisplayOption(param);
+			case APP_DEFINE.PANEL_ID.EVENT_BINGO_TOP:			return new EventTopPanelDisplayOption(param);
 			case APP_DEFINE.PANEL_ID.EVENT_BINGO_STORY_CARD_SELECT: return new BingoEventCardSelectPanelDisplayOption(param);
 			case APP_DEFINE.PANEL_ID.EVENT_BINGO_STORY_CARD:	return new BingoEventCardPanelDisplayOption(param);
 			case APP_DEFINE.PANEL_ID.EVENT_BINGO_STORY_MUSIC_SELECT: return new BingoEventMusicDisplayOption(param);

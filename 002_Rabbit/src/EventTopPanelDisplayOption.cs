@@ -107,6 +107,9 @@ public class EventTopPanelDisplayOption : EventPanelDisplayOptionBase
 		case APP_DEFINE.EVENT.EVENT_TYPE.COLLECT_HIGHSCORE:
 			_panelId = APP_DEFINE.PANEL_ID.EVENT_CLCT_HS_TOP;
 			break;
+		case APP_DEFINE.EVENT.EVENT_TYPE.BINGO:
+			_panelId = APP_DEFINE.PANEL_ID.EVENT_BINGO_TOP;
+			break;
 		case APP_DEFINE.EVENT.EVENT_TYPE.BINGO_STORY:
 			_panelId = APP_DEFINE.PANEL_ID.EVENT_BINGO_STORY_CARD_SELECT;
 			break;
