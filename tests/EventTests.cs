@@ -120,4 +120,35 @@ public class EventTests
 		Assert.Contains("rollCountLabel  \"GET 0/20\"", screens[3]);
 		Assert.Contains("lblCount  \"5\"", screens[3]);
 	}
+
+	/// <summary>Job 32: the bingo event's top (a panel id nothing registered) shows the card and its cells.</summary>
+	[Fact]
+	public void BingoTopShowsTheCard()
+	{
+		var screens = Play(6, "screen");
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("<BingoEventTopPanelController>", screens[1]);
+		Assert.Contains("lblDescription  \"Score 30,000 on Normal\"", screens[1]);
+		Assert.Contains("lblDescription  \"Full combo on Hard\"", screens[1]);
+	}
+
+	/// <summary>Job 32: the bingo story's top (its card-select option) shows its story map.</summary>
+	[Fact]
+	public void BingoStoryTopShowsItsMap()
+	{
+		var screens = Play(10, "screen");
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("<BingoEventTopPanelController>", screens[1]);
+		Assert.Contains("<BingoEventMapDataView>", screens[1]);
+	}
+
+	/// <summary>Job 33: the mission event's map top shows its progress and its areas.</summary>
+	[Fact]
+	public void MissionMapShowsItsAreas()
+	{
+		var screens = Play(8, "screen");
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("lblMissionProgress  \"0 / 5\"", screens[1]);
+		Assert.Contains("missionEventAreaDataViewList1  <MissionEventAreaDataView>", screens[1]);
+	}
 }
