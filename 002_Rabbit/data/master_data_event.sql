@@ -61,6 +61,17 @@ INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, as
 
 -- MstEventHomeButtonData: the home's event button opens the collection top (page EVENT 5000, panel EVENT_COLLECT_TOP 5101)
 INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('1', '5000', '5101', 'event_id=1', 'event_0001', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+-- the other events' buttons, by type's top panel (high score 5301, loop page 5300 / 6101, tour 5901, appeal 6201, bingo 5201,
+-- medley page 6400 / 6401, mission 5701, area mission 6301, bingo story 5401); seed.json's open_event keeps one open
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('2', '5000', '5301', 'event_id=2', 'event_0002', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('3', '5300', '6101', 'event_id=3', 'event_0003', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('4', '5000', '5901', 'event_id=4', 'event_0004', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('5', '5000', '6201', 'event_id=5', 'event_0005', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('6', '5000', '5201', 'event_id=6', 'event_0006', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('7', '6400', '6401', 'event_id=7', 'event_0007', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('8', '5000', '5701', 'event_id=8', 'event_0008', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('9', '5000', '6301', 'event_id=9', 'event_0009', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_home_button (id, page_id, panel_id, panel_params, image_name, open_date, close_date) VALUES ('10', '5000', '5401', 'event_id=10', 'event_0010', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
 
 -- MstEventBackgroundData
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('1', '1', '1', '2020-01-01 00:00:00');
@@ -125,18 +136,18 @@ INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_
 INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_rank, item_type, item_id, item_quantity) VALUES ('3', '1', '1', '11', '100000', '2', '0', '50');
 
 -- MstEventBoxGachaData / StepData / ItemData: the ribbon box; a draw costs one red ribbon (DROP_TYPE.EVENT_ITEM 1002);
--- step 1 (box contents 1) is followed by step 2 (contents 2), which starts over on itself (loop_flg)
+-- step 1 (box contents 1) is followed by step 2 (contents 2), which starts over on itself (loop_flg); up to 10 draws at once (play_count)
 INSERT INTO m_event_box_gacha (id, event_id, name, description, open_date, close_date) VALUES ('1', '1', 'Ribbon Box', 'Draw prizes with red ribbons until the box is empty.', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT INTO m_event_box_gacha_step (id, event_id, event_box_gacha_id, event_box_gacha_data_id, name, description, play_count, next_step_id, loop_flg, item_type, item_id, item_quantity, step_no) VALUES ('1', '1', '1', '1', 'Box 1', 'The first box.', '0', '2', '0', '1002', '101', '1', '1');
-INSERT INTO m_event_box_gacha_step (id, event_id, event_box_gacha_id, event_box_gacha_data_id, name, description, play_count, next_step_id, loop_flg, item_type, item_id, item_quantity, step_no) VALUES ('2', '1', '1', '2', 'Box 2', 'The box after the first, again and again.', '0', '2', '1', '1002', '101', '1', '2');
+INSERT INTO m_event_box_gacha_step (id, event_id, event_box_gacha_id, event_box_gacha_data_id, name, description, play_count, next_step_id, loop_flg, item_type, item_id, item_quantity, step_no) VALUES ('1', '1', '1', '1', 'Box 1', 'The first box.', '10', '2', '0', '1002', '101', '1', '1');
+INSERT INTO m_event_box_gacha_step (id, event_id, event_box_gacha_id, event_box_gacha_data_id, name, description, play_count, next_step_id, loop_flg, item_type, item_id, item_quantity, step_no) VALUES ('2', '1', '1', '2', 'Box 2', 'The box after the first, again and again.', '10', '2', '1', '1002', '101', '1', '2');
 INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('1', '3', '1', '1', '1', '1', '1', '1', '50 free coins', 'The box''s top prize.', '2', '0', '50');
 INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('2', '2', '1', '5', '5', '0', '2', '0', '100 gacha points', 'A good prize.', '4', '0', '100');
 INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('3', '1', '1', '14', '14', '0', '3', '0', '1,000 coins', 'A prize.', '3', '0', '1000');
 INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('4', '3', '2', '1', '1', '1', '1', '1', '30 free coins', 'The box''s top prize.', '2', '0', '30');
 INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('5', '1', '2', '19', '19', '0', '2', '0', '500 coins', 'A prize.', '3', '0', '500');
 
--- ---- Event 3: a loop event (EVENT_TYPE.LOOP 7) with its own stamina (max_stamina 50, a point each 180 seconds) ----
-INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('3', '7', '1', 'Encore Loop Tour', 'Clear the set list again and again for round rewards!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '180', '50', 'You got event items!');
+-- ---- Event 3: a loop event (EVENT_TYPE.LOOP 7) with its own stamina (max_stamina 20, a point each 180 seconds) ----
+INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('3', '7', '1', 'Encore Loop Tour', 'Clear the set list again and again for round rewards!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '180', '20', 'You got event items!');
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('3', '3', '1', '2020-01-01 00:00:00');
 
 -- m_config: the grade a set-list live needs to move on (MST_CONFING.LOOP_EVENT_CLEAR_BORDER)
@@ -163,6 +174,9 @@ INSERT INTO m_event_loop_reward (id, event_id, round, repeat_flg, reward) VALUES
 INSERT INTO m_event_loop_reward (id, event_id, round, repeat_flg, reward) VALUES ('2', '3', '2', '1', '[{"item_type":3,"item_id":0,"item_quantity":10000}]');
 
 -- MstEventExchangeData: the loop event's point rewards
+-- the event's cure item (m_cure_item item_type 1 EVENT, event_id 3: 20 event stamina), the first point reward (DROP_TYPE.CURE_ITEM 17)
+INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_value, event_id) VALUES ('301', 'Encore Drink', 'Restores 20 stamina of the Encore Loop Tour.', '1', '2', '20', '3');
+INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('30', '3', '2 Encore Drinks', '17', '301', '2', '200', '0', '0', '1');
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('31', '3', '3,000 coins', '3', '0', '3000', '500', '0', '0', '1');
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('32', '3', '50 free coins', '2', '0', '50', '2000', '0', '0', '2');
 
@@ -248,8 +262,10 @@ INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, as
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('6', '6', '1', '2020-01-01 00:00:00');
 INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_url) VALUES ('601', '6', 'Bingo Ticket', 'Clears a ticket grid of the bingo card.', 'Bingo Ticket', 'event_item_601');
 -- MstEventBingoData: type 1 (BINGO_EVENT_TYPE.BINGO), no character choice, no story bundle
-INSERT INTO m_event_bingo (event_id, duplicate_flg, type, chara_select_flg, story_assetbundle_flg, map_complete_reward, all_complete_reward) VALUES ('6', '0', '1', '0', '0', '[{"item_type":2,"item_id":0,"item_quantity":50}]', '[{"item_type":2,"item_id":0,"item_quantity":100}]');
+INSERT INTO m_event_bingo (event_id, duplicate_flg, type, chara_select_flg, story_assetbundle_flg, map_complete_reward, all_complete_reward) VALUES ('6', '0', '1', '0', '0', '[{"select_id":0,"reward":[{"item_type":2,"item_id":0,"item_quantity":50}]}]', '[{"select_id":0,"reward":[{"item_type":2,"item_id":0,"item_quantity":100}]}]');
 -- MstEventBingoCardData
+-- the card's map (the card view reads the map of every card, MasterDataPack.GetBingoStoryMapData)
+INSERT INTO m_event_bingo_story_map (map_id, event_id, map_no, scene_id, open_date) VALUES ('1', '6', '1', '0', '2020-01-01 00:00:00');
 INSERT INTO m_event_bingo_card (card_id, event_id, card_type, chara_type, title, body, card_text, use_quantity, challenge_count, sort_num, map_id, get_border_quality) VALUES ('601', '6', '1', '0', 'Lucky Card', 'Make lines on the lucky card.', 'Clear the grids with lives and tickets.', '0', '0', '1', '1', '0');
 -- MstEventBingoGridData: grid 5 is the free centre (99); achievement_type 2 score, 3 combo, 4 full combo, 6 misses at most,
 -- 7 grade (1 SS ... 5 C), 1 bingo tickets; stage_difficulty_id / event_stage_id say which live counts
@@ -287,11 +303,15 @@ INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, as
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('7', '7', '1', '2020-01-01 00:00:00');
 -- MstEventMedleyGroupData / ListData: one group, a Normal and a Hard set list of two songs and an encore
 INSERT INTO m_event_medley_group (medley_group_id, event_id, group_name, sort_no) VALUES ('71', '7', 'First Step Medley', '1');
-INSERT INTO m_event_medley_list (medley_list_id, medley_group_id, medley_setting_id, medley_mission_id, difficulty, event_point, encore_event_point, stage_ids, encore_stage_ids, clear_condition_count, condition, require_stamina, actor_id, face_type, words, friend_gacha_pt, guest_gacha_pt, base_user_exp, base_chara_exp, base_game_coin, grade_ss, grade_s, grade_a, grade_b, grade_c) VALUES ('711', '71', '0', '711', '1', '200', '100', '37011,37012', '37013', '1', '[{"count":1}]', '10', '0', '0', 'Let''s go, non-stop!', '10', '5', '50', '120', '800', '120000', '90000', '60000', '30000', '10000');
-INSERT INTO m_event_medley_list (medley_list_id, medley_group_id, medley_setting_id, medley_mission_id, difficulty, event_point, encore_event_point, stage_ids, encore_stage_ids, clear_condition_count, condition, require_stamina, actor_id, face_type, words, friend_gacha_pt, guest_gacha_pt, base_user_exp, base_chara_exp, base_game_coin, grade_ss, grade_s, grade_a, grade_b, grade_c) VALUES ('712', '71', '0', '712', '2', '350', '150', '37021,37022', '37023', '1', '[{"count":1}]', '15', '0', '0', 'Harder, faster!', '10', '5', '80', '180', '1200', '180000', '140000', '100000', '50000', '15000');
+INSERT INTO m_event_medley_list (medley_list_id, medley_group_id, medley_setting_id, medley_mission_id, difficulty, event_point, encore_event_point, stage_ids, encore_stage_ids, clear_condition_count, condition, require_stamina, actor_id, face_type, words, friend_gacha_pt, guest_gacha_pt, base_user_exp, base_chara_exp, base_game_coin, grade_ss, grade_s, grade_a, grade_b, grade_c) VALUES ('711', '71', '0', '711', '1', '200', '100', '37011,37012', '37013', '1', '[{"count":1}]', '10', '1', '0', 'Let''s go, non-stop!', '10', '5', '50', '120', '800', '120000', '90000', '60000', '30000', '10000');
+INSERT INTO m_event_medley_list (medley_list_id, medley_group_id, medley_setting_id, medley_mission_id, difficulty, event_point, encore_event_point, stage_ids, encore_stage_ids, clear_condition_count, condition, require_stamina, actor_id, face_type, words, friend_gacha_pt, guest_gacha_pt, base_user_exp, base_chara_exp, base_game_coin, grade_ss, grade_s, grade_a, grade_b, grade_c) VALUES ('712', '71', '0', '712', '2', '350', '150', '37021,37022', '37023', '1', '[{"count":1}]', '15', '1', '0', 'Harder, faster!', '10', '5', '80', '180', '1200', '180000', '140000', '100000', '50000', '15000');
 -- MstEventMedleyMissionData: the set list's missions on the totals of its songs
 INSERT INTO m_event_medley_mission (medley_mittion_id, combo_norma, miss_norma, score_norma) VALUES ('711', '60', '10', '80000');
 INSERT INTO m_event_medley_mission (medley_mittion_id, combo_norma, miss_norma, score_norma) VALUES ('712', '100', '5', '150000');
+-- the set list group as a stage group of its own (the song select reads eventStage[medley_group_id][medley_list_id]): a stage a list
+INSERT INTO m_event_stage_group (start_date, end_date, event_id, stage_group_id, name, music_id, music_score_id, record_jacket, fever_movie_id, rare_fever_movie_id, red_marker_rate, blue_marker_rate, green_marker_rate, background_id, sort_no, category_ids) VALUES ('2020-01-01 00:00:00', '2099-12-31 23:59:59', '7', '71', 'First Step Medley', '1', '1', '1', '0', '0', '34', '33', '33', '1', '3', '1');
+INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('7', '0', '0', '10', '5', '711', '71', '1', '1', '1000', '20', '2000', '40', '25', '60', '400', '0', '60000', '45000', '30000', '15000', '5000', '0', '0', '0', '0', '0', '0', '', '0', '0');
+INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('7', '0', '0', '10', '5', '712', '71', '2', '2', '1000', '20', '2000', '40', '25', '60', '400', '0', '60000', '45000', '30000', '15000', '5000', '0', '0', '0', '0', '0', '0', '', '0', '0');
 INSERT INTO m_event_stage_group (start_date, end_date, event_id, stage_group_id, name, music_id, music_score_id, record_jacket, fever_movie_id, rare_fever_movie_id, red_marker_rate, blue_marker_rate, green_marker_rate, background_id, sort_no, category_ids) VALUES ('2020-01-01 00:00:00', '2099-12-31 23:59:59', '7', '3701', 'First Step Medley Normal', '1', '1', '1', '0', '0', '34', '33', '33', '1', '1', '1');
 INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('7', '100', '0', '10', '5', '37011', '3701', '1', '1', '1000', '20', '2000', '40', '25', '60', '400', '10', '60000', '45000', '30000', '15000', '5000', '0', '0', '0', '0', '0', '0', '', '0', '0');
 INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('7', '100', '0', '10', '5', '37012', '3701', '1', '1', '1000', '20', '2000', '40', '25', '60', '400', '0', '60000', '45000', '30000', '15000', '5000', '0', '0', '0', '0', '0', '0', '', '0', '0');
@@ -353,7 +373,7 @@ INSERT INTO m_event_background (m_event_background_id, event_id, background_id, 
 -- m_event_item: the invitation (the event's first item) pays for a story card (use_quantity)
 INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_url) VALUES ('1001', '10', 'Invitation', 'Opens a story card.', 'Invitation', 'event_item_1001');
 INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_url) VALUES ('1002', '10', 'Story Ticket', 'Clears a ticket grid of a story card.', 'Story Ticket', 'event_item_1002');
-INSERT INTO m_event_bingo (event_id, duplicate_flg, type, chara_select_flg, story_assetbundle_flg, map_complete_reward, all_complete_reward) VALUES ('10', '0', '2', '0', '0', '[{"item_type":2,"item_id":0,"item_quantity":30}]', '[{"item_type":2,"item_id":0,"item_quantity":100}]');
+INSERT INTO m_event_bingo (event_id, duplicate_flg, type, chara_select_flg, story_assetbundle_flg, map_complete_reward, all_complete_reward) VALUES ('10', '0', '2', '0', '0', '[{"select_id":0,"reward":[{"item_type":2,"item_id":0,"item_quantity":30}]}]', '[{"select_id":0,"reward":[{"item_type":2,"item_id":0,"item_quantity":100}]}]');
 -- MstEventBingoStoryMapData: two story maps, one card each
 INSERT INTO m_event_bingo_story_map (map_id, event_id, map_no, scene_id, open_date) VALUES ('1001', '10', '1', '1', '2020-01-01 00:00:00');
 INSERT INTO m_event_bingo_story_map (map_id, event_id, map_no, scene_id, open_date) VALUES ('1002', '10', '2', '2', '2020-01-01 00:00:00');
@@ -416,3 +436,92 @@ INSERT INTO m_message (key, message) VALUES ('DAITY_THIRD_MESSAGE', 'That is tod
 INSERT INTO m_message (key, message) VALUES ('DAITY_FORCE_MESSAGE', 'Choose a difficulty.');
 INSERT INTO m_message (key, message) VALUES ('ROULETTE_START', 'Start');
 INSERT INTO m_message (key, message) VALUES ('ROULETTE_STOP', 'Stop');
+
+-- m_message: texts of the event screens (collection event lives, results, ranking); shared keys are INSERT OR IGNORE
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOT_ENOUGH_TITLE', 'Not enough');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOT_ENOUGH_EVENT_ITEM', 'You do not have enough event items for this live. Play the event''s other songs to collect them.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_ITEM_GET', 'You got event items!');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_COLLECT_BOX_GACHA', 'Box Gacha');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_RANKING', 'No.{0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('AROUND_RANKING', 'Around you');
+-- the loop event's top (MST_MESSAGE.LOOP_EVENT; the callers fill {0} and {1})
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_RECOVER_TIME_FORMAT', '+1 in {0}:{1:D2}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_ROUND_FORMAT', 'Round {0}, song {1}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_TOTAL', 'Total');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_PT_FORMAT', '{0}pt');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_POINT_GET_ITEM', 'To the next reward');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_ITEM_COUNT_FORMAT', 'x{0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWARD_BUTTON', 'Rewards');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_BOX_GACHA_BUTTON', 'Box Gacha');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_TUTORIAL_BUTTON', 'How to play');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_SETLIST_BUTTON', 'Set list');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_SHOW_ANIM_BUTTON', 'Replay');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_RESULT_NOTICE_MESSAGE', 'Clear with grade C or better to move on to the next song.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWARD_TAB_FORMAT', '{0}/{1}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWARD_TAB_REPEAT_FORMAT', '{0}/repeat');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWAED_ROUND_TITLE', 'Round {0} rewards (now round {1})');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_SETLIST_ROUND_FORMAT', 'Set list of round {0}');
+-- the event stamina's cure dialog (EventStaminaCureItemDialogController and the parts it shares with the stamina cure)
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('CURE_EVENT_LIFE_PAID_COIN', '50', '50', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+-- the box gacha (MST_MESSAGE.BOX_GACHA)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_DETAIL_BUTTON', 'Lineup');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_RESET_BUTTON', 'Next box');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_ROLL_BUTTON', 'Draw {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_LIMITED_BADGE', 'Limited');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_EMPTY_BOX', 'The box is empty. Move on to the next box.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_ITEM_NOT_ENOUGH', 'You do not have enough items to draw.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_LAST_STEP', 'This is the last box.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_OUT_OF_TERM', 'The box gacha is closed.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_FORTUNE_ENOUGH', 'Draw the top prize or empty the box before moving on.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_FORTUNE_ENOUGH_NO_WINNING_PRIZE', 'Empty the box before moving on.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_WINNING_PRIZE', 'Top prize');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_LINEUP_MODAL_TITLE', 'Box lineup');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_RESET_MODAL_TITLE', 'Next box');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_RESET_MODAL_MESSAGE', 'Move on to the next box?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_OPEN_LIMIT', 'Opens later.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_TO_BE_RELEASED', 'Coming soon');
+-- the event screens' titles and labels (MST_MESSAGE.PANEL_NAME_DICT, MST_MESSAGE.EVENT, the drop and mission units of event items and points)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_COLLECT_TOP', 'Event');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_COLLECT_MUSIC_SELECT', 'Event Songs');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_CLCT_HS_TOP', 'Score Event');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_CLCT_HS_MUSIC_SELECT', 'Event Songs');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_BINGO_TOP', 'Bingo');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_BINGO_MUSIC_SELECT', 'Bingo Songs');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_BINGO_STORY_CARD_SELECT', 'Bingo Story');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_BINGO_STORY_CARD', 'Bingo Card');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_BINGO_STORY_MUSIC_SELECT', 'Bingo Songs');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_MISSION_MAP', 'Mission Map');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_MISSION_STAGE', 'Missions');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_MISSION_MUSIC_SELECT', 'Mission Songs');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_TOUR_TOP', 'Tour');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_TOUR_FRIEND_SELECT', 'Friend');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_LOOP_TOP', 'Loop Event');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_LOOP_SET_LIST', 'Set List');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_APPEAL_TOP', 'Appeal Event');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_APPEAL_MUSIC_SELECT', 'Appeal Songs');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_APPEAL_FRIEND_SELECT', 'Friend');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_AREA_MISSION_MAP', 'Area Map');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_MEDLEY_TOP', 'Medley');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_MEDLEY_MUSIC_SELECT', 'Set Lists');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_MEDLEY_FRIEND_SELECT', 'Friend');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_MEDLEY_DECK_SELECT', 'Deck');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_EXCHANGE', 'Exchange');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_BOX_GACHA', 'Box Gacha');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_SCENARIO', 'Event Story');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_CLOSED', 'This event is over.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_COLLECT_HIGH_SCORE_TITLE', 'Total high score');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_SKILL', 'Event skill');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_RANKING', 'Not ranked');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ANY_EVENT_LIVE', 'Any event song');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_COMBO_TEXT', 'combos');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_GRADE_TEXT', 'grade');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_ITEM_TEXT', 'items');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_MISS_COUNT', 'misses at most');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_SCORE_COUNT', 'score');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_NONE_STAGE_DIFFICULTY', 'any difficulty');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_OVER_STAGE_DIFFICULTY', ' or higher');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DROP_UNIT_FORMAT_EVENT_POINT', '{0}pt');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DROP_UNIT_FORMAT_EVENT_CONSUME_POINT', '{0}pt');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_UNIT_FORMAT_EVENT_ITEM', 'x{0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_UNIT_FORMAT_EVENT_POINT', '{0}pt');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_UNIT_FORMAT_EVENT_CONSUME_POINT', '{0}pt');

@@ -173,6 +173,16 @@ namespace GameServer
 				h[e + "stage/start/index"] = EventStageStart;
 				h[e + "stage/result/index"] = EventStageResult;
 			}
+			// an event's cure item (m_cure_item event_id) refills that event's stamina: the Live area's cure is wrapped
+			Handler cureItem;
+			if (h.TryGetValue("user/cure/item/index", out cureItem))
+			{
+				h["user/cure/item/index"] = (st, c) =>
+				{
+					Dictionary<string, string> item = st.Dbs.MasterRows("m_cure_item").Find(r => Databases.IntOf(r, "item_id") == Wire.Int(c.Action, "item_id"));
+					if (Databases.IntOf(item, "event_id") > 0) { EventCureItem(st, c, item); } else { cureItem(st, c); }
+				};
+			}
 			// a normal live counts for the daily missions: the Live area's result is wrapped
 			Handler liveResult;
 			if (h.TryGetValue("stage/result/index", out liveResult))
@@ -201,8 +211,27 @@ namespace GameServer
 		static EventState State(ServerState st, User u)
 		{
 			EventState s;
-			if (!states.TryGetValue(u, out s)) { s = new EventState(); states[u] = s; }
+			if (!states.TryGetValue(u, out s)) { s = new EventState(); states[u] = s; SeedState(st, u, s); }
 			return s;
+		}
+
+		/// <summary>
+		/// An account of seed.json starts with its event_points {event id: points} and event_high_scores {stage id: score};
+		/// every account with new_user's event_items {event item id: count}.
+		/// </summary>
+		static void SeedState(ServerState st, User u, EventState s)
+		{
+			Map items = st.Seed.NewUser.ContainsKey("event_items") ? st.Seed.NewUser["event_items"] as Map : null;
+			foreach (string k in items != null ? (IEnumerable<string>)items.Keys : new string[0]) { s.EventItems[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(items, k); }
+			foreach (object o in st.Seed.Users)
+			{
+				Map m = o as Map;
+				if (m == null || Wire.Str(m, "uuid") != u.Uuid) { continue; }
+				Map points = m.ContainsKey("event_points") ? m["event_points"] as Map : null;
+				Map scores = m.ContainsKey("event_high_scores") ? m["event_high_scores"] as Map : null;
+				foreach (string k in points != null ? (IEnumerable<string>)points.Keys : new string[0]) { s.Points[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(points, k); }
+				foreach (string k in scores != null ? (IEnumerable<string>)scores.Keys : new string[0]) { s.EventStageHighScores[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(scores, k); }
+			}
 		}
 
 		static string S(int v) { return v.ToString(CultureInfo.InvariantCulture); }
@@ -680,8 +709,7 @@ namespace GameServer
 			List<KeyValuePair<User, int>> list = new List<KeyValuePair<User, int>>();
 			foreach (User u in st.AllUsers())
 			{
-				EventState s;
-				if (!states.TryGetValue(u, out s)) { continue; }
+				EventState s = State(st, u);
 				int v;
 				if (byScore) { v = TotalScore(st, s, eventId); } else { s.Points.TryGetValue(eventId, out v); }
 				if (v > 0) { list.Add(new KeyValuePair<User, int>(u, v)); }
@@ -916,7 +944,7 @@ namespace GameServer
 		/// <summary>
 		/// LiveResultPanelController (event kind): the live's result plus the event's: get_event_pt (event_point of the
 		/// stage, more for a better grade), event_pt before, drops of m_event_stage_ratio (get_drop_event_item), point
-		/// rewards passed (get_event_reward, given), rankin_flg, the high score (event_score_update_flg,
+		/// rewards passed (get_event_reward with the item given), rankin_flg, the high score (event_score_update_flg,
 		/// event_total_live_score).
 		/// </summary>
 		static void EventStageResult(ServerState st, Call c)
@@ -982,6 +1010,9 @@ namespace GameServer
 				m["text"] = r["display_text"] ?? "";
 				m["display_text"] = r["display_text"] ?? "";
 				m["need_point"] = need;
+				m["item_type"] = Databases.IntOf(r, "item_type");
+				m["item_id"] = Databases.IntOf(r, "item_id");
+				m["item_quantity"] = Databases.IntOf(r, "item_quantity");
 				rewards.Add(m);
 			}
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_LOOP) { LoopAdvance(st, u, s, eventId, grade); }
@@ -1251,6 +1282,40 @@ namespace GameServer
 			c.Out["life_update_date"] = Wire.Date(st.Now);
 			c.Out["paid_coin"] = u.PaidCoin;
 			c.Out["free_paid_coin"] = u.FreePaidCoin;
+		}
+
+		/// <summary>
+		/// EventStaminaCureItemDialogController (user/cure/item/index) {item_id, item_count, event_id}: an event's cure item
+		/// (cure_type 1 to max_stamina, 2 a fixed amount, 3 a percentage of it) refills the event stamina, which may pass
+		/// its maximum; life, life_update_date, effect_value, item_list.
+		/// </summary>
+		static void EventCureItem(ServerState st, Call c, Dictionary<string, string> item)
+		{
+			int itemId = Databases.IntOf(item, "item_id");
+			int count = Math.Max(1, Wire.Int(c.Action, "item_count", 1));
+			Dictionary<string, string> ev = st.Dbs.MasterRows("m_event").Find(r => Databases.IntOf(r, "event_id") == Databases.IntOf(item, "event_id"));
+			if (ev == null || Wire.Int(c.Action, "event_id") != Databases.IntOf(ev, "event_id") || Databases.IntOf(ev, "max_stamina") <= 0) { Fail(c, 500, "the item is not this event's", "40503"); return; }
+			Map held = Api_Live.CureItems(st, c.User);
+			if (!held.ContainsKey(S(itemId)) || Wire.Int((Map)held[S(itemId)], "item_count") < count) { Fail(c, 500, "not enough of this item left", "40504"); return; }
+			EventState s = State(st, c.User);
+			int id = Databases.IntOf(ev, "event_id"), max = Databases.IntOf(ev, "max_stamina"), value = Databases.IntOf(item, "cure_value");
+			int before = EventStamina(st, s, ev), life = before;
+			for (int i = 0; i < count; i++)
+			{
+				switch (Databases.IntOf(item, "cure_type"))
+				{
+					case 1: life = Math.Max(life, max); break;
+					case 2: life += value; break;
+					default: life += max * value / 100; break;
+				}
+			}
+			Api_Live.GiveCureItem(st, c.User, itemId, -count);
+			s.Stamina[id] = life;
+			if (life >= max) { s.StaminaDate[id] = st.Now; }
+			c.Out["life"] = life;
+			c.Out["life_update_date"] = Wire.Date(s.StaminaDate[id]);
+			c.Out["effect_value"] = life - before;
+			c.Out["item_list"] = Api_Live.CureItems(st, c.User);
 		}
 
 		// ---- box gacha (m_event_box_gacha, _step, _item) ----
@@ -1585,15 +1650,11 @@ namespace GameServer
 			s.TourCompleteNew[eventId] = false;
 		}
 
-		/// <summary>Areas the account can play: open by date, and the first area or one whose previous area (area_no - 1) is all cleared.</summary>
+		/// <summary>Areas the account can play: open by date (TourEventTopApiData lists the areas whose open_date has passed).</summary>
 		static bool TourAreaOpen(ServerState st, EventState s, int eventId, int areaId)
 		{
-			List<Dictionary<string, string>> areas = st.Dbs.MasterRows("m_event_tour_area").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
-			Dictionary<string, string> area = areas.Find(r => Databases.IntOf(r, "tour_area_id") == areaId);
-			if (area == null || st.Now < DateOf(area, "open_date", DateTime.MinValue)) { return false; }
-			int no = Databases.IntOf(area, "area_no");
-			Dictionary<string, string> prev = areas.Find(r => Databases.IntOf(r, "area_no") == no - 1);
-			return prev == null || AreaCleared(st, s, eventId, Databases.IntOf(prev, "tour_area_id"));
+			Dictionary<string, string> area = st.Dbs.MasterRows("m_event_tour_area").Find(r => Databases.IntOf(r, "event_id") == eventId && Databases.IntOf(r, "tour_area_id") == areaId);
+			return area != null && st.Now >= DateOf(area, "open_date", DateTime.MinValue);
 		}
 
 		static bool AreaCleared(ServerState st, EventState s, int eventId, int areaId)
@@ -1681,7 +1742,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Moves a mission's contents (mission_content: MISSION_TYPE 1 clear, 10 play, 6 score and 4 combo and 5
+		/// Moves a mission's contents (mission_content: MISSION_TYPE 1 clear (a finished live), 10 play, 6 score and 4 combo and 5
 		/// perfects summed, 12 / 11 best of one live, 3 best grade (1 SS ... 5 C), 2 fewest misses) toward clear_score
 		/// with one live; true when every content is reached.
 		/// </summary>
@@ -1690,7 +1751,7 @@ namespace GameServer
 			int combo = Math.Max(0, Wire.Int(c.Action, "combo_count"));
 			int perfect = Math.Max(0, Wire.Int(c.Action, "perfect_count"));
 			int miss = Math.Max(0, Wire.Int(c.Action, "miss_count"));
-			bool cleared = grade >= 1;
+			bool cleared = true;   // a finished live counts as a clear, as a stage's clear_count counts it (the client sends no clear flag)
 			int gradeRank = grade >= 1 ? 6 - grade : 0;   // 1 SS, 2 S, 3 A, 4 B, 5 C (EventUnlockApiData.GetRankText)
 			bool all = true;
 			foreach (Map content in JsonItems(row, "mission_content"))
@@ -2307,17 +2368,31 @@ namespace GameServer
 				if (BingoComplete(st, s, eventId, mapId) && !s.BingoMapsRewarded.Contains(eventId * 10000 + mapId))
 				{
 					s.BingoMapsRewarded.Add(eventId * 10000 + mapId);
-					GiveItems(st, u, JsonItems(bingo, "map_complete_reward"));
+					GiveItems(st, u, SelectReward(s, eventId, JsonItems(bingo, "map_complete_reward")));
 				}
 				if (BingoComplete(st, s, eventId, 0) && !s.BingoAllRewarded.Contains(eventId))
 				{
 					s.BingoAllRewarded.Add(eventId);
-					GiveItems(st, u, JsonItems(bingo, "all_complete_reward"));
+					GiveItems(st, u, SelectReward(s, eventId, JsonItems(bingo, "all_complete_reward")));
 				}
 			}
 			BingoState(st, c, s, eventId);
 			c.Out["user_bingo_result"] = lines;
 			c.Out["get_item_data"] = got;
+		}
+
+		/// <summary>A bingo completion reward ([{select_id, reward [items]}], MstEventBingoData): the items of the account's chosen character (0: none chosen).</summary>
+		static List<Map> SelectReward(EventState s, int eventId, List<Map> bySelect)
+		{
+			int select;
+			s.CharaSelect.TryGetValue(eventId, out select);
+			List<Map> items = new List<Map>();
+			foreach (Map r in bySelect)
+			{
+				if (Wire.Int(r, "select_id") != select) { continue; }
+				foreach (object o in Wire.List(r, "reward")) { if (o is Map) { items.Add((Map)o); } }
+			}
+			return items;
 		}
 
 		/// <summary>

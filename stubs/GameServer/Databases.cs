@@ -39,6 +39,7 @@ namespace GameServer
 		{
 			SqliteConnection.ClearAllPools();
 			BuildDb(MasterPath, new[] { "master_schema.sql", "master_data.sql", "master_data_live.sql", "master_data_chara.sql", "master_data_menu.sql", "master_data_shop.sql", "master_data_story.sql", "master_data_event.sql", "master_data_hall.sql" });
+			if (seed.OpenEvent > 0) { OpenOneEvent(seed.OpenEvent); }
 			BuildDb(ResourcePath, new[] { "resource_data.sql" });
 			MasterVersion = ReadVersion(MasterPath, "m_version", "MASTER");
 			ResourceVersion = ReadVersion(ResourcePath, "resource_version", "RESOURCE");
@@ -62,6 +63,18 @@ namespace GameServer
 				string dir = name.StartsWith("scenario_chara_", StringComparison.Ordinal) ? "scenario_chara/" : name.StartsWith("scene_story_", StringComparison.Ordinal) ? "chara_story/" : "scenario/";
 				byte[] b = Encrypt(File.ReadAllBytes(sc));
 				served[Hash(dir + name)] = () => b;
+			}
+			// AssetBundleAccess (AES, UNITY_ASSET "asset/564/Android/") of each event's bundles (APP_DEFINE.FILE.ASSET_BUNDLE
+			// "event/event_{id:D4}_top" ...): their content is their own name, by which the engine stand-in tells one
+			// event's prefabs from another's (prefabs.tsv rows "event/event_0004_top/TopSubViewer").
+			foreach (Dictionary<string, string> ev in MasterRows("m_event"))
+			{
+				foreach (string kind in new[] { "top", "dialog", "modal", "title", "bg", "story", "stage", "music_item", "grade_gauge", "medley_music_select" })
+				{
+					string bundle = "event/event_" + IntOf(ev, "event_id").ToString("D4", System.Globalization.CultureInfo.InvariantCulture) + "_" + kind;
+					byte[] b = Encrypt(Encoding.UTF8.GetBytes(bundle));
+					served[Hash("asset/564/Android/" + bundle)] = () => b;
+				}
 			}
 			// ResourceAccess (AES) of the run minigame's data in data/rungame (RUNGAME_CONFIG: "scenario/rungame_config/").
 			string rungame = Path.Combine(dataDir, "rungame");
@@ -88,6 +101,26 @@ namespace GameServer
 						}
 					}
 					tx.Commit();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The seed's open_event: that event stays open and the home's event button (m_event_home_button) leads to it;
+		/// every other event of m_event is over (closed at the start of 2021, its exchange left as it is) and its button closed.
+		/// </summary>
+		void OpenOneEvent(int eventId)
+		{
+			using (SqliteConnection c = new SqliteConnection("Data Source=" + MasterPath + ";Pooling=False"))
+			{
+				c.Open();
+				using (SqliteCommand cmd = c.CreateCommand())
+				{
+					cmd.CommandText = "UPDATE m_event SET close_date = $closed WHERE event_id <> $id; UPDATE m_event_home_button SET close_date = $closed WHERE panel_params <> $params";
+					cmd.Parameters.AddWithValue("$closed", "2021-01-01 00:00:00");
+					cmd.Parameters.AddWithValue("$id", eventId.ToString(System.Globalization.CultureInfo.InvariantCulture));
+					cmd.Parameters.AddWithValue("$params", "event_id=" + eventId.ToString(System.Globalization.CultureInfo.InvariantCulture));
+					cmd.ExecuteNonQuery();
 				}
 			}
 		}
