@@ -103,7 +103,7 @@ public class StartTests
 			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "screen",
 				"tap decideButton", "settle", "tap InfoTopicDialog/cancelButton", "settle", "tap ButtonStandardDialog/decideButton", "settle",
 				"tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type RABBIT2026", "tap btnSendCode", "settle",
-				"tap decideButton", "settle", "tap btnMenu", "settle", "tap menuMail", "settle", "screen", "tap btnReadAll", "settle", "screen");
+				"tap MessageDialog/cancelButton", "settle", "tap btnMenu", "settle", "tap menuMail", "settle", "screen", "tap btnReadAll", "settle", "screen");
 			Assert.True(screens.Length == 4, string.Join("\n", screens));
 			Assert.Contains("<HomePanelController>", screens[1]);
 			Assert.Contains("<LoginBonusDialogController>", screens[1]);
