@@ -63,7 +63,7 @@ public class AccessComponent
 	/// </summary>
 	public bool isProcess
 	{
-		get { return accessList.Count > 0 || keeperList.Count > 0; }
+		get { return accessList.Exists(access => startedList.Contains(access)) || keeperList.Count > 0; }
 	}
 
 	/// <summary>
