@@ -262,7 +262,8 @@ public static class HostScreen
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
 		var sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("[sprite " + sprite.spriteName + "]");
-		if (IsButton(go)) parts.Add(go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled ? "(button, off)" : "(button)");
+		// a button NGUI can't hit (switched off, or its collider is off) prints as off
+		if (IsButton(go)) parts.Add((go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled) || (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled) ? "(button, off)" : "(button)");
 		var input = go.GetComponent<UIInput>();
 		if (input != null) parts.Add("(input \"" + input.value + "\")");
 		return string.Join(" ", parts.ToArray());

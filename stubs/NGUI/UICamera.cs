@@ -178,7 +178,7 @@ public class UICamera : MonoBehaviour
 
 	/// <summary>
 	/// A tap at a screen position on the object (null: on nothing): OnPress(true), OnPress(false),
-	/// OnClick, with selection; an object no UI camera listens to gets nothing, an empty tap goes
+	/// OnClick, with selection; an object no UI camera listens to, or whose collider is off, gets nothing, an empty tap goes
 	/// to fallThrough.
 	/// </summary>
 	public static void Tap(GameObject go, Vector2 screenPos)
@@ -190,6 +190,9 @@ public class UICamera : MonoBehaviour
 	public static void Tap(GameObject go, Vector2 screenPos, Vector3 worldPos)
 	{
 		if (go != null && !IsReceiving(go)) return;
+		// NGUI's ray hits enabled colliders only: an object whose collider is switched off takes no tap
+		Collider col = go != null ? go.GetComponent<Collider>() : null;
+		if (col != null && !col.enabled) return;
 		UICamera handler = eventHandler;
 		current = handler;
 		currentCamera = handler != null ? handler.cachedCamera : null;
