@@ -27,7 +27,7 @@ namespace GameServer
 				p["user_id"] = UserId(u);
 				p["deck_no"] = deck.Key;
 				p["name"] = "DECK" + deck.Key.ToString(CultureInfo.InvariantCulture);
-				p["center_chara_unique_id"] = string.IsNullOrEmpty(deck.Value[2]) ? "0" : deck.Value[2];
+				p["center_chara_unique_id"] = string.IsNullOrEmpty(deck.Value[2]) ? "-1" : deck.Value[2];
 				int r = 0, g = 0, b = 0;
 				for (int i = 0; i < deck.Value.Length; i++)
 				{
