@@ -1,0 +1,83 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+using static E2E;
+
+/// <summary>
+/// End to end through the host program against the stand-in game server: card enhancement (over-limit, arousal),
+/// daily missions and deck formation, from the start of a player past the tutorial.
+/// </summary>
+public class CharaTests
+{
+	static readonly string[] Home = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap LoginBonusDialog/decideButton", "settle" };
+
+	/// <summary>The serial code whose mail brings two over-limit cards, their arousal souls and the note's points.</summary>
+	static readonly string[] PracticeMail = { "tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type PRACTICE", "tap btnSendCode", "settle", "tap decideButton", "settle",
+		"tap btnMenu", "settle", "tap menuMail", "settle", "tap btnReadAll", "settle", "tap decideButton", "settle" };
+
+	static string[] Play(params string[][] steps)
+	{
+		var runDir = RunDirWithSeed();
+		try
+		{
+			using (new Server(Path.Combine(runDir, "seed.json")))
+				return RunHost(runDir, Home.Concat(steps.SelectMany(s => s)).ToArray());
+		}
+		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+	}
+
+	/// <summary>
+	/// Job 18: a card with no copy is refused its over-limit; the mailed practice card is awakened (its result page is
+	/// reached from the run's answer) and its copy breaks its limit into the SR card.
+	/// </summary>
+	[Fact]
+	public void PracticeCardsAwakenAndBreakTheirLimitWhileASingleCardIsRefused()
+	{
+		var screens = Play(PracticeMail, new[] {
+			"tap btnMember", "settle", "tap btnOverLimit", "settle", "tap pressBtn[4]", "settle", "screen",
+			"tap btnMember", "settle", "tap btnArousal", "settle", "tap pressBtn[3]", "settle", "tap runBtn", "settle", "screen",
+			"tap CharaArousalResultPanel", "settle", "tap CharaArousalResultPanel", "settle",
+			"tap btnMember", "settle", "tap btnOverLimit", "settle", "tap pressBtn[3]", "settle", "tap pressBtn", "settle", "tap runBtn", "settle",
+			"tap CharaOverLimitResultPanel", "settle", "tap CharaOverLimitResultPanel", "settle", "screen" });
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("lblWarningText  \"There is no other copy of this member.\"", screens[1]);
+		Assert.Contains("<CharaArousalResultPanelController>", screens[2]);
+		Assert.Contains("lblAddRed  \"50\"", screens[2]);
+		Assert.Contains("<BaseCharaListController>", screens[3]);
+		Assert.Contains("\"Mio (SR) Practice\"", screens[3]);
+		Assert.Contains("lblGameCoin  \"3,000\"", screens[3]);
+	}
+
+	/// <summary>
+	/// Job 30: after a live the "play lives" sticky is done; the screen tap takes its reward (gold in the header) and the
+	/// bubble moves it to the next rank, while the unplayed daily lessons' sticky gives nothing.
+	/// </summary>
+	[Fact]
+	public void ALiveFinishesTheLivesMissionWhoseRewardIsTakenOnce()
+	{
+		var screens = Play(new[] {
+			"tap btnLive", "settle", "tap btnNext", "settle", "tap FriendDataView_100002/btnComp", "settle", "tap startButtonTrigger", "settle",
+			"tap decideButton", "settle", "run 300", "tap cancelButton", "run 6000", "settle",
+			"tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle", "tap SupportRequestDialog/cancelButton", "settle",
+			"tap btnHome", "settle", "tap objDailyMissionIcon", "settle", "screen", "tap tapScreen", "settle", "screen", "tap frontCollider", "settle", "screen" });
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("lblLastCount  \"Done!\"", screens[1]);
+		Assert.Contains("lblGameCoin  \"4,300\"", screens[1]);
+		Assert.Contains("lblGameCoin  \"5,300\"", screens[2]);
+		Assert.Contains("frontCollider  (button)", screens[2]);
+		Assert.DoesNotContain("\"Done!\"", screens[3]);
+		Assert.Contains("lblLastCount  \"3 times to go\"", screens[3]);
+		Assert.Contains("lblLastCount  \"1 times to go\"", screens[3]);
+		Assert.Contains("lblGameCoin  \"5,300\"", screens[3]);
+	}
+
+	/// <summary>Job 19: an empty deck is not made the main deck; the formation itself refuses it (the server's empty center reads as none).</summary>
+	[Fact]
+	public void AnEmptyDeckIsRefusedAsTheMainDeck()
+	{
+		var screens = Play(new[] { "tap btnMember", "settle", "tap btnFormation", "settle", "tap rightArrow", "settle", "tap notMainDeck/btnSetMainDeck", "settle", "screen" });
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("lblDeckName  \"DECK2\"", screens[1]);
+		Assert.Contains("\"The deck has no center.\"", screens[1]);
+	}
+}
