@@ -242,3 +242,4 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_MEMBER_BTN_TEXT',
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('RESET', 'Reset');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_STELLA_MESSAGE', '{0} more stones are needed. Buy stones?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('UR_OVERLIMIT_HELP', 'Limit-break items raise the level limit of a UR member.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('RECOMMEND_TITLE', 'Recommended deck');
