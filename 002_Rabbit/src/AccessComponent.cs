@@ -60,6 +60,7 @@ public class AccessComponent
 
 	/// <summary>
 	/// 実行中のアクセス・アクセスキーパーがあるか.
+	/// 登録だけでまだ Update で始めていないアクセス(応答のたびにヘッダーが読む画像など)は数えない.
 	/// </summary>
 	public bool isProcess
 	{
