@@ -510,7 +510,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_BOX_GAC
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_SCENARIO', 'Event Story');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_CLOSED', 'This event is over.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_COLLECT_HIGH_SCORE_TITLE', 'Total high score');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_SKILL', 'Event skill');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_RANKING', 'Not ranked');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('ANY_EVENT_LIVE', 'Any event song');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_COMBO_TEXT', 'combos');

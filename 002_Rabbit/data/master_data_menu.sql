@@ -89,7 +89,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('NOTIFICATION_CAUTION', '
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONFIRM_LOCAL_MOVIE_FILE_DELETE', 'Delete the downloaded movies?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONFIRM_LOCAL_VOICE_FILE_DELETE', 'Delete the downloaded voices?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHANGE', 'Change');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXECUTION', 'Run');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_NON_INVITE_ID_MESSAGE', 'Nothing was entered.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MODEL_CHANGE_DESCRIPTION', 'Issue a transfer ID and password here, then enter both on the title screen of the new device.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MODEL_CHANGE_ID_MODEL_CHANGE', 'Transfer ID');
@@ -186,7 +185,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_MONTH', '{0} mont
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_DAY', '{0} days');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_HOUR', '{0} hours');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_MINUTE', '{0} minutes');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_MEMBER_BTN_TEXT', 'Remove');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_CANCEL_BTN_TEXT', 'Decline');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_AGREEMENT_BTN_TEXT', 'Accept');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_REQUEST_BTN_TEXT', 'Withdraw');
@@ -205,7 +203,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_INVITE_ID_FAILED_
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_CLIPBOARD_SUCCESS', 'Copied your ID {0}.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SORT_UP', 'Ascending');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SORT_DOWN', 'Descending');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('RESET', 'Reset');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('PROFILE_PLAYER_NAME', 'Player name');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('COMMENT', 'Comment');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHANGE_COMMENT', 'Enter your comment.');

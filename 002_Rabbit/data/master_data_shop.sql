@@ -109,7 +109,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('GACHA_SALE_TYPE_FRAME', 
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MELODY_STAR_NAME', 'Stones');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TICKET', 'Tickets');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_FRIENDPT_MESSAGE', 'Not enough friend points.');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_STELLA_MESSAGE', '{0} more stones are needed. Buy stones?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORTAGE_PAID_COIN_MESSAGE', '{0} more paid stones are needed. Buy stones?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_TICKET_MESSAGE', 'Not enough tickets.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHORT_ITEM_MESSAGE', 'Not enough items.');
@@ -167,13 +166,7 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('GET_OFF', 'All');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHARA_FILTER', 'Members');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SKILL_FILTER', 'Skills');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FILTER_SCOUT_NO_CHARA', 'No member fits.');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('FILTER_GROUP_TITLE', 'Filter by member');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SORT_TITLE', 'Sort');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('CARD_SORT_PRIORITY_NONE', 'None');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('CARD_SORT_ID', 'Number');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('CARD_SORT_RARE', 'Rarity');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('CARD_SORT_SCOUT_POINT', 'Scout points');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('CARD_SORT_ATTRIBUTE', 'Attribute');
 
 -- texts of the item lists (menu: items, use items) and stamina items
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_ITEM_TOP', 'Items');
@@ -182,7 +175,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_USE_ITEM_CATA
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MAIN_AROUSAL_ITEM', 'Main');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MOB_AROUSAL_ITEM', 'Support');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('OVER_LIMIT_ITEM', 'Limit break');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('UR_OVERLIMIT_HELP', 'Limit-break items raise the level limit of a UR member.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DEFAULT_UNIT', 'x{0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('NO_ITEM', 'You have no items.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('USE_ITEM', 'Use');
