@@ -34,7 +34,7 @@ static class Program
 		HostScenes.PresetStreamingAssets();
 		HostScenes.Register();
 		Player.LoadScene(HostScenes.First);
-		Console.WriteLine("commands: run N | settle | screen | tap PATH-or-LABEL[N] | type TEXT | submit | back | pause | resume | slide PATH-or-LABEL[N] VALUE | fields PATH-or-LABEL[N] | quit");
+		Console.WriteLine("commands: run N | settle | screen | tap PATH-or-LABEL[N] | type TEXT | submit | back | pause | resume | slide PATH-or-LABEL[N] VALUE | press X Y | move X Y | release | fields PATH-or-LABEL[N] | quit");
 		string line;
 		while (!Player.QuitRequested && (line = input.ReadLine()) != null)
 		{
@@ -87,6 +87,20 @@ static class Program
 				if (slider.onDragFinished != null) slider.onDragFinished();
 				Player.Frame();
 				break;
+			case "press":
+				// The player's finger down at a screen point (pixels from the bottom left of 1280x720), held until "release";
+				// "move" slides it (a flick is a move within a few frames).
+				var at = arg.Split(' ');
+				HostInput.TouchDown(new Vector2(float.Parse(at[0]), float.Parse(at[1])));
+				Player.Frame();
+				break;
+			case "move":
+				var to = arg.Split(' ');
+				if (Input.touchCount == 0) { Console.WriteLine("no finger on the screen (press first)"); break; }
+				HostInput.TouchMove(new Vector2(float.Parse(to[0]), float.Parse(to[1])));
+				Player.Frame();
+				break;
+			case "release": HostInput.TouchUp(); Player.Frame(); break;
 			case "fields": Console.Write(HostScreen.Fields(arg)); break;
 			case "quit": return false;
 			default: Console.WriteLine("unknown command: " + verb); break;
@@ -137,7 +151,9 @@ public static class HostScenes
 	/// <summary>A scene's further root objects (scene, object name, components): the rhythm game's 2D UI root holds its runner (an Animator-driven state machine); SBR_Main holds its timeline data.</summary>
 	static readonly string[][] MoreRoots =
 	{
-		new[] { "OtoGame", "UI Root (2D)", "UIRoot", "Animator", "OtoGameRunner" },
+		new[] { "OtoGame", "UI Root (2D)", "UIRoot", "Animator", "OtoGameRunner",
+			// its UI camera, as NGUI makes one: orthographic, one unit high, seeing both sides of the UI's plane; it takes the touches
+			"_UICamera/UICamera", "_UICamera/Camera.orthographic=true", "_UICamera/Camera.orthographicSize=1", "_UICamera/Camera.nearClipPlane=-10" },
 		new[] { "OtoGame", "SBR_Main", "SBR_Main" },
 		// the scene's camera tagged MainCamera (Camera.main), e.g. TutorialCharactorSelectCardOne anchors its card to it
 		new[] { "Main", "Main Camera", "Camera" },
@@ -260,6 +276,8 @@ public static class HostScreen
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
 		var sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("[sprite " + sprite.spriteName + "]");
+		var drawn = go.GetComponent<SpriteRenderer>();
+		if (drawn != null && drawn.enabled && drawn.sprite != null) parts.Add("[sprite " + drawn.sprite.name + "]");
 		if (IsButton(go)) parts.Add(go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled ? "(button, off)" : "(button)");
 		var input = go.GetComponent<UIInput>();
 		if (input != null) parts.Add("(input \"" + input.value + "\")");

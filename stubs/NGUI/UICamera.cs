@@ -8,6 +8,7 @@ using UnityEngine;
 /// NGUI does. The state the game reads is kept here: the event mask, current camera and touch,
 /// last positions, hovered, selected and fall-through objects.
 /// </summary>
+[RequireComponent(typeof(Camera))]
 public class UICamera : MonoBehaviour
 {
 	public static List<UICamera> list = new List<UICamera>();
@@ -190,6 +191,27 @@ public class UICamera : MonoBehaviour
 	public static void Tap(GameObject go, Vector2 screenPos, Vector3 worldPos)
 	{
 		if (go != null && !IsReceiving(go)) return;
+		Press(go, screenPos, worldPos);
+		Release();
+	}
+
+	/// <summary>
+	/// A drag on the object from one screen point to another in the given number of moves:
+	/// OnPress(true), OnDragStart, OnDrag(delta) per move, OnDragEnd, OnPress(false); no OnClick.
+	/// </summary>
+	public static void Drag(GameObject go, Vector2 from, Vector2 to, int steps)
+	{
+		if (go != null && !IsReceiving(go)) return;
+		if (steps < 1) steps = 1;
+		Press(go, from, go != null ? go.transform.position : Vector3.zero);
+		StartDrag();
+		for (int i = 1; i <= steps; ++i) Move(Vector2.Lerp(from, to, (float)i / steps));
+		Release();
+	}
+
+	/// <summary>A touch or click begins on the object (null: on nothing, so fallThrough): hover, OnPress(true), selection.</summary>
+	static void Press(GameObject go, Vector2 screenPos, Vector3 worldPos)
+	{
 		UICamera handler = eventHandler;
 		current = handler;
 		currentCamera = handler != null ? handler.cachedCamera : null;
@@ -215,8 +237,36 @@ public class UICamera : MonoBehaviour
 		hoveredObject = target;
 		Notify(target, "OnPress", true);
 		selectedObject = target;
+	}
+
+	static void StartDrag()
+	{
+		isDragging = true;
+		mTouch.dragStarted = true;
+		Notify(mTouch.pressed, "OnDragStart", null);
+	}
+
+	/// <summary>The pressed touch moves to a screen point: OnDrag(delta) once it drags.</summary>
+	static void Move(Vector2 p)
+	{
+		mTouch.lastPos = mTouch.pos;
+		mTouch.pos = p;
+		mTouch.delta = p - mTouch.lastPos;
+		mTouch.totalDelta += mTouch.delta;
+		lastTouchPosition = p;
+		if (mTouch.dragStarted) Notify(mTouch.pressed, "OnDrag", mTouch.delta);
+	}
+
+	/// <summary>The pressed touch ends: OnDragEnd after a drag, OnPress(false), and OnClick when it did not drag.</summary>
+	static void Release()
+	{
+		GameObject target = mTouch.pressed;
+		bool dragged = mTouch.dragStarted;
+		if (dragged) Notify(target, "OnDragEnd", null);
+		isDragging = false;
+		mTouch.dragStarted = false;
 		Notify(target, "OnPress", false);
-		if (target != null && mTouch.pressed == target) Notify(target, "OnClick", null);
+		if (!dragged && target != null && mTouch.pressed == target) Notify(target, "OnClick", null);
 		mTouch.clickTime = Time.realtimeSinceStartup;
 		mTouch.pressed = null;
 		mTouch.dragged = null;
@@ -226,59 +276,42 @@ public class UICamera : MonoBehaviour
 		currentTouchID = -100;
 	}
 
-	/// <summary>
-	/// A drag on the object from one screen point to another in the given number of moves:
-	/// OnPress(true), OnDragStart, OnDrag(delta) per move, OnDragEnd, OnPress(false); no OnClick.
-	/// </summary>
-	public static void Drag(GameObject go, Vector2 from, Vector2 to, int steps)
+	/// <summary>The object under a screen point: the nearest enabled box collider that a UI camera's ray meets on a layer the camera listens to.</summary>
+	public static GameObject Raycast(Vector2 screenPos)
 	{
-		if (go != null && !IsReceiving(go)) return;
-		if (steps < 1) steps = 1;
-		UICamera handler = eventHandler;
-		current = handler;
-		currentCamera = handler != null ? handler.cachedCamera : currentCamera;
-		currentTouchID = -1;
-		currentTouch = mTouch;
-		GameObject target = go != null ? go : fallThrough;
-		mTouch.pos = from;
-		mTouch.lastPos = from;
-		mTouch.delta = Vector2.zero;
-		mTouch.totalDelta = Vector2.zero;
-		mTouch.current = target;
-		mTouch.pressed = target;
-		mTouch.dragged = target;
-		mTouch.pressStarted = true;
-		mTouch.pressTime = Time.realtimeSinceStartup;
-		lastTouchPosition = from;
-		lastWorldPosition = target != null ? target.transform.position : Vector3.zero;
-
-		hoveredObject = target;
-		Notify(target, "OnPress", true);
-		selectedObject = target;
-		isDragging = true;
-		mTouch.dragStarted = true;
-		Notify(target, "OnDragStart", null);
-		Vector2 last = from;
-		for (int i = 1; i <= steps; ++i)
+		for (int i = 0; i < list.Count; ++i)
 		{
-			Vector2 p = Vector2.Lerp(from, to, (float)i / steps);
-			mTouch.lastPos = last;
-			mTouch.pos = p;
-			mTouch.delta = p - last;
-			mTouch.totalDelta = p - from;
-			lastTouchPosition = p;
-			Notify(target, "OnDrag", mTouch.delta);
-			last = p;
+			UICamera c = list[i];
+			RaycastHit hit;
+			if (c == null || !c.enabled || !c.gameObject.activeInHierarchy || c.cachedCamera == null) continue;
+			if (Physics.Raycast(c.cachedCamera.ScreenPointToRay(screenPos), out hit) && (c.eventReceiverMask.value & (1 << hit.collider.gameObject.layer)) != 0)
+				return hit.collider.gameObject;
 		}
-		Notify(target, "OnDragEnd", null);
-		isDragging = false;
-		mTouch.dragStarted = false;
-		Notify(target, "OnPress", false);
-		mTouch.pressed = null;
-		mTouch.dragged = null;
-		mTouch.pressStarted = false;
-		currentTouch = null;
-		currentTouchID = -100;
+		return null;
+	}
+
+	/// <summary>
+	/// The touch screen, once a frame, by the first UI camera: a finger that begins presses the object under it,
+	/// moving past the drag threshold drags it, lifting releases it (OnClick when it did not drag).
+	/// </summary>
+	protected virtual void Update()
+	{
+		if (this != eventHandler || !useTouch || Input.touchCount == 0) return;
+		Touch t = Input.GetTouch(0);
+		if (t.phase == TouchPhase.Began)
+		{
+			GameObject hit = Raycast(t.position);
+			Press(hit, t.position, hit != null ? hit.transform.position : Vector3.zero);
+		}
+		if (mTouch.pressed == null && !mTouch.pressStarted) return;
+		currentTouch = mTouch;
+		currentTouchID = t.fingerId;
+		if (t.phase == TouchPhase.Moved)
+		{
+			if (!mTouch.dragStarted && (mTouch.totalDelta + t.deltaPosition).magnitude > dragThreshold) StartDrag();
+			Move(t.position);
+		}
+		if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) Release();
 	}
 
 	/// <summary>The submit key: OnSubmit goes to the selected object (a selected UIInput submits).</summary>

@@ -53,10 +53,10 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Play state on simulated time: playing from Play (or the scheduled start) until the clip's length, unless it loops.</summary>
+	/// <summary>Play state on simulated time: playing from Play (or the scheduled start) until the clip's length, unless it loops; from the position time/timeSamples set (kept while stopped or before the start, as in Unity).</summary>
 	public sealed class AudioSource : Behaviour
 	{
-		double m_startDsp = -1, m_endDsp = double.MaxValue;
+		double m_startDsp = -1, m_endDsp = double.MaxValue, m_startPos;
 		bool m_playing, m_paused;
 		double m_pausedAt;
 
@@ -83,9 +83,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!m_playing || m_startDsp < 0) return 0;
+				if (!m_playing || m_startDsp < 0) return m_startPos;
 				double now = m_paused ? m_pausedAt : AudioSettings.dspTime;
-				double e = Math.Max(0, now - m_startDsp) * Math.Abs(pitch);
+				double e = m_startPos + Math.Max(0, now - m_startDsp) * Math.Abs(pitch);
 				float len = clip == null ? 0f : clip.length;
 				if (loop && len > 0f) e %= len;
 				else if (e >= len || now >= m_endDsp) return 0;
@@ -101,13 +101,18 @@ namespace UnityEngine
 				if (now >= m_endDsp) return false;
 				if (loop) return true;
 				float len = clip == null ? 0f : clip.length;
-				return now < m_startDsp || (now - m_startDsp) * Math.Abs(pitch) < len;
+				return now < m_startDsp || m_startPos + (now - m_startDsp) * Math.Abs(pitch) < len;
 			}
 		}
 		public float time
 		{
 			get { return (float)Elapsed; }
-			set { if (m_playing) m_startDsp = AudioSettings.dspTime - value / Math.Max(Math.Abs(pitch), 1e-6f); }
+			set
+			{
+				m_startPos = value;
+				double now = m_paused ? m_pausedAt : AudioSettings.dspTime;
+				if (m_playing && now > m_startDsp) m_startDsp = now;
+			}
 		}
 		public int timeSamples
 		{
@@ -125,7 +130,7 @@ namespace UnityEngine
 		public void GetOutputData(float[] samples, int channel) { Array.Clear(samples, 0, samples.Length); }
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-		public void Stop() { m_playing = false; m_paused = false; }
+		public void Stop() { m_playing = false; m_paused = false; m_startPos = 0; }
 		public void Pause() { if (m_playing && !m_paused) { m_paused = true; m_pausedAt = AudioSettings.dspTime; } }
 		public void UnPause() { if (m_paused) { m_paused = false; m_startDsp += AudioSettings.dspTime - m_pausedAt; } }
 

@@ -17,13 +17,24 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	/// <summary>Device input: keys and the mouse button are fed by the host (StandIn.HostInput); no touches.</summary>
+	/// <summary>Device input: keys, the mouse button and one finger's touch are fed by the host (StandIn.HostInput).</summary>
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
 		static readonly List<KeyValuePair<KeyCode, bool>> s_queue = new List<KeyValuePair<KeyCode, bool>>();
 		static readonly List<Touch> s_touches = new List<Touch>();
 		internal static Vector3 s_mouse;
+		static Touch? s_finger;
+
+		/// <summary>The host's finger for the next frame: down at a point, moved to a point, or lifted (null).</summary>
+		internal static void Finger(TouchPhase phase, Vector2 position)
+		{
+			var t = s_touches.Count > 0 ? s_touches[0] : new Touch { fingerId = 0, tapCount = 1, position = position };
+			t.deltaPosition = phase == TouchPhase.Moved ? position - t.position : Vector2.zero;
+			t.position = position;
+			t.phase = phase;
+			s_finger = t;
+		}
 
 		internal static void Queue(KeyCode key, bool down) { s_queue.Add(new KeyValuePair<KeyCode, bool>(key, down)); }
 		internal static void BeginFrame()
@@ -37,6 +48,10 @@ namespace UnityEngine
 				else { s_up.Add(e.Key); s_held.Remove(e.Key); }
 			}
 			s_queue.Clear(); s_queue.AddRange(rest);
+			// A lifted finger is gone the frame after; a finger that the host left alone stays where it is.
+			if (s_touches.Count > 0 && s_touches[0].phase == TouchPhase.Ended) s_touches.Clear();
+			if (s_touches.Count > 0) { var t = s_touches[0]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; t.deltaTime = Time.deltaTime; s_touches[0] = t; }
+			if (s_finger != null) { s_touches.Clear(); s_touches.Add(s_finger.Value); s_finger = null; }
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
@@ -107,5 +122,9 @@ namespace UnityEngine.StandIn
 		public static void KeyDown(KeyCode key) { Input.Queue(key, true); }
 		public static void KeyUp(KeyCode key) { Input.Queue(key, false); }
 		public static void Click(Vector2 screenPosition) { Input.s_mouse = screenPosition; PressKey(KeyCode.Mouse0); }
+		/// <summary>The player's finger, as a phone's touch screen gives it (a touch, and mouse button 0 at its point): down, moved, up.</summary>
+		public static void TouchDown(Vector2 screenPosition) { Input.Finger(TouchPhase.Began, screenPosition); Input.s_mouse = screenPosition; KeyDown(KeyCode.Mouse0); }
+		public static void TouchMove(Vector2 screenPosition) { Input.Finger(TouchPhase.Moved, screenPosition); Input.s_mouse = screenPosition; }
+		public static void TouchUp() { if (Input.touchCount > 0) Input.Finger(TouchPhase.Ended, Input.GetTouch(0).position); KeyUp(KeyCode.Mouse0); }
 	}
 }

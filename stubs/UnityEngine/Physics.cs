@@ -113,8 +113,9 @@ namespace UnityEngine
 				if (t1 > t2) { var t = t1; t1 = t2; t2 = t; }
 				tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
 			}
-			dist = (float)Math.Max(0, tmin);
-			return tmax >= Math.Max(0, tmin);
+			// a ray that starts inside a box does not hit it, as in Unity
+			dist = (float)tmin;
+			return tmin >= 0 && tmax >= tmin;
 		}
 	}
 }

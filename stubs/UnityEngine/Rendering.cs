@@ -260,7 +260,8 @@ namespace UnityEngine
 		float HalfHeightAt(float dist) { return orthographic ? orthographicSize : dist * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f); }
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
-			var l = transform.InverseTransformPoint(position);
+			// The camera's view ignores its scale (a UI camera under a scaled UI root), as Unity's does.
+			var l = Quaternion.Inverse(transform.rotation) * (position - transform.position);
 			float h = HalfHeightAt(l.z); if (h == 0f) h = 1f;
 			var pr = pixelRect;
 			return new Vector3(pr.x + (l.x / (h * aspect) + 1f) * 0.5f * pr.width, pr.y + (l.y / h + 1f) * 0.5f * pr.height, l.z);
@@ -270,7 +271,7 @@ namespace UnityEngine
 			var pr = pixelRect;
 			float h = HalfHeightAt(position.z);
 			float nx = (position.x - pr.x) / pr.width * 2f - 1f, ny = (position.y - pr.y) / pr.height * 2f - 1f;
-			return transform.TransformPoint(new Vector3(nx * h * aspect, ny * h, position.z));
+			return transform.position + transform.rotation * new Vector3(nx * h * aspect, ny * h, position.z);
 		}
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
@@ -285,8 +286,9 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			if (orthographic) { var o = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)); return new Ray(o, transform.forward); }
-			var p = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
-			return new Ray(transform.position, p - transform.position);
+			// from the near plane, as Unity's rays start
+			var p = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+			return new Ray(p, p - transform.position);
 		}
 		internal override void CopyEngineState(Component source, Func<object, object> remap)
 		{
