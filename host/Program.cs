@@ -276,6 +276,9 @@ public static class HostScreen
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) parts.Add("\"" + label.text.Replace("\n", "\\n") + "\"");
 		var sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) parts.Add("[sprite " + sprite.spriteName + "]");
+		var texture = go.GetComponent<UITexture>();
+		// (a texture the prefab left blank is named after UITexture's own field, mTexture: nothing is drawn)
+		if (texture != null && texture.enabled && texture.mainTexture != null && texture.mainTexture.name.Length > 0 && texture.mainTexture.name != "mTexture") parts.Add("[texture " + texture.mainTexture.name + "]");
 		var drawn = go.GetComponent<SpriteRenderer>();
 		if (drawn != null && drawn.enabled && drawn.sprite != null) parts.Add("[sprite " + drawn.sprite.name + "]");
 		if (IsButton(go)) parts.Add(go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled ? "(button, off)" : "(button)");

@@ -107,17 +107,19 @@ namespace UnityEngine
 		public float time
 		{
 			get { return (float)Elapsed; }
-			set
-			{
-				m_startPos = value;
-				double now = m_paused ? m_pausedAt : AudioSettings.dspTime;
-				if (m_playing && now > m_startDsp) m_startDsp = now;
-			}
+			set { SetPosition(value); }
 		}
+		/// <summary>Exact in samples, as Unity's is: the position set is the position read (no float rounding).</summary>
 		public int timeSamples
 		{
-			get { return clip == null ? 0 : (int)(Elapsed * clip.frequency); }
-			set { if (clip != null && clip.frequency > 0) time = (float)value / clip.frequency; }
+			get { return clip == null ? 0 : (int)(Elapsed * clip.frequency + 1e-6); }
+			set { if (clip != null && clip.frequency > 0) SetPosition((double)value / clip.frequency); }
+		}
+		void SetPosition(double seconds)
+		{
+			m_startPos = seconds;
+			double now = m_paused ? m_pausedAt : AudioSettings.dspTime;
+			if (m_playing && now > m_startDsp) m_startDsp = now;
 		}
 
 		internal override void EngineEnable() { if (playOnAwake && clip != null) Play(); }
