@@ -282,6 +282,8 @@ public static class HostScreen
 		var drawn = go.GetComponent<SpriteRenderer>();
 		if (drawn != null && drawn.enabled && drawn.sprite != null) parts.Add("[sprite " + drawn.sprite.name + "]");
 		if (IsButton(go)) parts.Add(go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled ? "(button, off)" : "(button)");
+		var slider = go.GetComponent<UISlider>();
+		if (slider != null) parts.Add("(slider " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + ")");
 		var input = go.GetComponent<UIInput>();
 		if (input != null) parts.Add("(input \"" + input.value + "\")");
 		return string.Join(" ", parts.ToArray());

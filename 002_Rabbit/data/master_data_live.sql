@@ -49,3 +49,26 @@ INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, f
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('4204', '4', '204', 'Great live!', 'LIVE_RESULT_4_204', 'LIVE_RESULT', '0', '0', '4');
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('4205', '4', '205', 'Good job!', 'LIVE_RESULT_4_205', 'LIVE_RESULT', '0', '0', '4');
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('4206', '4', '206', 'We did it!', 'LIVE_RESULT_4_206', 'LIVE_RESULT', '0', '0', '4');
+
+-- m_message: the live settings dialog (SpeedSettingDialogController) and the timing check (OtoTimingCheckModal, CalibrationDialogController)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_SETTING_TITLE', 'Live settings');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_SPEED_TITLE', 'Note speed');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_SPEED_HI', 'Fast');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_SPEED_LOW', 'Slow');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SAMPLE_PLAY_TITLE', 'Sample play');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXECUTION', 'Go');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SPECK_SETTING_HIGH', 'High');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SPECK_SETTING_MID', 'Middle');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SPECK_SETTING_LOW', 'Low');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SET_ON', 'On');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SET_OFF', 'Off');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ENJOY_SE_SETTING_TITLE', 'Live sound effects');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TUNING_MESSAGE', 'Adjust the timing of the notes to the music.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ADJUST', 'Adjust');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_TITLE', 'Timing');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_MESSAGE', 'Move the value until the notes meet the music.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_COMMENT', 'Tap with the beat to check it.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_SLOW', 'Later');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_FAST', 'Earlier');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_ADJUST_VALUE', 'Offset');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_TEST_MODE', 'Test');

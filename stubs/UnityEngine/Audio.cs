@@ -16,7 +16,7 @@ namespace UnityEngine
 	/// <summary>The audio clock: simulated time.</summary>
 	public static class AudioSettings
 	{
-		public static double dspTime { get { return Time.realtimeSinceStartup; } }
+		public static double dspTime { get { return Time.s_realtime; } }
 		public static void GetDSPBufferSize(out int bufferLength, out int numBuffers) { bufferLength = 1024; numBuffers = 4; }
 	}
 

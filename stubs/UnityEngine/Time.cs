@@ -6,6 +6,8 @@ namespace UnityEngine
 	{
 		static float s_time, s_unscaled, s_delta, s_unscaledDelta, s_levelLoad;
 		static int s_frame;
+		/// <summary>The unscaled time kept in double (the audio clock, a double in Unity, reads it), so it does not drift with float sums.</summary>
+		internal static double s_realtime;
 		static float s_scale = 1f;
 
 		public static float time { get { return s_time; } }
@@ -22,7 +24,8 @@ namespace UnityEngine
 		{
 			s_frame++;
 			s_unscaledDelta = step;
-			s_unscaled += step;
+			s_realtime += step;
+			s_unscaled = (float)s_realtime;
 			s_delta = step * s_scale;
 			s_time += s_delta;
 		}
