@@ -280,7 +280,7 @@ public static class HostScreen
 		// (a texture the prefab left blank is named after UITexture's own field, mTexture: nothing is drawn)
 		if (texture != null && texture.enabled && texture.mainTexture != null && texture.mainTexture.name.Length > 0 && texture.mainTexture.name != "mTexture") parts.Add("[texture " + texture.mainTexture.name + "]");
 		var drawn = go.GetComponent<SpriteRenderer>();
-		if (drawn != null && drawn.enabled && drawn.sprite != null) parts.Add("[sprite " + drawn.sprite.name + "]");
+		if (drawn != null && drawn.enabled && drawn.sprite != null && drawn.sprite.name.Length > 0) parts.Add("[sprite " + drawn.sprite.name + "]");
 		if (IsButton(go)) parts.Add(go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().isEnabled ? "(button, off)" : "(button)");
 		var slider = go.GetComponent<UISlider>();
 		if (slider != null) parts.Add("(slider " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + ")");

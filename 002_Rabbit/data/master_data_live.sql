@@ -72,3 +72,10 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_SLOW', '
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_FAST', 'Earlier');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_ADJUST_VALUE', 'Offset');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_TEST_MODE', 'Test');
+
+-- m_message: the title's offers for an interrupted live (TitlePanelController.MoveNextPanel, MusicBreakData)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TITLE_CONFILM_BREAKED_GAME_START', 'The last live was interrupted. Play it again?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TITLE_CONFILM_BREAKED_RESULT_API', 'The result of the last live was not sent. Send it now?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TITLE_CONFILM_BREAKED_RESULT_DISP', 'Show the result of the last live?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_BREAK_DATA_LIMIT', 'The interrupted live was too long ago and was dropped.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONTINUE_BTN', 'Continue');
