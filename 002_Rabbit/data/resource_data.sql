@@ -25,3 +25,56 @@ CREATE TABLE resource_file (
 
 INSERT INTO resource_version (type, version) VALUES ('RESOURCE', '1');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/story/footer_prev_text.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '2', '0', '16');
+
+-- The files the start, Home, live (song select, preparation, play of every difficulty, result) and interrupted-live
+-- paths download: the blank placeholders the stand-in serves (md5 of the encrypted empty file, 16 bytes), and the
+-- charts and scripts it serves with content, whose md5 and size the server writes from what it serves. dl_point 0 and
+-- is_dl_must 0 keep them out of the pre-download lists.
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/music/back_ground_0001', '30', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/music/skill_icons', '30', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_acb/LiveMusic.acb', '52', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_cpk/CHARA_ACTOR_00001.cpk', '50', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara/chara_1001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara/chara_1003.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_card/chara_card_l_1003.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_card/chara_card_l_1004.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_card/chara_card_l_1005.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_card/chara_card_m_1003.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_card/chara_card_m_1004.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_card/chara_card_m_1005.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_music/chara_music_1001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_music/chara_music_1002.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_music/chara_music_1003.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_music/chara_music_1004.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_music/chara_music_1005.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_music/chara_music_center_1001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/home/event_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/home/home_team_bg_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item/item_friend_point.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item/item_gold.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item/item_s_2003.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item/item_stella_stone.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/assist_help_img.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/live_assist/assist_title.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/live_jacket/live_jacket_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/pins/pins_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/live/sub_tutorial_live_1_1.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/live/sub_tutorial_live_1_2.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/live/sub_tutorial_live_1_3.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/live/sub_tutorial_live_2_1.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/music/tutorial_music_01.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/music/tutorial_music_02.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/music/tutorial_music_03.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/music/tutorial_music_04.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/music/tutorial_music_05.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('music_clip/music_0001.mp3', '70', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('music_clip/short_music_0001.mp3', '70', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('music_json/music_score_0001_00.json', '60', '', '0', '0', '');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('music_json/music_score_0001_01.json', '60', '', '0', '0', '');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('music_json/music_score_0001_02.json', '60', '', '0', '0', '');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('music_json/music_score_0001_03.json', '60', '', '0', '0', '');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('music_json/music_score_0001_04.json', '60', '', '0', '0', '');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario_chara/scenario_chara_01001', '81', '', '0', '0', '');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario_chara/scenario_chara_01002', '81', '', '0', '0', '');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario_chara/scenario_chara_01011', '81', '', '0', '0', '');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario_chara/scenario_chara_01021', '81', '', '0', '0', '');

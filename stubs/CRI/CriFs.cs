@@ -1,7 +1,8 @@
 // Stand-in for CRI FileMajik (CriFsBinder, CriFsUtility, CriFsBindRequest, CriFsLoadFileRequest): written from the
 // game's callers, not from CRI's source. CPK archives are not read: a bind succeeds when the path exists, and
 // LoadFile reads the named file from a bound folder, from a folder beside a bound archive named like it without
-// extension, or from the path itself.
+// extension, or from the path itself; any other file named in a bound CPK archive is a blank placeholder (no bytes),
+// as the downloaded archives are blank.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,11 +15,13 @@ public class CriFsBinder : IDisposable
 	static readonly Dictionary<uint, CriFsBinder> owners = new Dictionary<uint, CriFsBinder>();
 
 	readonly Dictionary<uint, string> bound = new Dictionary<uint, string>();
+	readonly HashSet<uint> archives = new HashSet<uint>();
 
-	internal uint Bind(string path)
+	internal uint Bind(string path, bool isCpk)
 	{
 		lastBindId++;
 		bound[lastBindId] = path;
+		if (isCpk) { archives.Add(lastBindId); }
 		owners[lastBindId] = this;
 		return lastBindId;
 	}
@@ -29,6 +32,7 @@ public class CriFsBinder : IDisposable
 		if (owners.TryGetValue(bindId, out owner))
 		{
 			owner.bound.Remove(bindId);
+			owner.archives.Remove(bindId);
 			owners.Remove(bindId);
 		}
 	}
@@ -40,7 +44,11 @@ public class CriFsBinder : IDisposable
 			owners.Remove(id);
 		}
 		bound.Clear();
+		archives.Clear();
 	}
+
+	/// <summary>Is a CPK archive bound (whose named files are blank placeholders)?</summary>
+	internal bool HasArchive { get { return archives.Count > 0; } }
 
 	internal string Find(string path)
 	{
@@ -111,7 +119,7 @@ public class CriFsBindRequest : CriFsRequest
 		}
 		else
 		{
-			bindId = binder.Bind(path);
+			bindId = binder.Bind(path, type == BindType.Cpk);
 		}
 		isDone = true;
 	}
@@ -126,7 +134,11 @@ public class CriFsLoadFileRequest : CriFsRequest
 	{
 		this.path = path;
 		string found = binder != null ? binder.Find(path) : (File.Exists(path) ? path : null);
-		if (found == null)
+		if (found == null && binder != null && binder.HasArchive && !string.IsNullOrEmpty(path))
+		{
+			bytes = new byte[0];
+		}
+		else if (found == null)
 		{
 			error = "File not found: " + path;
 		}

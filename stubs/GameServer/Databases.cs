@@ -38,8 +38,42 @@ namespace GameServer
 		public void Build()
 		{
 			SqliteConnection.ClearAllPools();
+			// The files served with content, by the name the client asks for: JsonAccess (charts, AES): "music_json/" + each
+			// chart of data/charts; ResourceAccess (AES) of the scripts in data/scenarios: scenario_{id:D5} in "scenario/"
+			// (SCENARIO), scenario_chara_{id:D5} in "scenario_chara/" (SCENARIO_CHARA), scene_story_{id:D5} in "chara_story/"
+			// (CHARA_STORY); of the run minigame's data in data/rungame (RUNGAME_CONFIG: "scenario/rungame_config/").
+			Dictionary<string, byte[]> content = new Dictionary<string, byte[]>(StringComparer.Ordinal);
+			string charts = Path.Combine(dataDir, "charts");
+			foreach (string chart in Directory.Exists(charts) ? Directory.GetFiles(charts, "*.json") : new string[0]) { content["music_json/" + Path.GetFileName(chart)] = Encrypt(File.ReadAllBytes(chart)); }
+			string scenarios = Path.Combine(dataDir, "scenarios");
+			foreach (string sc in Directory.Exists(scenarios) ? Directory.GetFiles(scenarios) : new string[0])
+			{
+				string name = Path.GetFileName(sc);
+				string dir = name.StartsWith("scenario_chara_", StringComparison.Ordinal) ? "scenario_chara/" : name.StartsWith("scene_story_", StringComparison.Ordinal) ? "chara_story/" : "scenario/";
+				content[dir + name] = Encrypt(File.ReadAllBytes(sc));
+			}
+			string rungame = Path.Combine(dataDir, "rungame");
+			foreach (string rg in Directory.Exists(rungame) ? Directory.GetFiles(rungame) : new string[0]) { content["scenario/rungame_config/" + Path.GetFileName(rg)] = Encrypt(File.ReadAllBytes(rg)); }
+			foreach (KeyValuePair<string, byte[]> kv in content) { byte[] b = kv.Value; served[Hash(kv.Key)] = () => b; }
+
 			BuildDb(MasterPath, new[] { "master_schema.sql", "master_data.sql", "master_data_live.sql", "master_data_chara.sql", "master_data_menu.sql", "master_data_shop.sql", "master_data_story.sql", "master_data_event.sql", "master_data_hall.sql" });
 			BuildDb(ResourcePath, new[] { "resource_data.sql" });
+			// a resource row of a file served with content holds the md5 and size of what is served (ResourceAccess.IsValid)
+			using (SqliteConnection c = new SqliteConnection("Data Source=" + ResourcePath + ";Pooling=False"))
+			{
+				c.Open();
+				foreach (KeyValuePair<string, byte[]> kv in content)
+				{
+					using (SqliteCommand cmd = c.CreateCommand())
+					{
+						cmd.CommandText = "UPDATE resource_file SET md5_value = $md5, file_size = $size WHERE file_name = $name";
+						cmd.Parameters.AddWithValue("$md5", Convert.ToHexString(MD5.HashData(kv.Value)).ToLowerInvariant());
+						cmd.Parameters.AddWithValue("$size", kv.Value.Length.ToString(System.Globalization.CultureInfo.InvariantCulture));
+						cmd.Parameters.AddWithValue("$name", kv.Key);
+						cmd.ExecuteNonQuery();
+					}
+				}
+			}
 			MasterVersion = ReadVersion(MasterPath, "m_version", "MASTER");
 			ResourceVersion = ReadVersion(ResourcePath, "resource_version", "RESOURCE");
 			masterBytes = Encrypt(File.ReadAllBytes(MasterPath));
@@ -50,23 +84,8 @@ namespace GameServer
 			served[Hash("db/resource.db")] = () => resourceBytes;
 			// InfoJsonAccess: FileName = "sys_info/sys_info.json", URL = info base + ToHash(FileName).
 			served[Hash("sys_info/sys_info.json")] = () => Encrypt(InfoJson());
-			// JsonAccess (charts, AES): FileName = "music_json/" + the file name of each chart in data/charts.
-			string charts = Path.Combine(dataDir, "charts");
-			foreach (string chart in Directory.Exists(charts) ? Directory.GetFiles(charts, "*.json") : new string[0]) { byte[] b = Encrypt(File.ReadAllBytes(chart)); served[Hash("music_json/" + Path.GetFileName(chart))] = () => b; }
-			// ResourceAccess (AES) of the scripts in data/scenarios: scenario_{id:D5} in "scenario/" (SCENARIO),
-			// scenario_chara_{id:D5} in "scenario_chara/" (SCENARIO_CHARA), scene_story_{id:D5} in "chara_story/" (CHARA_STORY).
-			string scenarios = Path.Combine(dataDir, "scenarios");
-			foreach (string sc in Directory.Exists(scenarios) ? Directory.GetFiles(scenarios) : new string[0])
-			{
-				string name = Path.GetFileName(sc);
-				string dir = name.StartsWith("scenario_chara_", StringComparison.Ordinal) ? "scenario_chara/" : name.StartsWith("scene_story_", StringComparison.Ordinal) ? "chara_story/" : "scenario/";
-				byte[] b = Encrypt(File.ReadAllBytes(sc));
-				served[Hash(dir + name)] = () => b;
-			}
-			// ResourceAccess (AES) of the run minigame's data in data/rungame (RUNGAME_CONFIG: "scenario/rungame_config/").
-			string rungame = Path.Combine(dataDir, "rungame");
-			foreach (string rg in Directory.Exists(rungame) ? Directory.GetFiles(rungame) : new string[0]) { byte[] b = Encrypt(File.ReadAllBytes(rg)); served[Hash("scenario/rungame_config/" + Path.GetFileName(rg))] = () => b; }
 		}
+
 
 		void BuildDb(string path, string[] sqlFiles)
 		{
