@@ -71,23 +71,36 @@ static class E2E
 	/// <summary>The host program (another start of the game) on a run folder with a script; its output split at each "screen" command.</summary>
 	public static string[] RunHost(string runDir, params string[] commands)
 	{
+		string log;
+		return RunHost(runDir, out log, commands);
+	}
+
+	/// <summary>As above, with the game's log (the engine's Debug output, on standard error).</summary>
+	public static string[] RunHost(string runDir, out string log, params string[] commands)
+	{
 		var script = Path.Combine(runDir, "script.txt");
 		// The host's settle counts simulated frames only: each is given twice, so that a late server answer still lands.
 		File.WriteAllLines(script, commands.SelectMany(c => c == "settle" ? new[] { c, c } : new[] { c }).Concat(new[] { "quit" }));
-		var output = Run("RabbitHost.dll", "--run-dir", runDir, "--server", Url, "--script", script);
+		var errors = new System.Text.StringBuilder();
+		var output = Run(errors, "RabbitHost.dll", "--run-dir", runDir, "--server", Url, "--script", script);
 		var text = output.StandardOutput.ReadToEndAsync();
 		if (!output.WaitForExit(300000)) output.Kill();
+		else output.WaitForExit(); // the rest of the log
 		output.Dispose();
+		lock (errors) log = errors.ToString();
 		return text.Result.Split("\n> screen\n");
 	}
 
-	public static Process Run(params string[] args)
+	public static Process Run(params string[] args) { return Run(null, args); }
+
+	/// <summary>A program of the build as a child process; its standard error goes to errors when given.</summary>
+	public static Process Run(System.Text.StringBuilder errors, params string[] args)
 	{
 		var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
 		info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, args[0]));
 		foreach (var a in args.Skip(1)) info.ArgumentList.Add(a);
 		var p = Process.Start(info);
-		p.ErrorDataReceived += (s, e) => { };
+		p.ErrorDataReceived += (s, e) => { if (errors != null && e.Data != null) lock (errors) errors.AppendLine(e.Data); };
 		p.BeginErrorReadLine();
 		return p;
 	}
