@@ -79,3 +79,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('TITLE_CONFILM_BREAKED_RE
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TITLE_CONFILM_BREAKED_RESULT_DISP', 'Show the result of the last live?');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_BREAK_DATA_LIMIT', 'The interrupted live was too long ago and was dropped.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONTINUE_BTN', 'Continue');
+
+-- m_message: the pause menu's skill list button (OtoPauseMenu.lblSkill)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SKILL', 'Skills');

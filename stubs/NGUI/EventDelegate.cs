@@ -102,7 +102,16 @@ public class EventDelegate
 			foreach (var m in mTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				if (m.Name == mMethodName && m.GetParameters().Length == mArguments.Length) { mi = m; break; }
 		if (mi == null) return false;
-		mi.Invoke(mTarget, mi.GetParameters().Length > 0 ? mArguments : null);
+		if (mi.GetParameters().Length == 0) { mi.Invoke(mTarget, null); return true; }
+		// A float parameter bound to a progress bar or slider (its object) takes the bar's value, as NGUI's parameter does.
+		object[] args = new object[mArguments.Length];
+		for (int i = 0; i < args.Length; i++)
+		{
+			UnityEngine.GameObject go = mArguments[i] as UnityEngine.GameObject;
+			UIProgressBar bar = go != null ? go.GetComponent<UIProgressBar>() : null;
+			args[i] = mi.GetParameters()[i].ParameterType == typeof(float) && bar != null ? (object)bar.value : mArguments[i];
+		}
+		mi.Invoke(mTarget, args);
 		return true;
 	}
 
