@@ -6,8 +6,8 @@ namespace UnityEngine
 	{
 		static float s_time, s_unscaled, s_delta, s_unscaledDelta, s_levelLoad;
 		static int s_frame;
-		/// <summary>The unscaled time kept in double (the audio clock, a double in Unity, reads it), so it does not drift with float sums.</summary>
-		internal static double s_realtime;
+		/// <summary>The unscaled and the scaled time kept in double (the audio clock, a double in Unity, and the timers read them), so they do not drift with float sums and a wait lasts as many frames wherever it starts.</summary>
+		internal static double s_realtime, s_scaled;
 		static float s_scale = 1f;
 
 		public static float time { get { return s_time; } }
@@ -27,7 +27,8 @@ namespace UnityEngine
 			s_realtime += step;
 			s_unscaled = (float)s_realtime;
 			s_delta = step * s_scale;
-			s_time += s_delta;
+			s_scaled += s_delta;
+			s_time = (float)s_scaled;
 		}
 		internal static void LevelLoaded() { s_levelLoad = s_time; }
 	}

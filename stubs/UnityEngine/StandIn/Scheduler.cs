@@ -16,7 +16,7 @@ namespace UnityEngine.StandIn
 			public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 			public bool done;
 			public int kind; // 0 next frame, 1 seconds, 2 end of frame, 3 coroutine, 4 async op
-			public float until;
+			public double until;
 			public int frame;
 			public bool endPhase;
 			public Coroutine waitCo;
@@ -28,7 +28,8 @@ namespace UnityEngine.StandIn
 		{
 			public MonoBehaviour owner;
 			public string name;
-			public float at, repeat;
+			public double at;
+			public float repeat;
 			public bool cancelled;
 		}
 
@@ -78,7 +79,7 @@ namespace UnityEngine.StandIn
 				r.endPhase = Player.s_inEndOfFrame;
 				if (cur == null) { r.kind = 0; return; }
 				var ws = cur as WaitForSeconds;
-				if (ws != null) { r.kind = 1; r.until = Time.time + ws.m_Seconds; return; }
+				if (ws != null) { r.kind = 1; r.until = Time.s_scaled + ws.m_Seconds; return; }
 				if (cur is WaitForEndOfFrame) { r.kind = 2; return; }
 				var co = cur as Coroutine;
 				if (co != null)
@@ -114,7 +115,7 @@ namespace UnityEngine.StandIn
 					switch (r.kind)
 					{
 						case 0: go = r.frame < Time.frameCount; break;
-						case 1: go = Time.time >= r.until - 1e-6f && r.frame < Time.frameCount; break;
+						case 1: go = Time.s_scaled >= r.until - 1e-6 && r.frame < Time.frameCount; break;
 						case 3: go = r.waitCo.m_routine == null || r.waitCo.m_routine.done; break;
 						case 4: go = r.waitOp.isDone; break;
 						default: go = false; break;
@@ -143,7 +144,7 @@ namespace UnityEngine.StandIn
 
 		internal static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat)
 		{
-			s_invokes.Add(new InvokeEntry { owner = owner, name = name, at = Time.time + time, repeat = repeat });
+			s_invokes.Add(new InvokeEntry { owner = owner, name = name, at = Time.s_scaled + time, repeat = repeat });
 		}
 		internal static void CancelInvoke(MonoBehaviour owner, string name)
 		{
@@ -161,7 +162,7 @@ namespace UnityEngine.StandIn
 			{
 				if (e.cancelled) continue;
 				if (e.owner.m_destroyed) { e.cancelled = true; continue; }
-				if (Time.time < e.at - 1e-6f) continue;
+				if (Time.s_scaled < e.at - 1e-6) continue;
 				if (e.repeat > 0f) e.at += e.repeat; else e.cancelled = true;
 				Messages.Call(e.owner, e.name, null, false);
 			}
