@@ -12,9 +12,11 @@ INSERT INTO m_stage_category (category_id, name, sort) VALUES ('1', 'Songs', '1'
 -- MstStageGroupData
 INSERT INTO m_stage_group (stage_group_id, name, music_id, music_score_id, record_jacket, fever_movie_id, rare_fever_movie_id, red_marker_rate, blue_marker_rate, green_marker_rate, background_id, sort_no, category_ids) VALUES ('1', 'First Step', '1', '1', '1', '0', '0', '34', '33', '33', '1', '1', '1');
 
--- MstStageData: difficulty_label 1-4 is the difficulty slot of the song row; self_unlock_id names the m_unlock rule
-INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('10', '5', '101', '1', '1', '1', '1000', '20', '2000', '40', '20', '50', '300', '10', '60000', '45000', '30000', '15000', '5000', '0', '0', '0', '0', '0', '0', '', '0', '');
-INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('10', '5', '102', '1', '2', '2', '1500', '30', '3000', '60', '30', '80', '400', '12', '90000', '70000', '50000', '25000', '8000', '0', '0', '0', '0', '0', '0', '', '0', '');
+-- MstStageData: difficulty_label 1-4 is the difficulty slot of the song row; self_unlock_id names the m_unlock rule;
+-- grade_* are the scores a played live of the seed's deck reaches (all PERFECT on EASY is about 570), a grade A or
+-- better drops the keepsake ribbon
+INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('10', '5', '101', '1', '1', '1', '1000', '20', '2000', '40', '20', '50', '300', '10', '560', '500', '400', '250', '100', '2003', '2003', '2003', '0', '0', '0', '', '0', '');
+INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('10', '5', '102', '1', '2', '2', '1500', '30', '3000', '60', '30', '80', '400', '12', '850', '700', '550', '350', '150', '2003', '2003', '2003', '0', '0', '0', '', '0', '');
 INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('10', '5', '103', '1', '3', '3', '2000', '45', '4000', '90', '45', '120', '500', '15', '140000', '110000', '80000', '40000', '12000', '0', '0', '0', '0', '0', '0', '', '103', '');
 INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('10', '5', '104', '1', '4', '4', '2500', '60', '5000', '120', '60', '160', '600', '18', '180000', '140000', '100000', '50000', '15000', '0', '0', '0', '0', '0', '0', '', '104', '');
 
@@ -68,3 +70,57 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_SUPPORT_APPLY', 'Se
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SUCCES_BTN', 'Send request');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_APPLY_CANCEL', 'No thanks');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_REQUEST_SUCCESS', 'The friend request has been sent.');
+-- MstVoiceData: the result voice of each grade (VOICE.PLAY_TYPE.LIVE_RESULT_SS..C) for every profile; the result screen plays one for the centre
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('1202', '1', '202', 'Perfect!', 'LIVE_RESULT_1_202', 'LIVE_RESULT', '0', '0', '1');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('1203', '1', '203', 'Wonderful!', 'LIVE_RESULT_1_203', 'LIVE_RESULT', '0', '0', '1');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('1204', '1', '204', 'Great live!', 'LIVE_RESULT_1_204', 'LIVE_RESULT', '0', '0', '1');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('1205', '1', '205', 'Good job!', 'LIVE_RESULT_1_205', 'LIVE_RESULT', '0', '0', '1');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('1206', '1', '206', 'We did it!', 'LIVE_RESULT_1_206', 'LIVE_RESULT', '0', '0', '1');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('2202', '2', '202', 'Perfect!', 'LIVE_RESULT_2_202', 'LIVE_RESULT', '0', '0', '2');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('2203', '2', '203', 'Wonderful!', 'LIVE_RESULT_2_203', 'LIVE_RESULT', '0', '0', '2');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('2204', '2', '204', 'Great live!', 'LIVE_RESULT_2_204', 'LIVE_RESULT', '0', '0', '2');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('2205', '2', '205', 'Good job!', 'LIVE_RESULT_2_205', 'LIVE_RESULT', '0', '0', '2');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('2206', '2', '206', 'We did it!', 'LIVE_RESULT_2_206', 'LIVE_RESULT', '0', '0', '2');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('3202', '3', '202', 'Perfect!', 'LIVE_RESULT_3_202', 'LIVE_RESULT', '0', '0', '3');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('3203', '3', '203', 'Wonderful!', 'LIVE_RESULT_3_203', 'LIVE_RESULT', '0', '0', '3');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('3204', '3', '204', 'Great live!', 'LIVE_RESULT_3_204', 'LIVE_RESULT', '0', '0', '3');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('3205', '3', '205', 'Good job!', 'LIVE_RESULT_3_205', 'LIVE_RESULT', '0', '0', '3');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('3206', '3', '206', 'We did it!', 'LIVE_RESULT_3_206', 'LIVE_RESULT', '0', '0', '3');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('4202', '4', '202', 'Perfect!', 'LIVE_RESULT_4_202', 'LIVE_RESULT', '0', '0', '4');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('4203', '4', '203', 'Wonderful!', 'LIVE_RESULT_4_203', 'LIVE_RESULT', '0', '0', '4');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('4204', '4', '204', 'Great live!', 'LIVE_RESULT_4_204', 'LIVE_RESULT', '0', '0', '4');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('4205', '4', '205', 'Good job!', 'LIVE_RESULT_4_205', 'LIVE_RESULT', '0', '0', '4');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('4206', '4', '206', 'We did it!', 'LIVE_RESULT_4_206', 'LIVE_RESULT', '0', '0', '4');
+
+-- m_message: the live settings dialog (SpeedSettingDialogController) and the timing check (OtoTimingCheckModal, CalibrationDialogController)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_SETTING_TITLE', 'Live settings');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_SPEED_TITLE', 'Note speed');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_SPEED_HI', 'Fast');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_SPEED_LOW', 'Slow');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SAMPLE_PLAY_TITLE', 'Sample play');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXECUTION', 'Go');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SPECK_SETTING_HIGH', 'High');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SPECK_SETTING_MID', 'Middle');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SPECK_SETTING_LOW', 'Low');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SET_ON', 'On');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SET_OFF', 'Off');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ENJOY_SE_SETTING_TITLE', 'Live sound effects');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TUNING_MESSAGE', 'Adjust the timing of the notes to the music.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ADJUST', 'Adjust');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_TITLE', 'Timing');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_MESSAGE', 'Move the value until the notes meet the music.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_COMMENT', 'Tap with the beat to check it.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_SLOW', 'Later');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_FAST', 'Earlier');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_ADJUST_VALUE', 'Offset');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('OTO_GAME_TUNING_TEST_MODE', 'Test');
+
+-- m_message: the title's offers for an interrupted live (TitlePanelController.MoveNextPanel, MusicBreakData)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TITLE_CONFILM_BREAKED_GAME_START', 'The last live was interrupted. Play it again?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TITLE_CONFILM_BREAKED_RESULT_API', 'The result of the last live was not sent. Send it now?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TITLE_CONFILM_BREAKED_RESULT_DISP', 'Show the result of the last live?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_BREAK_DATA_LIMIT', 'The interrupted live was too long ago and was dropped.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONTINUE_BTN', 'Continue');
+
+-- m_message: the pause menu's skill list button (OtoPauseMenu.lblSkill)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SKILL', 'Skills');

@@ -102,8 +102,17 @@ public class EventDelegate
 			foreach (var m in mTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				if (m.Name == mMethodName && m.GetParameters().Length == mArguments.Length) { mi = m; break; }
 		if (mi == null) return false;
-		object[] args = mi.GetParameters().Length > 0 ? new List<object>(mArguments).ToArray() : null;
-		for (int i = 0; args != null && i < args.Length; i++) if (mi.GetParameters()[i].ParameterType == typeof(string) && args[i] is UnityEngine.Object) args[i] = ((UnityEngine.Object)args[i]).name;
+		if (mi.GetParameters().Length == 0) { mi.Invoke(mTarget, null); return true; }
+		// A float parameter bound to a progress bar or slider (its object) takes the bar's value, as NGUI's parameter does.
+		object[] args = new object[mArguments.Length];
+		for (int i = 0; i < args.Length; i++)
+		{
+			UnityEngine.GameObject go = mArguments[i] as UnityEngine.GameObject;
+			UIProgressBar bar = go != null ? go.GetComponent<UIProgressBar>() : null;
+			args[i] = mi.GetParameters()[i].ParameterType == typeof(float) && bar != null ? (object)bar.value : mArguments[i];
+			// a text parameter bound to an object takes the object's name
+			if (mi.GetParameters()[i].ParameterType == typeof(string) && args[i] is UnityEngine.Object) args[i] = ((UnityEngine.Object)args[i]).name;
+		}
 		mi.Invoke(mTarget, args);
 		return true;
 	}

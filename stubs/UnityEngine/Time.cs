@@ -6,6 +6,8 @@ namespace UnityEngine
 	{
 		static float s_time, s_unscaled, s_delta, s_unscaledDelta, s_levelLoad;
 		static int s_frame;
+		/// <summary>The unscaled and the scaled time kept in double (the audio clock, a double in Unity, and the timers read them), so they do not drift with float sums and a wait lasts as many frames wherever it starts.</summary>
+		internal static double s_realtime, s_scaled;
 		static float s_scale = 1f;
 
 		public static float time { get { return s_time; } }
@@ -22,9 +24,11 @@ namespace UnityEngine
 		{
 			s_frame++;
 			s_unscaledDelta = step;
-			s_unscaled += step;
+			s_realtime += step;
+			s_unscaled = (float)s_realtime;
 			s_delta = step * s_scale;
-			s_time += s_delta;
+			s_scaled += s_delta;
+			s_time = (float)s_scaled;
 		}
 		/// <summary>A step in the background (the app paused): only the real-time clock moves.</summary>
 		internal static void Background(float step) { s_unscaled += step; }
