@@ -8,20 +8,20 @@
 -- account's size HALL_ORNAMENT_START_MAX, the server's own key; expansion by INCREMENT_MAX_ORNAMENT up to
 -- MAX_ORNAMENT), the gold a like of a friend's hall gives (the server's own key), Rabbit Run revision, Mofu care
 -- (points per care, cool time, visitor interval)
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('ADD_YELL_SECOND', '60', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MAX_ORNAMENT', '100', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('ADD_YELL_SECOND', '60', '60', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MAX_ORNAMENT', '100', '100', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('HALL_ORNAMENT_START_MAX', '30', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('INCREMENT_MAX_ORNAMENT', '10', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('INCREMENT_MAX_ORNAMENT_PAID_COIN', '10', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MAX_ORNAMENT_LOCATE_COUNT', '20', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('INCREMENT_MAX_ORNAMENT', '10', '10', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('INCREMENT_MAX_ORNAMENT_PAID_COIN', '10', '10', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MAX_ORNAMENT_LOCATE_COUNT', '20', '20', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('HALL_LIKE_REWARD_GAME_COIN', '20', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('HALL_EFFECT_FLAG', '1', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('RUN_GAME_REVISION', '1', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_CARE_COOLTIME', '60', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_CARE_RISE_PT', '10', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_VISITOR_INTERVAL_SECOND', '3600', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_DUST_STACK_MINUTES', '30', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_NIGHT_TIME', '22:00-06:00', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('HALL_EFFECT_FLAG', '1', '1', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('RUN_GAME_REVISION', '1', '1', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_CARE_COOLTIME', '60', '60', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_CARE_RISE_PT', '10', '10', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_VISITOR_INTERVAL_SECOND', '3600', '3600', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_DUST_STACK_MINUTES', '30', '30', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MOFU_EVENT_NIGHT_TIME', '22:00-06:00', '22:00-06:00', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 
 -- m_avatar_attribute (MstAvatarAttribute)
 INSERT OR IGNORE INTO m_avatar_attribute (attribute_id, name) VALUES ('1', 'Cute');
