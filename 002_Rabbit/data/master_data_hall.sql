@@ -160,3 +160,13 @@ INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, ite
 -- m_pudding_factory_default_item (MstPuddingFactoryDefaultItem): the pudding a reset starts from
 INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, color) VALUES ('0', '1', '#F6D37B');
 INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, color) VALUES ('1', '4', '#7A4A1E');
+
+-- m_sub_tutorial (MstSubTutorialData): the hall's set-mode hint (prefab_type 30 = PAGE_PREFAB,
+-- Prefabs/Pages/SubTutorial/SubTutorialPanel_280110); once seen, the shop, costume and friend buttons work
+INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('280110', '', '', '30', '280110', '', '0');
+
+-- m_message (MST_MESSAGE): texts of the hall screens
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TUTORIAL_SET', 'Drag idols and ornaments onto the stage.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TUTORIAL_SET_SAVE', 'Save a stage you like to a slot.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TUTORIAL_SET_RESET', 'Reset takes everything off the stage.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TUTORIAL_SET_END', 'Tap Done when the stage is ready.');
