@@ -96,7 +96,7 @@ namespace UniRx
 	}
 
 	[Serializable]
-	public class Tuple<T1, T2> : IEquatable<Tuple<T1, T2>>
+	public struct Tuple<T1, T2> : IEquatable<Tuple<T1, T2>>
 	{
 		readonly T1 item1;
 		readonly T2 item2;
@@ -112,10 +112,10 @@ namespace UniRx
 
 		public bool Equals(Tuple<T1, T2> other)
 		{
-			return other != null && Tuple.Eq(item1, other.item1) && Tuple.Eq(item2, other.item2);
+			return Tuple.Eq(item1, other.item1) && Tuple.Eq(item2, other.item2);
 		}
 
-		public override bool Equals(object obj) { return Equals(obj as Tuple<T1, T2>); }
+		public override bool Equals(object obj) { return obj is Tuple<T1, T2> && Equals((Tuple<T1, T2>)obj); }
 
 		public override int GetHashCode()
 		{
@@ -129,7 +129,7 @@ namespace UniRx
 	}
 
 	[Serializable]
-	public class Tuple<T1, T2, T3> : IEquatable<Tuple<T1, T2, T3>>
+	public struct Tuple<T1, T2, T3> : IEquatable<Tuple<T1, T2, T3>>
 	{
 		readonly T1 item1;
 		readonly T2 item2;
@@ -148,10 +148,10 @@ namespace UniRx
 
 		public bool Equals(Tuple<T1, T2, T3> other)
 		{
-			return other != null && Tuple.Eq(item1, other.item1) && Tuple.Eq(item2, other.item2) && Tuple.Eq(item3, other.item3);
+			return Tuple.Eq(item1, other.item1) && Tuple.Eq(item2, other.item2) && Tuple.Eq(item3, other.item3);
 		}
 
-		public override bool Equals(object obj) { return Equals(obj as Tuple<T1, T2, T3>); }
+		public override bool Equals(object obj) { return obj is Tuple<T1, T2, T3> && Equals((Tuple<T1, T2, T3>)obj); }
 
 		public override int GetHashCode()
 		{
@@ -165,7 +165,7 @@ namespace UniRx
 	}
 
 	[Serializable]
-	public class Tuple<T1, T2, T3, T4> : IEquatable<Tuple<T1, T2, T3, T4>>
+	public struct Tuple<T1, T2, T3, T4> : IEquatable<Tuple<T1, T2, T3, T4>>
 	{
 		readonly T1 item1;
 		readonly T2 item2;
@@ -187,11 +187,11 @@ namespace UniRx
 
 		public bool Equals(Tuple<T1, T2, T3, T4> other)
 		{
-			return other != null && Tuple.Eq(item1, other.item1) && Tuple.Eq(item2, other.item2)
+			return Tuple.Eq(item1, other.item1) && Tuple.Eq(item2, other.item2)
 				&& Tuple.Eq(item3, other.item3) && Tuple.Eq(item4, other.item4);
 		}
 
-		public override bool Equals(object obj) { return Equals(obj as Tuple<T1, T2, T3, T4>); }
+		public override bool Equals(object obj) { return obj is Tuple<T1, T2, T3, T4> && Equals((Tuple<T1, T2, T3, T4>)obj); }
 
 		public override int GetHashCode()
 		{
