@@ -76,6 +76,8 @@ public class AccessComponent
 		errorList.Remove(access);
 		startedList.Remove(access);
 		accessList.Add(access);
+		// 待ちがなければすぐ実行する(ローカルにあるファイルはその場で終わる).
+		if (accessList.Count == 1) Update();
 		UpdateLoader();
 	}
 
