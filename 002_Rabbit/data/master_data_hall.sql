@@ -29,7 +29,7 @@ INSERT OR IGNORE INTO m_avatar_attribute (attribute_id, name) VALUES ('2', 'Cool
 INSERT OR IGNORE INTO m_avatar_attribute (attribute_id, name) VALUES ('3', 'Pop');
 
 -- m_avatar_item (MstAvatarItem): category = Rabbit.Model.Hall.CATEGORY (1 idol, 2 stage item, 3 background,
--- 4 stage wall, 5 stage roof). Idols: one item per chara_profile_id and costume_id (101-104 the first costumes,
+-- 4 stage wall, 5 stage roof, 6 frame; 601 is sold in the shop). Idols: one item per chara_profile_id and costume_id (101-104 the first costumes,
 -- owned from the start; 111 a second costume sold in the shop). Items with no m_avatar_exchange row are the ones
 -- a new account owns. Level curve: max_exp spread evenly over max_lv; pool_exp = cheer gauge size.
 INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('101', '1', '0', '0', '1', '3', '1', '1', 'Mio (stage wear)', 'Mio in her first stage costume.', '5', '400', '30', '1', '10', '0', '0', '1', '2000-01-01 00:00:00');
@@ -42,6 +42,7 @@ INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, s
 INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('301', '3', '0', '0', '0', '1', '0', '0', 'Starry backdrop', 'A night sky behind the stage.', '1', '0', '0', '0', '1', '0', '0', '2', '2000-01-01 00:00:00');
 INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('401', '4', '0', '0', '0', '1', '0', '0', 'Brick wall', 'The hall''s first wall.', '1', '0', '0', '0', '1', '0', '0', '1', '2000-01-01 00:00:00');
 INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('501', '5', '0', '0', '0', '1', '0', '0', 'Spotlight roof', 'A roof rigged with spotlights.', '1', '0', '0', '0', '1', '0', '0', '3', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, slave_number, motion_flg, rare, chara_profile_id, costume_id, name, description, max_lv, max_exp, pool_exp, allow_direction, attribute_value, sell_price, self_unlock_id, attribute_list, release_date) VALUES ('601', '6', '1', '0', '0', '2', '0', '0', 'Gold frame', 'A gilded frame around the stage.', '1', '0', '0', '0', '2', '60', '0', '2', '2000-01-01 00:00:00');
 
 -- m_avatar_motion (MstAvatarMotion): motion_category = MOTION_CATEGORY (1 hall, 2 talk, 3 special, 4 ornament),
 -- situation = SITUATION (1 walk, 2 run, 3 standby, 4 auto, 5 jump, 6 tap, 7 appeal, 8 drag, 9 back stage, 10-12 live,
@@ -105,6 +106,7 @@ INSERT OR IGNORE INTO m_avatar_message (message_id, avatar_item_id, text) VALUES
 INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('1', '111', 'Mio (summer wear)', 'A new costume for Mio.', '1', '3', '500', '1', '1', '1', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('2', '201', 'Flower stand', 'Decorate the stage side.', '2', '3', '100', '0', '0', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('3', '202', 'Balloon bunch', 'Balloons over the stage.', '2', '14', '5', '2', '3', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('4', '601', 'Gold frame', 'Frame the whole stage in gold.', '6', '3', '300', '1', '1', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 
 -- m_event_mofu_chara (MstEventMofuChara): the mofu and its visitors (type 1 the mofu, 2 a visitor idol)
 INSERT OR IGNORE INTO m_event_mofu_chara (mofu_chara_id, type, chara_profile_id) VALUES ('1', '1', '0');
