@@ -779,7 +779,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// FriendDetailRepository {user_id}: that hall's stage (slot 0), friend_status as FriendMenuUseCase reads it
+		/// FriendDetailRepository {user_id}: that hall's stage (slot 0's bodies), friend_status as FriendMenuUseCase reads it
 		/// (1 they asked me, 2 friends, 3 neither, 4 I asked them), new_flg (changed since my last visit).
 		/// </summary>
 		static void FriendDetail(ServerState st, Call c)
@@ -796,7 +796,8 @@ namespace GameServer
 			if (Api_Story.Of(u).Friends.ContainsKey(o.Id)) { status = 2; }
 			else if (Api_Story.Of(o).SentRequests.ContainsKey(u.Id)) { status = 1; }
 			else if (Api_Story.Of(u).SentRequests.ContainsKey(o.Id)) { status = 4; }
-			c.Out["avatar_set"] = SlotMap(hall, 0);
+			// Rabbit.Hall.Preview.AvatarSet reads avatar_set as the list of bodies itself
+			c.Out["avatar_set"] = SlotMap(hall, 0)["body"];
 			c.Out["friend_status"] = status;
 			c.Out["new_flg"] = isNew ? 1 : 0;
 		}
