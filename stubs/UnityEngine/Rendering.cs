@@ -17,7 +17,7 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public Renderer() { enabled = true; }
 		/// <summary>A renderer made in the editor holds a material: a blank one is made when none was set.</summary>
-		public Material material { get { if (m_material == null) m_material = new Material((Shader)null) { name = "Default-Material" }; return m_material; } set { m_material = value; } }
+		public Material material { get { if (m_material == null) m_material = new Material(Shader.Find("Standard")) { name = "Default-Material" }; return m_material; } set { m_material = value; } }
 		public Material sharedMaterial { get { return m_material; } set { m_material = value; } }
 		public Material[] materials { get { return m_materials; } set { m_materials = value ?? new Material[0]; if (m_materials.Length > 0) m_material = m_materials[0]; } }
 		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
