@@ -71,11 +71,12 @@ namespace UnityEngine
 		public bool isKinematic { get; set; }
 		public bool simulated { get; set; }
 		public float gravityScale { get; set; }
-		public Rigidbody2D() { simulated = true; gravityScale = 1f; }
+		public float mass { get; set; }
+		public Rigidbody2D() { simulated = true; gravityScale = 1f; mass = 1f; }
 		internal Vector2 m_force;
-		/// <summary>A force (unit mass) acting over the next step.</summary>
+		/// <summary>A force acting over the next step (the velocity changes by force / mass per second of it).</summary>
 		public void AddForce(Vector2 force) { m_force += force; }
-		internal override void CopyEngineState(Component source, Func<object, object> remap) { var s = (Rigidbody2D)source; isKinematic = s.isKinematic; simulated = s.simulated; gravityScale = s.gravityScale; }
+		internal override void CopyEngineState(Component source, Func<object, object> remap) { var s = (Rigidbody2D)source; isKinematic = s.isKinematic; simulated = s.simulated; gravityScale = s.gravityScale; mass = s.mass; }
 	}
 
 	public class Collision

@@ -102,7 +102,7 @@ namespace UnityEngine.StandIn
 			foreach (var rb in Object.FindObjectsOfType<Rigidbody2D>())
 			{
 				if (!rb.simulated || rb.isKinematic) continue;
-				rb.velocity = rb.velocity + s_gravity * rb.gravityScale * dt + rb.m_force * dt;
+				rb.velocity = rb.velocity + s_gravity * rb.gravityScale * dt + rb.m_force / rb.mass * dt;
 				rb.m_force = Vector2.zero;
 				rb.transform.position = rb.transform.position + (Vector3)(rb.velocity * dt);
 				foreach (var own in boxes)
