@@ -108,8 +108,8 @@ INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, desc
 INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('3', '202', 'Balloon bunch', 'Balloons over the stage.', '2', '14', '5', '2', '3', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('4', '601', 'Gold frame', 'Frame the whole stage in gold.', '6', '3', '300', '1', '1', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 
--- m_event_mofu_chara (MstEventMofuChara): the mofu and its visitors (type 1 the mofu, 2 a visitor idol)
-INSERT OR IGNORE INTO m_event_mofu_chara (mofu_chara_id, type, chara_profile_id) VALUES ('1', '1', '0');
+-- m_event_mofu_chara (MstEventMofuChara): the mofu and its visitors (type 0 the mofu, IsMainAvatar; 2 a visitor idol)
+INSERT OR IGNORE INTO m_event_mofu_chara (mofu_chara_id, type, chara_profile_id) VALUES ('1', '0', '0');
 INSERT OR IGNORE INTO m_event_mofu_chara (mofu_chara_id, type, chara_profile_id) VALUES ('2', '2', '1');
 INSERT OR IGNORE INTO m_event_mofu_chara (mofu_chara_id, type, chara_profile_id) VALUES ('3', '2', '2');
 
@@ -121,9 +121,9 @@ INSERT OR IGNORE INTO m_event_mofu_item (item_id, item_type, mofu_chara_id, name
 INSERT OR IGNORE INTO m_event_mofu_item (item_id, item_type, mofu_chara_id, name, description) VALUES ('22', '3', '2', 'Hair ribbon', 'Mio left it behind.');
 INSERT OR IGNORE INTO m_event_mofu_item (item_id, item_type, mofu_chara_id, name, description) VALUES ('23', '3', '3', 'Guitar pick', 'Rin dropped it.');
 
--- m_event_mofu_exchange_item (MstEventMofuExchangeItem): coins for hall ornaments (get_item_id = avatar item)
-INSERT OR IGNORE INTO m_event_mofu_exchange_item (exchange_id, need_coin, get_item_id, max_exchnage_count) VALUES ('1', '20', '201', '3');
-INSERT OR IGNORE INTO m_event_mofu_exchange_item (exchange_id, need_coin, get_item_id, max_exchnage_count) VALUES ('2', '40', '202', '1');
+-- m_event_mofu_exchange_item (MstEventMofuExchangeItem): coins for care items (get_item_id = m_event_mofu_item, item_type 2)
+INSERT OR IGNORE INTO m_event_mofu_exchange_item (exchange_id, need_coin, get_item_id, max_exchnage_count) VALUES ('1', '20', '11', '3');
+INSERT OR IGNORE INTO m_event_mofu_exchange_item (exchange_id, need_coin, get_item_id, max_exchnage_count) VALUES ('2', '40', '12', '1');
 
 -- m_event_mofu_motion (MstEventMofuMotion): motions per character and situation, picked by rate as weight
 -- (GetEventMofuMotionBySituation); situations 1-5 cover the commands' defaultSituationId (set on the prefabs) and
@@ -143,25 +143,27 @@ INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_na
 INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('13', '303', '3', 'give_item', '0', '10', '3');
 INSERT OR IGNORE INTO m_event_mofu_motion (id, motion_id, mofu_chara_id, file_name, effect_resource_id, rate, situation) VALUES ('14', '304', '3', 'happy', '0', '10', '4');
 
--- m_pudding_factory_category (MstPuddingFactoryCategory): one part per layer depth (0 base, 1 sauce, 2 topping, 3 plate)
-INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('1', '1', '0');
-INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('2', '2', '1');
-INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('3', '3', '2');
-INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('4', '4', '3');
+-- m_pudding_factory_category (MstPuddingFactoryCategory): category_id = PUDDING_CATEGORY; one part per layer depth
+-- (PuddingPresenter draws depth d on layer d - 1). Category 0 (the pudding's main parts: skin 4, line 6, eye 7,
+-- caramel 8, whose depths are their ids) has no row; the other categories take the depths the main parts leave free.
+INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('1', '1', '1');
+INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('2', '2', '2');
+INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('3', '3', '3');
+INSERT OR IGNORE INTO m_pudding_factory_category (category_id, sort_no, layer_depth) VALUES ('5', '4', '5');
 
--- m_pudding_factory_item (MstPuddingFactoryItem): change_color 1 = can be recoloured (only for depth > 0)
-INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('1', '1', '1', 'Classic pudding', '0', '2000-01-01 00:00:00');
-INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('2', '1', '2', 'Tall pudding', '0', '2000-01-01 00:00:00');
-INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('3', '1', '3', 'Heart pudding', '0', '2000-01-01 00:00:00');
-INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('4', '2', '1', 'Caramel sauce', '1', '2000-01-01 00:00:00');
-INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('5', '2', '2', 'Drizzle sauce', '1', '2000-01-01 00:00:00');
-INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('6', '3', '1', 'Whipped cream', '1', '2000-01-01 00:00:00');
-INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('7', '3', '2', 'Cherry', '0', '2000-01-01 00:00:00');
-INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('8', '4', '1', 'Round plate', '1', '2000-01-01 00:00:00');
+-- m_pudding_factory_item (MstPuddingFactoryItem): change_color 1 = can be recoloured; ids other than the main parts'
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('11', '1', '1', 'Starry sky', '0', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('12', '1', '2', 'Candy shop', '0', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('21', '2', '1', 'Polka dots', '1', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('31', '3', '1', 'Ribbon', '1', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('51', '5', '1', 'Smile', '0', '2000-01-01 00:00:00');
+INSERT OR IGNORE INTO m_pudding_factory_item (item_id, category_id, sort_no, item_name, change_color, release_date) VALUES ('52', '5', '2', 'Wink', '0', '2000-01-01 00:00:00');
 
--- m_pudding_factory_default_item (MstPuddingFactoryDefaultItem): the pudding a reset starts from
-INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, color) VALUES ('0', '1', '#F6D37B');
-INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, color) VALUES ('1', '4', '#7A4A1E');
+-- m_pudding_factory_default_item (MstPuddingFactoryDefaultItem): the pudding a reset starts from (the main parts)
+INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, color) VALUES ('4', '4', '#F6D37B');
+INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, color) VALUES ('6', '6', '#7A4A1E');
+INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, color) VALUES ('7', '7', '#000000');
+INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, color) VALUES ('8', '8', '#7A4A1E');
 
 -- m_sub_tutorial (MstSubTutorialData): the hall's set-mode hint (prefab_type 30 = PAGE_PREFAB,
 -- Prefabs/Pages/SubTutorial/SubTutorialPanel_280110); once seen, the shop, costume and friend buttons work

@@ -979,7 +979,7 @@ namespace GameServer
 			FindTreasure(s, treasure);
 			s.NextMofuPt = MofuTarget(s.MofuCares);
 			int mofu = 0;
-			foreach (Dictionary<string, string> r in Sorted(st.Dbs.MasterRows("m_event_mofu_chara"), "mofu_chara_id")) { if (Databases.IntOf(r, "type") == 1) { mofu = Databases.IntOf(r, "mofu_chara_id"); break; } }
+			foreach (Dictionary<string, string> r in Sorted(st.Dbs.MasterRows("m_event_mofu_chara"), "mofu_chara_id")) { if (Databases.IntOf(r, "type") == 0) { mofu = Databases.IntOf(r, "mofu_chara_id"); break; } }
 			Reward(c, mofu, CoinItemId(st), coins, treasure);
 			c.Out["next_mofu_pt"] = s.NextMofuPt;
 			c.Out["user_mofu_status"] = MofuStatus(st, s);
@@ -1035,15 +1035,26 @@ namespace GameServer
 			c.Out["new_item_list"] = fresh;
 		}
 
-		/// <summary>MofuGameItemShopPanelController: coins and the exchanges made (user_exchange_data: exchange id -> count).</summary>
+		/// <summary>
+		/// MofuGameItemShopPanelController: coins, the exchanges made (user_exchange_data: exchange id -> count) and the
+		/// mofu items held of each exchange (user_all_item: exchange id -> count as text, GetUserHaveItem).
+		/// </summary>
 		static void MofuExchangeList(ServerState st, Call c)
 		{
 			HallState s = Of(st, c.User);
 			c.Out["user_coin"] = s.MofuCoin;
 			c.Out["user_exchange_data"] = Counts(s.MofuExchanged);
+			Map have = new Map();
+			foreach (Dictionary<string, string> e in st.Dbs.MasterRows("m_event_mofu_exchange_item"))
+			{
+				int held;
+				s.MofuItems.TryGetValue(Databases.IntOf(e, "get_item_id"), out held);
+				have[Databases.IntOf(e, "exchange_id").ToString(CultureInfo.InvariantCulture)] = held.ToString(CultureInfo.InvariantCulture);
+			}
+			c.Out["user_all_item"] = have;
 		}
 
-		/// <summary>EventMofuExchangeDialogController {id, count}: coins for hall ornaments, within max_exchnage_count and storage.</summary>
+		/// <summary>EventMofuExchangeDialogController {id, count}: coins for mofu items (get_item_id, MstEventMofuItem), within max_exchnage_count.</summary>
 		static void MofuExchangeResult(ServerState st, Call c)
 		{
 			HallState s = Of(st, c.User);
@@ -1058,10 +1069,12 @@ namespace GameServer
 			int cost = Databases.IntOf(e, "need_coin") * count;
 			if (s.MofuCoin < cost) { Fail(c, "not enough coins", AVATAR_SHOP_SHORTAGE_GOLD); return; }
 			int item = Databases.IntOf(e, "get_item_id");
-			if (Category(st, item) != CATEGORY_IDOL && OrnamentCount(st, s) + count > s.OrnamentMax) { Fail(c, "ornament storage is full", AVATAR_SHOP_UPDATE_FAILED); return; }
 			s.MofuCoin -= cost;
 			s.MofuExchanged[id] = done + count;
-			Give(s, item, count, st.Now);
+			int have;
+			s.MofuItems.TryGetValue(item, out have);
+			s.MofuItems[item] = have + count;
+			s.MofuNewItems.Add(item);
 			c.Out["user_coin"] = s.MofuCoin;
 			c.Out["user_exchange_data"] = Counts(s.MofuExchanged);
 		}
