@@ -1,0 +1,126 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+using static E2E;
+
+/// <summary>
+/// End to end through the host program and the stand-in server: the hall's wardrobe, shop, placement and friend
+/// visits (job 38), Rabbit Run (39), Mofu (40) and the pudding factory (41), each from the host's start.
+/// </summary>
+public class HallTests
+{
+	static readonly string[] Home = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap decideButton", "settle" };
+
+	/// <summary>Into the hall and through the set mode's hint, which unlocks the shop, costume and friend buttons.</summary>
+	static readonly string[] Hall = Home.Concat(new[] { "tap btnHall", "settle", "tap previewButton", "settle",
+		"tap SubTutorialPanel_280110", "settle", "tap SubTutorialPanel_280110", "settle", "tap SubTutorialPanel_280110", "settle", "tap SubTutorialPanel_280110", "settle" }).ToArray();
+
+	static string[] Play(params string[] commands)
+	{
+		var runDir = RunDirWithSeed();
+		try
+		{
+			using (new Server(Path.Combine(runDir, "seed.json")))
+				return RunHost(runDir, commands);
+		}
+		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+	}
+
+	/// <summary>
+	/// Issue 21 item 5 and issue 20 item 8: with the hall's config rows in force no placement is refused on entry,
+	/// and loading a saved slot closes the slot dialogs.
+	/// </summary>
+	[Fact]
+	public void HallEntryRefusesNothingAndLoadingASlotClosesItsDialogs()
+	{
+		var screens = Play(Home.Concat(new[] { "tap btnHall", "settle", "screen",
+			"tap saveButton", "settle", "tap _slotPresenters0/button", "settle", "tap _buttons1", "settle", "tap doneButton", "settle",
+			"tap saveButton", "settle", "tap _slotPresenters0/button", "settle", "tap _buttons0", "settle", "screen", "tap doneButton", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("_locatedCountLabel  \"Placed 3/20\"", screens[1]);
+		Assert.DoesNotContain("<MessageDialogController>", screens[1]);
+		Assert.Contains("<HallSlotLoadDialogController>", screens[2]);
+		Assert.DoesNotContain("<HallSlotDialogController>", screens[3]);
+		Assert.DoesNotContain("<HallSlotLoadDialogController>", screens[3]);
+	}
+
+	/// <summary>
+	/// Job 38: the shop sells a costume and a frame for coins and refuses an item the account cannot pay for; the
+	/// costume is worn from the wardrobe and the frame placed on the stage, both kept by the server (a second start
+	/// shows them); a friend's hall loads from the server.
+	/// </summary>
+	[Fact]
+	public void ShopWardrobeAndPlacementAreKeptAndAFriendsHallLoads()
+	{
+		var runDir = RunDirWithSeed();
+		try
+		{
+			using (new Server(Path.Combine(runDir, "seed.json")))
+			{
+				var screens = RunHost(runDir, Hall.Concat(new[] { "tap shopButton", "settle",
+					"tap button[1]", "settle", "tap _purchaseButton", "settle", "tap decideButton", "settle", "tap decideButton", "settle",
+					"tap button[4]", "settle", "tap _purchaseButton", "settle", "tap decideButton", "settle", "tap decideButton", "settle",
+					"tap button[3]", "settle", "tap _purchaseButton", "settle", "screen", "tap decideButton", "settle",
+					"tap backButton", "settle", "tap costumeButton", "settle", "tap _costumeTexture[2]", "settle", "tap wearButton", "settle",
+					"tap backButton", "settle", "tap previewButton", "settle", "tap _categoryButtons5", "settle", "tap _categoryButtons5", "settle",
+					"tap _avatarIconEventTrigger[1]", "settle", "tap topButton", "settle", "screen" }).ToArray());
+				Assert.True(screens.Length == 3, string.Join("\n", screens));
+				Assert.Contains("\"You do not have enough scout points.\"", screens[1]);
+				Assert.Contains("_gold  \"3200\"", screens[1]);
+				Assert.Contains("\"Placed 4/20\"", screens[2]);
+
+				var again = RunHost(runDir, Home.Concat(new[] { "tap btnHall", "settle", "screen", "tap friendButton", "settle", "tap _friendPrefab(Clone)/button", "settle", "screen" }).ToArray());
+				Assert.True(again.Length == 3, string.Join("\n", again));
+				Assert.Contains("\"Placed 4/20\"", again[1]);
+				Assert.Contains("\"Summer is here!\"", again[1]);
+				Assert.Contains("<HallFriendPanel>", again[2]);
+				Assert.Contains("_nickname  \"Mimi\"", again[2]);
+			}
+		}
+		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+	}
+
+	/// <summary>Job 39: from the home banner to Rabbit Run; taps jump for spoons, a zombie ends the run, and the result shows the score the server keeps as best.</summary>
+	[Fact]
+	public void RabbitRunScoresSpoonsAndTheServerKeepsTheBest()
+	{
+		var taps = Enumerable.Range(0, 60).SelectMany(_ => new[] { "tap tapArea", "run 10" });
+		var screens = Play(Home.Concat(new[] { "tap HomeBannerDataView_2", "settle", "tap startButton", "run 60" }).Concat(taps).Concat(new[] { "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("<RunGameResultDialog>", screens[1]);
+		Assert.Contains("lblItemCount  \"4個\"", screens[1]);
+		Assert.Contains("lblResultBestScore  \"40\"", screens[1]);
+	}
+
+	/// <summary>Job 40: from the home banner to the mofu; ten cares reach the server's target and it pays coins; the item shop refuses a trade the coins do not cover.</summary>
+	[Fact]
+	public void MofuCaresEarnCoinsAndTheShopWantsEnough()
+	{
+		var cares = Enumerable.Range(0, 10).SelectMany(_ => new[] { "tap mealButton", "settle" });
+		var screens = Play(Home.Concat(new[] { "tap HomeBannerDataView_3", "settle" }).Concat(cares)
+			.Concat(new[] { "screen", "tap shopButton", "settle", "tap exchangeButton", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("coinLabel  \"×0010\"", screens[1]);
+		Assert.Contains("costLabel  \"[FF0000]10[-]/20\"", screens[2]);
+	}
+
+	/// <summary>Job 41: from the home banner to the pudding factory; a background chosen for the pudding is still chosen on the next start.</summary>
+	[Fact]
+	public void PuddingFactoryKeepsTheChosenPart()
+	{
+		var runDir = RunDirWithSeed();
+		try
+		{
+			using (new Server(Path.Combine(runDir, "seed.json")))
+			{
+				var open = new[] { "tap HomeBannerDataView_4", "settle", "tap BACKGROUND/button", "settle", "tap BACKGROUND/button", "settle" };
+				var first = RunHost(runDir, Home.Concat(open).Concat(new[] { "tap PuddingItem_11/button", "settle", "screen" }).ToArray());
+				var again = RunHost(runDir, Home.Concat(open).Concat(new[] { "screen" }).ToArray());
+				Assert.True(first.Length == 2 && again.Length == 2, string.Join("\n", first.Concat(again)));
+				Assert.Contains("_itemName  \"Starry sky\"\n                _checkMark  [sprite check]", again[1]);
+				Assert.DoesNotContain("_itemName  \"Candy shop\"\n                _checkMark", again[1]);
+			}
+		}
+		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+	}
+}
