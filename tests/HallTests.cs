@@ -5,7 +5,7 @@ using static E2E;
 
 /// <summary>
 /// End to end through the host program and the stand-in server: the hall's wardrobe, shop, placement and friend
-/// visits (job 38), Rabbit Run (39), Mofu (40) and the pudding factory (41), each from the host's start.
+/// visits and talks (job 38), Rabbit Run (39), Mofu (40) and the pudding factory (41), each from the host's start.
 /// </summary>
 public class HallTests
 {
@@ -47,7 +47,7 @@ public class HallTests
 	/// <summary>
 	/// Job 38: the shop sells a costume and a frame for coins and refuses an item the account cannot pay for; the
 	/// costume is worn from the wardrobe and the frame placed on the stage, both kept by the server (a second start
-	/// shows them); a friend's hall loads from the server.
+	/// shows them); the costume opens the talk that needs it; a friend's hall loads from the server.
 	/// </summary>
 	[Fact]
 	public void ShopWardrobeAndPlacementAreKeptAndAFriendsHallLoads()
@@ -69,12 +69,15 @@ public class HallTests
 				Assert.Contains("_gold  \"3200\"", screens[1]);
 				Assert.Contains("\"Placed 4/20\"", screens[2]);
 
-				var again = RunHost(runDir, Home.Concat(new[] { "tap btnHall", "settle", "screen", "tap friendButton", "settle", "tap _friendPrefab(Clone)/button", "settle", "screen" }).ToArray());
-				Assert.True(again.Length == 3, string.Join("\n", again));
+				var again = RunHost(runDir, Home.Concat(new[] { "tap btnHall", "settle", "screen",
+					"tap talkButton", "settle", "tap Summer plans", "settle", "screen", "tap screen", "settle", "tap screen", "settle", "tap backButton", "settle",
+					"tap friendButton", "settle", "tap _friendPrefab(Clone)/button", "settle", "screen" }).ToArray());
+				Assert.True(again.Length == 4, string.Join("\n", again));
 				Assert.Contains("\"Placed 4/20\"", again[1]);
 				Assert.Contains("\"Summer is here!\"", again[1]);
-				Assert.Contains("<HallFriendPanel>", again[2]);
-				Assert.Contains("_nickname  \"Mimi\"", again[2]);
+				Assert.Contains("_message  \"How do I look in summer wear?\"", again[2]);
+				Assert.Contains("<HallFriendPanel>", again[3]);
+				Assert.Contains("_nickname  \"Mimi\"", again[3]);
 			}
 		}
 		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }

@@ -101,6 +101,18 @@ INSERT OR IGNORE INTO m_avatar_message (message_id, avatar_item_id, text) VALUES
 INSERT OR IGNORE INTO m_avatar_message (message_id, avatar_item_id, text) VALUES ('5', '104', 'The flowers smell nice.');
 INSERT OR IGNORE INTO m_avatar_message (message_id, avatar_item_id, text) VALUES ('6', '111', 'Summer is here!');
 
+-- m_avatar_talk (MstAvatarTalk): talks of the hall's talk list; the idols a talk needs (avatar_item_id_1-4, 0 for
+-- none) must all be owned (talk 2 needs the shop's 111)
+INSERT OR IGNORE INTO m_avatar_talk (talk_id, name, lv, avatar_item_id_1, avatar_item_id_2, avatar_item_id_3, avatar_item_id_4) VALUES ('1', 'After the show', '1', '101', '102', '0', '0');
+INSERT OR IGNORE INTO m_avatar_talk (talk_id, name, lv, avatar_item_id_1, avatar_item_id_2, avatar_item_id_3, avatar_item_id_4) VALUES ('2', 'Summer plans', '2', '111', '103', '0', '0');
+
+-- m_avatar_talk_scene (MstAvatarTalkScene): the lines of a talk in sequence_no order
+INSERT OR IGNORE INTO m_avatar_talk_scene (scene_id, talk_id, sequence_no, command_name, parameter, avatar_id, motion_id, actor_name, message, name_color, name_plate_id, text_color, balloon_type, position_type, input_wait_state, image_name) VALUES ('1', '1', '1', 'talk', '', '101', '0', 'Mio', 'Rin, we did it! The hall was full.', '#FFFFFF', '1', 'FFFFFF', '1', '1', '1', '');
+INSERT OR IGNORE INTO m_avatar_talk_scene (scene_id, talk_id, sequence_no, command_name, parameter, avatar_id, motion_id, actor_name, message, name_color, name_plate_id, text_color, balloon_type, position_type, input_wait_state, image_name) VALUES ('2', '1', '2', 'talk', '', '102', '0', 'Rin', 'Don''t relax yet. Tomorrow we practise again.', '#FFFFFF', '1', 'FFFFFF', '1', '0', '1', '');
+INSERT OR IGNORE INTO m_avatar_talk_scene (scene_id, talk_id, sequence_no, command_name, parameter, avatar_id, motion_id, actor_name, message, name_color, name_plate_id, text_color, balloon_type, position_type, input_wait_state, image_name) VALUES ('3', '1', '3', 'talk', '', '101', '0', 'Mio', 'Then let''s go home and rest!', '#FFFFFF', '1', 'FFFFFF', '1', '1', '1', '');
+INSERT OR IGNORE INTO m_avatar_talk_scene (scene_id, talk_id, sequence_no, command_name, parameter, avatar_id, motion_id, actor_name, message, name_color, name_plate_id, text_color, balloon_type, position_type, input_wait_state, image_name) VALUES ('4', '2', '1', 'talk', '', '111', '0', 'Mio', 'How do I look in summer wear?', '#FFFFFF', '1', 'FFFFFF', '1', '1', '1', '');
+INSERT OR IGNORE INTO m_avatar_talk_scene (scene_id, talk_id, sequence_no, command_name, parameter, avatar_id, motion_id, actor_name, message, name_color, name_plate_id, text_color, balloon_type, position_type, input_wait_state, image_name) VALUES ('5', '2', '2', 'talk', '', '103', '0', 'Sora', 'Like the sky in July!', '#FFFFFF', '1', 'FFFFFF', '1', '0', '1', '');
+
 -- m_avatar_exchange (MstAvatarExchange): the hall shop; price_item_type = PriceItemType (3 gold, 14 sp);
 -- limit_type 0 none, 1 total (limit_count over all time), 2 daily
 INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('1', '111', 'Mio (summer wear)', 'A new costume for Mio.', '1', '3', '500', '1', '1', '1', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
@@ -332,6 +344,8 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('TAB_STAGEROOF', 'Floors'
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TAB_STAGEWALL', 'Walls');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TAB_STICKER', 'Stickers');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TALK_BUTTON', 'Talk');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TALK_LIST_LV_FORMAT', 'Lv.{0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TALK_LIST_NOT_HAS', 'You do not have every idol this talk needs.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TOTAL', 'Total');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TUTORIAL_HALL_TOP_FIRST', 'Tap Set to dress the stage.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DROP_UNIT_FORMAT_GAME_COIN', '{0} coins');

@@ -2214,3 +2214,36 @@ CREATE TABLE m_bonus_campaign (
 	target_ids TEXT,
 	PRIMARY KEY (id)
 );
+
+-- MstAvatarTalk
+CREATE TABLE m_avatar_talk (
+	talk_id TEXT NOT NULL,
+	name TEXT,
+	lv TEXT,
+	avatar_item_id_1 TEXT,
+	avatar_item_id_2 TEXT,
+	avatar_item_id_3 TEXT,
+	avatar_item_id_4 TEXT,
+	PRIMARY KEY (talk_id)
+);
+
+-- MstAvatarTalkScene
+CREATE TABLE m_avatar_talk_scene (
+	scene_id TEXT NOT NULL,
+	talk_id TEXT,
+	sequence_no TEXT,
+	command_name TEXT,
+	parameter TEXT,
+	avatar_id TEXT,
+	motion_id TEXT,
+	actor_name TEXT,
+	message TEXT,
+	name_color TEXT,
+	name_plate_id TEXT,
+	text_color TEXT,
+	balloon_type TEXT,
+	position_type TEXT,
+	input_wait_state TEXT,
+	image_name TEXT,
+	PRIMARY KEY (scene_id)
+);

@@ -181,6 +181,12 @@ public class MasterDataPack
 	private IDictionary<int, MstAvatarItem> _avatarItem;
 	public IDictionary<int, MstAvatarItem> AvatarItem { get { if (_avatarItem == null) { _avatarItem = CreateDictionary("m_avatar_item", e => new MstAvatarItem(e), e => e.AvatarItemID); } return _avatarItem; } }
 
+	private IDictionary<int, MstAvatarTalk> _avatarTalk;
+	public IDictionary<int, MstAvatarTalk> AvatarTalk { get { if (_avatarTalk == null) { _avatarTalk = CreateDictionary("m_avatar_talk", e => new MstAvatarTalk(e), e => e.TalkID); } return _avatarTalk; } }
+
+	private List<MstAvatarTalkScene> _avatarTalkScene;
+	public List<MstAvatarTalkScene> AvatarTalkScene { get { if (_avatarTalkScene == null) { _avatarTalkScene = CreateList("m_avatar_talk_scene", e => new MstAvatarTalkScene(e)); } return _avatarTalkScene; } }
+
 	private IDictionary<int, MstAvatarMessage> _avatarMessage;
 	public IDictionary<int, MstAvatarMessage> AvatarMessage { get { if (_avatarMessage == null) { _avatarMessage = CreateDictionary("m_avatar_message", e => new MstAvatarMessage(e), e => e.MessageID); } return _avatarMessage; } }
 

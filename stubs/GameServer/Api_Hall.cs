@@ -1,6 +1,6 @@
 // The stand-in game server (stubs/GameServer): the hall and the minigames. Hall stage and save slots (top, edit
 // get/set, cheers), wardrobe (costumes), ornaments, the hall shop (buy, sell, storage expansion), friend visits and
-// likes; Rabbit Run (scores); Mofu (care rewards toward next_mofu_pt, items, treasures, coin exchange). Each handler
+// likes, talks; Rabbit Run (scores); Mofu (care rewards toward next_mofu_pt, items, treasures, coin exchange). Each handler
 // reads what the client's caller sends and answers the keys its reader reads, computed from the account's hall state
 // and the master rows of 002_Rabbit/data/master_data_hall.sql. The pudding factory saves on the device only.
 using System;
@@ -51,6 +51,8 @@ namespace GameServer
 			public Dictionary<int, DateTime> Liked = new Dictionary<int, DateTime>();
 			/// <summary>user id -> when this account last looked at that hall.</summary>
 			public Dictionary<int, DateTime> Visited = new Dictionary<int, DateTime>();
+			/// <summary>the talks this account has read to the end</summary>
+			public HashSet<int> TalksRead = new HashSet<int>();
 			// Rabbit Run
 			public int RunBest, RunPlays, RunItems, RunSubItems;
 			// Mofu
@@ -77,6 +79,7 @@ namespace GameServer
 		const string AVATAR_SHOP_INVALID_COST_TYPE = "8104";
 		const string AVATAR_SHOP_SHORTAGE_GOLD = "8105";
 		const string AVATAR_SHOP_UPDATE_FAILED = "8106";
+		const string TALK_NOT_FOUND = "8201";
 
 		static readonly ConditionalWeakTable<User, HallState> states = new ConditionalWeakTable<User, HallState>();
 
@@ -96,6 +99,8 @@ namespace GameServer
 			h["user/hall/ornament/increment"] = OrnamentIncrement;
 			h["user/hall/friend/detail"] = FriendDetail;
 			h["user/hall/friend/like"] = FriendLike;
+			h["user/hall/talk/index"] = TalkIndex;
+			h["user/hall/talk/read"] = TalkRead;
 			h["event/minigame/run/list/index"] = RunList;
 			h["event/minigame/run/result/index"] = RunResult;
 			h["event/minigame/mofu/top"] = MofuTop;
@@ -403,6 +408,7 @@ namespace GameServer
 			c.Out["music_list"] = music;
 			c.Out["chara_wear_info"] = WearInfo(s);
 			c.Out["like_count"] = s.LikeCount;
+			c.Out["talk_unread"] = Talks(st, s).FindAll(id => !s.TalksRead.Contains(id)).Count;
 			List<object> friends = new List<object>();
 			Dictionary<int, DateTime> mine = Api_Story.Of(u).Friends;
 			foreach (User o in st.AllUsers())
@@ -830,6 +836,52 @@ namespace GameServer
 				}
 			}
 			c.Out["item_data"] = items;
+		}
+
+		// ---- talk ----
+
+		/// <summary>The talks whose idols (m_avatar_talk avatar_item_id_1..4, 0 for none) the account owns.</summary>
+		static List<int> Talks(ServerState st, HallState s)
+		{
+			List<int> l = new List<int>();
+			foreach (Dictionary<string, string> r in Sorted(st.Dbs.MasterRows("m_avatar_talk"), "talk_id"))
+			{
+				bool owned = true;
+				for (int i = 1; i <= 4; i++)
+				{
+					int id = Databases.IntOf(r, "avatar_item_id_" + i.ToString(CultureInfo.InvariantCulture));
+					OwnedItem it;
+					if (id != 0 && (!s.Items.TryGetValue(id, out it) || it.Count <= 0)) { owned = false; }
+				}
+				if (owned) { l.Add(Databases.IntOf(r, "talk_id")); }
+			}
+			return l;
+		}
+
+		/// <summary>HallTalkListPanelController: talk_list [{talk_id, talk_unique_id, status}], status as AvatarTalkStatus (0 unread, 2 read).</summary>
+		static void TalkIndex(ServerState st, Call c)
+		{
+			HallState s = Of(st, c.User);
+			List<object> l = new List<object>();
+			foreach (int id in Talks(st, s))
+			{
+				Map t = new Map();
+				t["talk_id"] = id;
+				// one talk per account and talk, so the talk's id serves as the account's own
+				t["talk_unique_id"] = id;
+				t["status"] = s.TalksRead.Contains(id) ? 2 : 0;
+				l.Add(t);
+			}
+			c.Out["talk_list"] = l;
+		}
+
+		/// <summary>HallTalkPanelController {talk_unique_id}: the talk has been read to the end.</summary>
+		static void TalkRead(ServerState st, Call c)
+		{
+			HallState s = Of(st, c.User);
+			int id = Wire.Int(c.Action, "talk_unique_id");
+			if (!Talks(st, s).Contains(id)) { Fail(c, "no such talk", TALK_NOT_FOUND); return; }
+			s.TalksRead.Add(id);
 		}
 
 		// ---- Rabbit Run ----

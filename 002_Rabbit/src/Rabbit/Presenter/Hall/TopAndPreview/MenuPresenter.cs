@@ -294,6 +294,18 @@ namespace Rabbit.Presenter.Hall.TopAndPreview
             AppMgrs.audio.PlaySe(APP_DEFINE.SE_ID.DONE, null);
         }
 
+        public void OnClickTalkButton()
+        {
+            if (!Cache.kvsUser.IsLookedPanel(APP_DEFINE.PANEL_ID.TUTORIAL_HALL_TOP_AND_PREVIEW_SET))
+            {
+                return;
+            }
+            var data = new HallTalkListPanelOption();
+            var page = new HallPageOption(data);
+            AppMgrs.scene.Next(page, data, true);
+            AppMgrs.audio.PlaySe(APP_DEFINE.SE_ID.DONE, null);
+        }
+
         public void OnClickFriendButton()
         {
             if (!Cache.kvsUser.IsLookedPanel(APP_DEFINE.PANEL_ID.TUTORIAL_HALL_TOP_AND_PREVIEW_SET))
