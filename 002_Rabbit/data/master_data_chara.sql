@@ -236,7 +236,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('CARD_FILTER_MODAL_APPEAL
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CARD_FILTER_MODAL_MEMBER_GET_EXP_UP', 'Exp up');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('HIDE_CHARA_MESSAGE', 'This member is hidden.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_SKILL', 'Event skill');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXECUTION', 'Go');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FILTER_GROUP_TITLE', 'Filter by member');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_MEMBER_BTN_TEXT', 'Remove');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('RESET', 'Reset');

@@ -52,6 +52,9 @@ INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara_music/chara_music_center_1001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/banner/banner_info_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/banner/banner_info_0002.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/banner/banner_info_0003.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/banner/banner_info_0004.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/banner/banner_info_0005.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/home/event_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/home/home_team_bg_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item/item_friend_point.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');

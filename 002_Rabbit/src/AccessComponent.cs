@@ -84,6 +84,8 @@ public class AccessComponent
 		startedList.Remove(access);
 		accessList.Add(access);
 		addedList.Add(access);
+		// 待ちがなければすぐ実行する(ローカルにあるファイルはその場で終わる).
+		if (accessList.Count == 1) RunAccesses();
 		UpdateLoader();
 	}
 
@@ -119,6 +121,28 @@ public class AccessComponent
 			}
 		}
 
+		RunAccesses();
+
+		// 完了処理(IsDoing の中で呼ばれる)の時点では、そのキーパーは実行中に数えない.
+		while (keeperList.Count > 0)
+		{
+			AccessKeeper keeper = keeperList[0];
+			keeperList.RemoveAt(0);
+			if (keeper.IsDoing())
+			{
+				keeperList.Insert(0, keeper);
+				break;
+			}
+		}
+
+		UpdateLoader();
+	}
+
+	/// <summary>
+	/// 先頭から順にアクセスを進め、終わったものを外して終了処理をする.
+	/// </summary>
+	private void RunAccesses()
+	{
 		while (accessList.Count > 0)
 		{
 			Access access = accessList[0];
@@ -140,20 +164,6 @@ public class AccessComponent
 				errorList.Add(access);
 			}
 		}
-
-		// 完了処理(IsDoing の中で呼ばれる)の時点では、そのキーパーは実行中に数えない.
-		while (keeperList.Count > 0)
-		{
-			AccessKeeper keeper = keeperList[0];
-			keeperList.RemoveAt(0);
-			if (keeper.IsDoing())
-			{
-				keeperList.Insert(0, keeper);
-				break;
-			}
-		}
-
-		UpdateLoader();
 	}
 
 	/// <summary>

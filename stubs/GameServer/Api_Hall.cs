@@ -1,6 +1,6 @@
 // The stand-in game server (stubs/GameServer): the hall and the minigames. Hall stage and save slots (top, edit
 // get/set, cheers), wardrobe (costumes), ornaments, the hall shop (buy, sell, storage expansion), friend visits and
-// likes; Rabbit Run (scores); Mofu (care rewards toward next_mofu_pt, items, treasures, coin exchange). Each handler
+// likes, talks; Rabbit Run (scores); Mofu (care rewards toward next_mofu_pt, items, treasures, coin exchange). Each handler
 // reads what the client's caller sends and answers the keys its reader reads, computed from the account's hall state
 // and the master rows of 002_Rabbit/data/master_data_hall.sql. The pudding factory saves on the device only.
 using System;
@@ -51,6 +51,8 @@ namespace GameServer
 			public Dictionary<int, DateTime> Liked = new Dictionary<int, DateTime>();
 			/// <summary>user id -> when this account last looked at that hall.</summary>
 			public Dictionary<int, DateTime> Visited = new Dictionary<int, DateTime>();
+			/// <summary>the talks this account has read to the end</summary>
+			public HashSet<int> TalksRead = new HashSet<int>();
 			// Rabbit Run
 			public int RunBest, RunPlays, RunItems, RunSubItems;
 			// Mofu
@@ -77,6 +79,7 @@ namespace GameServer
 		const string AVATAR_SHOP_INVALID_COST_TYPE = "8104";
 		const string AVATAR_SHOP_SHORTAGE_GOLD = "8105";
 		const string AVATAR_SHOP_UPDATE_FAILED = "8106";
+		const string TALK_NOT_FOUND = "8201";
 
 		static readonly ConditionalWeakTable<User, HallState> states = new ConditionalWeakTable<User, HallState>();
 
@@ -96,6 +99,8 @@ namespace GameServer
 			h["user/hall/ornament/increment"] = OrnamentIncrement;
 			h["user/hall/friend/detail"] = FriendDetail;
 			h["user/hall/friend/like"] = FriendLike;
+			h["user/hall/talk/index"] = TalkIndex;
+			h["user/hall/talk/read"] = TalkRead;
 			h["event/minigame/run/list/index"] = RunList;
 			h["event/minigame/run/result/index"] = RunResult;
 			h["event/minigame/mofu/top"] = MofuTop;
@@ -403,6 +408,7 @@ namespace GameServer
 			c.Out["music_list"] = music;
 			c.Out["chara_wear_info"] = WearInfo(s);
 			c.Out["like_count"] = s.LikeCount;
+			c.Out["talk_unread"] = Talks(st, s).FindAll(id => !s.TalksRead.Contains(id)).Count;
 			List<object> friends = new List<object>();
 			Dictionary<int, DateTime> mine = Api_Story.Of(u).Friends;
 			foreach (User o in st.AllUsers())
@@ -779,7 +785,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// FriendDetailRepository {user_id}: that hall's stage (slot 0), friend_status as FriendMenuUseCase reads it
+		/// FriendDetailRepository {user_id}: that hall's stage (slot 0's bodies), friend_status as FriendMenuUseCase reads it
 		/// (1 they asked me, 2 friends, 3 neither, 4 I asked them), new_flg (changed since my last visit).
 		/// </summary>
 		static void FriendDetail(ServerState st, Call c)
@@ -796,7 +802,8 @@ namespace GameServer
 			if (Api_Story.Of(u).Friends.ContainsKey(o.Id)) { status = 2; }
 			else if (Api_Story.Of(o).SentRequests.ContainsKey(u.Id)) { status = 1; }
 			else if (Api_Story.Of(u).SentRequests.ContainsKey(o.Id)) { status = 4; }
-			c.Out["avatar_set"] = SlotMap(hall, 0);
+			// Rabbit.Hall.Preview.AvatarSet reads avatar_set as the list of bodies itself
+			c.Out["avatar_set"] = SlotMap(hall, 0)["body"];
 			c.Out["friend_status"] = status;
 			c.Out["new_flg"] = isNew ? 1 : 0;
 		}
@@ -829,6 +836,52 @@ namespace GameServer
 				}
 			}
 			c.Out["item_data"] = items;
+		}
+
+		// ---- talk ----
+
+		/// <summary>The talks whose idols (m_avatar_talk avatar_item_id_1..4, 0 for none) the account owns.</summary>
+		static List<int> Talks(ServerState st, HallState s)
+		{
+			List<int> l = new List<int>();
+			foreach (Dictionary<string, string> r in Sorted(st.Dbs.MasterRows("m_avatar_talk"), "talk_id"))
+			{
+				bool owned = true;
+				for (int i = 1; i <= 4; i++)
+				{
+					int id = Databases.IntOf(r, "avatar_item_id_" + i.ToString(CultureInfo.InvariantCulture));
+					OwnedItem it;
+					if (id != 0 && (!s.Items.TryGetValue(id, out it) || it.Count <= 0)) { owned = false; }
+				}
+				if (owned) { l.Add(Databases.IntOf(r, "talk_id")); }
+			}
+			return l;
+		}
+
+		/// <summary>HallTalkListPanelController: talk_list [{talk_id, talk_unique_id, status}], status as AvatarTalkStatus (0 unread, 2 read).</summary>
+		static void TalkIndex(ServerState st, Call c)
+		{
+			HallState s = Of(st, c.User);
+			List<object> l = new List<object>();
+			foreach (int id in Talks(st, s))
+			{
+				Map t = new Map();
+				t["talk_id"] = id;
+				// one talk per account and talk, so the talk's id serves as the account's own
+				t["talk_unique_id"] = id;
+				t["status"] = s.TalksRead.Contains(id) ? 2 : 0;
+				l.Add(t);
+			}
+			c.Out["talk_list"] = l;
+		}
+
+		/// <summary>HallTalkPanelController {talk_unique_id}: the talk has been read to the end.</summary>
+		static void TalkRead(ServerState st, Call c)
+		{
+			HallState s = Of(st, c.User);
+			int id = Wire.Int(c.Action, "talk_unique_id");
+			if (!Talks(st, s).Contains(id)) { Fail(c, "no such talk", TALK_NOT_FOUND); return; }
+			s.TalksRead.Add(id);
 		}
 
 		// ---- Rabbit Run ----
@@ -978,7 +1031,7 @@ namespace GameServer
 			FindTreasure(s, treasure);
 			s.NextMofuPt = MofuTarget(s.MofuCares);
 			int mofu = 0;
-			foreach (Dictionary<string, string> r in Sorted(st.Dbs.MasterRows("m_event_mofu_chara"), "mofu_chara_id")) { if (Databases.IntOf(r, "type") == 1) { mofu = Databases.IntOf(r, "mofu_chara_id"); break; } }
+			foreach (Dictionary<string, string> r in Sorted(st.Dbs.MasterRows("m_event_mofu_chara"), "mofu_chara_id")) { if (Databases.IntOf(r, "type") == 0) { mofu = Databases.IntOf(r, "mofu_chara_id"); break; } }
 			Reward(c, mofu, CoinItemId(st), coins, treasure);
 			c.Out["next_mofu_pt"] = s.NextMofuPt;
 			c.Out["user_mofu_status"] = MofuStatus(st, s);
@@ -1034,15 +1087,26 @@ namespace GameServer
 			c.Out["new_item_list"] = fresh;
 		}
 
-		/// <summary>MofuGameItemShopPanelController: coins and the exchanges made (user_exchange_data: exchange id -> count).</summary>
+		/// <summary>
+		/// MofuGameItemShopPanelController: coins, the exchanges made (user_exchange_data: exchange id -> count) and the
+		/// mofu items held of each exchange (user_all_item: exchange id -> count as text, GetUserHaveItem).
+		/// </summary>
 		static void MofuExchangeList(ServerState st, Call c)
 		{
 			HallState s = Of(st, c.User);
 			c.Out["user_coin"] = s.MofuCoin;
 			c.Out["user_exchange_data"] = Counts(s.MofuExchanged);
+			Map have = new Map();
+			foreach (Dictionary<string, string> e in st.Dbs.MasterRows("m_event_mofu_exchange_item"))
+			{
+				int held;
+				s.MofuItems.TryGetValue(Databases.IntOf(e, "get_item_id"), out held);
+				have[Databases.IntOf(e, "exchange_id").ToString(CultureInfo.InvariantCulture)] = held.ToString(CultureInfo.InvariantCulture);
+			}
+			c.Out["user_all_item"] = have;
 		}
 
-		/// <summary>EventMofuExchangeDialogController {id, count}: coins for hall ornaments, within max_exchnage_count and storage.</summary>
+		/// <summary>EventMofuExchangeDialogController {id, count}: coins for mofu items (get_item_id, MstEventMofuItem), within max_exchnage_count.</summary>
 		static void MofuExchangeResult(ServerState st, Call c)
 		{
 			HallState s = Of(st, c.User);
@@ -1057,10 +1121,12 @@ namespace GameServer
 			int cost = Databases.IntOf(e, "need_coin") * count;
 			if (s.MofuCoin < cost) { Fail(c, "not enough coins", AVATAR_SHOP_SHORTAGE_GOLD); return; }
 			int item = Databases.IntOf(e, "get_item_id");
-			if (Category(st, item) != CATEGORY_IDOL && OrnamentCount(st, s) + count > s.OrnamentMax) { Fail(c, "ornament storage is full", AVATAR_SHOP_UPDATE_FAILED); return; }
 			s.MofuCoin -= cost;
 			s.MofuExchanged[id] = done + count;
-			Give(s, item, count, st.Now);
+			int have;
+			s.MofuItems.TryGetValue(item, out have);
+			s.MofuItems[item] = have + count;
+			s.MofuNewItems.Add(item);
 			c.Out["user_coin"] = s.MofuCoin;
 			c.Out["user_exchange_data"] = Counts(s.MofuExchanged);
 		}
