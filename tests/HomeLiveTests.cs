@@ -18,7 +18,7 @@ public class HomeLiveTests
 	static readonly string[] HomeQueue = { "tap InfoTopicDialog/cancelButton", "settle", "tap ButtonStandardDialog/decideButton", "settle" };
 
 	/// <summary>The host run of the steps on a seed past the tutorial (edited by the caller); its screens, and the played account's param as the server ends it.</summary>
-	static string[] Play(System.Action<JsonNode> edit, out JsonElement account, params string[][] steps)
+	internal static string[] Play(System.Action<JsonNode> edit, out JsonElement account, params string[][] steps)
 	{
 		var runDir = RunDirWithSeed(edit);
 		try

@@ -23,6 +23,10 @@ INSERT INTO m_stage (friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, 
 -- MstUnlockData: HARD opens after clearing NORMAL, EXTRA after clearing HARD
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('103', '', '[]', '[{"type":"LIVE_CLEAR","stage_id":102}]', '103', '0', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('104', '', '[]', '[{"type":"LIVE_CLEAR","stage_id":103}]', '104', '0', '0');
+-- MstUserStepData of USER_STEP.STEP_ID.DAILY_EVENT (2): its unlock (UserDataPack.ShowCheckDialogIfDailyEventLocked, the daily
+-- missions' Go) is clearing HARD; the unlock dialog's live button checks that stage (stage/check/index) and opens it
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('9002', '', '[]', '[{"type":"LIVE_CLEAR","stage_id":103}]', '0', '0', '0');
+INSERT INTO m_user_step (step_id, comment, open_functions, modal_type, self_unlock_id, other_unlock_id, increment_number, story_functions, part_id) VALUES ('2', 'daily event', '', '0', '9002', '0', '2', '', '0');
 
 -- MstCureItemData: item_type 2 = CURE_ITEM_TYPE.NOMAL; cure_type 1 MAX, 2 FIXED, 3 PERCENT
 INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_value, event_id) VALUES ('1', 'Stamina Drink', 'Restores stamina to its maximum.', '2', '1', '0', '0');
@@ -124,3 +128,43 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONTINUE_BTN', 'Continue
 
 -- m_message: the pause menu's skill list button (OtoPauseMenu.lblSkill)
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SKILL', 'Skills');
+
+-- m_message: the unlock check dialog (UnlockCheckDialogController) and its conditions (MST_MESSAGE.MST_UNLOCK.CONDITIONS_TYPE_MESSAGE_FORMAT,
+-- formatted by UnlockConditionApiData.unlockMessage: {0} rank / count / grade / score, STORY_CLEAR {0} part {1} chapter {2} story,
+-- STYLE_* {0} the style id; the CHARA/TEAM types get the names appended)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_LIVE', 'Locked live');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_DAILY_EVENT', 'Locked: Daily Lesson');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CHARA_AROUSAL', 'Locked: Awakening');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DETAIL_TITLE', 'To unlock');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_NAME_TITLE', 'Live');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DIFFICULTY_TITLE', 'Difficulty');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CHECK_LIVE_BUTTON', 'Go to the live');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CHECK_RANK_TEXT', 'Your rank is not high enough yet.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CHECK_STAGE_TEXT', 'That live is not unlocked yet.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_NONE', 'Not unlocked yet.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_API', 'Meet the condition {0} times.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_RANK', 'Reach rank {0}.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_STORY_CLEAR', 'Read Part {0}, Chapter {1}, Story {2}.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_SCENARIO_LIVE', 'Clear the story live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_EVENT_ITEM', 'Collect {0} event items.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_ITEM_SUM', 'Collect {0} items.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_CLEAR', 'Clear this live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_CLEAR_COUNT', 'Clear this live {0} times.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_FULL_COMBO', 'Get a full combo in this live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_PERFECT_COMBO', 'Get all PERFECT in this live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_GRADE', 'Clear this live with grade {0} or better.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_MISS_COUNT', 'Clear this live with {0} misses or fewer.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_COMBO', 'Reach a {0} combo in this live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_PERFECT_COUNT', 'Hit {0} PERFECTs in this live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_PLAY_COUNT', 'Play this live {0} times.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_SCORE', 'Score {0} or more in this live.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_CHARA_INCLUDE', 'Play this live with: ');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_CHARA_EXCLUDE', 'Play this live without: ');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_TEAM_INCLUDE', 'Play this live with a team of: ');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_TEAM_EXCLUDE', 'Play this live without members of: ');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_DECK_LEVEL', 'Play this live with a team of total level {0} or more.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_LIVE_DECK_TRUST', 'Play this live with a team of total bond {0} or more.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_STYLE_LV', 'Raise card {0} to Lv.{1}.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_STYLE_AROUSAL', 'Awaken card {0} {1} times.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_STYLE_OVER_LIMIT', 'Over-limit card {0} {1} times.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_CONDITION_STYLE_TRUST', 'Raise card {0}''s bond to {1}.');
