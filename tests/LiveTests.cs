@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 using static E2E;
 
@@ -24,5 +25,30 @@ public class LiveTests
 		Assert.Contains("lblTitle  \"Locked: Daily Lesson\"", screens[2]);
 		Assert.Contains("lblButtonName  \"Go to the live\"", screens[2]);
 		Assert.Contains("lblMessage  \"That live is not unlocked yet.\"", screens[3]);
+	}
+
+	/// <summary>
+	/// Job 10: before the live the assist dialog takes the held Flick Helper (no coins) and the Score Booster (3,000 of the
+	/// 4,000 coins) and refuses the Start Dash the coins left don't cover; the live shows both items' icons and the booster
+	/// raises the score of 24 PERFECTs (594 without it); the start took the coins and one Flick Helper, which the next
+	/// dialog shows.
+	/// </summary>
+	[Fact]
+	public void AssistItemsAreChosenPaidAndUsedInTheLive()
+	{
+		var screens = HomeLiveTests.Play(seed => seed["new_user"]["items"] = new System.Text.Json.Nodes.JsonObject { ["3"] = 2 }, out _, ToHome,
+			new[] { "tap btnLive", "settle", "tap btnNext", "settle", "tap FriendDataView_100002/btnComp", "settle", "tap startButtonTrigger", "settle",
+				"tap Flick Helper", "settle", "tap Score Booster", "settle", "tap Start Dash", "settle", "screen", "tap decideButton", "settle", "tap cancelButton" },
+			PlayTests.TapEveryNote().ToArray(),
+			new[] { "screen", "run 700", "settle", "screen", "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle",
+				"tap SupportRequestDialog/cancelButton", "settle", "tap btnNext", "settle", "tap FriendDataView_100002/btnComp", "settle", "tap startButtonTrigger", "settle", "screen" });
+		Assert.Contains("lblItemCount  \"1\"", screens[1]);
+		Assert.Contains("countUpLabel  \"1000\"", screens[1]);
+		Assert.Contains("lblError  \"Not enough coins for these assist items.\"", screens[1]);
+		Assert.Contains("mainSprite  [sprite assitItemIcon_0003]", screens[2]);
+		Assert.Contains("mainSprite  [sprite assitItemIcon_0004]", screens[2]);
+		Assert.Matches("countUpScore\n\\s+countUpLabel  \"639\"", screens[3]);
+		Assert.Contains("lblGameCoin  \"1,300\"", screens[3]);
+		Assert.Contains("lblItemCount  \"1\"", screens[4]);
 	}
 }

@@ -32,6 +32,13 @@ INSERT INTO m_user_step (step_id, comment, open_functions, modal_type, self_unlo
 INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_value, event_id) VALUES ('1', 'Stamina Drink', 'Restores stamina to its maximum.', '2', '1', '0', '0');
 INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_value, event_id) VALUES ('2', 'Stamina Drink Half', 'Restores half of the maximum stamina.', '2', '3', '50', '0');
 
+-- MstAssistItemData (a skill of its own, MstSkillData columns): item_id is APP_DEFINE.LIVE.ASSIST_ITEM_TYPE (1 start,
+-- 3 lane, 4 score), item_type the dialog's row; active_kind 1 GAME_START; 40 EFFECT_JUDGE_WIDE for finish_kind 2
+-- SECONDS, 61 EFFECT_CHANGE_DEFAULT_FLICK_MARKER, 32 EFFECT_SCORE_UP_RATIO (%); an item held is spent, else lost_coin
+INSERT INTO m_assist_item (item_id, lost_coin, item_type, discount_ids, lost_coin_discount, discount_open_date, discount_close_date, id, skill_id, lv, exp, name, live_comment, comment, skill_type, sort_type, next_skill_id, active_kind, active_param, active_ratio, finish_kind, finish_param, effect_kind, effect_param) VALUES ('1', '1500', '1', '', '0', '', '', '1', '1', '1', '0', 'Start Dash', 'Wide timing', 'Widens the timing of the notes for the first 20 seconds.', '3', '1', '0', '1', '0', '10000', '2', '20', '40', '0');
+INSERT INTO m_assist_item (item_id, lost_coin, item_type, discount_ids, lost_coin_discount, discount_open_date, discount_close_date, id, skill_id, lv, exp, name, live_comment, comment, skill_type, sort_type, next_skill_id, active_kind, active_param, active_ratio, finish_kind, finish_param, effect_kind, effect_param) VALUES ('3', '1000', '3', '', '0', '', '', '3', '3', '1', '0', 'Flick Helper', 'Flicks to taps', 'Turns every flick note into a tap note.', '3', '1', '0', '1', '0', '10000', '0', '0', '61', '0');
+INSERT INTO m_assist_item (item_id, lost_coin, item_type, discount_ids, lost_coin_discount, discount_open_date, discount_close_date, id, skill_id, lv, exp, name, live_comment, comment, skill_type, sort_type, next_skill_id, active_kind, active_param, active_ratio, finish_kind, finish_param, effect_kind, effect_param) VALUES ('4', '3000', '4', '', '0', '', '', '4', '4', '1', '0', 'Score Booster', 'Score up', 'Raises the score by 10% for the whole live.', '3', '1', '0', '1', '0', '10000', '0', '0', '32', '10');
+
 -- m_message (MST_MESSAGE) of song select, ranking, live preparation (supporter, assist items, stamina recovery) and the result
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_NAME_LIVE', '{0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TEAM_NAME', '{0}');
@@ -44,6 +51,10 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('ASSIST_BTN_TITLE', 'Assi
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('ASSIST_EVERY_VIEW', 'Do not show this every time');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DEFAULT_ASSIST_DESCRIPTION', 'Choose assist items to use in this live.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('ASSIST_ERROR', 'Not enough coins for these assist items.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ASSIST_COMMING_SOON', 'Coming soon');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ASSIST_START', 'Start');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ASSIST_LANE', 'Lane');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('ASSIST_SCORE', 'Score');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_PLAY_TIME', 'Last play');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_REGIST_DATE', 'Friends since');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FRIEND_SORT_RANK', 'Rank');

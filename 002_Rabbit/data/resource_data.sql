@@ -34,6 +34,19 @@ INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must
 -- is_dl_must 0 keep them out of the pre-download lists.
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/music/back_ground_0001', '30', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/music/skill_icons', '30', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/music/assist_item', '30', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_0001_off.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_type_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/title_assist_type_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_0003.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_0003_off.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_type_0003.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/title_assist_type_0003.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_0004.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_0004_off.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_type_0004.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/title_assist_type_0004.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_acb/LiveMusic.acb', '52', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_cpk/CHARA_ACTOR_00001.cpk', '50', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/chara/chara_1001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');

@@ -1,7 +1,7 @@
 // The stand-in game server (stubs/GameServer): the Live area. Song select (stage/list/index, unlocks by m_unlock,
 // stage/check/index), stage ranking (stage/ranking/index), live preparation (stage/friend/index supporters, stamina
 // cures user/item/list/cure, user/cure/item/index, user/cure/hp/index), the play (stage/start/index spends stamina
-// and assist-item coins) and its result (stage/result/index: score record, grade, exp, coins, card exp, drops,
+// and the assist items, held ones or their coins) and its result (stage/result/index: score record, grade, exp, coins, card exp, drops,
 // unlocks, rank up). Everything is computed from the request, the master rows and the account's state.
 using System;
 using System.Collections.Generic;
@@ -326,7 +326,8 @@ namespace GameServer
 			return 0;
 		}
 
-		/// <summary>LiveDeckSelectPanelController.ExecApiAndStartGame: {stage_id, assist_item_ids?}; spends lost_hp and the assist coins.</summary>
+		/// <summary>LiveDeckSelectPanelController.ExecApiAndStartGame: {stage_id, assist_item_ids?}; spends lost_hp and each assist item, one
+		/// held or else its coins (as LiveAssistItemDialogController counts them).</summary>
 		static void StageStart(ServerState st, Call c)
 		{
 			User u = c.User;
@@ -345,13 +346,19 @@ namespace GameServer
 				bool known;
 				int cost = AssistCost(st, id, out known);
 				if (!known) { Fail(c, 500, "unknown assist item " + id, "20104"); return; }
-				coins += cost;
+				int held;
+				if (!u.Items.TryGetValue(id, out held) || held <= 0) { coins += cost; }
 				assists.Add(id);
 			}
 			if (u.GameCoin < coins) { Fail(c, 500, "not enough coins for the assist items", "20105"); return; }
 			if (u.Hp >= u.HpMax && u.Hp - lostHp < u.HpMax) { u.HpDate = st.Now; }   // the recovery timer starts when stamina drops below the maximum
 			u.Hp -= lostHp;
 			u.GameCoin -= coins;
+			foreach (int id in assists)
+			{
+				int held;
+				if (u.Items.TryGetValue(id, out held) && held > 0) { u.Items[id] = held - 1; }
+			}
 			LiveState s = State(st, u);
 			s.PlayingStageId = stageId;
 			s.PlayingAssists = assists;
