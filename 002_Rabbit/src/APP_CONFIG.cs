@@ -16,6 +16,11 @@ public static class APP_CONFIG
 	public const string ENV_SERVER_URL = "RABBIT_SERVER_URL";
 
 	/// <summary>
+	/// デバッグメニューを出す設定の環境変数名(値 "1" で出す).
+	/// </summary>
+	public const string ENV_DEBUG_MENU = "RABBIT_DEBUG_MENU";
+
+	/// <summary>
 	/// 参照先サーバー.
 	/// </summary>
 	public static APP_DEFINE.ACCESS.SERVER_TYPE SERVER_TYPE { get; private set; }
@@ -39,6 +44,11 @@ public static class APP_CONFIG
 	/// エラーログを出すか.
 	/// </summary>
 	public static bool IS_LOG_ERROR { get; private set; }
+
+	/// <summary>
+	/// デバッグメニュー(メニューのデバッグ欄とデバッグページ)を出すか.
+	/// </summary>
+	public static bool IS_DEBUG_MENU { get; private set; }
 
 	/// <summary>
 	/// スプラッシュをスキップ可能になるまでの秒数.
@@ -101,6 +111,7 @@ public static class APP_CONFIG
 		IS_DEBUG_LOG_FILE = false;
 		IS_LOG_ALL = false;
 		IS_LOG_ERROR = true;
+		IS_DEBUG_MENU = Environment.GetEnvironmentVariable(ENV_DEBUG_MENU) == "1";
 
 		string serverUrl = Environment.GetEnvironmentVariable(ENV_SERVER_URL);
 		if (!string.IsNullOrEmpty(serverUrl))
@@ -118,12 +129,12 @@ public static class APP_CONFIG
 
 	/// <summary>
 	/// 設定を生成する.
-	/// デバッグKVSに保存された値で上書きする.
+	/// デバッグKVSに保存された値で上書きする. 接続先は RABBIT_SERVER_URL の LOCAL が優先.
 	/// </summary>
 	public static void Init()
 	{
 		AppKvsDebug kvsDebug = AppKvsDebug.instance;
-		if (kvsDebug.serverTypeIsSet)
+		if (kvsDebug.serverTypeIsSet && SERVER_TYPE != APP_DEFINE.ACCESS.SERVER_TYPE.LOCAL)
 		{
 			SERVER_TYPE = kvsDebug.serverType;
 		}

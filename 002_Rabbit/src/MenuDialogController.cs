@@ -68,11 +68,11 @@ public class MenuDialogController : BaseDialogController {
 	// Callback
 
 	public void OnClickDebugMenuButton() {
-
+		AppMgrs.scene.Next(new DebugDisplayOption(), new DebugPanelDisplayOption(), true);
 	}
 
 	public void OnClickStoryCheckButton() {
-
+		AppMgrs.scene.Next(new DebugDisplayOption(), new DebugAdventureCheckToolPanelDisplayOption(), true);
 	}
 
 	public void OnDebugPurchaseButton() {
@@ -97,6 +97,9 @@ public class MenuDialogController : BaseDialogController {
 		//-------------------------------------------------
 
 		debugMenu.SafeActive(false);
+		if(APP_CONFIG.IS_DEBUG_MENU) {
+			ActivateDebugMenu();
+		}
 
 		// This returns the grid's own Transform, so the loop walks its direct children; every
 		// child must have a MenuButton or the loop throws.

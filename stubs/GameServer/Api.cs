@@ -39,6 +39,7 @@ namespace GameServer
 			Api_Shop.Register(h);
 			Api_Event.Register(h);
 			Api_Hall.Register(h);
+			Api_Debug.Register(h);
 		}
 
 		static void Fail(Call c, int status, string message, string code)
