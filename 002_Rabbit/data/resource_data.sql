@@ -85,3 +85,6 @@ INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario_chara/scenario_chara_01002', '81', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario_chara/scenario_chara_01011', '81', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario_chara/scenario_chara_01021', '81', '', '0', '0', '');
+
+-- The debug page's tools (job 49): the level meter panel's voice (DebugLevelMeterPanelController.strAddAcb), a blank placeholder.
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_acb/VOICE_0001.acb', '52', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');

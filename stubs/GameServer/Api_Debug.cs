@@ -17,6 +17,7 @@ namespace GameServer
 		{
 			h["test/time/index"] = Time;
 			h["test/tutorial/index"] = Tutorial;
+			h["user/gpgs/remove/index"] = GpgsRemove;
 		}
 
 		/// <summary>DebugPanelController.OnTimeChange: {time} as typed, a number of days into the future; empty (or 0) is the present.</summary>
@@ -43,6 +44,14 @@ namespace GameServer
 				if (Databases.IntOf(r, "step_id") == done) { step = Databases.IntOf(r, "next_step_id", done); }
 			}
 			c.User.TutorialStep = step;
+		}
+
+		/// <summary>
+		/// GooglePlayGameService.GooglePlaySingOut (the debug page's Google Play panel): unlinks the account's Google Play
+		/// link. None is kept: the sign-in stand-in never signs in, so the other user/gpgs calls, which follow a sign-in, never come.
+		/// </summary>
+		static void GpgsRemove(ServerState st, Call c)
+		{
 		}
 
 		/// <summary>A refused input: the client shows the message and stays on the screen.</summary>
