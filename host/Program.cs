@@ -147,6 +147,14 @@ public static class HostScenes
 			"audioMgr/sourceBgm/source/CriAtomSource.loop=true" } },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
 		{ "OtoGame", new[] { "OtoGameSceneMonoManager", "DialogManager" } },
+		// The debug page's music test tool (APP_DEFINE.SCENE.TYPE.OTO_DEBUG_PLAY): a MIDI chart and a sound file picked from the
+		// persistent data folder, a difficulty (the chart's track), play, and back to Main.
+		{ "DebugTestPlay", new[] { "DebugTestPlayController",
+			"testButtonMidi/DebugTestPlayFileButton._filePattern=*.mid", "testButtonMidi/DebugTestPlayFileButton.debugController=@",
+			"testButtonMidi/UIButton.onClick>OnClickMidi", "testButtonMp3/DebugTestPlayFileButton.debugController=@", "testButtonMp3/UIButton.onClick>OnClickMp3",
+			"btnPlay/UIButton.onClick>CallPlayGame", "backButton/UIButton", "AnchorTran/UIAnchor", "playGame/DebugTestPlayGame.musicSetList=@musicSetList",
+			"musicSetList/levelLabels[4]:UILabel", "musicSetList/levelLabels0/UIButton.onClick>OnPushLabel1", "musicSetList/levelLabels1/UIButton.onClick>OnPushLabel2",
+			"musicSetList/levelLabels2/UIButton.onClick>OnPushLabel3", "musicSetList/levelLabels3/UIButton.onClick>OnPushLabel4" } },
 	};
 
 	/// <summary>Components that a scene's objects hold beside the one their manager's field names (scene, object, components).</summary>

@@ -868,7 +868,7 @@ public partial class APP_DEFINE
 			public const string LOADING = "Loading";
 			public const string OTO_GAME = "OtoGame";
 			// 楽曲テストツール
-			public const string OTO_DEBUG_PLAY = "OtoGame";
+			public const string OTO_DEBUG_PLAY = "DebugTestPlay";
 		}
 	}
 

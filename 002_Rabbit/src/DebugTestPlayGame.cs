@@ -37,6 +37,14 @@ public class DebugTestPlayGame : MonoBehaviour
 		config.CharPlayer = ScriptableObject.CreateInstance<OtoChar>();
 		config.CharPlayer.SetSouls(testRedSoul, testBlueSoul, testGreenSoul);
 
+		// 軌道の形を展開してから起動する（PlayCalibration と同じ）
+		foreach (var item in config.TimeLineSub)
+		{
+			if (item.ExpandedShape.curves == null) item.ExpandedShape = OtoJsonContainer.ExtractTimelineShape(item.Shape);
+		}
+		MusicInterface.Instance.ResetStageConfig();
+		MusicInterface.Instance.stageType = config.StageType;
+
 		var err = OtoGameLauncher.Instance.LaunchOtoGame(config);
 		if (err != OtoGameLauncher.ERROR.NONE)
 		{
