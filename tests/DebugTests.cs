@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+using static E2E;
+
+/// <summary>
+/// Job 49, end to end through the host program (a debug build: RABBIT_DEBUG_MENU=1) against the stand-in game server:
+/// the menu's debug area, the debug page's test APIs, reboot and server switch, and the music test tool.
+/// </summary>
+public class DebugTests
+{
+	static string[] Run(string runDir, params string[] script)
+	{
+		string before = Environment.GetEnvironmentVariable(APP_CONFIG.ENV_DEBUG_MENU);
+		Environment.SetEnvironmentVariable(APP_CONFIG.ENV_DEBUG_MENU, "1");
+		try { return RunHost(runDir, ToHome.Concat(new[] { "tap btnMenu", "settle", "screen", "tap btnDebugMenu", "settle" }).Concat(script).ToArray()); }
+		finally { Environment.SetEnvironmentVariable(APP_CONFIG.ENV_DEBUG_MENU, before); }
+	}
+
+	/// <summary>
+	/// Job 49: the menu's debug area shows the server type and the player; on the debug page a rank at the present one is
+	/// refused and 25 is taken (the header shows it); the reboot button starts the app again at the title.
+	/// </summary>
+	[Fact]
+	public void DebugPageRanksTheUserUpAndReboots()
+	{
+		var runDir = RunDirWithSeed();
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			var screens = Run(runDir, "tap btnUserControll", "settle", "tap btnRankUp", "settle", "tap uiInput", "type 1", "tap BtnCompTable0", "settle", "screen",
+				"tap decideButton", "settle", "tap btnRankUp", "settle", "tap uiInput", "type 25", "tap BtnCompTable0", "settle", "screen",
+				"tap BtnCompTable0", "settle", "back", "settle", "tap btnStart", "settle", "screen");
+			Assert.True(screens.Length == 5, string.Join("\n", screens));
+			Assert.Contains("server  \"LOCAL\"", screens[1]);
+			Assert.Contains("nickname  \"Usagi\"", screens[1]);
+			Assert.Contains("Enter a rank above the present one.", screens[2]);
+			Assert.Contains("\"ランクを1→25に変更。\\n\"", screens[3]);
+			Assert.Contains("lblRank  \"25\"", screens[3]);
+			Assert.Contains("<TitlePanelController>", screens[4]);
+			Assert.Equal(25, Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param").GetProperty("rank").GetInt32());
+		}
+		try { Directory.Delete(runDir, true); } catch (IOException) { }
+	}
+
+	/// <summary>A server type stored by the config switches leaves the RABBIT_SERVER_URL server in use: after the reboot the login reaches Home.</summary>
+	[Fact]
+	public void StoredServerTypeKeepsTheSettingsServer()
+	{
+		var runDir = RunDirWithSeed();
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			var screens = Run(runDir, "tap btnConfig", "settle", "tap btnLogAllOff", "settle", "screen", "tap btnServerDev05", "settle", "tap TitlePanel", "settle", "screen");
+			Assert.True(screens.Length == 4, string.Join("\n", screens));
+			Assert.Contains("lblConfig  \"SERVER:LOCAL, LOG_FILE:False, LOG_ALL:False, THREAD:True\"", screens[2]);
+			Assert.Contains("<HomePanelController>", screens[3]);
+		}
+		try { Directory.Delete(runDir, true); } catch (IOException) { }
+	}
+
+	/// <summary>The music test tool: without files it shows its error view; with the shipped MIDI chart and a sound file it converts the chart and the rhythm game plays its notes.</summary>
+	[Fact]
+	public void MusicTestToolPlaysTheMidiChart()
+	{
+		var runDir = RunDirWithSeed();
+		var persistent = Directory.CreateDirectory(Path.Combine(runDir, "persistent")).FullName;
+		File.Copy(FindUp("002_Rabbit/data/midi/debug_test_chart.mid"), Path.Combine(persistent, "debug_test_chart.mid"));
+		File.WriteAllBytes(Path.Combine(persistent, "silence.wav"), new byte[0]);
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			var screens = Run(runDir, "tap btnMusicTestTool", "settle", "tap btnPlay", "settle", "screen",
+				"tap testButtonMidi", "tap testButtonMp3", "tap levelLabels1", "settle", "screen", "tap btnPlay", "settle", "tap cancelButton", "run 600", "screen");
+			Assert.True(screens.Length == 5, string.Join("\n", screens));
+			Assert.Contains("lblError  \"MIDIと音声ファイルを選んでください\"", screens[2]);
+			Assert.Contains("debug_test_chart.mid\"", screens[3]);
+			Assert.Contains("silence.wav\"", screens[3]);
+			Assert.StartsWith("OtoGame", screens[4].TrimStart());
+			Assert.Contains("Normal Marker", screens[4]);
+		}
+		try { Directory.Delete(runDir, true); } catch (IOException) { }
+	}
+}
