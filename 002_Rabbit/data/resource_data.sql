@@ -26,7 +26,7 @@ CREATE TABLE resource_file (
 INSERT INTO resource_version (type, version) VALUES ('RESOURCE', '1');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/story/footer_prev_text.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '2', '0', '16');
 -- the PV's movie (PV_FILE_NAMES) and the gallery movies (GalleryMoviePanelController), downloaded when played
-INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_usm/pv_0001.usm', '53', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '9999', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_usm/pv_0001.usm', '53', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 
 -- The files the start, Home, live (song select, preparation, play of every difficulty, result) and interrupted-live
 -- paths download: the blank placeholders the stand-in serves (md5 of the encrypted empty file, 16 bytes), and the
@@ -55,6 +55,7 @@ INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/banner/banner_info_0003.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/banner/banner_info_0004.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/banner/banner_info_0005.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/banner/banner_info_0006.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/home/event_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/home/home_team_bg_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item/item_friend_point.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
@@ -65,6 +66,7 @@ INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/live_assist/assist_title.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/live_jacket/live_jacket_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/pins/pins_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/pv/pv_banner.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/live/sub_tutorial_live_1_1.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/live/sub_tutorial_live_1_2.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/sub_tutorial/live/sub_tutorial_live_1_3.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
