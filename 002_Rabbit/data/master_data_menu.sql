@@ -14,12 +14,16 @@ INSERT OR IGNORE INTO m_background (background_id, name, description, display_st
 -- m_photo_group (MstPhotoGroupData): type = PHOTO_GALLERY.DISPLAY_TYPE (1 always, 2 always without NEW, 3 owned only)
 INSERT OR IGNORE INTO m_photo_group (photo_group_id, name, sort_id, type) VALUES ('1', 'Memories', '1', '1');
 INSERT OR IGNORE INTO m_photo_group (photo_group_id, name, sort_id, type) VALUES ('2', 'Snapshots', '2', '3');
+-- 3: the photos taken through the stories, shown under their story's part (GalleryPhotoPanelController opens on part 101)
+INSERT OR IGNORE INTO m_photo_group (photo_group_id, name, sort_id, type) VALUES ('3', 'Part One', '0', '1');
 
 -- m_photo (MstPhotoData): story_id 0 = not taken through a story (grouped by photo_group_id)
 INSERT OR IGNORE INTO m_photo (photo_id, story_id, photo_group_id, photo_name, sort_id, photo_img_name_s, photo_img_name_full) VALUES ('1', '0', '1', 'First lesson', '1', 'photo_0001_s', 'photo_0001');
 INSERT OR IGNORE INTO m_photo (photo_id, story_id, photo_group_id, photo_name, sort_id, photo_img_name_s, photo_img_name_full) VALUES ('2', '0', '1', 'After school', '2', 'photo_0002_s', 'photo_0002');
 INSERT OR IGNORE INTO m_photo (photo_id, story_id, photo_group_id, photo_name, sort_id, photo_img_name_s, photo_img_name_full) VALUES ('3', '0', '2', 'Rehearsal', '1', 'photo_0003_s', 'photo_0003');
 INSERT OR IGNORE INTO m_photo (photo_id, story_id, photo_group_id, photo_name, sort_id, photo_img_name_s, photo_img_name_full) VALUES ('4', '0', '2', 'Encore', '2', 'photo_0004_s', 'photo_0004');
+INSERT OR IGNORE INTO m_photo (photo_id, story_id, photo_group_id, photo_name, sort_id, photo_img_name_s, photo_img_name_full) VALUES ('5', '101', '3', 'The audition', '1', 'photo/photo_0005_s.png', 'photo/photo_0005.png');
+INSERT OR IGNORE INTO m_photo (photo_id, story_id, photo_group_id, photo_name, sort_id, photo_img_name_s, photo_img_name_full) VALUES ('6', '102', '3', 'Practice after school', '2', 'photo/photo_0006_s.png', 'photo/photo_0006.png');
 
 -- m_movie (MstMovieData): the gallery's movie list
 INSERT OR IGNORE INTO m_movie (movie_id, movie_name, sort_id) VALUES ('1', 'Opening movie', '1');
@@ -167,6 +171,18 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('PV_SKIP_MODAL_MESSAGE', 
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('PV_NOT_OPENED_MESSAGE', 'The PV opens soon.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DOWNLOAD_BUTTON_TEXT', 'Download');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CANCEL', 'Cancel');
+-- the gallery's panel names (MST_MESSAGE.PANEL_NAME_DICT), its card detail's max-status button and the profile's item names
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_GALLERY_CHARA', 'Card gallery');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_GALLERY_CHARA_DETAIL', 'Card');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_GALLERY_PHOTO', 'Photos');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_GALLERY_PROFILE', 'Idol profiles');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_GALLERY_PROFILE_CONTENT', 'Profile');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_GALLERY_PANORAMA', 'Panorama');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('STATUS_SWITCH', 'Max');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NAME', 'Name');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('HEIGHT', 'Height');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('AGE', 'Age');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BIRTH', 'Birthday');
 
 -- m_message (MST_MESSAGE): texts of the friends and profile screens (friend list, requests, search and invite-code
 -- copy, profile, the supporter's friend request after a live) and the formats they read

@@ -221,6 +221,7 @@ public partial class APP_DEFINE
 			{ CARD_SORT_TYPE.SCOUT_POINT,			MST_MESSAGE.SORT.CARD_SORT_SCOUT_POINT },
 			{ CARD_SORT_TYPE.INSERT_STORAGE,		MST_MESSAGE.SORT.CARD_SORT_STORAGE_INSERT },
 			{ CARD_SORT_TYPE.ATTRIBUTE_TOTAL_VALUE,	MST_MESSAGE.SORT.CARD_SORT_ATTRIBUTE_TOTAL_VALUE },
+			{ CARD_SORT_TYPE.CHARA_ID,				MST_MESSAGE.SORT.CARD_SORT_ID },
 		};
 
 		// 優先順位ボタン
@@ -263,7 +264,7 @@ public partial class APP_DEFINE
 		};
 
 		/// <summary>
-		/// ソートボタンの表示名. Types without a name (CHARA_ID ...) show nothing.
+		/// ソートボタンの表示名. Types without a name (STYLE_ID ...) show nothing.
 		/// </summary>
 		public static string GetSortName(CARD_SORT_TYPE sortType)
 		{

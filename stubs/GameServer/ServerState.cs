@@ -331,6 +331,7 @@ namespace GameServer
 				case 5: for (int i = 0; i < Math.Max(1, quantity); i++) { AddChara(u, itemId); } break;
 				case 14: u.Sp += quantity; break;
 				case 17: Api_Live.GiveCureItem(this, u, itemId, quantity); break;
+				case 18: Api_Menu.GivePhoto(u, itemId); break;
 				default:
 					int have;
 					u.Items.TryGetValue(itemId, out have);
