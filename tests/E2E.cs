@@ -72,6 +72,18 @@ static class E2E
 		throw new FileNotFoundException(rel);
 	}
 
+	/// <summary>A new install of the seed's past-tutorial player (RunDirWithSeed) against its own server: the host reaches Home (ToHome), then runs the commands.</summary>
+	public static string[] RunFromHome(params string[] commands)
+	{
+		var runDir = RunDirWithSeed();
+		try
+		{
+			using (new Server(Path.Combine(runDir, "seed.json")))
+				return RunHost(runDir, ToHome.Concat(commands).ToArray());
+		}
+		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+	}
+
 	/// <summary>The host program (another start of the game) on a run folder with a script; its output split at each "screen" command.</summary>
 	public static string[] RunHost(string runDir, params string[] commands)
 	{

@@ -9,16 +9,7 @@ using static E2E;
 /// </summary>
 public class StoryTests
 {
-	static string[] Run(params string[] commands)
-	{
-		var runDir = RunDirWithSeed();
-		try
-		{
-			using (new Server(Path.Combine(runDir, "seed.json")))
-				return RunHost(runDir, ToHome.Concat(commands).ToArray());
-		}
-		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
-	}
+	static string[] Run(params string[] commands) { return RunFromHome(commands); }
 
 	/// <summary>
 	/// Job 15: story 1 in auto mode goes on after each line's voice and text by itself to the result, through its
