@@ -143,6 +143,8 @@ public static class HostScenes
 			"headerCtrl/userParamData/pinsImage/GameImageView.imageType=PINS_ICON",
 			// The header's stone purchase button (a ButtonComponent whose UnityEvent the scene sets).
 			"headerCtrl/userParamData/purchaseButton/ButtonComponent.unityEvent>OnPurchaseBtn",
+			// The header's back button.
+			"headerCtrl/objBackButton/UIButton.onClick>OnBack",
 			// The BGM source loops its cue until stopped (AppCriAtomSource.Play and Repeat treat it as the looping source).
 			"audioMgr/sourceBgm/source/CriAtomSource.loop=true" } },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
