@@ -56,7 +56,7 @@ INSERT INTO m_daily_mission_rank (mission_rank_id, mission_type, category_id, ra
 INSERT INTO m_daily_mission_rank (mission_rank_id, mission_type, category_id, rank, norma, gift_type, item_data) VALUES ('9', '1', '3', '3', '5', '1', '[{"item_type":2,"item_id":0,"item_quantity":20}]');
 
 -- ---- Event 1: a collection event (EVENT_TYPE.COLLECTION 2) ----
--- MstEventData
+-- MstEventData (an event with no exchange closes it at its open_date: the past events list offers every open exchange)
 INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('1', '2', '1', 'Star Ribbon Collection', 'Collect ribbons with lives and trade them for rewards!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got event items!');
 
 -- MstEventHomeButtonData: the home's event button opens the collection top (page EVENT 5000, panel EVENT_COLLECT_TOP 5101)
@@ -179,6 +179,8 @@ INSERT INTO m_cure_item (item_id, name, description, item_type, cure_type, cure_
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('30', '3', '2 Encore Drinks', '17', '301', '2', '200', '0', '0', '1');
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('31', '3', '3,000 coins', '3', '0', '3000', '500', '0', '0', '1');
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('32', '3', '50 free coins', '2', '0', '50', '2000', '0', '0', '2');
+-- MstEventExchangeItemData: the top's exchange trades event points (DROP_TYPE.HALL_COIN: the exchange keeps user_event_point as that stock)
+INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1011,"item_id":0,"item_quantity":100}]', '31', '3', '3', '0', '1000', '0', '0', '2020-01-01 00:00:00', '1,000 coins', 'Trade 100 event points for 1,000 coins.', '0');
 
 -- ---- Event 2: a collection high-score event (EVENT_TYPE.COLLECT_HIGHSCORE 3): ranked by the total of the best scores ----
 INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('2', '3', '1', 'Score Attack Festival', 'Raise your total score and collect stars!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got event items!');
@@ -218,6 +220,9 @@ INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, it
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('22', '2', '50 free coins', '2', '0', '50', '3000', '0', '0', '2');
 INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_rank, item_type, item_id, item_quantity) VALUES ('21', '2', '2', '1', '10', '2', '0', '200');
 INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_rank, item_type, item_id, item_quantity) VALUES ('22', '2', '2', '11', '100000', '2', '0', '50');
+-- MstEventExchangeItemData: the star exchange (the top's exchange button opens it)
+INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1002,"item_id":201,"item_quantity":3}]', '21', '2', '3', '0', '1500', '0', '0', '2020-01-01 00:00:00', '1,500 coins', 'Trade 3 red stars for 1,500 coins.', '0');
+INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1002,"item_id":202,"item_quantity":3},{"item_type":1002,"item_id":203,"item_quantity":3}]', '22', '2', '4', '0', '100', '0', '0', '2020-01-01 00:00:00', '100 gacha points', 'Trade 3 blue and 3 green stars for 100 gacha points.', '0');
 
 -- ---- Event 4: a tour event (EVENT_TYPE.TOUR 6): missions by area, played on the mission's stages ----
 INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('4', '6', '1', 'Rabbit Town Tour', 'Clear the missions of each town to travel on!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got event items!');
@@ -237,9 +242,11 @@ INSERT INTO m_event_stage_group (start_date, end_date, event_id, stage_group_id,
 INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('4', '100', '0', '10', '5', '34011', '3401', '1', '1', '1000', '20', '2000', '40', '25', '60', '400', '10', '60000', '45000', '30000', '15000', '5000', '0', '0', '0', '0', '0', '0', '', '0', '0');
 INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('4', '200', '0', '10', '5', '34012', '3401', '2', '2', '1500', '30', '3000', '60', '35', '90', '500', '12', '90000', '70000', '50000', '25000', '8000', '0', '0', '0', '0', '0', '0', '', '0', '0');
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('41', '4', '2,000 coins', '3', '0', '2000', '500', '0', '0', '1');
+-- MstEventExchangeItemData: the top's exchange trades event points (DROP_TYPE.HALL_COIN: the exchange keeps user_event_point as that stock)
+INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1011,"item_id":0,"item_quantity":100}]', '41', '4', '3', '0', '1000', '0', '0', '2020-01-01 00:00:00', '1,000 coins', 'Trade 100 event points for 1,000 coins.', '0');
 
 -- ---- Event 5: an appeal event (EVENT_TYPE.APPEAL 12): maps opened with appeal points, missions played on them ----
-INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('5', '12', '1', 'Appeal Stage Road', 'Earn appeal points in lives to open the next stage!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got event items!');
+INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('5', '12', '1', 'Appeal Stage Road', 'Earn appeal points in lives to open the next stage!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2020-01-01 00:00:00', '1', '0', '0', 'You got event items!');
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('5', '5', '1', '2020-01-01 00:00:00');
 -- MstEventAppealData: a combo adds combo x combo_magnification / 100 appeal points
 INSERT INTO m_event_appeal (appeal_event_id, event_id, combo_magnification, all_clear_reward) VALUES ('1', '5', '10', '[{"item_type":2,"item_id":0,"item_quantity":100}]');
@@ -258,7 +265,7 @@ INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, it
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('52', '5', '50 free coins', '2', '0', '50', '1500', '0', '0', '2');
 
 -- ---- Event 6: a bingo event (EVENT_TYPE.BINGO 1): a 3x3 card cleared by lives and by bingo tickets ----
-INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('6', '1', '1', 'Lucky Bingo Night', 'Clear the grids with lives and tickets to make bingo lines!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got bingo tickets!');
+INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('6', '1', '1', 'Lucky Bingo Night', 'Clear the grids with lives and tickets to make bingo lines!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2020-01-01 00:00:00', '1', '0', '0', 'You got bingo tickets!');
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('6', '6', '1', '2020-01-01 00:00:00');
 INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_url) VALUES ('601', '6', 'Bingo Ticket', 'Clears a ticket grid of the bingo card.', 'Bingo Ticket', 'event_item_601');
 -- MstEventBingoData: type 1 (BINGO_EVENT_TYPE.BINGO), no character choice, no story bundle
@@ -321,9 +328,11 @@ INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_
 INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('7', '200', '0', '10', '5', '37022', '3702', '2', '2', '1000', '20', '2000', '40', '25', '60', '400', '0', '60000', '45000', '30000', '15000', '5000', '0', '0', '0', '0', '0', '0', '', '0', '0');
 INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('7', '100', '0', '10', '5', '37023', '3702', '2', '2', '1000', '20', '2000', '40', '25', '60', '400', '0', '60000', '45000', '30000', '15000', '5000', '0', '0', '0', '0', '0', '0', '', '0', '0');
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('71', '7', '3,000 coins', '3', '0', '3000', '500', '0', '0', '1');
+-- MstEventExchangeItemData: the top's exchange trades event points (DROP_TYPE.HALL_COIN: the exchange keeps user_event_point as that stock)
+INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1011,"item_id":0,"item_quantity":100}]', '71', '7', '3', '0', '1000', '0', '0', '2020-01-01 00:00:00', '1,000 coins', 'Trade 100 event points for 1,000 coins.', '0');
 
 -- ---- Event 8: a map mission event (EVENT_TYPE.MISSION 5): areas of maps whose missions are played on lives ----
-INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('8', '5', '1', 'Rabbit Island Missions', 'Clear the missions of each map to explore the island!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got event items!');
+INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('8', '5', '1', 'Rabbit Island Missions', 'Clear the missions of each map to explore the island!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2020-01-01 00:00:00', '1', '0', '0', 'You got event items!');
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('8', '8', '1', '2020-01-01 00:00:00');
 INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_url) VALUES ('801', '8', 'Island Shell', 'Handed over to clear a shell mission.', 'Island Shell', 'event_item_801');
 -- MstEventMissionData
@@ -350,7 +359,7 @@ INSERT INTO m_event_stage_ratio (id, event_id, stage_id, drop_item_id_1, drop_it
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('81', '8', '2,000 coins', '3', '0', '2000', '300', '0', '0', '1');
 
 -- ---- Event 9: an area-mission event (EVENT_TYPE.AREA_MISSION 13): story maps and live missions, area by area ----
-INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('9', '13', '1', 'Rabbit Town Stories', 'Read the stories of each area and clear its live missions!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got event items!');
+INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('9', '13', '1', 'Rabbit Town Stories', 'Read the stories of each area and clear its live missions!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2020-01-01 00:00:00', '1', '0', '0', 'You got event items!');
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('9', '9', '1', '2020-01-01 00:00:00');
 INSERT INTO m_event_mission (event_id, story_flg, separate_asset_bundle_flg, all_clear_reward) VALUES ('9', '1', '0', '[{"item_type":2,"item_id":0,"item_quantity":100}]');
 INSERT INTO m_event_mission_area (area_id, event_id, area_no, area_name, event_scene_id, open_date, force_open_flg, clear_mission_count, clear_map_count, hide_flg, chara_select_flg, background_name, area_location, clear_reward) VALUES ('91', '9', '1', 'Station Square', '1', '2020-01-01 00:00:00', '1', '0', '0', '0', '0', 'event_area_bg_91', '1', '[{"item_type":3,"item_id":0,"item_quantity":5000}]');
@@ -368,7 +377,7 @@ INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('91', '9', '2,000 coins', '3', '0', '2000', '300', '0', '0', '1');
 
 -- ---- Event 10: a bingo-story event (EVENT_TYPE.BINGO_STORY 4): story maps whose cards are added with invitations ----
-INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('10', '4', '1', 'Bingo Story Days', 'Use invitations to open the story cards and make bingo lines!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got invitations!');
+INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('10', '4', '1', 'Bingo Story Days', 'Use invitations to open the story cards and make bingo lines!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2020-01-01 00:00:00', '1', '0', '0', 'You got invitations!');
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('10', '10', '1', '2020-01-01 00:00:00');
 -- m_event_item: the invitation (the event's first item) pays for a story card (use_quantity)
 INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_url) VALUES ('1001', '10', 'Invitation', 'Opens a story card.', 'Invitation', 'event_item_1001');
@@ -478,7 +487,7 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_WINNING_PRIZE'
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_LINEUP_MODAL_TITLE', 'Box lineup');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_RESET_MODAL_TITLE', 'Next box');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_RESET_MODAL_MESSAGE', 'Move on to the next box?');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_OPEN_LIMIT', 'Opens later.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_OPEN_LIMIT', 'Box gacha open until {0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BOX_GACHA_TO_BE_RELEASED', 'Coming soon');
 -- the event screens' titles and labels (MST_MESSAGE.PANEL_NAME_DICT, MST_MESSAGE.EVENT, the drop and mission units of event items and points)
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_EVENT_COLLECT_TOP', 'Event');
@@ -524,3 +533,14 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('DROP_UNIT_FORMAT_EVENT_C
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_UNIT_FORMAT_EVENT_ITEM', 'x{0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_UNIT_FORMAT_EVENT_POINT', '{0}pt');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_UNIT_FORMAT_EVENT_CONSUME_POINT', '{0}pt');
+-- the past events list (PastEventListPanelController, PastEventBannerDataView: {0} is the close date)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PAST_EVENT_REWARD', 'Ranking Rewards');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PAST_EVENT_EXCHANGE', 'Exchanges');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REWARD_RANKING', 'Ranking rewards of past events');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REWARD_EXCHANGE', 'Exchanges and box gachas still open');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GET_REWARD_BUTTON', 'Receive');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GOT_REWARD_BUTTON', 'Received');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_NO_GET_REWARD_EVENT', 'There are no ranking rewards to receive.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_NO_EXCHANGE', 'No exchange is open.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXCHANGE_OPEN_LIMIT', 'Exchange open until {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('COMMON_OPEN_LIMIT', 'Open until {0}');

@@ -216,22 +216,18 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// An account of seed.json starts with its event_points {event id: points} and event_high_scores {stage id: score};
-		/// every account with new_user's event_items {event item id: count}.
+		/// An account of seed.json starts with its event_points {event id: points} and event_high_scores {stage id: score},
+		/// a new account with new_user's; every account with new_user's event_items {event item id: count}.
 		/// </summary>
 		static void SeedState(ServerState st, User u, EventState s)
 		{
 			Map items = st.Seed.NewUser.ContainsKey("event_items") ? st.Seed.NewUser["event_items"] as Map : null;
 			foreach (string k in items != null ? (IEnumerable<string>)items.Keys : new string[0]) { s.EventItems[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(items, k); }
-			foreach (object o in st.Seed.Users)
-			{
-				Map m = o as Map;
-				if (m == null || Wire.Str(m, "uuid") != u.Uuid) { continue; }
-				Map points = m.ContainsKey("event_points") ? m["event_points"] as Map : null;
-				Map scores = m.ContainsKey("event_high_scores") ? m["event_high_scores"] as Map : null;
-				foreach (string k in points != null ? (IEnumerable<string>)points.Keys : new string[0]) { s.Points[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(points, k); }
-				foreach (string k in scores != null ? (IEnumerable<string>)scores.Keys : new string[0]) { s.EventStageHighScores[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(scores, k); }
-			}
+			Map m = st.Seed.Users.Find(o => o is Map && Wire.Str((Map)o, "uuid") == u.Uuid) as Map ?? st.Seed.NewUser;
+			Map points = m.ContainsKey("event_points") ? m["event_points"] as Map : null;
+			Map scores = m.ContainsKey("event_high_scores") ? m["event_high_scores"] as Map : null;
+			foreach (string k in points != null ? (IEnumerable<string>)points.Keys : new string[0]) { s.Points[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(points, k); }
+			foreach (string k in scores != null ? (IEnumerable<string>)scores.Keys : new string[0]) { s.EventStageHighScores[int.Parse(k, CultureInfo.InvariantCulture)] = Wire.Int(scores, k); }
 		}
 
 		static string S(int v) { return v.ToString(CultureInfo.InvariantCulture); }
@@ -1055,7 +1051,7 @@ namespace GameServer
 
 		/// <summary>
 		/// CollectEventTopSubViewer / PastEventBannerDataView {event_id}: after the event, the ranking gift of the
-		/// account's final rank (m_event_ranking from_rank..to_rank) is given once; get_item_data.
+		/// account's final rank (m_event_ranking from_rank..to_rank) is mailed once; get_item_data.
 		/// </summary>
 		static void EventRankingReward(ServerState st, Call c)
 		{
@@ -1068,20 +1064,20 @@ namespace GameServer
 			s.RankingGiftTaken.TryGetValue(eventId, out taken);
 			if (taken) { Fail(c, 500, "the ranking gift was already taken", "40308"); return; }
 			int rank = RankOf(Standings(st, eventId, Databases.IntOf(ev, "event_type") == 3), c.User);
-			List<object> items = new List<object>();
+			List<Map> items = new List<Map>();
 			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_event_ranking"))
 			{
 				if (Databases.IntOf(r, "event_id") != eventId || rank <= 0 || rank < Databases.IntOf(r, "from_rank") || rank > Databases.IntOf(r, "to_rank")) { continue; }
-				int type = Databases.IntOf(r, "item_type"), id = Databases.IntOf(r, "item_id"), qty = Databases.IntOf(r, "item_quantity");
-				Give(st, c.User, type, id, qty);
 				Map m = new Map();
-				m["item_type"] = type;
-				m["item_id"] = id;
-				m["item_quantity"] = qty;
+				m["item_type"] = Databases.IntOf(r, "item_type");
+				m["item_id"] = Databases.IntOf(r, "item_id");
+				m["item_quantity"] = Databases.IntOf(r, "item_quantity");
 				items.Add(m);
 			}
+			// the client tells the player the gift went to the gift box (MESSAGE_DEFINE.EVENT.EVENT_GET_REWARD)
+			Api_Shop.SendMail(st, c.User, ev["title"], "Ranking gift: No." + S(rank), items);
 			s.RankingGiftTaken[eventId] = true;
-			c.Out["get_item_data"] = items;
+			c.Out["get_item_data"] = items.ConvertAll(m => (object)m);
 			c.Out["ranking"] = rank;
 		}
 
@@ -1154,7 +1150,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// EventExchangeCheckDialogController {event_id, id, count}: the need items (count times) are spent and the row's
+		/// EventExchangeCheckDialogController {event_id, id, count}: the need items (count times; DROP_TYPE.HALL_COIN the event points) are spent and the row's
 		/// reward given, up to max_exchange_count (0 = no limit), before exchange_close_date; get_item_data.
 		/// </summary>
 		static void ExchangeResult(ServerState st, Call c)
@@ -1177,7 +1173,8 @@ namespace GameServer
 			foreach (Map n in needs)
 			{
 				int qty = Wire.Int(n, "item_quantity", Wire.Int(n, "item_count")) * count;
-				if (Have(st, u, Wire.Int(n, "item_type"), Wire.Int(n, "item_id")) < qty) { Fail(c, 500, "not enough items to exchange", "40404"); return; }
+				int type = Wire.Int(n, "item_type");
+				if ((type == 1011 ? PointsOf(s, eventId) : Have(st, u, type, Wire.Int(n, "item_id"))) < qty) { Fail(c, 500, "not enough items to exchange", "40404"); return; }
 			}
 			foreach (Map n in needs)
 			{
@@ -1189,6 +1186,7 @@ namespace GameServer
 					case 4: u.GachaPt -= qty; break;
 					case 14: u.Sp -= qty; break;
 					case 1002: s.EventItems[itemId] -= qty; break;
+					case 1011: s.Points[eventId] -= qty; break;   // DROP_TYPE.HALL_COIN: the event points (the client keeps user_event_point as its hall coin stock)
 					default: u.Items[itemId] -= qty; break;
 				}
 			}
