@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 using static E2E;
 
@@ -9,22 +11,28 @@ using static E2E;
 /// </summary>
 public class EventServiceTests
 {
-	static string[] Play(int openEvent, params string[] commands) { return PlayWithPoints(openEvent, null, commands); }
+	static string[] Play(int openEvent, params string[] commands) { string log; return Play(openEvent, null, out log, commands); }
 
-	/// <summary>As above, with new_user's event points {event id: points} in the seed.</summary>
-	static string[] PlayWithPoints(int openEvent, string eventPoints, params string[] commands)
+	/// <summary>As above, with the seed edited further, and the game's log.</summary>
+	static string[] Play(int openEvent, Action<JsonNode> edit, out string log, params string[] commands)
 	{
 		var runDir = RunDirWithSeed(seed =>
 		{
 			seed["open_event"] = openEvent;
-			if (eventPoints != null) seed["new_user"]["event_points"] = System.Text.Json.Nodes.JsonNode.Parse(eventPoints);
+			if (edit != null) edit(seed);
 		});
 		try
 		{
 			using (new Server(Path.Combine(runDir, "seed.json")))
-				return RunHost(runDir, ToHome.Concat(commands).ToArray());
+				return RunHost(runDir, out log, ToHome.Concat(commands).ToArray());
 		}
 		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+	}
+
+	static string[] PlayWithPoints(int openEvent, string eventPoints, params string[] commands)
+	{
+		string log;
+		return Play(openEvent, seed => seed["new_user"]["event_points"] = JsonNode.Parse(eventPoints), out log, commands);
 	}
 
 	/// <summary>Job 34: the mission check dialog shows no bare decide button (nothing hands it the mission: IndexOutOfRangeException); its mission starts the live's friend select in one tap.</summary>
@@ -67,5 +75,23 @@ public class EventServiceTests
 		Assert.True(screens.Length == 2, string.Join("\n", screens));
 		Assert.Contains("lblCount  \"400\"", screens[1]);
 		Assert.Contains("lblGameCoin  \"5,000\"", screens[1]);
+	}
+
+	/// <summary>
+	/// Job 31, guerrilla lives: at 12:30 the song select shows the pudding time on, its schedule today's two times; with
+	/// the pudding notice on (options), a pause registers the notice of the next time (20:00, 7.5 hours on).
+	/// </summary>
+	[Fact]
+	public void GuerrillaTimeShowsOnTheSongSelectAndItsNextTimeIsNoticed()
+	{
+		string log;
+		var screens = Play(1, seed => seed["server"]["clock"] = "2026-05-04 12:30:00", out log, "tap btnLive", "settle", "screen", "tap GuerrillaDataView", "settle",
+			"screen", "tap btnMenu", "settle", "tap menuOption", "settle", "tap spswNotificationPuddingOn", "settle", "pause", "run 10", "resume", "settle");
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("imageViewOnGuerrilla  [image live_guerrilla/guerrilla_prin_on_0001.png]", screens[1]);
+		Assert.Contains("lblTime  \"Pudding time: 0:2", screens[1]);
+		Assert.Contains("lblTime  \"12:00　〜　13:00\"", screens[2]);
+		Assert.Contains("lblTime  \"20:00　〜　21:00\"", screens[2]);
+		Assert.Matches("SendNotification\\(Pudding time has started!, Rabbit, Pudding time has started!, Pudding, 26[89]\\d\\d,", log);
 	}
 }

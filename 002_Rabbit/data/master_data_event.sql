@@ -544,3 +544,23 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_NO_GET_REWARD_EVENT
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_NO_EXCHANGE', 'No exchange is open.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXCHANGE_OPEN_LIMIT', 'Exchange open until {0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('COMMON_OPEN_LIMIT', 'Open until {0}');
+-- MstGuerrillaTimetableData: the guerrilla (pudding) times of each weekday (day_id 0 Sunday ... 6 Saturday, every day
+-- present: the schedule dialog and the pause's notification look each day up); only the time of day is read
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('1', '0', 'Pudding time has started!', '2000-01-01 12:00:00', '2000-01-01 13:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('2', '0', 'Pudding time has started!', '2000-01-01 20:00:00', '2000-01-01 21:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('3', '1', 'Pudding time has started!', '2000-01-01 12:00:00', '2000-01-01 13:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('4', '1', 'Pudding time has started!', '2000-01-01 20:00:00', '2000-01-01 21:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('5', '2', 'Pudding time has started!', '2000-01-01 12:00:00', '2000-01-01 13:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('6', '2', 'Pudding time has started!', '2000-01-01 20:00:00', '2000-01-01 21:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('7', '3', 'Pudding time has started!', '2000-01-01 12:00:00', '2000-01-01 13:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('8', '3', 'Pudding time has started!', '2000-01-01 20:00:00', '2000-01-01 21:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('9', '4', 'Pudding time has started!', '2000-01-01 12:00:00', '2000-01-01 13:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('10', '4', 'Pudding time has started!', '2000-01-01 20:00:00', '2000-01-01 21:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('11', '5', 'Pudding time has started!', '2000-01-01 12:00:00', '2000-01-01 13:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('12', '5', 'Pudding time has started!', '2000-01-01 20:00:00', '2000-01-01 21:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('13', '6', 'Pudding time has started!', '2000-01-01 12:00:00', '2000-01-01 13:00:00');
+INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('14', '6', 'Pudding time has started!', '2000-01-01 20:00:00', '2000-01-01 21:00:00');
+-- the song select's guerrilla view and its schedule (MST_MESSAGE.LIVE: {0} hours, {1} minutes, {2} seconds)
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_GUERRILLA_TITLE', 'Today''s pudding times');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GUERRILLA_ON_TIME', 'Pudding time: {0}:{1:D2}:{2:D2} left');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GUERRILLA_OFF_TIME', 'Next pudding time in {0}:{1:D2}:{2:D2}');

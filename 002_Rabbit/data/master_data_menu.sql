@@ -222,8 +222,9 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_SCORE', '{0:#,0}'
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_DATE_FORMAT_SLASH', 'yyyy/MM/dd');
 
 -- m_config (MST_CONFING): GUERRILLA_FLG is read without a presence check when the app pauses
--- (SceneMonoManager.RegisterGuerrillaTimeTableLocalNotification -> CheckGuerrillaFlg); 0 = no guerrilla live now
-INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('GUERRILLA_FLG', '0', '', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+-- (SceneMonoManager.RegisterGuerrillaTimeTableLocalNotification -> CheckGuerrillaFlg); 1 = the guerrilla (pudding) time
+-- table of m_guerrilla_timetable is held (song select's GuerrillaDataView, master_data_event.sql)
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('GUERRILLA_FLG', '1', '', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 -- the PV screen (PVPanelController, MoviePlayDialog): its movie files (comma-separated, played in order; their rows in
 -- resource_data.sql), open flag, size and banner
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('PV_FILE_NAMES', 'pv_0001.usm', '', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
