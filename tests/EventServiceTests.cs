@@ -11,6 +11,9 @@ using static E2E;
 /// </summary>
 public class EventServiceTests
 {
+	/// <summary>The loop event's first visit: its story (after the title animation) skipped to its result, whose tap returns to the top.</summary>
+	public static readonly string[] LoopStory = { "tap tapCollider", "settle", "tap btnMenu", "run 60", "tap btnSkip", "settle", "tap EventStoryResultPanel", "settle" };
+
 	static string[] Play(int openEvent, params string[] commands) { string log; return Play(openEvent, null, out log, commands); }
 
 	/// <summary>As above, with the seed edited further, and the game's log.</summary>
@@ -70,11 +73,11 @@ public class EventServiceTests
 	[Fact]
 	public void LoopExchangeTradesEventPoints()
 	{
-		var screens = PlayWithPoints(3, "{\"3\": 500}", "tap objSpcialEventButton", "settle", "tap btnExchange", "settle", "tap btnExchange[1]", "settle",
-			"tap decideButton", "settle", "tap decideButton", "settle", "screen");
+		var screens = PlayWithPoints(3, "{\"3\": 500}", new[] { "tap objSpcialEventButton", "settle" }.Concat(LoopStory).Concat(new[] { "tap btnExchange", "settle",
+			"tap btnExchange[1]", "settle", "tap decideButton", "settle", "tap decideButton", "settle", "screen" }).ToArray());
 		Assert.True(screens.Length == 2, string.Join("\n", screens));
 		Assert.Contains("lblCount  \"400\"", screens[1]);
-		Assert.Contains("lblGameCoin  \"5,000\"", screens[1]);
+		Assert.Contains("lblGameCoin  \"6,000\"", screens[1]);   // 4,000 + the story's 1,000 + the exchange's 1,000
 	}
 
 	/// <summary>
@@ -93,5 +96,23 @@ public class EventServiceTests
 		Assert.Contains("lblTime  \"12:00　〜　13:00\"", screens[2]);
 		Assert.Contains("lblTime  \"20:00　〜　21:00\"", screens[2]);
 		Assert.Matches("SendNotification\\(Pudding time has started!, Rabbit, Pudding time has started!, Pudding, 26[89]\\d\\d,", log);
+	}
+
+	/// <summary>
+	/// Job 36, event story: the loop event's first visit plays its story through the adventure after the title animation;
+	/// its result gives the first-read coins and returns to the loop top (the loop's own page: the event page cast failed).
+	/// </summary>
+	[Fact]
+	public void LoopEventStoryPlaysThroughTheAdventureBackToTheTop()
+	{
+		var screens = Play(3, "tap objSpcialEventButton", "settle", "screen", "tap tapCollider", "settle", "screen", "tap btnMenu", "run 60", "tap btnSkip", "settle",
+			"screen", "tap EventStoryResultPanel", "settle", "screen");
+		Assert.True(screens.Length == 5, string.Join("\n", screens));
+		Assert.Contains("<EventStoryAdventurePanelController>", screens[1]);
+		Assert.Contains("lblTitleName  \"One More Loop\"", screens[1]);
+		Assert.Contains("\"The tour bus stops in front of the last hall of the night.\"", screens[2]);
+		Assert.Contains("lblStoryInfo  \"Encore Loop Tour Story 1\\nOne More Loop\"", screens[3]);
+		Assert.Contains("countUpLabel  \"1000\"", screens[3]);
+		Assert.Contains("<LoopEventTopPanelController>", screens[4]);
 	}
 }

@@ -64,7 +64,7 @@ public class EventTests
 	[Fact]
 	public void LoopEventLiveSpendsEventStaminaAndItsItemRefillsIt()
 	{
-		var screens = Play(3, Join("tap stageButtonArray1/buttonAnim", "settle", "tap btnLive", "settle", Live, "tap displayResultPage1/okButton", "settle", "screen",
+		var screens = Play(3, Join(EventServiceTests.LoopStory, "tap stageButtonArray1/buttonAnim", "settle", "tap btnLive", "settle", Live, "tap displayResultPage1/okButton", "settle", "screen",
 			"tap cancelButton", "settle", "tap displayResultPage2/okButton", "settle", "tap okButtonRoot", "settle", "screen", "tap decideButton", "settle",
 			"tap cancelButton", "settle", "screen", "tap btnLive", "settle", "screen", "tap cureLabel", "settle", "screen"));
 		Assert.True(screens.Length == 6, string.Join("\n", screens));

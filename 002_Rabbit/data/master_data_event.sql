@@ -182,6 +182,15 @@ INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, it
 -- MstEventExchangeItemData: the top's exchange trades event points (DROP_TYPE.HALL_COIN: the exchange keeps user_event_point as that stock)
 INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1011,"item_id":0,"item_quantity":100}]', '31', '3', '3', '0', '1000', '0', '0', '2020-01-01 00:00:00', '1,000 coins', 'Trade 100 event points for 1,000 coins.', '0');
 
+-- the loop event's story (MstEventSpecialStoryData): EventBasePanelController plays it through the adventure after the title
+-- animation of the first visit (EventStoryAdventurePanelController, then EventStoryResultPanelController back to the top);
+-- the event stories stand in the special part 10002 (PART_TYPE.SPECIAL), which the event tops' special story button opens
+INSERT INTO m_scenario_part (part_id, part_no, part_name, part_color, part_item_flg, part_type) VALUES ('10002', '2', 'Event Stories', '{"main":{"r":120,"g":170,"b":255},"sub":{"r":40,"g":60,"b":120}}', '0', '2');
+INSERT INTO m_scenario_chapter (chapter_id, chapter_no, chapter_type, part_id, chapter_name, chapter_sub_name, chapter_img_name) VALUES ('10003', '1', '1', '10002', 'Encore Loop Tour', 'Encore Loop Tour', 'story/chapter_0001.png');
+INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('10301', '1', '10003', 'One More Loop', '10301', 'story_background/bg_0002.png', '20', '0', '0', '10301', '', '2000-01-01 00:00:00', '[{"item_type":3,"item_id":0,"item_quantity":1000}]', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('10301', '', '', '[]', '0', '10301', '3');
+INSERT INTO m_event_special_story (special_story_id, event_id, event_scene_id, scenario_story_id) VALUES ('301', '3', '0', '10301');
+
 -- ---- Event 2: a collection high-score event (EVENT_TYPE.COLLECT_HIGHSCORE 3): ranked by the total of the best scores ----
 INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('2', '3', '1', 'Score Attack Festival', 'Raise your total score and collect stars!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got event items!');
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('2', '2', '1', '2020-01-01 00:00:00');

@@ -36,11 +36,13 @@ public class EventStoryResultPanelController : StoryResultPanelController
 		int eventId = dispOpt.eventId;
 
 		EventTopPanelDisplayOption panelDispOpt = new EventTopPanelDisplayOption(eventId);
+		// ループイベントは専用ページ (LiveSelectPanelController.OnPushEventButton と同じ)
+		EventDisplayOption pageDispOpt = Cache.mst.mstEventData[eventId].eventType == APP_DEFINE.EVENT.EVENT_TYPE.LOOP ? new LoopEventDisplayOption(eventId) : new EventDisplayOption(eventId);
 		
 		// トランジション後に遷移.
 		AppMgrs.page.Transitioner.Open(delegate() {
 				// Goes back to the event page, opening on its top panel.
-				AppMgrs.scene.Next(new EventDisplayOption(eventId), panelDispOpt);
+				AppMgrs.scene.Next(pageDispOpt, panelDispOpt);
 			}
 		);
 	}
