@@ -115,4 +115,18 @@ public class EventServiceTests
 		Assert.Contains("countUpLabel  \"1000\"", screens[3]);
 		Assert.Contains("<LoopEventTopPanelController>", screens[4]);
 	}
+
+	/// <summary>Job 35: a loop live with every note hit by the finger grades SS, past the clear border (grade C): the set list moves on to its second song.</summary>
+	[Fact]
+	public void LoopLiveOfEveryNoteMovesTheSetListOn()
+	{
+		var screens = Play(3, new[] { "tap objSpcialEventButton", "settle" }.Concat(LoopStory).Concat(new[] { "tap stageButtonArray0/buttonAnim", "settle", "tap btnLive", "settle",
+			"tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton" }).Concat(PlayTests.TapEveryNote()).Concat(new[] {
+			"run 700", "settle", "screen", "tap displayResultPage1/okButton", "settle", "tap cancelButton", "settle", "tap displayResultPage2/okButton", "settle",
+			"tap okButtonRoot", "settle", "tap decideButton", "settle", "tap cancelButton", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("spRanks0  [texture rank_ss]", screens[1]);
+		Assert.Contains("roundLabel  \"Round 1, song 2\"", screens[2]);
+		Assert.Contains("totalPointLabel  \"400pt\"", screens[2]);
+	}
 }
