@@ -163,8 +163,10 @@ public static class HostScenes
 			// its UI camera, as NGUI makes one: orthographic, one unit high, seeing both sides of the UI's plane; it takes the touches
 			"_UICamera/UICamera", "_UICamera/Camera.orthographic=true", "_UICamera/Camera.orthographicSize=1", "_UICamera/Camera.nearClipPlane=-10" },
 		new[] { "OtoGame", "SBR_Main", "SBR_Main" },
-		// the scene's camera tagged MainCamera (Camera.main), e.g. TutorialCharactorSelectCardOne anchors its card to it
-		new[] { "Main", "Main Camera", "Camera" },
+		// the scene's camera tagged MainCamera (Camera.main), e.g. TutorialCharactorSelectCardOne anchors its card to it;
+		// the UI's camera under it takes the touches: orthographic over the screen's pixels (the scene's UI is not scaled)
+		new[] { "Main", "Main Camera", "Camera",
+			"_UICamera/UICamera", "_UICamera/Camera.orthographic=true", "_UICamera/Camera.orthographicSize=360", "_UICamera/Camera.nearClipPlane=-10" },
 	};
 
 	public static void Register()
