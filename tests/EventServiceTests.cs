@@ -1,0 +1,152 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Xunit;
+using static E2E;
+
+/// <summary>
+/// Jobs 31, 34-36 end to end, beyond EventTests: the stand-in server with one event open (seed.json's open_event), the
+/// host from its start to Home, and the event's screens played by taps.
+/// </summary>
+public class EventServiceTests
+{
+	/// <summary>The loop event's first visit: its story (after the title animation) skipped to its result, whose tap returns to the top.</summary>
+	public static readonly string[] LoopStory = { "tap tapCollider", "settle", "tap btnMenu", "run 60", "tap btnSkip", "settle", "tap EventStoryResultPanel", "settle" };
+
+	static string[] Play(int openEvent, params string[] commands) { string log; return Play(openEvent, null, out log, commands); }
+
+	/// <summary>As above, with the seed edited further, and the game's log.</summary>
+	static string[] Play(int openEvent, Action<JsonNode> edit, out string log, params string[] commands)
+	{
+		var runDir = RunDirWithSeed(seed =>
+		{
+			seed["open_event"] = openEvent;
+			if (edit != null) edit(seed);
+		});
+		try
+		{
+			using (new Server(Path.Combine(runDir, "seed.json")))
+				return RunHost(runDir, out log, ToHome.Concat(commands).ToArray());
+		}
+		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+	}
+
+	static string[] PlayWithPoints(int openEvent, string eventPoints, params string[] commands)
+	{
+		string log;
+		return Play(openEvent, seed => seed["new_user"]["event_points"] = JsonNode.Parse(eventPoints), out log, commands);
+	}
+
+	/// <summary>Job 34: the mission check dialog shows no bare decide button (nothing hands it the mission: IndexOutOfRangeException); its mission starts the live's friend select in one tap.</summary>
+	[Fact]
+	public void TourMissionStartsItsLiveInOneTap()
+	{
+		var screens = Play(4, "tap objSpcialEventButton", "settle", "tap missionDataViewArray1/buttonComponent", "settle", "screen", "tap buttonComponent[4]", "settle", "screen");
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("<TourEventMissionCheckDialogController>", screens[1]);
+		Assert.DoesNotContain("decideButton", screens[1]);
+		Assert.Contains("<TourEventFriendSelectPanelController>", screens[2]);
+	}
+
+	/// <summary>
+	/// Job 36: the shop's event rewards list the ended event the player ranks in; its ranking gift is received once (the
+	/// banner is off after it) and mailed to the gift box; the exchange list offers the open exchanges and box gacha.
+	/// </summary>
+	[Fact]
+	public void PastEventRankingGiftIsMailedOnce()
+	{
+		var screens = PlayWithPoints(2, "{\"1\": 500}", "tap btnShop", "settle", "tap btnGetReward", "settle", "tap btnRanking", "settle", "screen",
+			"tap buttonComponent", "settle", "screen", "tap decideButton", "settle", "screen", "tap btnShop", "settle", "tap btnGetReward", "settle",
+			"tap btnExchange", "settle", "screen");
+		Assert.True(screens.Length == 5, string.Join("\n", screens));
+		Assert.Contains("lblGetRewardButton  \"Receive\"", screens[1]);
+		Assert.Contains("lblGetRewardButton  \"Received\"", screens[2]);
+		Assert.Contains("buttonComponent  (button, off)", screens[2]);
+		Assert.Contains("_lblMailTitle  \"Star Ribbon Collection\"", screens[3]);
+		Assert.Contains("ItemQuantity  \"300\"", screens[3]);
+		Assert.Contains("\"Box gacha open until 2099/12/31 23:59\"", screens[4]);
+		Assert.DoesNotContain("banner_event_0005", screens[4]);
+	}
+
+	/// <summary>Jobs 35 and 36: the loop event's exchange trades its event points (the exchange's hall coin stock) for coins.</summary>
+	[Fact]
+	public void LoopExchangeTradesEventPoints()
+	{
+		var screens = PlayWithPoints(3, "{\"3\": 500}", new[] { "tap objSpcialEventButton", "settle" }.Concat(LoopStory).Concat(new[] { "tap btnExchange", "settle",
+			"tap btnExchange[1]", "settle", "tap decideButton", "settle", "tap decideButton", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("lblCount  \"400\"", screens[1]);
+		Assert.Contains("lblGameCoin  \"6,000\"", screens[1]);   // 4,000 + the story's 1,000 + the exchange's 1,000
+	}
+
+	/// <summary>
+	/// Job 31, guerrilla lives: at 12:30 the song select shows the pudding time on, its schedule today's two times; with
+	/// the pudding notice on (options), a pause registers the notice of the next time (20:00, 7.5 hours on).
+	/// </summary>
+	[Fact]
+	public void GuerrillaTimeShowsOnTheSongSelectAndItsNextTimeIsNoticed()
+	{
+		string log;
+		var screens = Play(1, seed => seed["server"]["clock"] = "2026-05-04 12:30:00", out log, "tap btnLive", "settle", "screen", "tap GuerrillaDataView", "settle",
+			"screen", "tap btnMenu", "settle", "tap menuOption", "settle", "tap spswNotificationPuddingOn", "settle", "pause", "run 10", "resume", "settle");
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("imageViewOnGuerrilla  [image live_guerrilla/guerrilla_prin_on_0001.png]", screens[1]);
+		Assert.Contains("lblTime  \"Pudding time: 0:2", screens[1]);
+		Assert.Contains("lblTime  \"12:00　〜　13:00\"", screens[2]);
+		Assert.Contains("lblTime  \"20:00　〜　21:00\"", screens[2]);
+		Assert.Matches("SendNotification\\(Pudding time has started!, Rabbit, Pudding time has started!, Pudding, 26[89]\\d\\d,", log);
+	}
+
+	/// <summary>
+	/// Job 36, event story: the loop event's first visit plays its story through the adventure after the title animation;
+	/// its result gives the first-read coins and returns to the loop top (the loop's own page: the event page cast failed).
+	/// </summary>
+	[Fact]
+	public void LoopEventStoryPlaysThroughTheAdventureBackToTheTop()
+	{
+		var screens = Play(3, "tap objSpcialEventButton", "settle", "screen", "tap tapCollider", "settle", "screen", "tap btnMenu", "run 60", "tap btnSkip", "settle",
+			"screen", "tap EventStoryResultPanel", "settle", "screen");
+		Assert.True(screens.Length == 5, string.Join("\n", screens));
+		Assert.Contains("<EventStoryAdventurePanelController>", screens[1]);
+		Assert.Contains("lblTitleName  \"One More Loop\"", screens[1]);
+		Assert.Contains("\"The tour bus stops in front of the last hall of the night.\"", screens[2]);
+		Assert.Contains("lblStoryInfo  \"Encore Loop Tour Story 1\\nOne More Loop\"", screens[3]);
+		Assert.Contains("countUpLabel  \"1000\"", screens[3]);
+		Assert.Contains("<LoopEventTopPanelController>", screens[4]);
+	}
+
+	/// <summary>Job 35: a loop live with every note hit by the finger grades SS, past the clear border (grade C): the set list moves on to its second song.</summary>
+	[Fact]
+	public void LoopLiveOfEveryNoteMovesTheSetListOn()
+	{
+		var screens = Play(3, new[] { "tap objSpcialEventButton", "settle" }.Concat(LoopStory).Concat(new[] { "tap stageButtonArray0/buttonAnim", "settle", "tap btnLive", "settle",
+			"tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton" }).Concat(PlayTests.TapEveryNote()).Concat(new[] {
+			"run 700", "settle", "screen", "tap displayResultPage1/okButton", "settle", "tap cancelButton", "settle", "tap displayResultPage2/okButton", "settle",
+			"tap okButtonRoot", "settle", "tap decideButton", "settle", "tap cancelButton", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("spRanks0  [texture rank_ss]", screens[1]);
+		Assert.Contains("roundLabel  \"Round 1, song 2\"", screens[2]);
+		Assert.Contains("totalPointLabel  \"400pt\"", screens[2]);
+	}
+
+	/// <summary>
+	/// Job 31: the finger drags the collection event's song list (its rows pass the drag to the scroll view) up to the
+	/// special song, whose live is paid with 3 of the day's blue ribbons instead of stamina and earns its points.
+	/// </summary>
+	[Fact]
+	public void CollectionSpecialSongIsReachedByDraggingAndPaidWithRibbons()
+	{
+		string log;
+		var screens = Play(1, seed => seed["new_user"]["event_items"]["102"] = 5, out log, "tap objSpcialEventButton", "settle", "tap btnMusic", "settle",
+			"press 840 250", "run 2", "move 840 300", "run 2", "move 840 362", "run 2", "release", "settle", "screen", "tap btnNext", "settle", "tap btnComp", "settle",
+			"tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", "run 6000", "settle", "tap displayResultPage1/okButton", "settle",
+			"tap displayResultPage2/okButton", "settle", "tap decideButton", "settle", "tap okButtonRoot", "settle", "tap okButtonRoot", "settle", "screen",
+			"tap decideButton", "settle", "tap cancelButton", "settle", "screen");
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Matches("targetStageGroupDataView  <EventStageGroupDataView>\\n\\s+stageGroupName  \"First Step \\(Special\\)\"", screens[1]);
+		Assert.Contains("lblEventItemHaving  \"×5\"", screens[1]);
+		Assert.Contains("countUpLabel  \"400\"", screens[2]);
+		Assert.Matches("item102\\n\\s+imageView  \\[image event_item_102\\]\\n\\s+lblUserHaving  \"00[23]\"", screens[3]);   // 5 - 3, and maybe one dropped
+	}
+}
