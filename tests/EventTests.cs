@@ -13,9 +13,9 @@ public class EventTests
 	static readonly string[] ToEvent = ToHome.Concat(new[] { "tap objSpcialEventButton", "settle" }).ToArray();
 
 	/// <summary>A friend, the deck's start, no assist item, the first-live hint closed, the song played out.</summary>
-	static readonly string[] Live = { "tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", "run 6000", "settle" };
+	internal static readonly string[] Live = { "tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", "run 6000", "settle" };
 
-	static string[] Play(int openEvent, params string[] commands)
+	internal static string[] Play(int openEvent, params string[] commands)
 	{
 		var runDir = RunDirWithSeed(seed => seed["open_event"] = openEvent);
 		try
@@ -26,7 +26,7 @@ public class EventTests
 		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
 	}
 
-	static string[] Join(params object[] parts)
+	internal static string[] Join(params object[] parts)
 	{
 		return parts.SelectMany(p => p is string ? new[] { (string)p } : (string[])p).ToArray();
 	}
@@ -119,17 +119,6 @@ public class EventTests
 		Assert.Contains("boxNameLabel  \"Box 2\"", screens[3]);
 		Assert.Contains("rollCountLabel  \"GET 0/20\"", screens[3]);
 		Assert.Contains("lblCount  \"5\"", screens[3]);
-	}
-
-	/// <summary>Job 32: the bingo event's top (a panel id nothing registered) shows the card and its cells.</summary>
-	[Fact]
-	public void BingoTopShowsTheCard()
-	{
-		var screens = Play(6, "screen");
-		Assert.True(screens.Length == 2, string.Join("\n", screens));
-		Assert.Contains("<BingoEventTopPanelController>", screens[1]);
-		Assert.Contains("lblDescription  \"Score 30,000 on Normal\"", screens[1]);
-		Assert.Contains("lblDescription  \"Full combo on Hard\"", screens[1]);
 	}
 
 	/// <summary>Job 32: the bingo story's top (its card-select option) shows its story map.</summary>

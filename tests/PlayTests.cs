@@ -19,7 +19,7 @@ public class PlayTests
 	static readonly string[] Start = { "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton" };
 
 	/// <summary>The finger on every note of the EASY chart: on its lane's target (README) the frame the note meets it, lifted the next.</summary>
-	static IEnumerable<string> TapEveryNote()
+	internal static IEnumerable<string> TapEveryNote()
 	{
 		var lanes = new[] { "159 217", "349 82", "931 82", "1121 217" };
 		var chart = JsonDocument.Parse(File.ReadAllText(FindUp("002_Rabbit/data/charts/music_score_0001_01.json")));

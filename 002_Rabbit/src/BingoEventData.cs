@@ -126,7 +126,7 @@ public class BingoEventData
 
 	/// <summary>
 	/// ユーザーのカード一覧を作り直す
-	/// 各カードはcard_idとカードの状態（達成済みグリッド・達成可能グリッド・達成済みラインはカンマ区切り）を持つ
+	/// 各カードはcard_idとカードの状態（達成済みグリッド・達成可能グリッド・達成済みライン・今回達成したグリッドはカンマ区切り、今回のビンゴライン）を持つ
 	/// </summary>
 	public void UpdateUserCardList(AppData cardList)
 	{
@@ -156,6 +156,9 @@ public class BingoEventData
 			if (card.ContainsKey("clear_grid_nos")) { status.SetBingoGridStatus((string)card["clear_grid_nos"]); }
 			if (card.ContainsKey("clear_possible_grid_nos")) { status.UpdateBingoGridClearPossible((string)card["clear_possible_grid_nos"]); }
 			if (card.ContainsKey("clear_bingo_nos")) { status.SetBingoListStatus((string)card["clear_bingo_nos"]); }
+			// ライブで今回達成したグリッドとビンゴライン（カード表示時に一度だけ演出する）
+			if (card.ContainsKey("clear_now_grid_nos")) { status.UpdateBingoGridClearNow((string)card["clear_now_grid_nos"]); }
+			if (card.ContainsKey("user_bingo_result")) { status.UpdateBingoListResult(card["user_bingo_result"]); }
 
 			if (!userBingoList.ContainsKey(mBingoCard.mapId)) { userBingoList.Add(mBingoCard.mapId, new List<UserBingoCardStatusData>()); }
 			userBingoList[mBingoCard.mapId].Add(status);

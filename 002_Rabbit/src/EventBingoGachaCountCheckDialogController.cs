@@ -40,10 +40,14 @@ public class EventBingoGachaCountCheckDialogController : BaseDialogController
     public override string PrefabName { get { return "EventBingoGachaCountCheckDialog"; } }
 
     /// <summary>
-    /// Reads no arguments. The properties stay at their defaults here.
+    /// 選んだガチャのビュー（マスタ情報・ユーザーのアイテム・所持数）を受け取る
     /// </summary>
     public override DialogController SetData(params object[] args)
     {
+        this.eventGachaData = this.GetArgs<EventGachaDataView>(0, args);
+        this.gachaData = this.eventGachaData.gachaData;
+        this.userItemData = this.eventGachaData.userItemData;
+        this.userHavingCount = this.eventGachaData.userHavingCount;
         return this;
     }
 

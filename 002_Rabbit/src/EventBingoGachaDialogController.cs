@@ -171,11 +171,7 @@ public class EventBingoGachaDialogController : BaseDialogController{
 			// The process count is released before closing so the dialog is not left locked.
 			this.ProcessDecrement();
 		}
-		if(this.decideAction != null){
-			this.decideAction();
-		} else {
-			this.Hide();
-		}
+		this.Hide();
 	}
 
 	/// <summary>

@@ -421,6 +421,15 @@ public class EventMusicSelectPanelController  : BaseMusicSelectController
                 ctrl.InitStageData(mst, Cache.mst.eventStageGroup[mst.stage_group_id], collectData);
             }
 
+            // ビンゴのカードから開いた場合はカードのライブとして登録する（ライブ後はカードへ戻る）
+            var bingoDispOpt = eventDispOpt as BingoEventMusicDisplayOption;
+            if (bingoDispOpt != null)
+            {
+                MusicInterface.Instance.SetBingoEventInfo(mst, Cache.mst.eventStageGroup[mst.stage_group_id], bingoDispOpt.bingoCardId, bingoDispOpt.bingoCardUniqueId, null, null);
+                AppMgrs.scene.Next(APP_DEFINE.PAGE_ID.NONE, string.Empty, APP_DEFINE.PANEL_ID.LIVE_FRIEND, string.Empty, true);
+                return;
+            }
+
             // LiveのBaseUIに設定
             ProcessIncrement();
             MusicInterface.Instance.SetCollectEventStageInfo(mst

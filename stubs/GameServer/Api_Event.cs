@@ -62,6 +62,7 @@ namespace GameServer
 			public List<BingoCard> BingoCards = new List<BingoCard>();
 			public List<int> BingoMapsRewarded = new List<int>();
 			public List<int> BingoAllRewarded = new List<int>();
+			public bool BingoMapNew, BingoAllNew;
 			public int BingoSeq;
 			// medley events: the running totals of the set list being played, mission statuses, best totals by list
 			public Dictionary<int, int[]> MedleyRun = new Dictionary<int, int[]>();          // list id -> {score, combo, miss}
@@ -77,7 +78,10 @@ namespace GameServer
 			public Dictionary<int, List<int>> ClearAreaNew = new Dictionary<int, List<int>>();
 		}
 
-		/// <summary>A bingo card of the account: grids cleared, grids that may be cleared, lines made.</summary>
+		/// <summary>
+		/// A bingo card of the account: grids cleared, grids that may be cleared (ticket grids), lines made (the nth line made is
+		/// bingo_no n of m_event_bingo_list, its grids the line's pattern), and what a live cleared that the card has not shown yet.
+		/// </summary>
 		class BingoCard
 		{
 			public int EventId;
@@ -86,6 +90,9 @@ namespace GameServer
 			public List<int> Cleared = new List<int>();
 			public List<int> Possible = new List<int>();
 			public List<int> Lines = new List<int>();
+			public List<string> Patterns = new List<string>();
+			public List<int> ClearNow = new List<int>();
+			public Map LinesNow = new Map();
 			public int ClearCount;
 			public DateTime Updated;
 		}
@@ -2181,6 +2188,11 @@ namespace GameServer
 				m["clear_grid_nos"] = Joined(b.Cleared);
 				m["clear_possible_grid_nos"] = Joined(b.Possible);
 				m["clear_bingo_nos"] = Joined(b.Lines);
+				// what a live cleared is shown once, by the next answer that lists the card
+				m["clear_now_grid_nos"] = Joined(b.ClearNow);
+				m["user_bingo_result"] = b.LinesNow;
+				b.ClearNow = new List<int>();
+				b.LinesNow = new Map();
 				list.Add(m);
 			}
 			return list;
@@ -2204,14 +2216,16 @@ namespace GameServer
 			return last;
 		}
 
-		/// <summary>The keys BingoEventData.SetBingoMustData reads: chara_select_id, map_complete_flg, all_complete_flg, user_card_list, user_event_item.</summary>
+		/// <summary>
+		/// The keys BingoEventData.SetBingoMustData reads: chara_select_id, map_complete_flg and all_complete_flg (a map or the
+		/// event completed since the last answer: the card shows its reward once), user_card_list, user_event_item.
+		/// </summary>
 		static void BingoState(ServerState st, Call c, EventState s, int eventId)
 		{
-			BingoCard active = ActiveBingo(s, eventId);
-			Dictionary<string, string> row = active != null ? BingoCardRow(st, eventId, active.CardId) : null;
 			c.Out["chara_select_id"] = 0;
-			c.Out["map_complete_flg"] = row != null && BingoComplete(st, s, eventId, Databases.IntOf(row, "map_id")) ? 1 : 0;
-			c.Out["all_complete_flg"] = BingoComplete(st, s, eventId, 0) ? 1 : 0;
+			c.Out["map_complete_flg"] = s.BingoMapNew ? 1 : 0;
+			c.Out["all_complete_flg"] = s.BingoAllNew ? 1 : 0;
+			s.BingoMapNew = s.BingoAllNew = false;
 			c.Out["user_card_list"] = BingoCardList(st, c.User, s, eventId);
 			c.Out["user_event_item"] = EventItemData(st, s, eventId);
 		}
@@ -2275,8 +2289,8 @@ namespace GameServer
 		/// <summary>
 		/// A live on a bingo card: each grid of the card not yet cleared whose stage (event_stage_id, or any stage of
 		/// stage_difficulty_id; over_stage_difficulty_flg: that difficulty or higher) was played and whose achievement
-		/// (2 score, 3 combo, 4 full combo, 5 perfects, 6 misses at most, 7 grade (1 SS ... 5 C) at least) was met may
-		/// now be cleared.
+		/// (2 score, 3 combo, 4 full combo, 5 perfects, 6 misses at most, 7 grade (1 SS ... 5 C) at least) was met is
+		/// cleared; the card shows those grids and the lines they made when it is next listed.
 		/// </summary>
 		static void BingoProgress(ServerState st, Call c, EventState s, int eventId, Dictionary<string, string> stage, int score, int grade)
 		{
@@ -2293,7 +2307,7 @@ namespace GameServer
 			foreach (Dictionary<string, string> g in BingoGrids(st, b.CardId))
 			{
 				int no = Databases.IntOf(g, "grid_no");
-				if (b.Cleared.Contains(no) || b.Possible.Contains(no)) { continue; }
+				if (b.Cleared.Contains(no)) { continue; }
 				int gStage = Databases.IntOf(g, "event_stage_id"), gDiff = Databases.IntOf(g, "stage_difficulty_id");
 				bool stageOk = gStage > 0 ? gStage == stageId : gDiff == 0 || (Databases.IntOf(g, "over_stage_difficulty_flg") == 1 ? difficulty >= gDiff : difficulty == gDiff);
 				if (!stageOk) { continue; }
@@ -2309,15 +2323,60 @@ namespace GameServer
 					case 7: met = gradeRank <= q; break;
 					default: met = false; break;
 				}
-				if (met) { b.Possible.Add(no); }
+				if (met) { b.Cleared.Add(no); b.ClearNow.Add(no); }
 			}
 			b.Updated = st.Now;
+			foreach (KeyValuePair<string, object> line in BingoLines(st, c.User, s, eventId, b)) { b.LinesNow[S(b.LinesNow.Count)] = line.Value; }
 		}
 
 		/// <summary>
-		/// EventBingoBoardDataView {event_id, bingo_card_id, bingo_card_unique_id, grid_no}: a grid that may be cleared is
-		/// cleared (a collect-item grid spends its items); lines made give their reward (user_bingo_result
-		/// {n: {bingo_no, bingo_pattern}}); a map or the whole event completed gives its reward once.
+		/// The lines the card's cleared grids make that were not made before: the nth line made gives the reward of bingo_no n
+		/// ({n: {bingo_no, bingo_pattern}}, as UserBingoCardStatusData.UpdateBingoListResult reads it); a card cleared whole may
+		/// complete its map or the event, whose reward is given once.
+		/// </summary>
+		static Map BingoLines(ServerState st, User u, EventState s, int eventId, BingoCard b)
+		{
+			List<Dictionary<string, string>> rows = st.Dbs.MasterRows("m_event_bingo_list").FindAll(r => Databases.IntOf(r, "card_id") == b.CardId);
+			Map lines = new Map();
+			foreach (Dictionary<string, string> line in rows)
+			{
+				string pattern = line["bingo_grid_no"] ?? "";
+				if (b.Patterns.Contains(pattern) || pattern.Length == 0) { continue; }
+				if (!Array.TrueForAll(pattern.Split(','), p => b.Cleared.Contains(int.Parse(p, CultureInfo.InvariantCulture)))) { continue; }
+				b.Patterns.Add(pattern);
+				int bingoNo = b.Patterns.Count;
+				b.Lines.Add(bingoNo);
+				Dictionary<string, string> reward = rows.Find(r => Databases.IntOf(r, "bingo_no") == bingoNo);
+				Give(st, u, Databases.IntOf(reward, "reword_type"), Databases.IntOf(reward, "reword_id"), Databases.IntOf(reward, "reword_quantity"));
+				Map r2 = new Map();
+				r2["bingo_no"] = bingoNo;
+				r2["bingo_pattern"] = pattern;
+				lines[S(lines.Count)] = r2;
+			}
+			if (lines.Count > 0 && CardCleared(st, b))
+			{
+				Dictionary<string, string> bingo = st.Dbs.MasterRows("m_event_bingo").Find(r => Databases.IntOf(r, "event_id") == eventId);
+				b.ClearCount++;
+				int mapId = Databases.IntOf(BingoCardRow(st, eventId, b.CardId), "map_id");
+				if (BingoComplete(st, s, eventId, mapId) && !s.BingoMapsRewarded.Contains(eventId * 10000 + mapId))
+				{
+					s.BingoMapsRewarded.Add(eventId * 10000 + mapId);
+					s.BingoMapNew = true;
+					GiveItems(st, u, SelectReward(s, eventId, JsonItems(bingo, "map_complete_reward")));
+				}
+				if (BingoComplete(st, s, eventId, 0) && !s.BingoAllRewarded.Contains(eventId))
+				{
+					s.BingoAllRewarded.Add(eventId);
+					s.BingoAllNew = true;
+					GiveItems(st, u, SelectReward(s, eventId, JsonItems(bingo, "all_complete_reward")));
+				}
+			}
+			return lines;
+		}
+
+		/// <summary>
+		/// EventBingoBoardDataView {event_id, bingo_card_id, bingo_card_unique_id, grid_no}: a ticket grid that may be cleared is
+		/// cleared for its tickets; the lines it made give their reward (user_bingo_result).
 		/// </summary>
 		static void BingoCheck(ServerState st, Call c)
 		{
@@ -2333,52 +2392,13 @@ namespace GameServer
 			Dictionary<string, string> grid = BingoGrids(st, b.CardId).Find(g => Databases.IntOf(g, "grid_no") == no);
 			RefreshItemGrids(st, u, b);
 			if (grid == null || b.Cleared.Contains(no) || !b.Possible.Contains(no)) { Fail(c, 500, "the grid cannot be cleared", "41008"); return; }
-			if (Databases.IntOf(grid, "achievement_type") == 1) { Give(st, u, 1002, Databases.IntOf(grid, "achievement_id"), -Databases.IntOf(grid, "achievement_quantity")); }
+			Give(st, u, 1002, Databases.IntOf(grid, "achievement_id"), -Databases.IntOf(grid, "achievement_quantity"));
 			b.Possible.Remove(no);
 			b.Cleared.Add(no);
 			b.Updated = st.Now;
-			List<object> got = new List<object>();
-			Map lines = new Map();
-			foreach (Dictionary<string, string> line in st.Dbs.MasterRows("m_event_bingo_list"))
-			{
-				if (Databases.IntOf(line, "card_id") != b.CardId) { continue; }
-				int bingoNo = Databases.IntOf(line, "bingo_no");
-				string pattern = line["bingo_grid_no"] ?? "";
-				if (b.Lines.Contains(bingoNo) || pattern.Length == 0) { continue; }
-				bool made = Array.TrueForAll(pattern.Split(','), p => b.Cleared.Contains(int.Parse(p, CultureInfo.InvariantCulture)));
-				if (!made) { continue; }
-				b.Lines.Add(bingoNo);
-				int type = Databases.IntOf(line, "reword_type"), id = Databases.IntOf(line, "reword_id"), qty = Databases.IntOf(line, "reword_quantity");
-				Give(st, u, type, id, qty);
-				Map item = new Map();
-				item["item_type"] = type;
-				item["item_id"] = id;
-				item["item_quantity"] = qty;
-				got.Add(item);
-				Map r = new Map();
-				r["bingo_no"] = bingoNo;
-				r["bingo_pattern"] = pattern;
-				lines[S(lines.Count)] = r;
-			}
-			Dictionary<string, string> bingo = st.Dbs.MasterRows("m_event_bingo").Find(r => Databases.IntOf(r, "event_id") == eventId);
-			if (CardCleared(st, b))
-			{
-				b.ClearCount++;
-				int mapId = Databases.IntOf(BingoCardRow(st, eventId, b.CardId), "map_id");
-				if (BingoComplete(st, s, eventId, mapId) && !s.BingoMapsRewarded.Contains(eventId * 10000 + mapId))
-				{
-					s.BingoMapsRewarded.Add(eventId * 10000 + mapId);
-					GiveItems(st, u, SelectReward(s, eventId, JsonItems(bingo, "map_complete_reward")));
-				}
-				if (BingoComplete(st, s, eventId, 0) && !s.BingoAllRewarded.Contains(eventId))
-				{
-					s.BingoAllRewarded.Add(eventId);
-					GiveItems(st, u, SelectReward(s, eventId, JsonItems(bingo, "all_complete_reward")));
-				}
-			}
+			Map lines = BingoLines(st, u, s, eventId, b);
 			BingoState(st, c, s, eventId);
 			c.Out["user_bingo_result"] = lines;
-			c.Out["get_item_data"] = got;
 		}
 
 		/// <summary>A bingo completion reward ([{select_id, reward [items]}], MstEventBingoData): the items of the account's chosen character (0: none chosen).</summary>

@@ -143,13 +143,15 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A clip's curve on a script's field, kept in the graph as an event "@child/.../Type.field" whose text is the
-		/// value: sets that field of the script on that object under the Animator's object.
+		/// value: sets that field of the script on that object under the Animator's object ("@child/.../GameObject.activeSelf": that object's active state).
 		/// </summary>
 		void SetCurve(string spec, string value)
 		{
 			int slash = spec.LastIndexOf('/'), dot = spec.LastIndexOf('.');
 			var t = dot > slash ? (slash > 0 ? transform.Find(spec.Substring(0, slash)) : transform) : null;
 			var type = t != null ? StandIn.Prefabs.FindType(spec.Substring(slash + 1, dot - slash - 1)) : null;
+			// "child/GameObject.activeSelf": a clip's curve on the child's active state
+			if (type == typeof(GameObject) && t != null) { t.gameObject.SetActive(value == "1" || value.ToLowerInvariant() == "true"); return; }
 			var c = type != null ? t.gameObject.GetComponent(type) : null;
 			var f = c != null ? type.GetField(spec.Substring(dot + 1)) : null;
 			if (f == null) { Debug.LogWarning("animator: no field " + spec + " under " + gameObject.name); return; }

@@ -15,7 +15,7 @@ namespace UnityEngine.StandIn
 	/// ";") or from <see cref="Define"/>. A state row may add a seventh column: the animation events of the clip the
 	/// state plays, "time:Function" or "time:Function:text" (time in seconds from the state's start) joined by ";",
 	/// sent (SendMessage) to the Animator's GameObject when the state's time passes them; an event "time:@child/Type.field:value"
-	/// is the clip's curve on a script's field instead (sets the field of that script under the Animator's object, and holds it there while the state plays). An Animator uses the graph whose key is the name of a script type on its
+	/// is the clip's curve on a script's field instead (sets the field of that script under the Animator's object, and holds it there while the state plays; "@child/GameObject.activeSelf:1" the child's active state). An Animator uses the graph whose key is the name of a script type on its
 	/// GameObject (or a base type of one), else its GameObject's name; with none it only keeps parameters.
 	/// </summary>
 	public sealed class AnimatorGraph

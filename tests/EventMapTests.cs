@@ -1,0 +1,50 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+using static EventTests;
+
+/// <summary>
+/// Jobs 32 and 33 end to end (the stand-in server with one event open, the host from its start to the home's event button):
+/// bingo cards cleared by lives and tickets, the bingo item gacha, the bingo story map, the mission, area-mission and appeal maps.
+/// </summary>
+public class EventMapTests
+{
+	/// <summary>The live's start after the deck (assist items: yes, the first live's help closed), every note of the EASY chart hit, the result and its dialogs closed.</summary>
+	static readonly string[] HitLive = Join("tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton",
+		PlayTests.TapEveryNote().ToArray(), "run 700", "settle", "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle",
+		"tap decideButton", "settle", "tap cancelButton", "settle");
+
+	static bool Stamped(string screen, int grid)
+	{
+		return Regex.IsMatch(screen, "baseGridDataView" + grid.ToString("D4") + "  <EventBingoGridDataView>\\n( {20}.*\\n)*? {20}stamp  \\[sprite bingo_stamp\\]");
+	}
+
+	/// <summary>
+	/// Job 32: a grid naming only a difficulty opens the song list for the card; its live (every note hit) stamps the grids it met
+	/// and the line they make with the free centre gives its reward on the card.
+	/// </summary>
+	[Fact]
+	public void BingoLiveFromAGridStampsItAndItsLineGivesTheReward()
+	{
+		var screens = Play(6, Join("screen", "tap baseGridDataView0004/btnPanel", "settle", "tap decideButton", "settle", "tap btnNext", "settle", HitLive, "screen"));
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.False(Stamped(screens[1], 4));
+		Assert.True(Stamped(screens[1], 5));
+		Assert.Contains("<BingoEventCardPanelController>", screens[2]);
+		Assert.True(new[] { 1, 4, 5, 6 }.All(g => Stamped(screens[2], g)) && !Stamped(screens[2], 2), screens[2]);
+		Assert.Contains("<EventBingoGetItemDialogController>", screens[2]);
+		Assert.Contains("ItemQuantity  \"3000\"", screens[2]);
+	}
+
+	/// <summary>Job 32: the bingo item gacha spends a medal for tickets: its count dialog, confirmation, effect and result.</summary>
+	[Fact]
+	public void BingoItemGachaSpendsAMedalForTickets()
+	{
+		var screens = Play(6, "tap eventBingoGachaItem", "settle", "tap btnExec", "settle", "tap btnSingle", "settle", "tap decideButton", "settle",
+			"tap btnStart", "settle", "tap btnNext", "settle", "screen", "tap decideButton", "settle", "screen");
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("<EventBingoGachaResultDialogController>", screens[1]);
+		Assert.Contains("ItemName  \"Bingo Ticket\"", screens[1]);
+		Assert.Matches("event_item_602\\]\\n\\s+lblUserHaving  \"004\"", screens[2]);
+	}
+}
