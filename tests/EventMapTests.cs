@@ -47,4 +47,21 @@ public class EventMapTests
 		Assert.Contains("ItemName  \"Bingo Ticket\"", screens[1]);
 		Assert.Matches("event_item_602\\]\\n\\s+lblUserHaving  \"004\"", screens[2]);
 	}
+
+	/// <summary>
+	/// Job 32: the bingo story's map refuses its second story before the first is cleared; the first story's invitation takes
+	/// a card for an invitation, and back on the map the story is the card being played.
+	/// </summary>
+	[Fact]
+	public void BingoStoryMapTakesACardForAnInvitation()
+	{
+		var screens = Play(10, "tap btnInvitation[2]", "settle", "screen", "tap cancelButton", "settle", "tap btnInvitation", "settle", "tap btnSelect", "settle",
+			"tap btnDone", "settle", "screen", "back", "settle", "screen");
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("lblMessage  \"Clear story 1 first (opens 01/01).\"", screens[1]);
+		Assert.Matches("event_item_1001\\]\\n\\s+lblUserHaving  \"001\"", screens[1]);
+		Assert.Contains("<BingoEventCardPanelController>", screens[2]);
+		Assert.Matches("event_item_1001\\]\\n\\s+lblUserHaving  \"000\"", screens[2]);
+		Assert.Matches("lblEffectId  \"Story 1\"\\n\\s+activeInvitationPage\\n\\s+objInActive\\n\\s+challenge\\n\\s+objActive  \\[sprite map_chip_challenge\\]\\n\\s+btnCard", screens[3]);
+	}
 }
