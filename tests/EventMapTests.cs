@@ -64,4 +64,23 @@ public class EventMapTests
 		Assert.Matches("event_item_1001\\]\\n\\s+lblUserHaving  \"000\"", screens[2]);
 		Assert.Matches("lblEffectId  \"Story 1\"\\n\\s+activeInvitationPage\\n\\s+objInActive\\n\\s+challenge\\n\\s+objActive  \\[sprite map_chip_challenge\\]\\n\\s+btnCard", screens[3]);
 	}
+
+	/// <summary>
+	/// Job 33: the mission event's map refuses an area still closed; an open area's map takes its missions, and a live (every
+	/// note hit) clears one: its reward is given, the progress counts it and the next map opens.
+	/// </summary>
+	[Fact]
+	public void MissionEventLiveClearsAMissionAndOpensTheNextMap()
+	{
+		var screens = Play(8, Join("tap missionEventAreaDataViewList1/buttonComponent", "settle", "screen", "tap cancelButton", "settle",
+			"tap missionEventAreaDataViewList0/buttonComponent", "settle", "screen", "tap mapListView0/buttonComponent", "settle", "tap objLiveButton", "settle",
+			HitLive, "screen"));
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("lblMessage  \"Clear 1 maps to open this area.\"", screens[1]);
+		Assert.Matches("objNotSelect  \\[sprite map_new\\]\\n\\s+lblChipName  \"Pier\"", screens[2]);
+		Assert.Contains("lblMissionProgress  \"1 / 5\"", screens[3]);
+		Assert.Contains("lblAchivment  \"1/2 missions\"", screens[3]);
+		Assert.Matches("lblChipName  \"Pier\"\\n.*\\n.*\\n\\s+objUnActive  \\[sprite map_open\\]", screens[3]);
+		Assert.Matches("<MissionEventGetItemDialogController>(\\n.*)*ItemName  \"Coins\"\\n\\s+ItemQuantity  \"1000\"", screens[3]);
+	}
 }

@@ -21,6 +21,16 @@ public class MissionEventTopSubViewer : MissionEventSubViewerBase
     [SerializeField]
     bool isFirstOutStoryOpenDialog;
 
+    public override void Init( int eventId, MissionEventTopApiData topApiData = null )
+    {
+        base.Init( eventId, topApiData );
+        // エリアチップはエリアNo順（エリアNo 1 が先頭）
+        foreach ( var mAreaData in Cache.mst.eventMissionAreaData[eventId].Values )
+        {
+            missionEventAreaDataViewList[mAreaData.areaNo - 1].Init( mAreaData, topApiData, mAreaData.areaNo - 1 );
+        }
+    }
+
     #region ストラテジメソッド
 
     /// <summary> Topアニメーション開始処理メソッド </summary>
