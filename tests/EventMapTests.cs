@@ -83,4 +83,23 @@ public class EventMapTests
 		Assert.Matches("lblChipName  \"Pier\"\\n.*\\n.*\\n\\s+objUnActive  \\[sprite map_open\\]", screens[3]);
 		Assert.Matches("<MissionEventGetItemDialogController>(\\n.*)*ItemName  \"Coins\"\\n\\s+ItemQuantity  \"1000\"", screens[3]);
 	}
+
+	/// <summary>
+	/// Job 33: the area-mission map reads a map's story (its mission cleared, its rewards received, the next map opened), and
+	/// the next map's live mission, taken from its list and played from the map's live button, is counted by the live.
+	/// </summary>
+	[Fact]
+	public void AreaMissionStoryAndLiveClearTheirMissions()
+	{
+		var screens = Play(9, Join("tap areaGrid/area1/map1/btnMap", "settle", "tap 決定", "settle", "screen", "tap btnTap", "settle", "tap btnTap", "settle", "screen",
+			"tap OK", "settle", "tap OK", "settle", "tap areaGrid/area1/map2/btnMap", "settle", "tap btnSet", "settle", "tap btnLive", "settle",
+			"tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", PlayTests.TapEveryNote().ToArray(),
+			"run 700", "settle", "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle", "tap cancelButton", "settle", "screen"));
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("lblMainMessage  \"We made it to Rabbit Town!\"", screens[1]);
+		Assert.Contains("lblMissionProgress  \"1 / 3\"", screens[2]);
+		Assert.Matches("<EventMissionGetItemModalController>(\\n.*)*ItemQuantity  \"500\"", screens[2]);
+		Assert.Contains("lblMissionProgress  \"2 / 3\"", screens[3]);
+		Assert.Matches("<EventMissionGetItemModalController>(\\n.*)*ItemQuantity  \"1500\"", screens[3]);
+	}
 }

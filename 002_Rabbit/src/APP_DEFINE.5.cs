@@ -1006,6 +1006,7 @@ public partial class APP_DEFINE
 
 		// エリアミッションイベント
 		EVENT_AREA_MISSION_MAP		= 6301,	//マップ
+		EVENT_AREA_MISSION_MUSIC_SELECT	= 6302,	//選曲
 
 		// メドレーイベント (PAGE_ID.MEDLEY_EVENT)
 		EVENT_MEDLEY_TOP			= 6401,	//メドレーイベントTOP

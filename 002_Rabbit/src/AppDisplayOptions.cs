@@ -200,6 +200,7 @@ public static class AppDisplayOptions
 			case APP_DEFINE.PANEL_ID.EVENT_APPEAL_MUSIC_SELECT:	return new AppealEventMusicDisplayOption( param );
 			case APP_DEFINE.PANEL_ID.EVENT_APPEAL_FRIEND_SELECT:	return new AppealEventFriendSelectDisplayOption( param );
 			case APP_DEFINE.PANEL_ID.EVENT_AREA_MISSION_MAP:	return new AreaMissionEventMapPanelDisplayOption( param );
+			case APP_DEFINE.PANEL_ID.EVENT_AREA_MISSION_MUSIC_SELECT:	return new AreaMissionEventMusicDisplayOption( param );
 			case APP_DEFINE.PANEL_ID.EVENT_MEDLEY_TOP:			return new EventMedleyTopPanelDisplayOption( param );
 			case APP_DEFINE.PANEL_ID.EVENT_MEDLEY_MUSIC_SELECT:	return new EventMedleyMusicSelectPanelDisplayOption( param );
 			case APP_DEFINE.PANEL_ID.EVENT_MEDLEY_FRIEND_SELECT:	return new MedleyFriendSelectPanelDisplayOption( param );

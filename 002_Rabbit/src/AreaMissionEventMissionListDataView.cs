@@ -269,5 +269,7 @@ public class AreaMissionEventMissionListDataView : BaseDataView
 /// </summary>
     void MoveLivePage()
     {
+        // ミッションを選んだ状態でイベントTOPを開き直す（TOPのライブボタンからそのミッションのライブへ）
+        AppMgrs.scene.Next(new EventDisplayOption(eventId));
     }
 }

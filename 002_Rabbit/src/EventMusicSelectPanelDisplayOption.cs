@@ -74,7 +74,7 @@ public class EventMusicSelectPanelDisplayOption : EventPanelDisplayOptionBase
     }
 
     /// <summary>
-    /// Covers only the five listed event types. For any other type, _panelId keeps its default
+    /// Covers only the listed event types. For any other type, _panelId keeps its default
     /// value. An event ID missing from mstEventData throws at the dictionary lookup.
     /// </summary>
     private void SetPanelId(int eventId)
@@ -95,6 +95,9 @@ public class EventMusicSelectPanelDisplayOption : EventPanelDisplayOptionBase
                 break;
             case EVENT.EVENT_TYPE.MISSION:
                 _panelId = PANEL_ID.EVENT_MISSION_MUSIC_SELECT;
+                break;
+            case EVENT.EVENT_TYPE.AREA_MISSION:
+                _panelId = PANEL_ID.EVENT_AREA_MISSION_MUSIC_SELECT;
                 break;
         }
     }

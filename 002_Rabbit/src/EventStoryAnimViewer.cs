@@ -87,9 +87,8 @@ public class EventStoryAnimViewer : ContentsBehaviour
 		} else {
 		
 			// シーケンス最後に来ていたら、終了させる.
-			if(this.maxIndex < this.index) {
-				// Finishing happens only once index is past maxIndex, so one extra tap is needed
-				// after the last row.
+			if(this.maxIndex <= this.index) {
+				// The tap after the last row (index has reached the row count) finishes the scene.
 				if(this.activeStoryActor != null) {
 					this.activeStoryActor.HideMessage();
 				}
@@ -244,8 +243,7 @@ public class EventStoryAnimViewer : ContentsBehaviour
 		if(this.isSequenceUpdate) {
 			return;
 		}
-		// Setting index to maxIndex makes the tap play the last row; the trigger then finishes the
-		// scene.
+		// Setting index to maxIndex makes the tap finish the scene.
 		index = maxIndex;
 		OnTapScreen();
 		OnFinish();

@@ -123,6 +123,9 @@ public class EventTopPanelDisplayOption : EventPanelDisplayOptionBase
 		case APP_DEFINE.EVENT.EVENT_TYPE.LOOP:
 			_panelId = APP_DEFINE.PANEL_ID.EVENT_LOOP_TOP;
 			break;
+		case APP_DEFINE.EVENT.EVENT_TYPE.AREA_MISSION:
+			_panelId = APP_DEFINE.PANEL_ID.EVENT_AREA_MISSION_MAP;
+			break;
 		}
 
 		// TOUR is left out, so tour top panels stay non-closable.

@@ -399,6 +399,7 @@ public static class PREFAB_PATH
         { APP_DEFINE.PANEL_ID.EVENT_APPEAL_FRIEND_SELECT,   ROOT_PAGES + "Event/AppealEvent/AppealEventFriendSelectPanel" },
         // エリアミッションイベント
         { APP_DEFINE.PANEL_ID.EVENT_AREA_MISSION_MAP,       ROOT_PAGES + "Event/AreaMissionEvent/AreaMissionEventMapPanel" },
+        { APP_DEFINE.PANEL_ID.EVENT_AREA_MISSION_MUSIC_SELECT, ROOT_PAGES + "Event/AreaMissionEvent/AreaMissionEventMusicSelectPanel" },
         // メドレーイベント
         { APP_DEFINE.PANEL_ID.EVENT_MEDLEY_TOP,             ROOT_PAGES + "Event/MedleyEvent/MedleyEventTopPanel" },
         { APP_DEFINE.PANEL_ID.EVENT_MEDLEY_MUSIC_SELECT,    ROOT_PAGES + "Event/MedleyEvent/MedleyMusicSelectPanel" },
