@@ -102,4 +102,22 @@ public class EventMapTests
 		Assert.Contains("lblMissionProgress  \"2 / 3\"", screens[3]);
 		Assert.Matches("<EventMissionGetItemModalController>(\\n.*)*ItemQuantity  \"1500\"", screens[3]);
 	}
+
+	/// <summary>
+	/// Job 33: an appeal event's map takes a mission, a live (every note hit) clears it and earns appeal points; the top gives
+	/// the mission's reward and opens the map those points reach, whose missions can then be checked.
+	/// </summary>
+	[Fact]
+	public void AppealLiveEarnsPointsClearsAMissionAndOpensTheNextMap()
+	{
+		var screens = Play(5, Join("tap _mapList0/btnMap", "settle", "tap _unlockDataViewBase/buttonComponent", "settle",
+			"tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", PlayTests.TapEveryNote().ToArray(),
+			"run 700", "settle", "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle", "tap cancelButton", "settle", "screen",
+			"tap OK", "settle", "tap _contentCheckButton", "settle", "screen"));
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("_point  \"Appeal 302pt\"", screens[1]);
+		Assert.Matches("<EventContentRewardGetModalConteroller>(\\n.*)*ItemQuantity  \"2000\"", screens[1]);
+		Assert.Contains("_lblOpenMapName  \"Hall Stage\"", screens[2]);
+		Assert.Contains("lblMissionName  \"Hall chain\"", screens[2]);
+	}
 }

@@ -1859,17 +1859,24 @@ namespace GameServer
 			return st.Dbs.MasterRows("m_event_appeal_content").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
 		}
 
-		/// <summary>The maps open to the account: those opened, and those needing neither points nor items once their date has come.</summary>
+		/// <summary>
+		/// The maps open to the account: those opened with items (map/open), and once their date has come those needing no
+		/// items whose appeal points the account has reached (a map opened by points is shown once, open_map_ids).
+		/// </summary>
 		static List<int> OpenMapsOf(ServerState st, EventState s, int eventId)
 		{
-			List<int> open;
+			List<int> open, news;
 			if (!s.OpenMaps.TryGetValue(eventId, out open)) { open = new List<int>(); s.OpenMaps[eventId] = open; }
+			if (!s.OpenMapsNew.TryGetValue(eventId, out news)) { news = new List<int>(); s.OpenMapsNew[eventId] = news; }
 			foreach (Dictionary<string, string> map in st.Dbs.MasterRows("m_event_appeal_map"))
 			{
 				if (Databases.IntOf(map, "event_id") != eventId) { continue; }
 				int id = Databases.IntOf(map, "map_id");
 				if (open.Contains(id) || st.Now < DateOf(map, "open_date", DateTime.MinValue)) { continue; }
-				if (Databases.IntOf(map, "need_appeal_pt") <= 0 && JsonItems(map, "need_item_data").Count == 0) { open.Add(id); }
+				int need = Databases.IntOf(map, "need_appeal_pt");
+				if (need > PointsOf(s, eventId) || JsonItems(map, "need_item_data").Count > 0) { continue; }
+				open.Add(id);
+				if (need > 0) { news.Add(id); }
 			}
 			return open;
 		}
@@ -1899,13 +1906,13 @@ namespace GameServer
 		/// </summary>
 		static void AppealTop(ServerState st, Call c, EventState s, int eventId)
 		{
-			List<int> cleared, opened;
+			List<int> cleared;
 			if (!s.TourClearedNew.TryGetValue(eventId, out cleared)) { cleared = new List<int>(); }
-			if (!s.OpenMapsNew.TryGetValue(eventId, out opened)) { opened = new List<int>(); }
+			c.Out["user_open_map_ids"] = OpenMapsOf(st, s, eventId).ConvertAll(x => (object)x);
+			List<int> opened = s.OpenMapsNew[eventId];
 			bool complete;
 			s.TourCompleteNew.TryGetValue(eventId, out complete);
 			c.Out["appeal_pt"] = PointsOf(s, eventId);
-			c.Out["user_open_map_ids"] = OpenMapsOf(st, s, eventId).ConvertAll(x => (object)x);
 			c.Out["user_event_appeal_mission"] = AppealMissionsOut(s, eventId);
 			c.Out["clear_mission_ids"] = cleared.ConvertAll(x => (object)x);
 			c.Out["open_map_ids"] = opened.ConvertAll(x => (object)x);
