@@ -28,9 +28,9 @@ public class DebugTests
 		var runDir = RunDirWithSeed();
 		using (new Server(Path.Combine(runDir, "seed.json")))
 		{
-			var screens = Run(runDir, "tap btnUserControll", "settle", "tap btnRankUp", "settle", "tap uiInput", "type 1", "tap BtnCompTable0", "settle", "screen",
-				"tap decideButton", "settle", "tap btnRankUp", "settle", "tap uiInput", "type 25", "tap BtnCompTable0", "settle", "screen",
-				"tap BtnCompTable0", "settle", "back", "settle", "tap btnStart", "settle", "screen");
+			var screens = Run(runDir, "tap btnUserControll", "settle", "tap btnRankUp", "settle", "tap uiInput", "type 1", "tap list0", "settle", "screen",
+				"tap decideButton", "settle", "tap btnRankUp", "settle", "tap uiInput", "type 25", "tap list0", "settle", "screen",
+				"tap list0", "settle", "back", "settle", "tap btnStart", "settle", "screen");
 			Assert.True(screens.Length == 5, string.Join("\n", screens));
 			Assert.Contains("server  \"LOCAL\"", screens[1]);
 			Assert.Contains("nickname  \"Usagi\"", screens[1]);

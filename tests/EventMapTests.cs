@@ -1,0 +1,123 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+using static EventTests;
+
+/// <summary>
+/// Jobs 32 and 33 end to end (the stand-in server with one event open, the host from its start to the home's event button):
+/// bingo cards cleared by lives and tickets, the bingo item gacha, the bingo story map, the mission, area-mission and appeal maps.
+/// </summary>
+public class EventMapTests
+{
+	/// <summary>The live's start after the deck (assist items: yes, the first live's help closed), every note of the EASY chart hit, the result and its dialogs closed.</summary>
+	static readonly string[] HitLive = Join("tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton",
+		PlayTests.TapEveryNote().ToArray(), "run 700", "settle", "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle",
+		"tap decideButton", "settle", "tap cancelButton", "settle");
+
+	static bool Stamped(string screen, int grid)
+	{
+		return Regex.IsMatch(screen, "baseGridDataView" + grid.ToString("D4") + "  <EventBingoGridDataView>\\n( {20}.*\\n)*? {20}stamp  \\[sprite bingo_stamp\\]");
+	}
+
+	/// <summary>
+	/// Job 32: a grid naming only a difficulty opens the song list for the card; its live (every note hit) stamps the grids it met
+	/// and the line they make with the free centre gives its reward on the card.
+	/// </summary>
+	[Fact]
+	public void BingoLiveFromAGridStampsItAndItsLineGivesTheReward()
+	{
+		var screens = Play(6, Join("screen", "tap baseGridDataView0004/btnPanel", "settle", "tap decideButton", "settle", "tap btnNext", "settle", HitLive, "screen"));
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.False(Stamped(screens[1], 4));
+		Assert.True(Stamped(screens[1], 5));
+		Assert.Contains("<BingoEventCardPanelController>", screens[2]);
+		Assert.True(new[] { 1, 4, 5, 6 }.All(g => Stamped(screens[2], g)) && !Stamped(screens[2], 2), screens[2]);
+		Assert.Contains("<EventBingoGetItemDialogController>", screens[2]);
+		Assert.Contains("ItemQuantity  \"3000\"", screens[2]);
+	}
+
+	/// <summary>Job 32: the bingo item gacha spends a medal for tickets: its count dialog, confirmation, effect and result.</summary>
+	[Fact]
+	public void BingoItemGachaSpendsAMedalForTickets()
+	{
+		var screens = Play(6, "tap eventBingoGachaItem", "settle", "tap btnExec", "settle", "tap btnSingle", "settle", "tap decideButton", "settle",
+			"tap btnStart", "settle", "tap btnNext", "settle", "screen", "tap decideButton", "settle", "screen");
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("<EventBingoGachaResultDialogController>", screens[1]);
+		Assert.Contains("ItemName  \"Bingo Ticket\"", screens[1]);
+		Assert.Matches("event_item_602\\]\\n\\s+lblUserHaving  \"004\"", screens[2]);
+	}
+
+	/// <summary>
+	/// Job 32: the bingo story's map refuses its second story before the first is cleared; the first story's invitation takes
+	/// a card for an invitation, and back on the map the story is the card being played.
+	/// </summary>
+	[Fact]
+	public void BingoStoryMapTakesACardForAnInvitation()
+	{
+		var screens = Play(10, "tap btnInvitation[2]", "settle", "screen", "tap cancelButton", "settle", "tap btnInvitation", "settle", "tap btnSelect", "settle",
+			"tap btnDone", "settle", "screen", "back", "settle", "screen");
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("lblMessage  \"Clear story 1 first (opens 01/01).\"", screens[1]);
+		Assert.Matches("event_item_1001\\]\\n\\s+lblUserHaving  \"001\"", screens[1]);
+		Assert.Contains("<BingoEventCardPanelController>", screens[2]);
+		Assert.Matches("event_item_1001\\]\\n\\s+lblUserHaving  \"000\"", screens[2]);
+		Assert.Matches("lblEffectId  \"Story 1\"\\n\\s+activeInvitationPage\\n\\s+objInActive\\n\\s+challenge\\n\\s+objActive  \\[sprite map_chip_challenge\\]\\n\\s+btnCard", screens[3]);
+	}
+
+	/// <summary>
+	/// Job 33: the mission event's map refuses an area still closed; an open area's map takes its missions, and a live (every
+	/// note hit) clears one: its reward is given, the progress counts it and the next map opens.
+	/// </summary>
+	[Fact]
+	public void MissionEventLiveClearsAMissionAndOpensTheNextMap()
+	{
+		var screens = Play(8, Join("tap missionEventAreaDataViewList1/buttonComponent", "settle", "screen", "tap cancelButton", "settle",
+			"tap missionEventAreaDataViewList0/buttonComponent", "settle", "screen", "tap mapListView0/buttonComponent", "settle", "tap objLiveButton", "settle",
+			HitLive, "screen"));
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("lblMessage  \"Clear 1 maps to open this area.\"", screens[1]);
+		Assert.Matches("objNotSelect  \\[sprite map_new\\]\\n\\s+lblChipName  \"Pier\"", screens[2]);
+		Assert.Contains("lblMissionProgress  \"1 / 5\"", screens[3]);
+		Assert.Contains("lblAchivment  \"1/2 missions\"", screens[3]);
+		Assert.Matches("lblChipName  \"Pier\"\\n.*\\n.*\\n\\s+objUnActive  \\[sprite map_open\\]", screens[3]);
+		Assert.Matches("<MissionEventGetItemDialogController>(\\n.*)*ItemName  \"Coins\"\\n\\s+ItemQuantity  \"1000\"", screens[3]);
+	}
+
+	/// <summary>
+	/// Job 33: the area-mission map reads a map's story (its mission cleared, its rewards received, the next map opened), and
+	/// the next map's live mission, taken from its list and played from the map's live button, is counted by the live.
+	/// </summary>
+	[Fact]
+	public void AreaMissionStoryAndLiveClearTheirMissions()
+	{
+		var screens = Play(9, Join("tap areaGrid/area1/map1/btnMap", "settle", "tap 決定", "settle", "screen", "tap btnTap", "settle", "tap btnTap", "settle", "screen",
+			"tap OK", "settle", "tap OK", "settle", "tap areaGrid/area1/map2/btnMap", "settle", "tap btnSet", "settle", "tap btnLive", "settle",
+			"tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", PlayTests.TapEveryNote().ToArray(),
+			"run 700", "settle", "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle", "tap cancelButton", "settle", "screen"));
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("lblMainMessage  \"We made it to Rabbit Town!\"", screens[1]);
+		Assert.Contains("lblMissionProgress  \"1 / 3\"", screens[2]);
+		Assert.Matches("<EventMissionGetItemModalController>(\\n.*)*ItemQuantity  \"500\"", screens[2]);
+		Assert.Contains("lblMissionProgress  \"2 / 3\"", screens[3]);
+		Assert.Matches("<EventMissionGetItemModalController>(\\n.*)*ItemQuantity  \"1500\"", screens[3]);
+	}
+
+	/// <summary>
+	/// Job 33: an appeal event's map takes a mission, a live (every note hit) clears it and earns appeal points; the top gives
+	/// the mission's reward and opens the map those points reach, whose missions can then be checked.
+	/// </summary>
+	[Fact]
+	public void AppealLiveEarnsPointsClearsAMissionAndOpensTheNextMap()
+	{
+		var screens = Play(5, Join("tap _mapList0/btnMap", "settle", "tap _unlockDataViewBase/buttonComponent", "settle",
+			"tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", PlayTests.TapEveryNote().ToArray(),
+			"run 700", "settle", "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle", "tap cancelButton", "settle", "screen",
+			"tap OK", "settle", "tap _contentCheckButton", "settle", "screen"));
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("_point  \"Appeal 302pt\"", screens[1]);
+		Assert.Matches("<EventContentRewardGetModalConteroller>(\\n.*)*ItemQuantity  \"2000\"", screens[1]);
+		Assert.Contains("_lblOpenMapName  \"Hall Stage\"", screens[2]);
+		Assert.Contains("lblMissionName  \"Hall chain\"", screens[2]);
+	}
+}
