@@ -198,3 +198,40 @@ INSERT INTO m_login_bonus (item_data, login_bonus_id, yyyymm, no, login_bonus_te
 -- m_shop: stone packs (billing answers unpaid)
 INSERT INTO m_shop (shop_id, os_type, platform_type, item_name, item_price_name, item_quantity_name, production_id, priority, start_date, end_date, image_id, max_bonus_count, item_data, bonus_item_data) VALUES ('1', '0', '2', '60 stones', '120', '60', 'rabbit.stone.60', '1', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '1', '0', '', '');
 INSERT INTO m_shop (shop_id, os_type, platform_type, item_name, item_price_name, item_quantity_name, production_id, priority, start_date, end_date, image_id, max_bonus_count, item_data, bonus_item_data) VALUES ('2', '0', '2', '300 stones', '600', '300', 'rabbit.stone.300', '2', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '2', '0', '', '');
+
+-- m_message: texts the screens of this area read through MST_MESSAGE getters that had no row
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_NAME', '{0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_RANK', 'Rank {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_CURRENT_EXP', 'Exp {0:#,0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_NEXT_EXP', 'Next rank in {0:#,0} exp');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_MAX_LEVEL_TEXT', 'Max rank');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('GO_TO_NOMAL_LIVE', 'Go to lives');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CLOSE', 'Close');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('COMMON_OPEN_LIMIT', 'Open until {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_BEFORE_DATE_DAY', '{0} days ago');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_BEFORE_DATE_HOUR', '{0} hours ago');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_BEFORE_DATE_MINNTE', '{0} minutes ago');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('FORMAT_BEFORE_DATE_SECOND', '{0} seconds ago');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('RESOURCE_DOWNLOAD_MESSAGE', 'Download the game data ({0})?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('RESOURCE_DOWNLOAD_BUTTON', 'Download');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('RESOURCE_REBOOT_MESSAGE', 'The data could not be read. Restart the game?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TERMS_PRIVACY_POLICY_MODAL_MESSAGE', 'Please read and agree to the Terms of Use and the Privacy Policy.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_BONUS_ATENTION', 'Rewards are sent to your gift box.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MANAGER_CAREER_TITLE', 'Manager career');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_DATE_UNIT', 'Day {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CYCLE_LOGIN_BONUS_ATENTION', 'Rewards are sent to your gift box.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_DECK_NAME', 'Tutorial deck');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CALIBRATION_MESSAGE', 'First, let''s match the timing of the notes to your device.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TUNING_START', 'Tap in time with the notes to set the timing.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('TUNING_END', 'The timing is set.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_PRE_TALK_1', 'Next is your first live!');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_PRE_TALK_2', 'Tap the notes when they reach the circles.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_GIVE_UP', 'You gave up the live. Shall we try again?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_RETRY', 'Let''s try the live once more!');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('REOPEN_LIVE', 'Play again');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NEXT_TO_TUNING', 'Set timing');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('USER_LAST_NAME_EXSAMPLE', 'e.g. Usagi');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_HOME_TOP', 'Home');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_TUTORIAL_CHARA_DETAIL', 'Member');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_TUTORIAL_CHAPTER_SELECT', 'Story');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_TUTORIAL_STORY_SELECT', 'Story');

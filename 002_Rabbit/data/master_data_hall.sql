@@ -333,3 +333,7 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('TALK_LIST_LV_FORMAT', 'L
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TALK_LIST_NOT_HAS', 'You do not have every idol this talk needs.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TOTAL', 'Total');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('TUTORIAL_HALL_TOP_FIRST', 'Tap Set to dress the stage.');
+
+-- m_message: texts the screens of this area read through MST_MESSAGE getters that had no row
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_HALL_BACKSTAGE_ORNAMENT', 'Ornaments');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_HALL_FRIEND', 'Friend halls');
