@@ -1,0 +1,36 @@
+using System.IO;
+using Xunit;
+using static E2E;
+
+/// <summary>
+/// Issue 21 item 3: the texts the common screens read from m_message (MST_MESSAGE getters) have their rows: the terms
+/// dialog, the login bonus dialog, the header on Home (user name, rank, exp, panel name), the member top's buttons and
+/// the menu dialog, through the host program against the stand-in server.
+/// </summary>
+public class MessageTests
+{
+	[Fact]
+	public void CommonScreensShowTheirMessageTexts()
+	{
+		var runDir = RunDirWithSeed();
+		using (new Server(Path.Combine(runDir, "seed.json")))
+		{
+			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "screen",
+				"tap decideButton", "settle", "screen", "tap decideButton", "settle", "tap InfoTopicDialog/cancelButton", "settle",
+				"tap ButtonStandardDialog/decideButton", "settle", "tap btnMember", "settle", "screen", "tap btnMenu", "settle", "screen");
+			Assert.True(screens.Length == 5, string.Join("\n", screens));
+			Assert.Contains("\"Please read and agree to the Terms of Use and the Privacy Policy.\"", screens[1]);
+			Assert.Contains("lblAtention  \"Rewards are sent to your gift box.\"", screens[2]);
+			Assert.Contains("lblPanelName  \"Home\"", screens[2]);
+			Assert.Contains("lblName  \"Usagi\"", screens[2]);
+			Assert.Contains("lblRank2  \"Rank 1\"", screens[2]);
+			Assert.Contains("lblNextExt  \"Next rank in 50 exp\"", screens[2]);
+			Assert.Contains("lblPanelName  \"Members\"", screens[3]);
+			Assert.Contains("lblFormation  \"Decks\"", screens[3]);
+			Assert.Contains("lblStorage  \"Storage\"", screens[3]);
+			Assert.Contains("lblTitle  \"Menu\"", screens[4]);
+			Assert.Contains("lblButtonName  \"Gift box\"", screens[4]);
+		}
+		try { Directory.Delete(runDir, true); } catch (IOException) { }
+	}
+}
