@@ -562,7 +562,6 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('GOT_REWARD_BUTTON', 'Rec
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_NO_GET_REWARD_EVENT', 'There are no ranking rewards to receive.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SHOP_NO_EXCHANGE', 'No exchange is open.');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXCHANGE_OPEN_LIMIT', 'Exchange open until {0}');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('COMMON_OPEN_LIMIT', 'Open until {0}');
 -- MstGuerrillaTimetableData: the guerrilla (pudding) times of each weekday (day_id 0 Sunday ... 6 Saturday, every day
 -- present: the schedule dialog and the pause's notification look each day up); only the time of day is read
 INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, end_time) VALUES ('1', '0', 'Pudding time has started!', '2000-01-01 12:00:00', '2000-01-01 13:00:00');
@@ -609,3 +608,60 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_PERFECT_TITLE_DIAL
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_SCORE_COUNT_DIALOG', '{0:#,0} points');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_SCORE_TITLE_DIALOG', 'Score');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_REWARD_GET', 'You got a reward!');
+
+-- m_message: texts the screens of this area read through MST_MESSAGE getters that had no row
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_DAILY_EVENT_TOP', 'Daily Lesson');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_DAILY_EVENT_SELECT', 'Daily Lesson');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('PANEL_NAME_DAILY_MISSION_TOP', 'Daily Missions');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAITY_SECOND_MESSAGE', 'Here is today''s lesson!');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_LESSON_MESSAGE', 'Choose the lesson to take.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_LESSON_TITLE', 'Lessons');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAIRY_MUSIC_LIST', 'Songs');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('SUN_TUTORIAL', 'How to play');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_TITLE_SUNDAY', 'Sunday lessons');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_TITLE_MONDAY', 'Monday lessons');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_TITLE_TUESDAY', 'Tuesday lessons');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_TITLE_WEDNESDAY', 'Wednesday lessons');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_TITLE_THURSDAY', 'Thursday lessons');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_TITLE_FRIDAY', 'Friday lessons');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_TITLE_SATURDAY', 'Saturday lessons');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_LESSON_FRIEND', 'Friend lesson');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_LESSON_SHOUT', 'Shout lesson');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_LESSON_MELODY', 'Melody lesson');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_LESSON_BEAT', 'Beat lesson');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_LESSON_STAMINA', 'Stamina lesson');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_LESSON_GOLD', 'Coin lesson');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_MISSION_COUNT_TEXT', '{0} {1}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_MISSION_DESCRIPTION_TEXT', '{0} ({{0}})');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_MISSION_CLEAR', 'Done!');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_MISSION_LAST_COUNT', '{0} {1} to go');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_STAGE_NOT_OPEN', 'This stage is not open yet.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_MEDLEY_STAY', 'Stay on this stage?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_REWARD_GIFT_TITLE', 'Rewards');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_CONTENT_REWARD_TITLE', 'Clear rewards');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_GET_REWARD', 'The rewards were sent to your gift box. Open it?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_COLLECT_REWARD_RANKING_TITLE', 'Point ranking rewards');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_COLLECT_REWARD_HS_RANKING_TITLE', 'High score ranking rewards');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_RANKING_FORMAT_ONE', 'Rank {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_RANKING_FORMAT_FROMTO', 'Rank {0} - {1}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_REWARD_FORMAT', '{0} - {1}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_HIGH_SCORE_RANKING_UPDATE', 'Updating');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONVERT_ITEM_MESSAGE', 'Items over the limit were converted.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('NEED_COUNT', 'Needed');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXCHANGE_NO_LIMIT_COUNT', 'No limit');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXCHANGE_TOP_OPEN_LIMIT', 'Exchange open until {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EXCHANGE_STATE_DATE', 'From {0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('EVENT_EXCHANGE_CONVERT', 'Exchange {0} for {1}?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('CONVERT_ITEM_COUNT', ' x{0}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_EVENT_CONSUME_MODAL_MESSAGE', 'Use the event items to open this?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_EVENT_CONSUME_MODAL_MOVE_LIVE_MESSAGE', 'Play event lives to collect more items.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_EVENT_CONSUME_MODAL_NOTICE_MESSAGE', '{1} more {0} needed.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_EVENT_GO_EVENT_LIVE', 'Event live');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_EVENT_CONSUME_MODAL_RELEACE_MESSAGE', 'The items are used when it opens.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_EVENT_SUB_VIEW_MOVE_MAP', 'Map');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MISSION_EVENT_CONSUME_MODAL_CANNOT_COLLECT_MESSAGE', 'The items can not be collected now.');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MOVE_TO_SPECIAL_HOME_PAGE', 'Open the special page in the browser?');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_STAGE_EFFECT_VIEW_ACTIVE', 'View');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_STAGE_EFFECT_VIEW_INACTIVE', 'Locked');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_STAGE_EFFECT_TITLE', 'Stage effects');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_STAGE_EFFECT_LOCK_MESSAGE', 'Clear stage {1} of round {0} to view it.');
