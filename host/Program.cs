@@ -110,19 +110,25 @@ static class Program
 		return true;
 	}
 
-	/// <summary>Runs frames until the printed screen stays the same for four simulated seconds (or a minute passes); the screen is compared every quarter second.</summary>
+	/// <summary>Runs frames until the printed screen stays the same for four simulated seconds (or a minute passes); the screen is compared every quarter second, its clocks left out.</summary>
 	static int Settle()
 	{
-		string last = HostScreen.Print();
+		string last = Still(HostScreen.Print());
 		int same = 0, n = 0;
 		while (n < SettleLimit && same < 16 && !Player.QuitRequested)
 		{
 			Player.Frames(15); n += 15;
-			string now = HostScreen.Print();
+			string now = Still(HostScreen.Print());
 			same = now == last ? same + 1 : 0;
 			last = now;
 		}
 		return n;
+	}
+
+	/// <summary>The screen with its clocks and countdowns (h:mm, mm:ss, h:mm:ss) blanked: a ticking timer (the header's stamina, a time limit) is no change of the screen.</summary>
+	static string Still(string screen)
+	{
+		return System.Text.RegularExpressions.Regex.Replace(screen, @"\d+:\d\d(:\d\d)?", "#");
 	}
 }
 

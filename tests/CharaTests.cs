@@ -13,16 +13,7 @@ public class CharaTests
 	static readonly string[] PracticeMail = { "tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type PRACTICE", "tap btnSendCode", "settle", "tap MessageDialog/cancelButton", "settle",
 		"tap btnMenu", "settle", "tap menuMail", "settle", "tap btnReadAll", "settle", "tap decideButton", "settle" };
 
-	static string[] Play(params string[][] steps)
-	{
-		var runDir = RunDirWithSeed();
-		try
-		{
-			using (new Server(Path.Combine(runDir, "seed.json")))
-				return RunHost(runDir, ToHome.Concat(steps.SelectMany(s => s)).ToArray());
-		}
-		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
-	}
+	static string[] Play(params string[][] steps) { return RunFromHome(steps.SelectMany(s => s).ToArray()); }
 
 	/// <summary>
 	/// Job 18: a card with no copy is refused its over-limit; the mailed practice card is awakened (its result page is

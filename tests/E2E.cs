@@ -75,11 +75,18 @@ static class E2E
 	/// <summary>A new install of the seed's past-tutorial player (RunDirWithSeed) against its own server: the host reaches Home (ToHome), then runs the commands.</summary>
 	public static string[] RunFromHome(params string[] commands)
 	{
-		var runDir = RunDirWithSeed();
+		string log;
+		return RunOnSeed(null, out log, ToHome.Concat(commands).ToArray());
+	}
+
+	/// <summary>A new install of the seed's past-tutorial player, the seed edited by the caller, against its own server: the host runs the commands; the game's log.</summary>
+	public static string[] RunOnSeed(Action<JsonNode> edit, out string log, params string[] commands)
+	{
+		var runDir = RunDirWithSeed(edit);
 		try
 		{
 			using (new Server(Path.Combine(runDir, "seed.json")))
-				return RunHost(runDir, ToHome.Concat(commands).ToArray());
+				return RunHost(runDir, out log, commands);
 		}
 		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
 	}

@@ -19,17 +19,11 @@ public class EventServiceTests
 	/// <summary>As above, with the seed edited further, and the game's log.</summary>
 	static string[] Play(int openEvent, Action<JsonNode> edit, out string log, params string[] commands)
 	{
-		var runDir = RunDirWithSeed(seed =>
+		return RunOnSeed(seed =>
 		{
 			seed["open_event"] = openEvent;
 			if (edit != null) edit(seed);
-		});
-		try
-		{
-			using (new Server(Path.Combine(runDir, "seed.json")))
-				return RunHost(runDir, out log, ToHome.Concat(commands).ToArray());
-		}
-		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+		}, out log, ToHome.Concat(commands).ToArray());
 	}
 
 	static string[] PlayWithPoints(int openEvent, string eventPoints, params string[] commands)

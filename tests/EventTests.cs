@@ -17,13 +17,8 @@ public class EventTests
 
 	internal static string[] Play(int openEvent, params string[] commands)
 	{
-		var runDir = RunDirWithSeed(seed => seed["open_event"] = openEvent);
-		try
-		{
-			using (new Server(Path.Combine(runDir, "seed.json")))
-				return RunHost(runDir, ToEvent.Concat(commands).ToArray());
-		}
-		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+		string log;
+		return RunOnSeed(seed => seed["open_event"] = openEvent, out log, ToEvent.Concat(commands).ToArray());
 	}
 
 	internal static string[] Join(params object[] parts)

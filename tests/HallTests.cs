@@ -15,16 +15,7 @@ public class HallTests
 	static readonly string[] Hall = Home.Concat(new[] { "tap btnHall", "settle", "tap previewButton", "settle",
 		"tap SubTutorialPanel_280110", "settle", "tap SubTutorialPanel_280110", "settle", "tap SubTutorialPanel_280110", "settle", "tap SubTutorialPanel_280110", "settle" }).ToArray();
 
-	static string[] Play(params string[] commands)
-	{
-		var runDir = RunDirWithSeed();
-		try
-		{
-			using (new Server(Path.Combine(runDir, "seed.json")))
-				return RunHost(runDir, commands);
-		}
-		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
-	}
+	static string[] Play(params string[] commands) { string log; return RunOnSeed(null, out log, commands); }
 
 	/// <summary>
 	/// Issue 21 item 5 and issue 20 item 8: with the hall's config rows in force no placement is refused on entry,
