@@ -131,16 +131,24 @@ static class E2E
 	/// <summary>The stand-in game server as a child process on port 8080 (its built files in a temporary folder), stopped on Dispose.</summary>
 	public sealed class Server : IDisposable
 	{
-		readonly Process process;
+		Process process;
 		readonly string outDir = Path.Combine(Path.GetTempPath(), "rabbit-e2e-server-" + Guid.NewGuid().ToString("N"));
 
+		/// <summary>Starts the server; a start that ends before it listens (the last test's port not yet free) is tried again.</summary>
 		public Server(string seed)
 		{
-			process = Run("GameServer.dll", "8080", "--out", outDir, "--seed", seed);
-			for (int i = 0; i < 100; i++)
+			for (int attempt = 0; attempt < 20; attempt++)
 			{
-				var line = process.StandardOutput.ReadLine();
-				if (line == null || line.Contains("listening")) break;
+				process = Run("GameServer.dll", "8080", "--out", outDir, "--seed", seed);
+				string line = null;
+				for (int i = 0; i < 100; i++)
+				{
+					line = process.StandardOutput.ReadLine();
+					if (line == null || line.Contains("listening")) break;
+				}
+				if (line != null) break;
+				process.WaitForExit(5000);
+				System.Threading.Thread.Sleep(500);
 			}
 			new System.Threading.Thread(() => process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
 		}
