@@ -77,15 +77,18 @@ public class HomeLiveTests
 		Assert.Equal(10, account.GetProperty("free_paid_coin").GetInt32());
 	}
 
-	/// <summary>Job 12: after an EASY live the result shows the user exp from 0 to the 20 gained and each card's +50, as the server gave them.</summary>
+	/// <summary>Job 12: after an EASY live the result shows the user exp from 0 to the 20 gained and each card's +50, as the server gave them; the cards keep the level the result's gauge reached.</summary>
 	[Fact]
 	public void LiveResultShowsTheExpTheServerGave()
 	{
 		var screens = Play(null, out var account, Home, HomeQueue, new[] { "tap btnLive", "settle", "tap btnNext", "settle", "tap FriendDataView_100002/btnComp", "settle",
 			"tap startButtonTrigger", "settle", "tap decideButton", "settle", "run 300", "tap cancelButton", "run 6000", "settle", "screen",
-			"tap displayResultPage1/okButton", "settle", "screen" });
+			"tap displayResultPage1/okButton", "settle", "screen", "tap displayResultPage2/okButton", "settle", "tap SupportRequestDialog/cancelButton", "settle",
+			"tap btnMember", "settle", "tap btnList", "settle", "screen" });
 		Assert.Contains("nowValueLabel  \"20\"\n              getValueLabel  \"20\"", screens[1]);
 		Assert.Contains("lblExp  \"+50\"", screens[2]);
+		Assert.Contains("nowLevelLabel  \"10\"", screens[2]);
+		Assert.Contains("lblLevel  \"Lv.10\"", screens[3]);
 		Assert.Equal(20, account.GetProperty("exp").GetInt32());
 	}
 }

@@ -202,7 +202,7 @@ namespace GameServer
 			if (score > before) { u.StageHighScores[stageId] = score; }
 			u.GameCoin += coin;
 			bool up = st.AddExp(u, exp);
-			Map charaExp = Api_Live.CharaExp(u, c, Databases.IntOf(stage, "base_chara_exp"));
+			Map charaExp = Api_Live.CharaExp(st, u, c, Databases.IntOf(stage, "base_chara_exp"));
 			// PlayResultApiData: now_exp the exp before the gain (after_exp = now_exp + get_exp)
 			c.Out["now_exp"] = u.Exp - exp;
 			c.Out["get_exp"] = exp;

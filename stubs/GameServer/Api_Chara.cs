@@ -430,7 +430,7 @@ namespace GameServer
 		}
 
 		/// <summary>Adds exp (capped at the max level's) and moves the level as GetNextExp does; attributes grow with the level.</summary>
-		static void AddCharaExp(Dictionary<string, string> m, UserChara ch, int add)
+		internal static void AddCharaExp(Dictionary<string, string> m, UserChara ch, int add)
 		{
 			int maxLv = Databases.IntOf(m, "max_lv");
 			double total = Math.Min((double)ch.Exp + add, NeedExp(m, maxLv));

@@ -476,7 +476,7 @@ namespace GameServer
 				friendPoint = Flag(c.Action, "support_is_friend") == 1 ? Databases.IntOf(stage, "friend_gacha_pt") : Databases.IntOf(stage, "guest_gacha_pt");
 				u.GachaPt += friendPoint;
 			}
-			Map charaExp = CharaExp(u, c, Databases.IntOf(stage, "base_chara_exp"));
+			Map charaExp = CharaExp(st, u, c, Databases.IntOf(stage, "base_chara_exp"));
 			// drops: the item of the grade reached and of a perfect (master) combo (DROP_TYPE.ITEM)
 			List<object> items = new List<object>();
 			if (grade > 0) { Drop(st, u, items, Databases.IntOf(stage, "drop_grade_" + GradeNames[grade] + "_item_id")); }
@@ -513,8 +513,8 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The stage's card exp given to the played cards (chara_unique_ids), answered as ExpApiData as DisplayResultCardExp reads it: now_exp the exp before, get_exp the exp after.</summary>
-		internal static Map CharaExp(User u, Call c, int gain)
+		/// <summary>The stage's card exp given to the played cards (chara_unique_ids), their level moved as the power-up moves it, answered as ExpApiData as DisplayResultCardExp reads it: now_exp the exp before, get_exp the exp after.</summary>
+		internal static Map CharaExp(ServerState st, User u, Call c, int gain)
 		{
 			Map charaExp = new Map();
 			foreach (object o in Wire.List(c.Action, "chara_unique_ids"))
@@ -523,7 +523,7 @@ namespace GameServer
 				if (ch == null || charaExp.ContainsKey(ch.UniqueId)) { continue; }
 				Map e = new Map();
 				e["now_exp"] = ch.Exp;
-				ch.Exp += gain;
+				Api_Chara.AddCharaExp(st.Dbs.Chara(ch.CharaId), ch, gain);
 				e["get_exp"] = ch.Exp;
 				charaExp[ch.UniqueId] = e;
 			}
