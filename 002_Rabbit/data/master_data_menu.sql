@@ -224,7 +224,7 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHANGE_COMMENT', 'Enter 
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_DATE', 'Last login');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('START_DATE', 'Started');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MANAGER_CAREER', 'Manager for');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('MANAGER_CAREER_UNIT', 'so far');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('MANAGER_CAREER_UNIT', ' days');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('INPUT_BIRTHDAY_DAY', ' days');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MAIN_UNIT', 'Main unit');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_BONUS_CHECK', 'Login bonus');
