@@ -32,7 +32,7 @@ public class StoryTests
 	}
 
 	/// <summary>
-	/// Job 16: Mio's card detail lists her episodes; the one locked by the card's level is refused, the open one
+	/// Job 16: Mio's card detail lists her episodes (the switch icon then points to her stories); the one locked by the card's level is refused, the open one
 	/// plays to its end and its first read gives 5 stars; her character story then plays to its end and gives 1,000 gold.
 	/// </summary>
 	[Fact]
@@ -45,6 +45,7 @@ public class StoryTests
 			"tap btnMenu", "run 60", "tap btnSkip", "settle", "screen");
 		Assert.True(screens.Length == 4, string.Join("\n", screens));
 		Assert.Contains("\"This episode is still locked. Raise this card to read it.\"", screens[1]);
+		Assert.Contains("spIcon  [sprite tv_front]", screens[1]);
 		Assert.Contains("<CharaEpisodePnaelController>", screens[2]);
 		Assert.Contains("\"Really? Thank you!\"", screens[2]);
 		Assert.Contains("lblTapText  \"End\"", screens[2]);
