@@ -455,7 +455,7 @@ INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_LIVE_COUNT_TEXT', '{
 INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_LIVE_DESCRIPTION_TEXT', '{0} ({{0}})');
 INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_LIVE_CLEAR', 'Done!');
 INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_LIVE_LAST_COUNT', '{0} {1} to go');
-INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_NON_NOTICE', 'No missions are open today.');
+INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_NON_NOTICE', 'Support effects do not count toward missions.');
 INSERT INTO m_message (key, message) VALUES ('DAILY_MISSION_ACHIEVED', 'Achieved');
 INSERT INTO m_message (key, message) VALUES ('DAILY_LESSON', 'Daily Lesson');
 INSERT INTO m_message (key, message) VALUES ('DAITY_FIRST_MESSAGE', 'Spin the roulette to pick today''s lesson!');
