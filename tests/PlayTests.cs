@@ -39,14 +39,16 @@ public class PlayTests
 
 	static JsonElement Account() { return Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param"); }
 
-	/// <summary>Jobs 11, 12: every note hit by the finger is PERFECT, the result sent grades the score SS and the grade's item drops.</summary>
+	/// <summary>Jobs 11, 12 (and 4: the live page's resources have their rows): every note hit by the finger is PERFECT, the result sent grades the score SS and the grade's item drops.</summary>
 	[Fact]
 	public void FingerOnEveryNoteGivesPerfectsAndTheResultSentGradesAndRewardsThem()
 	{
 		var runDir = RunDirWithSeed();
 		using (new Server(Path.Combine(runDir, "seed.json")))
 		{
-			var result = RunHost(runDir, ToDeck.Concat(Start).Concat(TapEveryNote()).Concat(new[] { "run 700", "settle", "screen" }).ToArray()).Last();
+			string log;
+			var result = RunHost(runDir, out log, ToDeck.Concat(Start).Concat(TapEveryNote()).Concat(new[] { "run 700", "settle", "screen" }).ToArray()).Last();
+			Assert.DoesNotContain("not md5", log);
 			Assert.Contains("<LiveResultPanelController>", result);
 			Assert.Equal("24", Count(result, "countUpPerfect"));
 			Assert.Equal("0", Count(result, "countUpMiss"));
