@@ -16,16 +16,18 @@ public class MenuTests
 		return RunHost(runDir, ((start ?? Home) + "|" + script).Split('|'));
 	}
 
-	/// <summary>Job 29: the daily lesson's first Next after the difficulty (which starts the cast's download) opens the friend select; its live ends on the result.</summary>
+	/// <summary>Job 29: the daily lesson's first Next after the difficulty (which starts the cast's download) opens the friend select; its live ends on the result; its archives have their rows.</summary>
 	[Fact]
 	public void DailyLessonRunsFromTheRouletteThroughOneNextToTheResult()
 	{
 		var runDir = RunDirWithSeed();
 		using (new Server(Path.Combine(runDir, "seed.json")))
 		{
-			var screens = Run(runDir, "tap dailyEventButton|settle|tap startBtnObj|run 120|settle|tap stopBtnObj|settle|tap btnNext|settle|tap btnEasy|settle|tap btnNext|settle|screen"
-				+ "|tap FriendDataView_100002/btnComp|settle|tap startButtonTrigger|settle|tap LiveAssistItemDialog/decideButton|settle|tap ImageListDialog/cancelButton|settle|run 6000|settle|screen");
+			string log;
+			var screens = RunHost(runDir, out log, (Home + "|tap dailyEventButton|settle|tap startBtnObj|run 120|settle|tap stopBtnObj|settle|tap btnNext|settle|tap btnEasy|settle|tap btnNext|settle|screen"
+				+ "|tap FriendDataView_100002/btnComp|settle|tap startButtonTrigger|settle|tap LiveAssistItemDialog/decideButton|settle|tap ImageListDialog/cancelButton|settle|run 6000|settle|screen").Split('|'));
 			Assert.True(screens.Length == 3, string.Join("\n", screens));
+			Assert.DoesNotContain("not md5", log);
 			Assert.Contains("<LiveFriendSelectPanelController>", screens[1]);
 			Assert.Contains("<LiveResultPanelController>", screens[2]);
 			Assert.Contains("lblLife  \"12/20\"", screens[2]);
