@@ -201,7 +201,7 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('AVATAR_SET_SEND_BACKWARD
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BACKSTAGE_BUTTON', 'Backstage');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BACKSTAGE_CLOTH', 'Costumes');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BACKSTAGE_ORNAMENT', 'Ornaments');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('BACKSTAGE_ORNAMENT_LEAVE', 'Back to costumes');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('BACKSTAGE_ORNAMENT_LEAVE', 'Sell');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BACKSTAGE_WEAR', 'Wear');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BACK_UNSAVE', 'Back');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('CHANGE_CLOTH', 'Change');

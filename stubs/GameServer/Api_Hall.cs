@@ -733,9 +733,6 @@ namespace GameServer
 				OwnedItem it;
 				Dictionary<string, string> m = Item(st, id);
 				if (count <= 0 || !s.Items.TryGetValue(id, out it) || Databases.IntOf(m, "category") == CATEGORY_IDOL) { Fail(c, "item " + id + " cannot be sold", AVATAR_SHOP_NOT_FOUND); return; }
-				int placed = 0;
-				for (int i = 0; i < SLOT_COUNT; i++) { placed = Math.Max(placed, SetCount(s, i, id)); }
-				if (it.Count - placed < count) { Fail(c, "item " + id + " is placed", AVATAR_SHOP_UPDATE_FAILED); return; }
 			}
 			foreach (KeyValuePair<string, object> kv in lines)
 			{
@@ -744,6 +741,8 @@ namespace GameServer
 				OwnedItem it = s.Items[id];
 				it.Count -= count;
 				if (it.Count <= 0) { s.Items.Remove(id); }
+				// what was sold from a stage comes off it (the client has asked whether to sell a placed ornament)
+				for (int i = 0; i < SLOT_COUNT; i++) { while (SetCount(s, i, id) > Math.Max(it.Count, 0)) { s.Slots[i].Body.Remove(s.Slots[i].Body.Find(b => Wire.Int(b, "avatar_item_id") == id)); } }
 				rise += Databases.IntOf(Item(st, id), "sell_price") * count;
 			}
 			u.GameCoin += rise;
