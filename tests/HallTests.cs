@@ -84,6 +84,7 @@ public class HallTests
 		Assert.Contains("<RunGameResultDialog>", screens[1]);
 		Assert.Contains("lblItemCount  \"4個\"", screens[1]);
 		Assert.Contains("lblResultBestScore  \"40\"", screens[1]);
+		Assert.DoesNotContain("The result could not be sent.", screens[1]);
 	}
 
 	/// <summary>Job 40: from the home banner to the mofu; ten cares reach the server's target and it pays coins; the item shop refuses a trade the coins do not cover.</summary>
