@@ -74,6 +74,19 @@ public class HallTests
 		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
 	}
 
+	/// <summary>Job 38: the shop's count buttons keep the count at one or more, and a count the coins do not cover is refused.</summary>
+	[Fact]
+	public void ShopCountStaysAboveZeroAndWithinTheCoins()
+	{
+		var ups = Enumerable.Repeat("tap countUpButton", 40);
+		var screens = Play(Hall.Concat(new[] { "tap shopButton", "settle", "tap button[2]", "settle", "tap countDownButton", "settle", "screen", "tap decideButton", "settle" })
+			.Concat(ups).Concat(new[] { "tap _purchaseButton", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("\"You cannot buy fewer than one.\"", screens[1]);
+		Assert.Contains("_buttonLabel  \" x4,100\"", screens[2]);
+		Assert.Contains("\"You do not have enough coins.\"", screens[2]);
+	}
+
 	/// <summary>Job 39: from the home banner to Rabbit Run; taps jump for spoons, a zombie ends the run, and the result shows the score the server keeps as best.</summary>
 	[Fact]
 	public void RabbitRunScoresSpoonsAndTheServerKeepsTheBest()
