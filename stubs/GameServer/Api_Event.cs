@@ -2918,8 +2918,8 @@ namespace GameServer
 		// ---- area-mission events (the m_event_mission_* tables, maps read as stories) ----
 
 		/// <summary>
-		/// AreaMissionEventMapPanelColtroller (event/{id}/mission/top/index): user_event_mission {id: {mission_id, score (the
-		/// first content's progress), mission_unique_id, clear_flg, status}}, cleared_area_ids, all_map_clear_flg,
+		/// AreaMissionEventMapPanelColtroller and MissionEvnentStagePanelColtroller (event/{id}/mission/top/index): user_event_mission
+		/// {id: {mission_id, score (the first content's progress), mission_unique_id, clear_flg, status, mission_data}}, cleared_area_ids, all_map_clear_flg,
 		/// user_event_item; shown once: clear_mission_ids, clear_area_ids, map_clear_flg.
 		/// </summary>
 		static void AreaMissionTop(ServerState st, Call c)
@@ -2936,12 +2936,8 @@ namespace GameServer
 				if (m.EventId != eventId) { continue; }
 				int first = 0;
 				foreach (int v in m.Progress.Values) { first = v; break; }
-				Map o = new Map();
-				o["mission_id"] = m.MissionId;
+				Map o = MapMissionMap(m);
 				o["score"] = Math.Max(0, first);
-				o["mission_unique_id"] = m.UniqueId;
-				o["clear_flg"] = m.Status == 2 ? 1 : 0;
-				o["status"] = m.Status;
 				missions[S(m.MissionId)] = o;
 			}
 			List<Dictionary<string, string>> maps = st.Dbs.MasterRows("m_event_mission_map").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
