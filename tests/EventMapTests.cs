@@ -67,21 +67,22 @@ public class EventMapTests
 
 	/// <summary>
 	/// Job 33: the mission event's map refuses an area still closed; an open area's map takes its missions, and a live (every
-	/// note hit) clears one: its reward is given, the progress counts it and the next map opens.
+	/// note hit) clears one: its reward is given, the progress counts it and the next map opens; the map's missions show the live's progress.
 	/// </summary>
 	[Fact]
 	public void MissionEventLiveClearsAMissionAndOpensTheNextMap()
 	{
 		var screens = Play(8, Join("tap missionEventAreaDataViewList1/buttonComponent", "settle", "screen", "tap cancelButton", "settle",
 			"tap missionEventAreaDataViewList0/buttonComponent", "settle", "screen", "tap mapListView0/buttonComponent", "settle", "tap objLiveButton", "settle",
-			HitLive, "screen"));
-		Assert.True(screens.Length == 4, string.Join("\n", screens));
+			HitLive, "screen", "tap decideButton", "settle", "tap mapListView0/buttonComponent", "settle", "screen"));
+		Assert.True(screens.Length == 5, string.Join("\n", screens));
 		Assert.Contains("lblMessage  \"Clear 1 maps to open this area.\"", screens[1]);
 		Assert.Matches("objNotSelect  \\[sprite map_new\\]\\n\\s+lblChipName  \"Pier\"", screens[2]);
 		Assert.Contains("lblMissionProgress  \"1 / 5\"", screens[3]);
 		Assert.Contains("lblAchivment  \"1/2 missions\"", screens[3]);
 		Assert.Matches("lblChipName  \"Pier\"\\n.*\\n.*\\n\\s+objUnActive  \\[sprite map_open\\]", screens[3]);
 		Assert.Matches("<MissionEventGetItemDialogController>(\\n.*)*ItemName  \"Coins\"\\n\\s+ItemQuantity  \"1000\"", screens[3]);
+		Assert.Contains("lblClearCount  \"659/1,000\"", screens[4]);
 	}
 
 	/// <summary>
@@ -105,19 +106,20 @@ public class EventMapTests
 
 	/// <summary>
 	/// Job 33: an appeal event's map takes a mission, a live (every note hit) clears it and earns appeal points; the top gives
-	/// the mission's reward and opens the map those points reach, whose missions can then be checked.
+	/// the mission's reward and opens the map those points reach, whose missions can then be checked. The closed map's release modal closes.
 	/// </summary>
 	[Fact]
 	public void AppealLiveEarnsPointsClearsAMissionAndOpensTheNextMap()
 	{
-		var screens = Play(5, Join("tap _mapList0/btnMap", "settle", "tap _unlockDataViewBase/buttonComponent", "settle",
+		var screens = Play(5, Join("tap _mapList1/btnMap", "settle", "tap list1", "settle", "screen", "tap _mapList0/btnMap", "settle", "tap _unlockDataViewBase/buttonComponent", "settle",
 			"tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", PlayTests.TapEveryNote().ToArray(),
 			"run 700", "settle", "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle", "tap cancelButton", "settle", "screen",
 			"tap OK", "settle", "tap _contentCheckButton", "settle", "screen"));
-		Assert.True(screens.Length == 3, string.Join("\n", screens));
-		Assert.Contains("_point  \"Appeal 302pt\"", screens[1]);
-		Assert.Matches("<EventContentRewardGetModalConteroller>(\\n.*)*ItemQuantity  \"2000\"", screens[1]);
-		Assert.Contains("_lblOpenMapName  \"Hall Stage\"", screens[2]);
-		Assert.Contains("lblMissionName  \"Hall chain\"", screens[2]);
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.DoesNotContain("<AppealEventMapReleaseModalController>", screens[1]);
+		Assert.Contains("_point  \"Appeal 302pt\"", screens[2]);
+		Assert.Matches("<EventContentRewardGetModalConteroller>(\\n.*)*ItemQuantity  \"2000\"", screens[2]);
+		Assert.Contains("_lblOpenMapName  \"Hall Stage\"", screens[3]);
+		Assert.Contains("lblMissionName  \"Hall chain\"", screens[3]);
 	}
 }
