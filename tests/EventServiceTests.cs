@@ -43,6 +43,17 @@ public class EventServiceTests
 		Assert.Contains("<TourEventFriendSelectPanelController>", screens[2]);
 	}
 
+	/// <summary>Job 34: the finger drags the tour's areas to the first town, whose missions replace the last town's on the same cards (no rows of the one before).</summary>
+	[Fact]
+	public void TourAreaDraggedShowsItsOwnMissions()
+	{
+		var screens = Play(4, "tap objSpcialEventButton", "settle", "press 640 360", "run 2", "move 640 400", "run 2", "move 640 460", "run 2", "release", "settle", "screen");
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("lblMissionName  \"First steps in town\"", screens[1]);
+		Assert.Contains("lblClearCount  \"0/2\"", screens[1]);
+		Assert.DoesNotContain("lblClearCount  \"最高 -\"", screens[1]);
+	}
+
 	/// <summary>
 	/// Job 36: the shop's event rewards list the ended event the player ranks in; its ranking gift is received once (the
 	/// banner is off after it) and mailed to the gift box; the exchange list offers the open exchanges and box gacha.

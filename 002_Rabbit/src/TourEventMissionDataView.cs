@@ -38,8 +38,8 @@ public class TourEventMissionDataView : EventUnlockDataView
 
         if (contentDataViewBase != null && gridDetail != null)
         {
-            // Detail rows and reward icons are added to the existing children and never cleared,
-            // so calling Init twice on the same view duplicates them.
+            // The view is reused for another area's mission: the rows of the one before go first.
+            UtilComponent.DestroyChildren(gridDetail.gameObject);
             foreach (KeyValuePair<int, EventUnlockApiData> KV in uMissionData.missionContentData)
             {
                 EventUnlockApiData uMission = KV.Value;
@@ -52,6 +52,7 @@ public class TourEventMissionDataView : EventUnlockDataView
 
         if (rewardBase != null && tbRewardItem != null)
         {
+            UtilComponent.DestroyChildren(tbRewardItem.gameObject);
             foreach(ItemApiData itemData in mMissionData.reward)
             {
                 GameObject itemGObj = UtilComponent.CopyGameObject(rewardBase, tbRewardItem.transform, true, null);
