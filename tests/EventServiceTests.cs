@@ -43,6 +43,18 @@ public class EventServiceTests
 		Assert.Contains("<TourEventFriendSelectPanelController>", screens[2]);
 	}
 
+	/// <summary>Job 35: the medley's mission button shows each difficulty's set-list missions and rewards; its arrow pages to the next difficulty.</summary>
+	[Fact]
+	public void MedleyMissionButtonShowsTheSetListMissions()
+	{
+		var screens = Play(7, "tap objSpcialEventButton", "settle", "tap btnMusic", "settle", "tap nextButtonComponent", "settle", "tap missionButton", "settle", "screen",
+			"tap rightArrow", "settle", "screen");
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("<MedleyEventSetListMissionModalController>", screens[1]);
+		Assert.Matches("lblContents  \"MISS 10回以内\"\\n\\s+rewardTabel\\n.*\\n\\s+ItemName  \"Friend points\"", screens[1]);
+		Assert.Contains("leftArrow  (button)", screens[2]);
+	}
+
 	/// <summary>Job 34: the finger drags the tour's areas to the first town, whose missions replace the last town's on the same cards (no rows of the one before).</summary>
 	[Fact]
 	public void TourAreaDraggedShowsItsOwnMissions()

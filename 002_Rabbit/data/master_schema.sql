@@ -1785,6 +1785,9 @@ CREATE TABLE m_event_medley_mission (
 	combo_norma TEXT,
 	miss_norma TEXT,
 	score_norma TEXT,
+	combo_reward TEXT,
+	miss_reward TEXT,
+	score_reward TEXT,
 	PRIMARY KEY (medley_mittion_id)
 );
 
