@@ -12,7 +12,7 @@ public class HallTests
 	static readonly string[] Home = ToHome;
 
 	/// <summary>Into the hall and through the set mode's hint, which unlocks the shop, costume and friend buttons.</summary>
-	static readonly string[] Hall = Home.Concat(new[] { "tap btnHall", "settle", "tap previewButton", "settle",
+	static readonly string[] Hall = Home.Concat(new[] { "tap btnHall", "settle", "tap ButtonStandardDialog/decideButton", "settle", "tap previewButton", "settle",
 		"tap SubTutorialPanel_280110", "settle", "tap SubTutorialPanel_280110", "settle", "tap SubTutorialPanel_280110", "settle", "tap SubTutorialPanel_280110", "settle" }).ToArray();
 
 	static string[] Play(params string[] commands) { string log; return RunOnSeed(null, out log, commands); }
@@ -24,7 +24,7 @@ public class HallTests
 	[Fact]
 	public void HallEntryRefusesNothingAndLoadingASlotClosesItsDialogs()
 	{
-		var screens = Play(Home.Concat(new[] { "tap btnHall", "settle", "screen",
+		var screens = Play(Home.Concat(new[] { "tap btnHall", "settle", "tap ButtonStandardDialog/decideButton", "settle", "screen",
 			"tap saveButton", "settle", "tap _slotPresenters0/button", "settle", "tap _buttons1", "settle", "tap doneButton", "settle",
 			"tap saveButton", "settle", "tap _slotPresenters0/button", "settle", "tap _buttons0", "settle", "screen", "tap doneButton", "settle", "screen" }).ToArray());
 		Assert.True(screens.Length == 4, string.Join("\n", screens));

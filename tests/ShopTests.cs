@@ -40,7 +40,7 @@ public class ShopTests
 		var runDir = RunDirWithSeed(seed => seed["new_user"]["sp"] = 18);
 		using (new Server(Path.Combine(runDir, "seed.json")))
 		{
-			var screens = Play(runDir, "tap btnGacha", "settle", "tap bannerButton[3]", "settle", "tap scoutButton/button", "settle",
+			var screens = Play(runDir, "tap btnGacha", "settle", "tap ButtonStandardDialog/decideButton", "settle", "tap bannerButton[3]", "settle", "tap scoutButton/button", "settle",
 				"tap objSwitchButton", "settle", "screen", "tap pressBtn[2]", "settle", "screen", "tap objScoutBtn", "settle", "tap decideButton", "settle",
 				"tap btnBackCatalog", "settle", "screen");
 			Assert.True(screens.Length == 4, string.Join("\n", screens));
@@ -109,7 +109,7 @@ public class ShopTests
 		var runDir = RunDirWithSeed(seed => seed["new_user"]["gacha_pt"] = 600);
 		using (new Server(Path.Combine(runDir, "seed.json")))
 		{
-			var screens = Play(runDir, "tap btnGacha", "settle", "tap bannerButton[2]", "settle", "tap fpFreeGachaBttuon/button", "settle", "tap GachaPanel", "settle", "settle",
+			var screens = Play(runDir, "tap btnGacha", "settle", "tap ButtonStandardDialog/decideButton", "settle", "tap bannerButton[2]", "settle", "tap fpFreeGachaBttuon/button", "settle", "tap GachaPanel", "settle", "settle",
 				"tap onceCollider", "settle", "tap onceGachaButton", "settle", "screen");
 			Assert.True(screens.Length == 2, string.Join("\n", screens));
 			Assert.Contains("<GachaCheckDialog>", screens[1]);

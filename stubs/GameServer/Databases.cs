@@ -41,7 +41,8 @@ namespace GameServer
 			// The files served with content, by the name the client asks for: JsonAccess (charts, AES): "music_json/" + each
 			// chart of data/charts; ResourceAccess (AES) of the scripts in data/scenarios: scenario_{id:D5} in "scenario/"
 			// (SCENARIO), scenario_chara_{id:D5} in "scenario_chara/" (SCENARIO_CHARA), scene_story_{id:D5} in "chara_story/"
-			// (CHARA_STORY); of the run minigame's data in data/rungame (RUNGAME_CONFIG: "scenario/rungame_config/").
+			// (CHARA_STORY); of the run minigame's data in data/rungame (RUNGAME_CONFIG: "scenario/rungame_config/"); the
+			// events' asset bundles (below).
 			Dictionary<string, byte[]> content = new Dictionary<string, byte[]>(StringComparer.Ordinal);
 			string charts = Path.Combine(dataDir, "charts");
 			foreach (string chart in Directory.Exists(charts) ? Directory.GetFiles(charts, "*.json") : new string[0]) { content["music_json/" + Path.GetFileName(chart)] = Encrypt(File.ReadAllBytes(chart)); }
@@ -54,10 +55,20 @@ namespace GameServer
 			}
 			string rungame = Path.Combine(dataDir, "rungame");
 			foreach (string rg in Directory.Exists(rungame) ? Directory.GetFiles(rungame) : new string[0]) { content["scenario/rungame_config/" + Path.GetFileName(rg)] = Encrypt(File.ReadAllBytes(rg)); }
-			foreach (KeyValuePair<string, byte[]> kv in content) { byte[] b = kv.Value; served[Hash(kv.Key)] = () => b; }
-
 			BuildDb(MasterPath, new[] { "master_schema.sql", "master_data.sql", "master_data_live.sql", "master_data_chara.sql", "master_data_menu.sql", "master_data_shop.sql", "master_data_story.sql", "master_data_event.sql", "master_data_hall.sql" });
 			if (seed.OpenEvent > 0) { OpenOneEvent(seed.OpenEvent); }
+			// AssetBundleAccess (AES, UNITY_ASSET "asset/564/Android/") of each event's bundles (APP_DEFINE.FILE.ASSET_BUNDLE
+			// "event/event_{id:D4}_top" ...): their content is their own name, by which the engine stand-in tells one
+			// event's prefabs from another's (prefabs.tsv rows "event/event_0004_top/TopSubViewer").
+			foreach (Dictionary<string, string> ev in MasterRows("m_event"))
+			{
+				foreach (string kind in new[] { "top", "dialog", "modal", "title", "bg", "story", "stage", "music_item", "grade_gauge", "medley_music_select" })
+				{
+					string bundle = "event/event_" + IntOf(ev, "event_id").ToString("D4", System.Globalization.CultureInfo.InvariantCulture) + "_" + kind;
+					content["asset/564/Android/" + bundle] = Encrypt(Encoding.UTF8.GetBytes(bundle));
+				}
+			}
+			foreach (KeyValuePair<string, byte[]> kv in content) { byte[] b = kv.Value; served[Hash(kv.Key)] = () => b; }
 			BuildDb(ResourcePath, new[] { "resource_data.sql" });
 			// a resource row of a file served with content holds the md5 and size of what is served (ResourceAccess.IsValid)
 			using (SqliteConnection c = new SqliteConnection("Data Source=" + ResourcePath + ";Pooling=False"))
@@ -85,18 +96,6 @@ namespace GameServer
 			served[Hash("db/resource.db")] = () => resourceBytes;
 			// InfoJsonAccess: FileName = "sys_info/sys_info.json", URL = info base + ToHash(FileName).
 			served[Hash("sys_info/sys_info.json")] = () => Encrypt(InfoJson());
-			// AssetBundleAccess (AES, UNITY_ASSET "asset/564/Android/") of each event's bundles (APP_DEFINE.FILE.ASSET_BUNDLE
-			// "event/event_{id:D4}_top" ...): their content is their own name, by which the engine stand-in tells one
-			// event's prefabs from another's (prefabs.tsv rows "event/event_0004_top/TopSubViewer").
-			foreach (Dictionary<string, string> ev in MasterRows("m_event"))
-			{
-				foreach (string kind in new[] { "top", "dialog", "modal", "title", "bg", "story", "stage", "music_item", "grade_gauge", "medley_music_select" })
-				{
-					string bundle = "event/event_" + IntOf(ev, "event_id").ToString("D4", System.Globalization.CultureInfo.InvariantCulture) + "_" + kind;
-					byte[] b = Encrypt(Encoding.UTF8.GetBytes(bundle));
-					served[Hash("asset/564/Android/" + bundle)] = () => b;
-				}
-			}
 		}
 
 
