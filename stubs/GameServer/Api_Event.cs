@@ -1291,8 +1291,7 @@ namespace GameServer
 
 		/// <summary>
 		/// EventStaminaCureItemDialogController (user/cure/item/index) {item_id, item_count, event_id}: an event's cure item
-		/// (cure_type 1 to max_stamina, 2 a fixed amount, 3 a percentage of it) refills the event stamina, which may pass
-		/// its maximum; life, life_update_date, effect_value, item_list.
+		/// refills the event stamina toward max_stamina as Api_Live.Cured counts it; life, life_update_date, effect_value, item_list.
 		/// </summary>
 		static void EventCureItem(ServerState st, Call c, Dictionary<string, string> item)
 		{
@@ -1303,17 +1302,8 @@ namespace GameServer
 			Map held = Api_Live.CureItems(st, c.User);
 			if (!held.ContainsKey(S(itemId)) || Wire.Int((Map)held[S(itemId)], "item_count") < count) { Fail(c, 500, "not enough of this item left", "40504"); return; }
 			EventState s = State(st, c.User);
-			int id = Databases.IntOf(ev, "event_id"), max = Databases.IntOf(ev, "max_stamina"), value = Databases.IntOf(item, "cure_value");
-			int before = EventStamina(st, s, ev), life = before;
-			for (int i = 0; i < count; i++)
-			{
-				switch (Databases.IntOf(item, "cure_type"))
-				{
-					case 1: life = Math.Max(life, max); break;
-					case 2: life += value; break;
-					default: life += max * value / 100; break;
-				}
-			}
+			int id = Databases.IntOf(ev, "event_id"), max = Databases.IntOf(ev, "max_stamina");
+			int before = EventStamina(st, s, ev), life = Api_Live.Cured(item, count, before, max);
 			Api_Live.GiveCureItem(st, c.User, itemId, -count);
 			s.Stamina[id] = life;
 			if (life >= max) { s.StaminaDate[id] = st.Now; }

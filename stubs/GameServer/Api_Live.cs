@@ -621,23 +621,30 @@ namespace GameServer
 			int have;
 			s.CureItems.TryGetValue(itemId, out have);
 			if (have < count) { Fail(c, 500, "not enough of this item left", "20202"); return; }
-			int value = Databases.IntOf(row, "cure_value");
 			int type = Databases.IntOf(row, "cure_type");
 			if (type < 1 || type > 3) { Fail(c, 500, "unknown cure type", "20203"); return; }
 			int before = u.Hp;
-			for (int i = 0; i < count; i++)
-			{
-				switch (type)
-				{
-					case 1: u.Hp = Math.Max(u.Hp, u.HpMax); break;
-					case 2: u.Hp += value; break;
-					default: u.Hp += u.HpMax * value / 100; break;
-				}
-			}
+			u.Hp = Cured(row, count, u.Hp, u.HpMax);
 			s.CureItems[itemId] = have - count;
 			if (u.Hp >= u.HpMax) { u.HpDate = st.Now; }
 			AnswerLife(st, c);
 			c.Out["effect_value"] = u.Hp - before;
+		}
+
+		/// <summary>The stamina after count cure items of the row (cure_type 1 to the maximum, 2 a fixed amount, 3 a percentage of the maximum); it may pass the maximum.</summary>
+		internal static int Cured(Dictionary<string, string> row, int count, int life, int max)
+		{
+			int value = Databases.IntOf(row, "cure_value");
+			for (int i = 0; i < count; i++)
+			{
+				switch (Databases.IntOf(row, "cure_type"))
+				{
+					case 1: life = Math.Max(life, max); break;
+					case 2: life += value; break;
+					default: life += max * value / 100; break;
+				}
+			}
+			return life;
 		}
 
 		/// <summary>{}: a full stamina for CURE_HP_PAID_COIN stones (free ones; paid ones are never bought here).</summary>
