@@ -25,8 +25,7 @@ public class DebugTests
 	[Fact]
 	public void DebugPageRanksTheUserUpAndReboots()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			var screens = Run(runDir, "tap btnUserControll", "settle", "tap btnRankUp", "settle", "tap uiInput", "type 1", "tap list0", "settle", "screen",
 				"tap decideButton", "settle", "tap btnRankUp", "settle", "tap uiInput", "type 25", "tap list0", "settle", "screen",
@@ -38,36 +37,32 @@ public class DebugTests
 			Assert.Contains("\"ランクを1→25に変更。\\n\"", screens[3]);
 			Assert.Contains("lblRank  \"25\"", screens[3]);
 			Assert.Contains("<TitlePanelController>", screens[4]);
-			Assert.Equal(25, Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param").GetProperty("rank").GetInt32());
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+			Assert.Equal(25, LoggedIn().GetProperty("param").GetProperty("rank").GetInt32());
+		});
 	}
 
 	/// <summary>A server type stored by the config switches leaves the RABBIT_SERVER_URL server in use: after the reboot the login reaches Home.</summary>
 	[Fact]
 	public void StoredServerTypeKeepsTheSettingsServer()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			var screens = Run(runDir, "tap btnConfig", "settle", "tap btnLogAllOff", "settle", "screen", "tap btnServerDev05", "settle", "tap TitlePanel", "settle", "screen");
 			Assert.True(screens.Length == 4, string.Join("\n", screens));
 			Assert.Contains("lblConfig  \"SERVER:LOCAL, LOG_FILE:False, LOG_ALL:False, THREAD:True\"", screens[2]);
 			Assert.Contains("<HomePanelController>", screens[3]);
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+		});
 	}
 
 	/// <summary>The music test tool: without files it shows its error view; with the shipped MIDI chart and a sound file it converts the chart and the rhythm game plays its notes.</summary>
 	[Fact]
 	public void MusicTestToolPlaysTheMidiChart()
 	{
-		var runDir = RunDirWithSeed();
-		var persistent = Directory.CreateDirectory(Path.Combine(runDir, "persistent")).FullName;
-		File.Copy(FindUp("002_Rabbit/data/midi/debug_test_chart.mid"), Path.Combine(persistent, "debug_test_chart.mid"));
-		File.WriteAllBytes(Path.Combine(persistent, "silence.wav"), new byte[0]);
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
+			var persistent = Directory.CreateDirectory(Path.Combine(runDir, "persistent")).FullName;
+			File.Copy(FindUp("002_Rabbit/data/midi/debug_test_chart.mid"), Path.Combine(persistent, "debug_test_chart.mid"));
+			File.WriteAllBytes(Path.Combine(persistent, "silence.wav"), new byte[0]);
 			var screens = Run(runDir, "tap btnMusicTestTool", "settle", "tap btnPlay", "settle", "screen",
 				"tap testButtonMidi", "tap testButtonMp3", "tap levelLabels1", "settle", "screen", "tap btnPlay", "settle", "tap cancelButton", "run 600", "screen");
 			Assert.True(screens.Length == 5, string.Join("\n", screens));
@@ -76,7 +71,6 @@ public class DebugTests
 			Assert.Contains("silence.wav\"", screens[3]);
 			Assert.StartsWith("OtoGame", screens[4].TrimStart());
 			Assert.Contains("Normal Marker", screens[4]);
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+		});
 	}
 }

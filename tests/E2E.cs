@@ -65,6 +65,9 @@ static class E2E
 			return JsonDocument.Parse(http.GetStringAsync(Url + "admin/users").Result).RootElement.EnumerateArray().ToArray();
 	}
 
+	/// <summary>The account the last start logged in with, as the stand-in server lists it.</summary>
+	public static JsonElement LoggedIn() { return Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()); }
+
 	public static string FindUp(string rel)
 	{
 		for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
@@ -82,11 +85,21 @@ static class E2E
 	/// <summary>A new install of the seed's past-tutorial player, the seed edited by the caller, against its own server: the host runs the commands; the game's log.</summary>
 	public static string[] RunOnSeed(Action<JsonNode> edit, out string log, params string[] commands)
 	{
+		string[] screens = null;
+		string gameLog = null;
+		OnSeed(edit, runDir => screens = RunHost(runDir, out gameLog, commands));
+		log = gameLog;
+		return screens;
+	}
+
+	/// <summary>A new install's run folder of the seed's past-tutorial player (RunDirWithSeed, edited by the caller) and its own server, for the test; the folder is removed after.</summary>
+	public static void OnSeed(Action<JsonNode> edit, Action<string> test)
+	{
 		var runDir = RunDirWithSeed(edit);
 		try
 		{
 			using (new Server(Path.Combine(runDir, "seed.json")))
-				return RunHost(runDir, out log, commands);
+				test(runDir);
 		}
 		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
 	}

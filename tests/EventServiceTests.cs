@@ -17,7 +17,7 @@ public class EventServiceTests
 	static string[] Play(int openEvent, params string[] commands) { string log; return Play(openEvent, null, out log, commands); }
 
 	/// <summary>As above, with the seed edited further, and the game's log.</summary>
-	static string[] Play(int openEvent, Action<JsonNode> edit, out string log, params string[] commands)
+	internal static string[] Play(int openEvent, Action<JsonNode> edit, out string log, params string[] commands)
 	{
 		return RunOnSeed(seed =>
 		{

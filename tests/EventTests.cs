@@ -9,16 +9,14 @@ using static E2E;
 /// </summary>
 public class EventTests
 {
-	/// <summary>From the start to Home (login bonus closed), then the home's event button.</summary>
-	static readonly string[] ToEvent = ToHome.Concat(new[] { "tap objSpcialEventButton", "settle" }).ToArray();
-
 	/// <summary>A friend, the deck's start, no assist item, the first-live hint closed, the song played out.</summary>
 	internal static readonly string[] Live = { "tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", "run 6000", "settle" };
 
+	/// <summary>From the start to Home (login bonus closed) with the event open, then the home's event button and the commands.</summary>
 	internal static string[] Play(int openEvent, params string[] commands)
 	{
 		string log;
-		return RunOnSeed(seed => seed["open_event"] = openEvent, out log, ToEvent.Concat(commands).ToArray());
+		return EventServiceTests.Play(openEvent, null, out log, Join("tap objSpcialEventButton", "settle", commands));
 	}
 
 	internal static string[] Join(params object[] parts)

@@ -43,35 +43,30 @@ public class HallTests
 	[Fact]
 	public void ShopWardrobeAndPlacementAreKeptAndAFriendsHallLoads()
 	{
-		var runDir = RunDirWithSeed();
-		try
+		OnSeed(null, runDir =>
 		{
-			using (new Server(Path.Combine(runDir, "seed.json")))
-			{
-				var screens = RunHost(runDir, Hall.Concat(new[] { "tap shopButton", "settle",
-					"tap button[1]", "settle", "tap _purchaseButton", "settle", "tap decideButton", "settle", "tap decideButton", "settle",
-					"tap button[4]", "settle", "tap _purchaseButton", "settle", "tap decideButton", "settle", "tap decideButton", "settle",
-					"tap button[3]", "settle", "tap _purchaseButton", "settle", "screen", "tap decideButton", "settle",
-					"tap backButton", "settle", "tap costumeButton", "settle", "tap _costumeTexture[2]", "settle", "tap wearButton", "settle",
-					"tap backButton", "settle", "tap previewButton", "settle", "tap _categoryButtons5", "settle", "tap _categoryButtons5", "settle",
-					"tap _avatarIconEventTrigger[1]", "settle", "tap topButton", "settle", "screen" }).ToArray());
-				Assert.True(screens.Length == 3, string.Join("\n", screens));
-				Assert.Contains("\"You do not have enough scout points.\"", screens[1]);
-				Assert.Contains("_gold  \"3200\"", screens[1]);
-				Assert.Contains("\"Placed 4/20\"", screens[2]);
+			var screens = RunHost(runDir, Hall.Concat(new[] { "tap shopButton", "settle",
+				"tap button[1]", "settle", "tap _purchaseButton", "settle", "tap decideButton", "settle", "tap decideButton", "settle",
+				"tap button[4]", "settle", "tap _purchaseButton", "settle", "tap decideButton", "settle", "tap decideButton", "settle",
+				"tap button[3]", "settle", "tap _purchaseButton", "settle", "screen", "tap decideButton", "settle",
+				"tap backButton", "settle", "tap costumeButton", "settle", "tap _costumeTexture[2]", "settle", "tap wearButton", "settle",
+				"tap backButton", "settle", "tap previewButton", "settle", "tap _categoryButtons5", "settle", "tap _categoryButtons5", "settle",
+				"tap _avatarIconEventTrigger[1]", "settle", "tap topButton", "settle", "screen" }).ToArray());
+			Assert.True(screens.Length == 3, string.Join("\n", screens));
+			Assert.Contains("\"You do not have enough scout points.\"", screens[1]);
+			Assert.Contains("_gold  \"3200\"", screens[1]);
+			Assert.Contains("\"Placed 4/20\"", screens[2]);
 
-				var again = RunHost(runDir, Home.Concat(new[] { "tap btnHall", "settle", "screen",
-					"tap talkButton", "settle", "tap Summer plans", "settle", "screen", "tap screen", "settle", "tap screen", "settle", "tap backButton", "settle",
-					"tap friendButton", "settle", "tap _friendPrefab(Clone)/button", "settle", "screen" }).ToArray());
-				Assert.True(again.Length == 4, string.Join("\n", again));
-				Assert.Contains("\"Placed 4/20\"", again[1]);
-				Assert.Contains("\"Summer is here!\"", again[1]);
-				Assert.Contains("_message  \"How do I look in summer wear?\"", again[2]);
-				Assert.Contains("<HallFriendPanel>", again[3]);
-				Assert.Contains("_nickname  \"Mimi\"", again[3]);
-			}
-		}
-		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+			var again = RunHost(runDir, Home.Concat(new[] { "tap btnHall", "settle", "screen",
+				"tap talkButton", "settle", "tap Summer plans", "settle", "screen", "tap screen", "settle", "tap screen", "settle", "tap backButton", "settle",
+				"tap friendButton", "settle", "tap _friendPrefab(Clone)/button", "settle", "screen" }).ToArray());
+			Assert.True(again.Length == 4, string.Join("\n", again));
+			Assert.Contains("\"Placed 4/20\"", again[1]);
+			Assert.Contains("\"Summer is here!\"", again[1]);
+			Assert.Contains("_message  \"How do I look in summer wear?\"", again[2]);
+			Assert.Contains("<HallFriendPanel>", again[3]);
+			Assert.Contains("_nickname  \"Mimi\"", again[3]);
+		});
 	}
 
 	/// <summary>Job 38: the shop's count buttons keep the count at one or more, and a count the coins do not cover is refused.</summary>
@@ -116,19 +111,14 @@ public class HallTests
 	[Fact]
 	public void PuddingFactoryKeepsTheChosenPart()
 	{
-		var runDir = RunDirWithSeed();
-		try
+		OnSeed(null, runDir =>
 		{
-			using (new Server(Path.Combine(runDir, "seed.json")))
-			{
-				var open = new[] { "tap HomeBannerDataView_5", "settle", "tap BACKGROUND/button", "settle", "tap BACKGROUND/button", "settle" };
-				var first = RunHost(runDir, Home.Concat(open).Concat(new[] { "tap PuddingItem_11/button", "settle", "screen" }).ToArray());
-				var again = RunHost(runDir, Home.Concat(open).Concat(new[] { "screen" }).ToArray());
-				Assert.True(first.Length == 2 && again.Length == 2, string.Join("\n", first.Concat(again)));
-				Assert.Contains("_itemName  \"Starry sky\"\n                _checkMark  [sprite check]", again[1]);
-				Assert.DoesNotContain("_itemName  \"Candy shop\"\n                _checkMark", again[1]);
-			}
-		}
-		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+			var open = new[] { "tap HomeBannerDataView_5", "settle", "tap BACKGROUND/button", "settle", "tap BACKGROUND/button", "settle" };
+			var first = RunHost(runDir, Home.Concat(open).Concat(new[] { "tap PuddingItem_11/button", "settle", "screen" }).ToArray());
+			var again = RunHost(runDir, Home.Concat(open).Concat(new[] { "screen" }).ToArray());
+			Assert.True(first.Length == 2 && again.Length == 2, string.Join("\n", first.Concat(again)));
+			Assert.Contains("_itemName  \"Starry sky\"\n                _checkMark  [sprite check]", again[1]);
+			Assert.DoesNotContain("_itemName  \"Candy shop\"\n                _checkMark", again[1]);
+		});
 	}
 }

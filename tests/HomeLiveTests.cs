@@ -20,19 +20,17 @@ public class HomeLiveTests
 	/// <summary>The host run of the steps on a seed past the tutorial (edited by the caller); its screens, and the played account's param as the server ends it.</summary>
 	internal static string[] Play(System.Action<JsonNode> edit, out JsonElement account, params string[][] steps)
 	{
-		var runDir = RunDirWithSeed(edit);
-		try
+		var commands = steps.SelectMany(s => s).ToArray();
+		string[] screens = null;
+		JsonElement param = default(JsonElement);
+		OnSeed(edit, runDir =>
 		{
-			using (new Server(Path.Combine(runDir, "seed.json")))
-			{
-				var commands = steps.SelectMany(s => s).ToArray();
-				var screens = RunHost(runDir, commands);
-				Assert.True(screens.Length == commands.Count(c => c == "screen") + 1, string.Join("\n", screens));
-				account = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param");
-				return screens;
-			}
-		}
-		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
+			screens = RunHost(runDir, commands);
+			Assert.True(screens.Length == commands.Count(c => c == "screen") + 1, string.Join("\n", screens));
+			param = LoggedIn().GetProperty("param");
+		});
+		account = param;
+		return screens;
 	}
 
 	/// <summary>Job 7: Home opens with the two news topics and the notice of the new player's gifts, shows the banners and the mail badge; the second banner opens the song select.</summary>

@@ -20,8 +20,7 @@ public class MenuTests
 	[Fact]
 	public void DailyLessonRunsFromTheRouletteThroughOneNextToTheResult()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			string log;
 			var screens = RunHost(runDir, out log, (Home + "|tap dailyEventButton|settle|tap startBtnObj|run 120|settle|tap stopBtnObj|settle|tap btnNext|settle|tap btnEasy|settle|tap btnNext|settle|screen"
@@ -31,16 +30,14 @@ public class MenuTests
 			Assert.Contains("<LiveFriendSelectPanelController>", screens[1]);
 			Assert.Contains("<LiveResultPanelController>", screens[2]);
 			Assert.Contains("lblLife  \"12/20\"", screens[2]);
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+		});
 	}
 
 	/// <summary>Job 43: volume, a setting switch and the home background set on the options screen are read back on the next start.</summary>
 	[Fact]
 	public void OptionsAreSavedAndReadBackOnTheNextStart()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			Run(runDir, "tap btnMenu|settle|tap menuOption|settle|slide sliderBgmVolume 0.3|tap spswMovieSwitchOff|settle|tap ButtonStandardDialog/decideButton|settle"
 				+ "|tap btnHomeBg|settle|tap button[4]|settle|tap btnSet|settle");
@@ -49,20 +46,18 @@ public class MenuTests
 			Assert.Contains("baseVolume = 0.3", again[0]);
 			Assert.Contains("spswMovieSwitchOff  [sprite switch_on]", again[1]);
 			Assert.Contains("lbHomeBgName  \"Classroom\"", again[1]);
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+		});
 	}
 
 	/// <summary>Job 27: the own profile from the menu; a friend request to the invite code of a second install on the same server, which approves it.</summary>
 	[Fact]
 	public void FriendRequestByInviteCodeIsApprovedFromASecondInstall()
 	{
-		var runDir = RunDirWithSeed();
-		var other = Directory.CreateDirectory(Path.Combine(runDir, "other")).FullName;
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
+			var other = Directory.CreateDirectory(Path.Combine(runDir, "other")).FullName;
 			RunHost(other, Home.Split('|'));
-			string code = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param").GetProperty("my_invite_code").GetString();
+			string code = LoggedIn().GetProperty("param").GetProperty("my_invite_code").GetString();
 			var mine = Run(runDir, "tap btnMenu|settle|tap menuProfile|settle|screen|tap btnMenu|settle|tap menuFriend|settle|tap btnSearch|settle"
 				+ "|tap uiInput|type " + code + "|tap TextInputDialog/decideButton|settle|tap buttonObj|settle|tap ButtonStandardDialog/decideButton|settle|screen");
 			var theirs = Run(other, "tap btnMenu|settle|tap menuFriend|settle|tap btnRequestList|settle|tap acceptBtn|settle|tap ButtonStandardDialog/decideButton|settle|tap btnFriendList|settle|screen", Again);
@@ -71,7 +66,6 @@ public class MenuTests
 			Assert.Contains("buttonObj  \"Requested\" [sprite f_demanding] (button)", mine[2]);
 			Assert.Contains("removeBtn  (button)", theirs[1]);
 			Assert.Contains("lblFriendCount  \"1/10\"", theirs[1]);
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+		});
 	}
 }

@@ -12,8 +12,7 @@ public class MessageTests
 	[Fact]
 	public void CommonScreensShowTheirMessageTexts()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "screen",
 				"tap decideButton", "settle", "screen", "tap decideButton", "settle", "tap InfoTopicDialog/cancelButton", "settle",
@@ -30,7 +29,6 @@ public class MessageTests
 			Assert.Contains("lblStorage  \"Storage\"", screens[3]);
 			Assert.Contains("lblTitle  \"Menu\"", screens[4]);
 			Assert.Contains("lblButtonName  \"Gift box\"", screens[4]);
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+		});
 	}
 }

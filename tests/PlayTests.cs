@@ -37,14 +37,13 @@ public class PlayTests
 
 	static string Count(string screen, string what) { return Regex.Match(screen, what + "\n\\s+countUpLabel  \"(\\d+)\"").Groups[1].Value; }
 
-	static JsonElement Account() { return Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param"); }
+	static JsonElement Account() { return LoggedIn().GetProperty("param"); }
 
 	/// <summary>Jobs 11, 12 (and 4: the live page's resources have their rows): every note hit by the finger is PERFECT, the result sent grades the score SS and the grade's item drops.</summary>
 	[Fact]
 	public void FingerOnEveryNoteGivesPerfectsAndTheResultSentGradesAndRewardsThem()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			string log;
 			var result = RunHost(runDir, out log, ToDeck.Concat(Start).Concat(TapEveryNote()).Concat(new[] { "run 700", "settle", "screen" }).ToArray()).Last();
@@ -55,9 +54,8 @@ public class PlayTests
 			Assert.Equal("24", Count(result, "countUpCombo"));
 			Assert.Contains("spRanks0  [texture rank_ss]", result);
 			Assert.Contains("\"Keepsake ribbon\"", result);
-			Assert.Equal(1, Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("items").GetProperty("2003").GetInt32());
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+			Assert.Equal(1, LoggedIn().GetProperty("items").GetProperty("2003").GetInt32());
+		});
 	}
 
 	/// <summary>
@@ -67,8 +65,7 @@ public class PlayTests
 	[Fact]
 	public void NoteSpeedAndTimingOffsetAreSavedAndReadAgainByTheNextStart()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			var first = RunHost(runDir, ToDeck.Concat(new[] { "tap btnOption", "settle", "screen", "slide speedSlider 0.9", "tap lblDone", "settle",
 				"tap btnOption", "settle", "tap lblTuningDone", "settle", "screen", "tap btnSpeedRight", "tap btnBack", "screen" }).ToArray());
@@ -79,8 +76,7 @@ public class PlayTests
 			var second = RunHost(runDir, ToDeck.Concat(new[] { "tap btnOption", "settle", "tap lblTuningDone", "settle", "screen" }).ToArray());
 			Assert.Contains("speedSlider  (slider 0.90)", second[1]);
 			Assert.Contains("speedLabel  \"0.285\"", second[1]);
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+		});
 	}
 
 	/// <summary>
@@ -90,8 +86,7 @@ public class PlayTests
 	[Fact]
 	public void LiveInterruptedByQuittingIsOfferedAgainAtTheTitleAndItsResultReachesTheServer()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			RunHost(runDir, ToDeck.Concat(Start).Concat(new[] { "run 120" }).ToArray());
 			int coins = Account().GetProperty("game_coin").GetInt32();
@@ -99,8 +94,7 @@ public class PlayTests
 			Assert.Contains("\"The last live was interrupted. Play it again?\"", second[1]);
 			Assert.Contains("<LiveResultPanelController>", second[2]);
 			Assert.Equal(coins + 300, Account().GetProperty("game_coin").GetInt32());
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+		});
 	}
 
 	/// <summary>Job 4: the README's new-player start logs no resource without its row and no file missing from a bound CPK archive.</summary>

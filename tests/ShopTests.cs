@@ -18,27 +18,16 @@ public class ShopTests
 		return RunHost(runDir, ToHome.Concat(commands).ToArray());
 	}
 
-	static JsonElement Account()
-	{
-		return Accounts().Single(a => a.GetProperty("logged_in").GetBoolean());
-	}
-
 	static int Life(string screen)
 	{
 		return int.Parse(System.Text.RegularExpressions.Regex.Match(screen, "lblLife  \"(\\d+)/").Groups[1].Value);
-	}
-
-	static void Clean(string runDir)
-	{
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
 	}
 
 	/// <summary>Job 22: the scout group's catalog lists its members from master rows, a card opens its check panel, a scout spends the points and locks the card for the day.</summary>
 	[Fact]
 	public void ScoutCatalogListsTheGroupsMembersAndAScoutSpendsItsPoints()
 	{
-		var runDir = RunDirWithSeed(seed => seed["new_user"]["sp"] = 18);
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(seed => seed["new_user"]["sp"] = 18, runDir =>
 		{
 			var screens = Play(runDir, "tap btnGacha", "settle", "tap ButtonStandardDialog/decideButton", "settle", "tap bannerButton[3]", "settle", "tap scoutButton/button", "settle",
 				"tap objSwitchButton", "settle", "screen", "tap pressBtn[2]", "settle", "screen", "tap objScoutBtn", "settle", "tap decideButton", "settle",
@@ -51,23 +40,21 @@ public class ShopTests
 			Assert.Contains("lblDiscountSP  \"8 SP\"", screens[2]);
 			Assert.Contains("lblHaveSP  \"10\"", screens[3]);
 			Assert.Contains("lblGetScoutStamp  \"Scouted\"", screens[3]);
-			var account = Account();
+			var account = LoggedIn();
 			Assert.Equal(10, account.GetProperty("param").GetProperty("sp").GetInt32());
 			Assert.Contains(1004, account.GetProperty("charas").EnumerateArray().Select(c => c.GetInt32()));
-		}
-		Clean(runDir);
+		});
 	}
 
 	/// <summary>Job 23: a stamina item raises stamina by its value and lowers its count; at full stamina it is refused.</summary>
 	[Fact]
 	public void StaminaItemsRaiseStaminaAndAreRefusedAtFullStamina()
 	{
-		var runDir = RunDirWithSeed(seed =>
+		OnSeed(seed =>
 		{
 			seed["new_user"]["hp"] = 5;
 			seed["new_user"]["cure_items"] = new JsonObject { ["1"] = 1, ["2"] = 2 };
-		});
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		}, runDir =>
 		{
 			var screens = Play(runDir, "tap btnMenu", "settle", "tap menuUseItem", "settle", "screen", "tap btnUse[2]", "settle", "tap btnCure", "settle", "tap cancelButton", "settle", "screen",
 				"tap btnUse[1]", "settle", "tap btnCure", "settle", "tap cancelButton", "settle", "tap btnUse[1]", "settle", "screen");
@@ -78,36 +65,32 @@ public class ShopTests
 			Assert.Contains("lblItemNum  \"x1\"", screens[2]);
 			Assert.Contains("lblLife  \"20/20\"", screens[3]);
 			Assert.Contains("\"Stamina is already full.\"", screens[3]);
-			Assert.Equal(20, Account().GetProperty("param").GetProperty("hp").GetInt32());
-		}
-		Clean(runDir);
+			Assert.Equal(20, LoggedIn().GetProperty("param").GetProperty("hp").GetInt32());
+		});
 	}
 
 	/// <summary>Job 24: a stone pack goes through the shop's transaction paths to the billing stand-in, which answers unpaid: the cancel message, no stone added, the transaction cancelled.</summary>
 	[Fact]
 	public void StonePurchaseEndsInTheCancelMessageAndAddsNoStone()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			var screens = Play(runDir, "tap btnShop", "settle", "tap btnPurchase", "settle", "tap inputBirthday", "type 20000101", "tap decideButton", "settle",
 				"tap btn[1]", "settle", "tap decideButton", "settle", "screen");
 			Assert.True(screens.Length == 2, string.Join("\n", screens));
 			Assert.Contains("\"The purchase was cancelled. No stones were added.\"", screens[1]);
 			Assert.Contains("lblPaidCoin  \"50\"", screens[1]);
-			var account = Account();
+			var account = LoggedIn();
 			Assert.Equal(0, account.GetProperty("param").GetProperty("paid_coin").GetInt32());
 			Assert.Equal("cancelled", account.GetProperty("transactions").EnumerateObject().Single().Value.GetString());
-		}
-		Clean(runDir);
+		});
 	}
 
 	/// <summary>Issue 20 item 10: "Draw again" on a gacha result opens its confirmation and takes input (the draw buttons lead to the draw's confirmation).</summary>
 	[Fact]
 	public void DrawAgainOpensTheConfirmationAndTakesInput()
 	{
-		var runDir = RunDirWithSeed(seed => seed["new_user"]["gacha_pt"] = 600);
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(seed => seed["new_user"]["gacha_pt"] = 600, runDir =>
 		{
 			var screens = Play(runDir, "tap btnGacha", "settle", "tap ButtonStandardDialog/decideButton", "settle", "tap bannerButton[2]", "settle", "tap fpFreeGachaBttuon/button", "settle", "tap GachaPanel", "settle", "settle",
 				"tap onceCollider", "settle", "tap onceGachaButton", "settle", "screen");
@@ -116,7 +99,6 @@ public class ShopTests
 			Assert.Contains("btnFriendMultiButtonLabel  \"Draw 3\"", screens[1]);
 			Assert.Contains("\"Use Friend points to draw 1?\"", screens[1]);
 			Assert.DoesNotContain("IndexOutOfRange", screens[0] + screens[1]);
-		}
-		Clean(runDir);
+		});
 	}
 }

@@ -49,7 +49,7 @@ public class StartTests
 
 			// Second start on the same run folder: the title shows the same account's id and no account is added.
 			var title = RunHost(TestSetup.RunDir, "run 200", "tap SplashPanel", "run 600", "settle", "screen")[1];
-			var again = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean());
+			var again = LoggedIn();
 			Assert.Equal(uuid, again.GetProperty("uuid").GetString());
 			Assert.Contains("lblUserId  \"ID " + again.GetProperty("param").GetProperty("my_invite_code").GetString() + "\"", title);
 		}
@@ -77,13 +77,13 @@ public class StartTests
 		Tap("Next");
 		Settle();
 		Assert.Contains("<TutorialNameInputDialogController>", Screen());
-		var before = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean());
+		var before = LoggedIn();
 		Tap("inputUserName");
 		UIInput.selection.Insert("Usagi");
 		Player.Frame();
 		Tap("decideButton");
 		Settle();
-		var after = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean());
+		var after = LoggedIn();
 		Assert.Equal(before.GetProperty("uuid").GetString(), after.GetProperty("uuid").GetString());
 		Assert.Equal("Usagi", after.GetProperty("param").GetProperty("nickname").GetString());
 		Assert.True(after.GetProperty("param").GetProperty("tutorial_step").GetInt32() > before.GetProperty("param").GetProperty("tutorial_step").GetInt32(), Screen());
@@ -97,8 +97,7 @@ public class StartTests
 	[Fact]
 	public void HomeLoginBonusSerialCodeAndMailRaiseTheCoins()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "screen",
 				"tap decideButton", "settle", "tap InfoTopicDialog/cancelButton", "settle", "tap ButtonStandardDialog/decideButton", "settle",
@@ -111,9 +110,8 @@ public class StartTests
 			Assert.Contains("\"Serial code gift\"", screens[2]);
 			Assert.Contains("<MailAllGetDialogController>", screens[3]);
 			Assert.Contains("lblGameCoin  \"19,000\"", screens[3]);
-			var account = Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param");
+			var account = LoggedIn().GetProperty("param");
 			Assert.Equal(19000, account.GetProperty("game_coin").GetInt32());
-		}
-		try { Directory.Delete(runDir, true); } catch (IOException) { }
+		});
 	}
 }

@@ -30,8 +30,7 @@ public class SystemTests
 	[Fact]
 	public void PinsWearANewPinAndTheHeaderShowsIt()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			var s = Home(runDir, "tap btnMenu", "settle", "tap menuPins", "settle", "screen",
 				"tap buttonComponent[3]", "tap Wear", "settle", "screen", "tap decideButton", "settle",
@@ -42,16 +41,15 @@ public class SystemTests
 			Assert.Contains("<PinsUnlockDialogController>", s[3]);
 			Assert.Contains("lblMessage  \"Star Pin\"", s[3]);
 			Assert.Contains("currentFileName>k__BackingField = pins/pins_0002.png", s[3]);
-			Assert.Equal(2, Accounts().Single(a => a.GetProperty("logged_in").GetBoolean()).GetProperty("param").GetProperty("pins_id").GetInt32());
-		}
+			Assert.Equal(2, LoggedIn().GetProperty("param").GetProperty("pins_id").GetInt32());
+		});
 	}
 
 	/// <summary>Job 8: on the server's 1 January 2099 the special, cycle and sub bonuses show; the next day's login shows the cycle's day 2 and the career bonus.</summary>
 	[Fact]
 	public void LoginBonusKindsAndTheNextDay()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			Admin("{\"clock\":\"2099-01-01 10:00:00\"}");
 			var day1 = RunHost(runDir, ToLoginBonus.Concat(new[] { "screen", "tap itemInfoDataView", "settle", "tap objTapNext", "settle", "tap objTapEnd", "settle", "screen",
@@ -67,7 +65,7 @@ public class SystemTests
 			Assert.DoesNotContain("dayLabel  \"--\"", day2[1]);
 			Assert.Contains("<ManagerCareerLoginBonusDialogController>", day2[2]);
 			Assert.Contains("ItemQuantity  \"500\"", day2[2]);
-		}
+		});
 	}
 
 	static int Seconds(string screen)
@@ -81,22 +79,20 @@ public class SystemTests
 	[Fact]
 	public void ThePauseMovesTheStaminaTimer()
 	{
-		var runDir = RunDirWithSeed(seed => seed["new_user"]["hp"] = 5);
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(seed => seed["new_user"]["hp"] = 5, runDir =>
 		{
 			var s = Home(runDir, "screen", "pause", "run 180", "resume", "run 90", "screen");
 			Assert.True(s.Length == 3, string.Join("\n", s));
 			int before = Seconds(s[1]), after = Seconds(s[2]);
 			Assert.InRange(before - after, 3, 6);
-		}
+		});
 	}
 
 	/// <summary>Job 48: while the server answers 210 a start shows the maintenance panel with its message; once cleared, its data reboot reaches the title.</summary>
 	[Fact]
 	public void MaintenanceShowsItsPanelAndItsRebootReachesTheTitle()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			Admin("{\"status\":210,\"message\":\"Down for maintenance\"}");
 			var s = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "screen");
@@ -106,15 +102,14 @@ public class SystemTests
 			Assert.Contains("lblMaintenanceMessage  \"Down for maintenance\"", s[1]);
 			Assert.Contains("<TitlePanelController>", again[1]);
 			Assert.Contains("<CheckTermsPrivacyPolicyDialog>", again[2]);
-		}
+		});
 	}
 
 	/// <summary>A refused input (a wrong serial code) shows the server's message and the player stays on the screen (error_type: no reboot).</summary>
 	[Fact]
 	public void ARefusedInputKeepsThePlayerOnTheScreen()
 	{
-		var runDir = RunDirWithSeed();
-		using (new Server(Path.Combine(runDir, "seed.json")))
+		OnSeed(null, runDir =>
 		{
 			var s = Home(runDir, "tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type WRONGCODE", "tap btnSendCode", "settle", "screen",
 				"tap decideButton", "run 700", "settle", "screen");
@@ -122,6 +117,6 @@ public class SystemTests
 			Assert.Contains("This code is not valid.", s[1]);
 			Assert.Contains("<SerialTopPanelController>", s[2]);
 			Assert.DoesNotContain("<SplashPanelController>", s[2]);
-		}
+		});
 	}
 }
