@@ -30,12 +30,11 @@ INSERT INTO m_chara_face (id, chara_actor_id, face_type, eye_blink_flg, eye_blin
 INSERT INTO m_chara_face (id, chara_actor_id, face_type, eye_blink_flg, eye_blink_speed, eye_blink_interval, lip_sync_flg, lip_sync_speed) VALUES ('4', '4', '0', '1', '100', '3000', '1', '100');
 
 -- m_unlock (MstUnlockData): story_id names the story the unlock opens. Main stories open in order (the server
--- opens a story once the one before it is cleared), so unlock_condition stays '[]' here: UnlockConditionApiData
--- takes its text from MST_MESSAGE.MST_UNLOCK.CONDITIONS_TYPE_MESSAGE_FORMAT, which holds only four condition
--- types (no RANK or STORY_CLEAR), so listing those would throw on the story list.
+-- opens a story once the one before it is cleared), so a story's unlock_condition names the story before it
+-- (STORY_CLEAR), which the story list and its unlock dialog list under "To unlock".
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1001', '', '', '[]', '0', '101', '0');
-INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1002', '', '', '[]', '0', '102', '0');
-INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1003', '', '', '[]', '0', '103', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1002', '', '', '[{"type":3,"story_id":101}]', '0', '102', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1003', '', '', '[{"type":3,"story_id":102}]', '0', '103', '0');
 
 -- m_message (MST_MESSAGE.STORY): labels of the story screens
 INSERT INTO m_message (key, message) VALUES ('STORY_PART_NO', 'Part {0}');

@@ -190,6 +190,12 @@ namespace GameServer
 			return stageId <= 0 || (u.StageClearCounts.TryGetValue(stageId, out n) && n > 0);
 		}
 
+		/// <summary>APP_DEFINE.MST_UNLOCK.CONDITIONS_TYPE in order: a condition's type is its name or its number (StoryUnlockCheckDialogController reads a number).</summary>
+		static readonly string[] ConditionTypes = { "NONE", "API", "RANK", "STORY_CLEAR", "SCENARIO_LIVE", "EVENT_ITEM", "ITEM_SUM", "LIVE_CLEAR", "LIVE_CLEAR_COUNT",
+			"LIVE_FULL_COMBO", "LIVE_PERFECT_COMBO", "LIVE_GRADE", "LIVE_MISS_COUNT", "LIVE_COMBO", "LIVE_PERFECT_COUNT", "LIVE_PLAY_COUNT", "LIVE_SCORE",
+			"LIVE_CHARA_INCLUDE", "LIVE_CHARA_EXCLUDE", "LIVE_TEAM_INCLUDE", "LIVE_TEAM_EXCLUDE", "LIVE_DECK_LEVEL", "LIVE_DECK_TRUST", "LIVE_CHARACTER",
+			"LIVE_TEAM", "TEAM_CHARA_COUNT", "NO_USE_ASSIST_ITEM", "STYLE_LV", "STYLE_AROUSAL", "STYLE_OVER_LIMIT", "STYLE_TRUST" };
+
 		/// <summary>unlocked_flg: one flag (1 met, 0 not) per unlock_condition entry, in order (StoryDataView.SetReleaseConditions).</summary>
 		static List<int> ConditionFlags(ServerState st, User u, Dictionary<string, string> unlock)
 		{
@@ -203,6 +209,8 @@ namespace GameServer
 			{
 				Map m = o as Map;
 				string type = Wire.Str(m, "type", "");
+				int number;
+				if (int.TryParse(type, out number) && number >= 0 && number < ConditionTypes.Length) { type = ConditionTypes[number]; }
 				bool met;
 				switch (type)
 				{
