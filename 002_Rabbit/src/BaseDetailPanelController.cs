@@ -101,6 +101,12 @@ public class BaseDetailPanelController : PanelController
 				case APP_DEFINE.CARD.SCENARIO_TYPE.CHARA_STORY:
 					this.ApiScenarioStoryList();
 					break;
+				case APP_DEFINE.CARD.SCENARIO_TYPE.BOTH:
+					if (this.switchButton.CurrentStep == APP_DEFINE.CARD.VIEW_DETAIL_STEP.RABBIT_CHAT)
+						this.ApiScenarioEpisodeList();
+					else
+						this.ApiScenarioStoryList();
+					break;
 			}
 
 			// アルファリセット
