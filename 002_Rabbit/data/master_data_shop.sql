@@ -56,6 +56,7 @@ INSERT OR IGNORE INTO m_catalog (item_id, item_display_flg, item_data) VALUES ('
 INSERT OR IGNORE INTO m_multi_catalog_item (item_id, name, close_date) VALUES ('2002', 'Member pack', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_multi_catalog_chara (multi_catalog_chara_id, name, item_id, chara_id, lv, secret_flg, additional_item) VALUES ('1', 'Mio (SR)', '2002', '1005', '1', '0', '');
 INSERT OR IGNORE INTO m_multi_catalog_chara (multi_catalog_chara_id, name, item_id, chara_id, lv, secret_flg, additional_item) VALUES ('2', 'Rin (SR)', '2002', '1006', '1', '0', '[{"item_type":3,"item_id":0,"item_quantity":1000}]');
+INSERT OR IGNORE INTO m_multi_catalog_chara (multi_catalog_chara_id, name, item_id, chara_id, lv, secret_flg, additional_item) VALUES ('3', 'Rin (R)', '2002', '1002', '1', '0', '');
 INSERT OR IGNORE INTO m_arousal_item (item_id, name, comment, type, rare_value, chara_profile_id) VALUES ('3001', 'Star badge', 'Used to awaken a member.', '1', '3', '0');
 INSERT OR IGNORE INTO m_arousal_item (item_id, name, comment, type, rare_value, chara_profile_id) VALUES ('3002', 'Moon badge', 'Used to awaken a supporting member.', '2', '2', '0');
 INSERT OR IGNORE INTO m_over_limit_item (item_id, name, comment) VALUES ('4001', 'UR fragment', 'Raises the limit of a UR member.');
