@@ -337,7 +337,7 @@ namespace GameServer
 		/// <summary>
 		/// Home and LoginBonusModel.GetLoginBonusData {user_id} -> LoginBonusApiData: the month's bonus as yyyymm, is_received (0 tells the client to show it), login_bonus_count;
 		/// in a month with a m_cycle_login_bonus row, cycle_login_bonus_data on the day it is given (no yyyymm: the client
-		/// reads the cycle form); career_bonus_data when the account reaches a day of the seed's career_bonus list.
+		/// reads the cycle form) and with it career_bonus_data when the account has reached a day of the seed's career_bonus list (the client shows career bonuses only from the cycle dialog).
 		/// </summary>
 		static void LoginBonus(ServerState st, Call c)
 		{
@@ -350,9 +350,13 @@ namespace GameServer
 				c.Out["is_received"] = fresh ? 0 : 1;
 				c.Out["login_bonus_count"] = u.BonusCount;
 			}
-			else if (fresh) { c.Out["cycle_login_bonus_data"] = new List<object> { CycleData(st, u, cycle) }; }
-			List<object> career = GrantCareer(st, u);
-			if (career.Count > 0) { c.Out["career_bonus_data"] = career; }
+			else if (fresh)
+			{
+				c.Out["cycle_login_bonus_data"] = new List<object> { CycleData(st, u, cycle) };
+				// the client shows career bonuses only from the cycle dialog: a career day reached in another month waits for it
+				List<object> career = GrantCareer(st, u);
+				if (career.Count > 0) { c.Out["career_bonus_data"] = career; }
+			}
 		}
 
 		static Dictionary<string, string> CycleRow(ServerState st, string yyyymm)
