@@ -346,7 +346,10 @@ namespace GameServer
 			{
 				case 1: // FREE: friend points, or the day's free draw
 					if (!multi && OneFree(g, gc, now)) { price = 0; }
-					if (u.GachaPt < price) { Fail(c, 500, "Not enough friend points.", "40111"); return; }
+					// a multi draw is as many draws (up to multiple_count) as the points pay for, at multiple_coin / multiple_count each (GachaButtonListDataView)
+					int each = multi ? Databases.IntOf(g, "multiple_coin") / n : 0;
+					if (each > 0) { n = Math.Min(n, u.GachaPt / each); price = n * each; }
+					if (u.GachaPt < price || n < 1) { Fail(c, 500, "Not enough friend points.", "40111"); return; }
 					u.GachaPt -= price;
 					break;
 				case 2: // COIN: stones, free ones first
