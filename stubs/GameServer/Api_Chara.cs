@@ -18,7 +18,7 @@ namespace GameServer
 			public Dictionary<string, int> Arousal = new Dictionary<string, int>();       // unique id -> arousal count
 			public Dictionary<string, int> ArousalUr = new Dictionary<string, int>();     // unique id -> UR arousal count
 			public Dictionary<string, int> SkillExp = new Dictionary<string, int>();      // unique id -> appeal skill exp
-			public List<KeyValuePair<string, UserChara>> Storage = new List<KeyValuePair<string, UserChara>>(); // storage row id -> card
+			public List<KeyValuePair<string, UserChara>> Storage = new List<KeyValuePair<string, UserChara>>(); // storage row id (a number, as the client parses it) -> card
 			public int NextStorageId = 1;
 			public Dictionary<int, string> DeckNames = new Dictionary<int, string>();
 			public HashSet<int> SeenCharaIds = new HashSet<int>();
@@ -368,7 +368,7 @@ namespace GameServer
 			{
 				u.Charas.Remove(ch);
 				if (s.Favorite == ch.UniqueId) { s.Favorite = null; }
-				s.Storage.Add(new KeyValuePair<string, UserChara>(Api_UserData.UserId(u) + "-s" + (s.NextStorageId++).ToString(CultureInfo.InvariantCulture), ch));
+				s.Storage.Add(new KeyValuePair<string, UserChara>(Api_UserData.UserId(u) + (s.NextStorageId++).ToString("D5", CultureInfo.InvariantCulture), ch));
 			}
 			Done(st, c);
 		}
