@@ -81,6 +81,8 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('REVIEW_REVIEW_CLOSE', 'C
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('STORE_ANDROID_URL_REVIEW', 'https://store.example/app/review', 'https://store.example/app/review', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('REVIEW_INDUCTION_REWARD_TEXT', 'Review the game on {0} and receive {1}.', 'Review the game on {0} and receive {1}.', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('REVIEW_INDUCTION_REWARD_TEXT_RECEIVED', 'The review reward has been received.', 'The review reward has been received.', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('REVIEW_ITEM_DATA', '[{"item_type":2,"item_id":0,"item_quantity":50}]', '[{"item_type":2,"item_id":0,"item_quantity":50}]', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MODEL_CODE_BONUS_ITEM_DATA', '[{"item_type":2,"item_id":0,"item_quantity":50}]', '[{"item_type":2,"item_id":0,"item_quantity":50}]', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 
 -- m_user_step (feature steps); step 1 is open from the start
 INSERT INTO m_user_step (step_id, comment, open_functions, modal_type, self_unlock_id, other_unlock_id, increment_number, story_functions, part_id) VALUES ('1', 'start', '', '0', '0', '0', '1', '', '0');

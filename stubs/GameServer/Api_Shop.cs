@@ -143,7 +143,7 @@ namespace GameServer
 		}
 
 		/// <summary>A master JSON cell of items ({item_type, item_id, item_quantity|item_count}, a list or a map of them).</summary>
-		static List<Map> ItemsOf(string json)
+		internal static List<Map> ItemsOf(string json)
 		{
 			List<Map> items = new List<Map>();
 			if (string.IsNullOrEmpty(json)) { return items; }
