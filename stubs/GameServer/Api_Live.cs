@@ -89,6 +89,14 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>The clears of each stage the account's lives recorded (stage id -> clear count), for its profile.</summary>
+		internal static Dictionary<int, int> ClearCounts(ServerState st, User u)
+		{
+			Dictionary<int, int> counts = new Dictionary<int, int>();
+			foreach (StageRecord rec in State(st, u).Stages.Values) { counts[rec.StageId] = rec.ClearCount; }
+			return counts;
+		}
+
 		static Dictionary<string, string> Stage(ServerState st, int stageId)
 		{
 			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_stage"))

@@ -836,7 +836,7 @@ namespace GameServer
 		/// <summary>
 		/// ProfilePanelController {from_user_id}: user_data (nickname, comment, rank as text, last_login_date,
 		/// create_date), the main deck's cards (deck_data, main_center_chara_id), clears per difficulty
-		/// (stage_count "1"-"4", from m_stage), the most played stage, friend_status, friend_brooch.
+		/// (stage_count "1"-"4", from m_stage and the lives' records), the most played stage, friend_status, friend_brooch.
 		/// </summary>
 		static void FriendProfile(ServerState st, Call c)
 		{
@@ -873,11 +873,12 @@ namespace GameServer
 			Map counts = new Map();
 			for (int i = 1; i <= 4; i++) { counts[Key(i)] = 0; }
 			int mostStage = 0, mostCount = 0;
+			Dictionary<int, int> clears = Api_Live.ClearCounts(st, o);
 			foreach (Dictionary<string, string> stage in st.Dbs.MasterRows("m_stage"))
 			{
 				int n;
 				int stageId = Databases.IntOf(stage, "stage_id");
-				if (!o.StageClearCounts.TryGetValue(stageId, out n) || n <= 0) { continue; }
+				if (!clears.TryGetValue(stageId, out n) || n <= 0) { continue; }
 				string diff = Key(Databases.IntOf(stage, "difficulty_id"));
 				if (counts.ContainsKey(diff)) { counts[diff] = (int)counts[diff] + n; }
 				if (n > mostCount) { mostCount = n; mostStage = stageId; }
