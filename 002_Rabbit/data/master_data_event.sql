@@ -618,6 +618,8 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_LESSON_MESSAGE', 
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SELECT_LESSON_TITLE', 'Lessons');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAIRY_MUSIC_LIST', 'Songs');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('SUN_TUTORIAL', 'How to play');
+-- m_config: the image the daily lesson's How to play shows (MST_CONFING.DAILY_EVENT_SUB_TUTORIAL_FILE_PATH)
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('DAILY_EVENT_SUB_TUTORIAL_FILE_PATH', 'sub_tutorial/daily_event/sub_tutorial_daily_event_1.png', 'sub_tutorial/daily_event/sub_tutorial_daily_event_1.png', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_TITLE_SUNDAY', 'Sunday lessons');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_TITLE_MONDAY', 'Monday lessons');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DAILY_EVENT_TITLE_TUESDAY', 'Tuesday lessons');
