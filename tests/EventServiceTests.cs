@@ -106,7 +106,7 @@ public class EventServiceTests
 	{
 		string log;
 		var screens = Play(1, seed => seed["server"]["clock"] = "2026-05-04 12:30:00", out log, "tap btnLive", "settle", "screen", "tap GuerrillaDataView", "settle",
-			"screen", "tap btnMenu", "settle", "tap menuOption", "settle", "tap spswNotificationPuddingOn", "settle", "pause", "run 10", "resume", "settle");
+			"screen", "tap btnMenu", "settle", "tap menuOption", "settle", "tap btnTabNotification", "settle", "tap spswNotificationPuddingOn", "settle", "pause", "run 10", "resume", "settle");
 		Assert.True(screens.Length == 3, string.Join("\n", screens));
 		Assert.Contains("imageViewOnGuerrilla  [image live_guerrilla/guerrilla_prin_on_0001.png]", screens[1]);
 		Assert.Contains("lblTime  \"Pudding time: 0:2", screens[1]);

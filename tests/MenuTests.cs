@@ -39,13 +39,13 @@ public class MenuTests
 	{
 		OnSeed(null, runDir =>
 		{
-			Run(runDir, "tap btnMenu|settle|tap menuOption|settle|slide sliderBgmVolume 0.3|tap spswMovieSwitchOff|settle|tap ButtonStandardDialog/decideButton|settle"
-				+ "|tap btnHomeBg|settle|tap button[4]|settle|tap btnSet|settle");
-			var again = Run(runDir, "fields sourceBgm|tap btnMenu|settle|tap menuOption|settle|screen", Again);
-			Assert.True(again.Length == 2, string.Join("\n", again));
+			Run(runDir, "tap btnMenu|settle|tap menuOption|settle|slide sliderBgmVolume 0.3|tap btnTabLive|settle|tap spswMovieSwitchOff|settle|tap ButtonStandardDialog/decideButton|settle"
+				+ "|tap btnTabNormal|settle|tap btnHomeBg|settle|tap button[4]|settle|tap btnSet|settle");
+			var again = Run(runDir, "fields sourceBgm|tap btnMenu|settle|tap menuOption|settle|screen|tap btnTabLive|settle|screen", Again);
+			Assert.True(again.Length == 3, string.Join("\n", again));
 			Assert.Contains("baseVolume = 0.3", again[0]);
-			Assert.Contains("spswMovieSwitchOff  [sprite switch_on]", again[1]);
 			Assert.Contains("lbHomeBgName  \"Classroom\"", again[1]);
+			Assert.Contains("spswMovieSwitchOff  [sprite switch_on]", again[2]);
 		});
 	}
 
