@@ -425,10 +425,12 @@ public class DataTests
 		Assert.Equal(300 + 450, exp);
 		Assert.Equal(825, CalculatingFormula.GetExp(3, materials, 10));   // campaign +10 %
 
-		// cumulative need: floor(10000 * (lv^3 - 1) / (60^3 - 1)); 750 reaches lv 25 (need 723), lv 26 needs 813
+		// cumulative need: ceil(10000 * (lv^3 - 1) / (60^3 - 1)); 750 reaches lv 25 (need 724), lv 26 needs 814
 		var next = CalculatingFormula.GetNextExp(baseCard.UserCharaData, exp);
 		Assert.Equal(25, next["level"]);
-		Assert.Equal(813 - 750, next["exp"]);
+		Assert.Equal(814 - 750, next["exp"]);
+		// 0 exp is lv 1 (lv 2 needs 1; floor made it 0, and 0 exp came out at lv 2)
+		Assert.Equal(1, CalculatingFormula.GetNextExp(baseCard.UserCharaData, 0)["level"]);
 		var max = CalculatingFormula.GetNextExp(Card(1001, 60, 10000).UserCharaData, 500);
 		Assert.Equal(60, max["level"]);
 		Assert.Equal(0, max["exp"]);

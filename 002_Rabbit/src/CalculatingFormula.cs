@@ -22,7 +22,7 @@ public static class CalculatingFormula
 	{
 		if (levelCalcNum == double.MinValue) { levelCalcNum = Math.Pow(mstChara.maxLv, 3); }
 		if (lv <= 1 || levelCalcNum <= 1) { return 0; }
-		return Math.Floor(mstChara.maxExp * (Math.Pow(lv, 3) - 1) / (levelCalcNum - 1));
+		return Math.Ceiling(mstChara.maxExp * (Math.Pow(lv, 3) - 1) / (levelCalcNum - 1));
 	}
 
 	/// <summary>

@@ -426,7 +426,7 @@ namespace GameServer
 		{
 			double levelCalcNum = Math.Pow(Databases.IntOf(m, "max_lv"), 3);
 			if (lv <= 1 || levelCalcNum <= 1) { return 0; }
-			return Math.Floor(Databases.IntOf(m, "max_exp") * (Math.Pow(lv, 3) - 1) / (levelCalcNum - 1));
+			return Math.Ceiling(Databases.IntOf(m, "max_exp") * (Math.Pow(lv, 3) - 1) / (levelCalcNum - 1));
 		}
 
 		/// <summary>Adds exp (capped at the max level's) and moves the level as GetNextExp does; attributes grow with the level.</summary>
