@@ -183,7 +183,10 @@ public class CharaArousalPanelController : BaseSynthesisTopController {
 			// Reuses the detail parser on the result response to refresh materialList and the coin
 			// state for a following awakening.
 			ApiSuccessGetIsNewChara(appData);
-			
+			// 覚醒後の属性値をトップに反映
+			lblBaseRed.SetLabel(string.Format(formatValue, (int)appData["action"]["after_red_value"]));
+			lblBaseGreen.SetLabel(string.Format(formatValue, (int)appData["action"]["after_green_value"]));
+			lblBaseBlue.SetLabel(string.Format(formatValue, (int)appData["action"]["after_blue_value"]));
 		});
 		AppMgrs.access.AccessSet(api, APP_DEFINE.ACCESS.LOADER_TYPE.Normal);
 	}
