@@ -151,6 +151,8 @@ public static class HostScenes
 			"headerCtrl/userParamData/purchaseButton/ButtonComponent.unityEvent>OnPurchaseBtn",
 			// The header's back button.
 			"headerCtrl/objBackButton/UIButton.onClick>OnBack",
+			// The header's panel name sits in its panel info, which HeaderController.ActivateBackButton shows or hides.
+			"headerCtrl/objPanelInfo/lblPanelName/UILabel", "headerCtrl/HeaderController.lblPanelName=@headerCtrl/objPanelInfo/lblPanelName",
 			// The BGM source loops its cue until stopped (AppCriAtomSource.Play and Repeat treat it as the looping source).
 			"audioMgr/sourceBgm/source/CriAtomSource.loop=true" } },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
