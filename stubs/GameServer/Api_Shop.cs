@@ -308,8 +308,8 @@ namespace GameServer
 		/// GachaPanelController {gacha_id, multiple_flg}: the price (sale price until the sale count is reached) is
 		/// taken in the gacha's currency, the cards are drawn from m_gacha_chara by ratio (the last multiple_rare_count
 		/// of a multi draw from its rare table) with a random seeded from the account and its draw number, and given.
-		/// Answers drop_gacha_data [UserCharaData], update_gacha_data {gacha_id: GachaData}, scout_count_data,
-		/// additional_item_data (the bonus while the bonus period is open).
+		/// Answers drop_gacha_data [UserCharaData], update_gacha_data {gacha_id: GachaData}, scout_count_data.
+		/// The bonus (while the bonus period is open) goes to the gift box, as the client's bonus dialog says (GACHA_BONUS_NOTICE).
 		/// </summary>
 		static void Draw(ServerState st, Call c, bool ev)
 		{
@@ -424,12 +424,11 @@ namespace GameServer
 				u.Sp += n;
 				c.Out["scout_count_data"] = sc;
 			}
-			// the bonus while the bonus period is open
+			// the bonus while the bonus period is open: a mail to the gift box
 			if (BonusOpen(g, now))
 			{
 				List<Map> bonus = ItemsOf(Text(g, multi ? "multiple_bonus_item_data" : "bonus_item_data"));
-				GiveAll(st, u, bonus);
-				if (bonus.Count > 0) { c.Out["additional_item_data"] = bonus; }
+				if (bonus.Count > 0) { SendMail(st, u, Text(g, "name"), "Scout bonus", bonus); }
 			}
 			if (paid) { u.Updated = now; }
 		}
