@@ -17,7 +17,7 @@ public class CharaTests
 
 	/// <summary>
 	/// Job 18: a card with no copy is refused its over-limit; the mailed practice card is awakened (its result page is
-	/// reached from the run's answer) and its copy breaks its limit into the SR card.
+	/// reached from the run's answer, and back on its top the red value is the answer's) and its copy breaks its limit into the SR card.
 	/// </summary>
 	[Fact]
 	public void PracticeCardsAwakenAndBreakTheirLimitWhileASingleCardIsRefused()
@@ -25,17 +25,18 @@ public class CharaTests
 		var screens = Play(PracticeMail, new[] {
 			"tap btnMember", "settle", "tap btnOverLimit", "settle", "tap pressBtn[4]", "settle", "screen",
 			"tap btnMember", "settle", "tap btnArousal", "settle", "tap pressBtn[3]", "settle", "tap runBtn", "settle", "screen",
-			"tap CharaArousalResultPanel", "settle", "tap CharaArousalResultPanel", "settle",
+			"tap CharaArousalResultPanel", "settle", "tap CharaArousalResultPanel", "settle", "screen",
 			"tap btnMember", "settle", "tap btnOverLimit", "settle", "tap pressBtn[3]", "settle", "tap pressBtn", "settle", "tap runBtn", "settle",
 			"tap CharaOverLimitResultPanel", "settle", "tap CharaOverLimitResultPanel", "settle", "screen" });
-		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.True(screens.Length == 5, string.Join("\n", screens));
 		Assert.Contains("lblWarningText  \"There is no other copy of this member.\"", screens[1]);
 		Assert.Contains("<CharaArousalResultPanelController>", screens[2]);
 		Assert.Contains("lblAddRed  \"50\"", screens[2]);
-		Assert.Contains("<BaseCharaListController>", screens[3]);
-		Assert.Contains("\"Mio (SR) Practice\"", screens[3]);
+		Assert.Contains("lblBaseRed  \"260\"", screens[3]);
+		Assert.Contains("<BaseCharaListController>", screens[4]);
+		Assert.Contains("\"Mio (SR) Practice\"", screens[4]);
 		// 4,000 at Home and the starting mail's 5,000 received with the practice mail, less the arousal's 1,000
-		Assert.Contains("lblGameCoin  \"8,000\"", screens[3]);
+		Assert.Contains("lblGameCoin  \"8,000\"", screens[4]);
 	}
 
 	/// <summary>
