@@ -180,6 +180,15 @@ INSERT OR IGNORE INTO m_pudding_factory_default_item (layer_depth, item_id, colo
 -- m_sub_tutorial (MstSubTutorialData): the hall's set-mode hint (prefab_type 30 = PAGE_PREFAB,
 -- Prefabs/Pages/SubTutorial/SubTutorialPanel_280110); once seen, the shop, costume and friend buttons work
 INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('280110', '', '', '30', '280110', '', '0');
+-- Rabbit Run's "How to play" (RunGameTitlePanelController.OnTutorial, panel 2701 RUN_GAME_TITLE) and the mofu's detail
+-- button (MofuGameTopPanelController.OnDetailButton, panel 3101 MOFU_GAME_TOP; also on the first visit): their how-to
+-- pages, prefab_type 112 = IMAGE_MODAL, which LoadSubTutorialItem gathers into one paged ImageListDialog
+INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('270101', 'sub_tutorial/run_game/run_game_howto_01.png', '', '112', '2701', '', '0');
+INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('270102', 'sub_tutorial/run_game/run_game_howto_02.png', '', '112', '2701', '', '0');
+INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('270103', 'sub_tutorial/run_game/run_game_howto_03.png', '', '112', '2701', '', '0');
+INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('310101', 'sub_tutorial/mofu_game/mofu_game_howto_01.png', '', '112', '3101', '', '0');
+INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('310102', 'sub_tutorial/mofu_game/mofu_game_howto_02.png', '', '112', '3101', '', '0');
+INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('310103', 'sub_tutorial/mofu_game/mofu_game_howto_03.png', '', '112', '3101', '', '0');
 
 -- m_message (MST_MESSAGE): texts of the hall, Rabbit Run, Mofu and pudding factory screens (keys the other areas also
 -- read are INSERT OR IGNORE like the rest)
