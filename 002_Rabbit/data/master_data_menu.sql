@@ -229,7 +229,7 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('INPUT_BIRTHDAY_DAY', ' d
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MAIN_UNIT', 'Main unit');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOGIN_BONUS_CHECK', 'Login bonus');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('PERFECT_COUNT', 'Full combos');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('COUNT', 'Clears');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('COUNT', ' times');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_TITLE', 'Most played');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('MUSIC_NAME_PROFILE', 'No song played yet');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('PLAY_COUNT', 'Plays');
