@@ -16,7 +16,7 @@ namespace Rabbit.PuddingFactory.Make
             _puddingItemModel = model;
             // The icon file name is made by inserting the ItemId into the icon name format.
             var ImageName = string.Format(APP_DEFINE.FILE.FORMAT_IMAGE_NAMES[APP_DEFINE.FILE.IMAGE_TYPE.PUDDING_FACTORY_ICON], model.ItemId);
-            _gameImageView.LoadImageName(ImageName, true); 
+            _gameImageView.LoadImageName(ImageName, false); 
 
             // The check mark follows the model's selected flag for the life of this object.
             _puddingItemModel.IsSelected.Subscribe(_checkMark.SetActive).AddTo(this);
