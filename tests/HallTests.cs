@@ -100,23 +100,28 @@ public class HallTests
 	public void MofuCaresEarnCoinsAndTheShopWantsEnough()
 	{
 		var cares = Enumerable.Range(0, 10).SelectMany(_ => new[] { "tap mealButton", "settle" });
-		var screens = Play(Home.Concat(new[] { "tap HomeBannerDataView_4", "settle" }).Concat(cares)
+		var screens = Play(Home.Concat(new[] { "tap HomeBannerDataView_4", "settle", "tap decideButton", "settle" }).Concat(cares)
 			.Concat(new[] { "screen", "tap shopButton", "settle", "tap exchangeButton", "settle", "screen" }).ToArray());
 		Assert.True(screens.Length == 3, string.Join("\n", screens));
 		Assert.Contains("coinLabel  \"×0010\"", screens[1]);
 		Assert.Contains("costLabel  \"[FF0000]10[-]/20\"", screens[2]);
 	}
 
-	/// <summary>Job 41: from the home banner to the pudding factory; a background chosen for the pudding is still chosen on the next start.</summary>
+	/// <summary>
+	/// Job 41: from the home banner to the pudding factory; a background chosen for the pudding is still chosen on the next
+	/// start; the item icons load from the images the factory downloads (issue 30 item 10: not from a CPK).
+	/// </summary>
 	[Fact]
 	public void PuddingFactoryKeepsTheChosenPart()
 	{
 		OnSeed(null, runDir =>
 		{
 			var open = new[] { "tap HomeBannerDataView_5", "settle", "tap BACKGROUND/button", "settle", "tap BACKGROUND/button", "settle" };
-			var first = RunHost(runDir, Home.Concat(open).Concat(new[] { "tap PuddingItem_11/button", "settle", "screen" }).ToArray());
+			string log;
+			var first = RunHost(runDir, out log, Home.Concat(open).Concat(new[] { "tap PuddingItem_11/button", "settle", "screen" }).ToArray());
 			var again = RunHost(runDir, Home.Concat(open).Concat(new[] { "screen" }).ToArray());
 			Assert.True(first.Length == 2 && again.Length == 2, string.Join("\n", first.Concat(again)));
+			Assert.DoesNotContain("File not found: puddingFactory/icon_", log);
 			Assert.Contains("_itemName  \"Starry sky\"\n                _checkMark  [sprite check]", again[1]);
 			Assert.DoesNotContain("_itemName  \"Candy shop\"\n                _checkMark", again[1]);
 		});
