@@ -65,7 +65,7 @@ public class HomeLiveTests
 	{
 		var toRecovery = new[] { "tap btnLive", "settle", "tap btnNext", "settle", "tap SelectCureStellaView_stella/cureLabel", "settle" };
 		var screens = Play(seed => { seed["new_user"]["hp"] = 5; seed["new_user"]["free_paid_coin"] = 10; }, out var account, Home, HomeQueue, toRecovery, new[] { "screen",
-			"tap ButtonStandardDialog/cancelButton", "settle", "tap CureItemShowDialog/cancelButton", "settle",
+			"tap ButtonStandardDialog/cancelButton", "settle", "tap CureItemShowDialog/closeButton", "settle",
 			"tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type RABBIT2026", "tap btnSendCode", "settle", "tap MessageDialog/cancelButton", "settle",
 			"tap btnMenu", "settle", "tap menuMail", "settle", "tap btnReadAll", "settle", "tap decideButton", "settle" },
 			toRecovery, new[] { "tap CureConfirmDialog/decideButton", "settle", "screen" });
