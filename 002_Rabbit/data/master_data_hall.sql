@@ -47,22 +47,23 @@ INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, s
 -- m_avatar_motion (MstAvatarMotion): motion_category = MOTION_CATEGORY (1 hall, 2 talk, 3 special, 4 ornament),
 -- situation = SITUATION (1 walk, 2 run, 3 standby, 4 auto, 5 jump, 6 tap, 7 appeal, 8 drag, 9 back stage, 10-12 live,
 -- 13-15 unlock motions, 16/17 pickup, 1000/1001 live random/effect) and MST_AVATAR_MOTION (18 natural, 19 fatigue,
--- 20 daydreaming); file_name = the spine animation
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('1', 'Walk', 'Walks across the stage.', 'walk', '0', '1', '1');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('2', 'Run', 'Runs across the stage.', 'run', '0', '1', '2');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('3', 'Standby', 'Waits in place.', 'standby', '0', '1', '3');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('4', 'Tap', 'Reacts to a tap.', 'tap', '0', '1', '6');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('5', 'Appeal', 'Strikes a pose.', 'appeal', '1', '1', '7');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('6', 'Drag', 'Dangles while carried.', 'drag', '0', '1', '8');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('7', 'Back stage', 'Gets ready behind the curtain.', 'backstage', '0', '1', '9');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('8', 'Pickup in', 'Is lifted up.', 'pickup_in', '0', '1', '16');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('9', 'Pickup out', 'Is set down.', 'pickup_out', '0', '1', '17');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('10', 'Natural', 'Stands at ease.', 'natural', '0', '1', '18');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('11', 'Tired', 'Catches her breath.', 'fatigue', '0', '1', '19');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('12', 'Dozing', 'Nods off.', 'daydreaming', '0', '1', '20');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('13', 'Wave', 'Waves to the audience.', 'unlock1', '0', '1', '13');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('14', 'Spin', 'Spins on the spot.', 'unlock2', '0', '1', '14');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('15', 'Jump', 'Jumps for joy.', 'unlock3', '0', '1', '15');
+-- 20 daydreaming); file_name = the spine animation (the hall motions N01-N15: the shop plays N03 as standby and picks from N04,
+-- N07, N08, N09, N13, N14 when its play button is tapped)
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('1', 'Walk', 'Walks across the stage.', 'N01', '0', '1', '1');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('2', 'Run', 'Runs across the stage.', 'N02', '0', '1', '2');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('3', 'Standby', 'Waits in place.', 'N03', '0', '1', '3');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('4', 'Tap', 'Reacts to a tap.', 'N04', '0', '1', '6');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('5', 'Appeal', 'Strikes a pose.', 'N05', '1', '1', '7');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('6', 'Drag', 'Dangles while carried.', 'N06', '0', '1', '8');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('7', 'Back stage', 'Gets ready behind the curtain.', 'N07', '0', '1', '9');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('8', 'Pickup in', 'Is lifted up.', 'N08', '0', '1', '16');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('9', 'Pickup out', 'Is set down.', 'N09', '0', '1', '17');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('10', 'Natural', 'Stands at ease.', 'N10', '0', '1', '18');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('11', 'Tired', 'Catches her breath.', 'N11', '0', '1', '19');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('12', 'Dozing', 'Nods off.', 'N12', '0', '1', '20');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('13', 'Wave', 'Waves to the audience.', 'N13', '0', '1', '13');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('14', 'Spin', 'Spins on the spot.', 'N14', '0', '1', '14');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('15', 'Jump', 'Jumps for joy.', 'N15', '0', '1', '15');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('16', 'Chat', 'Talks with a friend.', 'talk', '0', '2', '3');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('17', 'Sparkle', 'Shines in the spotlight.', 'special', '2', '3', '7');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('18', 'Sway', 'Sways gently.', 'sway', '0', '4', '3');
