@@ -497,7 +497,6 @@ INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario/scenario_00103', '80', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('chara_story/scene_story_01002', '82', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario_chara/scenario_chara_01031', '81', '', '0', '0', '');
-INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/hall/avatar_item/avatar_item_00201', '30', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/event/event_0001_modal', '30', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/event/event_0001_title', '30', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/event/event_0001_bg', '30', '', '0', '0', '');
