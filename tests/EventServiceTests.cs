@@ -147,6 +147,16 @@ public class EventServiceTests
 		Assert.Contains("totalPointLabel  \"400pt\"", screens[2]);
 	}
 
+	/// <summary>Job 31: each row of the event's song list shows its own group's stage: the special song's row costs no stamina (ribbons pay), not the first song's 10.</summary>
+	[Fact]
+	public void EventSongListRowShowsItsOwnGroupsStage()
+	{
+		var screens = Play(1, "tap objSpcialEventButton", "settle", "tap btnMusic", "settle", "screen");
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		var row = System.Text.RegularExpressions.Regex.Match(screens[1], "SelectEventStageGroup_3002  <EventStageGroupDataView> \\(button\\)\\n(.*\\n)*?\\s+needHeartLabel  \"(\\d+)\"");
+		Assert.Equal("0", row.Groups[2].Value);
+	}
+
 	/// <summary>
 	/// Job 31: the finger drags the collection event's song list (its rows pass the drag to the scroll view) up to the
 	/// special song, whose live is paid with 3 of the day's blue ribbons instead of stamina and earns its points.

@@ -64,18 +64,15 @@ public abstract class EventMusicSelectPanelControllerBase : BaseMusicSelectContr
 
     /// <summary>
     /// Copies the event stage table for the group into a private dictionary; a missing group id
-    /// throws from the cache indexer on the first call.
+    /// throws from the cache indexer.
     /// </summary>
     override protected IDictionary<int, MstStageData> GetDictStage(int stage_group_id)
     {
-        if (_stageListData == null)
+        _stageListData = new Dictionary<int, MstStageData>();
+        var buf = Cache.mst.eventStage[stage_group_id];
+        foreach (var item in buf)
         {
-            _stageListData = new Dictionary<int, MstStageData>();
-            var buf = Cache.mst.eventStage[stage_group_id];
-            foreach (var item in buf)
-            {
-                _stageListData.Add(item.Key, item.Value);
-            }
+            _stageListData.Add(item.Key, item.Value);
         }
 
         return _stageListData;
