@@ -2908,9 +2908,10 @@ namespace GameServer
 		// ---- area-mission events (the m_event_mission_* tables, maps read as stories) ----
 
 		/// <summary>
-		/// AreaMissionEventMapPanelColtroller and MissionEvnentStagePanelColtroller (event/{id}/mission/top/index): user_event_mission
+		/// AreaMissionEventMapPanelColtroller (event/{id}/mission/top/index): user_event_mission
 		/// {id: {mission_id, score (the first content's progress), mission_unique_id, clear_flg, status, mission_data}}, cleared_area_ids, all_map_clear_flg,
-		/// user_event_item; shown once: clear_mission_ids, clear_area_ids, map_clear_flg.
+		/// user_event_item; shown once: clear_mission_ids, clear_area_ids, map_clear_flg. A mission event's map (MissionEvnentStagePanelColtroller)
+		/// reads the mission top's form (MapMissionTop).
 		/// </summary>
 		static void AreaMissionTop(ServerState st, Call c)
 		{
@@ -2919,6 +2920,7 @@ namespace GameServer
 			if (!IsMapMission(ev)) { Fail(c, 500, "not a mission event", "41101"); return; }
 			int eventId = Databases.IntOf(ev, "event_id");
 			EventState s = State(st, c.User);
+			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_MISSION) { MapMissionTop(st, c, s, eventId); return; }
 			OpenAreas(st, s, eventId);
 			Map missions = new Map();
 			foreach (TourMission m in s.TourMissions.Values)
