@@ -157,6 +157,21 @@ public class EventServiceTests
 		Assert.Equal("0", row.Groups[2].Value);
 	}
 
+	/// <summary>Job 31: a Home banner to the event page hands the page its own parameters (event_id), so the collection event's top opens.</summary>
+	[Fact]
+	public void HomeBannerToTheEventPageOpensItsEventTop()
+	{
+		string log;
+		var screens = Play(1, seed =>
+		{
+			var banner = seed["info"]["2"].DeepClone();
+			banner["info_id"] = "8"; banner["banner_priority"] = "9"; banner["page_id"] = "5000"; banner["panel_id"] = "5101"; banner["panel_params"] = "event_id=1";
+			seed["info"]["8"] = banner;
+		}, out log, "tap bannerCenter", "settle", "screen");
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("<CollectEventTopPanelController>", screens[1]);
+	}
+
 	/// <summary>
 	/// Job 31: the finger drags the collection event's song list (its rows pass the drag to the scroll view) up to the
 	/// special song, whose live is paid with 3 of the day's blue ribbons instead of stamina and earns its points.

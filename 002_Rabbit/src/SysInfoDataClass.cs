@@ -261,8 +261,8 @@ public class SysInfoData
 	{
 		// Any extra panels from the "panels" JSON are added first and the info's own panel goes
 		// last, so it sits at the end of the array passed to NextMulti.
-		PageDisplayOption pageDisplayOption = AppDisplayOptions.GetPageDisplayOption(mInfoData.pageId, (AppData)null);
 		AppData appData = AppDataUtil.ConvertToAppData(mInfoData.panelParams, "&");
+		PageDisplayOption pageDisplayOption = AppDisplayOptions.GetPageDisplayOption(mInfoData.pageId, appData);
 		List<PanelDisplayOption> list = new List<PanelDisplayOption>();
 		if (appData.ContainsKey("panels"))
 		{
