@@ -114,6 +114,17 @@ public class EventTests
 		Assert.Contains("lblCount  \"5\"", screens[3]);
 	}
 
+	/// <summary>Job 36: the box gacha's result draws again with its own Draw 1 and goes back to the box with its Back.</summary>
+	[Fact]
+	public void BoxGachaResultDrawsAgainAndGoesBack()
+	{
+		var screens = Play(1, "tap btnBoxGacha", "settle", "tap topView/oneButton/button", "settle", "tap oneButtonTrigger", "settle", "screen",
+			"tap backButtonTrigger", "settle", "screen");
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("rollCountLabel  \"GET 2/20\"", screens[1]);
+		Assert.DoesNotContain("<EventBoxGachaResultDataView>", screens[2]);
+	}
+
 	/// <summary>Job 32: the bingo story's top (its card-select option) shows its story map.</summary>
 	[Fact]
 	public void BingoStoryTopShowsItsMap()

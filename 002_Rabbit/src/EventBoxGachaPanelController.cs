@@ -282,6 +282,7 @@ public class EventBoxGachaPanelController : PanelController
 				{
 					AppMgrs.scene.HideHeaderFooter(true);
 
+					resultView.InitButton(OnBack, topView.OnOneButton, topView.OnMultipulButton);
 					resultView.ViewWillApper();
 				}
 				break;
