@@ -414,7 +414,6 @@ INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/event/event_0008_dialog', '30', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/event/event_0008_music_item', '30', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/event/event_0008_stage', '30', '', '0', '0', '');
-INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/event/event_0008_story', '30', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/event/event_0008_top', '30', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/event/event_0009_modal', '30', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/event/event_0009_music_item', '30', '', '0', '0', '');
