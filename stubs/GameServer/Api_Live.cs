@@ -89,12 +89,20 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The clears of each stage the account's lives recorded (stage id -> clear count), for its profile.</summary>
+		/// <summary>The clears of each stage the account's lives recorded (stage id -> clear count), for its profile and story unlocks.</summary>
 		internal static Dictionary<int, int> ClearCounts(ServerState st, User u)
 		{
 			Dictionary<int, int> counts = new Dictionary<int, int>();
 			foreach (StageRecord rec in State(st, u).Stages.Values) { counts[rec.StageId] = rec.ClearCount; }
 			return counts;
+		}
+
+		/// <summary>The high score of each stage the account's lives recorded (stage id -> max score), for story unlocks.</summary>
+		internal static Dictionary<int, int> HighScores(ServerState st, User u)
+		{
+			Dictionary<int, int> scores = new Dictionary<int, int>();
+			foreach (StageRecord rec in State(st, u).Stages.Values) { scores[rec.StageId] = rec.MaxScore; }
+			return scores;
 		}
 
 		static Dictionary<string, string> Stage(ServerState st, int stageId)

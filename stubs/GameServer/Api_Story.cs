@@ -184,10 +184,10 @@ namespace GameServer
 			return storyId <= 0 || (Of(u).Stories.TryGetValue(storyId, out s) && s == STATUS_FIN);
 		}
 
-		static bool StageCleared(User u, int stageId)
+		static bool StageCleared(ServerState st, User u, int stageId)
 		{
 			int n;
-			return stageId <= 0 || (u.StageClearCounts.TryGetValue(stageId, out n) && n > 0);
+			return stageId <= 0 || (Api_Live.ClearCounts(st, u).TryGetValue(stageId, out n) && n > 0);
 		}
 
 		/// <summary>APP_DEFINE.MST_UNLOCK.CONDITIONS_TYPE in order: a condition's type is its name or its number (StoryUnlockCheckDialogController reads a number).</summary>
@@ -217,15 +217,15 @@ namespace GameServer
 					case "RANK": met = u.Rank >= Wire.Int(m, "rank"); break;
 					case "STORY_CLEAR": met = Cleared(u, Wire.Int(m, "story_id")); break;
 					case "SCENARIO_LIVE":
-					case "LIVE_CLEAR": met = StageCleared(u, Wire.Int(m, "stage_id")); break;
+					case "LIVE_CLEAR": met = StageCleared(st, u, Wire.Int(m, "stage_id")); break;
 					case "LIVE_CLEAR_COUNT":
 						int n;
-						u.StageClearCounts.TryGetValue(Wire.Int(m, "stage_id"), out n);
+						Api_Live.ClearCounts(st, u).TryGetValue(Wire.Int(m, "stage_id"), out n);
 						met = n >= Wire.Int(m, "count");
 						break;
 					case "LIVE_SCORE":
 						int hs;
-						u.StageHighScores.TryGetValue(Wire.Int(m, "stage_id"), out hs);
+						Api_Live.HighScores(st, u).TryGetValue(Wire.Int(m, "stage_id"), out hs);
 						met = hs >= Wire.Int(m, "score");
 						break;
 					case "STYLE_LV": met = StyleLv(st, u, Wire.Int(m, "chara_style_id")) >= Wire.Int(m, "lv"); break;
@@ -465,7 +465,7 @@ namespace GameServer
 			{
 				foreach (int stageId in ScenarioStages(Unlock(st, Databases.IntOf(s, "self_unlock_id"))))
 				{
-					if (!StageCleared(u, stageId)) { result[Key(stageId)] = StoryView(st, u, s); }
+					if (!StageCleared(st, u, stageId)) { result[Key(stageId)] = StoryView(st, u, s); }
 				}
 			}
 			c.Out["user_scenario_stage_result"] = result;
