@@ -33,8 +33,8 @@ public class StoryTests
 
 	/// <summary>
 	/// Job 16: Mio's card detail lists her episodes (the switch icon then points to her stories); the one locked by the card's level is refused, the open one
-	/// plays to its end and its first read gives 5 stars; back on her detail (a card with both kinds) her episode list shows again; her character story
-	/// then plays to its end and gives 1,000 gold.
+	/// plays to its end and its first read gives 5 stars; back on her detail (a card with both kinds) her episode list shows again; the switch then
+	/// shows her character stories without the episode rows, and her character story plays to its end and gives 1,000 gold.
 	/// </summary>
 	[Fact]
 	public void CardEpisodeAndCharacterStoryAreReadForTheirRewards()
@@ -42,9 +42,9 @@ public class StoryTests
 		var screens = Run("tap btnMember", "settle", "tap btnList", "settle", "tap CharaListView_0000000001/CharaDataView/pressBtn", "settle",
 			"tap SwitchBoxCollider", "settle", "tap buttonComponent[2]", "settle", "screen", "tap decideButton", "settle",
 			"tap buttonComponent", "settle", "run 120", "tap twTap", "settle", "screen", "back", "settle", "screen",
-			"tap SwitchBoxCollider", "settle", "tap CharaStoryItemDataView/buttonComponent", "settle", "tap tapCollider", "settle",
+			"tap SwitchBoxCollider", "settle", "screen", "tap CharaStoryItemDataView/buttonComponent", "settle", "tap tapCollider", "settle",
 			"tap btnMenu", "run 60", "tap btnSkip", "settle", "screen");
-		Assert.True(screens.Length == 5, string.Join("\n", screens));
+		Assert.True(screens.Length == 6, string.Join("\n", screens));
 		Assert.Contains("\"This episode is still locked. Raise this card to read it.\"", screens[1]);
 		Assert.Contains("spIcon  [sprite tv_front]", screens[1]);
 		Assert.Contains("<CharaEpisodePnaelController>", screens[2]);
@@ -52,7 +52,9 @@ public class StoryTests
 		Assert.Contains("lblTapText  \"End\"", screens[2]);
 		Assert.Contains("lblPaidCoin  \"55\"", screens[2]);
 		Assert.Contains("lblTitle  \"A Message from Mio\"", screens[3]);
-		Assert.Contains("<CharaDetailPanelController>", screens[4]);
-		Assert.Contains("lblGameCoin  \"5,000\"", screens[4]);
+		Assert.Contains("lblTitle  \"Mio on Air\"", screens[4]);
+		Assert.DoesNotContain("A Message from Mio", screens[4]);
+		Assert.Contains("<CharaDetailPanelController>", screens[5]);
+		Assert.Contains("lblGameCoin  \"5,000\"", screens[5]);
 	}
 }

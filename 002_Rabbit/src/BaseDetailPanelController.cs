@@ -329,6 +329,7 @@ public class BaseDetailPanelController : PanelController
 			episodeListDataView.Init(this.viewCharaData, episodeListAppData, this.panelTitle, this.SwitchEpisodePanel);
 		}
 
+		this.charaStoryListDataView.SafeActive(false);
 		this.episodeListDataView.ViewWillApper(null);
 
 		// The list is checked one frame after ViewWillApper, once the list has been built.
@@ -372,6 +373,7 @@ public class BaseDetailPanelController : PanelController
 		// データを渡す
 		charaStoryListDataView.Init(this.viewCharaData.MCharaData, episodeListAppData, this.SwitchCharaStoryPanel);
 
+		this.episodeListDataView.SafeActive(false);
 		this.charaStoryListDataView.ViewWillApper(null);
 	}
 
