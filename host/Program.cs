@@ -149,10 +149,9 @@ public static class HostScenes
 			"headerCtrl/userParamData/pinsImage/GameImageView.imageType=PINS_ICON",
 			// The header's stone purchase button (a ButtonComponent whose UnityEvent the scene sets).
 			"headerCtrl/userParamData/purchaseButton/ButtonComponent.unityEvent>OnPurchaseBtn",
-			// The header's back button.
-			"headerCtrl/objBackButton/UIButton.onClick>OnBack",
-			// The header's panel name sits in its panel info, which HeaderController.ActivateBackButton shows or hides.
+			// The header's panel name and back button sit in its panel info, which HeaderController.ActivateBackButton shows or hides.
 			"headerCtrl/objPanelInfo/lblPanelName/UILabel", "headerCtrl/HeaderController.lblPanelName=@headerCtrl/objPanelInfo/lblPanelName",
+			"headerCtrl/objPanelInfo/objBackButton/UIButton.onClick>OnBack", "headerCtrl/HeaderController.objBackButton=@headerCtrl/objPanelInfo/objBackButton",
 			// The BGM source loops its cue until stopped (AppCriAtomSource.Play and Repeat treat it as the looping source).
 			"audioMgr/sourceBgm/source/CriAtomSource.loop=true" } },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
