@@ -35,8 +35,8 @@ public class CharaTests
 		Assert.Contains("lblBaseRed  \"260\"", screens[3]);
 		Assert.Contains("<BaseCharaListController>", screens[4]);
 		Assert.Contains("\"Mio (SR) Practice\"", screens[4]);
-		// 4,000 at Home and the starting mail's 5,000 received with the practice mail, less the arousal's 1,000
-		Assert.Contains("lblGameCoin  \"8,000\"", screens[4]);
+		// 4,000 at Home and the starting mail's 5,000 received with the practice mail, less the arousal's 1,000 and the R over-limit's 2,000
+		Assert.Contains("lblGameCoin  \"6,000\"", screens[4]);
 	}
 
 	/// <summary>
