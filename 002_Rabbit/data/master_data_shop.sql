@@ -41,12 +41,13 @@ INSERT OR IGNORE INTO m_gacha_chara (gacha_chara_data_unique_id, gacha_chara_dat
 INSERT OR IGNORE INTO m_gacha_chara (gacha_chara_data_unique_id, gacha_chara_data_id, chara_id, lv, ratio, secret_flg, open_brooch_frame_count) VALUES ('12', '3', '1002', '1', '450', '0', '0');
 INSERT OR IGNORE INTO m_gacha_chara (gacha_chara_data_unique_id, gacha_chara_data_id, chara_id, lv, ratio, secret_flg, open_brooch_frame_count) VALUES ('13', '3', '1003', '1', '100', '0', '0');
 
--- the scout catalog: members for scout points (daily 1, monthly 3); a pick-up of Hana at 20% off
+-- the scout catalog: members for scout points (daily 1, monthly 3); pick-ups of Hana at 20% off and of Mio at 10% off
 INSERT OR IGNORE INTO m_scout (scout_id, scout_name, gacha_group_id, start_date, end_date, bg_image_name) VALUES ('1', 'Scout catalog', '3', '2000-01-01 00:00:00', '2099-12-31 23:59:59', 'scout_bg_01');
 INSERT OR IGNORE INTO m_scout_chara (scout_chara_id, scout_id, chara_id, cost, daily_max_count, scout_max_count, display_start_date, display_end_date, secret_flg) VALUES ('1', '1', '1003', '10', '1', '3', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '0');
 INSERT OR IGNORE INTO m_scout_chara (scout_chara_id, scout_id, chara_id, cost, daily_max_count, scout_max_count, display_start_date, display_end_date, secret_flg) VALUES ('2', '1', '1004', '10', '1', '3', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '0');
 INSERT OR IGNORE INTO m_scout_chara (scout_chara_id, scout_id, chara_id, cost, daily_max_count, scout_max_count, display_start_date, display_end_date, secret_flg) VALUES ('3', '1', '1005', '10', '1', '3', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '0');
 INSERT OR IGNORE INTO m_scout_pickup (scout_pickup_id, pickup_admin_name, pickup_game_name, scout_pickup_chara_ids, discount_type, discount, sort_no, start_date, end_date, next_scout_pickup_ids, scout_pickup_secret_chara_ids) VALUES ('1', 'pickup_hana', 'Hana pick-up', '1004', '1', '20', '1', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '', '');
+INSERT OR IGNORE INTO m_scout_pickup (scout_pickup_id, pickup_admin_name, pickup_game_name, scout_pickup_chara_ids, discount_type, discount, sort_no, start_date, end_date, next_scout_pickup_ids, scout_pickup_secret_chara_ids) VALUES ('2', 'pickup_mio', 'Mio pick-up', '1005', '1', '10', '2', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '', '');
 
 -- items: 2001 a catalog (choose one reward), 2002 a member pack (choose one member), 2003 a plain keepsake
 INSERT OR IGNORE INTO m_item (item_id, item_type, name, comment, rare_value) VALUES ('2001', '1', 'Reward catalog', 'Choose one reward from the catalog.', '3');
