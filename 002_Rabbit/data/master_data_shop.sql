@@ -48,6 +48,9 @@ INSERT OR IGNORE INTO m_scout_chara (scout_chara_id, scout_id, chara_id, cost, d
 INSERT OR IGNORE INTO m_scout_chara (scout_chara_id, scout_id, chara_id, cost, daily_max_count, scout_max_count, display_start_date, display_end_date, secret_flg) VALUES ('3', '1', '1005', '10', '1', '3', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '0');
 INSERT OR IGNORE INTO m_scout_pickup (scout_pickup_id, pickup_admin_name, pickup_game_name, scout_pickup_chara_ids, discount_type, discount, sort_no, start_date, end_date, next_scout_pickup_ids, scout_pickup_secret_chara_ids) VALUES ('1', 'pickup_hana', 'Hana pick-up', '1004', '1', '20', '1', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '', '');
 INSERT OR IGNORE INTO m_scout_pickup (scout_pickup_id, pickup_admin_name, pickup_game_name, scout_pickup_chara_ids, discount_type, discount, sort_no, start_date, end_date, next_scout_pickup_ids, scout_pickup_secret_chara_ids) VALUES ('2', 'pickup_mio', 'Mio pick-up', '1005', '1', '10', '2', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '', '');
+-- the skill filter of the catalog's member list (skill_type 2): appeal skills by their m_skill sort_type
+INSERT OR IGNORE INTO m_skill_sort_type (id, skill_type, sort_type, name, sort_no) VALUES ('1', '2', '1', 'Score up', '1');
+INSERT OR IGNORE INTO m_skill_sort_type (id, skill_type, sort_type, name, sort_no) VALUES ('2', '2', '2', 'Life recovery', '2');
 
 -- items: 2001 a catalog (choose one reward), 2002 a member pack (choose one member), 2003 a plain keepsake
 INSERT OR IGNORE INTO m_item (item_id, item_type, name, comment, rare_value) VALUES ('2001', '1', 'Reward catalog', 'Choose one reward from the catalog.', '3');
