@@ -73,8 +73,8 @@ public class EventMapTests
 	public void MissionEventLiveClearsAMissionAndOpensTheNextMap()
 	{
 		var screens = Play(8, Join("tap missionEventAreaDataViewList1/buttonComponent", "settle", "screen", "tap cancelButton", "settle",
-			"tap missionEventAreaDataViewList0/buttonComponent", "settle", "screen", "tap mapListView0/buttonComponent", "settle", "tap objLiveButton", "settle",
-			HitLive, "screen", "tap decideButton", "settle", "tap mapListView0/buttonComponent", "settle", "screen"));
+			"tap missionEventAreaDataViewList0/buttonComponent", "settle", "tap btnSelect", "settle", "tap decideButton", "settle", "screen",
+			"tap mapListView0/buttonComponent", "settle", "tap objLiveButton", "settle", HitLive, "screen", "tap decideButton", "settle", "tap mapListView0/buttonComponent", "settle", "screen"));
 		Assert.True(screens.Length == 5, string.Join("\n", screens));
 		Assert.Contains("lblMessage  \"Clear 1 maps to open this area.\"", screens[1]);
 		Assert.Matches("objNotSelect  \\[sprite map_new\\]\\n\\s+lblChipName  \"Pier\"", screens[2]);
@@ -82,7 +82,25 @@ public class EventMapTests
 		Assert.Contains("lblAchivment  \"1/2 missions\"", screens[3]);
 		Assert.Matches("lblChipName  \"Pier\"\\n.*\\n.*\\n\\s+objUnActive  \\[sprite map_open\\]", screens[3]);
 		Assert.Matches("<MissionEventGetItemDialogController>(\\n.*)*ItemName  \"Coins\"\\n\\s+ItemQuantity  \"1000\"", screens[3]);
-		Assert.Contains("lblClearCount  \"659/1,000\"", screens[4]);
+		Assert.Contains("lblClearCount  \"675/1,000\"", screens[4]);
+	}
+
+	/// <summary>
+	/// Job 33: the mission event's first area has its guide chosen on the first visit: the chara select dialog (from its bundle prefab)
+	/// takes the tapped chara, its confirmation chooses it and closes the dialog, and the area shows the guide, on a later visit too.
+	/// </summary>
+	[Fact]
+	public void MissionEventAreaChoosesItsGuideOnce()
+	{
+		var screens = Play(8, "tap missionEventAreaDataViewList0/buttonComponent", "settle", "screen", "tap charaDataViewList1/btnComponent", "settle",
+			"tap btnSelect", "settle", "screen", "tap decideButton", "settle", "screen", "back", "settle", "tap missionEventAreaDataViewList0/buttonComponent", "settle", "screen");
+		Assert.True(screens.Length == 5, string.Join("\n", screens));
+		Assert.Contains("<MissionEventCharaSelectDialogController>", screens[1]);
+		Assert.Contains("lblMessage  \"Hana\\nと一緒にイベントを行いますか？\"", screens[2]);
+		Assert.DoesNotContain("<MissionEventCharaSelectDialogController>", screens[3]);
+		Assert.Matches("charaViewList0  <MissionEventCharaView>\\n.*\\n.*\\n\\s+lblCharaName  \"Hana\"", screens[3]);
+		Assert.DoesNotContain("<MissionEventCharaSelectDialogController>", screens[4]);
+		Assert.Contains("lblCharaName  \"Hana\"", screens[4]);
 	}
 
 	/// <summary>

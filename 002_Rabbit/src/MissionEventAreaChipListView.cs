@@ -335,7 +335,7 @@ public class MissionEventAreaChipListView : BaseDataView
 		                                       prefab =>
 		                                       {
 			//ダイアログ表示
-			DialogManager.Show<MissionEventCharaSelectDialogController>(false)
+			DialogManager.Show<MissionEventCharaSelectDialogController>(prefab)
 				.SetData(topApiData.eventId)
 					//選択キャラ取得
 					.SetDecideAction((args) =>

@@ -80,6 +80,7 @@ public class MissionEventCharaSelectDialogController : EventDialogController {
                     // confirmation message.
                     decideAction(new object[] { selectId });
                 }
+                Hide();
             });
             ProcessDecrement();
         }

@@ -2910,7 +2910,7 @@ namespace GameServer
 		/// <summary>
 		/// AreaMissionEventMapPanelColtroller and MissionEvnentStagePanelColtroller (event/{id}/mission/top/index): user_event_mission
 		/// {id: {mission_id, score (the first content's progress), mission_unique_id, clear_flg, status, mission_data}}, cleared_area_ids, all_map_clear_flg,
-		/// user_event_item; shown once: clear_mission_ids, clear_area_ids, map_clear_flg.
+		/// user_event_item, select_id (the chara chosen for the event, once chosen); shown once: clear_mission_ids, clear_area_ids, map_clear_flg.
 		/// </summary>
 		static void AreaMissionTop(ServerState st, Call c)
 		{
@@ -2941,6 +2941,9 @@ namespace GameServer
 			c.Out["clear_mission_ids"] = cleared.ConvertAll(x => (object)x);
 			c.Out["clear_area_ids"] = Shown(s.ClearAreaNew, eventId);
 			c.Out["user_event_item"] = EventItemData(st, s, eventId);
+			int select;
+			s.CharaSelect.TryGetValue(eventId, out select);
+			if (select > 0) { c.Out["select_id"] = select; }   // the area's chara views and its chara select (MissionEventTopApiBase)
 			clearedMaps.Clear();
 			s.TourClearedNew[eventId] = new List<int>();
 			s.TourCompleteNew[eventId] = false;
