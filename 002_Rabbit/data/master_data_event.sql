@@ -233,6 +233,11 @@ INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_
 -- MstEventExchangeItemData: the star exchange (the top's exchange button opens it)
 INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1002,"item_id":201,"item_quantity":3}]', '21', '2', '3', '0', '1500', '0', '0', '2020-01-01 00:00:00', '1,500 coins', 'Trade 3 red stars for 1,500 coins.', '0');
 INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1002,"item_id":202,"item_quantity":3},{"item_type":1002,"item_id":203,"item_quantity":3}]', '22', '2', '4', '0', '100', '0', '0', '2020-01-01 00:00:00', '100 gacha points', 'Trade 3 blue and 3 green stars for 100 gacha points.', '0');
+-- MstEventSkillData / MstEventSkillCharaData: Rin (SR) brings more event points and more Red Stars to this event (the live deck's recommended deck sorts by them)
+INSERT INTO m_event_skill (event_skill_id, event_id, name, comment, live_comment, effect_value, effect_target_id, effect_kind) VALUES ('21', '2', 'Festival Cheer', 'More event points in this event.', 'Event points up', '20', '0', '2');
+INSERT INTO m_event_skill (event_skill_id, event_id, name, comment, live_comment, effect_value, effect_target_id, effect_kind) VALUES ('22', '2', 'Red Star Finder', 'More Red Stars in this event.', 'Red Stars up', '1', '201', '4');
+INSERT INTO m_event_skill_chara (id, event_skill_id, chara_id) VALUES ('21', '21', '1006');
+INSERT INTO m_event_skill_chara (id, event_skill_id, chara_id) VALUES ('22', '22', '1006');
 
 -- ---- Event 4: a tour event (EVENT_TYPE.TOUR 6): missions by area, played on the mission's stages ----
 INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('4', '6', '1', 'Rabbit Town Tour', 'Clear the missions of each town to travel on!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got event items!');
