@@ -486,9 +486,9 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_TUTORIAL_BUTT
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_SETLIST_BUTTON', 'Set list');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_SHOW_ANIM_BUTTON', 'Replay');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_RESULT_NOTICE_MESSAGE', 'Clear with grade C or better to move on to the next song.');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWARD_TAB_FORMAT', '{0}/{1}');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWARD_TAB_FORMAT', 'Round {0}');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWARD_TAB_REPEAT_FORMAT', '{0}/repeat');
-INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWAED_ROUND_TITLE', 'Round {0} rewards (now round {1})');
+INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_REWAED_ROUND_TITLE', 'Round rewards');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LOOP_EVENT_SETLIST_ROUND_FORMAT', 'Set list of round {0}');
 -- the event stamina's cure dialog (EventStaminaCureItemDialogController and the parts it shares with the stamina cure)
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('CURE_EVENT_LIFE_PAID_COIN', '50', '50', '2000-01-01 00:00:00', '2099-12-31 23:59:59');

@@ -339,9 +339,9 @@ public static partial class MST_MESSAGE {
 			get { return GetStr( "LOOP_EVENT_STAGE_EFFECT_TITLE" ); }
 		}
 		/// <summary>
-		/// Filled as {no}/{max}; for example tab 2 of 5 reads 2/5.
+		/// Filled as {no}, the tab's round; for example round 2 reads Round 2.
 		/// </summary>
-		public static string REWARD_TAB_FORMAT {	// {no}/{max}
+		public static string REWARD_TAB_FORMAT {	// {no}
 			get { return GetStr( "LOOP_EVENT_REWARD_TAB_FORMAT" ); }
 		}
 		/// <summary>
@@ -352,10 +352,9 @@ public static partial class MST_MESSAGE {
 			get { return GetStr( "LOOP_EVENT_REWARD_TAB_REPEAT_FORMAT" ); }
 		}
 		/// <summary>
-		/// Carries two placeholders, {title} for the reward round and {round} for the player's
-		/// current round, so a caller must replace both.
+		/// Shown as it is: its caller fills in nothing.
 		/// </summary>
-		public static string REWAED_ROUND_TITLE {	// {title}周目報酬 現在{round}周目
+		public static string REWAED_ROUND_TITLE {	// 周目報酬
 			// The key copies the REWAED spelling of the property name, so fixing one without the
 			// other breaks the lookup.
 			get { return GetStr( "LOOP_EVENT_REWAED_ROUND_TITLE" ); }
