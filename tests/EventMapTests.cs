@@ -67,14 +67,14 @@ public class EventMapTests
 
 	/// <summary>
 	/// Job 33: the mission event's map refuses an area still closed; an open area's map takes its missions, and a live (every
-	/// note hit) clears one: its reward is given, the progress counts it and the next map opens; the map's missions show the live's progress.
+	/// note hit) clears one: its reward and its map's are given, the progress counts it and the next map opens; the map's missions show the live's progress.
 	/// </summary>
 	[Fact]
 	public void MissionEventLiveClearsAMissionAndOpensTheNextMap()
 	{
 		var screens = Play(8, Join("tap missionEventAreaDataViewList1/buttonComponent", "settle", "screen", "tap cancelButton", "settle",
 			"tap missionEventAreaDataViewList0/buttonComponent", "settle", "screen", "tap mapListView0/buttonComponent", "settle", "tap objLiveButton", "settle",
-			HitLive, "screen", "tap decideButton", "settle", "tap mapListView0/buttonComponent", "settle", "screen"));
+			HitLive, "screen", "tap decideButton", "settle", "tap decideButton", "settle", "tap mapListView0/buttonComponent", "settle", "screen"));
 		Assert.True(screens.Length == 5, string.Join("\n", screens));
 		Assert.Contains("lblMessage  \"Clear 1 maps to open this area.\"", screens[1]);
 		Assert.Matches("objNotSelect  \\[sprite map_new\\]\\n\\s+lblChipName  \"Pier\"", screens[2]);

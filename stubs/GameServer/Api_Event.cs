@@ -2590,10 +2590,13 @@ namespace GameServer
 			return MapMissionRows(st, eventId).FindAll(r => Databases.IntOf(r, "clear_exclude_flg") == 0 && MissionDone(s, Databases.IntOf(r, "mission_id"))).Count;
 		}
 
+		/// <summary>A mission event's map is cleared by one of its missions (UserEventMissionMapData: missionClearCount > 0), an area-mission map by all (UserAreaMissionMapData).</summary>
 		static bool MapDone(ServerState st, EventState s, int eventId, int mapId)
 		{
 			List<Dictionary<string, string>> rows = MapMissionRows(st, eventId).FindAll(r => Databases.IntOf(r, "map_id") == mapId);
-			return rows.Count > 0 && rows.TrueForAll(r => MissionDone(s, Databases.IntOf(r, "mission_id")));
+			Predicate<Dictionary<string, string>> done = r => MissionDone(s, Databases.IntOf(r, "mission_id"));
+			bool mission = Databases.IntOf(st.Dbs.MasterRows("m_event").Find(r => Databases.IntOf(r, "event_id") == eventId), "event_type") == EVENT_TYPE_MISSION;
+			return rows.Count > 0 && (mission ? rows.Exists(done) : rows.TrueForAll(done));
 		}
 
 		/// <summary>
