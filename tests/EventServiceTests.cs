@@ -157,6 +157,26 @@ public class EventServiceTests
 		Assert.Equal("0", row.Groups[2].Value);
 	}
 
+	/// <summary>Job 32: the bingo song list (EventMusicSelectPanelController) reads each group's own stages, not the first group's for every group.</summary>
+	[Fact]
+	public void BingoSongListReadsEachGroupsOwnStages()
+	{
+		var field = typeof(MasterDataPack).GetField("_eventStage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		var stages = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, MstEventStageData>>();
+		foreach (var id in new[] { 36011, 36021 })
+			stages[id / 10] = new System.Collections.Generic.Dictionary<int, MstEventStageData> { { id, new MstEventStageData(MiniJsonData.Deserialize("{\"stage_id\":" + id + "}")) } };
+		field.SetValue(Cache.mst, stages);
+		try
+		{
+			var panel = new UnityEngine.GameObject().AddComponent<EventMusicSelectPanelController>();
+			var getDictStage = typeof(EventMusicSelectPanelController).GetMethod("GetDictStage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			getDictStage.Invoke(panel, new object[] { 3601 });
+			var second = (System.Collections.Generic.IDictionary<int, MstStageData>)getDictStage.Invoke(panel, new object[] { 3602 });
+			Assert.Equal(new[] { 36021 }, second.Keys.ToArray());
+		}
+		finally { field.SetValue(Cache.mst, null); }
+	}
+
 	/// <summary>Job 31: a Home banner to the event page hands the page its own parameters (event_id), so the collection event's top opens.</summary>
 	[Fact]
 	public void HomeBannerToTheEventPageOpensItsEventTop()

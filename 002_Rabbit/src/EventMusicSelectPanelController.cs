@@ -36,21 +36,18 @@ public class EventMusicSelectPanelController  : BaseMusicSelectController
     // StageGroupList
     IDictionary<int, MstStageData> _stageListData = null;
     /// <summary>
-    /// Built once and cached for the panel's lifetime. Later calls return the first group's stages
-    /// whatever stage_group_id is passed, so a different group needs the cache cleared first.
+    /// Copies the event stage table for the group into a private dictionary; a missing group id
+    /// throws from the cache indexer.
     /// </summary>
     protected override IDictionary<int, MstStageData> GetDictStage(int stage_group_id)
     {
-        if (_stageListData == null)
+        _stageListData = new Dictionary<int, MstStageData>();
+        var srcStages = Cache.mst.eventStage[stage_group_id];
+        foreach(var kvp in srcStages)
         {
-            _stageListData = new Dictionary<int, MstStageData>();
-            var srcStages = Cache.mst.eventStage[stage_group_id];
-            foreach(var kvp in srcStages)
-            {
-                // Copied key by key into a new dictionary so the panel holds its own collection
-                // rather than the master table's.
-                _stageListData.Add(kvp.Key, kvp.Value);
-            }
+            // Copied key by key into a new dictionary so the panel holds its own collection
+            // rather than the master table's.
+            _stageListData.Add(kvp.Key, kvp.Value);
         }
 
         return _stageListData;
