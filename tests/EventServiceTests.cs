@@ -157,6 +157,18 @@ public class EventServiceTests
 		Assert.Equal("0", row.Groups[2].Value);
 	}
 
+	/// <summary>Job 35: the loop rewards dialog's toggle lists the round rewards on a tab strip of the rounds' tabs only (the exchange tab on the strip's point is removed: UtilComponent.GetAllChildren reaches it), and its arrow lists the next round's.</summary>
+	[Fact]
+	public void LoopRewardsToggleListsTheRoundsAndTheArrowTheNextRound()
+	{
+		var screens = Play(3, new[] { "tap objSpcialEventButton", "settle" }.Concat(LoopStory).Concat(new[] { "tap btnReward", "settle", "tap imageToggle", "settle", "screen",
+			"tap rightArrow", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Matches("pointCenter\\n\\s+0\\n\\s+lblTabName  \"Round 1\"\\n\\s+pointRight", screens[1]);
+		Assert.Matches("<LoopEventRoundRewardView>\\n\\s+itemView  <ItemInfoDataView>\\n\\s+ItemName  \"Stones\"", screens[1]);
+		Assert.Matches("<LoopEventRoundRewardView>\\n\\s+itemView  <ItemInfoDataView>\\n\\s+ItemName  \"Coins\"\\n\\s+ItemQuantity  \"10000\"", screens[2]);
+	}
+
 	/// <summary>Job 32: the bingo song list (EventMusicSelectPanelController) reads each group's own stages, not the first group's for every group.</summary>
 	[Fact]
 	public void BingoSongListReadsEachGroupsOwnStages()

@@ -275,6 +275,7 @@ public class UtilComponent : MonoBehaviour
 		foreach (Transform child in parent.transform)
 		{
 			children.Add(child.gameObject);
+			children.AddRange(GetAllChildren(child.gameObject));
 		}
 		return children;
 	}
