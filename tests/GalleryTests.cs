@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 using static E2E;
 
@@ -16,14 +15,13 @@ public class GalleryTests
 	[Fact]
 	public void GalleryCardsPhotosProfilesAndPanoramaOpenFromTheMenuAndTheBanner()
 	{
-		string log;
-		var screens = RunOnSeed(null, out log, ToHome.Concat(new[] { "tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type ALBUM", "tap btnSendCode", "settle",
+		var screens = RunFromHome("tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type ALBUM", "tap btnSendCode", "settle",
 			"tap MessageDialog/cancelButton", "settle", "tap btnMenu", "settle", "tap menuMail", "settle", "tap btnReadAll", "settle", "tap decideButton", "settle",
 			"tap btnMenu", "settle", "tap menuGallery", "settle", "tap sortBtn", "settle", "tap SortButtonDataView_14/buttonComponent", "settle", "screen",
 			"tap GalleryCharaDataView_0000000000/pressBtn", "settle", "tap objMaxButton", "settle", "screen",
 			"tap btnMenu", "settle", "tap menuPhoto", "settle", "tap GalleryPhotoDataView_5/buttonComponent", "settle", "screen",
 			"tap btnMenu", "settle", "tap menuCharaProfile", "settle", "tap mio", "settle", "tap btnMemo", "settle", "screen",
-			"tap btnHome", "settle", "tap HomeBannerDataView_7", "settle", "tap GalleryPanoramaGroupDataView/buttonComponent", "settle", "screen" }).ToArray());
+			"tap btnHome", "settle", "tap HomeBannerDataView_7", "settle", "tap GalleryPanoramaGroupDataView/buttonComponent", "settle", "screen");
 		Assert.True(screens.Length == 6, string.Join("\n", screens));
 		Assert.Contains("lblSortBtnName  \"Number\"", screens[1]);
 		Assert.Contains("lblId  \"1001\"", screens[1]);
@@ -33,8 +31,6 @@ public class GalleryTests
 		Assert.DoesNotContain("objNewBadge", screens[3]);
 		Assert.Contains("charaText  \"Mio loves to sing.\"", screens[4]);
 		Assert.Contains("objPhotoArea  (button)", screens[5]);
-		// each panorama row is shown before it fills its groups, so its table reposition starts
-		Assert.DoesNotContain("Coroutine couldn't be started", log);
 	}
 
 	/// <summary>

@@ -35,10 +35,10 @@ public class GalleryPanoramaPanelController : PanelController
 		for(int i = 0; i < 3; i++)
 		{
 			GalleryPanoramaListRowDataView galleryPanoramaListRowDataView = PrefabBehaviour.Load<GalleryPanoramaListRowDataView>(PREFAB_PATH.PARTS.GALLERY.PANORAMA_LIST_ROW_DATA_VIEW, this.tblParent.transform, null);
-			galleryPanoramaListRowDataView.ViewWillApper();
 			galleryPanoramaListRowDataView.CreateListRow(
 															ShowPanoramaImage
 														);
+			galleryPanoramaListRowDataView.ViewWillApper();
 		}
 
 		// The table is laid out one frame later so the newly loaded rows are measured before
