@@ -32,12 +32,13 @@ namespace UnityEngine
 		{
 			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
 		}
-		/// <summary>A clip with the length a RIFF/WAVE header gives, else an empty one.</summary>
+		/// <summary>A clip with the length a RIFF/WAVE header gives, else (a blank placeholder) one 2 s long, as the CRI stand-in's cue is.</summary>
 		internal static AudioClip FromBytes(string name, byte[] data)
 		{
-			int ch = 2, rate = 44100, bits = 16, dataLen = 0;
+			int ch = 2, rate = 44100, bits = 16, dataLen = 2 * rate * ch * bits / 8;
 			if (data != null && data.Length >= 12 && data[0] == 'R' && data[1] == 'I' && data[2] == 'F' && data[3] == 'F')
 			{
+				dataLen = 0;
 				for (int i = 12; i + 8 <= data.Length;)
 				{
 					string id = System.Text.Encoding.ASCII.GetString(data, i, 4);
