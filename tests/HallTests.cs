@@ -116,7 +116,7 @@ public class HallTests
 	{
 		OnSeed(null, runDir =>
 		{
-			var open = new[] { "tap HomeBannerDataView_5", "settle", "tap BACKGROUND/button", "settle", "tap BACKGROUND/button", "settle" };
+			var open = new[] { "tap HomeBannerDataView_5", "settle", "tap PUDDING/button", "settle", "tap BACKGROUND/button", "settle" };
 			string log;
 			var first = RunHost(runDir, out log, Home.Concat(open).Concat(new[] { "tap PuddingItem_11/button", "settle", "screen" }).ToArray());
 			var again = RunHost(runDir, Home.Concat(open).Concat(new[] { "screen" }).ToArray());
