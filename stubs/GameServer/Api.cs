@@ -397,11 +397,11 @@ namespace GameServer
 			return m;
 		}
 
-		/// <summary>The seed's career_bonus days the account has reached (days since it was made) and not yet been given: given now, as career_bonus_data.</summary>
+		/// <summary>The seed's career_bonus days the account has reached (whole days since it was made, as the client counts them) and not yet been given: given now, as career_bonus_data.</summary>
 		static List<object> GrantCareer(ServerState st, User u)
 		{
 			List<object> result = new List<object>();
-			int career = (st.Now.Date - u.Created.Date).Days;
+			int career = (st.Now - u.Created).Days;
 			foreach (object o in st.Seed.CareerBonus)
 			{
 				Map b = o as Map;
