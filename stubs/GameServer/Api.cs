@@ -561,14 +561,10 @@ namespace GameServer
 			int status = Wire.Int(c.Action, "status", -1);
 			if (status < 0 || status > 3) { Fail(c, 500, "bad review status", "10501"); return; }
 			// the first review (3) gets the reward the dialog names (m_config REVIEW_ITEM_DATA)
-			if (status == 3 && c.User.ReviewState != 3)
+			Dictionary<string, string> reward = st.Dbs.ConfigRow("REVIEW_ITEM_DATA");
+			if (status == 3 && c.User.ReviewState != 3 && reward != null)
 			{
-				foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_config"))
-				{
-					string k;
-					if (!r.TryGetValue("key", out k) || k != "REVIEW_ITEM_DATA") { continue; }
-					foreach (Map m in Api_Shop.ItemsOf(r["config_value"])) { st.Give(c.User, Wire.Int(m, "item_type"), Wire.Int(m, "item_id"), Wire.Int(m, "item_quantity")); }
-				}
+				foreach (Map m in Api_Shop.ItemsOf(reward["config_value"])) { st.Give(c.User, Wire.Int(m, "item_type"), Wire.Int(m, "item_id"), Wire.Int(m, "item_quantity")); }
 			}
 			c.User.ReviewState = status;
 			c.Out["status"] = status;

@@ -210,14 +210,10 @@ namespace GameServer
 
 		static double ConfigDouble(ServerState st, string key, double def)
 		{
-			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_config"))
-			{
-				string k, v;
-				double d;
-				if (r.TryGetValue("key", out k) && k == key && r.TryGetValue("config_value", out v)
-					&& double.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out d)) { return d; }
-			}
-			return def;
+			Dictionary<string, string> r = st.Dbs.ConfigRow(key);
+			string v;
+			double d;
+			return r != null && r.TryGetValue("config_value", out v) && double.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : def;
 		}
 
 		static Dictionary<string, string> Row(ServerState st, string table, string col, int id)

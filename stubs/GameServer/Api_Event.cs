@@ -1272,12 +1272,7 @@ namespace GameServer
 			int life = EventStamina(st, s, ev);
 			int max = Databases.IntOf(ev, "max_stamina");
 			if (life >= max) { Fail(c, 500, "the event stamina is full", "40501"); return; }
-			int price = 0;
-			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_config"))
-			{
-				string k;
-				if (r.TryGetValue("key", out k) && k == "CURE_HP_PAID_COIN") { price = Databases.IntOf(r, "config_value"); }
-			}
+			int price = st.Dbs.ConfigInt("CURE_HP_PAID_COIN", 0);
 			if (u.FreePaidCoin + u.PaidCoin < price) { Fail(c, 500, "not enough coins", "40502"); return; }
 			int free = Math.Min(u.FreePaidCoin, price);
 			u.FreePaidCoin -= free;
@@ -1506,12 +1501,8 @@ namespace GameServer
 		/// </summary>
 		static void LoopAdvance(ServerState st, User u, EventState s, int eventId, int grade)
 		{
-			string border = "c";
-			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_config"))
-			{
-				string k;
-				if (r.TryGetValue("key", out k) && k == "LOOP_EVENT_CLEAR_BORDER") { border = r["config_value"] ?? border; }
-			}
+			Dictionary<string, string> row = st.Dbs.ConfigRow("LOOP_EVENT_CLEAR_BORDER");
+			string border = (row != null ? row["config_value"] : null) ?? "c";
 			if (grade < Array.IndexOf(Api_Live.GradeNames, border.ToLowerInvariant())) { return; }
 			int last = 0;
 			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_event_loop_list"))

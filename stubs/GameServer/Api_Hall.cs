@@ -155,7 +155,7 @@ namespace GameServer
 				}
 				it.DeliverDate = now;
 			}
-			s.OrnamentMax = Config(st, "HALL_ORNAMENT_START_MAX", 30);
+			s.OrnamentMax = st.Dbs.ConfigInt("HALL_ORNAMENT_START_MAX", 30);
 			foreach (Dictionary<string, string> m in Sorted(st.Dbs.MasterRows("m_music"), "music_id")) { s.MusicId = Databases.IntOf(m, "music_id"); break; }
 			s.NextMofuPt = MofuTarget(0);
 			s.MofuVisit = now;
@@ -207,16 +207,6 @@ namespace GameServer
 
 		static int Category(ServerState st, int id) { return Databases.IntOf(Item(st, id), "category"); }
 
-		static int Config(ServerState st, string key, int def)
-		{
-			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_config"))
-			{
-				string k;
-				if (r.TryGetValue("key", out k) && k == key) { return Databases.IntOf(r, "config_value", def); }
-			}
-			return def;
-		}
-
 		static string Num(float v) { return v.ToString("0.###", CultureInfo.InvariantCulture); }
 
 		static float Float(Map m, string key)
@@ -246,7 +236,7 @@ namespace GameServer
 		/// <summary>The cheer gauge now: the stored gauge plus one point each ADD_YELL_SECOND since the last delivery, up to pool_exp.</summary>
 		static int Gauge(ServerState st, OwnedItem it, Dictionary<string, string> m)
 		{
-			int step = Math.Max(1, Config(st, "ADD_YELL_SECOND", 60));
+			int step = Math.Max(1, st.Dbs.ConfigInt("ADD_YELL_SECOND", 60));
 			int gained = (int)((st.Now - it.DeliverDate).TotalSeconds / step);
 			return Math.Min(Databases.IntOf(m, "pool_exp"), it.TmpGauge + Math.Max(0, gained));
 		}
@@ -254,7 +244,7 @@ namespace GameServer
 		/// <summary>When the gauge of an item will be full (the local notification of UserHallEditSetResponse / yell).</summary>
 		static DateTime FullAt(ServerState st, OwnedItem it, Dictionary<string, string> m)
 		{
-			int step = Math.Max(1, Config(st, "ADD_YELL_SECOND", 60));
+			int step = Math.Max(1, st.Dbs.ConfigInt("ADD_YELL_SECOND", 60));
 			int missing = Math.Max(0, Databases.IntOf(m, "pool_exp") - it.TmpGauge);
 			return it.DeliverDate.AddSeconds((double)missing * step);
 		}
@@ -765,13 +755,13 @@ namespace GameServer
 		{
 			User u = c.User;
 			HallState s = Of(st, u);
-			int cost = Config(st, "INCREMENT_MAX_ORNAMENT_PAID_COIN", 10);
-			if (s.OrnamentMax >= Config(st, "MAX_ORNAMENT", 100)) { Fail(c, "ornament storage is at its largest", AVATAR_SHOP_UPDATE_FAILED); return; }
+			int cost = st.Dbs.ConfigInt("INCREMENT_MAX_ORNAMENT_PAID_COIN", 10);
+			if (s.OrnamentMax >= st.Dbs.ConfigInt("MAX_ORNAMENT", 100)) { Fail(c, "ornament storage is at its largest", AVATAR_SHOP_UPDATE_FAILED); return; }
 			if (u.FreePaidCoin + u.PaidCoin < cost) { Fail(c, "not enough stones", AVATAR_SHOP_SHORTAGE_GOLD); return; }
 			int free = Math.Min(u.FreePaidCoin, cost);
 			u.FreePaidCoin -= free;
 			u.PaidCoin -= cost - free;
-			s.OrnamentMax += Config(st, "INCREMENT_MAX_ORNAMENT", 10);
+			s.OrnamentMax += st.Dbs.ConfigInt("INCREMENT_MAX_ORNAMENT", 10);
 			c.Out["ornament_max"] = s.OrnamentMax;
 		}
 
@@ -823,7 +813,7 @@ namespace GameServer
 			{
 				me.Liked[o.Id] = st.Now;
 				Of(st, o).LikeCount++;
-				int gold = Config(st, "HALL_LIKE_REWARD_GAME_COIN", 0);
+				int gold = st.Dbs.ConfigInt("HALL_LIKE_REWARD_GAME_COIN", 0);
 				if (gold > 0)
 				{
 					st.Give(u, 3, 0, gold);
@@ -987,7 +977,7 @@ namespace GameServer
 		static void MofuTop(ServerState st, Call c)
 		{
 			HallState s = Of(st, c.User);
-			int interval = Math.Max(1, Config(st, "MOFU_EVENT_VISITOR_INTERVAL_SECOND", 3600));
+			int interval = Math.Max(1, st.Dbs.ConfigInt("MOFU_EVENT_VISITOR_INTERVAL_SECOND", 3600));
 			List<Dictionary<string, string>> visitors = new List<Dictionary<string, string>>();
 			foreach (Dictionary<string, string> r in Sorted(st.Dbs.MasterRows("m_event_mofu_chara"), "mofu_chara_id")) { if (Databases.IntOf(r, "type") == 2) { visitors.Add(r); } }
 			List<Dictionary<string, string>> careItems = MofuItems(st, MOFU_CARE_ITEM);
@@ -1066,7 +1056,7 @@ namespace GameServer
 			Dictionary<string, string> m = Row(st, "m_event_mofu_item", "item_id", id);
 			if (m == null || Databases.IntOf(m, "item_type") != MOFU_CARE_ITEM || !s.MofuItems.TryGetValue(id, out have) || have <= 0) { Fail(c, "item " + id + " is not held", "8301"); return; }
 			s.MofuItems[id] = have - 1;
-			int pt = Math.Max(1, Config(st, "MOFU_EVENT_CARE_RISE_PT", 10));
+			int pt = Math.Max(1, st.Dbs.ConfigInt("MOFU_EVENT_CARE_RISE_PT", 10));
 			s.MofuPt += pt;
 			s.MofuCoin += pt;
 			s.LastCare = st.Now;

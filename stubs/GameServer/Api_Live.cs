@@ -605,16 +605,6 @@ namespace GameServer
 			c.Out["item_list"] = list;
 		}
 
-		static int ConfigInt(ServerState st, string key, int def)
-		{
-			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_config"))
-			{
-				string k;
-				if (r.TryGetValue("key", out k) && k == key) { return Databases.IntOf(r, "config_value", def); }
-			}
-			return def;
-		}
-
 		static void AnswerLife(ServerState st, Call c)
 		{
 			c.Out["life"] = c.User.Hp;
@@ -667,7 +657,7 @@ namespace GameServer
 		static void CureHp(ServerState st, Call c)
 		{
 			User u = c.User;
-			int price = ConfigInt(st, "CURE_HP_PAID_COIN", 0);
+			int price = st.Dbs.ConfigInt("CURE_HP_PAID_COIN", 0);
 			if (u.FreePaidCoin + u.PaidCoin < price) { Fail(c, 500, "not enough stones", "20204"); return; }
 			int fromFree = Math.Min(price, u.FreePaidCoin);
 			u.FreePaidCoin -= fromFree;

@@ -123,16 +123,6 @@ namespace GameServer
 			return null;
 		}
 
-		/// <summary>An MST_CONFING value (m_config key -> config_value), or def.</summary>
-		static int Config(ServerState st, string key, int def)
-		{
-			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_config"))
-			{
-				if (Text(r, "key") == key) { return Databases.IntOf(r, "config_value", def); }
-			}
-			return def;
-		}
-
 		static Map Item(int type, int id, int quantity)
 		{
 			Map m = new Map();
@@ -419,7 +409,7 @@ namespace GameServer
 			update[S(gachaId)] = OpenData(st, u, g, ev);
 			c.Out["update_gacha_data"] = update;
 			// scout points: one a card while MST_CONFING SCOUT_POINT_GET_FLG is 1
-			if (Config(st, "SCOUT_POINT_GET_FLG", 0) == 1)
+			if (st.Dbs.ConfigInt("SCOUT_POINT_GET_FLG", 0) == 1)
 			{
 				Map sc = new Map();
 				sc["before_scout_point"] = u.Sp;
@@ -698,10 +688,10 @@ namespace GameServer
 		static void CardIncrement(ServerState st, Call c)
 		{
 			User u = c.User;
-			int max = Config(st, "MAX_CARD", int.MaxValue);
+			int max = st.Dbs.ConfigInt("MAX_CARD", int.MaxValue);
 			if (u.CharaMax >= max) { Fail(c, 500, "The member slots are at their maximum.", "40411"); return; }
-			if (!PayStones(st, u, Config(st, "INCREMENT_MAX_CARD_PAID_COIN", 0), false, 3, 0)) { Fail(c, 500, "Not enough stones.", "40112"); return; }
-			u.CharaMax = Math.Min(max, u.CharaMax + Config(st, "INCREMENT_MAX_CARD", 0));
+			if (!PayStones(st, u, st.Dbs.ConfigInt("INCREMENT_MAX_CARD_PAID_COIN", 0), false, 3, 0)) { Fail(c, 500, "Not enough stones.", "40112"); return; }
+			u.CharaMax = Math.Min(max, u.CharaMax + st.Dbs.ConfigInt("INCREMENT_MAX_CARD", 0));
 			c.Out["chara_max"] = u.CharaMax;
 		}
 
@@ -709,10 +699,10 @@ namespace GameServer
 		static void MaterialStorageExpand(ServerState st, Call c)
 		{
 			User u = c.User;
-			int max = Config(st, "MAX_MATERIAL_STORAGE", int.MaxValue);
+			int max = st.Dbs.ConfigInt("MAX_MATERIAL_STORAGE", int.MaxValue);
 			if (u.MaterialStorageMax >= max) { Fail(c, 500, "The material storage is at its maximum.", "40412"); return; }
-			if (!PayStones(st, u, Config(st, "EXPAND_MAX_MATERIAL_STORAGE_PAID_COIN", 0), false, 11, 0)) { Fail(c, 500, "Not enough stones.", "40112"); return; }
-			u.MaterialStorageMax = Math.Min(max, u.MaterialStorageMax + Config(st, "EXPAND_MAX_MATERIAL_STORAGE", 0));
+			if (!PayStones(st, u, st.Dbs.ConfigInt("EXPAND_MAX_MATERIAL_STORAGE_PAID_COIN", 0), false, 11, 0)) { Fail(c, 500, "Not enough stones.", "40112"); return; }
+			u.MaterialStorageMax = Math.Min(max, u.MaterialStorageMax + st.Dbs.ConfigInt("EXPAND_MAX_MATERIAL_STORAGE", 0));
 			c.Out["material_storage_max"] = u.MaterialStorageMax;
 		}
 
@@ -845,7 +835,7 @@ namespace GameServer
 			ShopBag b = Bag(c.User);
 			List<ShopBag.Mail> inTab = b.Mails.FindAll(m => tab == 2 ? IsRead(m) : !IsRead(m));
 			int offset = Math.Max(0, Wire.Int(c.Action, "offset"));
-			int limit = Wire.Int(c.Action, "limit", Config(st, "MAIL_DISPLAY_COUNT_PER_PAGE", 20));
+			int limit = Wire.Int(c.Action, "limit", st.Dbs.ConfigInt("MAIL_DISPLAY_COUNT_PER_PAGE", 20));
 			if (limit <= 0) { limit = 20; }
 			List<object> list = new List<object>();
 			for (int i = offset; i < inTab.Count && list.Count < limit; i++) { list.Add(MailMap(c.User, inTab[i])); }

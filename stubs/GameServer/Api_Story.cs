@@ -693,12 +693,6 @@ namespace GameServer
 			return Databases.IntOf(r, "friend_max", 0);
 		}
 
-		static int ConfigInt(ServerState st, string key, int def)
-		{
-			Dictionary<string, string> r = st.Dbs.MasterRows("m_config").Find(x => { string k; return x.TryGetValue("key", out k) && k == key; });
-			return r == null ? def : Databases.IntOf(r, "config_value", def);
-		}
-
 		/// <summary>One user_list entry: the account's user_param (FriendParamData : UserParamData) with the friend keys.</summary>
 		static Map FriendEntry(ServerState st, User o, int status, DateTime since)
 		{
@@ -758,11 +752,11 @@ namespace GameServer
 			if (theirs.SentRequests.ContainsKey(u.Id)) { Befriend(st, c, u, o); return; }
 			if (!mine.SentRequests.ContainsKey(o.Id))
 			{
-				int max = ConfigInt(st, "FRIEND_PENDING_MAX", int.MaxValue);
+				int max = st.Dbs.ConfigInt("FRIEND_PENDING_MAX", int.MaxValue);
 				if (mine.SentRequests.Count >= max) { Fail(c, "too many friend requests", "40303"); return; }
 				int received = 0;
 				foreach (User x in st.AllUsers()) { if (Of(x).SentRequests.ContainsKey(o.Id)) { received++; } }
-				if (received >= ConfigInt(st, "FRIEND_REQUEST_MAX", int.MaxValue)) { Fail(c, "that user has too many friend requests", "40303"); return; }
+				if (received >= st.Dbs.ConfigInt("FRIEND_REQUEST_MAX", int.MaxValue)) { Fail(c, "that user has too many friend requests", "40303"); return; }
 				mine.SentRequests[o.Id] = st.Now;
 			}
 			AnswerList(st, c, FS_SENT);

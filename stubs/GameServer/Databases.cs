@@ -189,6 +189,15 @@ namespace GameServer
 			return rows;
 		}
 
+		/// <summary>The m_config (MST_CONFING) row of a key, or null.</summary>
+		public Dictionary<string, string> ConfigRow(string key)
+		{
+			return MasterRows("m_config").Find(r => { string k; return r.TryGetValue("key", out k) && k == key; });
+		}
+
+		/// <summary>An m_config value as a number, or def.</summary>
+		public int ConfigInt(string key, int def) { return IntOf(ConfigRow(key), "config_value", def); }
+
 		/// <summary>The m_chara row of a card id (empty when the master has none).</summary>
 		public Dictionary<string, string> Chara(int charaId)
 		{

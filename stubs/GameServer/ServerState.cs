@@ -274,16 +274,8 @@ namespace GameServer
 		{
 			get
 			{
-				foreach (Dictionary<string, string> r in Dbs.MasterRows("m_config"))
-				{
-					string k;
-					if (r.TryGetValue("key", out k) && k == "CURE_HP_SECOND")
-					{
-						int v = Databases.IntOf(r, "config_value");
-						if (v > 0) { return v; }
-					}
-				}
-				return Seed.HpRecoverSeconds;
+				int v = Dbs.ConfigInt("CURE_HP_SECOND", 0);
+				return v > 0 ? v : Seed.HpRecoverSeconds;
 			}
 		}
 
