@@ -562,10 +562,7 @@ namespace GameServer
 			if (status < 0 || status > 3) { Fail(c, 500, "bad review status", "10501"); return; }
 			// the first review (3) gets the reward the dialog names (m_config REVIEW_ITEM_DATA)
 			Dictionary<string, string> reward = st.Dbs.ConfigRow("REVIEW_ITEM_DATA");
-			if (status == 3 && c.User.ReviewState != 3 && reward != null)
-			{
-				foreach (Map m in Api_Shop.ItemsOf(reward["config_value"])) { st.Give(c.User, Wire.Int(m, "item_type"), Wire.Int(m, "item_id"), Wire.Int(m, "item_quantity")); }
-			}
+			if (status == 3 && c.User.ReviewState != 3 && reward != null) { Api_Shop.GiveAll(st, c.User, Api_Shop.ItemsOf(reward["config_value"])); }
 			c.User.ReviewState = status;
 			c.Out["status"] = status;
 		}

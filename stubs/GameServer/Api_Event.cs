@@ -901,7 +901,7 @@ namespace GameServer
 			}
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_TOUR && !TourStageAllowed(st, s, eventId, stageId)
 				|| Databases.IntOf(ev, "event_type") == EVENT_TYPE_APPEAL && AppealMissionsOf(st, s, eventId, stageId).Count == 0
-					&& new List<TourMission>(s.TourMissions.Values).Exists(m => m.EventId == eventId && m.Status == 1)   // with no mission taken: the top's normal live (LIVE_TYPE.NORMAL)
+					&& ActiveMission(s, eventId) != null   // with no mission taken: the top's normal live (LIVE_TYPE.NORMAL)
 				|| IsMapMission(ev) && MapMissionsOf(st, s, eventId, stageId).Count == 0)
 			{
 				Fail(c, 500, "this stage is not the stage of the mission taken", "40801");

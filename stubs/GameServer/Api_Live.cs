@@ -12,7 +12,7 @@ namespace GameServer
 	public static class Api_Live
 	{
 		/// <summary>One stage record of an account (UserStageData).</summary>
-		class StageRecord
+		internal class StageRecord
 		{
 			public int StageId;
 			public int MaxScore;
@@ -89,20 +89,11 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The clears of each stage the account's lives recorded (stage id -> clear count), for its profile and story unlocks.</summary>
-		internal static Dictionary<int, int> ClearCounts(ServerState st, User u)
+		/// <summary>The account's lives' record of a stage (clears, best score), or an empty one; for its profile and story unlocks.</summary>
+		internal static StageRecord Record(ServerState st, User u, int stageId)
 		{
-			Dictionary<int, int> counts = new Dictionary<int, int>();
-			foreach (StageRecord rec in State(st, u).Stages.Values) { counts[rec.StageId] = rec.ClearCount; }
-			return counts;
-		}
-
-		/// <summary>The high score of each stage the account's lives recorded (stage id -> max score), for story unlocks.</summary>
-		internal static Dictionary<int, int> HighScores(ServerState st, User u)
-		{
-			Dictionary<int, int> scores = new Dictionary<int, int>();
-			foreach (StageRecord rec in State(st, u).Stages.Values) { scores[rec.StageId] = rec.MaxScore; }
-			return scores;
+			StageRecord rec;
+			return State(st, u).Stages.TryGetValue(stageId, out rec) ? rec : new StageRecord { StageId = stageId };
 		}
 
 		static Dictionary<string, string> Stage(ServerState st, int stageId)

@@ -151,7 +151,7 @@ namespace GameServer
 			return items;
 		}
 
-		static void GiveAll(ServerState st, User u, List<Map> items)
+		internal static void GiveAll(ServerState st, User u, List<Map> items)
 		{
 			foreach (Map m in items) { st.Give(u, Wire.Int(m, "item_type"), Wire.Int(m, "item_id"), Wire.Int(m, "item_quantity")); }
 		}

@@ -186,8 +186,7 @@ namespace GameServer
 
 		static bool StageCleared(ServerState st, User u, int stageId)
 		{
-			int n;
-			return stageId <= 0 || (Api_Live.ClearCounts(st, u).TryGetValue(stageId, out n) && n > 0);
+			return stageId <= 0 || Api_Live.Record(st, u, stageId).ClearCount > 0;
 		}
 
 		/// <summary>APP_DEFINE.MST_UNLOCK.CONDITIONS_TYPE in order: a condition's type is its name or its number (StoryUnlockCheckDialogController reads a number).</summary>
@@ -218,16 +217,8 @@ namespace GameServer
 					case "STORY_CLEAR": met = Cleared(u, Wire.Int(m, "story_id")); break;
 					case "SCENARIO_LIVE":
 					case "LIVE_CLEAR": met = StageCleared(st, u, Wire.Int(m, "stage_id")); break;
-					case "LIVE_CLEAR_COUNT":
-						int n;
-						Api_Live.ClearCounts(st, u).TryGetValue(Wire.Int(m, "stage_id"), out n);
-						met = n >= Wire.Int(m, "count");
-						break;
-					case "LIVE_SCORE":
-						int hs;
-						Api_Live.HighScores(st, u).TryGetValue(Wire.Int(m, "stage_id"), out hs);
-						met = hs >= Wire.Int(m, "score");
-						break;
+					case "LIVE_CLEAR_COUNT": met = Api_Live.Record(st, u, Wire.Int(m, "stage_id")).ClearCount >= Wire.Int(m, "count"); break;
+					case "LIVE_SCORE": met = Api_Live.Record(st, u, Wire.Int(m, "stage_id")).MaxScore >= Wire.Int(m, "score"); break;
 					case "STYLE_LV": met = StyleLv(st, u, Wire.Int(m, "chara_style_id")) >= Wire.Int(m, "lv"); break;
 					// API (item) conditions are met only through scenario/list/change_status
 					default: met = false; break;
@@ -875,12 +866,11 @@ namespace GameServer
 			Map counts = new Map();
 			for (int i = 1; i <= 4; i++) { counts[Key(i)] = 0; }
 			int mostStage = 0, mostCount = 0;
-			Dictionary<int, int> clears = Api_Live.ClearCounts(st, o);
 			foreach (Dictionary<string, string> stage in st.Dbs.MasterRows("m_stage"))
 			{
-				int n;
 				int stageId = Databases.IntOf(stage, "stage_id");
-				if (!clears.TryGetValue(stageId, out n) || n <= 0) { continue; }
+				int n = Api_Live.Record(st, o, stageId).ClearCount;
+				if (n <= 0) { continue; }
 				string diff = Key(Databases.IntOf(stage, "difficulty_id"));
 				if (counts.ContainsKey(diff)) { counts[diff] = (int)counts[diff] + n; }
 				if (n > mostCount) { mostCount = n; mostStage = stageId; }
