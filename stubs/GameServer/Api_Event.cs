@@ -812,7 +812,7 @@ namespace GameServer
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_TOUR) { TourTop(st, c, s, eventId); }
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_APPEAL) { AppealTop(st, c, s, eventId); }
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_MEDLEY) { MedleyTop(st, c, s, ev); }
-			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_MISSION) { MapMissionTop(st, c, s, eventId); }
+			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_MISSION) { MapMissionTop(st, c, s, eventId, true); }
 			if (!EventOpen(st, ev) && st.Now > DateOf(ev, "close_date", DateTime.MaxValue))
 			{
 				bool taken;
@@ -2649,9 +2649,10 @@ namespace GameServer
 		/// MissionEventTopPanelColtroller / MissionEventMapPanelColtroller: user_event_mission, opened_area_data,
 		/// challenge_mission_ids, select_id, map_id (the map being played), all_mission_clear_count, get_mission_select_flg,
 		/// all_map_clear_flg, map_mission_clear_count, user_event_item; shown once: open_area_ids, open_map_ids,
-		/// clear_area_ids, clear_map_ids, clear_mission_ids, all_mission_clear_flg.
+		/// clear_area_ids, clear_map_ids, clear_mission_ids, all_mission_clear_flg. The area ones go to the event top alone (top), which
+		/// shows them (MissionEventTopSubViewer); the map page, where a live's result and the items' consume return first, shows none.
 		/// </summary>
-		static void MapMissionTop(ServerState st, Call c, EventState s, int eventId)
+		static void MapMissionTop(ServerState st, Call c, EventState s, int eventId, bool top = false)
 		{
 			List<int> areas = OpenAreas(st, s, eventId);
 			Map opened = new Map();
@@ -2693,9 +2694,9 @@ namespace GameServer
 			c.Out["all_map_clear_flg"] = maps.Count > 0 && maps.TrueForAll(m => MapDone(st, s, eventId, Databases.IntOf(m, "map_id"))) ? 1 : 0;
 			c.Out["map_mission_clear_count"] = perMap;
 			c.Out["user_event_item"] = EventItemData(st, s, eventId);
-			c.Out["open_area_ids"] = Shown(s.OpenAreaNew, eventId);
+			c.Out["open_area_ids"] = top ? Shown(s.OpenAreaNew, eventId) : new List<object>();
 			c.Out["open_map_ids"] = new List<object>();
-			c.Out["clear_area_ids"] = Shown(s.ClearAreaNew, eventId);
+			c.Out["clear_area_ids"] = top ? Shown(s.ClearAreaNew, eventId) : new List<object>();
 			c.Out["clear_map_ids"] = Shown(s.ClearMapNew, eventId);
 			List<int> cleared;
 			if (!s.TourClearedNew.TryGetValue(eventId, out cleared)) { cleared = new List<int>(); }
@@ -2816,7 +2817,7 @@ namespace GameServer
 
 		/// <summary>
 		/// {event_id, area_id, mission_id}: an event-item mission (MISSION_TYPE 9: clear_score of event_item_id) is cleared
-		/// by spending the items; user_event_item, clear_mission_ids.
+		/// by spending the items; the answer is the mission top's (MapMissionTop), which the map page (MissionEvnentStagePanelColtroller) builds its top from.
 		/// </summary>
 		static void MissionConsume(ServerState st, Call c)
 		{
@@ -2846,9 +2847,7 @@ namespace GameServer
 			bool all = true;
 			foreach (bool done in t.ContentClear.Values) { if (!done) { all = false; } }
 			if (all) { MapMissionCleared(st, u, s, eventId, t, row); }
-			c.Out["user_event_item"] = EventItemData(st, s, eventId);
-			c.Out["clear_mission_ids"] = all ? new List<object> { missionId } : new List<object>();
-			c.Out["user_event_mission"] = MapMissionsOut(s, eventId);
+			MapMissionTop(st, c, s, eventId);
 		}
 
 		/// <summary>MissionEventAreaChipListView {event_id, select_id}: the character of m_event_chara_select chosen for the event.</summary>
