@@ -135,13 +135,14 @@ public class EventTests
 		Assert.Contains("<BingoEventMapDataView>", screens[1]);
 	}
 
-	/// <summary>Job 33: the mission event's map top shows its progress and its areas.</summary>
+	/// <summary>Job 33: the mission event's map top shows its progress and its areas; its special story button opens the special part's chapters (OnTapStory).</summary>
 	[Fact]
 	public void MissionMapShowsItsAreas()
 	{
-		var screens = Play(8, "screen");
-		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		var screens = Play(8, "screen", "tap storyDataView/buttonComponent", "settle", "screen");
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
 		Assert.Contains("lblMissionProgress  \"0 / 5\"", screens[1]);
 		Assert.Contains("missionEventAreaDataViewList1  <MissionEventAreaDataView>", screens[1]);
+		Assert.Contains("lblChapterName  \"Encore Loop Tour\"", screens[2]);
 	}
 }
