@@ -206,21 +206,23 @@ public class EventServiceTests
 
 	/// <summary>
 	/// Job 31: the finger drags the collection event's song list (its rows pass the drag to the scroll view) up to the
-	/// special song, whose live is paid with 3 of the day's blue ribbons instead of stamina and earns its points.
+	/// special song, which stays chosen when its NORMAL is tapped (the rebuilt list lays it under the selection target),
+	/// whose live is paid with 3 of the day's blue ribbons instead of stamina and earns its points; back on the list it is still chosen.
 	/// </summary>
 	[Fact]
 	public void CollectionSpecialSongIsReachedByDraggingAndPaidWithRibbons()
 	{
 		string log;
 		var screens = Play(1, seed => seed["new_user"]["event_items"]["102"] = 5, out log, "tap objSpcialEventButton", "settle", "tap btnMusic", "settle",
-			"press 840 250", "run 2", "move 840 300", "run 2", "move 840 362", "run 2", "release", "settle", "screen", "tap btnNext", "settle", "tap btnComp", "settle",
-			"tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", "run 6000", "settle", "tap displayResultPage1/okButton", "settle",
-			"tap displayResultPage2/okButton", "settle", "tap decideButton", "settle", "tap okButtonRoot", "settle", "tap okButtonRoot", "settle", "screen",
+			"press 840 250", "run 2", "move 840 300", "run 2", "move 840 362", "run 2", "release", "settle", "tap stageGroupDataView/stageViewList1/buttonDifficult", "settle", "screen",
+			"tap btnNext", "settle", "tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", "run 6000", "settle",
+			"tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle", "tap decideButton", "settle", "tap okButtonRoot", "settle", "tap okButtonRoot", "settle", "screen",
 			"tap decideButton", "settle", "tap cancelButton", "settle", "screen");
 		Assert.True(screens.Length == 4, string.Join("\n", screens));
 		Assert.Matches("targetStageGroupDataView  <EventStageGroupDataView>\\n\\s+stageGroupName  \"First Step \\(Special\\)\"", screens[1]);
 		Assert.Contains("lblEventItemHaving  \"×5\"", screens[1]);
-		Assert.Contains("countUpLabel  \"400\"", screens[2]);
-		Assert.Matches("item102\\n\\s+imageView  \\[image event_item_102\\]\\n\\s+lblUserHaving  \"00[23]\"", screens[3]);   // 5 - 3, and maybe one dropped
+		Assert.Contains("countUpLabel  \"600\"", screens[2]);
+		Assert.Matches("targetStageGroupDataView  <EventStageGroupDataView>\\n\\s+stageGroupName  \"First Step \\(Special\\)\"", screens[3]);
+		Assert.Matches("lblEventItemHaving  \"×[23]\"", screens[3]);   // 5 - 3, and maybe one dropped
 	}
 }
