@@ -16,7 +16,7 @@ public class CharaTests
 	static string[] Play(params string[][] steps) { return RunFromHome(steps.SelectMany(s => s).ToArray()); }
 
 	/// <summary>
-	/// Job 18: a card with no copy is refused its over-limit; the mailed practice card is awakened (its result page is
+	/// Job 18: a card with no over-limit form is locked out of the over-limit list; the mailed practice card is awakened (its result page is
 	/// reached from the run's answer, and back on its top the red value is the answer's) and its copy breaks its limit into the SR card.
 	/// </summary>
 	[Fact]
@@ -29,7 +29,7 @@ public class CharaTests
 			"tap btnMember", "settle", "tap btnOverLimit", "settle", "tap pressBtn[3]", "settle", "tap pressBtn", "settle", "tap runBtn", "settle",
 			"tap CharaOverLimitResultPanel", "settle", "tap CharaOverLimitResultPanel", "settle", "screen" });
 		Assert.True(screens.Length == 5, string.Join("\n", screens));
-		Assert.Contains("lblWarningText  \"There is no other copy of this member.\"", screens[1]);
+		Assert.Contains("lblFilterCenter  \"No limit break\"", screens[1]);
 		Assert.Contains("<CharaArousalResultPanelController>", screens[2]);
 		Assert.Contains("lblAddRed  \"50\"", screens[2]);
 		Assert.Contains("lblBaseRed  \"260\"", screens[3]);
