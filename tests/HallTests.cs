@@ -35,6 +35,17 @@ public class HallTests
 		Assert.DoesNotContain("<HallSlotLoadDialogController>", screens[3]);
 	}
 
+	/// <summary>Issue 37 item 5: after a paused hall live is stopped, the next live's first pause tap pauses it (its play image shows).</summary>
+	[Fact]
+	public void ASecondHallLivePausesAfterAPausedOneIsStopped()
+	{
+		var live = new[] { "tap liveButton", "settle", "tap startButton", "run 400", "tap pauseButton", "run 60" };
+		var screens = Play(Hall.Concat(live).Concat(new[] { "tap stopButton", "run 30", "tap decideButton", "run 400", "settle" }).Concat(live)
+			.Concat(new[] { "screen", "fields _hallLivePresenter" }).ToArray());
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("_playButtonImage = _playButtonImage (active)", screens[1]);
+	}
+
 	/// <summary>
 	/// Job 38: the shop sells a costume and a frame for coins and refuses an item the account cannot pay for; the
 	/// costume is worn from the wardrobe and the frame placed on the stage, both kept by the server (a second start

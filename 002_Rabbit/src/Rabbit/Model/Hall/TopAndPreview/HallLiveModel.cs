@@ -162,6 +162,7 @@ namespace Rabbit.Model.Hall.TopAndPreview
 		public void EndLive()
 		{
 			_stageModel.ResetIdolPositions();
+			_pause = false;
 			_liveState.OnNext(LIVE_STATE.END);
 		}
 
