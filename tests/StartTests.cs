@@ -114,4 +114,15 @@ public class StartTests
 			Assert.Equal(19000, account.GetProperty("game_coin").GetInt32());
 		});
 	}
+
+	/// <summary>Job 26: an opened gift locked from the list (MailListUseCase.OnLockAsObservable) shows the game's message with the lock count, and the list's count follows.</summary>
+	[Fact]
+	public void AGiftLockedFromTheListShowsTheLockCount()
+	{
+		var s = RunFromHome("tap btnMenu", "settle", "tap menuMail", "settle", "tap btnReadAll", "settle", "tap decideButton", "settle",
+			"tap btnRead", "settle", "tap btnLock", "settle", "screen");
+		Assert.True(s.Length == 2, string.Join("\n", s));
+		Assert.Contains("lblMessage  \"The gift is locked.\\n\\nLocked: 1/50\"", s[1]);
+		Assert.Contains("_lblLockCount  \"1/50\"", s[1]);
+	}
 }

@@ -79,6 +79,8 @@ namespace GameServer
 			h["user/mail/item/accept/all"] = MailAcceptAll;
 			h["user/mail/delete/one"] = MailDeleteOne;
 			h["user/mail/delete/all"] = MailDeleteAll;
+			h["user/mail/lock/one"] = (st, c) => MailLock(c, true);
+			h["user/mail/unlock/one"] = (st, c) => MailLock(c, false);
 		}
 
 		public static ShopBag Bag(User u)
@@ -893,6 +895,15 @@ namespace GameServer
 			if (m == null) { Fail(c, 500, "This mail no longer exists.", "40601"); return; }
 			if (!IsRead(m) || m.Locked) { Fail(c, 500, "This mail cannot be deleted.", "40602"); return; }
 			Bag(c.User).Mails.Remove(m);
+			c.Out["locked_mail_count"] = Bag(c.User).Mails.FindAll(x => x.Locked).Count;
+		}
+
+		/// <summary>lock/one and unlock/one {mail_unique_id, create_date}: the mail's lock is set or cleared; answers locked_mail_count.</summary>
+		static void MailLock(Call c, bool locked)
+		{
+			ShopBag.Mail m = FindMail(c);
+			if (m == null) { Fail(c, 500, "This mail no longer exists.", "40601"); return; }
+			m.Locked = locked;
 			c.Out["locked_mail_count"] = Bag(c.User).Mails.FindAll(x => x.Locked).Count;
 		}
 

@@ -194,7 +194,9 @@ namespace Rabbit.Mail {
 				}
 			});
 			var onFail = new System.Action<Access>((Access _) => connecting = false);
+			var apiAccess = new ApiAccess("user/mail/lock/one", requestParams, onSuccess, onFail);
 
+			AppMgrs.access.AccessSet(apiAccess, APP_DEFINE.ACCESS.LOADER_TYPE.Normal);
 			while (connecting) {
 				yield return null;
 			}
@@ -222,7 +224,9 @@ namespace Rabbit.Mail {
 				}
 			});
 			var onFail = new System.Action<Access>((Access _) => connecting = false);
+			var apiAccess = new ApiAccess("user/mail/unlock/one", requestParams, onSuccess, onFail);
 
+			AppMgrs.access.AccessSet(apiAccess, APP_DEFINE.ACCESS.LOADER_TYPE.Normal);
 			while (connecting) {
 				yield return null;
 			}
