@@ -35,7 +35,7 @@ public class CharaTests
 		Assert.Contains("lblBaseRed  \"260\"", screens[3]);
 		Assert.Contains("<BaseCharaListController>", screens[4]);
 		Assert.Contains("\"Mio (SR) Practice\"", screens[4]);
-		// 4,000 at Home and the starting mail's 5,000 received with the practice mail, less the arousal's 1,000 and the R over-limit's 2,000
+		// 3,000 at Home and the login bonus's 1,000 and the starting mail's 5,000 received with the practice mail, less the arousal's 1,000 and the R over-limit's 2,000
 		Assert.Contains("lblGameCoin  \"6,000\"", screens[4]);
 	}
 
@@ -53,13 +53,13 @@ public class CharaTests
 			"tap btnHome", "settle", "tap objDailyMissionIcon", "settle", "screen", "tap tapScreen", "settle", "screen", "tap frontCollider", "settle", "screen" });
 		Assert.True(screens.Length == 4, string.Join("\n", screens));
 		Assert.Contains("lblLastCount  \"Done!\"", screens[1]);
-		Assert.Contains("lblGameCoin  \"4,300\"", screens[1]);
-		Assert.Contains("lblGameCoin  \"5,300\"", screens[2]);
+		Assert.Contains("lblGameCoin  \"3,300\"", screens[1]);
+		Assert.Contains("lblGameCoin  \"4,300\"", screens[2]);
 		Assert.Contains("frontCollider  (button)", screens[2]);
 		Assert.DoesNotContain("\"Done!\"", screens[3]);
 		Assert.Contains("lblLastCount  \"3 times to go\"", screens[3]);
 		Assert.Contains("lblLastCount  \"1 times to go\"", screens[3]);
-		Assert.Contains("lblGameCoin  \"5,300\"", screens[3]);
+		Assert.Contains("lblGameCoin  \"4,300\"", screens[3]);
 	}
 
 	/// <summary>Job 19: an empty deck is not made the main deck; the formation itself refuses it (the server's empty center reads as none).</summary>

@@ -94,7 +94,7 @@ public class EventServiceTests
 			"tap btnExchange[1]", "settle", "tap decideButton", "settle", "tap decideButton", "settle", "screen" }).ToArray());
 		Assert.True(screens.Length == 2, string.Join("\n", screens));
 		Assert.Contains("lblCount  \"400\"", screens[1]);
-		Assert.Contains("lblGameCoin  \"6,000\"", screens[1]);   // 4,000 + the story's 1,000 + the exchange's 1,000
+		Assert.Contains("lblGameCoin  \"5,000\"", screens[1]);   // 3,000 + the story's 1,000 + the exchange's 1,000
 	}
 
 	/// <summary>

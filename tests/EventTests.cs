@@ -107,7 +107,7 @@ public class EventTests
 			"tap btnReset", "settle", "tap decideButton", "settle", "screen");
 		Assert.True(screens.Length == 4, string.Join("\n", screens));
 		Assert.Contains("lblCount  \"25\"", screens[1]);
-		Assert.Contains("lblGameCoin  \"6,000\"", screens[1]);
+		Assert.Contains("lblGameCoin  \"5,000\"", screens[1]);
 		Assert.Contains("\"Draw the top prize or empty the box before moving on.\"", screens[2]);
 		Assert.Contains("boxNameLabel  \"Box 2\"", screens[3]);
 		Assert.Contains("rollCountLabel  \"GET 0/20\"", screens[3]);

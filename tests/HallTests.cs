@@ -54,7 +54,7 @@ public class HallTests
 				"tap _avatarIconEventTrigger[1]", "settle", "tap topButton", "settle", "screen" }).ToArray());
 			Assert.True(screens.Length == 3, string.Join("\n", screens));
 			Assert.Contains("\"You do not have enough scout points.\"", screens[1]);
-			Assert.Contains("_gold  \"3200\"", screens[1]);
+			Assert.Contains("_gold  \"2200\"", screens[1]);
 			Assert.Contains("\"Placed 4/20\"", screens[2]);
 
 			var again = RunHost(runDir, Home.Concat(new[] { "tap btnHall", "settle", "screen",

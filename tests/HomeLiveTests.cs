@@ -42,7 +42,7 @@ public class HomeLiveTests
 		Assert.Contains("<InfoTopicDialogController>", screens[1]);
 		Assert.Contains("lblTitle  \"Welcome\"", screens[1]);
 		Assert.Contains("lblTitle  \"First Step: new difficulties\"", screens[1]);
-		Assert.Contains("lblMessage  \"2 gifts have arrived in your gift box.\"", screens[2]);
+		Assert.Contains("lblMessage  \"3 gifts have arrived in your gift box.\"", screens[2]);
 		Assert.Contains("bannerCenter  (button)\n                HomeBannerDataView_1", screens[3]);
 		Assert.Contains("mailBadge  [sprite badge]", screens[3]);
 		Assert.Contains("<LiveSelectPanelController>", screens[4]);

@@ -29,7 +29,7 @@ public class LiveTests
 
 	/// <summary>
 	/// Job 10: before the live the assist dialog takes the held Flick Helper (no coins) and the Score Booster (3,000 of the
-	/// 4,000 coins) and refuses the Start Dash the coins left don't cover; the live shows both items' icons and the booster
+	/// 3,000 coins) and refuses the Start Dash the coins left don't cover; the live shows both items' icons and the booster
 	/// raises the score of 24 PERFECTs (594 without it); the start took the coins and one Flick Helper, which the next
 	/// dialog shows.
 	/// </summary>
@@ -43,12 +43,12 @@ public class LiveTests
 			new[] { "screen", "run 700", "settle", "screen", "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle",
 				"tap SupportRequestDialog/cancelButton", "settle", "tap btnNext", "settle", "tap FriendDataView_100002/btnComp", "settle", "tap startButtonTrigger", "settle", "screen" });
 		Assert.Contains("lblItemCount  \"1\"", screens[1]);
-		Assert.Contains("countUpLabel  \"1000\"", screens[1]);
+		Assert.Contains("countUpLabel  \"0\"", screens[1]);
 		Assert.Contains("lblError  \"Not enough coins for these assist items.\"", screens[1]);
 		Assert.Contains("mainSprite  [sprite assitItemIcon_0003]", screens[2]);
 		Assert.Contains("mainSprite  [sprite assitItemIcon_0004]", screens[2]);
 		Assert.Matches("countUpScore\n\\s+countUpLabel  \"639\"", screens[3]);
-		Assert.Contains("lblGameCoin  \"1,300\"", screens[3]);
+		Assert.Contains("lblGameCoin  \"300\"", screens[3]);
 		Assert.Contains("lblItemCount  \"1\"", screens[4]);
 	}
 }

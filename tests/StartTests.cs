@@ -106,7 +106,7 @@ public class StartTests
 			Assert.True(screens.Length == 4, string.Join("\n", screens));
 			Assert.Contains("<HomePanelController>", screens[1]);
 			Assert.Contains("<LoginBonusDialogController>", screens[1]);
-			Assert.Contains("lblGameCoin  \"4,000\"", screens[1]);
+			Assert.Contains("lblGameCoin  \"3,000\"", screens[1]);
 			Assert.Contains("\"Serial code gift\"", screens[2]);
 			Assert.Contains("<MailAllGetDialogController>", screens[3]);
 			Assert.Contains("lblGameCoin  \"19,000\"", screens[3]);

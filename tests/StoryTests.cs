@@ -55,6 +55,6 @@ public class StoryTests
 		Assert.Contains("lblTitle  \"Mio on Air\"", screens[4]);
 		Assert.DoesNotContain("A Message from Mio", screens[4]);
 		Assert.Contains("<CharaDetailPanelController>", screens[5]);
-		Assert.Contains("lblGameCoin  \"5,000\"", screens[5]);
+		Assert.Contains("lblGameCoin  \"4,000\"", screens[5]);
 	}
 }

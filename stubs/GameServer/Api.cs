@@ -310,7 +310,7 @@ namespace GameServer
 
 		/// <summary>
 		/// HomePanelController.ApiHome -> LoginBonusApiData (see LoginBonus), is_review, info_version, sub_login_bonus_data,
-		/// sp_login_bonus_id, and the notice of arrived mails. The day's bonuses are given here on the first home of the day.
+		/// sp_login_bonus_id, and the notice of arrived mails. The day's bonuses are mailed to the gift box here on the first home of the day.
 		/// </summary>
 		static void Home(ServerState st, Call c)
 		{
@@ -319,7 +319,11 @@ namespace GameServer
 			c.Out["is_review"] = (st.Seed.ReviewAfterLogins > 0 && u.ReviewState != (int)3 && u.ReviewState != 2 && u.LoginCount >= st.Seed.ReviewAfterLogins && u.ReviewAskedOn != st.Now.Date) ? 1 : 0;
 			if ((int)c.Out["is_review"] == 1) { u.ReviewAskedOn = st.Now.Date; }
 			c.Out["info_version"] = st.Seed.InfoVersion;
-			// common.notice, which the home holds (isHoldNotice) and shows in its queue: the mails that arrived since the last home
+			Map sub = GrantSub(st, u);
+			if (sub.Count > 0) { c.Out["sub_login_bonus_data"] = sub; }
+			List<object> sp = GrantSpecial(st, u);
+			if (sp.Count > 0) { c.Out["sp_login_bonus_id"] = sp; }
+			// common.notice, which the home holds (isHoldNotice) and shows in its queue: the mails that arrived since the last home (the day's bonuses among them)
 			int arrived = Api_Shop.Bag(u).Mails.FindAll(m => m.Created > u.MailsNoticed).Count;
 			u.MailsNoticed = st.Now;
 			if (arrived > 0)
@@ -328,10 +332,6 @@ namespace GameServer
 				notice["message"] = arrived == 1 ? "A gift has arrived in your gift box." : arrived.ToString(CultureInfo.InvariantCulture) + " gifts have arrived in your gift box.";
 				c.OutCommon["notice"] = new List<object> { notice };
 			}
-			Map sub = GrantSub(st, u);
-			if (sub.Count > 0) { c.Out["sub_login_bonus_data"] = sub; }
-			List<object> sp = GrantSpecial(st, u);
-			if (sp.Count > 0) { c.Out["sp_login_bonus_id"] = sp; }
 		}
 
 		/// <summary>
@@ -397,7 +397,7 @@ namespace GameServer
 			return m;
 		}
 
-		/// <summary>The seed's career_bonus days the account has reached (whole days since it was made, as the client counts them) and not yet been given: given now, as career_bonus_data.</summary>
+		/// <summary>The seed's career_bonus days the account has reached (whole days since it was made, as the client counts them) and not yet been given: mailed to the gift box now, answered as career_bonus_data.</summary>
 		static List<object> GrantCareer(ServerState st, User u)
 		{
 			List<object> result = new List<object>();
@@ -408,11 +408,7 @@ namespace GameServer
 				int day = Wire.Int(b, "day");
 				if (b == null || day > career || !u.CareerDays.Add(day)) { continue; }
 				List<object> items = Wire.List(b, "items");
-				foreach (object i in items)
-				{
-					Map m = i as Map;
-					if (m != null) { st.Give(u, Wire.Int(m, "item_type"), Wire.Int(m, "item_id"), Wire.Int(m, "item_quantity")); }
-				}
+				Api_Shop.SendMail(st, u, "Manager career", "Day " + day.ToString(CultureInfo.InvariantCulture), items.ConvertAll(i => i as Map).FindAll(i => i != null));
 				Map d = new Map();
 				d["day"] = day;
 				d["item_data"] = items;
@@ -421,7 +417,7 @@ namespace GameServer
 			return result;
 		}
 
-		/// <summary>Special login bonuses open now (m_sp_login_bonus), once a day each: their reward given, their ids answered (sp_login_bonus_id).</summary>
+		/// <summary>Special login bonuses open now (m_sp_login_bonus), once a day each: their reward mailed to the gift box (with their title and text), their ids answered (sp_login_bonus_id).</summary>
 		static List<object> GrantSpecial(ServerState st, User u)
 		{
 			List<object> ids = new List<object>();
@@ -432,17 +428,13 @@ namespace GameServer
 				DateTime last;
 				if (!Within(b, now) || (u.SpBonusDate.TryGetValue(id, out last) && last.Date == now.Date)) { continue; }
 				u.SpBonusDate[id] = now;
-				Dictionary<string, string> reward = new Dictionary<string, string>();
-				string text;
-				b.TryGetValue("reward", out text);
-				reward["item_data"] = text;
-				GiveItemData(st, u, reward);
+				MailItemData(st, u, b.GetValueOrDefault("title"), b.GetValueOrDefault("text"), b.GetValueOrDefault("reward"));
 				ids.Add(id);
 			}
 			return ids;
 		}
 
-		/// <summary>Gives the day's monthly login bonus once a day: count within the month, rewards of m_login_bonus (yyyymm, no).</summary>
+		/// <summary>The day's monthly login bonus once a day: count within the month, rewards of m_login_bonus (yyyymm, no) mailed to the gift box.</summary>
 		static bool GrantDaily(ServerState st, User u)
 		{
 			DateTime now = st.Now;
@@ -451,12 +443,13 @@ namespace GameServer
 			if (u.BonusYyyymm != yyyymm) { u.BonusYyyymm = yyyymm; u.BonusCount = 0; }
 			u.BonusCount++;
 			u.BonusDate = now;
+			string dayText = "Day " + u.BonusCount.ToString(CultureInfo.InvariantCulture);
 			Dictionary<string, string> cycle = CycleRow(st, yyyymm);
 			if (cycle != null)
 			{
 				// a cycle month gives its m_cycle_login_bonus_item of the day in the monthly bonus's place
 				Dictionary<string, string> day = CycleItems(st, cycle).Find(r => Databases.IntOf(r, "no") == u.BonusCount);
-				if (day != null) { GiveItemData(st, u, day); }
+				if (day != null) { MailItemData(st, u, "Login bonus", dayText, day.GetValueOrDefault("item_data")); }
 				return true;
 			}
 			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_login_bonus"))
@@ -467,14 +460,14 @@ namespace GameServer
 				{
 					// MstLoginBonusData: the item_data JSON is the reward list; without it the row itself is the reward
 					string json;
-					if (r.TryGetValue("item_data", out json) && !string.IsNullOrEmpty(json)) { GiveItemData(st, u, r); }
-					else { st.Give(u, Databases.IntOf(r, "item_type"), Databases.IntOf(r, "item_id"), Databases.IntOf(r, "item_quantity")); }
+					if (r.TryGetValue("item_data", out json) && !string.IsNullOrEmpty(json)) { MailItemData(st, u, "Login bonus", dayText, json); }
+					else { Api_Shop.SendMail(st, u, "Login bonus", dayText, new List<Map> { Api_Shop.Item(Databases.IntOf(r, "item_type"), Databases.IntOf(r, "item_id"), Databases.IntOf(r, "item_quantity")) }); }
 				}
 			}
 			return true;
 		}
 
-		/// <summary>Sub login bonuses open now (m_sub_login_bonus): one more number a day, its m_sub_login_bonus_item reward given.</summary>
+		/// <summary>Sub login bonuses open now (m_sub_login_bonus): one more number a day, its m_sub_login_bonus_item reward mailed to the gift box with the bonus's mail_title and mail_content.</summary>
 		static Map GrantSub(ServerState st, User u)
 		{
 			Map result = new Map();
@@ -494,7 +487,7 @@ namespace GameServer
 				u.SubBonusDate[id] = now;
 				foreach (Dictionary<string, string> it in items)
 				{
-					if (Databases.IntOf(it, "no") == count) { GiveItemData(st, u, it); }
+					if (Databases.IntOf(it, "no") == count) { MailItemData(st, u, b.GetValueOrDefault("mail_title"), b.GetValueOrDefault("mail_content"), it.GetValueOrDefault("item_data")); }
 				}
 				result[id.ToString(CultureInfo.InvariantCulture)] = SubData(count, count - 1);
 			}
@@ -516,19 +509,10 @@ namespace GameServer
 			return m;
 		}
 
-		/// <summary>A master item_data cell: a JSON item {item_type, item_id, item_quantity} or a list of them.</summary>
-		static void GiveItemData(ServerState st, User u, Dictionary<string, string> row)
+		/// <summary>Mails a master item_data cell (a JSON item {item_type, item_id, item_quantity} or a list of them) to the gift box: the login bonuses are sent there, as their dialogs say (m_message LOGIN_BONUS_ATENTION).</summary>
+		static void MailItemData(ServerState st, User u, string title, string content, string itemData)
 		{
-			string text;
-			if (!row.TryGetValue("item_data", out text) || string.IsNullOrEmpty(text)) { return; }
-			object parsed;
-			try { parsed = Wire.ParseJson(text); } catch (Exception) { return; }
-			List<object> list = parsed as List<object> ?? new List<object> { parsed };
-			foreach (object o in list)
-			{
-				Map m = o as Map;
-				if (m != null) { st.Give(u, Wire.Int(m, "item_type"), Wire.Int(m, "item_id"), Wire.Int(m, "item_quantity", Wire.Int(m, "item_count"))); }
-			}
+			Api_Shop.SendMail(st, u, title, content, Api_Shop.ItemsOf(itemData));
 		}
 
 		/// <summary>Whether a master row's open_date..close_date (either may be empty) holds now.</summary>

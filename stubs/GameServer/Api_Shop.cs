@@ -125,7 +125,7 @@ namespace GameServer
 			return null;
 		}
 
-		static Map Item(int type, int id, int quantity)
+		internal static Map Item(int type, int id, int quantity)
 		{
 			Map m = new Map();
 			m["item_type"] = type;
