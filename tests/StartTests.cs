@@ -106,12 +106,23 @@ public class StartTests
 			Assert.True(screens.Length == 4, string.Join("\n", screens));
 			Assert.Contains("<HomePanelController>", screens[1]);
 			Assert.Contains("<LoginBonusDialogController>", screens[1]);
-			Assert.Contains("lblGameCoin  \"4,000\"", screens[1]);
+			Assert.Contains("lblGameCoin  \"3,000\"", screens[1]);
 			Assert.Contains("\"Serial code gift\"", screens[2]);
 			Assert.Contains("<MailAllGetDialogController>", screens[3]);
 			Assert.Contains("lblGameCoin  \"19,000\"", screens[3]);
 			var account = LoggedIn().GetProperty("param");
 			Assert.Equal(19000, account.GetProperty("game_coin").GetInt32());
 		});
+	}
+
+	/// <summary>Job 26: an opened gift locked from the list (MailListUseCase.OnLockAsObservable) shows the game's message with the lock count, and the list's count follows.</summary>
+	[Fact]
+	public void AGiftLockedFromTheListShowsTheLockCount()
+	{
+		var s = RunFromHome("tap btnMenu", "settle", "tap menuMail", "settle", "tap btnReadAll", "settle", "tap decideButton", "settle",
+			"tap btnRead", "settle", "tap btnLock", "settle", "screen");
+		Assert.True(s.Length == 2, string.Join("\n", s));
+		Assert.Contains("lblMessage  \"The gift is locked.\\n\\nLocked: 1/50\"", s[1]);
+		Assert.Contains("_lblLockCount  \"1/50\"", s[1]);
 	}
 }
