@@ -47,7 +47,7 @@ public class DebugTests
 	{
 		OnSeed(null, runDir =>
 		{
-			var screens = Run(runDir, "tap btnConfig", "settle", "tap btnLogAllOff", "settle", "screen", "tap btnServerDev05", "settle", "tap TitlePanel", "settle", "screen");
+			var screens = Run(runDir, "tap btnConfig", "settle", "tap btnLogAllOff", "settle", "screen", "tap btnServerDev05", "settle", "tap TitlePanel", "settle", "tap OK", "settle", "screen");
 			Assert.True(screens.Length == 4, string.Join("\n", screens));
 			Assert.Contains("lblConfig  \"SERVER:LOCAL, LOG_FILE:False, LOG_ALL:False, THREAD:True\"", screens[2]);
 			Assert.Contains("<HomePanelController>", screens[3]);

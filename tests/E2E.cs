@@ -18,7 +18,7 @@ static class E2E
 	public const string Url = "http://127.0.0.1:8080/";
 
 	/// <summary>An account past the tutorial, from the splash to Home with its first queue closed: the login bonus, the news topics, the notice of the gifts that arrived.</summary>
-	public static readonly string[] ToHome = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap decideButton", "settle",
+	public static readonly string[] ToHome = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap OK", "settle", "tap decideButton", "settle",
 		"tap InfoTopicDialog/cancelButton", "settle", "tap ButtonStandardDialog/decideButton", "settle" };
 
 	public static string Screen() { return HostScreen.Print(); }

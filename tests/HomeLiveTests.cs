@@ -12,7 +12,7 @@ using static E2E;
 public class HomeLiveTests
 {
 	/// <summary>An account past the tutorial, from the splash to Home, the login bonus closed.</summary>
-	static readonly string[] Home = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap decideButton", "settle" };
+	static readonly string[] Home = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap OK", "settle", "tap decideButton", "settle" };
 
 	/// <summary>The rest of Home's first queue: the news topics, then the notice of the gifts that arrived.</summary>
 	static readonly string[] HomeQueue = { "tap InfoTopicDialog/cancelButton", "settle", "tap ButtonStandardDialog/decideButton", "settle" };

@@ -9,7 +9,7 @@ using static E2E;
 public class MenuTests
 {
 	static readonly string Home = string.Join("|", ToHome);
-	const string Again = "run 200|tap SplashPanel|run 600|settle|tap TitlePanel|settle|settle|tap InfoTopicDialog/cancelButton|settle";
+	const string Again = "run 200|tap SplashPanel|run 600|settle|tap TitlePanel|settle|tap OK|settle|settle|tap InfoTopicDialog/cancelButton|settle";
 
 	static string[] Run(string runDir, string script, string start = null)
 	{

@@ -15,7 +15,7 @@ public class MessageTests
 		OnSeed(null, runDir =>
 		{
 			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "screen",
-				"tap decideButton", "settle", "screen", "tap decideButton", "settle", "tap InfoTopicDialog/cancelButton", "settle",
+				"tap decideButton", "settle", "tap OK", "settle", "screen", "tap decideButton", "settle", "tap InfoTopicDialog/cancelButton", "settle",
 				"tap ButtonStandardDialog/decideButton", "settle", "tap btnMember", "settle", "screen", "tap btnMenu", "settle", "screen");
 			Assert.True(screens.Length == 5, string.Join("\n", screens));
 			Assert.Contains("\"Please read and agree to the Terms of Use and the Privacy Policy.\"", screens[1]);

@@ -90,7 +90,7 @@ public class PlayTests
 		{
 			RunHost(runDir, ToDeck.Concat(Start).Concat(new[] { "run 120" }).ToArray());
 			int coins = Account().GetProperty("game_coin").GetInt32();
-			var second = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "screen", "tap Yes", "settle", "settle", "screen");
+			var second = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap OK", "settle", "screen", "tap Yes", "settle", "settle", "screen");
 			Assert.Contains("\"The last live was interrupted. Play it again?\"", second[1]);
 			Assert.Contains("<LiveResultPanelController>", second[2]);
 			Assert.Equal(coins + 300, Account().GetProperty("game_coin").GetInt32());

@@ -72,6 +72,8 @@ public class StartTests
 		Assert.Contains("<CheckTermsPrivacyPolicyDialog>", Screen());
 		Tap("Agree");
 		Settle();
+		Tap("OK");
+		Settle();
 		Tap("No");
 		Settle();
 		Tap("Next");
@@ -99,7 +101,7 @@ public class StartTests
 	{
 		OnSeed(null, runDir =>
 		{
-			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "screen",
+			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap OK", "settle", "screen",
 				"tap decideButton", "settle", "tap InfoTopicDialog/cancelButton", "settle", "tap ButtonStandardDialog/decideButton", "settle",
 				"tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type RABBIT2026", "tap btnSendCode", "settle",
 				"tap MessageDialog/cancelButton", "settle", "tap btnMenu", "settle", "tap menuMail", "settle", "screen", "tap btnReadAll", "settle", "screen");

@@ -13,7 +13,7 @@ using static E2E;
 /// </summary>
 public class SystemTests
 {
-	static readonly string[] ToLoginBonus = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle" };
+	static readonly string[] ToLoginBonus = { "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap OK", "settle" };
 
 	static void Admin(string json)
 	{
@@ -55,7 +55,7 @@ public class SystemTests
 			var day1 = RunHost(runDir, ToLoginBonus.Concat(new[] { "screen", "tap itemInfoDataView", "settle", "tap objTapNext", "settle", "tap objTapEnd", "settle", "screen",
 				"tap decideButton", "settle", "screen" }).ToArray());
 			Admin("{\"clock\":\"2099-01-02 10:00:00\"}");
-			var day2 = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "settle", "screen", "tap decideButton", "settle", "screen");
+			var day2 = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap OK", "settle", "settle", "screen", "tap decideButton", "settle", "screen");
 			Assert.True(day1.Length == 4 && day2.Length == 3, string.Join("\n", day1.Concat(day2)));
 			Assert.Contains("title  \"Happy new year!\"", day1[1]);
 			Assert.Contains("<CycleLoginBonusDialogController>", day1[2]);

@@ -284,18 +284,6 @@ namespace GameServer
 
 		// ---- account transfer ----
 
-		/// <summary>
-		/// The answer's user_data with user_param.account_id as the transfer screens read it ("" until a code is
-		/// issued), so the panel opens in create mode for an account without a code.
-		/// </summary>
-		static void TransferUserData(ServerState st, Call c)
-		{
-			Map d = Api_UserData.Build(st, c.User);
-			Map param = d["user_param"] as Map;
-			if (param != null) { param["account_id"] = AccountId(c.User); }
-			c.OutCommon["user_data"] = d;
-		}
-
 		/// <summary>ModelChangeController: 8 to 12 characters with at least one digit and one ASCII letter.</summary>
 		static bool ValidPass(string p)
 		{
@@ -309,10 +297,9 @@ namespace GameServer
 			return digit && letter;
 		}
 
-		/// <summary>ModelChangePanelController: google_flg is left out (the sign-in stand-in is signed out, so linking is not offered).</summary>
+		/// <summary>ModelChangePanelController: google_flg is left out (the sign-in stand-in is signed out, so linking is not offered); the common block's user_data carries account_id.</summary>
 		static void ModelChangeCodeGet(ServerState st, Call c)
 		{
-			TransferUserData(st, c);
 		}
 
 		/// <summary>ModelChangeController.CreateModelChangeAccount {account_pass}: issues the transfer code (id = the account's id).</summary>
@@ -323,7 +310,6 @@ namespace GameServer
 			MenuState s = Of(c.User);
 			if (s.TransferId == null) { s.TransferId = Api_UserData.UserId(c.User).PadLeft(10, '0'); }
 			s.TransferPass = pass;
-			TransferUserData(st, c);
 		}
 
 		/// <summary>ModelChangeCheckPassDialog {account_pass}: the password matches the account's transfer code.</summary>
@@ -332,7 +318,6 @@ namespace GameServer
 			MenuState s = Of(c.User);
 			if (s.TransferPass == null) { Fail(c, 500, "No transfer code was issued for this account.", "40402"); return; }
 			if (Wire.Str(c.Action, "account_pass", "") != s.TransferPass) { Fail(c, 500, "The password does not match.", "40403"); return; }
-			TransferUserData(st, c);
 		}
 
 		/// <summary>ModelChangeRePassDialog {now_account_pass, new_account_pass}: changes the transfer password.</summary>
@@ -344,7 +329,6 @@ namespace GameServer
 			string pass = Wire.Str(c.Action, "new_account_pass", "");
 			if (!ValidPass(pass)) { Fail(c, 500, "The password must be 8 to 12 letters and digits.", "40401"); return; }
 			s.TransferPass = pass;
-			TransferUserData(st, c);
 		}
 
 		/// <summary>

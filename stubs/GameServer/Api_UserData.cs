@@ -140,7 +140,8 @@ namespace GameServer
 		{
 			Map p = new Map();
 			p["user_id"] = UserId(u);
-			p["account_id"] = UserId(u);
+			// the transfer ID once one is issued, else "" (ModelChangeController, TitlePanelController read a non-empty one as issued)
+			p["account_id"] = Api_Menu.AccountId(u);
 			p["nickname"] = u.Nickname;
 			p["story_name"] = u.StoryName;
 			p["comment"] = u.Comment;
