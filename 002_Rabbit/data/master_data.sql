@@ -58,12 +58,23 @@ INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, f
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('102', '1', '1', 'Hello!', 'LOGO_VOICE_002', 'LOGO_VOICE', '0', '0', '1');
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('103', '1', '1', 'Hello!', 'LOGO_VOICE_003', 'LOGO_VOICE', '0', '0', '1');
 
--- m_voice: Home voices of the centre chara (PLAY_TYPE 100 first screen R, 105/106 touch; GROUPING_ELEMENT 2 HOME), on the preset logo cue sheet
+-- m_voice: Home voices of the centre chara (PLAY_TYPE 100 first screen R, 101 first screen SR and above, 105/106 touch; GROUPING_ELEMENT 2 HOME), on the preset logo cue sheet
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('201', '1', '100', 'Welcome back, manager!', 'LOGO_VOICE_001', '', '0', '2', '1');
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('202', '1', '105', 'Hey, that tickles!', 'LOGO_VOICE_002', '', '0', '2', '1');
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('203', '1', '106', 'Are you patting my head?', 'LOGO_VOICE_003', '', '0', '2', '1');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('204', '1', '101', 'Welcome back, manager!', 'LOGO_VOICE_001', '', '0', '2', '1');
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('211', '2', '100', 'Good to see you, manager.', 'LOGO_VOICE_001', '', '0', '2', '2');
 INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('212', '2', '105', 'Yes? Do you need something?', 'LOGO_VOICE_002', '', '0', '2', '2');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('213', '2', '106', 'Hm? Was that my head?', 'LOGO_VOICE_003', '', '0', '2', '2');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('214', '2', '101', 'Good to see you, manager.', 'LOGO_VOICE_001', '', '0', '2', '2');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('221', '3', '100', 'Oh, manager! I was waiting for you.', 'LOGO_VOICE_001', '', '0', '2', '3');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('222', '3', '105', 'Eek! You surprised me!', 'LOGO_VOICE_002', '', '0', '2', '3');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('223', '3', '106', 'Ehehe, that feels nice.', 'LOGO_VOICE_003', '', '0', '2', '3');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('224', '3', '101', 'Oh, manager! I was waiting for you.', 'LOGO_VOICE_001', '', '0', '2', '3');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('231', '4', '100', 'Manager, shall we start today too?', 'LOGO_VOICE_001', '', '0', '2', '4');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('232', '4', '105', 'Yes, yes, I am right here.', 'LOGO_VOICE_002', '', '0', '2', '4');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('233', '4', '106', 'My hair will get messy!', 'LOGO_VOICE_003', '', '0', '2', '4');
+INSERT INTO m_voice (voice_id, chara_profile_id, play_type, message, cue_name, file_name, trust, grouping_element, display_chara_profile_id) VALUES ('234', '4', '101', 'Manager, shall we start today too?', 'LOGO_VOICE_001', '', '0', '2', '4');
 
 -- m_message / m_config of Home: news topics, the review dialog (INSERT OR IGNORE: another data file may give the same key)
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('INFO_VIEW_BTN', 'More');
