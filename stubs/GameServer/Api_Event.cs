@@ -35,6 +35,7 @@ namespace GameServer
 			public Dictionary<int, int> PlayingEventStage = new Dictionary<int, int>();
 			public Dictionary<int, int> EventStageHighScores = new Dictionary<int, int>();
 			public Dictionary<int, int> EventStageClears = new Dictionary<int, int>();
+			public Dictionary<int, int> EventStageGrades = new Dictionary<int, int>();   // best grade (Api_Live.GradeNames index)
 			public Dictionary<int, int> Exchanged = new Dictionary<int, int>();        // exchange id -> times
 			public Dictionary<int, int> EventItems = new Dictionary<int, int>();       // event item id -> count (DROP_TYPE.EVENT_ITEM)
 			public Dictionary<int, bool> RankingGiftTaken = new Dictionary<int, bool>();
@@ -823,15 +824,16 @@ namespace GameServer
 
 		static Map EventStageRecord(User u, EventState s, int stageId)
 		{
-			int high, clears;
+			int high, clears, grade;
 			s.EventStageHighScores.TryGetValue(stageId, out high);
 			s.EventStageClears.TryGetValue(stageId, out clears);
+			s.EventStageGrades.TryGetValue(stageId, out grade);
 			Map m = new Map();
 			m["user_id"] = Api_UserData.UserId(u);
 			m["stage_unique_id"] = stageId;
 			m["stage_id"] = stageId;
 			m["status"] = clears > 0 ? 3 : 2;
-			m["grade"] = "d";
+			m["grade"] = Api_Live.GradeNames[grade];
 			m["max_score"] = high;
 			m["max_combo"] = 0;
 			m["clear_count"] = clears;
@@ -971,6 +973,9 @@ namespace GameServer
 			int rankBefore = RankOf(Standings(st, eventId, false), u);
 			StageResult(st, c, stage, s.EventStageHighScores, s.EventStageClears, 0);
 			int grade = Api_Live.GradeOf(stage, score);
+			int best;
+			s.EventStageGrades.TryGetValue(stageId, out best);
+			s.EventStageGrades[stageId] = Math.Max(best, grade);
 			int got = Databases.IntOf(stage, "event_point") * (10 + 2 * grade) / 10;
 			if (Databases.IntOf(ev, "event_type") == EVENT_TYPE_APPEAL)
 			{
