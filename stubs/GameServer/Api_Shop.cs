@@ -787,7 +787,7 @@ namespace GameServer
 		{
 			ShopBag b = Bag(u);
 			ShopBag.Mail m = new ShopBag.Mail();
-			m.Id = Api_UserData.UserId(u) + "-" + S(++b.MailSeq);
+			m.Id = Api_UserData.UserId(u) + "-" + (++b.MailSeq).ToString("D6", CultureInfo.InvariantCulture);
 			m.Title = title ?? "";
 			m.Content = content ?? "";
 			m.Items = items ?? new List<Map>();
