@@ -54,7 +54,7 @@ public class SystemTests
 			Admin("{\"clock\":\"2099-01-01 10:00:00\"}");
 			var day1 = RunHost(runDir, ToLoginBonus.Concat(new[] { "screen", "tap itemInfoDataView", "settle", "tap objTapNext", "settle", "tap objTapEnd", "settle", "screen",
 				"tap decideButton", "settle", "screen" }).ToArray());
-			Admin("{\"clock\":\"2099-01-02 10:00:00\"}");
+			Admin("{\"clock\":\"2099-01-02 12:00:00\"}"); // a whole day after the account was made, however long the first start took
 			var day2 = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap OK", "settle", "settle", "screen", "tap decideButton", "settle", "screen");
 			Assert.True(day1.Length == 4 && day2.Length == 3, string.Join("\n", day1.Concat(day2)));
 			Assert.Contains("title  \"Happy new year!\"", day1[1]);
