@@ -809,6 +809,12 @@ namespace GameServer
 
 		static bool IsRead(ShopBag.Mail m) { return m.Read != DateTime.MinValue; }
 
+		/// <summary>The deadline the client reads (MailData.OpenDeadline, HistoryDeadline): MAIL_OPEN_PERIOD days from the sending while unread, MAIL_HISTORY_PERIOD days from the opening once read.</summary>
+		static DateTime Deadline(ServerState st, ShopBag.Mail m) { return IsRead(m) ? m.Read.AddDays(st.Dbs.ConfigInt("MAIL_HISTORY_PERIOD", 30)) : m.Created.AddDays(st.Dbs.ConfigInt("MAIL_OPEN_PERIOD", 30)); }
+
+		/// <summary>The tab (mail_type) a mail is listed in: 3 (expired) from its deadline on, unless locked (a locked mail stays in its tab, 'Locked (Expired)', until it is unlocked), else 2 once read, else 1.</summary>
+		public static int TabOf(ServerState st, ShopBag.Mail m) { return !m.Locked && st.Now >= Deadline(st, m) ? 3 : IsRead(m) ? 2 : 1; }
+
 		static Map MailMap(User u, ShopBag.Mail m)
 		{
 			Map d = new Map();
@@ -831,11 +837,12 @@ namespace GameServer
 			return d;
 		}
 
-		/// <summary>MailResponse: the page {offset, limit} of a tab (mail_type 1 unread, 2 read), counts, m_mail_datas.</summary>
+		/// <summary>MailResponse: the page {offset, limit} of a tab (mail_type 1 unread, 2 read, 3 expired), counts, expired_mail_flg, m_mail_datas; an expired mail goes MAIL_DELETEING_PERIOD days past its deadline (MailData.DeletingDeadline).</summary>
 		static void MailPage(ServerState st, Call c, int tab)
 		{
 			ShopBag b = Bag(c.User);
-			List<ShopBag.Mail> inTab = b.Mails.FindAll(m => tab == 2 ? IsRead(m) : !IsRead(m));
+			b.Mails.RemoveAll(m => TabOf(st, m) == 3 && st.Now >= Deadline(st, m).AddDays(st.Dbs.ConfigInt("MAIL_DELETEING_PERIOD", 7)));
+			List<ShopBag.Mail> inTab = b.Mails.FindAll(m => TabOf(st, m) == tab);
 			int offset = Math.Max(0, Wire.Int(c.Action, "offset"));
 			int limit = Wire.Int(c.Action, "limit", st.Dbs.ConfigInt("MAIL_DISPLAY_COUNT_PER_PAGE", 20));
 			if (limit <= 0) { limit = 20; }
@@ -843,15 +850,15 @@ namespace GameServer
 			for (int i = offset; i < inTab.Count && list.Count < limit; i++) { list.Add(MailMap(c.User, inTab[i])); }
 			c.Out["mail_list"] = list;
 			c.Out["mail_all_count"] = inTab.Count;
-			c.Out["mail_unread_count"] = b.Mails.FindAll(m => !IsRead(m)).Count;
+			c.Out["mail_unread_count"] = b.Mails.FindAll(m => TabOf(st, m) == 1).Count;
 			c.Out["locked_mail_count"] = b.Mails.FindAll(m => m.Locked).Count;
-			c.Out["expired_mail_flg"] = 0;
+			c.Out["expired_mail_flg"] = b.Mails.Exists(m => TabOf(st, m) == 3) ? 1 : 0;
 			Map contents = new Map();
 			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_mail_content")) { contents[Text(r, "content_id")] = Text(r, "content"); }
 			c.Out["m_mail_datas"] = contents;
 		}
 
-		static int Tab(Call c) { return Wire.Int(c.Action, "mail_type", 1) == 2 ? 2 : 1; }
+		static int Tab(Call c) { int t = Wire.Int(c.Action, "mail_type", 1); return t == 2 || t == 3 ? t : 1; }
 
 		static void MailList(ServerState st, Call c) { MailPage(st, c, Tab(c)); }
 
@@ -875,15 +882,16 @@ namespace GameServer
 		{
 			ShopBag.Mail m = FindMail(c);
 			if (m == null) { Fail(c, 500, "This mail no longer exists.", "40601"); return; }
+			if (TabOf(st, m) == 3) { Fail(c, 500, "This gift has expired.", "40603"); return; }
 			c.Out["message_list"] = Receive(st, c.User, m);
 			c.Out["locked_mail_count"] = Bag(c.User).Mails.FindAll(x => x.Locked).Count;
 		}
 
-		/// <summary>MailRepository accept/all: every unread mail is received; message_list of all rewards and the unread tab's first page.</summary>
+		/// <summary>MailRepository accept/all: every mail of the unread tab is received; message_list of all rewards and the unread tab's first page.</summary>
 		static void MailAcceptAll(ServerState st, Call c)
 		{
 			List<Map> got = new List<Map>();
-			foreach (ShopBag.Mail m in Bag(c.User).Mails.FindAll(x => !IsRead(x))) { got.AddRange(Receive(st, c.User, m)); }
+			foreach (ShopBag.Mail m in Bag(c.User).Mails.FindAll(x => TabOf(st, x) == 1)) { got.AddRange(Receive(st, c.User, m)); }
 			MailPage(st, c, 1);
 			c.Out["message_list"] = got;
 		}

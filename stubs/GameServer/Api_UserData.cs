@@ -71,11 +71,11 @@ namespace GameServer
 
 		public static string UserId(User u) { return u.Id.ToString(CultureInfo.InvariantCulture); }
 
-		/// <summary>user_badge (UserBadgeData: badge_id = BADGE_TYPE): MAIL while a mail is unopened, FRIEND while another player's friend request waits.</summary>
+		/// <summary>user_badge (UserBadgeData: badge_id = BADGE_TYPE): MAIL while a mail is in the unread tab, FRIEND while another player's friend request waits.</summary>
 		static List<object> Badges(ServerState st, User u)
 		{
 			List<object> badges = new List<object>();
-			if (Api_Shop.Bag(u).Mails.Exists(m => m.Read == DateTime.MinValue)) { badges.Add(Badge(u, 1)); }
+			if (Api_Shop.Bag(u).Mails.Exists(m => Api_Shop.TabOf(st, m) == 1)) { badges.Add(Badge(u, 1)); }
 			foreach (User o in st.AllUsers())
 			{
 				if (o != u && Api_Story.Of(o).SentRequests.ContainsKey(u.Id)) { badges.Add(Badge(u, 2)); break; }
