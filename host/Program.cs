@@ -145,6 +145,8 @@ public static class HostScenes
 			"footerCtrl/btnLive/UIButton.onClick>OnLive", "footerCtrl/btnStory/UIButton.onClick>OnStory",
 			"footerCtrl/btnGacha/UIButton.onClick>OnAudition", "footerCtrl/btnShop/UIButton.onClick>OnShop",
 			"footerCtrl/btnHall/UIButton.onClick>OnHall", "footerCtrl/btnMenu/UIButton.onClick>OnMenu",
+			// the scene's home button (SceneMonoManager.btnFooterHome) is the footer's btnHome
+			"footerCtrl/btnHome/FooterButtonComponent", "MainSceneMonoManager.btnFooterHome=@footerCtrl/btnHome",
 			// the header's pin (UserParamDataView.LoadPinsImage) is a pins icon
 			"headerCtrl/userParamData/pinsImage/GameImageView.imageType=PINS_ICON",
 			// The header's stone purchase button (a ButtonComponent whose UnityEvent the scene sets).
