@@ -123,6 +123,16 @@ public class EventMapTests
 		Assert.Matches("<EventMissionGetItemModalController>(\\n.*)*ItemQuantity  \"1500\"", screens[3]);
 	}
 
+	/// <summary>Job 33: the area-mission map's arrows page its areas under the finger (an event with no hidden area counts its last page).</summary>
+	[Fact]
+	public void AreaMissionArrowsPageTheAreas()
+	{
+		var screens = Play(9, "press 1200 360", "run 2", "release", "settle", "screen", "press 80 360", "run 2", "release", "settle", "screen");
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("lblAreaTitle  \"Old Theater\"", screens[1]);
+		Assert.Contains("lblAreaTitle  \"Station Square\"", screens[2]);
+	}
+
 	/// <summary>
 	/// Job 33: an appeal event's map takes a mission, a live (every note hit) clears it and earns appeal points; the top gives
 	/// the mission's reward and opens the map those points reach, whose missions can then be checked. The closed map's release modal closes.
