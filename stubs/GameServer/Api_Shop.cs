@@ -90,6 +90,9 @@ namespace GameServer
 			return b;
 		}
 
+		/// <summary>locked_mail_count: the account's locked mails.</summary>
+		static int LockedCount(User u) { return Bag(u).Mails.FindAll(m => m.Locked).Count; }
+
 		static void Fail(Call c, int status, string message, string code)
 		{
 			c.Status = status;
@@ -851,7 +854,7 @@ namespace GameServer
 			c.Out["mail_list"] = list;
 			c.Out["mail_all_count"] = inTab.Count;
 			c.Out["mail_unread_count"] = b.Mails.FindAll(m => TabOf(st, m) == 1).Count;
-			c.Out["locked_mail_count"] = b.Mails.FindAll(m => m.Locked).Count;
+			c.Out["locked_mail_count"] = LockedCount(c.User);
 			c.Out["expired_mail_flg"] = b.Mails.Exists(m => TabOf(st, m) == 3) ? 1 : 0;
 			Map contents = new Map();
 			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_mail_content")) { contents[Text(r, "content_id")] = Text(r, "content"); }
@@ -884,7 +887,7 @@ namespace GameServer
 			if (m == null) { Fail(c, 500, "This mail no longer exists.", "40601"); return; }
 			if (TabOf(st, m) == 3) { Fail(c, 500, "This gift has expired.", "40603"); return; }
 			c.Out["message_list"] = Receive(st, c.User, m);
-			c.Out["locked_mail_count"] = Bag(c.User).Mails.FindAll(x => x.Locked).Count;
+			c.Out["locked_mail_count"] = LockedCount(c.User);
 		}
 
 		/// <summary>MailRepository accept/all: every mail of the unread tab is received; message_list of all rewards and the unread tab's first page.</summary>
@@ -903,7 +906,7 @@ namespace GameServer
 			if (m == null) { Fail(c, 500, "This mail no longer exists.", "40601"); return; }
 			if (!IsRead(m) || m.Locked) { Fail(c, 500, "This mail cannot be deleted.", "40602"); return; }
 			Bag(c.User).Mails.Remove(m);
-			c.Out["locked_mail_count"] = Bag(c.User).Mails.FindAll(x => x.Locked).Count;
+			c.Out["locked_mail_count"] = LockedCount(c.User);
 		}
 
 		/// <summary>lock/one and unlock/one {mail_unique_id, create_date}: the mail's lock is set or cleared; answers locked_mail_count.</summary>
@@ -912,7 +915,7 @@ namespace GameServer
 			ShopBag.Mail m = FindMail(c);
 			if (m == null) { Fail(c, 500, "This mail no longer exists.", "40601"); return; }
 			m.Locked = locked;
-			c.Out["locked_mail_count"] = Bag(c.User).Mails.FindAll(x => x.Locked).Count;
+			c.Out["locked_mail_count"] = LockedCount(c.User);
 		}
 
 		/// <summary>delete/all {mail_type}: the read, unlocked mails are removed; answers the tab's first page.</summary>
