@@ -86,15 +86,16 @@ public class EventServiceTests
 		Assert.DoesNotContain("banner_event_0005", screens[4]);
 	}
 
-	/// <summary>Jobs 35 and 36: the loop event's exchange trades its event points (the exchange's hall coin stock) for coins.</summary>
+	/// <summary>Jobs 35 and 36, issue 40.1: the loop event's exchange trades its event points (the exchange's hall coin stock) for coins; its row (direct_flg 0) mails them to the gift box.</summary>
 	[Fact]
 	public void LoopExchangeTradesEventPoints()
 	{
 		var screens = PlayWithPoints(3, "{\"3\": 500}", new[] { "tap objSpcialEventButton", "settle" }.Concat(LoopStory).Concat(new[] { "tap btnExchange", "settle",
-			"tap btnExchange[1]", "settle", "tap decideButton", "settle", "tap decideButton", "settle", "screen" }).ToArray());
-		Assert.True(screens.Length == 2, string.Join("\n", screens));
+			"tap btnExchange[1]", "settle", "tap decideButton", "settle", "tap decideButton", "settle", "screen", "tap btnMenu", "settle", "tap menuMail", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
 		Assert.Contains("lblCount  \"400\"", screens[1]);
-		Assert.Contains("lblGameCoin  \"5,000\"", screens[1]);   // 3,000 + the story's 1,000 + the exchange's 1,000
+		Assert.Contains("lblGameCoin  \"4,000\"", screens[1]);   // 3,000 + the story's 1,000; the exchange's 1,000 is mailed
+		Assert.Matches("_lblMailTitle  \"Encore Loop Tour\"(\\n.*){6}\\n\\s+ItemName  \"Coins\"\\n\\s+ItemQuantity  \"1000\"", screens[2]);
 	}
 
 	/// <summary>

@@ -97,7 +97,7 @@ public class EventTests
 		Assert.Contains("lblClearCount  \"1/1\"", screens[2]);
 	}
 
-	/// <summary>Job 36: the exchange trades ribbons for coins; the box gacha refuses its reset before the box is out, then empties it and moves to the next box.</summary>
+	/// <summary>Job 36: the exchange trades ribbons for coins (mailed to the gift box); the box gacha refuses its reset before the box is out, then empties it and moves to the next box.</summary>
 	[Fact]
 	public void ExchangeAndBoxGachaSpendTheRibbons()
 	{
@@ -107,7 +107,7 @@ public class EventTests
 			"tap btnReset", "settle", "tap decideButton", "settle", "screen");
 		Assert.True(screens.Length == 4, string.Join("\n", screens));
 		Assert.Contains("lblCount  \"25\"", screens[1]);
-		Assert.Contains("lblGameCoin  \"5,000\"", screens[1]);
+		Assert.Contains("lblGameCoin  \"3,000\"", screens[1]);
 		Assert.Contains("\"Draw the top prize or empty the box before moving on.\"", screens[2]);
 		Assert.Contains("boxNameLabel  \"Box 2\"", screens[3]);
 		Assert.Contains("rollCountLabel  \"GET 0/20\"", screens[3]);

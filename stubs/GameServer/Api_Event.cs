@@ -1164,7 +1164,8 @@ namespace GameServer
 
 		/// <summary>
 		/// EventExchangeCheckDialogController {event_id, id, count}: the need items (count times; DROP_TYPE.HALL_COIN the event points) are spent and the row's
-		/// reward given, up to max_exchange_count (0 = no limit), before exchange_close_date; get_item_data.
+		/// reward given, up to max_exchange_count (0 = no limit), before exchange_close_date; get_item_data. The reward of a row with direct_flg 0
+		/// is mailed to the gift box, as the dialog says (MESSAGE_DEFINE.EVENT.EVENT_EXCHANGE); a direct row's is given at once.
 		/// </summary>
 		static void ExchangeResult(ServerState st, Call c)
 		{
@@ -1204,7 +1205,8 @@ namespace GameServer
 				}
 			}
 			int getType = Databases.IntOf(row, "get_item_type"), getId = Databases.IntOf(row, "get_item_id"), getQty = Databases.IntOf(row, "get_item_count") * count;
-			Give(st, u, getType, getId, getQty);
+			if (Databases.IntOf(row, "direct_flg") != 0) { Give(st, u, getType, getId, getQty); }
+			else { Api_Shop.SendMail(st, u, ev["title"], "Exchange: " + row.GetValueOrDefault("item_name") + " x" + S(count), new List<Map> { Api_Shop.Item(getType, getId, getQty) }); }
 			s.Exchanged[id] = doneBefore + count;
 			Map item = new Map();
 			item["item_type"] = getType;
