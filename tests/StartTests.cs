@@ -95,7 +95,7 @@ public class StartTests
 		return before.GetProperty("uuid").GetString();
 	}
 
-	/// <summary>Jobs 7, 8, 25, 26: an account past the tutorial reaches Home with the login bonus (then the news and the notice of its gifts), enters a serial code and receives its mail with the gifts it started with.</summary>
+	/// <summary>Jobs 7, 8, 25, 26: an account past the tutorial reaches Home with the login bonus (then the news and the notice of its gifts), enters a serial code and receives its mail with the gifts it started with; back at Home no notice tells of the received gifts.</summary>
 	[Fact]
 	public void HomeLoginBonusSerialCodeAndMailRaiseTheCoins()
 	{
@@ -104,14 +104,18 @@ public class StartTests
 			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap decideButton", "settle", "tap OK", "settle", "screen",
 				"tap decideButton", "settle", "tap InfoTopicDialog/cancelButton", "settle", "tap ButtonStandardDialog/decideButton", "settle",
 				"tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type RABBIT2026", "tap btnSendCode", "settle",
-				"tap MessageDialog/cancelButton", "settle", "tap btnMenu", "settle", "tap menuMail", "settle", "screen", "tap btnReadAll", "settle", "screen");
-			Assert.True(screens.Length == 4, string.Join("\n", screens));
+				"tap MessageDialog/cancelButton", "settle", "tap btnMenu", "settle", "tap menuMail", "settle", "screen", "tap btnReadAll", "settle", "screen",
+				"tap decideButton", "settle", "tap btnHome", "settle", "screen");
+			Assert.True(screens.Length == 5, string.Join("\n", screens));
 			Assert.Contains("<HomePanelController>", screens[1]);
 			Assert.Contains("<LoginBonusDialogController>", screens[1]);
 			Assert.Contains("lblGameCoin  \"3,000\"", screens[1]);
 			Assert.Contains("\"Serial code gift\"", screens[2]);
 			Assert.Contains("<MailAllGetDialogController>", screens[3]);
 			Assert.Contains("lblGameCoin  \"19,000\"", screens[3]);
+			// the serial code's gift arrived since the last home but is received: Home tells of no gift
+			Assert.Contains("<HomePanelController>", screens[4]);
+			Assert.DoesNotContain("arrived in your gift box", screens[4]);
 			var account = LoggedIn().GetProperty("param");
 			Assert.Equal(19000, account.GetProperty("game_coin").GetInt32());
 		});

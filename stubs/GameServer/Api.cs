@@ -323,8 +323,8 @@ namespace GameServer
 			if (sub.Count > 0) { c.Out["sub_login_bonus_data"] = sub; }
 			List<object> sp = GrantSpecial(st, u);
 			if (sp.Count > 0) { c.Out["sp_login_bonus_id"] = sp; }
-			// common.notice, which the home holds (isHoldNotice) and shows in its queue: the mails that arrived since the last home (the day's bonuses among them)
-			int arrived = Api_Shop.Bag(u).Mails.FindAll(m => m.Created > u.MailsNoticed).Count;
+			// common.notice, which the home holds (isHoldNotice) and shows in its queue: the mails that arrived since the last home (the day's bonuses among them) and are still to be received (the unread tab, as the mail badge)
+			int arrived = Api_Shop.Bag(u).Mails.FindAll(m => m.Created > u.MailsNoticed && Api_Shop.TabOf(st, m) == 1).Count;
 			u.MailsNoticed = st.Now;
 			if (arrived > 0)
 			{
