@@ -144,10 +144,10 @@ public class AreaMissionEventMapSubViewer : ContentsBehaviour {
         // are swapped relative to the covers they drive.
         bool isRight = selectAreaNo == 1;
         int cnt = areaDataViewList.Count;
-        // While the hidden area (the last page) is still locked its page is not counted, so the
-        // last reachable page is one earlier; with 4 views and the hidden area locked, the right
-        // arrow is disabled from area 3. An event with no hidden area counts every page.
-        if(!isOpenHideArea && areaDataViewList[cnt - 1].mAreaData.isHideArea) {
+        // While the hidden area is still locked its page is not counted, so the last reachable
+        // page is one earlier; with 4 views and the hidden area locked, the right arrow is
+        // disabled from area 3.
+        if(!isOpenHideArea) {
             cnt -= 1;
         }
         bool isLeft = (selectAreaNo >= cnt);
