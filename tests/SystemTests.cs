@@ -45,7 +45,7 @@ public class SystemTests
 		});
 	}
 
-	/// <summary>Job 8: on the server's 1 January 2099 the special, cycle and sub bonuses show; the next day's login shows the cycle's day 2 and the career bonus.</summary>
+	/// <summary>Job 8: on the server's 1 January 2099 the special, cycle and sub bonuses show; the next day's login shows the cycle's day 2 and the career bonus; February, a month with no calendar, shows no daily bonus.</summary>
 	[Fact]
 	public void LoginBonusKindsAndTheNextDay()
 	{
@@ -56,7 +56,9 @@ public class SystemTests
 				"tap decideButton", "settle", "screen" }).ToArray());
 			Admin("{\"clock\":\"2099-01-02 12:00:00\"}"); // a whole day after the account was made, however long the first start took
 			var day2 = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap OK", "settle", "settle", "screen", "tap decideButton", "settle", "screen");
-			Assert.True(day1.Length == 4 && day2.Length == 3, string.Join("\n", day1.Concat(day2)));
+			Admin("{\"clock\":\"2099-02-01 10:00:00\"}");
+			var february = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "tap TitlePanel", "settle", "tap OK", "settle", "settle", "screen");
+			Assert.True(day1.Length == 4 && day2.Length == 3 && february.Length == 2, string.Join("\n", day1.Concat(day2).Concat(february)));
 			Assert.Contains("title  \"Happy new year!\"", day1[1]);
 			Assert.Contains("<CycleLoginBonusDialogController>", day1[2]);
 			Assert.Contains("dayLabel  \"--\"", day1[2]);
@@ -65,6 +67,8 @@ public class SystemTests
 			Assert.DoesNotContain("dayLabel  \"--\"", day2[1]);
 			Assert.Contains("<ManagerCareerLoginBonusDialogController>", day2[2]);
 			Assert.Contains("ItemQuantity  \"500\"", day2[2]);
+			Assert.Contains("<HomePanelController>", february[1]);
+			Assert.DoesNotContain("LoginBonusDialog", february[1]);
 		});
 	}
 

@@ -434,17 +434,18 @@ namespace GameServer
 			return ids;
 		}
 
-		/// <summary>The day's monthly login bonus once a day: count within the month, rewards of m_login_bonus (yyyymm, no) mailed to the gift box.</summary>
+		/// <summary>The day's monthly login bonus once a day: count within the month, rewards of m_login_bonus (yyyymm, no) mailed to the gift box; a month with no calendar (no m_login_bonus rows, no m_cycle_login_bonus row) gives none.</summary>
 		static bool GrantDaily(ServerState st, User u)
 		{
 			DateTime now = st.Now;
 			string yyyymm = now.ToString("yyyyMM", CultureInfo.InvariantCulture);
 			if (u.BonusDate.Date == now.Date) { return false; }
 			if (u.BonusYyyymm != yyyymm) { u.BonusYyyymm = yyyymm; u.BonusCount = 0; }
+			Dictionary<string, string> cycle = CycleRow(st, yyyymm);
+			if (cycle == null && !st.Dbs.MasterRows("m_login_bonus").Exists(r => r.GetValueOrDefault("yyyymm") == yyyymm)) { return false; }
 			u.BonusCount++;
 			u.BonusDate = now;
 			string dayText = "Day " + u.BonusCount.ToString(CultureInfo.InvariantCulture);
-			Dictionary<string, string> cycle = CycleRow(st, yyyymm);
 			if (cycle != null)
 			{
 				// a cycle month gives its m_cycle_login_bonus_item of the day in the monthly bonus's place
