@@ -194,6 +194,42 @@ public static class HostScenes
 		foreach (var scene in Roots) Prefabs.Define("Scenes/" + scene.Key, scene.Value);
 		foreach (var more in MoreRoots) Prefabs.Define("Scenes/" + more[0] + "/" + more[1], more.Skip(2).ToArray());
 		Player.SceneBuilder = Build;
+		Player.FrameGate = Gate;
+		// the managers are the scenes' own (SceneMonoManager.threadMgr), so they are looked for once a scene is loaded
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Managers = UnityEngine.Object.FindObjectsOfType<ThreadMonoManager>();
+	}
+
+	static readonly System.Reflection.FieldInfo JobList = typeof(ThreadMonoManager).GetField("jobList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic),
+		MyLock = typeof(ThreadMonoManager).GetField("myLock", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+	static readonly System.Diagnostics.Stopwatch SinceIdle = System.Diagnostics.Stopwatch.StartNew();
+	static ThreadMonoManager[] Managers = new ThreadMonoManager[0];
+
+	/// <summary>
+	/// The game's worker threads (ThreadMonoManager) run in real time, the frames on simulated time: a frame starts and ends only
+	/// once the live managers' queues are empty (a job leaves its queue after its callback), and holds each manager's lock (the one
+	/// its worker takes to pick a job), so a job queued in a frame runs after it, not beside it: a busy machine gives the frames an
+	/// idle one does. A queue kept busy for a real minute holds the frames back no longer.
+	/// </summary>
+	static void Gate(Action frame)
+	{
+		var locks = Idle().Select(m => MyLock.GetValue(m)).ToArray();
+		foreach (var l in locks) System.Threading.Monitor.Enter(l);
+		try { frame(); }
+		finally { foreach (var l in locks) System.Threading.Monitor.Exit(l); }
+		Idle();
+	}
+
+	/// <summary>Waits (in real time) until the live managers' queues are empty; those managers.</summary>
+	static ThreadMonoManager[] Idle()
+	{
+		var managers = Managers.Where(m => m != null).ToArray();
+		while (managers.Any(m => ((System.Collections.ICollection)JobList.GetValue(m)).Count > 0))
+		{
+			if (SinceIdle.ElapsedMilliseconds > 60000) return managers;
+			System.Threading.Thread.Sleep(1);
+		}
+		SinceIdle.Restart();
+		return managers;
 	}
 
 	/// <summary>

@@ -24,6 +24,8 @@ namespace UnityEngine.StandIn
 		public static bool QuitRequested { get; internal set; }
 		/// <summary>URLs passed to Application.OpenURL, oldest first.</summary>
 		public static readonly List<string> OpenedUrls = new List<string>();
+		/// <summary>Set by the host: runs each frame (the frame's step passed to it), e.g. to hold it until the game's worker threads are done.</summary>
+		public static Action<Action> FrameGate;
 
 		internal static int s_dormantDepth;
 		static readonly List<GameObject> s_objects = new List<GameObject>();
@@ -44,7 +46,9 @@ namespace UnityEngine.StandIn
 		/// While the app is paused (in the background) no frame runs: the step passes on the real-time clock only, and in
 		/// real time too, as the game reads the device's clock (DateTime.Now) for the time spent in the background.
 		/// </summary>
-		public static void Frame()
+		public static void Frame() { if (FrameGate != null) FrameGate(Step); else Step(); }
+
+		static void Step()
 		{
 			if (Paused) { Time.Background(FrameStep); System.Threading.Thread.Sleep((int)(FrameStep * 1000)); return; }
 			Time.Advance(FrameStep);
