@@ -297,9 +297,10 @@ namespace GameServer
 			return digit && letter;
 		}
 
-		/// <summary>ModelChangePanelController: google_flg is left out (the sign-in stand-in is signed out, so linking is not offered); the common block's user_data carries account_id.</summary>
+		/// <summary>ModelChangePanelController: google_flg 0, the account has no Google Play link (none is kept: the sign-in stand-in never signs in, so user/gpgs/login never comes); the common block's user_data carries account_id.</summary>
 		static void ModelChangeCodeGet(ServerState st, Call c)
 		{
+			c.Out["google_flg"] = 0;
 		}
 
 		/// <summary>ModelChangeController.CreateModelChangeAccount {account_pass}: issues the transfer code (id = the account's id).</summary>
