@@ -149,6 +149,10 @@ public static class HostScenes
 			"footerCtrl/btnHome/FooterButtonComponent", "MainSceneMonoManager.btnFooterHome=@footerCtrl/btnHome",
 			// the header's pin (UserParamDataView.LoadPinsImage) is a pins icon
 			"headerCtrl/userParamData/pinsImage/GameImageView.imageType=PINS_ICON",
+			// the pin opens the pins page (UserParamDataView.OnPinsBtn); the rank opens the rank info, whose next-rank part (objNextExp) holds the exp gauge's share
+			"headerCtrl/userParamData/pinsImage/UIButton.onClick>OnPinsBtn", "headerCtrl/userParamData/pinsImage/BoxCollider",
+			"headerCtrl/userParamData/lblRank/UIButton.onClick>OnRankInfo", "headerCtrl/userParamData/lblRank/BoxCollider", "headerCtrl/objNextExp/GameObject.activeSelf=false",
+			"headerCtrl/objNextExp/lblExpGauge/UILabel", "headerCtrl/HeaderController.lblExpGauge=@headerCtrl/objNextExp/lblExpGauge",
 			// The header's stone purchase button (a ButtonComponent whose UnityEvent the scene sets).
 			"headerCtrl/userParamData/purchaseButton/ButtonComponent.unityEvent>OnPurchaseBtn",
 			// The header's panel name and back button sit in its panel info, which HeaderController.ActivateBackButton shows or hides.
