@@ -133,3 +133,8 @@ INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_ASSIST_USE_USE_AL
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('UNLOCK_ASSIST_USE_USE_PROHIBITED', 'No assist items. ');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('DETAIL_CONDISION_TITLE', 'Condition');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_CONDITION_TITLE', 'Live condition');
+-- m_ending_staff_roll / m_ending_staff_roll_group: the staff roll of ending 1 (APP_DEFINE.ENDING.TYPE.RANKING, which
+-- the debug page's ending plays): one group of text rows (roll_type 1, centred), scrolled in scroll_speed seconds
+INSERT INTO m_ending_staff_roll_group (roll_group_id, ending_id, scroll_speed, movie_flg) VALUES ('1', '1', '4', '0');
+INSERT INTO m_ending_staff_roll (id, ending_id, roll_type, roll_group_id, text, image_name, aspect_type, movie_name, start_frame, end_frame) VALUES ('1', '1', '1', '1', 'Rabbit', '', '0', '', '0', '0');
+INSERT INTO m_ending_staff_roll (id, ending_id, roll_type, roll_group_id, text, image_name, aspect_type, movie_name, start_frame, end_frame) VALUES ('2', '1', '1', '1', 'Thank you for playing', '', '0', '', '0', '0');
