@@ -41,6 +41,42 @@ public class DebugTests
 		});
 	}
 
+	/// <summary>
+	/// The stage release lists the stages of m_stage_group's groups (the tutorial stage, whose group is only in
+	/// m_tutorial_stage_group, is left out as song select leaves it out: it threw, FE31001); EXPERT, locked behind HARD,
+	/// released there is chosen on song select with no unlock dialog.
+	/// </summary>
+	[Fact]
+	public void StageReleaseOpensALockedStage()
+	{
+		OnSeed(null, runDir =>
+		{
+			var screens = Run(runDir, "tap btnUserControll", "settle", "tap btnStageRelease", "settle", "tap stageList", "screen",
+				"tap 104.First Step(EXPERT)", "tap btnExecute", "settle", "tap list0", "settle", "tap btnLive", "settle", "tap stageViewList3/buttonDifficult", "settle", "screen");
+			Assert.True(screens.Length == 4, string.Join("\n", screens));
+			Assert.Contains("104.First Step(EXPERT)  \"104.First Step(EXPERT)\" (button)", screens[2]);
+			Assert.DoesNotContain("<UnlockCheckDialogController>", screens[3]);
+			Assert.Matches("selectStageView  <StageDataView>\\n\\s+difficultyLabel  \"EXPERT\"", screens[3]);
+		});
+	}
+
+	/// <summary>The trust panel (a chara list) opens from data operate (it threw, FE31001: its display option was no chara list's); trust given to a card's style stays, and its reset clears it.</summary>
+	[Fact]
+	public void TrustIsGivenAndReset()
+	{
+		OnSeed(null, runDir =>
+		{
+			string[] trust = { "tap btnMenu", "settle", "tap btnDebugMenu", "settle", "tap btnDataOperate", "settle", "tap btnGiftTrast", "settle" };
+			var screens = Run(runDir, trust.Skip(4).Concat(new[] { "slide slider[1] 0.3", "tap btnGiftTrast[1]", "settle", "screen", "tap list0", "settle", "tap objBackButton", "settle" })
+				.Concat(trust).Concat(new[] { "screen", "tap btnTvReset[1]", "settle", "tap list0", "settle", "tap objBackButton", "settle" }).Concat(trust).Concat(new[] { "screen" }).ToArray());
+			Assert.True(screens.Length == 5, string.Join("\n", screens));
+			Assert.Contains("lblMessage  \"信頼度を30付与しました！\"", screens[2]);
+			Assert.Contains("lblNowTrust  \"30\"", screens[3]);
+			Assert.Contains("lblUpTrust  \"70付与する\"", screens[3]);
+			Assert.DoesNotContain("lblNowTrust  \"30\"", screens[4]);
+		});
+	}
+
 	/// <summary>A server type stored by the config switches leaves the RABBIT_SERVER_URL server in use: after the reboot the login reaches Home.</summary>
 	[Fact]
 	public void StoredServerTypeKeepsTheSettingsServer()

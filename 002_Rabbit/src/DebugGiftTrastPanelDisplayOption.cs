@@ -1,4 +1,4 @@
-public class DebugGiftTrastPanelDisplayOption : PanelDisplayOption
+public class DebugGiftTrastPanelDisplayOption : CharaListPanelDisplayOption
 {
     public override APP_DEFINE.PANEL_ID PanelId { get { return APP_DEFINE.PANEL_ID.DEBUG_TRAST; } }
     public override string Title { get { return "信頼度付与"; } }

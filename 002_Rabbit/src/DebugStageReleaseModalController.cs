@@ -30,7 +30,9 @@ public class DebugStageReleaseModalController : ModalController
         // from the text before the first '.', so the id must come first.
         foreach (KeyValuePair<int, IDictionary<int, MstStageData>> keyValue in Cache.mst.stage)
         {
-            MstStageGroupData stageGroupData = Cache.mst.stageGroup[keyValue.Key];
+            MstStageGroupData stageGroupData;
+            // 選曲と同じく、m_stage_groupにないグループ（チュートリアルのステージ）は除く
+            if (!Cache.mst.stageGroup.TryGetValue(keyValue.Key, out stageGroupData)) continue;
 
             buff = stageGroupData.stageName;
 

@@ -123,7 +123,7 @@ namespace GameServer
 				up[kv.Key.ToString(CultureInfo.InvariantCulture)] = m;
 			}
 			d["user_chara_up_status"] = up;
-			// one entry per owned style (UserCharaStyleData): the best level and arousal counts of its cards; no trust is kept
+			// one entry per owned style (UserCharaStyleData): the best level and arousal counts of its cards; the trust the debug page gave (Api_Debug)
 			Map styles = new Map();
 			foreach (UserChara c in u.Charas)
 			{
@@ -138,7 +138,7 @@ namespace GameServer
 					m["max_lv"] = 0;
 					m["max_arousal_count"] = 0;
 					m["max_arousal_ur_count"] = 0;
-					m["trust"] = 0;
+					m["trust"] = Api_Debug.Trust(u, styleId);
 					styles[key] = m;
 				}
 				m["max_lv"] = Math.Max((int)m["max_lv"], c.Lv);

@@ -1,10 +1,11 @@
 // The stand-in game server (stubs/GameServer): the debug tools' test APIs (test/...), which a debug build's debug
 // page calls (DebugPanelController, DebugUserPanelController, DebugDataOperatePanelController,
-// DebugEventDataPanelController, their modals). Each changes the calling account (or the server's clock) as its
-// name and its caller say, and answers the keys its caller reads.
+// DebugEventDataPanelController, their modals, the trust panel's rows). Each changes the calling account (or the
+// server's clock) as its name and its caller say, and answers the keys its caller reads.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Runtime.CompilerServices;
 
 namespace GameServer
 {
@@ -12,6 +13,25 @@ namespace GameServer
 	{
 		/// <summary>The server's clock as it stood before the first time travel (the "present" an empty entry returns to).</summary>
 		static TimeSpan? present;
+
+		/// <summary>What the debug page gives an account beyond the other areas' state: stages released for good (Api_Live's unlocks), trust by chara style (Api_Chara's user_chara_style).</summary>
+		public class Given
+		{
+			public HashSet<int> Stages = new HashSet<int>();
+			public Dictionary<int, int> Trusts = new Dictionary<int, int>();
+		}
+
+		static readonly ConditionalWeakTable<User, Given> given = new ConditionalWeakTable<User, Given>();
+
+		public static Given Of(User u) { return given.GetValue(u, _ => new Given()); }
+
+		/// <summary>The trust of a chara style (0 until the debug page gives some).</summary>
+		public static int Trust(User u, int styleId)
+		{
+			int n;
+			Of(u).Trusts.TryGetValue(styleId, out n);
+			return n;
+		}
 
 		public static void Register(Dictionary<string, Handler> h)
 		{
@@ -25,6 +45,14 @@ namespace GameServer
 			h["test/gift/purin"] = GiftPudding;
 			h["test/delete/index"] = DeleteCards;
 			h["test/cache/delete_event"] = DeleteEventCache;
+			h["test/stage/index"] = ReleaseStage;
+			h["test/testuser/index"] = TestUser;
+			h["test/pins/index"] = GiftPins;
+			h["test/user/mission_reset"] = ResetMissions;
+			h["test/event/index"] = GiftEventItems;
+			h["test/event/get_point"] = GiftEventPoints;
+			h["test/trust/index"] = GiftTrust;
+			h["test/trust/reset_trust"] = ResetTrust;
 		}
 
 		/// <summary>DebugPanelController.OnTimeChange: {time} as typed, a number of days into the future; empty (or 0) is the present.</summary>
@@ -136,6 +164,81 @@ namespace GameServer
 		/// <summary>DebugEventDataPanelController.OnResetServerCache: {event_id}; the stand-in keeps no event cache, so nothing is left to delete.</summary>
 		static void DeleteEventCache(ServerState st, Call c)
 		{
+		}
+
+		/// <summary>DebugStageReleaseModalController: {stage_id} (the id picked from the stage list) is open for good, whatever its unlock.</summary>
+		static void ReleaseStage(ServerState st, Call c)
+		{
+			int stageId = Wire.Int(c.Action, "stage_id", 0);
+			if (!st.Dbs.MasterRows("m_stage").Exists(r => Databases.IntOf(r, "stage_id") == stageId))
+			{
+				Fail(c, "unknown stage_id " + stageId);
+				return;
+			}
+			Of(c.User).Stages.Add(stageId);
+		}
+
+		/// <summary>DebugTestUserSetModalController: {type}, the test user shown: the account is registered as a test user of that type (here: the server's log).</summary>
+		static void TestUser(ServerState st, Call c)
+		{
+			Console.WriteLine("[GameServer] test/testuser/index: user_id " + Api_UserData.UserId(c.User) + " is a test user of type \"" + Wire.Str(c.Action, "type", "") + "\"");
+		}
+
+		/// <summary>DebugDataOperatePanelController.OnGiftPins: every pin of m_pins is the account's; the ones it had not are new (the pins screen shows them got).</summary>
+		static void GiftPins(ServerState st, Call c)
+		{
+			Api_Menu.MenuState s = Api_Menu.PinsOf(st, c.User);
+			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_pins"))
+			{
+				int id = Databases.IntOf(r, "pins_id");
+				if (!s.Pins.Contains(id)) { s.Pins.Add(id); s.NewPins.Add(id); }
+			}
+		}
+
+		/// <summary>DebugDataOperatePanelController.OnClickMissionResetButton: the daily missions start the day over (today's counts and the ranks reached).</summary>
+		static void ResetMissions(ServerState st, Call c)
+		{
+			Api_Event.RestartMissionDay(st, c.User);
+		}
+
+		/// <summary>DebugGiftEventItemModalController: {event_id, item_count}: item_count more of each event item of the event (m_event_item).</summary>
+		static void GiftEventItems(ServerState st, Call c)
+		{
+			int eventId = Wire.Int(c.Action, "event_id");
+			List<Dictionary<string, string>> items = st.Dbs.MasterRows("m_event_item").FindAll(r => Databases.IntOf(r, "event_id") == eventId);
+			if (items.Count == 0)
+			{
+				Fail(c, "The event has no event items.");
+				return;
+			}
+			foreach (Dictionary<string, string> r in items) { Api_Event.Give(st, c.User, 1002, Databases.IntOf(r, "item_id"), Wire.Int(c.Action, "item_count")); }
+		}
+
+		/// <summary>DebugGiftEventPointModalController: {event_id, point}: the account's points of the event rise by point.</summary>
+		static void GiftEventPoints(ServerState st, Call c)
+		{
+			Dictionary<int, int> points = Api_Event.Points(st, c.User);
+			int eventId = Wire.Int(c.Action, "event_id");
+			int n;
+			points.TryGetValue(eventId, out n);
+			points[eventId] = n + Wire.Int(c.Action, "point");
+		}
+
+		/// <summary>
+		/// DebugGiftTrastCharaDataView.OnGiftTrast: {chara_id, up_trust}: the trust of the card's style rises by up_trust (to 100
+		/// at most). The answer's user_data is the account's before the gift: the row adds up_trust to the trust it holds.
+		/// </summary>
+		static void GiftTrust(ServerState st, Call c)
+		{
+			c.OutCommon["user_data"] = Api_UserData.Build(st, c.User);
+			int styleId = Databases.IntOf(st.Dbs.Chara(Wire.Int(c.Action, "chara_id")), "chara_style_id");
+			Of(c.User).Trusts[styleId] = Math.Min(100, Trust(c.User, styleId) + Wire.Int(c.Action, "up_trust"));
+		}
+
+		/// <summary>DebugGiftTrastCharaDataView.OnTapTvReset: {chara_style_id}: the style's trust is back to 0 (no rabiTV release is kept).</summary>
+		static void ResetTrust(ServerState st, Call c)
+		{
+			Of(c.User).Trusts.Remove(Wire.Int(c.Action, "chara_style_id"));
 		}
 
 		/// <summary>A refused input: the client shows the message and stays on the screen.</summary>

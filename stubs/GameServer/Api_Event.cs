@@ -770,7 +770,7 @@ namespace GameServer
 		}
 
 		/// <summary>Gives a reward; event items (DROP_TYPE.EVENT_ITEM 1002) go to the account's event items.</summary>
-		static void Give(ServerState st, User u, int type, int id, int qty)
+		internal static void Give(ServerState st, User u, int type, int id, int qty)
 		{
 			if (type == 1002)
 			{
@@ -782,6 +782,10 @@ namespace GameServer
 			}
 			st.Give(u, type, id, qty);
 		}
+
+		/// <summary>For the debug page (Api_Debug): the account's points by event; the daily missions' day started over.</summary>
+		internal static Dictionary<int, int> Points(ServerState st, User u) { return State(st, u).Points; }
+		internal static void RestartMissionDay(ServerState st, User u) { State(st, u).CountDay = DateTime.MinValue; }
 
 		/// <summary>
 		/// CollectEventTopPanelController / EventPanelController {event_id}: the account's point and rank, high-score

@@ -111,7 +111,7 @@ namespace GameServer
 		static bool IsUnlocked(ServerState st, User u, Dictionary<string, string> stage)
 		{
 			int unlockId = Databases.IntOf(stage, "self_unlock_id");
-			if (unlockId == 0) { return true; }
+			if (unlockId == 0 || Api_Debug.Of(u).Stages.Contains(Databases.IntOf(stage, "stage_id"))) { return true; }
 			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_unlock"))
 			{
 				if (Databases.IntOf(r, "unlock_id") != unlockId) { continue; }

@@ -12,7 +12,7 @@ namespace GameServer
 	public static class Api_Menu
 	{
 		/// <summary>What the menu screens keep per account (the account classes are not partial, so it lives here).</summary>
-		class MenuState
+		internal class MenuState
 		{
 			/// <summary>Transfer password; null while no transfer code was issued.</summary>
 			public string TransferPass;
@@ -68,7 +68,7 @@ namespace GameServer
 		// ---- pins (job 28) ----
 
 		/// <summary>The account's pins: the worn one and the seed's new_user pins_list are owned, its new_pins not yet looked at.</summary>
-		static MenuState PinsOf(ServerState st, User u)
+		internal static MenuState PinsOf(ServerState st, User u)
 		{
 			MenuState s = Of(u);
 			if (s.Pins != null) { return s; }
