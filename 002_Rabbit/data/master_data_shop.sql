@@ -16,6 +16,7 @@ INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, clos
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MAIL_OPEN_PERIOD', '30', '30', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MAIL_HISTORY_PERIOD', '30', '30', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('MAIL_DELETEING_PERIOD', '7', '7', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('ASCT_ANDROID', 'Stones are sold through Google Play. Bought stones cannot be refunded.', 'Stones are sold through Google Play. Bought stones cannot be refunded.', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 
 -- gacha groups: 1 rare (stones), 2 friend (friend points), 3 the scout catalog
 INSERT OR IGNORE INTO m_gacha_group (gacha_group_id, sort_no, banner_id, bg_id, status, view_chara_ids, view_secret_chara_ids, view_chara_rare_limit, bg_rgb, view_priority, description, icon_type, end_datetime_display_flg, view_effect_type) VALUES ('1', '1', '1', '1', '2', '1003,1004', '', '3', '1,0.8,0.9', '1', 'Rare gacha: SR members appear. A 10-draw gives at least one SR.', '-1', '0', '-1');
