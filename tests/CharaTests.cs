@@ -71,4 +71,19 @@ public class CharaTests
 		Assert.Contains("lblDeckName  \"DECK2\"", screens[1]);
 		Assert.Contains("\"The deck has no center.\"", screens[1]);
 	}
+
+	/// <summary>Job 17: the sort dialog's skill filter keeps the cards whose appeal skill is of a chosen kind (both cards cheer: score up, none heals).</summary>
+	[Fact]
+	public void TheSkillFilterKeepsTheCardsOfTheChosenSkills()
+	{
+		string[] filter(string skill) => new[] { "tap btnSort", "settle", "tap btnSkillFilter", "settle", "tap SkillFilterButtonDataView_" + skill + "/buttonComponent", "settle" };
+		var screens = Play(new[] { "tap btnMember", "settle", "tap btnList", "settle" }, filter("Score up"), new[] { "tap btnOnFilter", "settle", "tap btnDone", "settle", "screen" },
+			filter("Score up"), new[] { "tap SkillFilterButtonDataView_Life recovery/buttonComponent", "settle", "tap btnOnFilter", "settle", "tap btnDone", "settle", "screen" });
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("lblFilter  \"Appeal skill\"", screens[1]);
+		Assert.Contains("\"Mio (R)\"", screens[1]);
+		Assert.Contains("\"Rin (R)\"", screens[1]);
+		Assert.Contains("lblFilter  \"Appeal skill\"", screens[2]);
+		Assert.DoesNotContain("<CharaListView>", screens[2]);
+	}
 }
