@@ -8,15 +8,24 @@
 
 -- m_scenario_part: part 101 is the first main part (StoryChapterSelectPanelController falls back to it)
 INSERT INTO m_scenario_part (part_id, part_no, part_name, part_color, part_item_flg, part_type) VALUES ('101', '1', 'Part One', '{"main":{"r":255,"g":128,"b":170},"sub":{"r":120,"g":40,"b":80}}', '0', '1');
+-- part 102 is the second main part (the part and chapter screens page to it); its story unlock item is item 102
+INSERT INTO m_scenario_part (part_id, part_no, part_name, part_color, part_item_flg, part_type) VALUES ('102', '2', 'Part Two', '{"main":{"r":120,"g":200,"b":255},"sub":{"r":40,"g":80,"b":120}}', '1', '1');
 
 -- m_scenario_chapter: chapter numbers count within a part; view_list answers key chapters by chapter_no
 INSERT INTO m_scenario_chapter (chapter_id, chapter_no, chapter_type, part_id, chapter_name, chapter_sub_name, chapter_img_name) VALUES ('1', '1', '1', '101', 'First Steps', 'Chapter 1', 'story/chapter_0001.png');
+INSERT INTO m_scenario_chapter (chapter_id, chapter_no, chapter_type, part_id, chapter_name, chapter_sub_name, chapter_img_name) VALUES ('2', '1', '1', '102', 'A New Season', 'Chapter 1', 'story/chapter_0001.png');
+INSERT INTO m_scenario_chapter (chapter_id, chapter_no, chapter_type, part_id, chapter_name, chapter_sub_name, chapter_img_name) VALUES ('3', '2', '1', '102', 'The Tour', 'Chapter 2', 'story/chapter_0001.png');
 
 -- m_scenario_story: story 101 is open from the start (StoryFooter.OnPrevStory falls back to story 101), 102 opens
 -- when 101 is cleared, 103 when 102 is cleared. Story 101 has voices (voice_flg): its scene plays the voice of a row's voice_name.
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('101', '1', '1', 'The Audition', '101', 'story_background/bg_0001.png', '30', '1', '0', '1001', '', '2000-01-01 00:00:00', '[{"item_type":2,"item_id":0,"item_quantity":10},{"item_type":3,"item_id":0,"item_quantity":500}]', '0');
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('102', '2', '1', 'After School Practice', '102', 'story_background/bg_0002.png', '30', '0', '0', '1002', '', '2000-01-01 00:00:00', '[{"item_type":3,"item_id":0,"item_quantity":500}]', '0');
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('103', '3', '1', 'The First Stage', '103', 'story_background/bg_0001.png', '40', '0', '0', '1003', '', '2000-01-01 00:00:00', '[{"item_type":2,"item_id":0,"item_quantity":20}]', '0');
+-- part 102: story 201 is open from the start (the part's first story), 202 opens with one story item of the part
+-- (an API condition), 203 (Chapter 2) when 202 is cleared
+INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('201', '1', '2', 'New Faces', '201', 'story_background/bg_0001.png', '30', '0', '0', '1201', '', '2000-01-01 00:00:00', '[]', '0');
+INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('202', '2', '2', 'The Invitation', '202', 'story_background/bg_0002.png', '30', '0', '0', '1202', '', '2000-01-01 00:00:00', '[]', '0');
+INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('203', '1', '3', 'On the Road', '203', 'story_background/bg_0001.png', '30', '0', '0', '1203', '', '2000-01-01 00:00:00', '[]', '0');
 
 -- m_chara_position (MstCharaPositionData): where an adventure row's position_type places its actor (x, y in screen
 -- units, a uniform scale); AdvActorCharaDataView and the move command read them
@@ -35,6 +44,9 @@ INSERT INTO m_chara_face (id, chara_actor_id, face_type, eye_blink_flg, eye_blin
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1001', '', '', '[]', '0', '101', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1002', '', '', '[{"type":3,"story_id":101}]', '0', '102', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1003', '', '', '[{"type":3,"story_id":102}]', '0', '103', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1201', '', '', '[]', '0', '201', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1202', '', '', '[{"type":"API","unlock_condition":[{"item_id":102,"count":1}]}]', '0', '202', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1203', '', '', '[{"type":3,"story_id":202}]', '0', '203', '0');
 
 -- m_message (MST_MESSAGE.STORY): labels of the story screens
 INSERT INTO m_message (key, message) VALUES ('STORY_PART_NO', 'Part {0}');
