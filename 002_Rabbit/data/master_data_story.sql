@@ -26,6 +26,17 @@ INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('201', '1', '2', 'New Faces', '201', 'story_background/bg_0001.png', '30', '0', '0', '1201', '', '2000-01-01 00:00:00', '[]', '0');
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('202', '2', '2', 'The Invitation', '202', 'story_background/bg_0002.png', '30', '0', '0', '1202', '', '2000-01-01 00:00:00', '[]', '0');
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('203', '1', '3', 'On the Road', '203', 'story_background/bg_0001.png', '30', '0', '0', '1203', '', '2000-01-01 00:00:00', '[]', '0');
+-- 204 (Chapter 2) opens when 203 is read and its story live (scenario stage 2001) is cleared
+INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('204', '2', '3', 'Seaside Stage', '204', 'story_background/bg_0002.png', '30', '0', '0', '1204', '', '2000-01-01 00:00:00', '[]', '0');
+
+-- the story live of 204: group 2001 plays music 1's charts (score id 1); clear_condition lists what a play must reach
+-- (CONDITIONS_TYPE 16 LIVE_SCORE); the stage counts as cleared once clear_condition_count of them are met in one play.
+-- 204's unlock names the stage (SCENARIO_LIVE, 4: the story list marks the row as a story live's) and ends with a
+-- condition of type 2 (UNLOCK_TYPE.SCENARIO, which StoryUnlockCheckDialogController reads from the last condition to
+-- offer the live; as a CONDITIONS_TYPE it is RANK, here rank 1; StorySelectPanelController.SelectionScenarioLive
+-- takes the stage from the last condition)
+INSERT INTO m_scenario_stage_group (stage_group_id, name, music_id, music_score_id, record_jacket, fever_movie_id, rare_fever_movie_id, red_marker_rate, blue_marker_rate, green_marker_rate, background_id, sort_no, category_ids) VALUES ('2001', 'First Step', '1', '1', '1', '0', '0', '34', '33', '33', '1', '1', '');
+INSERT INTO m_scenario_stage (story_id, part_id, retry_lost_hp, clear_condition_count, clear_condition, skill_apply_type, assist_use_type, clear_condition_type, friend_gacha_pt, guest_gacha_pt, stage_id, stage_group_id, difficulty_label, difficulty_id, fever_score, fever_combo, rare_fever_score, rare_fever_combo, base_user_exp, base_chara_exp, base_game_coin, lost_hp, grade_ss, grade_s, grade_a, grade_b, grade_c, drop_grade_ss_item_id, drop_grade_s_item_id, drop_grade_a_item_id, drop_grade_b_item_id, drop_grade_c_item_id, drop_perfect_item_id, clear_item, self_unlock_id, other_unlock_id) VALUES ('204', '102', '5', '1', '[{"type":16,"score":300}]', '0', '0', '1', '10', '5', '2001', '2001', '1', '1', '1000', '20', '2000', '40', '20', '50', '300', '10', '560', '500', '400', '250', '100', '0', '0', '0', '0', '0', '0', '', '0', '');
 
 -- m_chara_position (MstCharaPositionData): where an adventure row's position_type places its actor (x, y in screen
 -- units, a uniform scale); AdvActorCharaDataView and the move command read them
@@ -47,6 +58,7 @@ INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition,
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1201', '', '', '[]', '0', '201', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1202', '', '', '[{"type":"API","unlock_condition":[{"item_id":102,"count":1}]}]', '0', '202', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1203', '', '', '[{"type":3,"story_id":202}]', '0', '203', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1204', '', '', '[{"type":4,"stage_id":2001},{"type":2,"rank":1,"stage_id":2001}]', '2001', '204', '0');
 
 -- m_message (MST_MESSAGE.STORY): labels of the story screens
 INSERT INTO m_message (key, message) VALUES ('STORY_PART_NO', 'Part {0}');

@@ -2,10 +2,12 @@
 // stage/check/index), stage ranking (stage/ranking/index), live preparation (stage/friend/index supporters, stamina
 // cures user/item/list/cure, user/cure/item/index, user/cure/hp/index), the play (stage/start/index spends stamina
 // and the assist items, held ones or their coins) and its result (stage/result/index: score record, grade, exp, coins, card exp, drops,
-// unlocks, rank up). Everything is computed from the request, the master rows and the account's state.
+// unlocks, rank up); a story live's (scenario/stage/start/index, scenario/stage/result/index: a stage of
+// m_scenario_stage, its clear conditions in clear_data). Everything is computed from the request, the master rows and the account's state.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace GameServer
 {
@@ -45,6 +47,8 @@ namespace GameServer
 			h["stage/friend/index"] = StageFriend;
 			h["stage/start/index"] = StageStart;
 			h["stage/result/index"] = StageResult;
+			h["scenario/stage/start/index"] = StageStart;
+			h["scenario/stage/result/index"] = StageResult;
 			h["stage/ranking/index"] = StageRanking;
 			h["user/item/list/cure"] = CureItemList;
 			h["user/item/list/assist"] = AssistItemList;
@@ -98,7 +102,8 @@ namespace GameServer
 
 		static Dictionary<string, string> Stage(ServerState st, int stageId)
 		{
-			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_stage"))
+			// a story live's stage (m_scenario_stage) too: scenario/stage/start and result take it as stage/start and result take a song's
+			foreach (Dictionary<string, string> r in st.Dbs.MasterRows("m_stage").Concat(st.Dbs.MasterRows("m_scenario_stage")))
 			{
 				if (Databases.IntOf(r, "stage_id") == stageId) { return r; }
 			}
@@ -425,7 +430,9 @@ namespace GameServer
 			}
 			Map beforeChallenge = ChallengeMap(rec);
 			int before = rec.MaxScore;
-			rec.ClearCount++;
+			bool cleared;
+			List<object> clearData = ClearData(stage, c.Action, grade, rec, out cleared);
+			if (clearData == null || cleared) { rec.ClearCount++; }
 			rec.MaxScore = Math.Max(rec.MaxScore, score);
 			rec.MaxCombo = Math.Max(rec.MaxCombo, combo);
 			rec.FullCombo |= fullCombo;
@@ -449,7 +456,7 @@ namespace GameServer
 
 			Map afterChallenge = ChallengeMap(rec);
 			Map o2 = c.Out;
-			o2["clear_data"] = newlyOpened;
+			o2["clear_data"] = clearData ?? newlyOpened;
 			o2["before_challenge_clear_counts"] = beforeChallenge;
 			o2["after_challenge_clear_counts"] = afterChallenge;
 			Map ud = new Map();
@@ -460,6 +467,39 @@ namespace GameServer
 			s.LastResultToken = token;
 			s.LastResult = new Map();
 			foreach (KeyValuePair<string, object> kv in o2) { s.LastResult[kv.Key] = kv.Value; }
+		}
+
+		/// <summary>
+		/// A story live's clear_data (ScenarioLiveViewer), null for a song's stage: one entry {type, clear_flg, status, is_new} a
+		/// condition of its clear_condition (CONDITIONS_TYPE 11 LIVE_GRADE, 12 LIVE_MISS_COUNT at most, 13 LIVE_COMBO, 14
+		/// LIVE_PERFECT_COUNT, 16 LIVE_SCORE) met by this play; cleared when clear_condition_count of them are.
+		/// </summary>
+		static List<object> ClearData(Dictionary<string, string> stage, Map action, int grade, StageRecord rec, out bool cleared)
+		{
+			cleared = false;
+			string text;
+			if (!stage.TryGetValue("clear_condition", out text)) { return null; }
+			List<object> data = new List<object>();
+			int met = 0;
+			foreach (object o in Wire.ParseJson(text) as List<object> ?? new List<object>())
+			{
+				Map cond = o as Map;
+				int type = Wire.Int(cond, "type"), count = Wire.Int(cond, "count");
+				bool ok = type == 11 ? grade >= Array.IndexOf(GradeNames, Wire.Str(cond, "grade", "").ToLowerInvariant())
+					: type == 12 ? Wire.Int(action, "miss_count") <= count
+					: type == 13 ? Wire.Int(action, "combo_count") >= count
+					: type == 14 ? Wire.Int(action, "perfect_count") >= count
+					: type == 16 && Wire.Int(action, "score") >= Wire.Int(cond, "score");
+				if (ok) { met++; }
+				Map m = new Map();
+				m["type"] = type;
+				m["clear_flg"] = ok ? 1 : 0;
+				m["status"] = ok ? 1 : 0;
+				m["is_new"] = ok && rec.ClearCount == 0 ? 1 : 0;
+				data.Add(m);
+			}
+			cleared = met >= Databases.IntOf(stage, "clear_condition_count");
+			return data;
 		}
 
 		/// <summary>

@@ -195,6 +195,14 @@ namespace GameServer
 			"LIVE_CHARA_INCLUDE", "LIVE_CHARA_EXCLUDE", "LIVE_TEAM_INCLUDE", "LIVE_TEAM_EXCLUDE", "LIVE_DECK_LEVEL", "LIVE_DECK_TRUST", "LIVE_CHARACTER",
 			"LIVE_TEAM", "TEAM_CHARA_COUNT", "NO_USE_ASSIST_ITEM", "STYLE_LV", "STYLE_AROUSAL", "STYLE_OVER_LIMIT", "STYLE_TRUST" };
 
+		/// <summary>A condition's type by its name, given as its name or its number.</summary>
+		static string TypeName(Map m)
+		{
+			string type = Wire.Str(m, "type", "");
+			int number;
+			return int.TryParse(type, out number) && number >= 0 && number < ConditionTypes.Length ? ConditionTypes[number] : type;
+		}
+
 		/// <summary>unlocked_flg: one flag (1 met, 0 not) per unlock_condition entry, in order (StoryDataView.SetReleaseConditions).</summary>
 		static List<int> ConditionFlags(ServerState st, User u, Dictionary<string, string> unlock)
 		{
@@ -207,11 +215,8 @@ namespace GameServer
 			foreach (object o in conds)
 			{
 				Map m = o as Map;
-				string type = Wire.Str(m, "type", "");
-				int number;
-				if (int.TryParse(type, out number) && number >= 0 && number < ConditionTypes.Length) { type = ConditionTypes[number]; }
 				bool met;
-				switch (type)
+				switch (TypeName(m))
 				{
 					case "RANK": met = u.Rank >= Wire.Int(m, "rank"); break;
 					case "STORY_CLEAR": met = Cleared(u, Wire.Int(m, "story_id")); break;
@@ -473,7 +478,7 @@ namespace GameServer
 			foreach (object o in conds)
 			{
 				Map m = o as Map;
-				if (Wire.Str(m, "type", "") == "SCENARIO_LIVE" && Wire.Int(m, "stage_id") > 0) { ids.Add(Wire.Int(m, "stage_id")); }
+				if (TypeName(m) == "SCENARIO_LIVE" && Wire.Int(m, "stage_id") > 0) { ids.Add(Wire.Int(m, "stage_id")); }
 			}
 			return ids;
 		}
