@@ -27,6 +27,8 @@ INSERT INTO resource_version (type, version) VALUES ('RESOURCE', '1');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/story/footer_prev_text.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '2', '0', '16');
 -- the PV's movie (PV_FILE_NAMES) and the gallery movies (GalleryMoviePanelController), downloaded when played
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_usm/pv_0001.usm', '53', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+-- the movie of story 201's adventure (its movie command)
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_usm/story_movie_0201.usm', '53', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 
 -- The files the start, Home, live (song select, preparation, play of every difficulty, result) and interrupted-live
 -- paths download: the blank placeholders the stand-in serves (md5 of the encrypted empty file, 16 bytes), and the
@@ -37,6 +39,12 @@ INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/music/assist_item', '30', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 -- the story lives' result view of part 102 (ScenarioLiveDataView: its ScenarioLiveMainViewer)
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/scenario/scenario_live_0102', '30', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+-- the SD scene of story 201's adventure (its sd command: SDAdventureView)
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/adventure/adventure_0201', '30', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+-- ending 1 (story 201): its bundle (EndingViewer), bgm cue sheet and its cast's stand image
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('asset/564/Android/scenario/ending_0001', '30', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_acb/bgm_ending_0001.acb', '52', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
+INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/ending/ending_chara_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_0001_off.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('image/item_assist/item_assist_type_0001.png', '20', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
