@@ -6,11 +6,12 @@
 -- m_config (MST_CONFING): stamina cure price (APP_DEFINE.SHOP.needCurePurchase)
 INSERT INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('CURE_HP_PAID_COIN', '50', '50', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 
--- MstStageCategory
+-- MstStageCategory: the song select's category buttons (StageCategoryDataView) show when its songs have two or more
 INSERT INTO m_stage_category (category_id, name, sort) VALUES ('1', 'Songs', '1');
+INSERT INTO m_stage_category (category_id, name, sort) VALUES ('2', 'Team Rabbit', '2');
 
 -- MstStageGroupData
-INSERT INTO m_stage_group (stage_group_id, name, music_id, music_score_id, record_jacket, fever_movie_id, rare_fever_movie_id, red_marker_rate, blue_marker_rate, green_marker_rate, background_id, sort_no, category_ids) VALUES ('1', 'First Step', '1', '1', '1', '0', '0', '34', '33', '33', '1', '1', '1');
+INSERT INTO m_stage_group (stage_group_id, name, music_id, music_score_id, record_jacket, fever_movie_id, rare_fever_movie_id, red_marker_rate, blue_marker_rate, green_marker_rate, background_id, sort_no, category_ids) VALUES ('1', 'First Step', '1', '1', '1', '0', '0', '34', '33', '33', '1', '1', '1,2');
 
 -- MstStageData: difficulty_label 1-4 is the difficulty slot of the song row; self_unlock_id names the m_unlock rule;
 -- grade_* are in the scale of the stage's own lives: all PERFECT with the seed's deck as the stage opens to it (EASY
