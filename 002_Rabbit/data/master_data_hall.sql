@@ -121,6 +121,12 @@ INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, desc
 INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('3', '202', 'Balloon bunch', 'Balloons over the stage.', '2', '14', '5', '2', '3', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 INSERT OR IGNORE INTO m_avatar_exchange (exchange_id, avatar_item_id, name, description, category, price_item_type, price, limit_type, limit_count, promotion_type, open_date, close_date) VALUES ('4', '601', 'Gold frame', 'Frame the whole stage in gold.', '6', '3', '300', '1', '1', '0', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 
+-- m_avatar_sample (MstAvatarSampleData): the shop's sample sets (its footer banner, HallSampleSetDialog); colours
+-- are HTML colours (MstAvatarSampleData.ToColor logs one it cannot read and uses white: sample 3's backface)
+INSERT OR IGNORE INTO m_avatar_sample (sample_id, name, open_date, close_date, name_color, date_color, backface_color) VALUES ('1', 'Summer stage', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '#FFFFFF', '#FFFF00', '#3399FF');
+INSERT OR IGNORE INTO m_avatar_sample (sample_id, name, open_date, close_date, name_color, date_color, backface_color) VALUES ('2', 'Night concert', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '#FFFF00', '#FFFFFF', '#000066');
+INSERT OR IGNORE INTO m_avatar_sample (sample_id, name, open_date, close_date, name_color, date_color, backface_color) VALUES ('3', 'Flower garden', '2000-01-01 00:00:00', '2099-12-31 23:59:59', '#FFFFFF', '#FFFFFF', '#FF99GG');
+
 -- m_event_mofu_chara (MstEventMofuChara): the mofu and its visitors (type 0 the mofu, IsMainAvatar; 2 a visitor idol)
 INSERT OR IGNORE INTO m_event_mofu_chara (mofu_chara_id, type, chara_profile_id) VALUES ('1', '0', '0');
 INSERT OR IGNORE INTO m_event_mofu_chara (mofu_chara_id, type, chara_profile_id) VALUES ('2', '2', '1');
