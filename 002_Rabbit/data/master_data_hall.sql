@@ -48,7 +48,8 @@ INSERT OR IGNORE INTO m_avatar_item (avatar_item_id, category, position_group, s
 -- situation = SITUATION (1 walk, 2 run, 3 standby, 4 auto, 5 jump, 6 tap, 7 appeal, 8 drag, 9 back stage, 10-12 live,
 -- 13-15 unlock motions, 16/17 pickup, 1000/1001 live random/effect) and MST_AVATAR_MOTION (18 natural, 19 fatigue,
 -- 20 daydreaming); file_name = the spine animation (the hall motions N01-N15: the shop plays N03 as standby and picks from N04,
--- N07, N08, N09, N13, N14 when its play button is tapped)
+-- N07, N08, N09, N13, N14 when its play button is tapped); the special 17 is an unlock motion (15): a screen caches a special's
+-- effect only once it is learned, and the hall's appeal and the wardrobe's random pick leave unlock situations out
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('1', 'Walk', 'Walks across the stage.', 'N01', '0', '1', '1');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('2', 'Run', 'Runs across the stage.', 'N02', '0', '1', '2');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('3', 'Standby', 'Waits in place.', 'N03', '0', '1', '3');
@@ -65,7 +66,7 @@ INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, 
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('14', 'Spin', 'Spins on the spot.', 'N14', '0', '1', '14');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('15', 'Jump', 'Jumps for joy.', 'N15', '0', '1', '15');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('16', 'Chat', 'Talks with a friend.', 'talk', '0', '2', '3');
-INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('17', 'Sparkle', 'Shines in the spotlight.', 'special', '2', '3', '7');
+INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('17', 'Sparkle', 'Shines in the spotlight.', 'special', '2', '3', '15');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('18', 'Sway', 'Sways gently.', 'sway', '0', '4', '3');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('19', 'Auto', 'Moves on her own.', 'auto', '0', '1', '4');
 INSERT OR IGNORE INTO m_avatar_motion (motion_id, name, description, file_name, effect_resource_id, motion_category, situation) VALUES ('20', 'Jump', 'Hops in place.', 'jump', '0', '1', '5');

@@ -71,6 +71,7 @@ public class UICamera : MonoBehaviour
 
 	static GameObject mHover;
 	static GameObject mSelected;
+	static GameObject mLastClick;
 	static readonly MouseOrTouch mTouch = new MouseOrTouch();
 
 	Camera mCam;
@@ -260,7 +261,7 @@ public class UICamera : MonoBehaviour
 		if (mTouch.dragStarted) Notify(mTouch.pressed, "OnDrag", mTouch.delta);
 	}
 
-	/// <summary>The pressed touch ends: OnDragEnd after a drag, OnPress(false), and OnClick when it did not drag.</summary>
+	/// <summary>The pressed touch ends: OnDragEnd after a drag, OnPress(false), and OnClick when it did not drag (and OnDoubleClick after a click on it less than 0.25 s before).</summary>
 	static void Release()
 	{
 		GameObject target = mTouch.pressed;
@@ -269,7 +270,13 @@ public class UICamera : MonoBehaviour
 		isDragging = false;
 		mTouch.dragStarted = false;
 		Notify(target, "OnPress", false);
-		if (!dragged && target != null && mTouch.pressed == target) Notify(target, "OnClick", null);
+		if (!dragged && target != null && mTouch.pressed == target)
+		{
+			Notify(target, "OnClick", null);
+			// a second click on the object within a fourth of a second is also a double click
+			if (mLastClick == target && mTouch.clickTime + 0.25f > Time.realtimeSinceStartup) Notify(target, "OnDoubleClick", null);
+			mLastClick = target;
+		}
 		mTouch.clickTime = Time.realtimeSinceStartup;
 		mTouch.pressed = null;
 		mTouch.dragged = null;
