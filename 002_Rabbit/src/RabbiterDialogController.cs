@@ -29,6 +29,8 @@ public class RabbiterDialogController : BaseDialogController {
 
 	protected bool isFirst = true;
 
+	public override string Path { get { return ROOT_PATH + "RabbiterDialog"; } }
+
 	protected override void ViewActionPrep()
 	{
 		rabitterDatas = new Dictionary<int, MstRabitterData>();
