@@ -140,7 +140,7 @@ public class EventMapTests
 	[Fact]
 	public void AppealLiveEarnsPointsClearsAMissionAndOpensTheNextMap()
 	{
-		var screens = Play(5, Join("tap _mapList1/btnMap", "settle", "tap list1", "settle", "screen", "tap _mapList0/btnMap", "settle", "tap _unlockDataViewBase/buttonComponent", "settle",
+		var screens = Play(5, Join("tap cancelButton", "settle", "tap _mapList1/btnMap", "settle", "tap list1", "settle", "screen", "tap _mapList0/btnMap", "settle", "tap _unlockDataViewBase/buttonComponent", "settle",
 			"tap btnComp", "settle", "tap startButtonTrigger", "settle", "tap decideButton", "settle", "tap cancelButton", PlayTests.TapEveryNote().ToArray(),
 			"run 700", "settle", "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle", "tap cancelButton", "settle", "screen",
 			"tap OK", "settle", "tap _contentCheckButton", "settle", "screen"));

@@ -11,8 +11,8 @@ using static E2E;
 /// </summary>
 public class EventServiceTests
 {
-	/// <summary>The loop event's first visit: its story (after the title animation) skipped to its result, whose tap returns to the top.</summary>
-	public static readonly string[] LoopStory = { "tap tapCollider", "settle", "tap btnMenu", "run 60", "tap btnSkip", "settle", "tap EventStoryResultPanel", "settle" };
+	/// <summary>The loop event's first visit: its story (after the title animation) skipped to its result, whose tap returns to the top, and the top's how-to closed.</summary>
+	public static readonly string[] LoopStory = { "tap tapCollider", "settle", "tap btnMenu", "run 60", "tap btnSkip", "settle", "tap EventStoryResultPanel", "settle", "tap cancelButton", "settle" };
 
 	static string[] Play(int openEvent, params string[] commands) { string log; return Play(openEvent, null, out log, commands); }
 
@@ -41,6 +41,15 @@ public class EventServiceTests
 		Assert.Contains("<TourEventMissionCheckDialogController>", screens[1]);
 		Assert.DoesNotContain("decideButton", screens[1]);
 		Assert.Contains("<TourEventFriendSelectPanelController>", screens[2]);
+	}
+
+	/// <summary>Issue 46: the tour top's Rabbiter button opens its dialog (RabbiterDialogController named no prefab of its own) with the posts, newest first.</summary>
+	[Fact]
+	public void TourRabbiterButtonListsThePosts()
+	{
+		var screens = Play(4, "tap objSpcialEventButton", "settle", "tap btnRabitter", "settle", "screen");
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Matches("<RabbiterDialogController>(\\n.*)*lblDate  \"30 minutes ago\"\\n.*lblComment  \"Moonlight Hill is open. See you on the hill!\"(\\n.*)*lblDate  \"2026/12/12\"", screens[1]);
 	}
 
 	/// <summary>Job 35: the medley's mission button shows each difficulty's set-list missions and rewards; its arrow pages to the next difficulty.</summary>
@@ -83,7 +92,7 @@ public class EventServiceTests
 		Assert.Contains("_lblMailTitle  \"Star Ribbon Collection\"", screens[3]);
 		Assert.Contains("ItemQuantity  \"300\"", screens[3]);
 		Assert.Contains("\"Box gacha open until 2099/12/31 23:59\"", screens[4]);
-		Assert.DoesNotContain("banner_event_0005", screens[4]);
+		Assert.DoesNotContain("banner_event_0006", screens[4]);
 	}
 
 	/// <summary>Jobs 35 and 36, issue 40.1: the loop event's exchange trades its event points (the exchange's hall coin stock) for coins; its row (direct_flg 0) mails them to the gift box.</summary>

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 using static E2E;
 
@@ -123,6 +124,22 @@ public class EventTests
 		Assert.True(screens.Length == 3, string.Join("\n", screens));
 		Assert.Contains("rollCountLabel  \"GET 2/20\"", screens[1]);
 		Assert.DoesNotContain("<EventBoxGachaResultDataView>", screens[2]);
+	}
+
+	/// <summary>
+	/// Issue 46: the loop event's box gacha shows its how-to on the first visit (EventSubTutorialModel asks the master for every
+	/// display timing with 0 and keeps its own, 102), its arrow pages to the second box, and the lineup's next button lists the
+	/// box once (it stacked a second copy of the rows).
+	/// </summary>
+	[Fact]
+	public void LoopBoxGachaShowsItsHowToPagesItsBoxesAndListsTheLineupOnce()
+	{
+		var screens = Play(3, Join(EventServiceTests.LoopStory, "tap btnBoxGacha", "settle", "screen", "tap cancelButton", "settle", "tap btnNext", "settle",
+			"tap btnDetail", "settle", "tap EventBoxGachaLineupDialog/btnNext", "settle", "screen"));
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("\"Each draw takes a prize out of the box. Empty the box or draw its top prize to move on to the next box.\"", screens[1]);
+		Assert.Contains("boxNameLabel  \"Finale\"", screens[2]);
+		Assert.Single(Regex.Matches(screens[2], "<EventBoxGachaLineupDataView>"));
 	}
 
 	/// <summary>Job 32: the bingo story's top (its card-select option) shows its story map.</summary>

@@ -189,6 +189,21 @@ INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, it
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('32', '3', '50 free coins', '2', '0', '50', '2000', '0', '0', '2');
 -- MstEventExchangeItemData: the top's exchange trades event points (DROP_TYPE.HALL_COIN: the exchange keeps user_event_point as that stock)
 INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1011,"item_id":0,"item_quantity":100}]', '31', '3', '3', '0', '1000', '0', '0', '2020-01-01 00:00:00', '1,000 coins', 'Trade 100 event points for 1,000 coins.', '0');
+-- the top's box gacha button (LoopEventTopView.OnBoxGachaButton): two boxes (the box gacha's arrow pages between them), a draw
+-- costing one Encore Ticket (DROP_TYPE.EVENT_ITEM 1002), each box starting over on itself
+INSERT INTO m_event_item (item_id, event_id, title, item_text, read_name, image_url) VALUES ('302', '3', 'Encore Ticket', 'Spent on the encore box gacha.', 'Encore Ticket', 'event_item_302');
+INSERT INTO m_event_box_gacha (id, event_id, name, description, open_date, close_date) VALUES ('3', '3', 'Encore Box', 'Draw prizes with Encore Tickets until the box is empty.', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_box_gacha (id, event_id, name, description, open_date, close_date) VALUES ('4', '3', 'Finale Box', 'A second box, drawn with Encore Tickets as well.', '2020-01-01 00:00:00', '2099-12-31 23:59:59');
+INSERT INTO m_event_box_gacha_step (id, event_id, event_box_gacha_id, event_box_gacha_data_id, name, description, play_count, next_step_id, loop_flg, item_type, item_id, item_quantity, step_no) VALUES ('3', '3', '3', '3', 'Encore', 'The encore box.', '10', '3', '1', '1002', '302', '1', '1');
+INSERT INTO m_event_box_gacha_step (id, event_id, event_box_gacha_id, event_box_gacha_data_id, name, description, play_count, next_step_id, loop_flg, item_type, item_id, item_quantity, step_no) VALUES ('4', '3', '4', '4', 'Finale', 'The finale box.', '10', '4', '1', '1002', '302', '1', '1');
+INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('6', '3', '3', '1', '1', '1', '1', '1', '30 free coins', 'The box''s top prize.', '2', '0', '30');
+INSERT INTO m_event_box_gacha_item (id, rare_rank, event_box_gacha_data_id, stock_count, ratio, limited_flg, order_no, allow_reset_flg, name, description, item_type, item_id, item_quantity) VALUES ('7', '3', '4', '1', '1', '1', '1', '1', '50 free coins', 'The box''s top prize.', '2', '0', '50');
+-- MstEventLoopEffectData: the stage effect the top's effect list button shows (LoopEventTopView.OnStageEffectList), after round 1's last song
+INSERT INTO m_event_loop_effect (id, event_id, round, stage_number, asset_bundle_id, title, bgm_name) VALUES ('1', '3', '1', '3', '1', 'Encore Finale', '');
+-- MstEventSubTutorialData: the top's how-to (display_timing 1, on the first visit and by LoopEventTopView.OnSubTutorial) and the box
+-- gacha's (display_timing 102 of its panel 5, on its first visit and by EventBoxGachaPanelController.OnHelpButton)
+INSERT INTO m_event_sub_tutorial (event_id, event_type, event_panel_id, display_timing, is_auto, sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('3', '7', '1', '1', '1', '3101', '', 'Play the set list''s songs in order. A song cleared with grade C or better moves you on; the last one starts the next round.', '120', '0', '', '0');
+INSERT INTO m_event_sub_tutorial (event_id, event_type, event_panel_id, display_timing, is_auto, sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('3', '7', '5', '102', '1', '3501', '', 'Each draw takes a prize out of the box. Empty the box or draw its top prize to move on to the next box.', '120', '0', '', '0');
 
 -- the loop event's story (MstEventSpecialStoryData): EventBasePanelController plays it through the adventure after the title
 -- animation of the first visit (EventStoryAdventurePanelController, then EventStoryResultPanelController back to the top);
@@ -274,7 +289,7 @@ INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, ic
 INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('2', 'Tour Guide', '@tour_guide', 'Moonlight Hill is open. See you on the hill!', '1', '2026-12-14 09:30:00');
 
 -- ---- Event 5: an appeal event (EVENT_TYPE.APPEAL 12): maps opened with appeal points, missions played on them ----
-INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('5', '12', '1', 'Appeal Stage Road', 'Earn appeal points in lives to open the next stage!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2020-01-01 00:00:00', '1', '0', '0', 'You got event items!');
+INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('5', '12', '1', 'Appeal Stage Road', 'Earn appeal points in lives to open the next stage!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got event items!');
 INSERT INTO m_event_background (m_event_background_id, event_id, background_id, change_date) VALUES ('5', '5', '1', '2020-01-01 00:00:00');
 -- MstEventAppealData: a combo adds combo x combo_magnification / 100 appeal points
 INSERT INTO m_event_appeal (appeal_event_id, event_id, combo_magnification, all_clear_reward) VALUES ('1', '5', '10', '[{"item_type":2,"item_id":0,"item_quantity":100}]');
@@ -291,6 +306,13 @@ INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_
 -- MstEventExchangeData: the appeal point rewards (AppealEventTopUIData.GetNextAppealPoint)
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('51', '5', '3,000 coins', '3', '0', '3000', '300', '0', '0', '1');
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('52', '5', '50 free coins', '2', '0', '50', '1500', '0', '0', '2');
+-- MstEventExchangeItemData: the top's exchange (AppealEventTopView.OnExchangeButton) trades event points, as the tour's
+INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1011,"item_id":0,"item_quantity":100}]', '51', '5', '3', '0', '1000', '0', '0', '2020-01-01 00:00:00', '1,000 coins', 'Trade 100 event points for 1,000 coins.', '0');
+-- MstEventSubTutorialData: the top's how-to (EventBasePanelController's list: display_timing 1 of the event's own type, shown on the first
+-- visit and by the description button, AppealEventTopView.OnTapDescriptionButton)
+INSERT INTO m_event_sub_tutorial (event_id, event_type, event_panel_id, display_timing, is_auto, sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('5', '12', '1', '1', '1', '5101', '', 'Lives earn appeal points. Appeal points open the next map, and each map''s missions are cleared with its lives.', '120', '0', '', '0');
+-- and the exchange's (EventExchangePanelController: display_timing 101 of its panel 4, on the first visit and by its help button)
+INSERT INTO m_event_sub_tutorial (event_id, event_type, event_panel_id, display_timing, is_auto, sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('5', '12', '4', '101', '1', '5401', '', 'Trade your event points for the rewards listed here. Each trade is sent to your gift box.', '120', '0', '', '0');
 
 -- ---- Event 6: a bingo event (EVENT_TYPE.BINGO 1): a 3x3 card cleared by lives and by bingo tickets ----
 INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('6', '1', '1', 'Lucky Bingo Night', 'Clear the grids with lives and tickets to make bingo lines!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2020-01-01 00:00:00', '1', '0', '0', 'You got bingo tickets!');

@@ -51,8 +51,8 @@ public class EventBoxGachaLineupDialogController : BaseDialogController
 			return;
 		}
 		var prefab = UtilComponent.GetPreLoadPrefab(PREFAB_PATH.PARTS.EVENT.EVENT_BOX_GACHA_LINUP_DATA_VIEW);
-		// Rows are added to the grid without clearing it, so calling this again stacks another
-		// copy of the list.
+		// 前のリストを消してから作る
+		UtilComponent.DestroyChildren(this.grid.gameObject);
 		foreach (var stepInfo in this.dispItemList) {
 
 			// リスト生成

@@ -1011,12 +1011,12 @@ public class MasterDataPack
 	}
 
 	/// <summary>
-	/// イベント・イベント種別・パネル・表示タイミングが一致するサブチュートリアル（イベントID 0、種別NONEは共通）
+	/// イベント・イベント種別・パネル・表示タイミングが一致するサブチュートリアル（イベントID 0、種別NONEは共通、表示タイミング0はすべてのタイミング: EventSubTutorialModelが自分で絞る）
 	/// </summary>
 	public List<MstEventSubTutorialData> GetEventSubTutorialData(int eventId, APP_DEFINE.EVENT.EVENT_TYPE eventType, APP_DEFINE.EVENT.PANEL_ID eventPanelId, int displayTiming)
 	{
 		if (!eventSubTutorialData.ContainsKey(eventId) || !eventSubTutorialData[eventId].ContainsKey(eventPanelId)) { return new List<MstEventSubTutorialData>(); }
-		return eventSubTutorialData[eventId][eventPanelId].Where(e => e.eventType == eventType && e.displayTiming == displayTiming).ToList();
+		return eventSubTutorialData[eventId][eventPanelId].Where(e => e.eventType == eventType && (displayTiming == 0 || e.displayTiming == displayTiming)).ToList();
 	}
 
 	private IDictionary<int, MstEventSkillData> _eventSkillData;
