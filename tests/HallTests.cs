@@ -111,7 +111,7 @@ public class HallTests
 	public void MofuCaresEarnCoinsAndTheShopWantsEnough()
 	{
 		var cares = Enumerable.Range(0, 10).SelectMany(_ => new[] { "tap mealButton", "settle" });
-		var screens = Play(Home.Concat(new[] { "tap HomeBannerDataView_4", "settle", "tap decideButton", "settle" }).Concat(cares)
+		var screens = Play(Home.Concat(new[] { "tap HomeBannerDataView_4", "settle", "tap decideButton", "settle", "tap closeButton", "settle" }).Concat(cares)
 			.Concat(new[] { "screen", "tap shopButton", "settle", "tap exchangeButton", "settle", "screen" }).ToArray());
 		Assert.True(screens.Length == 3, string.Join("\n", screens));
 		Assert.Contains("coinLabel  \"×0010\"", screens[1]);

@@ -190,6 +190,9 @@ INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefa
 INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('310101', 'sub_tutorial/mofu_game/mofu_game_howto_01.png', '', '112', '3101', '', '0');
 INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('310102', 'sub_tutorial/mofu_game/mofu_game_howto_02.png', '', '112', '3101', '', '0');
 INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('310103', 'sub_tutorial/mofu_game/mofu_game_howto_03.png', '', '112', '3101', '', '0');
+-- then the mofu's care pages, prefab_type 113 = IMAGE_TEXT_MODAL, gathered into one paged ImageTextListDialog (image and text)
+INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('310104', 'sub_tutorial/mofu_game/mofu_game_howto_04.png', 'Each care raises the care points; at the target the mofu gives a reward.', '113', '3101', '', '0');
+INSERT OR IGNORE INTO m_sub_tutorial (sub_tutorial_id, file_path, message, prefab_type, panel_id, params, actor_id) VALUES ('310105', 'sub_tutorial/mofu_game/mofu_game_howto_05.png', 'Trade mofu coins for care items in the shop.', '113', '3101', '', '0');
 
 -- m_message (MST_MESSAGE): texts of the hall, Rabbit Run, Mofu and pudding factory screens (keys the other areas also
 -- read are INSERT OR IGNORE like the rest)
