@@ -104,7 +104,7 @@ public class EventServiceTests
 		Assert.True(screens.Length == 3, string.Join("\n", screens));
 		Assert.Contains("lblCount  \"400\"", screens[1]);
 		Assert.Contains("lblGameCoin  \"4,000\"", screens[1]);   // 3,000 + the story's 1,000; the exchange's 1,000 is mailed
-		Assert.Matches("_lblMailTitle  \"Encore Loop Tour\"(\\n.*){6}\\n\\s+ItemName  \"Coins\"\\n\\s+ItemQuantity  \"1000\"", screens[2]);
+		Assert.Matches("_lblMailTitle  \"Encore Loop Tour\"(\\n.*){7}\\n\\s+ItemName  \"Coins\"\\n\\s+ItemQuantity  \"1000\"", screens[2]);
 	}
 
 	/// <summary>
