@@ -53,6 +53,7 @@ namespace GameServer
 			h["test/event/get_point"] = GiftEventPoints;
 			h["test/trust/index"] = GiftTrust;
 			h["test/trust/reset_trust"] = ResetTrust;
+			h["test/event/add_area_clear_mission"] = ClearAreaMissions;
 		}
 
 		/// <summary>DebugPanelController.OnTimeChange: {time} as typed, a number of days into the future; empty (or 0) is the present.</summary>
@@ -239,6 +240,15 @@ namespace GameServer
 		static void ResetTrust(ServerState st, Call c)
 		{
 			Of(c.User).Trusts.Remove(Wire.Int(c.Action, "chara_style_id"));
+		}
+
+		/// <summary>DebugDataOperatePanelController.ClearMap1..6: {event_id, area_id}: the missions of the event's maps in that area are cleared, their rewards given.</summary>
+		static void ClearAreaMissions(ServerState st, Call c)
+		{
+			if (!Api_Event.ClearArea(st, c.User, Wire.Int(c.Action, "event_id"), Wire.Int(c.Action, "area_id")))
+			{
+				Fail(c, "Event " + Wire.Int(c.Action, "event_id") + " has no missions in area " + Wire.Int(c.Action, "area_id") + ".");
+			}
 		}
 
 		/// <summary>A refused input: the client shows the message and stays on the screen.</summary>

@@ -2910,6 +2910,22 @@ namespace GameServer
 				GiveItems(st, u, JsonItems(st.Dbs.MasterRows("m_event_mission").Find(r => Databases.IntOf(r, "event_id") == eventId), "all_clear_reward"));
 			}
 		}
+
+		/// <summary>The debug page's area clear (Api_Debug): every mission of the area's maps not yet cleared is, as its lives would clear it; false when the area has no mission.</summary>
+		internal static bool ClearArea(ServerState st, User u, int eventId, int areaId)
+		{
+			EventState s = State(st, u);
+			List<Dictionary<string, string>> maps = st.Dbs.MasterRows("m_event_mission_map").FindAll(r => Databases.IntOf(r, "event_id") == eventId && Databases.IntOf(r, "area_id") == areaId);
+			List<Dictionary<string, string>> rows = MapMissionRows(st, eventId).FindAll(r => maps.Exists(m => Databases.IntOf(m, "map_id") == Databases.IntOf(r, "map_id")));
+			foreach (Dictionary<string, string> r in rows.FindAll(x => !MissionDone(s, Databases.IntOf(x, "mission_id"))))
+			{
+				TourMission m = TakeMission(st, u, s, eventId, r);
+				foreach (int id in new List<int>(m.Progress.Keys)) { m.ContentClear[id] = true; }
+				MapMissionCleared(st, u, s, eventId, m, r);
+			}
+			return rows.Count > 0;
+		}
+
 		// ---- area-mission events (the m_event_mission_* tables, maps read as stories) ----
 
 		/// <summary>
