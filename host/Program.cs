@@ -137,9 +137,25 @@ public static class HostScenes
 {
 	public const string First = "Main";
 
+	/// <summary>
+	/// A scene's DialogManager: its dialogs go under its camera (no target), which draws them over the pages, with its shadow there,
+	/// hidden until a dialog opens.
+	/// </summary>
+	static readonly string[] Dialogs = new[] { "DialogManager", "DialogManager.target=", "displayCamera/Camera.depth=1",
+		"DialogManager.objShadow=@displayCamera/objShadow" }.Concat(Cover("displayCamera/objShadow")).ToArray();
+
+	/// <summary>A shadow (hidden at first) that covers the screen just under the panel of the dialog or modal shown over it (DialogManager puts an older dialog's panel 100 under it).</summary>
+	static string[] Cover(string path)
+	{
+		return new[] { path + "/GameObject.activeSelf=false", path + "/BoxCollider", path + "/BoxCollider.size=1280,720,1", path + "/UIPanel", path + "/UIPanel.depth=-1" };
+	}
+
 	static readonly Dictionary<string, string[]> Roots = new Dictionary<string, string[]>
 	{
-		{ "Main", new[] { "MainSceneMonoManager", "DialogManager",
+		{ "Main", new[] { "MainSceneMonoManager",
+			// the modals go under the dialogs' camera too (the sub tutorials' LOAD_IMAGE_MODAL_LAYER is that camera), each manager's shadow a cover
+			"displayCamera/modalMgr/ModalMonoManager", "MainSceneMonoManager.modalMgr=@displayCamera/modalMgr",
+			"displayCamera/sysModalMgr/ModalMonoManager", "MainSceneMonoManager.sysModalMgr=@displayCamera/sysModalMgr",
 			// The footer's buttons, wired to FooterController as the scene wires them.
 			"footerCtrl/btnHome/UIButton.onClick>OnHome", "footerCtrl/btnMember/UIButton.onClick>OnMember",
 			"footerCtrl/btnLive/UIButton.onClick>OnLive", "footerCtrl/btnStory/UIButton.onClick>OnStory",
@@ -159,9 +175,9 @@ public static class HostScenes
 			"headerCtrl/objPanelInfo/lblPanelName/UILabel", "headerCtrl/HeaderController.lblPanelName=@headerCtrl/objPanelInfo/lblPanelName",
 			"headerCtrl/objPanelInfo/objBackButton/UIButton.onClick>OnBack", "headerCtrl/HeaderController.objBackButton=@headerCtrl/objPanelInfo/objBackButton",
 			// The BGM source loops its cue until stopped (AppCriAtomSource.Play and Repeat treat it as the looping source).
-			"audioMgr/sourceBgm/source/CriAtomSource.loop=true" } },
+			"audioMgr/sourceBgm/source/CriAtomSource.loop=true" }.Concat(Dialogs).Concat(Cover("displayCamera/modalMgr/texShadow")).Concat(Cover("displayCamera/sysModalMgr/texShadow")).ToArray() },
 		{ "Loading", new[] { "OtoGameLoadingScene" } },
-		{ "OtoGame", new[] { "OtoGameSceneMonoManager", "DialogManager" } },
+		{ "OtoGame", new[] { "OtoGameSceneMonoManager" }.Concat(Dialogs).ToArray() },
 		// The debug page's music test tool (APP_DEFINE.SCENE.TYPE.OTO_DEBUG_PLAY): a MIDI chart and a sound file picked from the
 		// persistent data folder, a difficulty (the chart's track), play, and back to Main.
 		{ "DebugTestPlay", new[] { "DebugTestPlayController",

@@ -279,16 +279,37 @@ public class UICamera : MonoBehaviour
 		currentTouchID = -100;
 	}
 
-	/// <summary>The object under a screen point: the nearest enabled box collider that a UI camera's ray meets on a layer the camera listens to.</summary>
+	/// <summary>
+	/// The object under a screen point: of the enabled box colliders that a UI camera's ray meets on a layer the camera listens to, the one
+	/// drawn on top, as NGUI orders its hits: the one drawn by the deepest camera (the camera above it, as the game puts its dialogs under
+	/// DialogManager's camera; else the UI camera itself), then in the deepest panel (UIPanel.depth), then the nearest.
+	/// </summary>
 	public static GameObject Raycast(Vector2 screenPos)
 	{
 		for (int i = 0; i < list.Count; ++i)
 		{
 			UICamera c = list[i];
-			RaycastHit hit;
 			if (c == null || !c.enabled || !c.gameObject.activeInHierarchy || c.cachedCamera == null) continue;
-			if (Physics.Raycast(c.cachedCamera.ScreenPointToRay(screenPos), out hit) && (c.eventReceiverMask.value & (1 << hit.collider.gameObject.layer)) != 0)
-				return hit.collider.gameObject;
+			GameObject top = null;
+			float topCamera = 0f, topDistance = 0f;
+			int topPanel = 0;
+			foreach (RaycastHit hit in Physics.RaycastAll(c.cachedCamera.ScreenPointToRay(screenPos)))
+			{
+				GameObject go = hit.collider.gameObject;
+				if ((c.eventReceiverMask.value & (1 << go.layer)) == 0) continue;
+				Camera cam = NGUITools.FindInParents<Camera>(go);
+				UIPanel panel = UIPanel.Find(go.transform);
+				float camDepth = cam != null ? cam.depth : c.cachedCamera.depth;
+				int panelDepth = panel != null ? panel.depth : 0;
+				if (top == null || camDepth > topCamera || (camDepth == topCamera && (panelDepth > topPanel || (panelDepth == topPanel && hit.distance <= topDistance))))
+				{
+					top = go;
+					topCamera = camDepth;
+					topPanel = panelDepth;
+					topDistance = hit.distance;
+				}
+			}
+			if (top != null) return top;
 		}
 		return null;
 	}

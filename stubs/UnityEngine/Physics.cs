@@ -93,15 +93,22 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float best = maxDistance; bool any = false;
-			foreach (var c in Object.FindObjectsOfType<BoxCollider>())
-			{
-				if (!c.enabled) continue;
-				float d;
-				if (Hit(c.bounds, ray, out d) && d <= best) { best = d; any = true; hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) }; }
-			}
+			foreach (var h in RaycastAll(ray)) if (h.distance <= best) { best = h.distance; any = true; hitInfo = h; }
 			return any;
 		}
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity); }
+
+		/// <summary>Every collider that the ray meets.</summary>
+		public static RaycastHit[] RaycastAll(Ray ray)
+		{
+			var hits = new System.Collections.Generic.List<RaycastHit>();
+			foreach (var c in Object.FindObjectsOfType<BoxCollider>())
+			{
+				float d;
+				if (c.enabled && Hit(c.bounds, ray, out d)) hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
+			}
+			return hits.ToArray();
+		}
 
 		internal static bool Hit(Bounds b, Ray r, out float dist)
 		{
