@@ -15,12 +15,16 @@ INSERT INTO m_scenario_part (part_id, part_no, part_name, part_color, part_item_
 INSERT INTO m_scenario_chapter (chapter_id, chapter_no, chapter_type, part_id, chapter_name, chapter_sub_name, chapter_img_name) VALUES ('1', '1', '1', '101', 'First Steps', 'Chapter 1', 'story/chapter_0001.png');
 INSERT INTO m_scenario_chapter (chapter_id, chapter_no, chapter_type, part_id, chapter_name, chapter_sub_name, chapter_img_name) VALUES ('2', '1', '1', '102', 'A New Season', 'Chapter 1', 'story/chapter_0001.png');
 INSERT INTO m_scenario_chapter (chapter_id, chapter_no, chapter_type, part_id, chapter_name, chapter_sub_name, chapter_img_name) VALUES ('3', '2', '1', '102', 'The Tour', 'Chapter 2', 'story/chapter_0001.png');
+-- chapter 4 holds Part One Chapter 1's side stories (chapter_type 2: the story list shows them under the main story of their story_no)
+INSERT INTO m_scenario_chapter (chapter_id, chapter_no, chapter_type, part_id, chapter_name, chapter_sub_name, chapter_img_name) VALUES ('4', '1', '2', '101', 'First Steps', 'Chapter 1', 'story/chapter_0001.png');
 
 -- m_scenario_story: story 101 is open from the start (StoryFooter.OnPrevStory falls back to story 101), 102 opens
 -- when 101 is cleared, 103 when 102 is cleared. Story 101 has voices (voice_flg): its scene plays the voice of a row's voice_name.
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('101', '1', '1', 'The Audition', '101', 'story_background/bg_0001.png', '30', '1', '0', '1001', '', '2000-01-01 00:00:00', '[{"item_type":2,"item_id":0,"item_quantity":10},{"item_type":3,"item_id":0,"item_quantity":500}]', '0');
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('102', '2', '1', 'After School Practice', '102', 'story_background/bg_0002.png', '30', '0', '0', '1002', '', '2000-01-01 00:00:00', '[{"item_type":3,"item_id":0,"item_quantity":500}]', '0');
 INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('103', '3', '1', 'The First Stage', '103', 'story_background/bg_0001.png', '40', '0', '0', '1003', '', '2000-01-01 00:00:00', '[{"item_type":2,"item_id":0,"item_quantity":20}]', '0');
+-- side story 105 (chapter 4) hangs under story 101 and is open from the start
+INSERT INTO m_scenario_story (story_id, story_no, chapter_id, story_name, scene_id, bg_image_name, reward_id, voice_flg, ending_type, self_unlock_id, other_unlock_id, open_date, first_clear_reward, reward_effect_type) VALUES ('105', '1', '4', 'Before the Audition', '105', 'story_background/bg_0001.png', '10', '0', '0', '1105', '', '2000-01-01 00:00:00', '[]', '0');
 -- part 102: story 201 is open from the start (the part's first story; its scene plays a movie, an SD scene and ending 1),
 -- 202 opens with one story item of the part
 -- (an API condition), 203 (Chapter 2) when 202 is cleared
@@ -61,6 +65,7 @@ INSERT INTO m_chara_face (id, chara_actor_id, face_type, eye_blink_flg, eye_blin
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1001', '', '', '[]', '0', '101', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1002', '', '', '[{"type":3,"story_id":101}]', '0', '102', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1003', '', '', '[{"type":3,"story_id":102}]', '0', '103', '0');
+INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1105', '', '', '[]', '0', '105', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1201', '', '', '[]', '0', '201', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1202', '', '', '[{"type":"API","unlock_condition":[{"item_id":102,"count":1}]}]', '0', '202', '0');
 INSERT INTO m_unlock (unlock_id, dest_data, display_condition, unlock_condition, stage_id, story_id, event_id) VALUES ('1203', '', '', '[{"type":3,"story_id":202}]', '0', '203', '0');
