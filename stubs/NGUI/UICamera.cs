@@ -250,7 +250,7 @@ public class UICamera : MonoBehaviour
 		Notify(mTouch.pressed, "OnDragStart", null);
 	}
 
-	/// <summary>The pressed touch moves to a screen point: OnDrag(delta) once it drags.</summary>
+	/// <summary>The pressed touch moves to a screen point: OnDrag(delta) once it drags, and OnDragOut/OnDragOver as it passes from one object to another.</summary>
 	static void Move(Vector2 p)
 	{
 		mTouch.lastPos = mTouch.pos;
@@ -258,15 +258,23 @@ public class UICamera : MonoBehaviour
 		mTouch.delta = p - mTouch.lastPos;
 		mTouch.totalDelta += mTouch.delta;
 		lastTouchPosition = p;
-		if (mTouch.dragStarted) Notify(mTouch.pressed, "OnDrag", mTouch.delta);
+		if (!mTouch.dragStarted) return;
+		Notify(mTouch.pressed, "OnDrag", mTouch.delta);
+		// the dragged finger leaves one object for another: OnDragOut to the one it leaves, OnDragOver to the one it enters
+		GameObject over = Raycast(p);
+		if (over == mTouch.last) return;
+		Notify(mTouch.last, "OnDragOut", mTouch.dragged);
+		Notify(over, "OnDragOver", mTouch.dragged);
+		mTouch.last = over;
 	}
 
-	/// <summary>The pressed touch ends: OnDragEnd after a drag, OnPress(false), and OnClick when it did not drag (and OnDoubleClick after a click on it less than 0.25 s before).</summary>
+	/// <summary>The pressed touch ends: OnDragOut to the object under it and OnDragEnd after a drag, OnPress(false), and OnClick when it did not drag (and OnDoubleClick after a click on it less than 0.25 s before).</summary>
 	static void Release()
 	{
 		GameObject target = mTouch.pressed;
 		bool dragged = mTouch.dragStarted;
-		if (dragged) Notify(target, "OnDragEnd", null);
+		// after a drag the object under the finger gets OnDragOut, then the dragged one OnDragEnd
+		if (dragged) { Notify(mTouch.last, "OnDragOut", mTouch.dragged); Notify(target, "OnDragEnd", null); }
 		isDragging = false;
 		mTouch.dragStarted = false;
 		Notify(target, "OnPress", false);
