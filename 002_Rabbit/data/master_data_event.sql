@@ -388,6 +388,11 @@ INSERT INTO m_event_stage (event_id, event_point, lost_item_count, friend_gacha_
 INSERT INTO m_event_exchange (exchange_id, event_id, display_text, item_type, item_id, item_quantity, need_point, repeat_terms, repeat_value, color_type) VALUES ('71', '7', '3,000 coins', '3', '0', '3000', '500', '0', '0', '1');
 -- MstEventExchangeItemData: the top's exchange trades event points (DROP_TYPE.HALL_COIN: the exchange keeps user_event_point as that stock)
 INSERT INTO m_event_exchange_item (need_item_data, id, event_id, get_item_type, get_item_id, get_item_count, direct_flg, max_exchange_count, open_date, item_name, description, limited_flg) VALUES ('[{"item_type":1011,"item_id":0,"item_quantity":100}]', '71', '7', '3', '0', '1000', '0', '0', '2020-01-01 00:00:00', '1,000 coins', 'Trade 100 event points for 1,000 coins.', '0');
+-- MstEventRankingData: the medley's gifts by final rank, for points (ranking_type 1) and for the high score (2)
+INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_rank, item_type, item_id, item_quantity) VALUES ('71', '7', '1', '1', '1', '2', '0', '300');
+INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_rank, item_type, item_id, item_quantity) VALUES ('72', '7', '1', '2', '100000', '2', '0', '50');
+INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_rank, item_type, item_id, item_quantity) VALUES ('73', '7', '2', '1', '1', '3', '0', '5000');
+INSERT INTO m_event_ranking (exchange_id, event_id, ranking_type, from_rank, to_rank, item_type, item_id, item_quantity) VALUES ('74', '7', '2', '2', '100000', '3', '0', '1000');
 
 -- ---- Event 8: a map mission event (EVENT_TYPE.MISSION 5): areas of maps whose missions are played on lives ----
 INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('8', '5', '1', 'Rabbit Island Missions', 'Clear the missions of each map to explore the island!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2020-01-01 00:00:00', '1', '0', '0', 'You got event items!');
