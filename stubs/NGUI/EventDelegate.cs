@@ -98,11 +98,13 @@ public class EventDelegate
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
 		MethodInfo mi = mTarget.GetType().GetMethod(mMethodName,
 			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-		if (mi == null && mArguments != null)
+		// parameters the prefab leaves unset pass null (a value type's default), as NGUI's empty parameters do
+		if (mi == null)
 			foreach (var m in mTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				if (m.Name == mMethodName && m.GetParameters().Length == mArguments.Length) { mi = m; break; }
+				if (m.Name == mMethodName && (mArguments == null || m.GetParameters().Length == mArguments.Length)) { mi = m; break; }
 		if (mi == null) return false;
 		if (mi.GetParameters().Length == 0) { mi.Invoke(mTarget, null); return true; }
+		if (mArguments == null) { mi.Invoke(mTarget, new object[mi.GetParameters().Length]); return true; }
 		// A float parameter bound to a progress bar or slider (its object) takes the bar's value, as NGUI's parameter does.
 		object[] args = new object[mArguments.Length];
 		for (int i = 0; i < args.Length; i++)
