@@ -287,6 +287,22 @@ INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, clos
 -- MstRabitterData: the posts the top's Rabbiter button lists (TourEventTopPanelController.OnRabitter), the newest first
 INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('1', 'Tour Guide', '@tour_guide', 'The tour starts at Carrot Street today!', '1', '2026-12-12 18:00:00');
 INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('2', 'Tour Guide', '@tour_guide', 'Moonlight Hill is open. See you on the hill!', '1', '2026-12-14 09:30:00');
+-- older posts: more than a page (15) of them, so the dialog's 'read more' button shows; its link button's address
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('3', 'Tour Guide', '@tour_guide', 'Packing for the tour.', '1', '2026-11-28 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('4', 'Tour Guide', '@tour_guide', 'The bus is ready.', '1', '2026-11-29 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('5', 'Tour Guide', '@tour_guide', 'Carrot Street has a new bakery.', '1', '2026-11-30 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('6', 'Tour Guide', '@tour_guide', 'Rehearsal in the square.', '1', '2026-12-01 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('7', 'Tour Guide', '@tour_guide', 'The stage lights are up.', '1', '2026-12-02 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('8', 'Tour Guide', '@tour_guide', 'Tickets for the tour are out.', '1', '2026-12-03 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('9', 'Tour Guide', '@tour_guide', 'A new song for the tour!', '1', '2026-12-04 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('10', 'Tour Guide', '@tour_guide', 'Costume fitting today.', '1', '2026-12-05 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('11', 'Tour Guide', '@tour_guide', 'The map of the tour is ready.', '1', '2026-12-06 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('12', 'Tour Guide', '@tour_guide', 'Moonlight Hill is still closed.', '1', '2026-12-07 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('13', 'Tour Guide', '@tour_guide', 'Practice makes perfect.', '1', '2026-12-08 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('14', 'Tour Guide', '@tour_guide', 'The band is tuning up.', '1', '2026-12-09 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('15', 'Tour Guide', '@tour_guide', 'One week to go!', '1', '2026-12-10 18:00:00');
+INSERT INTO m_rabitter (rabitter_id, account_name, sub_account_name, comment, icon_type, open_date) VALUES ('16', 'Tour Guide', '@tour_guide', 'Sound check on Carrot Street.', '1', '2026-12-11 18:00:00');
+INSERT OR IGNORE INTO m_config (key, config_value, custom_value, open_date, close_date) VALUES ('TWITTER_EVENT_URL', 'https://rabbiter.example/tour_guide', 'https://rabbiter.example/tour_guide', '2000-01-01 00:00:00', '2099-12-31 23:59:59');
 
 -- ---- Event 5: an appeal event (EVENT_TYPE.APPEAL 12): maps opened with appeal points, missions played on them ----
 INSERT INTO m_event (event_id, event_type, bgm_id, title, messesage, info_id, assist_flg, open_date, close_date, open_flg, exchange_close_date, exchange_back_image, recover_second, max_stamina, item_get_message) VALUES ('5', '12', '1', 'Appeal Stage Road', 'Earn appeal points in lives to open the next stage!', '0', '1', '2020-01-01 00:00:00', '2099-12-31 23:59:59', '1', '2099-12-31 23:59:59', '1', '0', '0', 'You got event items!');
