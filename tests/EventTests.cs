@@ -98,14 +98,14 @@ public class EventTests
 		Assert.Contains("lblClearCount  \"1/1\"", screens[2]);
 	}
 
-	/// <summary>Job 36: the exchange trades ribbons for coins (mailed to the gift box); the box gacha refuses its reset before the box is out, then empties it and moves to the next box.</summary>
+	/// <summary>Job 36: the exchange trades ribbons for coins (mailed to the gift box); the box gacha refuses its reset before the box is out, then empties it (its top prize noticed) and moves to the next box.</summary>
 	[Fact]
 	public void ExchangeAndBoxGachaSpendTheRibbons()
 	{
 		var screens = Play(1, "tap btnExchange", "settle", "tap btnExchange[1]", "settle", "tap decideButton", "settle", "screen", "tap decideButton", "settle",
 			"back", "settle", "tap btnBoxGacha", "settle", "tap btnReset", "settle", "screen", "tap decideButton", "settle",
-			"tap topView/multipulButton/button", "settle", "tap backButtonTrigger", "settle", "tap topView/multipulButton/button", "settle", "tap backButtonTrigger", "settle",
-			"tap btnReset", "settle", "tap decideButton", "settle", "screen");
+			"tap topView/multipulButton/button", "settle", "tap backButtonTrigger", "settle", "tap topView/multipulButton/button", "settle", "tap decideButton", "settle",
+			"tap backButtonTrigger", "settle", "tap btnReset", "settle", "tap decideButton", "settle", "screen");
 		Assert.True(screens.Length == 4, string.Join("\n", screens));
 		Assert.Contains("lblCount  \"25\"", screens[1]);
 		Assert.Contains("lblGameCoin  \"3,000\"", screens[1]);
