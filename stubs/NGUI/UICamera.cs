@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The UI's event system. Outside the player there is no ray casting: the host names the object
-/// that was tapped, and Tap (or the host's own OnPress/OnClick messages) delivers the events the way
-/// NGUI does. The state the game reads is kept here: the event mask, current camera and touch,
+/// The UI's event system. A tap names its object (the host's tap, or its own OnPress/OnClick messages);
+/// the touch screen's finger is cast against the colliders (Raycast: the object drawn on top); either way
+/// the events go out the way NGUI does. The state the game reads is kept here: the event mask, current camera and touch,
 /// last positions, hovered, selected and fall-through objects.
 /// </summary>
 [RequireComponent(typeof(Camera))]
