@@ -113,7 +113,8 @@ public class EventDelegate
 			UIProgressBar bar = go != null ? go.GetComponent<UIProgressBar>() : null;
 			args[i] = mi.GetParameters()[i].ParameterType == typeof(float) && bar != null ? (object)bar.value : mArguments[i];
 			// a text parameter bound to an object takes the object's name (an input field's: its value, as a parameter bound to UIInput.value)
-			if (mi.GetParameters()[i].ParameterType == typeof(string) && args[i] is UnityEngine.Object) args[i] = go != null && go.GetComponent<UIInput>() != null ? go.GetComponent<UIInput>().value : ((UnityEngine.Object)args[i]).name;
+			UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+			if (mi.GetParameters()[i].ParameterType == typeof(string) && args[i] is UnityEngine.Object) args[i] = input != null ? input.value : ((UnityEngine.Object)args[i]).name;
 		}
 		mi.Invoke(mTarget, args);
 		return true;
