@@ -263,6 +263,8 @@ public abstract class Access {
             return;
         }
 
+        AccessStatus = Status.Executing;
+
         // The timer starts only for real network requests.
         startTime = Time.realtimeSinceStartup;
 
@@ -668,9 +670,10 @@ public abstract class Access {
 
         var bytes = FileManager.Instance.ReadFile(localPath, FileName);
 
-        // When the file is absent IsReading is left true.
+        // When the file is absent IsReading is cleared and nothing is loaded.
         if (bytes == null)
         {
+            this.IsReading = false;
             return;
         }
 
