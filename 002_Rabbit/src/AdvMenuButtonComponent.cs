@@ -163,7 +163,7 @@ public class AdvMenuButtonComponent : ContentsBehaviour
         UtilComponent.SetActive(adventureViewr.logViewr, isLogMode);
 
         // ログモード中だったら現在のメッセージ(fileNameも)は表示し切ってないと不具合がある
-        if (isLogMode)
+        if (isLogMode && adventureViewr.advInfoMgr.latestMessage != null)
         {
             adventureViewr.advInfoMgr.latestMessage.typeWriterNormal.Finish();
             adventureViewr.advInfoMgr.latestMessage.typeWriterLoud.Finish();
