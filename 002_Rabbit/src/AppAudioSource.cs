@@ -16,7 +16,7 @@ public class AppAudioSource : AppAudioSourceBase
         set { source.volume = value; }
     }
     public override bool IsPlaying { get { return source.isPlaying; } }
-    public override float Time { get { return source.time; } }
+    public override float Time { get { return source.time; } set { source.time = value; } }
 
     public bool IsLoop { get { return source.loop; } set { source.loop = value; } }
 
@@ -34,6 +34,7 @@ public class AppAudioSource : AppAudioSourceBase
 
     private bool isPlayReservation = false;
     private string filePath = string.Empty;
+    private Coroutine playWaitCoroutine;
     /// <summary>
     /// Records the last requested path even when loading fails.
     /// </summary>
@@ -124,6 +125,7 @@ public class AppAudioSource : AppAudioSourceBase
         }
         else
         {
+            isPlayReservation = false;
             Play(clip, endAction);
         }
     }
@@ -136,9 +138,14 @@ public class AppAudioSource : AppAudioSourceBase
         source.Play();
         // Looping clips never end on their own, so no end callback is scheduled and endAction is
         // never invoked for them.
+        if (playWaitCoroutine != null)
+        {
+            StopCoroutine(playWaitCoroutine);
+            playWaitCoroutine = null;
+        }
         if (!source.loop)
         {
-            StartCoroutine(WaitPlayAudioRemove(clip, (source) =>
+            playWaitCoroutine = StartCoroutine(WaitPlayAudioRemove(clip, (source) =>
                                     {
                                         if (endAction != null)
                                         {
