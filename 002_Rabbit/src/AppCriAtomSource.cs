@@ -121,6 +121,7 @@ public class AppCriAtomSource : AppAudioSourceBase
 	{
 		if(forceStop){
 			source.Stop();
+			source.cueName = string.Empty;
 		}
 		// The cue sheet is assumed to have the same name as the cue.
 		Play(cueName, cueName);
