@@ -38,12 +38,12 @@ public class AppDataUtil
                 continue;
             }
 
-            // A pair with no kvsDelimiter yields one token, so tokens[1] throws. Only the first
+            // A pair with no kvsDelimiter yields one token and gets an empty value. Only the first
             // two tokens are used, so in "a=b=c" the value is "b".
             string[] tokens = _pair.Split(kvsDelimiter);
 
             string key = tokens[0];
-            string value = tokens[1];
+            string value = tokens.Length > 1 ? tokens[1] : "";
             // The array split runs only when the value contains the whole arrayDelimiters string,
             // but the split is then on each of its characters.
             if (string.IsNullOrEmpty(arrayDelimiters) == false && value.Contains(arrayDelimiters) == true)
