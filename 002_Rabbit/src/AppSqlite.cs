@@ -369,7 +369,7 @@ public class AppSqlite
             while (query.Step() == true)
             {
                 outputColumns.Add(query.GetString("name"));
-                if (query.GetInteger("pk") == 1)
+                if (query.GetInteger("pk") > 0)
                 {
                     outputPrimaryKeys.Add(query.GetString("name"));
                 }
