@@ -101,8 +101,8 @@ public class AppealEventMapReleaseModalController : ModalController
 
         if (isOpenItem)
         {
-            // The shadow shows exactly when _isPossibleRelease is true.
-            UtilComponent.SetActive(_objShadow, _targetDispOpt._isPossibleRelease);
+            // The shadow shows exactly when _isPossibleRelease is false.
+            UtilComponent.SetActive(_objShadow, !_targetDispOpt._isPossibleRelease);
             UtilComponent.SetLabel(_lblItemOpenDate, string.Format(_strFormatOepnDate, openDate));
             UtilComponent.SetLabel(_lblItemDescription, _strFormatOepnItem);
 
