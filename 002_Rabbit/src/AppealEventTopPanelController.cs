@@ -15,6 +15,7 @@ class AppealEventTopPanelController : EventBasePanelController
 	IAppealEventModel _appealEventModel;
 	IAppealEventTopView _appealEventTopView;
 	bool _isViewModal = false;
+	bool _isStoryProcessHeld = false;
 
 	EventStoryAnimViewer _eventStoryAnimViewer;
 
@@ -448,6 +449,7 @@ class AppealEventTopPanelController : EventBasePanelController
 		}
 
 		this.ProcessIncrement();
+		_isStoryProcessHeld = true;
 
 		var sceneId = _appealEventModel.GetSceneIdInvolveMap(mapId);
 		OpenStoryViewer(sceneId);
@@ -824,10 +826,11 @@ class AppealEventTopPanelController : EventBasePanelController
 			});
 		}
 
-		// Releases the count taken by the caller's button handler; callers that took none are
-		// protected only by the busy check.
-		if (isProcess)
+		// Releases the count taken by the story button handler; callers that took none release
+		// nothing here.
+		if (_isStoryProcessHeld)
 		{
+			_isStoryProcessHeld = false;
 			this.ProcessDecrement();
 		}
 	}
