@@ -524,6 +524,8 @@ public class AreaMissionEventMapSubViewer : ContentsBehaviour {
                     // When HP is short, the recovery flow takes over; after a successful recovery
                     // ApiSuccessLifeCure calls this method again.
                     if(!isCureUserHP) {
+                        ProcessDecrement();
+                        UtilComponent.SetActive(displayCover, false);
                         return;
                     }
                 }
@@ -532,6 +534,8 @@ public class AreaMissionEventMapSubViewer : ContentsBehaviour {
                 if(Cache.user.isOverCharaCount) {
                     ModalDisplayOption dispOpt = new ModalDisplayOption(PREFAB_PATH.MODAL.CHARA_OVER_MODAL);
                     AppMgrs.scene.ShowModal(dispOpt);
+                    ProcessDecrement();
+                    UtilComponent.SetActive(displayCover, false);
                     return;
                 }
 
