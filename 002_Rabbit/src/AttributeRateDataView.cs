@@ -55,8 +55,8 @@ public class AttributeRateDataView : BaseDataView
 		SetRateLabel( labelRedRate, 0f );
 		SetRateLabel( labelBlueRate, 0f );
 		SetRateLabel( labelGreenRate, 0f );
-		// This assigns the parameter, not the field, so a running animation keeps running.
-		isActive = false;
+		// This clears the field, so a running animation stops.
+		this.isActive = false;
 	}
 
 	public void Init( OtoEventData.EventSequence ExpandedTimingScore, bool isReverseAnim = false, GameObject caller = null )
