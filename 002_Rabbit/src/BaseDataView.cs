@@ -185,9 +185,14 @@ public class AdvActorCharaDataView : BaseDataView
       }
       else
       {
-        // face_stop only clears the flag and keeps the face textures as they are.
+        // face_stop keeps the face textures as they are unless a RESET fade destroyed them.
         if (mScene.commandName == "face_stop")
         {
+          if (isTextureDestory)
+          {
+            ResetFaceAnimationPart(true, true);
+            InitFaceAnimation();
+          }
           isTextureDestory = false;
         }
         else//スキップせずに再生するコマンド時はキャラクターイメージ再読み込み
@@ -501,9 +506,9 @@ public class AdvMessageDataView : BaseDataView
       return;
     }
 
-    // True whenever either writer is idle; one of them is always inactive because SetBalloonType
+    // True only when both writers are idle; the hidden one is always inactive because SetBalloonType
     // hides it.
-    if (!typeWriterNormal.isActive || !typeWriterLoud.isActive)
+    if (!typeWriterNormal.isActive && !typeWriterLoud.isActive)
     {
       if (!isEndText && !isLog)
       {
