@@ -160,10 +160,11 @@ public class BaseLivePageController : PageController
 
 	public void ResetBGM()
 	{
+		playingBgmId = 0;
 		if (this.playBGMController != null)
 		{
-			// Only the controller is cleared; playingBgmId is kept, so PlayBGM with the same id
-			// returns early.
+			// The controller is cleared and playingBgmId is reset, so PlayBGM with the same id
+			// plays again.
 			this.playBGMController.Clear();
 		}
 	}
