@@ -514,9 +514,9 @@ public abstract class BaseMusicSelectController : PanelController
         // 違うかどうか
         bool isChangeStageGroupId = newselectStageGroupID != preSelectStageGroupID;
         bool isChangeDifficult = newDifficult != lastSelectDifficulty;
-        // True when the background id or the difficulty label is the same as last time. In that
+        // True when both the background id and the difficulty label are the same as last time. In that
         // case the method returns before any background change or recolouring coroutine runs.
-        bool isChangeBackground = newIcon == preBackGroundID || newDifficult == preDifficultyLabel;
+        bool isChangeBackground = newIcon == preBackGroundID && newDifficult == preDifficultyLabel;
 
         // The remembered difficulty is updated only while the group stays the same. A change of
         // group keeps the previous difficulty, and the list rebuild below also uses it.
@@ -738,6 +738,11 @@ public abstract class BaseMusicSelectController : PanelController
                     // the detail update. centerObject has already been switched at this point.
                     if (preStageGroup != null && stageGroup != null && preStageGroup.stage_group_id == stageGroup.stage_group_id)
                     {
+                        UtilComponent.SetActive(objRightCover, false);
+                        if (isProcess)
+                        {
+                            ProcessDecrement();
+                        }
                         return;
                     }
                     InitTargetStageGroupDataView(stageGroupDataView.mstStageGroupData);
