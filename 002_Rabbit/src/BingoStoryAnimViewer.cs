@@ -81,9 +81,8 @@ public class BingoStoryAnimViewer : ContentsBehaviour {
 			return;
 		}
 
-		// The finish only runs once index passes maxIndex. At index == maxIndex a step is still
-		// tried.
-		if(maxIndex < index){
+		// The finish runs once index reaches maxIndex, after the last scene has been shown.
+		if(maxIndex <= index){
 			if (activeStoryActor != null) {
 				activeStoryActor.HideMessage();
 			}
