@@ -99,7 +99,7 @@ public class BingoStoryMapChip
 		} else {
 			// This branch still uses lastSelectBingoCard, which the invitation constructor never
 			// sets.
-			b = lastSelectBingoCard.isClear;
+			b = lastSelectBingoCard != null && lastSelectBingoCard.isClear;
 		}
 		return b;
 	}
