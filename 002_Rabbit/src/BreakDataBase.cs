@@ -5,6 +5,9 @@ public abstract class BreakDataBase
 	// データコンテナ
 	protected TreeData treeData;
 
+	// 保存データが存在するか
+	private bool hasStoredData;
+
 	// 必ず以下をオーバーライド //
 	// キー値本体（これをキーとして、１クラス辺り1つのデータ「だけ」が保存される）
 	protected abstract string saveKey { get;}
@@ -15,6 +18,7 @@ public abstract class BreakDataBase
 		// saveKey is read during base construction, so an override must not rely on values set in
 		// a subclass constructor body.
 		this.treeData = Cache.kvsUser.GetBreakData(this.saveKey);
+		this.hasStoredData = this.treeData.Count > 0;
 
 		if(this.treeData == null)
 		{
@@ -27,7 +31,7 @@ public abstract class BreakDataBase
 	// 保存されているかのフラグ
 	public bool hasBreakData
 	{
-		get { return this.treeData != null; }
+		get { return this.hasStoredData; }
 	}
 
 	//===========================================
@@ -35,6 +39,7 @@ public abstract class BreakDataBase
 	public void Save()
 	{
 		Cache.kvsUser.SaveBreakData(this.saveKey, this.treeData);
+		this.hasStoredData = this.treeData.Count > 0;
 	}
 
 	//===========================================
@@ -62,7 +67,7 @@ public abstract class BreakDataBase
 	//===========================================
 	protected long GetLong(string key)
 	{
-		return this.treeData.ContainsKey(key) ? (int)this.treeData[key] : 0;
+		return this.treeData.ContainsKey(key) ? long.Parse((string)this.treeData[key]) : 0;
 	}
 
 	//===========================================
