@@ -59,6 +59,7 @@ public class ButtonComponent : ContentsBehaviour
 	public void BtnInit(BtnOption btnOpt, Trigger trigger = Trigger.OnClick)
 	{
 		this.btnOpt = btnOpt;
+		this.trigger = trigger;
 		if(this.btnOpt == null){
 			return;
 		}
@@ -75,11 +76,13 @@ public class ButtonComponent : ContentsBehaviour
 	public void BtnInit(Action action, Trigger trigger = Trigger.OnClick)
 	{
 		this.action = action;
+		this.trigger = trigger;
 	}
 
 	public void BtnInit(Action action, string label, Trigger trigger = Trigger.OnClick)
 	{
 		this.action = action;
+		this.trigger = trigger;
 		lblName.SetLabel(label);
 	}
 
