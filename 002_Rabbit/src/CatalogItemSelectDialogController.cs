@@ -62,7 +62,7 @@ public class CatalogItemSelectDialogController : BaseDialogController
 
         // Set items always use the modal image with its own size; single items show the card root
         // for character drops and the item image otherwise, exactly one of the two.
-        if (itemDataView != null)
+        if (itemDataView != null && !mstCatalogData.ItemDisplayFlg)
         {
             if (mstCatalogItemData.IsSetItem)
             {
