@@ -14,8 +14,7 @@ public class CharaArousalPanelController : BaseSynthesisTopController {
 	[SerializeField] private UILabel lblNeedSoulTitle = null;
 
 	/// <summary>
-	/// Sticky across rebuilds: once any material row reports short, CreateMatList never clears it
-	/// again for this panel.
+	/// Set by CreateMatList when any material row reports short; cleared at the start of each rebuild.
 	/// </summary>
 	private bool isShortMaterial = false;
 	private bool isShortGold = false;
@@ -116,6 +115,7 @@ public class CharaArousalPanelController : BaseSynthesisTopController {
 		
 		// Clear old rows first so repeated calls never stack duplicate material entries.
 		UtilComponent.DestroyChildren(trParent);
+		isShortMaterial = false;
 		foreach (AppData data in materialList) {
 			var dataView = PrefabBehaviour.Load<MatItemDataView>(PREFAB_PATH.PARTS.CHARA.AROUSAL_MAT_DATA_VIEW,
 			                                                     trParent,
