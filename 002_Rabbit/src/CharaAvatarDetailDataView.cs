@@ -67,7 +67,7 @@ public class CharaAvatarDetailDataView : BaseDataView
 
 		var trans = gridAttribute.transform;
 		// Existing child rows are reused by index and new rows are loaded only past the current
-		// child count. Extra children from a previous Init with more attributes are left in place.
+		// child count. Extra children from a previous Init with more attributes are deactivated.
 		for (int i = 0; i < avatarMstData.AttributeList.Count; i++)
 		{
 			AttributeView attributeView;
@@ -83,10 +83,16 @@ public class CharaAvatarDetailDataView : BaseDataView
 			else
 			{
 				attributeView = trans.GetChild(i).GetComponent<AttributeView>();
+				UtilComponent.SetActive(attributeView.gameObject, true);
 			}
 
 			attributeView.Init(Cache.mst.AvatarAttribute[avatarMstData.AttributeList[i]]);
 			attributeView.ViewWillApper();
+		}
+
+		for (int i = avatarMstData.AttributeList.Count; i < trans.childCount; i++)
+		{
+			UtilComponent.SetActive(trans.GetChild(i).gameObject, false);
 		}
 
 		// Runs after all rows exist so the grid lays out the final set of children.
