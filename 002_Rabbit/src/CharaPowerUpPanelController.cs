@@ -822,6 +822,7 @@ public class CharaPowerUpPanelController : BaseSynthesisTopController
 
 		// Takes a new hold for the notice and scene change. GoTopProccess releases it on both of
 		// its branches.
+		this.isAllEnd = false;
 		this.ProcessIncrement();
 		Cache.charaSynthesisData.serverAccess.ShowNotice(this.GoTopProccess);
 	}
