@@ -56,9 +56,8 @@ public class CharaStoryAdvFileManeger : AdvFileManager
 			}
 		} else {
 			mstSceneStoryData = new MstSceneStoryData( treeData );
-			// The single-row path calls CreateSceneData, while the array path calls
-			// CreateSceneStoryData.
-			Cache.mst.CreateSceneData( mstSceneStoryData );
+			// The single-row path calls CreateSceneStoryData, as the array path does.
+			Cache.mst.CreateSceneStoryData( mstSceneStoryData );
 		}
 		if (loadScenarioCb != null) {
 			loadScenarioCb.Invoke();
