@@ -51,8 +51,8 @@ public class CollectEventMusicSelectPanelController : EventMusicSelectPanelContr
 
     protected override void ApiSuccessGetStageData(ServerAccess access, AppData resultData)
     {
-        // unlocked_stage_ids is read without a presence check, and so is user_data for challenge
-        // counts below, so the response must always carry both.
+        // unlocked_stage_ids is read without a presence check, so the response must always
+        // carry it.
         AppData data = resultData["action"];
         AppData idList = resultData["action"]["unlocked_stage_ids"];
         
@@ -73,7 +73,7 @@ public class CollectEventMusicSelectPanelController : EventMusicSelectPanelContr
         // Challenge counts are cleared first so that a response without challenge_clear_counts
         // leaves none from an earlier fetch.
         Cache.user.ResetUserChallengeData();
-        if (data["user_data"].ContainsKey("challenge_clear_counts"))
+        if (data.ContainsKey("user_data") && data["user_data"].ContainsKey("challenge_clear_counts"))
         {
             Cache.user.SetUserChallengeData(data["user_data"]["challenge_clear_counts"]);
         }
