@@ -86,8 +86,8 @@ public class CollectHSEventMusicSelectPanelController : EventMusicSelectPanelCon
 		// Challenge counts are reset first so counts from an earlier load never survive when the
 		// key is absent.
 		Cache.user.ResetUserChallengeData ();
-		// user_data is indexed here even though it is checked with ContainsKey above.
-		if (action ["user_data"].ContainsKey ("challenge_clear_counts")) {
+		// user_data is checked with ContainsKey before it is indexed here.
+		if (action.ContainsKey ("user_data") && action ["user_data"].ContainsKey ("challenge_clear_counts")) {
 			Cache.user.SetUserChallengeData (action ["user_data"] ["challenge_clear_counts"]);
 		}
 
