@@ -64,7 +64,7 @@ public class DataViewListComponent : ContentsBehaviour
 	private Transform parentList;
 
 	// 再利用するオブジェクトの保有リスト
-	LinkedList<PrefabBehaviour> poolList;
+	LinkedList<PrefabBehaviour> poolList = new LinkedList<PrefabBehaviour>();
 
 	private UIScrollView _scrollView;
 
@@ -286,6 +286,7 @@ public class DataViewListComponent : ContentsBehaviour
 		// fills them with this item's data.
 		if(isCreate==true)
 		{
+			UtilComponent.SetActive(obj, true);
 			dataViewInitAction(obj, info.data);
 		}
 		else
