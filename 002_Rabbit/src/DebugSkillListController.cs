@@ -112,8 +112,8 @@ public class DebugSkillListController : PanelController
 
             skillPanelDataList.Add(data);
             setSkillPanelDataList.Add(data);
-            base.ViewActionPrep();
         }
+        base.ViewActionPrep();
 
         // The shared list is built here with the same objects as the full list, which is why no
         // filter is active at first.
@@ -216,6 +216,8 @@ public class DebugSkillListController : PanelController
 
         //昇順降順の文字出力部
         SetSortOrderBtnName();
+
+        UtilComponent.SetActive(objCover, false);
     }
 
     /// <summary>
