@@ -53,7 +53,7 @@ public class DifficultStarGrid : ContentsBehaviour
         if ((animateInterval == 0 && startAt == 0) || !gameObject.activeInHierarchy) {
             // Example: 7 active with 5 stars gives 2 rounds; round 0 lights all 5, round 1 leaves
             // stars 0 and 1 active and resets the rest.
-            int roundNum = (activeNum / starObjects.Length) + 1;
+            int roundNum = ((activeNum - 1) / starObjects.Length) + 1;
             for (var currentRound = 0; currentRound < roundNum; currentRound++){
                 for (int i = 0; i < starObjects.Length; i++) {
                     int index = (currentRound * starObjects.Length) + i;
