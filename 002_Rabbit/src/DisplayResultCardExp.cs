@@ -199,6 +199,9 @@ public class DisplayResultCardExp : ContentsBehaviour {
         foreach (var item in expGaugeDict)
         {
 			UserCharaData chara =  Cache.user.chara[item.Key];
+			if (chara.mstCharaStyle == null) {
+				continue;
+			}
 			int style = chara.mstCharaStyle.charaStyleId;
 	
 			// スロット番号を求める
