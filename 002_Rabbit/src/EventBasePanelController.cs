@@ -131,12 +131,16 @@ public class EventBasePanelController : PanelController
 			AppMgrs.scene.HideModal();
 			ProcessIncrement();
 			AppMgrs.scene.HideHeaderFooter( true );
-			_eventTitleAnimViewer.InitAnim( eventId, storyKey, () =>
+			InstantiateAssetBundle( string.Format( APP_DEFINE.FILE.ASSET_BUNDLE.BUNDLE_EVENT_STORY, eventId ), string.Format( APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_STORY_ANIM_CHIP, storyKey ), tr, ( GameObject instance ) =>
 			{
-				AppMgrs.scene.ApearHeaderFooter( true );
-				UtilComponent.DestroyChildren( _eventTitleAnimViewer.transform );
-				CallSubTutorial();
-				ProcessDecrement();
+				_eventTitleAnimViewer = instance.GetComponent<EventStoryAnimViewer>();
+				_eventTitleAnimViewer.InitAnim( eventId, storyKey, () =>
+				{
+					AppMgrs.scene.ApearHeaderFooter( true );
+					UtilComponent.DestroyChildren( _eventTitleAnimViewer.transform );
+					CallSubTutorial();
+					ProcessDecrement();
+				} );
 			} );
 			return;
 		}
