@@ -225,7 +225,7 @@ public class EventBingoBoardDataView : BaseDataView {
 		}
 
 		//クリア済みなら操作無効
-		if (userBingoCardStatus.isClear == true) {
+		if (userBingoCardStatus == null || userBingoCardStatus.isClear == true) {
 			return;
 		}
 
@@ -461,7 +461,9 @@ public class EventBingoBoardDataView : BaseDataView {
 					if (kv.Value.gridStatus == APP_DEFINE.EVENT.BINGO_GRID_STATUS.CLEAR_NOW) {
 						// 所持数回復
 						int itemId = mstGrid.achievementId;
-						itemDataViews[itemId].SetCount(mstGrid.achievementQuantity + itemDataViews[itemId].userItemCount);
+						if (itemDataViews != null && itemDataViews.ContainsKey(itemId)) {
+							itemDataViews[itemId].SetCount(mstGrid.achievementQuantity + itemDataViews[itemId].userItemCount);
+						}
 					}
 				}
 			}
