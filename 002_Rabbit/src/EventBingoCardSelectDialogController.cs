@@ -142,6 +142,7 @@ public class EventBingoCardSelectDialogController : EventDialogController
                     if (mapId == 0)
                     {
                         mapId = pair.Value.mapId - 1;
+                        break;
                     }
                 }
             }
