@@ -45,8 +45,10 @@ public class EventBingoCardSelectModalController : ModalController {
 			// With no bingo yet, the first story map seen sets mapId, stored minus 1.
 			if (BingoEventData.instance.userBingoList.Count <= 0) {
 				Dictionary<int, MstEventBingoStoryMapData> eventBingoStoryMapData = Cache.mst.bingoStoryMapData[eventId];
+				bool isMapSet = false;
 				foreach (KeyValuePair<int, MstEventBingoStoryMapData> item in eventBingoStoryMapData) {
-					if (mapId == 0) {
+					if (!isMapSet) {
+						isMapSet = true;
 						mapId = item.Value.mapId - 1;
 					}
 				}
