@@ -26,7 +26,7 @@ public class EventGachaItemDataView : BaseDataView
 
         // Integer maths keeps two decimals when decimalValue is 100: ratio 1 of a total of 3 gives
         // 3333 / 100 = 33.33. Any further digits are cut off, not rounded.
-        float convertRatio = (float)(gachaItemData.ratio * 100 * decimalValue / maxRatio) / decimalValue;
+        float convertRatio = maxRatio != 0 ? (float)(gachaItemData.ratio * 100 * decimalValue / maxRatio) / decimalValue : 0f;
         UtilComponent.SetLabel(lblRatio, string.Format(strFormatRatio, convertRatio));
     }
 }
