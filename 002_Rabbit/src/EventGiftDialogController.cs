@@ -357,12 +357,12 @@ public class EventGiftDialogController : EventDialogController
 				tabIndex -= len;
 			}
 			// With 10 per tab, original group 2 is labelled 21–30. When the total is smaller, such
-			// as 23, toNum becomes 23 - 1 = 22.
+			// as 23, toNum becomes 23.
 			int listNum = tabIndex * APP_DEFINE.EVENT.REWARD_LIST_COUNT + 1;
 			int toNum = (tabIndex + 1) * APP_DEFINE.EVENT.REWARD_LIST_COUNT;
 			if (totalRewardCount < toNum)
 			{
-				toNum = totalRewardCount - 1;
+				toNum = totalRewardCount;
 			}
 			rankStr = string.Format(APP_DEFINE.EVENT.REWARD_FORMAT, listNum, toNum);
 
@@ -552,16 +552,15 @@ public class EventGiftDialogController : EventDialogController
 		{
 			return;
 		}
-		ProcessIncrement();
-		SwitchCollider(false);
-		AppMgrs.audio.PlaySe(APP_DEFINE.SE_ID.DONE, null);
-
-		// If the tab animation is still running, the method returns after ProcessIncrement with
-		// colliders off. Those are restored only by a later WaitMoldingTime.
+		// If the tab animation is still running, the method returns before ProcessIncrement, so
+		// colliders stay on.
 		if (loopContents.isPlaying)
 		{
 			return;
 		}
+		ProcessIncrement();
+		SwitchCollider(false);
+		AppMgrs.audio.PlaySe(APP_DEFINE.SE_ID.DONE, null);
 		// An arrow placed right of the centre moves to the next tab. Any other position moves to
 		// the previous one.
 		if (transform.localPosition.x > 0)
