@@ -60,6 +60,7 @@ using UnityEngine;
             this.midAction = midAction;
             this.endAction = endAction;
             this.isCallEndEffect = false;
+            this.destroyedBulletCount = 0;
 
             if (animator == null && prefabHomingBullet == null)
             {
@@ -144,8 +145,8 @@ using UnityEngine;
         /// </summary>
         void OnHitBingoGrid()
         {
-            // destroyedBulletCount is never reset here, so a second PompEffect on the same view
-            // starts with old hits already counted.
+            // destroyedBulletCount is reset by PompEffect, so each effect counts only its own
+            // hits.
             destroyedBulletCount++;
             if (destroyedBulletCount < makeCount)
             {
