@@ -391,7 +391,7 @@ public class ExpGauge:BaseDataView
 		// tapSkip is set.
 		CallbackWaitForFrame(delegate()
 		                     {
-			if(tapSkip && Input.GetMouseButtonUp(0))
+			if(tapSkip && isMoving && Input.GetMouseButtonUp(0))
 			{
 				//ゲージアニメーションスキップ.
 				SkipGauge();
