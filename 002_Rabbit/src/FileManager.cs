@@ -481,8 +481,8 @@ public class FileManager
 			}
 		}
 
-		// CleanMD5 runs before the flag is set, but hashes started after the last 5 MB wait may
-		// still be pending.
+		// CleanMD5 runs before the flag is set, after every pending hash has finished.
+		while(checkingCount > 0) yield return null;
 		this.CleanMD5();
 		this.isCheckedMD5 = true;
 	}
