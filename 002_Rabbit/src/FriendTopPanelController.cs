@@ -214,7 +214,7 @@ public class FriendTopPanelController : FriendSortPanelController
         // match Action.
         SetListMoveUnActive(BUTTON_SELECT.LIST, () =>
         {
-            ApiGetFriendData();
+            ApiGetFriendData(UnactiveCover);
         });
     }
 
