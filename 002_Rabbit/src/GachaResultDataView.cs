@@ -139,19 +139,23 @@ public class GachaResultDataView : BaseDataView
 
         animator.SetBool("isVoice", effectType.HasFlag(APP_DEFINE.GACHA.GACHA_EFFECT.VOICE));
         animator.SetBool("isSecret", charaData.isSecret);
-        // Only sets the flag to true and never resets it, so a reused view keeps isMovie from an
+        // Sets the flag for every card, so a reused view does not keep isMovie from an
         // earlier card.
         if (this.charaStyleData.AnimationType == 2)
         {
             animator.SetBool("isMovie", true);
         }
+        else
+        {
+            animator.SetBool("isMovie", false);
+        }
+        this.gachaVoiceCueNameQueue.Clear();
         if (effectType.HasFlag(APP_DEFINE.GACHA.GACHA_EFFECT.VOICE))
         {
             var voiceList = Cache.mst.GetGachaVoiceList(charaData.mstChara);
             foreach (var voice in voiceList)
             {
-                // Appends to the queue without clearing it. Cues left over from an earlier card,
-                // with playback stopped by LastProcess, still play first.
+                // Appends to the queue, which was cleared above, so only this card's cues play.
                 this.gachaVoiceCueNameQueue.Enqueue(voice.cueName);
             }
         }
