@@ -94,8 +94,12 @@ public class GalleryCharaListController : PanelController
 			if(mc.materialStorageFlg == 1)
 			{
 				// This skips the secret branch, so a material storage character that is also an
-				// additional secret gets no secret status entry.
+				// additional secret gets its secret status entry here.
 				SetCharaStatus(mc, false, CHARA_STATUS.DISPLAY);
+				if(mc.isAdditionalSecret)
+				{
+					SetCharaStatus(mc, true, CHARA_STATUS.DISPLAY);
+				}
 				continue;
 			}
 
