@@ -42,8 +42,8 @@ public static class GameObjectExtension
     {
         if (self != null)
         {
-            // Only the array itself is checked; each element is used without a null check.
-            foreach (GameObject equip in self) equip.SetActive(value);
+            // Each element is checked as well; null or destroyed elements are skipped.
+            foreach (GameObject equip in self) equip.SafeActive(value);
         }
     }
 
