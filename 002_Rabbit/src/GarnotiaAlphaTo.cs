@@ -18,11 +18,11 @@ public class OtoAlphaTo : OtoBehavior
 	protected override void Awake()
 	{
 		base.Awake();
-		// This runs before the GetComponent fallbacks, so the starting alpha comes only from
-		// references set in the inspector.
-		nowAlpha = GetAlpha();
+		// This runs after the GetComponent fallbacks, so the starting alpha also comes from
+		// components found on the same object.
 		if (myWidget == null) myWidget = GetComponent<UIWidget>();
 		if (myRenderer == null) myRenderer = GetComponent<SpriteRenderer>();
+		nowAlpha = GetAlpha();
 	}
 
 	private void Update()
@@ -52,11 +52,12 @@ public class OtoAlphaTo : OtoBehavior
 	void EndAlpha()
 	{
 		nowAlpha = AlphaTo;
-		// The callback fires at most once and is cleared after it is invoked.
+		// The callback fires at most once and is cleared before it is invoked.
 		if (this.EndCalBack != null)
 		{
-			EndCalBack(this);
+			var callBack = EndCalBack;
 			EndCalBack = null;
+			callBack(this);
 		}
 	}
 
