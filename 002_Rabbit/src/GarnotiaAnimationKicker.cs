@@ -280,8 +280,8 @@ public class OtoAnimationKicker : OtoBeatSyncBehaviour {
   }
 
   public void PlayFrom(int index, int from) {
-    // Index 0 is never started here.
-    if (index > 0) {
+    // A negative index is never started here.
+    if (index >= 0) {
       var entry = _entry(index);
 
       // Summed as long because from plus int.MaxValue would overflow an int.
