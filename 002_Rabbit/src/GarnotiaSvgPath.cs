@@ -162,9 +162,8 @@ public class GarnotiaSvgPath {
   /// </summary>
   public static float ParseAsFloat(string token) {
     try {
-      // float.Parse follows the current culture, so a decimal point may parse differently on some
-      // locales.
-      return float.Parse(token);
+      // Parsed with the invariant culture, so a decimal point reads the same on every locale.
+      return float.Parse(token, System.Globalization.CultureInfo.InvariantCulture);
     } catch (System.FormatException) {
       return float.NaN;
     }
@@ -199,7 +198,7 @@ public class GarnotiaSvgPath {
     // Spaces every command letter except "e"/"E", so exponents such as 1e-5 stay in one number.
     d = new Regex("([a-df-zA-DF-Z])").Replace(d, " $1 ");
     // Splits numbers joined by a sign, so "10-5" gives "10" and "-5".
-    d = new Regex("([-+])").Replace(d, " $1");
+    d = new Regex("(?<![eE])([-+])").Replace(d, " $1");
     // Commas and runs of whitespace become single spaces so the split yields one token per value.
     d = new Regex("[,\\s]+").Replace(d, " ");
     d = d.Trim();
