@@ -101,8 +101,8 @@ public class GuerrillaDataView : BaseDataView
               (current.endTime - AppDateTime.Now);
 
         var lable = !isIn ? MST_MESSAGE.LIVE.GUERRILLA_OFF_TIME : MST_MESSAGE.LIVE.GUERRILLA_ON_TIME;
-        // Only Hours, Minutes and Seconds are shown, so a wait of 1 day 2 h reads as 2 h.
-        lblTime.SetLabel(string.Format(lable, s_time.Hours, s_time.Minutes, s_time.Seconds));
+        // Hours include whole days, so a wait of 1 day 2 h reads as 26 h.
+        lblTime.SetLabel(string.Format(lable, (int)s_time.TotalHours, s_time.Minutes, s_time.Seconds));
     }
 
     void Close()
