@@ -208,7 +208,8 @@ public class GuerrillaStageGroupDataView : StageGroupDataView
 			}
 		}
 		//ステージのボタンにCallBack;
-		firstStageView.OnPushStageButton();
+		if(firstStageView != null)
+			firstStageView.OnPushStageButton();
 	}
 
 	/// <summary>ステージを選択する</summary>
