@@ -150,8 +150,9 @@ public class HallTopAndPreviewController : PanelController
 
         // Resources, then avatar items, then avatar effects are cached in that order. The loader
         // stays shown from the first cache step until effect caching finishes.
+        var isShowLoader = false;
         Observable.FromMicroCoroutine<Unit>((observer, cancellationToken) => _topRepository.GetResourceCoroutine(observer, cancellationToken, response))
-            .Do(_ => AvatarCache.GetInstance().ShowLoader()).SelectMany(e => AvatarCache.GetInstance().CacheAvatarAsObservable(response.GetAvatarItemIdList()), (r, unit) => r)
+            .Do(_ => { AvatarCache.GetInstance().ShowLoader(); isShowLoader = true; }).SelectMany(e => AvatarCache.GetInstance().CacheAvatarAsObservable(response.GetAvatarItemIdList()), (r, unit) => r)
             .SelectMany(e => AvatarCache.GetInstance().CacheAvatarEffectAsObservable(response.GetAvatarEffectResourceIdList()), (r, unit) => r).Do(_ => AvatarCache.GetInstance().HideLoader())
             .First()
             .Subscribe(e =>
@@ -162,6 +163,7 @@ public class HallTopAndPreviewController : PanelController
         {
             // A download failure marks a page error but still completes preparation. Any other
             // exception aborts with FE31101, which wraps the cause.
+            if (isShowLoader) AvatarCache.GetInstance().HideLoader();
             var e = exception as ResourceDownloadException;
             if (e != null)
             {
