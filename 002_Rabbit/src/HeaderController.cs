@@ -261,6 +261,8 @@ public class HeaderController : PrefabBehaviour
 
             // The rank info window is shrunk so it does not stay open over the replaced view.
             defaultUserParamView.SetActive(false);
+            if (userParamData != defaultUserParamView)
+                userParamData.DestroyObj();
             twScaleFrame.Play(false);
             twScaleBack.Play(false);
 
