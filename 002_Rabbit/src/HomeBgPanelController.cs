@@ -194,7 +194,7 @@ public class HomeBgPanelController : PanelController
 		bgSelectiveInfo.ChangeState( HomeBgSelectiveInfoView.State.Set );
 		bgSelectiveInfo.PlaySetSe();
 
-		setItem.Unset();
+		if( setItem != null ) setItem.Unset();
 		setItem = selectedItem;
 		setItem.Set();
 
