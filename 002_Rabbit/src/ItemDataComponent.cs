@@ -85,6 +85,7 @@ public class ItemDataComponent : ContentsBehaviour
                     if(charaDataView == null) {
                         charaDataView = CharaDataView.Load<CharaDataView>(PREFAB_PATH.PARTS.CHARA.CHARA_DATA_VIEW, loadCharaParent);
                     }
+                    SetActive(charaDataView, true);
                     ViewCharaData viewCharaData = new ViewCharaData(charaData, isSecret);
                     charaDataView.Init(viewCharaData);
                     charaDataView.SetInfoLabel(APP_DEFINE.SORT.CARD_SORT_TYPE.LEVEL, false);
