@@ -399,6 +399,7 @@ public class ItemInfoDataView : BaseDataView
                 // The card is created once and reused on later calls.
                 charaDataView = PrefabBehaviour.Load<CharaDataView>(PREFAB_PATH.PARTS.CHARA.CHARA_DATA_VIEW, loadCharaParent);
             }
+            UtilComponent.SetActive(this.charaDataView, true);
 
             charaDataView.Init(new ViewCharaData(charaData, isSecret));
             charaDataView.SetInfoLabel(APP_DEFINE.SORT.CARD_SORT_TYPE.LEVEL, false);
