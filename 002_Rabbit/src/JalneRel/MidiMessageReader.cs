@@ -58,6 +58,9 @@ public class MidiMessageReader {
       if (statusByte == 0xFF) {
         _runningStatus = 0;
         message = ReadMetaEvent(chunkIndex);
+        if (message == null) {
+          throw new InvalidDataException("unsupported meta event format");
+        }
         dataIndexStart = 0;
 
       } else if (statusByte == 0xF0) {
@@ -243,9 +246,13 @@ public class MidiMessageReader {
       ev = e;
       break;
     }
-    default:
-      AssertValidFormat(false, "unsupported meta event = " + subtype);
+    default: {
+      // Other subtypes keep their payload as raw bytes, so the track reads on past them.
+      var e = new ProprietaryMetaEvent();
+      AllocVariableLengthData(e);
+      ev = e;
       break;
+    }
     }
 
     return ev;
