@@ -74,7 +74,7 @@ public class LabelMarquee : ContentsBehaviour
         // position.
         nextWaitTime = waitTimeRight;
         nextAction = EndStartWait;
-        state = STATE.NONE;
+        state = STATE.WAITING;
     }
 
     void EndStartWait ()
@@ -238,7 +238,8 @@ public class LabelMarquee : ContentsBehaviour
 
         nowSpeed = marqueeSpeed;
 
-        // The state switch is delayed by waitTimeLeft.
+        // The state switch is delayed by waitTimeLeft; Update stays idle until then.
+        state = STATE.ENTER;
         CallbackWaitForSeconds (() =>
         {
             nextAction = LeftWaitStart;
