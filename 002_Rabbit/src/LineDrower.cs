@@ -132,6 +132,7 @@ public class LineDrower : MeshDrower {
 		// positions and width are emptied together so their lengths stay equal for Update.
 		positions = new Vector3[0];
 		width = new float[0];
+		prePositionLength = 0;
 		topology = MeshTopology.Quads;
 		SetMesh(_setVertices, _setUvs, _setIndices);
 	}
