@@ -86,8 +86,8 @@ public class MailTopPanelController : PanelController {
 			page = mailUnreadCount / mailMaxCount;
 
 			// 受信メールが最大件数の倍数の時は、ページ最大件数の計算を見てからマイナスしていく
-			if(mailUnreadCount % mailMaxCount == 0){
-				// With 0 unread this makes page -1 and offset -20 in the request.
+			if(mailUnreadCount % mailMaxCount == 0 && 0 < page){
+				// The first page is never stepped back past, so the offset stays at 0 or above.
 				page = page - 1;
 			}
 
