@@ -92,6 +92,10 @@ public class MeshDrower : MonoBehaviour
 		}
 		else
 		{
+			if (vertices.Length < _mesh.vertexCount)
+			{
+				_mesh.Clear();
+			}
 			_mesh.vertices = vertices;
 			_mesh.uv = uv;
 			// colors may be null here.

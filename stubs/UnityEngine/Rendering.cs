@@ -203,6 +203,7 @@ namespace UnityEngine
 		public Color[] colors { get; set; }
 		public int[] triangles { get; set; }
 		public Bounds bounds { get; set; }
+		public int vertexCount { get { return vertices == null ? 0 : vertices.Length; } }
 		int[] m_indices = new int[0];
 		public Mesh() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; m_indices = new int[0]; }
