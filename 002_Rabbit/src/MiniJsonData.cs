@@ -157,19 +157,19 @@ public class MiniJsonData : AppData
 
     protected override int Int
     {
-        // MiniJSON parses integers as long and other numbers as double, so these casts throw for a
-        // value of the other numeric kind or for strings.
+        // MiniJSON parses integers as long and other numbers as double, so this cast throws for a
+        // double or a string.
         get { return (int)(long)data; }
     }
 
     protected override float Float
     {
-        get { return (float)(double)data; }
+        get { return (data is long) ? (float)(long)data : (float)(double)data; }
     }
 
     protected override double Double
     {
-        get { return (double)data; }
+        get { return (data is long) ? (double)(long)data : (double)data; }
     }
 
     protected override string String
