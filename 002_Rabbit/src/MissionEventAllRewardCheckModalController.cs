@@ -142,7 +142,9 @@ public class MissionEventAllRewardCheckModalController : ModalController {
         areaRewardGroupDataView.ViewWillApper();
         areaRewardGroupDataView.CreateRewardData(areaReward[currentAreaId],
             apiData.uEventData[currentAreaId].areaStatus ==
-            APP_DEFINE.EVENT.AREA_STATUS.CLEAR);
+            APP_DEFINE.EVENT.AREA_STATUS.CLEAR ||
+            apiData.uEventData[currentAreaId].areaStatus ==
+            APP_DEFINE.EVENT.AREA_STATUS.COMPLETE);
 
         foreach (var areaMapReward in areaMapRewardDict[currentAreaId]) {
             var missionContentData = Cache.mst.eventMissionContentData[eventId][areaMapReward.Key];
