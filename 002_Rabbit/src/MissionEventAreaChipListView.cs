@@ -214,7 +214,7 @@ public class MissionEventAreaChipListView : BaseDataView
 			}
 
 			int mapId = Cache.mst.eventMissionContentData[topApiData.eventId][item.Key].mapId;
-			contentListView[pos].Init(topApiData.uEventData[mapId].uMapDataDict[item.Value.missionId], pos, topApiData);
+			contentListView[pos].Init(topApiData.uEventData[uAreaData.mAreaData.areaId].uMapDataDict[mapId], pos, topApiData);
 			contentListView[pos].InitBtn(contentListView[pos].buttonComponent, OnPushContent);
 			contentListView[pos].ViewWillApper();
 			++pos;
