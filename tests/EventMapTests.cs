@@ -77,7 +77,7 @@ public class EventMapTests
 			"tap mapListView0/buttonComponent", "settle", "tap objLiveButton", "settle", HitLive, "screen", "tap decideButton", "settle", "tap decideButton", "settle",
 			"tap mapListView0/buttonComponent", "settle", "screen"));
 		Assert.True(screens.Length == 5, string.Join("\n", screens));
-		Assert.Contains("lblMessage  \"Clear 1 maps to open this area.\"", screens[1]);
+		Assert.Contains("lblMessage  \"Clear 3 missions to open this area.\"", screens[1]);
 		Assert.Matches("objNotSelect  \\[sprite map_new\\]\\n\\s+lblChipName  \"Pier\"", screens[2]);
 		Assert.Contains("lblMissionProgress  \"1 / 5\"", screens[3]);
 		Assert.Contains("lblAchivment  \"1/2 missions\"", screens[3]);

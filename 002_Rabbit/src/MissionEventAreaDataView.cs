@@ -70,7 +70,7 @@ public class MissionEventAreaDataView : MissionEventAreaChipLayer {
 
 
 		string strOpenDate = DateTimeExtension.ConvertFromLanguage(this.mAreaData.openDate).ToString(strFormatWarningOpenDate);
-		int clearMissionCount = (Cache.mst.eventMissionAreaData[eventId][this.mAreaData.areaId].clearMissionCount >= 0) ? Cache.mst.eventMissionAreaData[this.topApiData.eventId][this.mAreaData.areaId].clearMapCount :Cache.mst.eventMissionAreaData[eventId][this.mAreaData.areaId].clearMissionCount;
+		int clearMissionCount = (Cache.mst.eventMissionAreaData[eventId][this.mAreaData.areaId].clearMissionCount >= 0) ? Cache.mst.eventMissionAreaData[eventId][this.mAreaData.areaId].clearMissionCount : Cache.mst.eventMissionAreaData[this.topApiData.eventId][this.mAreaData.areaId].clearMapCount;
 		strFormatWarningText = string.Format(strFormatWarningText, strOpenDate, clearMissionCount);
 
 
