@@ -38,6 +38,6 @@ public class MissionEventBossTitleAnimationModalController : ModalController {
     }
 
     public void OnSetMission() {
-        bossTitleDispOpt.endAction(missionId);
+        bossTitleDispOpt.endAction?.Invoke(missionId);
     }
 }

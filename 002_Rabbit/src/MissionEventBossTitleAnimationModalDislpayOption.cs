@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// endAction receives the boss mission id; it is optional here, but OnSetMission invokes it without
-/// a check.
+/// endAction receives the boss mission id; it is optional, and OnSetMission invokes it only when
+/// set.
 /// </summary>
 public class MissionEventBossTitleAnimationModalDislpayOption : ModalDisplayOption {
     public int eventId { get; private set; }
