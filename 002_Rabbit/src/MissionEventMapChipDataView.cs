@@ -65,7 +65,7 @@ public class MissionEventMapChipDataView : MissionEventMapChipLayer
 		default:
 			bool isActive = (userEventMissionMapData.mapStatus == APP_DEFINE.EVENT.MAP_STATUS.ACTIVE);
 			activeSelect.OnButton(isActive);
-			SetActive(objSelect, true);
+			ChangeObject(objSelect);
 			SetActive( objAchivmentButton, true );
 			break;
 		}
@@ -86,10 +86,10 @@ public class MissionEventMapChipDataView : MissionEventMapChipLayer
 	/// visible.
 	/// </summary>
 	private void ChangeObject(GameObject obj){
-		SetActive (obj, true);
 		if ( dispObj != null ) {
 			SetActive (dispObj, false);
 		}
+		SetActive (obj, true);
 		dispObj = obj;
 	}
 
