@@ -29,11 +29,12 @@ public class MissionEventMapSubViewer : MissionEventSubViewerBase
     }
 
     /// <summary>
-    /// Clears mapGroupParent before loading, so only a view kept from an earlier call survives; a
-    /// fresh one is loaded only when the field is null.
+    /// Clears mapGroupParent before loading, so only a view kept outside it survives; a
+    /// fresh one is loaded when the field is null or the view was under mapGroupParent.
     /// </summary>
     protected void SetMapInfo()
     {
+        if (missionEventMapDataView != null && missionEventMapDataView.transform.parent == mapGroupParent) missionEventMapDataView = null;
         UtilComponent.DestroyChildren(mapGroupParent);
         if (missionEventMapDataView == null)
         {
