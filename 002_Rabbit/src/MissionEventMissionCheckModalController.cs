@@ -224,7 +224,10 @@ public class MissionEventMissionCheckModalController : ModalController {
 
 				// The caller's action runs only after the player confirms and every modal is
 				// hidden.
-				addEndAction (missionId);
+				if (addEndAction != null)
+				{
+					addEndAction (missionId);
+				}
 			});
 			AppMgrs.scene.ShowModal (dispOpt, true , true);
 		} 
@@ -234,7 +237,10 @@ public class MissionEventMissionCheckModalController : ModalController {
 			AppMgrs.scene.HideAllModal (null);
 
 			// 呼びもとの処理
-			addEndAction (missionId);
+			if (addEndAction != null)
+			{
+				addEndAction (missionId);
+			}
 		}
 	}
 
