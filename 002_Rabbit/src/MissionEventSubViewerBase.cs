@@ -450,7 +450,7 @@ public class MissionEventSubViewerBase : ContentsBehaviour
 	public void SetProcess(bool isProcess)
 	{
 		// Does nothing when the state already matches, so repeated calls do not stack the count.
-		if (this.isProcess == isProcess)	return;
+		if (base.isProcess == isProcess)	return;
 		if (isProcess)
 		{
 			ProcessIncrement();
