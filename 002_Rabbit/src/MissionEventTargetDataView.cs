@@ -131,10 +131,10 @@ public class MissionEventTargetDataView : BaseDataView
 			// while other maps also add the slot number index+1.
 			int status = userContentData.missionStatus == APP_DEFINE.EVENT.MISSION_STATUS.CLEAR ? 2 : 1;
 			if ( MissionEventData.instance.selectMapData.mMapData.isBossFlg ) {
-				SetSprite( spClearTarget, string.Format( APP_DEFINE.EVENT.TARGET_BOSS_FILE_NAME, status ) );
+				SetSprite( spClearTarget, string.Format( APP_DEFINE.EVENT.TARGET_BOSS_FILE_NAME, 2 ) );
 				SetSprite( spNoClearTarget, string.Format( APP_DEFINE.EVENT.TARGET_BOSS_FILE_NAME, status ) );
 			} else {
-				SetSprite( spClearTarget, string.Format( APP_DEFINE.EVENT.TARGET_WIMP_FILE_NAME, index + 1, status ) );
+				SetSprite( spClearTarget, string.Format( APP_DEFINE.EVENT.TARGET_WIMP_FILE_NAME, index + 1, 2 ) );
 				SetSprite( spNoClearTarget, string.Format( APP_DEFINE.EVENT.TARGET_WIMP_FILE_NAME, index + 1, status ) );
 			}
 			spClearTarget.MakePixelPerfect();
@@ -435,8 +435,9 @@ public class MissionEventTargetDataView : BaseDataView
 		hpSlider.numberOfSteps = userContentData.mContentData.clearScore + 1;
 		hpSlider.value = nextScoreValue;
 		// Applies a colour threshold that was reached on the final snap; this check follows
-		// count-down logic.
-		if ((float)Math.Round ((double)(hpSlider.value * 100), 2) <= nextColorPar){
+		// the count direction.
+		float finalPar = (float)Math.Round ((double)(hpSlider.value * 100), 2);
+		if (userContentData.mContentData.countType == APP_DEFINE.EVENT.MISSION_COUNT_TYPE.COUNT_UP ? finalPar >= nextColorPar : finalPar <= nextColorPar){
 			if(userContentData.mContentData.gaugeColor.ContainsKey(nextColorPar)) {
 				hpSlider.foregroundWidget.color = userContentData.mContentData.gaugeColor[nextColorPar];
 			}
