@@ -101,7 +101,7 @@ public class MissionEventTopSubViewer : MissionEventSubViewerBase
     {
         // Returns early only when nothing is cleared, nothing is all-cleared and no story opened.
         // The dialog prefab is not needed then.
-        if ( topApiData.clearAreaIds.Count == 0 && ! topApiData.isAllClear && topApiData.openStoryIds.Count == 0 ) yield break;
+        if ( topApiData.clearAreaIds.Count == 0 && ! topApiData.isAllClear && topApiData.openStoryIds.Count == 0 && openStoryIds.Count == 0 ) yield break;
         // Cached before any modal opens, because ResetClearApiFlg runs later on the same
         // topApiData.
         var isAllClear = topApiData.isAllClear;
@@ -343,8 +343,8 @@ public class MissionEventTopSubViewer : MissionEventSubViewerBase
 			} );
 
         // No active or inactive area means every area is done. The one with the highest cleared id
-        // is marked, and Max() throws if clearAreaIds is empty.
-        if ( !anyActiveOrUnactiveStatus )
+        // is marked. Nothing is marked when clearAreaIds is empty.
+        if ( !anyActiveOrUnactiveStatus && topApiData.clearAreaIds.Count > 0 )
         {
 			UnityEngine.Debug.Log( "activeでもnoneでもない状態がきてる" );
             // 開いているエリアがないので、process_final
