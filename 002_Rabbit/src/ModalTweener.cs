@@ -72,11 +72,12 @@ public class ModalTweener : MonoBehaviour
 	{
 		if (callback != null)
 		{
-			callback.Invoke();
+			Action cb = callback;
 
-			// Cleared after the call so that a later tween finishing without its own callback
+			// Cleared before the call so that a later tween finishing without its own callback
 			// cannot run it again.
 			callback = null;
+			cb.Invoke();
 		}
 	}
 }
