@@ -32,7 +32,7 @@ public class MoveListOption
     /// </summary>
     public int moveNearCount = 1;          //動く量
 
-    public bool IsMoving { get { return moving.Count == 0; } }
+    public bool IsMoving { get { return moving.Count != 0; } }
 
     public delegate void InstantiateFunc(GameObject parent, object info);
 
