@@ -76,10 +76,10 @@ public class MoveToTarget : ContentsBehaviour {
 		// ends at once.
 		nowIndex = 1;
 		nowPassTime = 0;
-		SetTarget(nowIndex);
 		isActive = true;
+		SetTarget(nowIndex);
 		// A zero move time jumps straight to the last point and ends.
-		if(moveTimeOneItem == 0){
+		if(isActive && moveTimeOneItem == 0){
 			if(targetList.Length > 0)
 				transform.position = targetList[targetList.Length - 1].position;
 			EndMoving();
