@@ -234,10 +234,19 @@ public class MoviePlayDialog : BaseDialogController
 
 		movieController.player.Prepare();
 
-		// Polls once per frame until Ready. If preparation never reaches Ready, this loop never
-		// finishes and playback never starts.
+		// Polls once per frame until Ready. If preparation ends in an error status, playback never
+		// starts and the dialog is closed through the normal end step.
 		while (movieController.player.status != CriMana.Player.Status.Ready)
 		{
+			if (movieController.player.status == CriMana.Player.Status.Error)
+			{
+				if (!cancellationToken.IsCancellationRequested)
+				{
+					EndMovie();
+				}
+				observer.OnCompleted();
+				yield break;
+			}
 			yield return null;
 		}
 		if (!cancellationToken.IsCancellationRequested)
