@@ -336,9 +336,8 @@ public class MsgPackData : AppData
     /// </summary>
     protected override float Float
     {
-        // Any type other than byte[] or a boxed float throws InvalidCastException, a boxed double
-        // included.
-        get { return this.data is byte[] ? float.Parse(Encoding.UTF8.GetString((byte[])this.data)) : (float)this.data; }
+        // Byte strings are parsed as text; any boxed numeric type is converted to float.
+        get { return this.data is byte[] ? float.Parse(Encoding.UTF8.GetString((byte[])this.data)) : Convert.ToSingle(this.data); }
     }
 
     /// <summary>
@@ -348,8 +347,8 @@ public class MsgPackData : AppData
     {
         get
         {
-            // A boxed float or integer throws here, because unboxing needs the exact type.
-            return this.data is byte[] ? double.Parse(Encoding.UTF8.GetString((byte[])this.data)) : (double)this.data;
+            // A boxed float or integer is converted to double.
+            return this.data is byte[] ? double.Parse(Encoding.UTF8.GetString((byte[])this.data)) : Convert.ToDouble(this.data);
         }
     }
 
