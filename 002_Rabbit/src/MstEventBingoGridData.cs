@@ -113,11 +113,11 @@ public class MstEventBingoGridData
 	{
 		get
 		{
-			// For game-grade cells achievementQuantity holds the grade; every other type shows
+			// For game-grade cells stageDifficulty holds the play difficulty; every other type shows
 			// NORMAL.
 			if (this.achievementType == APP_DEFINE.EVENT.BINGO_ARCHIVEMENT_TYPE.GAME_GRADE)
 			{
-				return APP_DEFINE.LIVE.GetDifficulty(this.achievementQuantity);
+				return APP_DEFINE.LIVE.GetDifficulty((int)this.stageDifficulty);
 			}
 
 			return APP_DEFINE.LIVE.DIFFICULTY.NORMAL;
