@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// FAQ(よくある質問 & アプリについて)データ。
 /// </summary>
-public class MstFaqData : MonoBehaviour
+public class MstFaqData
 {
 	/// <summary>APIレスポンスデータ</summary>
 	public AppData appData { get; protected set; }
