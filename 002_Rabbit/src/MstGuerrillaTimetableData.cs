@@ -109,7 +109,7 @@ public class MstGuerrillaTimetableData
 	/// <summary>
 	/// Walks the week from today, day keys 0 to 6 as DayOfWeek (Sunday is 0), wrapping after 6, and
 	/// stops at the first day holding a future event that passes the config flag; today is scanned
-	/// once only.
+	/// again last as next week's day.
 	/// </summary>
 	private MstGuerrillaTimetableData GetNextGuerrillaSchedule()
 	{
@@ -120,14 +120,15 @@ public class MstGuerrillaTimetableData
 		MstGuerrillaTimetableData mstGuerrillaTimetableData = null;
 		int firstDay = 0;
 		int lastDay = 6;
+		int offset = 0;
 		while (mstGuerrillaTimetableData == null)
 		{
 			// Every day key from 0 to 6 must exist in the cache, otherwise the indexer throws.
 			foreach (KeyValuePair<int, MstGuerrillaTimetableData> keyValuePair in dictionary[day])
 			{
-				// Rows for day d are dated today plus (d - today) days, e.g. today Friday (5) and
-				// day Sunday (0) gives -5 days, so a wrapped day lands in the past and is skipped.
-				DateTime target = AppDateTime.Now.AddDays((double)(day - today));
+				// Rows are dated today plus the number of days walked so far, e.g. today Friday (5)
+				// and day Sunday (0) gives +2 days, so a wrapped day lands in the coming week.
+				DateTime target = AppDateTime.Now.AddDays((double)offset);
 				keyValuePair.Value.SetDate(target);
 				// Events already started, or rejected by the config check, are not candidates.
 				bool isSkipped = keyValuePair.Value.startTime <= AppDateTime.Now || !MST_CONFING.CheckGuerrillaFlg(keyValuePair.Value.startTime);
@@ -142,12 +143,13 @@ public class MstGuerrillaTimetableData
 				}
 			}
 			day++;
+			offset++;
 			bool isPastLastDay = day > lastDay;
 			if (isPastLastDay)
 			{
 				day = firstDay;
 			}
-			bool isBackToToday = day == today;
+			bool isBackToToday = offset > 7;
 			if (isBackToToday)
 			{
 				break;
