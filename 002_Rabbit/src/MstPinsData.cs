@@ -73,11 +73,11 @@ public class MstPinsData
         switch(effectParamType)
         {
         case APP_DEFINE.PINS.EFFECT_PARAM_TYPE.VALUE:
-            result = Cache.mst.mstPins[Cache.user.param.pinsId].effectParam;
+            result = effectParam;
         	break;
 
         case APP_DEFINE.PINS.EFFECT_PARAM_TYPE.RATE:
-            result = (int)((decimal)baseValue * ((decimal)Cache.mst.mstPins[Cache.user.param.pinsId].effectParam / 100));
+            result = (int)((decimal)baseValue * ((decimal)effectParam / 100));
         	break;
 
 		default:
