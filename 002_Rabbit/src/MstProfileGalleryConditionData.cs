@@ -30,6 +30,7 @@ public class MstProfileGalleryConditionData
     /// <param name="appData">プロフィルギャラリー条件情報</param>
     public MstProfileGalleryConditionData(AppData appData)
     {
+        AppData = appData;
         Id = (int)(appData["id"]);
         ProfileGalleryConditionId = (int)(appData["profile_gallery_condition_id"]);
         ScenarioStoryId = (int)appData["scenario_story_id"];
