@@ -2110,6 +2110,7 @@ CREATE TABLE m_sp_login_bonus (
 -- MstSubLoginBonusData
 CREATE TABLE m_sub_login_bonus (
 	sub_login_bonus_id TEXT NOT NULL,
+	type TEXT,
 	assets_bundle_id TEXT,
 	open_date TEXT,
 	close_date TEXT,

@@ -8,9 +8,8 @@ public class MstSubLoginBonusData
     public MstSubLoginBonusData(AppData appData)
     {
         SubLoginBonusId = (int)appData[ "sub_login_bonus_id" ];
-        // Type is parsed from its own default value, not from appData, so it always holds the
-        // enum's default member.
-        Type = (APP_DEFINE.SUB_LOGIN_BONUS.BONUS_TYPE)Enum.Parse(typeof(APP_DEFINE.SUB_LOGIN_BONUS.BONUS_TYPE), Type.ToString());
+        // Type is parsed from the row's value in appData.
+        Type = (APP_DEFINE.SUB_LOGIN_BONUS.BONUS_TYPE)Enum.Parse(typeof(APP_DEFINE.SUB_LOGIN_BONUS.BONUS_TYPE), (string)appData[ "type" ]);
         AssetsBundleId = (int)appData[ "assets_bundle_id" ];
         OpenDate = (DateTime)appData["open_date"];
         CloseDate = (DateTime)appData["close_date"];
