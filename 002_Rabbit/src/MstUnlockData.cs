@@ -80,8 +80,9 @@ public class MstUnlockData
 	{
 		get
 		{
-			// isLive, isStory, StageId and StoryId enumerate unlockCondition without a null check,
-			// so an empty condition string makes them throw; only eventId guards against it.
+			// isLive, isStory, StageId, StoryId and eventId check unlockCondition for null before
+			// enumerating, since an empty condition string yields null.
+			if (unlockCondition != null)
 			foreach(AppData data in unlockCondition)
 			{
 				if (data.ContainsKey("stage_id"))
@@ -101,6 +102,7 @@ public class MstUnlockData
 	{
 		get
 		{
+			if (unlockCondition != null)
 			foreach(AppData data in unlockCondition)
 			{
 				if (data.ContainsKey("story_id"))
@@ -147,6 +149,7 @@ public class MstUnlockData
                 stageId = InvalidStageId;
 
                 // The first condition entry holding stage_id wins; later entries are ignored.
+                if (unlockCondition != null)
                 foreach(AppData data in unlockCondition)
             {
                 if (data.ContainsKey("stage_id"))
@@ -171,6 +174,7 @@ public class MstUnlockData
                 storyId = InvalidStoryId;
 
                 // The first entry holding story_id wins; -1 stays cached when none has it.
+                if (unlockCondition != null)
                 foreach(AppData data in unlockCondition)
             {
                     if (data.ContainsKey("story_id"))
