@@ -192,10 +192,10 @@ public class MusicInterfaceGetDeck
                 conf.pinsAddValueRed = pinsData.AddParam(deckdata.sumAttributeRedValue);
                 break;
             case APP_DEFINE.PINS.EFFECT_KIND.ATTRIBUTE_BEAT_UP:
-                conf.pinsAddValueGreen = pinsData.AddParam(deckdata.sumAttributeBlueValue);
+                conf.pinsAddValueGreen = pinsData.AddParam(deckdata.sumAttributeGreenValue);
                 break;
             case APP_DEFINE.PINS.EFFECT_KIND.ATTRIBUTE_MELODY_UP:
-                conf.pinsAddValueBlue = pinsData.AddParam(deckdata.sumAttributeGreenValue);
+                conf.pinsAddValueBlue = pinsData.AddParam(deckdata.sumAttributeBlueValue);
                 break;
             case APP_DEFINE.PINS.EFFECT_KIND.ATTRIBUTE_ALL_UP:
                 // ALL_UP adds the bonus once per slot whose profile matches effectCondition. Two
@@ -204,7 +204,7 @@ public class MusicInterfaceGetDeck
                 foreach (var data in deckdata.slotList)
                 {
                     var userCharaData = data.Value;
-                    if(userCharaData.mstProfile.charaProfileId == pinsData.effectCondition)
+                    if(userCharaData != null && userCharaData.mstProfile.charaProfileId == pinsData.effectCondition)
                     {
                         conf.pinsAddValueRed += pinsData.AddParam(deckdata.sumAttributeRedValue);
                         conf.pinsAddValueGreen += pinsData.AddParam(deckdata.sumAttributeGreenValue);
