@@ -9,6 +9,7 @@ public class MusicInterfaceGetMusic
     private MstStageGroupData myStageGroup;
     private int trackNumber;
     private System.Action<OtoStageConf> endCallback;
+    private System.Action failedCallback;
     //メインのゲート
     public void GetMusicData(
         System.Action<OtoStageConf> callback,
@@ -29,6 +30,7 @@ public class MusicInterfaceGetMusic
         myStageGroup = stageGroup;
         trackNumber = truckNumber;
         endCallback = callback;
+        failedCallback = failedAction;
 
         // An already loaded BgmClip skips the audio download and goes straight to the score files.
         if (myConf.BgmClip == null)
@@ -47,7 +49,7 @@ public class MusicInterfaceGetMusic
         var audioAccess = new AudioAccess(
             fileName,
             SuccessedGetAudioClip,
-            null, false);
+            FailedGetMainData, false);
 
         AppMgrs.access.AccessSet(audioAccess, APP_DEFINE.ACCESS.LOADER_TYPE.DownloadMusic);
     }
@@ -65,7 +67,7 @@ public class MusicInterfaceGetMusic
         var jsonAccess = new JsonAccess(
             path,
             SuccessedGetMainJsonString,
-            null);
+            FailedGetMainData);
 
         AppMgrs.access.AccessSet(jsonAccess, APP_DEFINE.ACCESS.LOADER_TYPE.DownloadMusic);
     }
@@ -100,6 +102,13 @@ public class MusicInterfaceGetMusic
     {
         myConf.MusicalScore.JsonSub = string.Empty;
         endCallback(myConf);
+    }
+    void FailedGetMainData(Access access)
+    {
+        if (failedCallback != null)
+        {
+            failedCallback();
+        }
     }
 
 }
