@@ -101,8 +101,8 @@ public static class MusicOptionData
     public static void ResetOptionData()
     {
         PlayerPrefs.DeleteKey(MarkerTiming);
-        // Only the old key is deleted. If NewMarkerTiming was saved, the next read still returns
-        // it.
+        PlayerPrefs.DeleteKey(NewMarkerTiming);
+        // Both keys are deleted, so the next read returns the default.
         _markerTiming = float.MinValue;
     }
 }
