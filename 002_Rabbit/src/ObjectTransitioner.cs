@@ -155,6 +155,15 @@ public class ObjectTransitioner : MonoBehaviour
     else if ((is_apear)&&this.reverceWhenApear)
       looseRevers = -1;
 
+    if (this.tranObjects != null)
+    {
+      foreach (TransitionObject old_obj in this.tranObjects)
+      {
+        TweenPosition old_tw = old_obj.tranObj.GetComponent<TweenPosition>();
+        if (old_tw != null)
+          EventDelegate.Remove(old_tw.onFinished, this.EndTweenObject);
+      }
+    }
     this.tranObjects = new List<TransitionObject>();
     this.SetToTransition(new Vector2(this.moveBase.x * looseRevers, 0), is_apear, this.firstDelayRight, this.delayRight, this.rightObjects);
     this.SetToTransition(new Vector2(-this.moveBase.x * looseRevers, 0), is_apear, this.firstDelayLeft, this.delayLeft, this.leftObjects);
@@ -216,7 +225,16 @@ public class ObjectTransitioner : MonoBehaviour
       tran.tranObj.gameObject.SetActive(tran.isApear);
       if (isEnd == true)
       {
-        this.EndTweenObject();
+        TweenPosition last_tw = null;
+        for (int i = this.nowIndex - 1; i >= 0 && last_tw == null; --i)
+        {
+          if (this.tranObjects[i].tranType == TransitionObject.TRANSITON_TYPE.MOVE)
+            last_tw = this.tranObjects[i].tranObj.GetComponent<TweenPosition>();
+        }
+        if (last_tw != null && last_tw.enabled)
+          EventDelegate.Set(last_tw.onFinished, this.EndTweenObject);
+        else
+          this.EndTweenObject();
       }
       break;
 
