@@ -61,7 +61,9 @@ public class OtoAssistAnimInGameStart : OtoBehavior
 		{
 			UpdateAlpha();
 		}
-		// Assumes myAnimator is set; EndEfefct only destroys the object when an endAction exists.
+		// EndEfefct only destroys the object when an endAction exists.
+		if( myAnimator == null )
+			return;
 		AnimatorStateInfo animatorState = myAnimator.GetCurrentAnimatorStateInfo(0);
 		if( animatorState.IsName(strEndStateName) )
 		{
