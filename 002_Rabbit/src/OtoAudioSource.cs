@@ -16,7 +16,7 @@ public class OtoAudioSource : MonoBehaviour
     protected const double _INVALID_TIME = double.NaN;
     protected const double _FREQUENCY = 48000.0;
     /// <summary>
-    /// Conversions to seconds always divide by 48 kHz, while InSamples multiplies by the clip's own
+    /// The instance conversion to seconds divides by 48 kHz, while InSamples multiplies by the clip's own
     /// frequency, so the two match only for 48 kHz clips.
     /// </summary>
     protected const double _INV_FREQUENCY = 1.0 / _FREQUENCY;
@@ -135,8 +135,8 @@ public class OtoAudioSource : MonoBehaviour
 
     public static double InSeconds(AudioClip clip, long samples)
     {
-        // clip is not used, so the clip's real sample rate plays no part.
-        return (samples * _INV_FREQUENCY);
+        // The clip's own sample rate is used for the conversion.
+        return (double)samples / clip.frequency;
     }
 
     public double InSeconds(long samples)
@@ -719,7 +719,7 @@ public class OtoAudioSource : MonoBehaviour
     {
         double currentTime = Now;
         double startTime = currentTime;
-        // The end comes from the clip length at the fixed 48 kHz.
+        // The end comes from the clip length at the clip's own sample rate.
         double endTime = startTime + InSeconds(clip, (long)clip.samples);
         double clipPosition = 0.0;
         PlayClipDuring(startTime, endTime, clip, clipPosition);
@@ -747,7 +747,7 @@ public class OtoAudioSource : MonoBehaviour
         float volume)
     {
         Volume = volume;
-        PlayDuring(startTime, endTime, clipPosition);
+        PlayClipDuring(startTime, endTime, clip, clipPosition);
     }
 
     public virtual void Play()
@@ -876,10 +876,12 @@ public class OtoAudioSource : MonoBehaviour
     #region Restart
     public virtual void Restart()
     {
-        // Stop calls Initialize, which sets StartTime and EndTime to NaN, so the PlayDuring call
-        // below receives NaN times.
+        // Stop calls Initialize, which sets StartTime and EndTime to NaN, so they are saved
+        // before the call.
+        double startTime = StartTime;
+        double endTime = EndTime;
         Stop();
-        PlayDuring( StartTime, EndTime, 0);
+        PlayDuring( startTime, endTime, 0);
     }
     #endregion
 
