@@ -87,6 +87,11 @@ public class OtoCriAudoSource : OtoAudioSource
         // before Play.
         nowPlaying = criClipPos - (long)(startTime * 1000.0);
         playStatus = PLAY_STATUS.PLAY;
+        if (!isWaitingStartTime)
+        {
+            Play();
+            nowPlayingB = 0;
+        }
     }
 
     public override double Resume()
