@@ -102,14 +102,17 @@ public class OtoCriManaPlayer : MonoBehaviour
             cri.material = movieMaterial;
 
             Vector2 offset = Vector2.zero;
-            // An offset of -1 on an axis is meant to flip the texture along it, with wrapping
-            // assumed.
+            Vector2 scale = Vector2.one;
+            // A scale of -1 with an offset of 1 on an axis flips the texture along it.
             if(flipTopBottom) { 
-                offset.y = -1;
+                scale.y = -1;
+                offset.y = 1;
             }
             if (flipLeftRight) { 
-                offset.x = -1;
+                scale.x = -1;
+                offset.x = 1;
             }
+            cri.material.SetTextureScale("_MainTex", scale);
             // This writes to the shared material asset, so every user of movieMaterial sees the
             // offset.
             cri.material.SetTextureOffset("_MainTex", offset);

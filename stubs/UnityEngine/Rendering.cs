@@ -114,6 +114,7 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) { m_props[name] = value; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 		public void SetTextureOffset(string name, Vector2 value) { m_props[name + "_ST_offset"] = value; }
+		public void SetTextureScale(string name, Vector2 value) { m_props[name + "_ST_scale"] = value; }
 		public void SetVector(string name, Vector4 value) { m_props[name] = value; }
 	}
 
