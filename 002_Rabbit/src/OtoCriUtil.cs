@@ -25,7 +25,7 @@ public class OtoCriUtil
 
     public static IEnumerator DownloadFromStreamingAssets(string dataPath)
     {
-        var root = ("file://" + Application.streamingAssetsPath);
+        var root = Application.streamingAssetsPath.Contains("://") ? Application.streamingAssetsPath : ("file://" + Application.streamingAssetsPath);
         return Download(root, dataPath);
     }
 }
