@@ -311,14 +311,13 @@ public class OtoEventList{
 
 
 			// A converted slide becomes a tap at its start line and a tap at the line of its last
-			// step. The last step's line is read without a check, so a slide with no step items
-			// would fail here.
+			// step. A slide with no step items uses its start line for both taps.
 			if (isSlide)
 			{
 				tapNoteEvent = this.MakeTapNoteEvent(se.lineNumber, false, se.Spans.From, se.Spans.From, conf);
 				this._events.Add(tapNoteEvent);
 
-				int lastLineNumber = se.slideItems[se.slideItems.Count-1].lineNumber;
+				int lastLineNumber = se.slideItems.Count > 0 ? se.slideItems[se.slideItems.Count-1].lineNumber : se.lineNumber;
 				tapNoteEvent = this.MakeTapNoteEvent(lastLineNumber, false, se.Spans.To, se.Spans.To, conf);
 				if (FinalNote == se) FinalNote = tapNoteEvent;
 				this._events.Add(tapNoteEvent);
@@ -330,6 +329,10 @@ public class OtoEventList{
 
 		// The stage ends two quarter notes after the final note's end. For example, at 480 ticks
 		// per quarter note and 120 BPM at 48 kHz, 960 ticks adds 48000 samples.
+		for (int i=0; i<_events.Count; ++i) {
+			OtoNoteEvent ne = _events[i] as OtoNoteEvent;
+			if (ne != null && (FinalNote == null || FinalNote.Spans.To < ne.Spans.To)) FinalNote = ne;
+		}
 		this.endTime = FinalNote.Spans.To + (int)tempo.Ticks2Samples(tempo.TicksPerQuarterNote * 2);
 		otoEvent = new OtoStageTerminationEvent(endTime);
 		_events.Add(otoEvent);
