@@ -358,9 +358,9 @@ public class OtoFlickBullet : OtoBehavior
     public override void SetActivate(bool isActive)
     {
         base.SetActivate(isActive);
-        // The sprite and every trail are switched off even when activating; InitBullet and the
-        // next update turn the chosen trail back on.
-        if(mySprite)mySprite.enabled = false;
+        // The sprite follows isActive, but every trail is switched off even when activating;
+        // InitBullet and the next update turn the chosen trail back on.
+        if(mySprite)mySprite.enabled = isActive;
         if(trailRed)trailRed.enabled = false;
         if(trailBlue)trailBlue.enabled = false;
         if(trailGreen)trailGreen.enabled = false;
