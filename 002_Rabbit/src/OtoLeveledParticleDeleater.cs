@@ -238,7 +238,7 @@ public class OtoLeveledParticleDeleater : OtoBehavior{
 
 		// With no Animator, a manual particle ends through its EmitBurst callback. With neither an
 		// Animator nor particles, the effect ends on the first check.
-		if( myManualParticle == null ){
+		if( myManualParticle == null && myParticle == null ){
 			EndParticle();
 		}
 	}
