@@ -102,6 +102,7 @@ public class OtoManualParticleBase : OtoBehavior {
 			// Restarting ends any chip still playing so the full burst can reuse every chip.
 			if (chip.isPlaying) {
 				chip.EndChip ();
+				activeChipIndex.Remove (i);
 			}
 		}
 
@@ -123,7 +124,7 @@ public class OtoManualParticleBase : OtoBehavior {
 
 		// Only idle chips are started, so count is an upper bound; with all busy nothing is
 		// emitted.
-		for (int i = 0; i < particleChips.Length; i++) {
+		for (int i = 0; i < particleChips.Length && chipCounter < count; i++) {
 
 			if (particleChips [i] != null && !particleChips [i].isPlaying ) {
 
@@ -212,7 +213,7 @@ public class OtoManualParticleBase : OtoBehavior {
 			if (emitRateNowTime > emitRateInterval) {
 				emitRateNowTime = 0f;
 
-				EmitBurst (emitRate);
+				EmitBurst (emitRate, endAction);
 			}
 		}
 
