@@ -912,9 +912,9 @@ public class OtoMarkerManager
                     // partner is terminated with its own stored performed span and finished flag.
                     if (marker.isSyncroTargetTaped)
                     {
-                        if (judge.quality > marker.syncroQuality)
+                        if (judge.quality > marker.DoubleTargetMarker.syncroQuality)
                         {
-                            judge.quality = marker.syncroQuality;
+                            judge.quality = marker.DoubleTargetMarker.syncroQuality;
                         }
 
                         // A long or slide marker in its initial state is processed even though
