@@ -814,9 +814,9 @@ namespace OtoMidi
         {
             get
             {
-                // Read as an unsigned byte, so a negative count stored in two's complement shows
-                // as 128 or above.
-                return Data[0];
+                // Read as a signed byte, so a negative count stored in two's complement shows as
+                // the negative flat count.
+                return (sbyte)Data[0];
             }
         }
 
