@@ -109,7 +109,7 @@ public class OtoMidi3Converter
         TAP_NOTE1 = 60, SUSTAINED_NOTE1 = 67, FLICK_U_NOTE1 = 62, FLICK_D_NOTE1 = 64,
         TAP_NOTE2 = 72, SUSTAINED_NOTE2 = 79, FLICK_U_NOTE2 = 74, FLICK_D_NOTE2 = 76,
         TAP_NOTE3 = 84, SUSTAINED_NOTE3 = 91, FLICK_U_NOTE3 = 86, FLICK_D_NOTE3 = 88,
-        TAP_NOTE4 = 96, SUSTAINED_NOTE4 = 103, FLICK_U_NOTE4 = 98, FLICK_D_NOTE4 = 83,
+        TAP_NOTE4 = 96, SUSTAINED_NOTE4 = 103, FLICK_U_NOTE4 = 98, FLICK_D_NOTE4 = 100,
         DRUMROLL_NOTE = 1001
     };
 
@@ -579,7 +579,7 @@ public class OtoMidi3Converter
                         }
                         else if (noteEvent is OtoMidi.NoteOnMessage) // NOTE ON
                         {
-                            if(currNote.NoteOn != -1 && currNote.Channel != note.Channel)
+                            if(currNote.NoteOn != -1 && currNote.Channel != note.Channel && note.NoteOn == -1)
                             {
                                 
                                 note.NoteOn = (int)ticks;
