@@ -645,7 +645,7 @@ public class OtoMidi4Converter
 							// If a note is still open on another lane, this note on starts
 							// directly. Lanes can therefore overlap, while a second note on in the
 							// same lane without an off is an error.
-							if (LineVerify.NoteOn != Note.INVALID && LineVerify.Channel != note.Channel) {
+							if (LineVerify.NoteOn != Note.INVALID && LineVerify.Channel != note.Channel && note.NoteOn == Note.INVALID) {
 								note.NoteOn = (int)tempInTrack;
                                 LineVerify = note;
 							} else {
