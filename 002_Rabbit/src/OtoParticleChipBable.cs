@@ -19,7 +19,7 @@ public class OtoParticleChipBable : OtoParticleChipBase {
 
 	public override void InitChip (int effectLevel, Vector3 basePosition, System.Action<OtoParticleChipBase> endAction = null)
 	{
-		base.InitChip (effectLevel, basePosition, null);
+		base.InitChip (effectLevel, basePosition, endAction);
 
 		//移動方向のメモリ
 		float x = UnityEngine.Random.Range(moveSpeedBase.x,moveSpeedBase.x+AddSpeedBase.x);
