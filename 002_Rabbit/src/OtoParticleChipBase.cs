@@ -144,11 +144,13 @@ public class OtoParticleChipBase : OtoBehavior
 			}
 		}
 		transform.localScale = setScale;
+		if( resetPosition )
+			this.basePosition = basePosition + GetRandomPosition();
 		for(int i=0; i<subSpriteList.Length; i++)
 		{
 			subSpriteList[i].transform.localScale = subItemBaseScales[i] * nowSubScaleRateList[i];
-			// Sub items are placed from the previous run's basePosition, since it is only updated
-			// further down.
+			// Sub items are placed around this run's basePosition, which is updated above when
+			// resetPosition is on.
 			subSpriteList[i].transform.localPosition = this.basePosition + GetRandomPosition();
 		}
 		for(int i=0; i<subUISpriteList.Length; i++)
@@ -158,7 +160,6 @@ public class OtoParticleChipBase : OtoBehavior
 		}
 		if( resetPosition )
 		{
-			this.basePosition = basePosition + GetRandomPosition();
 			transform.localPosition = this.basePosition;
 		}
 		else
