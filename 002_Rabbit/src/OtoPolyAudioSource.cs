@@ -323,9 +323,9 @@ public class OtoPolyAudioSource : OtoAudioSource
 			AssertValidVolume(otoAudio.Volume);
 
 			// メインの音量はサブに反映させる。
-			volume = volume * otoAudio.FadeFactor;
-			AssertValidVolume(volume);
-			otoAudio._audio.SetVolume(volume);
+			float subVolume = volume * otoAudio.FadeFactor;
+			AssertValidVolume(subVolume);
+			otoAudio._audio.SetVolume(subVolume);
 		}
 	}
 
