@@ -74,12 +74,18 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 			this._slideEffectedLines[i] = int.MinValue;
 		}
 		Transform[] timelineSub = OtoStage.Instance.Anchors.TimelineSub;
-		this._eachLineLocalPositionConverter = new Transform[timelineSub.Length];
+		if (this._eachLineLocalPositionConverter == null || this._eachLineLocalPositionConverter.Length != timelineSub.Length)
+		{
+			this._eachLineLocalPositionConverter = new Transform[timelineSub.Length];
+		}
 		for (int j = 0; j < timelineSub.Length; j++)
 		{
 			// One helper transform per lane converts positions from the lane's local space to
-			// world space in GetPositionFromTimeLine. They are created on each Initialize.
-			this._eachLineLocalPositionConverter[j] = new GameObject("localPositionConverter").transform;
+			// world space in GetPositionFromTimeLine. They are created once and reused on later Initialize calls.
+			if (this._eachLineLocalPositionConverter[j] == null)
+			{
+				this._eachLineLocalPositionConverter[j] = new GameObject("localPositionConverter").transform;
+			}
 			this._eachLineLocalPositionConverter[j].parent = timelineSub[j];
 		}
 		this.circle.transform.localPosition = Vector3.zero;
@@ -304,7 +310,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 					}
 					else if (this._isFlick)
 					{
-						OtoInput.FLICKTYPE flicktype = OtoInputPort.Instance.checkFlick(this.prevFlick, this.lineNumber, true);
+						OtoInput.FLICKTYPE flicktype = OtoInputPort.Instance.checkFlick(this.prevFlick, item.lineNumber, true);
 						if (flicktype != OtoInput.FLICKTYPE.OFFSET)
 						{
 							this.performed = new OtoTimeSpan(timestamp);
