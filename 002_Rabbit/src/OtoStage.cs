@@ -831,6 +831,7 @@ public class OtoStage
                 index = 1;
                 this.activateRewardPool = _slideRewardBannerPools[index];
             }else{
+                isPerfectSlide = false;
                 // Clamped to 3 because the normal pools hold only four levels, from Miss to Great.
                 if(index>=3){
                     index=3;
