@@ -220,7 +220,10 @@ public class OtoStageUI : OtoBehavior
 		}
 
 		// ムービーのスケールを取得-再生終了後にリサイズする為に元のスケールを取得、もしくは終了時に1にする
-		movieScale = feverMovieObj.transform.localScale;
+		if(feverMovieObj != null)
+		{
+			movieScale = feverMovieObj.transform.localScale;
+		}
 
 		UtilComponent.SetLabel(lblJudgeNarrowAndScoreUp, MST_MESSAGE.OtoGame.JUDGE_NARROW_SCORE_UP);	// 激狭判定なのにスコアが上がる
 		
@@ -682,10 +685,11 @@ public class OtoStageUI : OtoBehavior
 	
 	/// <summary>
 	/// A positive count gives the wide-judgement colour, a negative one the narrow-judgement
-	/// colour, and zero clears the forced colour; the counter must not be null.
+	/// colour, and zero clears the forced colour; a null counter is ignored.
 	/// </summary>
 	public void SetScoreCounterJudeSkilledColor(OtoCounter4 counter)
 	{
+		if(counter == null){return;}
 		if(scoreUpEffectCount > 0)
 		{
 			counter.SetForceColor(skillWideAndScoreDownedColor);
@@ -1265,6 +1269,8 @@ public class OtoStageUI : OtoBehavior
 
 	public void EndHoldEffect(int lineNumber, bool isSlide = false)
 	{
+		if(holdEffectItem == null){return;}
+
 		// Slide holds end every hold effect at once; other holds end only their own lane.
 		if(isSlide)
 		{
