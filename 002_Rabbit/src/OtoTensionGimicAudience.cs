@@ -45,7 +45,7 @@ public class OtoTensionGimicAudience : OtoTensionGimicBase
 	}
 	
 	/// <summary>
-	/// Advances the emit schedule by half the measured beat gap; no particles are emitted here.
+	/// Emits staying particles when due and advances the emit schedule by half the measured beat gap.
 	/// </summary>
 	public override void UpdateApearance (int _gimicLevel)
 	{
@@ -53,6 +53,7 @@ public class OtoTensionGimicAudience : OtoTensionGimicBase
 		
 		if (nowTime > nextEmitTime) 
 		{
+			EmitStayingParticle ();
 			nextEmitTime += beatInterval * emitStayingIntervalRate;
 		}
 	}
