@@ -68,7 +68,7 @@ namespace OtoVectorPath
 			float length = 0;
 			foreach (var curve in SubCurves) {
 				float curveLength = curve.Length;
-				if (Covers(length, length + curveLength, position)) {
+				if (curveLength > 0 && Covers(length + curveLength, length, position)) {
 					// current Length.
 					float ratio = (position - length) / curveLength;
 					return curve.Interpolate(ratio);
