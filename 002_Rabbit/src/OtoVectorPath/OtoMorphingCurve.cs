@@ -178,10 +178,10 @@ namespace OtoVectorPath
 			// keyframeT is the position of frameAdvance within 0..end. It is the parameter of a
 			// quadratic blend in which keyFrame1 shapes the path between keyFrame0 and keyFrame2.
 			var           keyframeT = new OtoUtil.RangeF(start, end).Ratio(frameAdvance);
-			for (var n = 0; n < (int)_numSegments; n++)
+			for (var n = 0; n <= (int)_numSegments; n++)
 			{
-				// Vertex n is sampled at n / _numSegments, so t = 1 is never reached. With 4
-				// segments the samples are 0, 0.25, 0.5 and 0.75.
+				// Vertex n is sampled at n / _numSegments, so t = 1 is reached last. With 4
+				// segments the samples are 0, 0.25, 0.5, 0.75 and 1.
 				float    segmentT  = (n / (float)(_numSegments));
 				
 				Vector2 p1 = keyFrame0.Interpolate(segmentT);
