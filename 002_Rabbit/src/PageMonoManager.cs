@@ -222,14 +222,14 @@ public class PageMonoManager : ContentsBehaviour {
 			yield return StartCoroutine( this.NextMultiPanelsCoroutine(pageOption, panelOptions, newPage) );
 		} else {
 			// A single-element array whose element is null reaches here as a null panel option.
-			// NextPageCoroutine then falls back to the page's first panel.
+			// NextPageCoroutine then falls back to the page's first panel; a panel-only step skips it.
 			PanelDisplayOption panelDispOpt = ( panelOptions == null ? null : panelOptions[0] );
 
 			// ページ + パネル
 			if ( newPage ) {
 				yield return StartCoroutine( this.NextPageCoroutine(pageOption, panelDispOpt, fade) );
 				// パネル
-			} else {
+			} else if ( panelDispOpt != null ) {
 				yield return StartCoroutine( this.NextPanelCoroutine(panelDispOpt, fade) );
 			}
 		}
@@ -252,11 +252,15 @@ public class PageMonoManager : ContentsBehaviour {
 		PageController previousPage = null;
 
 		// 情報にまとめます
-		PageInfo nextPageInfo = null;
+		PageInfo nextPageInfo = this.CurrentPageInfo;
 
 		if( newPage ) {
 			nextPage = PrefabBehaviour.Load<PageController>( pageOption, this.tr, pageOption.PageId.ToString() );
 			previousPage = ( this.CurrentPageInfo == null ? null : this.CurrentPageInfo.Page );
+
+			if( nextPage == null ) {
+				yield break;
+			}
 
 			// 最初のパネル
 			PanelController nextPanel = pageOption.FirstPanelDisplayOption.LoadPanelController( nextPage.PanelParent );
@@ -264,12 +268,7 @@ public class PageMonoManager : ContentsBehaviour {
 			// ページ遷移時に表示インスタンスのキャッシュリセット
 			Cache.ResetPageCache();
 
-			// The PageInfo is built before the null check, using whatever Load returned.
 			nextPageInfo = new PageInfo(nextPage, nextPanel);
-
-			if( nextPage == null ) {
-				yield break;
-			}
 		}
 
 		// When a new page is made, its first panel comes from FirstPanelDisplayOption, so
@@ -347,7 +346,7 @@ public class PageMonoManager : ContentsBehaviour {
 
 		// 生成
 		PageController nextPage = PrefabBehaviour.Load<PageController>( pageOption, this.tr, pageOption.PageId.ToString() );
-		PanelController nextPanel = panelOption.LoadPanelController( nextPage.PanelParent );
+		PanelController nextPanel = ( nextPage == null ? null : panelOption.LoadPanelController( nextPage.PanelParent ) );
 		PageController previousPage = ( this.CurrentPageInfo == null ? null : this.CurrentPageInfo.Page );
 		PanelController previousPanel = ( this.CurrentPageInfo == null ? null : this.CurrentPageInfo.CurrentPanel);
 
@@ -469,10 +468,10 @@ public class PageMonoManager : ContentsBehaviour {
 		}
 
 		// 指定したパネルを最初に表示する場合は、前までのパネルを順に削除する
-		if( APP_DEFINE.PANEL_ID.NONE != panelId ) {
+		if( APP_DEFINE.PANEL_ID.NONE != panelId && this.CurrentPageInfo.Panels.Take( this.CurrentPageInfo.Panels.Count - 1 ).Any( p => p.panelDispOpt.PanelId == panelId ) ) {
 			// This removes panels from the top of the stack until the panel under the top has the
-			// requested id. Every pass destroys one panel, so an id that is not on the stack runs
-			// until Last.Previous fails.
+			// requested id. Every pass destroys one panel, and an id that is not below the top of
+			// the stack skips this loop.
 			while ( panelId != nextPanel.panelDispOpt.PanelId ) {
 				this.CurrentPageInfo.Panels.Remove(previousPanel);
 				UtilComponent.DestroyObj(previousPanel.gameObject);
