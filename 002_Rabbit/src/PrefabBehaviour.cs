@@ -129,6 +129,7 @@ public class PrefabBehaviour : ContentsBehaviour
     protected void ViewInstantiated()
     {
         baseStatus = BASE_STATUS.READY;
+        isReady = true;
         CallbackDone(BASE_STATUS.INSTANT);
     }
 
