@@ -239,7 +239,7 @@ namespace Rabbit.Data.RabbitNote
 		}
 
 		/// <summary>
-		/// A type of 3 (OpenItemOrStone) returns true at once, without checking items or sp.
+		/// A type of 3 (OnlySp) checks only sp, without checking items.
 		/// Otherwise every needed item must be held in at least the listed count, and sp must also
 		/// cover need_sp.
 		/// </summary>
@@ -247,7 +247,7 @@ namespace Rabbit.Data.RabbitNote
 		{
 			if (mst.use_item_type.Equals(3))
 			{
-				return true;
+				return mst.need_sp <= Cache.user.param.sp;
 			}
 			foreach (KeyValuePair<int, int> item in mst.need_item)
 			{
