@@ -35,7 +35,7 @@ namespace Rabbit.Data.RabbitNote
             {
                 var clearGridUniqueIds = result["clear_grid_unique_ids"];
                 // Left null when the key is absent, and GetClearGridUniqueIdListByBoardId then
-                // throws on its Count check.
+                // returns an empty list.
                 clearGridUniqueIdList = new List<int>();
                 foreach (var gridUniqueIdData in clearGridUniqueIds)
                 {
@@ -67,9 +67,9 @@ namespace Rabbit.Data.RabbitNote
         {
             // An empty overall list is returned as is, so callers get the shared instance, not a
             // copy.
-            if (clearGridUniqueIdList.Count.Equals(0))
+            if (clearGridUniqueIdList == null || clearGridUniqueIdList.Count.Equals(0))
             {
-                return clearGridUniqueIdList;
+                return clearGridUniqueIdList ?? new List<int>();
             }
             // A board with no cleared grids gets a fresh empty list, so adding to it changes
             // nothing stored here.
