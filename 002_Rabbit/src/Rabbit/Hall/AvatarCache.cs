@@ -357,9 +357,12 @@ namespace Rabbit.Hall
                 {
                     var prefabName = string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.HALL_AVATAR_EFFECT_NAME, effectResourceId);
                     var effect = b.LoadAsset(prefabName);
-                    // Add throws if the id was cached by GetAvatarEffect while this load was
-                    // pending, unlike AddAvatar's duplicate check.
-                    _avatarEffectDictionary.Add(effectResourceId, effect);
+                    // Skips the add if the id was cached by GetAvatarEffect while this load was
+                    // pending, like AddAvatar's duplicate check.
+                    if (!_avatarEffectDictionary.ContainsKey(effectResourceId))
+                    {
+                        _avatarEffectDictionary.Add(effectResourceId, effect);
+                    }
                     done = true;
                 };
                 void OnFail(Access a) => observer.OnError(new Exception("Avatar effect load failed."));
