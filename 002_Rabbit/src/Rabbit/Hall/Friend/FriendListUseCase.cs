@@ -18,6 +18,7 @@ namespace Rabbit.Hall.Friend
 		private readonly List<FriendResponse> _friendListResponse;
 		private readonly string _friendUserId;
 		private readonly List<FriendUseCase> _friendUseCaseList = new List<FriendUseCase>();
+		private readonly List<FriendResponse> _friendUseCaseResponseList = new List<FriendResponse>();
 		private readonly Subject<bool> _switchOpenSubject = new Subject<bool>();
 
 		public FriendListUseCase(IFriendListInput friendListInput, IFriendFactory friendFactory, List<FriendResponse> friendListResponse, string friendUserId)
@@ -72,9 +73,11 @@ namespace Rabbit.Hall.Friend
 			{
 				var friend = _friendFactory.Create(e, _friendUserId);
 				_friendUseCaseList.Add(friend);
+				_friendUseCaseResponseList.Add(e);
 			});
 			var friendUseCaseList = _friendUseCaseList.Select(e => e.OnVisitAsObservable()).ToArray();
 			return _friendListInput.OnRandomVisitAsObservable()
+				.Where(_ => _friendListResponse.Any(e => e.UserId != _friendUserId))
 				.Select(_ =>
 				{
 					// Picks any user other than the visited one; with no other entries there is
@@ -105,12 +108,12 @@ namespace Rabbit.Hall.Friend
 
 		public void OverrideFriendIcon()
 		{
-			for (var i = 0; i < _friendListResponse.Count; i++)
+			for (var i = 0; i < _friendUseCaseResponseList.Count; i++)
 			{
-				if (_friendListResponse[i].UserId == _friendUserId)
+				if (_friendUseCaseResponseList[i].UserId == _friendUserId)
 				{
-					// Indexes the use-case list by the response index, but that list was built in
-					// sorted order and only after OnVisitAsObservable has run.
+					// Indexes the use-case list by the position its response held when the entries
+					// were built in OnVisitAsObservable.
 					_friendUseCaseList[i].ChangeToFriend();
 				}
 			}
