@@ -43,9 +43,10 @@ namespace Rabbit.Hall.Friend
 		public int MainCenterCharaGreenValue { get { return _mainCenterCharaGreenValue; } }
 		readonly int _mainCenterCharaRedUpStatus;
 		/// <summary>
-		/// This getter returns the blue up status. No blue value is read from the response.
+		/// This getter returns the blue value read from the response.
 		/// </summary>
-		public int MainCenterCharaBlueValue { get { return _mainCenterCharaBlueUpStatus; } }
+		public int MainCenterCharaBlueValue { get { return _mainCenterCharaBlueValue; } }
+		readonly int _mainCenterCharaBlueValue;
 		public int MainCenterCharaRedUpStatus { get { return _mainCenterCharaRedUpStatus; } }
 		readonly int _mainCenterCharaGreenUpStatus;
 		public int MainCenterCharaGreenUpStatus { get { return _mainCenterCharaGreenUpStatus; } }
@@ -98,6 +99,7 @@ namespace Rabbit.Hall.Friend
 			_mainCenterCharaAppealSkillLv = (int)response["main_center_chara_appeal_skill_lv"];
 			_mainCenterCharaRedValue = (int)response["main_center_chara_red_value"];
 			_mainCenterCharaGreenValue = (int)response["main_center_chara_green_value"];
+			_mainCenterCharaBlueValue = (int)response["main_center_chara_blue_value"];
 			_mainCenterCharaRedUpStatus = (int)response["main_center_chara_red_up_status"];
 			_mainCenterCharaGreenUpStatus = (int)response["main_center_chara_green_up_status"];
 			_mainCenterCharaBlueUpStatus = (int)response["main_center_chara_blue_up_status"];
