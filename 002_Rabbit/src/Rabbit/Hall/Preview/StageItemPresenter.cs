@@ -94,6 +94,7 @@ namespace Rabbit.Hall.Preview
                     return localPosition.x < -4000f || transform.localPosition.x > 4000f;
                 })
                 .DelayFrame(30)
+                .Where(e => Mathf.Abs(transform.localPosition.x) > 4000f)
                 .First()
                 .Subscribe(e =>
                 {
