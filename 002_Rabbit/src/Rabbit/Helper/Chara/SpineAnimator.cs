@@ -27,9 +27,11 @@ namespace Rabbit.Helper.Chara
       _skeletonAnimation.SkeletonDataAsset.Reset();
       _skeletonAnimation.Initialize(true);
 
-      // Whenever a track animation completes, the avatar returns to the idle motion.
+      // Whenever a non-looping track animation completes, the avatar returns to the idle motion.
       _skeletonAnimation.AnimationState.Complete += (state, trackIndex, loopCount) =>
       {
+        var entry = state.GetCurrent(trackIndex);
+        if (entry != null && entry.Loop) { return; }
         ChangeMotion(IdleMotionId);
       };
       ChangeMotion(IdleMotionId);
