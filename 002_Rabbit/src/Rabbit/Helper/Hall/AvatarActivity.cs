@@ -35,6 +35,13 @@ namespace Rabbit.Helper.Hall
 
             AvatarCache.GetInstance().GetAvatar<GameObject>(avatarItemId, resource =>
             {
+                if (_animators.ContainsKey(uniqueName))
+                {
+                    observer.OnNext(tr);
+                    observer.OnCompleted();
+                    return;
+                }
+
                 var costume = Instantiate(resource);
                 costume.name = uniqueName;
                 costume.transform.SetParent(_root, false);
@@ -55,8 +62,8 @@ namespace Rabbit.Helper.Hall
                 animator.ResetShader();
                 animator.Stop();
 
-                // Add throws if the same key finished loading twice before this callback ran,
-                // since the check above happens before loading.
+                // The key is checked again at the start of this callback, since the check above
+                // happens before loading.
                 _animators.Add(uniqueName, animator);
 
                 tr = costume.transform;
