@@ -93,11 +93,12 @@ namespace Rabbit.Helper.Hall.Costume
 
             // ソート
             this.Sort(mstAvatarItems, sort, descending);
+            var failed = false;
 
             foreach (var mstAvatarItem in mstAvatarItems)
             {
-                // Cleared by onSuccess. If the load fails it is never cleared, so the wait loop
-                // below keeps spinning after the observer has already received OnError.
+                // Cleared by onSuccess or onFail. A failed load stops the remaining loads after
+                // the observer has received OnError.
                 var loading = true;
                 var avatarItemId = mstAvatarItem.AvatarItemID;
                 var own = response.UserAvatarItemInfo.Any(e => e.AvatarItemID == avatarItemId);
@@ -133,6 +134,8 @@ namespace Rabbit.Helper.Hall.Costume
                 };
                 Action<Access> onFail = (a) =>
                 {
+                    failed = true;
+                    loading = false;
                     observer.OnError(new FileNotFoundException());
                 };
                 var imageAccess = new ImageAccess(path, onSuccess, onFail, false, false);
@@ -144,12 +147,17 @@ namespace Rabbit.Helper.Hall.Costume
                 {
                     yield return null;
                 }
+
+                if (failed)
+                {
+                    break;
+                }
             }
 
             // Completion is announced to OnCreateCompleted even when cancelled. The caller's
-            // observer only gets the list if no cancellation was requested.
+            // observer only gets the list if no load failed and no cancellation was requested.
             this._completeSubject.OnNext(Unit.Default);
-            if (!cancellationToken.IsCancellationRequested)
+            if (!failed && !cancellationToken.IsCancellationRequested)
             {
                 observer.OnNext(avatarCostumeModels);
                 observer.OnCompleted();
