@@ -15,10 +15,12 @@ namespace Rabbit.Helper.Hall
         [SerializeField]
         private UIWidget _widget;
 
+        private RenderTexture _renderTexture;
+
         private IEnumerator Start()
         {
             // Render texture matches the texture widget size with a 24-bit depth buffer.
-            var renderTexture = new RenderTexture(_texture.width, _texture.height, 24);
+            var renderTexture = _renderTexture = new RenderTexture(_texture.width, _texture.height, 24);
 
             _texture.mainTexture = renderTexture;
             _cameraArray.Foreach(e => e.targetTexture = renderTexture);
@@ -31,6 +33,16 @@ namespace Rabbit.Helper.Hall
                 // it. Waits a frame so the height is settled.
                 var size = 640f / _widget.height;
                 _cameraArray.Foreach(e => { e.orthographicSize *= size; });
+            }
+        }
+
+        private void OnDestroy()
+        {
+            if (_renderTexture != null)
+            {
+                _renderTexture.Release();
+                Destroy(_renderTexture);
+                _renderTexture = null;
             }
         }
 
