@@ -74,14 +74,13 @@ namespace Rabbit.Helper.Hall
         {
             foreach (var renderer in particleSystemRendererList)
             {
-                // This writes the shared material, so every renderer using that material ends with
-                // the last ID written.
-                renderer.sharedMaterial.SetFloat("_MaskLayer", (float)maskId);
+                // This writes the renderer's own material instance, so each instance keeps its own ID.
+                renderer.material.SetFloat("_MaskLayer", (float)maskId);
             }
 
             foreach (var renderer in spriteRendererList)
             {
-                renderer.sharedMaterial.SetFloat("_MaskLayer", (float)maskId);
+                renderer.material.SetFloat("_MaskLayer", (float)maskId);
             }
 
             // 200 is still assigned before wrapping back to 1.
