@@ -44,15 +44,17 @@ namespace Rabbit.Helper.Hall.TopAndPreview
             Release = 1 << 4,
         }
         Event _event;
+        IDisposable _longPressTimer;
 
         public void OnPress(bool isDown)
         {
             if (isDown)
             {
                 _event = Event.None;
+                _longPressTimer?.Dispose();
                 // Fires once after the threshold unless release or drag already classified the
                 // press.
-                Observable.Timer(TimeSpan.FromSeconds(_longPressThreshold)).First().Subscribe(e =>
+                _longPressTimer = Observable.Timer(TimeSpan.FromSeconds(_longPressThreshold)).First().Subscribe(e =>
                 {
                     if(_event > Event.None)
                     {
@@ -130,6 +132,11 @@ namespace Rabbit.Helper.Hall.TopAndPreview
             {
                 _onDragEnd.OnNext(Unit.Default);
             }
+        }
+
+        void OnDestroy()
+        {
+            _longPressTimer?.Dispose();
         }
     }
 }
