@@ -13,17 +13,16 @@ namespace Rabbit.LocalNotification
         }
 
 		/// <summary>
-		/// This always creates the Android back end. It is never null here, so the null checks in
-		/// Register and UnregisterAll never return early.
+		/// This creates the Android back end on Android and the editor back end elsewhere. It is never
+		/// null here, so the null checks in Register and UnregisterAll never return early.
 		/// </summary>
 		public static LocalNotificationManager GetInstance()
         {
             if (instance == null)
             {
                 ILocalNotification notification = null;
-                // The editor back end is never chosen here, so running in the Unity editor still
-                // creates the Java object.
-                notification = new LocalNotificationAndroid();
+                // The Java object is only created on Android, not in the Unity editor.
+                notification = Application.platform == RuntimePlatform.Android ? (ILocalNotification)new LocalNotificationAndroid() : new LocalNotificationEditor();
                 instance = new LocalNotificationManager(notification);
             }
             return instance;
