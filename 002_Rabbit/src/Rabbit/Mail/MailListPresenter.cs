@@ -91,7 +91,7 @@ namespace Rabbit.Mail
 					// through messages in the same order.
 					AppMgrs.scene.Next(new MailMessagePanelDisplayOption(e.Item1, e.Item3, _output.SortOption, e.Item4, _output.MstMailData));
 				}
-			}).AddTo(this);
+			}).AddTo(_disposables);
 			// ロックされるとき
 			_output.OnLockAsObservable().Subscribe().AddTo(_disposables);
 			// ロック解除されるとき
