@@ -254,6 +254,16 @@ namespace UniRx
 			}, o.OnCompleted));
 		}
 
+		public static IObservable<T> DoOnCompleted<T>(this IObservable<T> source, Action onCompleted)
+		{
+			return Create<T>(o => Sub(source, o.OnNext, o.OnError, () =>
+			{
+				try { onCompleted(); }
+				catch (Exception e) { o.OnError(e); return; }
+				o.OnCompleted();
+			}));
+		}
+
 		// ---------- taking and skipping ----------
 
 		/// <summary>The first value, then completion; an error if the source completes without one.</summary>

@@ -200,8 +200,7 @@ namespace Rabbit.Mail
                                       .Where(e => e.Item2)
                                       .Where(e => IsLockable(e.Item1.Period))
                                       .Do(_ => _guardUseCase.SetGuard(true))
-                                      .SelectMany(e => Observable.FromMicroCoroutine<int>((observer, token) => _repository.GetMailLockResponseCoroutine(observer, e.Item1.MailData, token)), (a, lockCount) => new { a.Item2, LockCount = lockCount, a.Item3 } )
-                                      .Do(_ => _guardUseCase.SetGuard(false))
+                                      .SelectMany(e => Observable.FromMicroCoroutine<int>((observer, token) => _repository.GetMailLockResponseCoroutine(observer, e.Item1.MailData, token)).DoOnCompleted(() => _guardUseCase.SetGuard(false)), (a, lockCount) => new { a.Item2, LockCount = lockCount, a.Item3 } )
                                       .Do(e => _lockCount = e.LockCount)
                                       .Do(e => e.Item3.Invoke())
                                       .Do(e => UpdateLockCount(e.LockCount))
@@ -225,8 +224,7 @@ namespace Rabbit.Mail
                                       .Where(e => !e.Item2)
                                       .Where(e => IsUnlockable(e.Item1.Period))
                                       .Do(_ => _guardUseCase.SetGuard(true))
-                                      .SelectMany(e => Observable.FromMicroCoroutine<int>((observer, token) => _repository.GetMailUnlockResponseCoroutine(observer, e.Item1.MailData, token)), (m, lockCount) => new { m, LockCount = lockCount })
-                                      .Do(_ => _guardUseCase.SetGuard(false))
+                                      .SelectMany(e => Observable.FromMicroCoroutine<int>((observer, token) => _repository.GetMailUnlockResponseCoroutine(observer, e.Item1.MailData, token)).DoOnCompleted(() => _guardUseCase.SetGuard(false)), (m, lockCount) => new { m, LockCount = lockCount })
                                       .Do(e => _lockCount = e.LockCount)
                                       .Do(e => e.m.Item3.Invoke())
                                       .Do(e => UpdateLockCount(e.LockCount))
@@ -354,6 +352,7 @@ namespace Rabbit.Mail
                                        {
                                            // MAIL総数をMST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGEで割った余りを計算します
                                            var minimumOffset = _mailResponse.MailAllCount % MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE;
+                                           minimumOffset = minimumOffset == 0 ? MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE : minimumOffset;
 
                                            // (オフセット値 - MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE)の値を計算して返します (0未満の場合は 0 を返します)
                                            var previousOffset = Mathf.Max(_offset - MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, 0);
@@ -438,7 +437,7 @@ namespace Rabbit.Mail
         /// <summary>
         /// Every page holds a full MAIL_DISPLAY_COUNT_PER_PAGE except the ascending page at offset
         /// 0. That page holds only the remainder: with 10 per page and 25 mails it returns 5. When
-        /// the total is an exact multiple, the remainder is 0.
+        /// the total is an exact multiple, it returns a full MAIL_DISPLAY_COUNT_PER_PAGE.
         /// </summary>
         private int GetLimit()
         {
@@ -452,7 +451,8 @@ namespace Rabbit.Mail
                 return MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE;
             }
 
-            return _mailResponse.MailAllCount % MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE;
+            var remainder = _mailResponse.MailAllCount % MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE;
+            return remainder == 0 ? MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE : remainder;
         }
     }
 }
