@@ -199,6 +199,18 @@ namespace Rabbit.Mail
                         .Select(response => new { offset = e, response = response })
                     ;
                 })
+                .SelectMany(e =>
+                {
+                    var offset = _isDesc.Value ? e.offset :
+                        Mathf.Max(e.response.MailAllCount - MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, 0);
+                    if (offset == e.offset)
+                    {
+                        return Observable.Return(e);
+                    }
+                    return Observable.FromMicroCoroutine<MailResponse>((observer, token) =>
+                            _repository.GetMailTopResponseCoroutine(observer, offset, MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, GetSortOption(), token))
+                        .Select(response => new { offset = offset, response = response });
+                })
                 .Do(e => Update(e.response, e.offset, _isDesc.Value))
                 .Do(_ => _guardUseCase.SetGuard(false))
                 .Select(_ => Unit.Default);
@@ -221,6 +233,18 @@ namespace Rabbit.Mail
                         .Select(response => new { offset = e, response = response })
                     ;
                 })
+                .SelectMany(e =>
+                {
+                    var offset = _isDesc.Value ? e.offset :
+                        Mathf.Max(e.response.MailAllCount - MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, 0);
+                    if (offset == e.offset)
+                    {
+                        return Observable.Return(e);
+                    }
+                    return Observable.FromMicroCoroutine<MailResponse>((observer, token) =>
+                            _repository.GetMailTopResponseCoroutine(observer, offset, MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, GetSortOption(), token))
+                        .Select(response => new { offset = offset, response = response });
+                })
                 .Do(e => Update(e.response, e.offset, _isDesc.Value))
                 .Do(_ => _guardUseCase.SetGuard(false))
                 .Select(_ => Unit.Default);
@@ -242,6 +266,18 @@ namespace Rabbit.Mail
                             _repository.GetMailTopResponseCoroutine(observer, e, MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, GetSortOption(), token))
                         .Select(response => new { offset = e, response = response })
                     ;
+                })
+                .SelectMany(e =>
+                {
+                    var offset = _isDesc.Value ? e.offset :
+                        Mathf.Max(e.response.MailAllCount - MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, 0);
+                    if (offset == e.offset)
+                    {
+                        return Observable.Return(e);
+                    }
+                    return Observable.FromMicroCoroutine<MailResponse>((observer, token) =>
+                            _repository.GetMailTopResponseCoroutine(observer, offset, MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, GetSortOption(), token))
+                        .Select(response => new { offset = offset, response = response });
                 })
                 .Do(e => Update(e.response, e.offset, _isDesc.Value))
                 .Do(_ => _guardUseCase.SetGuard(false))
