@@ -132,8 +132,8 @@ namespace Rabbit.Mail
                 .Do(_ => this._guardUseCase.SetGuard(true))
                 .SelectMany(_ =>
                     Observable.FromMicroCoroutine<int>((observer, token) =>
-                        this._repository.GetMailLockResponseCoroutine(observer, this._mailData, token)))
-                .Do(_ => this._guardUseCase.SetGuard(false))
+                        this._repository.GetMailLockResponseCoroutine(observer, this._mailData, token))
+                        .DoOnCompleted(() => this._guardUseCase.SetGuard(false)))
                 .Do(_ => { this._isLock.Value = !this._isLock.Value; })
                 .Do(e => { this._lockCount = e; })
                 .Do(e =>
@@ -162,8 +162,8 @@ namespace Rabbit.Mail
                 .Do(_ => this._guardUseCase.SetGuard(true))
                 .SelectMany(_ =>
                     Observable.FromMicroCoroutine<int>((observer, token) =>
-                        this._repository.GetMailUnlockResponseCoroutine(observer, this._mailData, token)))
-                .Do(_ => this._guardUseCase.SetGuard(false))
+                        this._repository.GetMailUnlockResponseCoroutine(observer, this._mailData, token))
+                        .DoOnCompleted(() => this._guardUseCase.SetGuard(false)))
                 .Do(_ => { this._isLock.Value = !this._isLock.Value; })
                 .Do(e => { this._lockCount = e; })
                 .Do(e =>
@@ -306,7 +306,7 @@ namespace Rabbit.Mail
 
                 // The id is put into the pattern unescaped, so any regex characters in it are
                 // treated as pattern syntax.
-                var contentRegex = new Regex(String.Format("content_id={0}", id));
+                var contentRegex = new Regex(String.Format("content_id={0}(?!\\d)", id));
                 newMessage = contentRegex.Replace(newMessage, content);
             }
 
