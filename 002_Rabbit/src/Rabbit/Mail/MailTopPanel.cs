@@ -87,9 +87,9 @@ namespace Rabbit.Mail
 
         void OnDestroy()
         {
-            // Throws if the panel is destroyed before the load completed, since the menu use case
+            // Skipped if the panel is destroyed before the load completed, since the menu use case
             // is then null.
-            _menuUseCase.Unsubscribe();
+            _menuUseCase?.Unsubscribe();
         }
     }
 }
