@@ -470,8 +470,7 @@ namespace Rabbit.Model
             {
                 MstEventStageData mstStageData = Cache.mst.GetMstEventStageDataOne(contentData.stageIds[0]);
                 // When HP is short, the callback offers a recovery modal: DONE retries this method
-                // and CANCEL calls callBack. The code after this line still runs whatever the
-                // result.
+                // and CANCEL calls callBack. The method returns here when HP is short.
                 bool isEnough = UserParamDataView.isLostHpValid(mstStageData.lost_hp, AppMgrs.scene.headerCtrl.userParamData.getCurrentHp, () =>
                 {
                     //お花石購入
@@ -482,6 +481,11 @@ namespace Rabbit.Model
                     modalDispOpt.action[BTN_TYPE.CANCEL] = new ModalBtnOption(BTN_TYPE.CANCEL, () => { callBack(); });
                     AppMgrs.scene.ShowModal(modalDispOpt);
                 });
+                if (!isEnough)
+                {
+                    callBack();
+                    return;
+                }
                 // If the player holds too many characters, the over-limit modal is shown and the
                 // method returns before any navigation.
                 if (Cache.user.isOverCharaCount)
