@@ -69,7 +69,7 @@ namespace Rabbit.Model.Hall.Shop
 								{
 									_selectedItemModel.Toggle();
 									var itemData = _selectedItemModel.ItemData;
-									if (itemData.AvatarItemId == l.ItemData.AvatarItemId)
+									if (itemData.ExchangeId == l.ItemData.ExchangeId)
 									{
 										return;
 									}
