@@ -60,12 +60,9 @@ namespace Rabbit.Model.Hall.TopAndPreview
                 // パーセンテージ計算
                 _expPercent = (float)tmp / _poolExp;
                 
-                // Max is only ever set to true here; StopExpUp is the only place that turns it
+                // Max follows the current gauge each frame; StopExpUp also turns it
                 // back off.
-                if (_poolExp < tmp)
-                {
-                    _expMax.Value = true;
-                }
+                _expMax.Value = _poolExp < tmp;
             }).AddTo(_disposables);
         }
 
