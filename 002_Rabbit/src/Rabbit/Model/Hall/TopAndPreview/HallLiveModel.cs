@@ -132,6 +132,7 @@ namespace Rabbit.Model.Hall.TopAndPreview
 		public void StartLive()
 		{
 			SetAnimating(false);
+			_pause = false;
 
 			// スポットライト稼働
 			_stageModel.SetActiveEffect(true);
