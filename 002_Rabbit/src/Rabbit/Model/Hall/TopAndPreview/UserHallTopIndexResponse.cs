@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Rabbit.Model.Hall.TopAndPreview
@@ -46,9 +47,8 @@ namespace Rabbit.Model.Hall.TopAndPreview
             {
                 _userAvatarItemInfo.Add(new UserAvatarItemInfo(avatarItemResponseElement));
             }
-            // Sorts by time of day only, newest first; the date part is ignored, so an item
-            // created at 23:00 yesterday sorts ahead of one from 09:00 today.
-            _userAvatarItemInfo = _userAvatarItemInfo.OrderByDescending(c => c.CreateDate.TimeOfDay).ToList();
+            // Sorts by full create date and time, newest first.
+            _userAvatarItemInfo = _userAvatarItemInfo.OrderByDescending(c => c.CreateDate).ToList();
             if (response["action"].ContainsKey("music_list"))
             {
                 foreach (AppData musicList in response["action"]["music_list"])
@@ -385,13 +385,13 @@ namespace Rabbit.Model.Hall.TopAndPreview
                     avatar_item_id = bodyResponseElement["avatar_item_id"];
                     if (bodyResponseElement.ContainsKey("x"))
                     {
-                        // x and y are read as strings and parsed with the current culture, so a
-                        // culture that uses a comma decimal separator reads them differently.
-                        x = float.Parse(bodyResponseElement["x"]);
+                        // x and y are read as strings and parsed with the invariant culture, so the
+                        // device's decimal separator does not change how they are read.
+                        x = float.Parse(bodyResponseElement["x"], CultureInfo.InvariantCulture);
                     }
                     if (bodyResponseElement.ContainsKey("y"))
                     {
-                        y = float.Parse(bodyResponseElement["y"]);
+                        y = float.Parse(bodyResponseElement["y"], CultureInfo.InvariantCulture);
                     }
                     if (bodyResponseElement.ContainsKey("z"))
                     {
