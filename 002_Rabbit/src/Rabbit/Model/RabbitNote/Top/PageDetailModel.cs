@@ -82,15 +82,14 @@ namespace Rabbit.Model.RabbitNote.Top
 			foreach (var kvp in lessonDictionary) {
 				// 総数を取得する.
 				// grid_typeが1のマスをカウントする.
-				totalGridNum = dataList
-					.Where (mst => mst.Value.lesson_id.Equals (kvp.Key))
-					.Where (mst => mst.Value.grid_type.Equals (1))
+				totalGridNum = kvp.Value
+					.Where (mst => mst.grid_type.Equals (1))
 					.Count ();
 				clearGridNum = 0;
 
 				foreach (var data in kvp.Value) {
 					// A grid counts as cleared when the server's clear list holds its unique id.
-					var isClear = apiData.clearGridUniqueIdList.Contains (data.grid_unique_id);
+					var isClear = apiData.clearGridUniqueIdList != null && apiData.clearGridUniqueIdList.Contains (data.grid_unique_id);
 					var statusGroup = Defines.ConvertGroup (data.icon_type);
 
 					// 総数を計算する.
