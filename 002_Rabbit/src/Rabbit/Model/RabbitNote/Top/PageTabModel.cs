@@ -9,11 +9,11 @@ namespace Rabbit.Model.RabbitNote.Top
 	public class PageTabModel : IPageTabModel
 	{
 		/// <summary>
-		/// Channels are given as 0–255 values and used as they are, without ConvertColor.
+		/// Channels are given as 0–255 values through Color32, without ConvertColor.
 		/// </summary>
-		private Color colActive = new Color (250, 173, 210);
-		private Color colUnActiveOdd = new Color (181, 181, 181);
-		private Color colUnActiveEven = new Color (137, 137, 137);
+		private Color colActive = new Color32 (250, 173, 210, 255);
+		private Color colUnActiveOdd = new Color32 (181, 181, 181, 255);
+		private Color colUnActiveEven = new Color32 (137, 137, 137, 255);
 		/// <summary>
 		/// Each tab takes a band of 5 depths: sprite, then label at +2, then icon at +5.
 		/// </summary>
