@@ -37,7 +37,7 @@ public class AreaMissionStoryAnimViewer : ContentsBehaviour
 
     /// <summary>
     /// In typewriter mode a tap only advances the text; otherwise the scene finishes once index
-    /// passes maxIndex, and taps during a running step are ignored.
+    /// reaches maxIndex, and taps during a running step are ignored.
     /// </summary>
     public void OnTapScreen()
     {
@@ -46,7 +46,7 @@ public class AreaMissionStoryAnimViewer : ContentsBehaviour
             UpdateBlinkText();
             return;
         }
-        if (maxIndex < index)
+        if (maxIndex <= index)
         {
             if (activeStoryActor != null)
             {
