@@ -63,9 +63,7 @@ public class MissionEventMusicSelectPanelController : EventMusicSelectPanelContr
 		// Reset before filling so counts from an earlier event do not survive when the response
 		// has no challenge_clear_counts.
 		Cache.user.ResetUserChallengeData();
-		// Unlike the checks above, this indexes user_data without ContainsKey, so the response is
-		// expected to contain it.
-		if (actionData["user_data"].ContainsKey("challenge_clear_counts"))
+		if (actionData.ContainsKey("user_data") && actionData["user_data"].ContainsKey("challenge_clear_counts"))
 		{
 			Cache.user.SetUserChallengeData(actionData["user_data"]["challenge_clear_counts"]);
 		}
