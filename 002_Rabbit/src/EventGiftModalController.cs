@@ -292,12 +292,12 @@ public class EventGiftModalController : ModalController
 		for (int i = 0; i < len; i++)
 		{
 			// Tab i is labelled by its own position. With 10 per tab, tab 1 shows 11–20, and a
-			// total of 23 makes the last tab show 21–22.
+			// total of 23 makes the last tab show 21–23.
 			int listNum = i * APP_DEFINE.EVENT.REWARD_LIST_COUNT + 1;
 			int toNum = (i + 1) * APP_DEFINE.EVENT.REWARD_LIST_COUNT;
 			if (totalRewardCount < toNum)
 			{
-				toNum = totalRewardCount - 1;
+				toNum = totalRewardCount;
 			}
 			rankStr = string.Format(APP_DEFINE.EVENT.REWARD_FORMAT, listNum, toNum);
 
@@ -465,16 +465,13 @@ public class EventGiftModalController : ModalController
 		{
 			return;
 		}
-		ProcessIncrement ();
-		SwitchCollider(false);
-		AppMgrs.audio.PlaySe (APP_DEFINE.SE_ID.DONE, null);
-
-		// If the tab animation is still running, the method returns with the process count held
-		// and colliders off until a later WaitMoldingTime.
 		if (loopContents.isPlaying)
 		{
 			return;
 		}
+		ProcessIncrement ();
+		SwitchCollider(false);
+		AppMgrs.audio.PlaySe (APP_DEFINE.SE_ID.DONE, null);
 		if (transform.localPosition.x > 0)
 		{
 			loopContents.Next();
