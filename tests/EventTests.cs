@@ -41,6 +41,15 @@ public class EventTests
 		Assert.Matches("labelRank0  \"2\"\\n\\s+labelUserName  \"Usagi\"\\n\\s+labelUserRank  \"1\"\\n\\s+labelScore  \"0000100\"", screens[4]);
 	}
 
+	/// <summary>Job 31: the collection event's reward list labels its only tab with all four rewards (it ended one short, 1 - 3).</summary>
+	[Fact]
+	public void CollectionEventRewardTabCoversEveryReward()
+	{
+		var screens = Play(1, "tap btnGift", "settle", "screen");
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("lblTabName  \"1 - 4\"", screens[1]);
+	}
+
 	/// <summary>Job 31: a high-score event live shows its high score dialog, earns points, and the ranking is by score.</summary>
 	[Fact]
 	public void HighScoreEventLiveEarnsPointsAndRanksByScore()
