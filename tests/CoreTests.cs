@@ -175,6 +175,23 @@ public class CoreTests : IDisposable
 		Assert.Equal(EV.ATTRIBUTE_RED, tracks[4].Sequence.events[0].type);
 	}
 
+	/// <summary>A meta event the reader has no class for (0x09, a device name) is read past.</summary>
+	[Fact]
+	public void SmfWithADeviceNameMetaEventStillBecomesTracks()
+	{
+		var header = new byte[] { (byte)'M', (byte)'T', (byte)'h', (byte)'d', 0, 0, 0, 6, 0, 1, 0, 5, 0x01, 0xE0 };
+		var first = Track(new byte[] { 0, 0xFF, 0x09, 3, (byte)'P', (byte)'a', (byte)'d', 0, 0xFF, 0x51, 3, 0x07, 0xA1, 0x20 }.Concat(Note(60, 60)).ToArray());
+		var smf = header.Concat(first).Concat(Track(Note(72, 60))).Concat(Track(Note(84, 60)))
+			.Concat(Track(Note(96, 60))).Concat(Track(Note(57, 60))).ToArray();
+		string error = "";
+
+		var tracks = OtoMidiConverter.SmfToEventTracks(smf, ref error);
+
+		Assert.Equal("", error);
+		Assert.Equal(5, tracks.Count);
+		Assert.Equal(1, tracks[0].NumTapNotes);
+	}
+
 	// ---- job 15: adventure script ----
 
 	static string AdvRow(int seq, string cmd, string param, string msg)
