@@ -60,6 +60,16 @@ public class CoreTests : IDisposable
 		Assert.Equal(new[] { 24000 }, list.getTimingEvents.Select(e => e.Spans.From).ToArray());
 	}
 
+	/// <summary>A tap inside a hold: the stage ends two beats after the hold, the note that ends last.</summary>
+	[Fact]
+	public void StageEndsTwoBeatsAfterTheNoteThatEndsLast()
+	{
+		var list = new OtoEventList(48000, 1);
+		list.ReadEventSequence(Seq(Chart(TapHold + ",{\"type\":2,\"lineNum\":2,\"spans\":{\"from\":1440,\"to\":1440}}")), ScriptableObject.CreateInstance<OtoStageConf>());
+
+		Assert.Equal(96000 + 48000, list.endTime);
+	}
+
 	/// <summary>Slide steps on the slide's lane and strictly inside it move the running lane; a step at its end is
 	/// dropped (though counted as a note).</summary>
 	[Fact]
