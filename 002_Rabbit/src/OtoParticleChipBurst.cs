@@ -34,9 +34,7 @@ public class OtoParticleChipBurst : OtoParticleChipBase
 
 		moveSpeed = new Vector3(ms_x,ms_y+moveUpSpeed,ms_z);
 		
-		// The caller's endAction is dropped here, so EndChip on this chip never invokes a
-		// callback.
-		base.InitChip(effectLevel, basePosition, null);
+		base.InitChip(effectLevel, basePosition, endAction);
 	}
 	
 	/// <summary>
