@@ -30,9 +30,7 @@ public class OtoParticleChipFluter : OtoParticleChipBase
 	}
 	public override void InitChip(int effectLevel, Vector3 basePosition, System.Action<OtoParticleChipBase> endAction = null)
 	{
-		// The caller's endAction is dropped here, so EndChip on this chip never invokes a
-		// callback.
-		base.InitChip(effectLevel, basePosition, null);
+		base.InitChip(effectLevel, basePosition, endAction);
 		float x = Random.Range(firstSpeed.x, firstSpeed.x + firstAddRandomSpeed.x);
 		float y = Random.Range(firstSpeed.y, firstSpeed.y + firstAddRandomSpeed.y);
 		float z = Random.Range(firstSpeed.z, firstSpeed.z + firstAddRandomSpeed.z);
