@@ -35,6 +35,13 @@ namespace Rabbit.Helper.Hall.TopAndPreview
             // only inside it.
             AvatarCache.GetInstance().GetAvatar<GameObject>(avatarItemId, resource =>
             {
+                if (_animators.ContainsKey(uniqueName))
+                {
+                    observer.OnNext(tr);
+                    observer.OnCompleted();
+                    return;
+                }
+
                 var go = Instantiate<GameObject>(resource);
                 go.name = uniqueName;
 
