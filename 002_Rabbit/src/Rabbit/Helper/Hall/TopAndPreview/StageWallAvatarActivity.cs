@@ -38,6 +38,12 @@ namespace Rabbit.Helper.Hall.TopAndPreview
             // this coroutine's single yield.
             AvatarCache.GetInstance().GetAvatar<GameObject>(avatarItemId, (resource) =>
             {
+                if (_animators.ContainsKey(uniqueName)) {
+                    observer.OnNext(item);
+                    observer.OnCompleted();
+                    return;
+                }
+
                 var avatarItem = Instantiate(resource);
                 avatarItem.name = uniqueName;
 
