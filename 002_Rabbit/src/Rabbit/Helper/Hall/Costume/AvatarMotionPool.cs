@@ -85,6 +85,7 @@ namespace Rabbit.Helper.Hall.Costume
             // The order follows the master enumeration. No sort is applied.
             var mstAvatarUnlocks = Cache.mst.AvatarUnlock.Where(e => e.Value.AvatarItemId == avatarItemId)
                                             .Select(e => e.Value);
+            var failed = false;
 
             foreach (var mstAvatarUnlock in mstAvatarUnlocks)
             {
@@ -123,8 +124,8 @@ namespace Rabbit.Helper.Hall.Costume
                 };
                 Action<Access> onFail = (_) =>
                 {
-                    // Loading is not cleared on failure, so the coroutine never reaches completion
-                    // after an error.
+                    failed = true;
+                    loading = false;
                     observer.OnError(new FileNotFoundException(path + "is not found."));
                 };
                 var imageAccess = new ImageAccess(path, onSuccess, onFail, false, false);
@@ -136,12 +137,17 @@ namespace Rabbit.Helper.Hall.Costume
                 {
                     yield return null;
                 }
+
+                if (failed)
+                {
+                    break;
+                }
             }
 
             // Always fires, so OnCompleteCreate subscribers run even when the request was
             // cancelled.
             this._completeSubject.OnNext(Unit.Default);
-            if (!cancellationToken.IsCancellationRequested)
+            if (!failed && !cancellationToken.IsCancellationRequested)
             {
                 observer.OnNext(avatarMotionModels);
                 observer.OnCompleted();
