@@ -93,6 +93,18 @@ public class HallTests
 		Assert.Contains("\"You do not have enough coins.\"", screens[2]);
 	}
 
+	/// <summary>Job 38: visiting the only other hall on the list (Kuro and Hana left out), the random visit has no one else to pick and throws nothing.</summary>
+	[Fact]
+	public void RandomVisitWithNoOtherHallThrowsNothing()
+	{
+		string log;
+		var screens = RunOnSeed(seed => { var users = seed["users"].AsArray(); users.RemoveAt(3); users.RemoveAt(2); }, out log,
+			Hall.Concat(new[] { "tap friendButton", "settle", "tap _friendPrefab(Clone)/button", "settle", "tap randomVisitButton", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("_nickname  \"Mimi\"", screens[1]);
+		Assert.DoesNotContain("ArgumentOutOfRangeException", log);
+	}
+
 	/// <summary>Job 39: from the home banner to Rabbit Run; taps jump for spoons, a zombie ends the run, and the result shows the score the server keeps as best.</summary>
 	[Fact]
 	public void RabbitRunScoresSpoonsAndTheServerKeepsTheBest()
