@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using System.Globalization;
 
 
 namespace Rabbit.Hall.Preview
@@ -88,10 +89,10 @@ namespace Rabbit.Hall.Preview
                 // This key is required: indexing a missing key fails here, unlike the optional
                 // keys below.
                 avatar_item_id = (int)  response["avatar_item_id"];
-                // x and y arrive as strings and are parsed with the current culture's number
+                // x and y arrive as strings and are parsed with the invariant culture's number
                 // format.
-                if ( response.ContainsKey("x"         ) ) { x = float.Parse((string) response["x"]); }
-                if ( response.ContainsKey("y"         ) ) { y = float.Parse((string) response["y"]); }
+                if ( response.ContainsKey("x"         ) ) { x = float.Parse((string) response["x"], CultureInfo.InvariantCulture); }
+                if ( response.ContainsKey("y"         ) ) { y = float.Parse((string) response["y"], CultureInfo.InvariantCulture); }
                 if ( response.ContainsKey("z"         ) ) { z = (int)  response["z"]; }
                 if ( response.ContainsKey("direction" ) ) { direction = (int)  response["direction"]; }
             }
