@@ -203,7 +203,7 @@ namespace Rabbit.Mail
                 }
 
                 // マスターデータへ変換
-                var rep = new Regex(string.Format(@"content_id={0}", formatId));
+                var rep = new Regex(string.Format(@"content_id={0}(?!\d)", formatId));
                 hoge = rep.Replace(hoge, formatedMessage);
             }
 
