@@ -243,7 +243,7 @@ public class MailContentPanelController : PanelController {
 				}
 
 				// 置き換えテキスト文字列を置き換える
-				Regex r = new Regex(string.Format(@"content_id={0}", id));
+				Regex r = new Regex(string.Format(@"content_id={0}(?!\d)", id));
 				// Replaces every occurrence of that id at once, so a later match of the same id
 				// finds nothing left.
 				tmpText = r.Replace(tmpText, replaceText);
