@@ -151,4 +151,22 @@ public class EventMapTests
 		Assert.Contains("_lblOpenMapName  \"Hall Stage\"", screens[3]);
 		Assert.Contains("lblMissionName  \"Hall chain\"", screens[3]);
 	}
+
+	/// <summary>
+	/// Job 33: an appeal mission whose stage needs more HP than the player has offers the cure dialog and stays on the top
+	/// (no friend select); closed, the map's missions can be taken again.
+	/// </summary>
+	[Fact]
+	public void AppealMissionShortOfHpOffersTheCureAndStaysOnTheTop()
+	{
+		string log;
+		var screens = EventServiceTests.Play(5, seed => seed["new_user"]["hp"] = 5, out log, Join("tap objSpcialEventButton", "settle", "tap cancelButton", "settle",
+			"tap _mapList0/btnMap", "settle", "tap _unlockDataViewBase/buttonComponent", "settle", "screen", "tap closeButton", "settle", "screen",
+			"tap _mapList0/btnMap", "settle", "tap _unlockDataViewBase/buttonComponent", "settle", "screen"));
+		Assert.True(screens.Length == 4, string.Join("\n", screens));
+		Assert.Contains("<CureItemShowDialogController>", screens[1]);
+		Assert.Contains("<AppealEventTopPanelController>", screens[2]);
+		Assert.DoesNotContain("<AppealEventFriendSelectPanel>", screens[2]);
+		Assert.Contains("<CureItemShowDialogController>", screens[3]);
+	}
 }
