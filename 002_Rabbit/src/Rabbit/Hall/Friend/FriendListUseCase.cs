@@ -18,7 +18,6 @@ namespace Rabbit.Hall.Friend
 		private readonly List<FriendResponse> _friendListResponse;
 		private readonly string _friendUserId;
 		private readonly List<FriendUseCase> _friendUseCaseList = new List<FriendUseCase>();
-		private readonly List<FriendResponse> _friendUseCaseResponseList = new List<FriendResponse>();
 		private readonly Subject<bool> _switchOpenSubject = new Subject<bool>();
 
 		public FriendListUseCase(IFriendListInput friendListInput, IFriendFactory friendFactory, List<FriendResponse> friendListResponse, string friendUserId)
@@ -73,7 +72,6 @@ namespace Rabbit.Hall.Friend
 			{
 				var friend = _friendFactory.Create(e, _friendUserId);
 				_friendUseCaseList.Add(friend);
-				_friendUseCaseResponseList.Add(e);
 			});
 			var friendUseCaseList = _friendUseCaseList.Select(e => e.OnVisitAsObservable()).ToArray();
 			return _friendListInput.OnRandomVisitAsObservable()
@@ -108,12 +106,11 @@ namespace Rabbit.Hall.Friend
 
 		public void OverrideFriendIcon()
 		{
-			for (var i = 0; i < _friendUseCaseResponseList.Count; i++)
+			for (var i = 0; i < _friendUseCaseList.Count; i++)
 			{
-				if (_friendUseCaseResponseList[i].UserId == _friendUserId)
+				// The visited user's entry is the one built as Visiting in OnVisitAsObservable.
+				if (_friendUseCaseList[i].Visiting.Value)
 				{
-					// Indexes the use-case list by the position its response held when the entries
-					// were built in OnVisitAsObservable.
 					_friendUseCaseList[i].ChangeToFriend();
 				}
 			}
