@@ -18,13 +18,13 @@ public abstract class BreakDataBase
 		// saveKey is read during base construction, so an override must not rely on values set in
 		// a subclass constructor body.
 		this.treeData = Cache.kvsUser.GetBreakData(this.saveKey);
-		this.hasStoredData = this.treeData.Count > 0;
 
 		if(this.treeData == null)
 		{
 			// With nothing stored, the data starts as an empty map.
 			this.treeData = TreeData.Map;
 		}
+		this.hasStoredData = this.treeData.Count > 0;
 	}
 
 	//===========================================
