@@ -46,10 +46,10 @@ namespace Rabbit.MofuGame.Avatar
                     SetGuestAvatar();
                     break;
                 case APP_DEFINE.MOFU_GAME.CARE_REWARD_TYPE.NONE:
-                    // NONE completes at once, so onExecuteSubject emits before the caller has
-                    // subscribed; that emission is not seen by a subscriber added afterwards.
+                    // NONE completes at once; its value is sent a frame later, after the callers
+                    // have subscribed.
                     Complete();
-                    break;
+                    return Observable.Return(0).DelayFrame(1);
                 default:
                     break;
             }
