@@ -43,7 +43,7 @@ namespace Rabbit.MofuGame.Top.Model
         {
             // Reaching the target claims a reward from the server; below it the progress is saved
             // and a null reward is sent.
-            if (currentRewardPoint.Value >= NextRewardPoint)
+            if (NextRewardPoint > 0 && currentRewardPoint.Value >= NextRewardPoint)
             {
                 var api = new ApiAccess("event/minigame/mofu/care", null, OnApiSuccessCallBack);
                 AppMgrs.access.AccessSet(api);
