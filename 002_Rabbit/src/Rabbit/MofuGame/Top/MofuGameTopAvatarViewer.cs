@@ -86,8 +86,9 @@ namespace Rabbit.MofuGame.Top
             if (dustTime >= AppDateTime.Now)
             {
                 // Time until the next dust step. With a 60-minute step and 150 minutes left, 150 %
-                // 60 = 30, so the interval is 60 − 30 = 30 minutes.
-                interval = Mathf.Min(maxInterval - (int)(pastMinute % maxInterval), maxInterval);
+                // 60 = 30, so the interval is 30 minutes; a whole step left waits a full step.
+                var remainMinute = Mathf.CeilToInt((float)(pastMinute % maxInterval));
+                interval = remainMinute == 0 ? maxInterval : Mathf.Min(remainMinute, maxInterval);
                 // At least one minute, so the timer is never zero.
                 interval = Mathf.Max(interval, 1);
             }
