@@ -13,6 +13,7 @@ namespace Rabbit.MofuGame.Top.Presenter
     {
         public MofuGameRewardModel model;
         [SerializeField] private MofuGameRewardView view;
+        private readonly CompositeDisposable disposables = new CompositeDisposable();
 
         public IObservable<MofuGameCareRewardData> OnGetRewardAsObservable => model.OnGetRewardAsObservable;
 
@@ -22,6 +23,7 @@ namespace Rabbit.MofuGame.Top.Presenter
         /// </summary>
         public void Initialize(int initialNextRewardPoint)
         {
+            disposables.Clear();
             model = new MofuGameRewardModel();
             // Clamps negative targets to zero; a zero target shows a full gauge.
             model.Initialize(Mathf.Clamp(initialNextRewardPoint, 0, initialNextRewardPoint));
@@ -32,7 +34,7 @@ namespace Rabbit.MofuGame.Top.Presenter
             // event.
             model.ObserveEveryValueChanged(e => e.CurrentCoin)
             .Subscribe(view.UpdateCoinView)
-            .AddTo(gameObject);
+            .AddTo(disposables).AddTo(gameObject);
             
             model.CurrentRewardPoint
             .Subscribe(value =>
@@ -40,13 +42,13 @@ namespace Rabbit.MofuGame.Top.Presenter
                 // Each point change animates the gauge; its completion always routes back to the
                 // model to check for a claim.
                 view.FillGauge(model.NextRewardPoint, model.CurrentRewardPoint.Value);
-            }).AddTo(gameObject);
+            }).AddTo(disposables).AddTo(gameObject);
 
             view.OnGaugeComplete
             .Subscribe(_ =>
             {
                model.ExecCheckPoint();
-            }).AddTo(gameObject);
+            }).AddTo(disposables).AddTo(gameObject);
         }
 
         public void UpdatePoint(int point)
