@@ -12,6 +12,7 @@ namespace Rabbit.MofuGame.Top.View
         [SerializeField] private UISprite gaugeSprite;
         [SerializeField] private UILabel coinLabel;
         [SerializeField] private float fillDuration;
+        private Sequence fillSequence;
 
         private readonly Subject<Unit> onGaugeCompleteSubject = new Subject<Unit>();
         
@@ -64,7 +65,8 @@ namespace Rabbit.MofuGame.Top.View
             // fillDuration.
             var duration = (targetFill - CurrentGaugeFill) * fillDuration;
 
-            var sequence = DOTween.Sequence();
+            fillSequence?.Kill();
+            var sequence = fillSequence = DOTween.Sequence();
             var sePlayed = false;
 
             sequence.Append(
