@@ -55,6 +55,10 @@ namespace Rabbit.Presenter.Hall.TopAndPreview
             // set only after loading.
             System.Action<GameObject> del = (prefab) =>
             {
+                if (!_effectModel.Avatars.ContainsKey(avatarItemId))
+                {
+                    return;
+                }
                 var avatarInstance = GameObject.Instantiate<GameObject>(prefab);
                 avatarInstance.transform.SetParent(_effectRoot, false);
                 avatarInstance.transform.name = avatarItemId.ToString();
@@ -83,6 +87,10 @@ namespace Rabbit.Presenter.Hall.TopAndPreview
         {
             // Instances are found by the item id, which OnAdd sets as the object name.
             var avatarObj = _effectRoot.Find(avatarItemId.ToString());
+            if (avatarObj == null)
+            {
+                return;
+            }
             _avatarItemEffector = null;
             GameObject.Destroy(avatarObj.gameObject);
         }
@@ -126,7 +134,10 @@ namespace Rabbit.Presenter.Hall.TopAndPreview
                 .First()
                 .Subscribe(_ =>
                 {
-                    _avatarItemEffector.Stop();
+                    if (_avatarItemEffector != null)
+                    {
+                        _avatarItemEffector.Stop();
+                    }
                     _effectModel.EndEffect();
                 })
                 .AddTo(_compositDisposable, gameObject);
