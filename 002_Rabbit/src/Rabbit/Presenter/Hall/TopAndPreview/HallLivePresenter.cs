@@ -184,7 +184,10 @@ namespace Rabbit.Presenter.Hall.TopAndPreview
             {
                 // Pausing clears every pressed sprite and disables all buttons; resuming enables
                 // them all, including ones disabled before the pause.
-                e.SetSprite(!pause);
+                if (pause)
+                {
+                    e.SetSprite(false);
+                }
                 e.SetEnabled(!pause);
             });
         }
