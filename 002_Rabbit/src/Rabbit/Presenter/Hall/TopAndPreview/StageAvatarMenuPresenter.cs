@@ -360,10 +360,10 @@ namespace Rabbit.Presenter.Hall.TopAndPreview
                 float menuOverTopScreen = localPosition.y + _stageItemMenu.height / 2 - Screen.height / 2f;
                 if (menuOverTopScreen > 0f)
                 {
-                    // Shifts the button down by the overflow; these lines set top from the bottom
-                    // values and bottom from the top values.
-                    targetWidget.topAnchor.Set(_focus.transform, anchors[2], offsets[2] - menuOverTopScreen);
-                    targetWidget.bottomAnchor.Set(_focus.transform, anchors[3], offsets[3] - menuOverTopScreen);
+                    // Shifts the button down by the overflow, keeping each edge on its own
+                    // values.
+                    targetWidget.topAnchor.Set(_focus.transform, anchors[3], offsets[3] - menuOverTopScreen);
+                    targetWidget.bottomAnchor.Set(_focus.transform, anchors[2], offsets[2] - menuOverTopScreen);
                 }
             }
         }
