@@ -285,8 +285,8 @@ namespace Rabbit.Presenter.RabbitNote.Map
 
 			// Stamp squares (grid_type 3) follow whether the previous square is open instead of
 			// their own status, so the open line shows only once the path leading in is open.
-			this.gridLine.gameObject.SetActive(!data.gridStatus.Equals(Defines.GridStatus.Open) || (gridModel.GetMstGrid().grid_type.Equals(3) && !gridModel.IsOpenPrevGrid()));
-			this.gridLineOpen.gameObject.SetActive(data.gridStatus.Equals(Defines.GridStatus.Open) || (isStampGrid && gridModel.IsOpenPrevGrid()));
+			this.gridLine.gameObject.SetActive(isStampGrid ? !gridModel.IsOpenPrevGrid() : !data.gridStatus.Equals(Defines.GridStatus.Open));
+			this.gridLineOpen.gameObject.SetActive(isStampGrid ? gridModel.IsOpenPrevGrid() : data.gridStatus.Equals(Defines.GridStatus.Open));
 
 			// Single throws if no board or profile matches, or if more than one does, so each
 			// board_id needs exactly one profile entry.
