@@ -60,6 +60,7 @@ namespace Rabbit.View
             // The target is read from the cache at shoot time, so the cache must already hold the
             // count after use.
             var endValue = Cache.user.eventItemHaving[ItemID].itemCount;
+            _userItemCount = endValue;
             _lblCountUp.InitCountUp(_itemLblValue, endValue, () => _itemLblValue = endValue);
         }
 
