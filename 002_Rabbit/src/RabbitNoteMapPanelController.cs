@@ -373,8 +373,12 @@ public class RabbitNoteMapPanelController : PanelController
 				{
 					continue;
 				}
-				// Assumes the parent is present on this board; a missing prev_grid_id throws here.
-				var mrd = gridDictionary[mstGrid.Value.prev_grid_id];
+				// A cell whose parent is not on this board is not shown.
+				MstGrowthBoardGridData mrd;
+				if(!gridDictionary.TryGetValue(mstGrid.Value.prev_grid_id, out mrd))
+				{
+					continue;
+				}
 				// 親より後だったら表示
 				if(AppDateTime.Now < mrd.display_start_date)
 				{
