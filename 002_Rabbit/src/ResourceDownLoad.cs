@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 
 /// <summary>
 /// 画面遷移前に必要な画像などを読み込む
@@ -806,9 +807,9 @@ public class ResourceDownLoad : AccessKeeper
 
 					// The detail ids are stored as text and may hold a decimal form; "12.0"
 					// becomes 12. Values of 0 or less mean no image.
-					int image1 = (int)float.Parse(data.detailImgId1);
-					int image2 = (int)float.Parse(data.detailImgId2);
-					int image3 = (int)float.Parse(data.detailImgId3);
+					int image1 = (int)float.Parse(data.detailImgId1, CultureInfo.InvariantCulture);
+					int image2 = (int)float.Parse(data.detailImgId2, CultureInfo.InvariantCulture);
+					int image3 = (int)float.Parse(data.detailImgId3, CultureInfo.InvariantCulture);
 					if (image1 > 0) AddImage(APP_DEFINE.FILE.IMAGE_TYPE.BANNER_DETAIL, image1);
 					if (image2 > 0) AddImage(APP_DEFINE.FILE.IMAGE_TYPE.BANNER_DETAIL, image2);
 					if (image3 > 0) AddImage(APP_DEFINE.FILE.IMAGE_TYPE.BANNER_DETAIL, image3);
