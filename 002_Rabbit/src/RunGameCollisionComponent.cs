@@ -6,6 +6,7 @@ public class RunGameCollisionComponent : ContentsBehaviour
     /// True while touching any block or ground; set in the trigger callbacks.
     /// </summary>
     public bool isGround = false;
+    private int groundContactCount = 0;
     private System.Action<RunGamePlayerController.ANIMATION_TYPE> changeAnim = null;
 
     void OnTriggerEnter2D(Collider2D collision)
@@ -28,6 +29,7 @@ public class RunGameCollisionComponent : ContentsBehaviour
                             changeAnim(RunGamePlayerController.ANIMATION_TYPE.RUN);
                         }
                     }
+                    groundContactCount++;
                     isGround = true;
                     break;
             }
@@ -46,9 +48,12 @@ public class RunGameCollisionComponent : ContentsBehaviour
                 case RunGameItemView.RUN_GAME_ITEM_TYPE.BLOCK_LEFT:
                 case RunGameItemView.RUN_GAME_ITEM_TYPE.BLOCK_RIGHT:
                 case RunGameItemView.RUN_GAME_ITEM_TYPE.GROUND:
-                    // Leaving one block clears the flag even if another block is still touched;
-                    // entering another block sets it again.
-                    isGround = false;
+                    // The flag is cleared only when no block or ground is still touched.
+                    if (groundContactCount > 0)
+                    {
+                        groundContactCount--;
+                    }
+                    isGround = groundContactCount > 0;
                     break;
             }
         }
@@ -60,6 +65,7 @@ public class RunGameCollisionComponent : ContentsBehaviour
     public void Init(System.Action<RunGamePlayerController.ANIMATION_TYPE> changeAnim = null)
     {
         isGround = false;
+        groundContactCount = 0;
         this.changeAnim = changeAnim;
     }
 }
