@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Settings read from the config JSON. Each value is stored as a string and parsed, so a missing
@@ -36,16 +37,16 @@ public class RunGameParameter
         this.stageWidth = int.Parse((string)data["stageWidth"]);
         this.gridHeight = int.Parse((string)data["gridHeight"]);
         this.gridWidth = int.Parse((string)data["gridWidth"]);
-        this.scrollSpeed = float.Parse((string)data["scrollSpeed"]);
+        this.scrollSpeed = float.Parse((string)data["scrollSpeed"], CultureInfo.InvariantCulture);
         // Integer division of the display width: 1140 / 100 gives 11 columns, with the remainder
         // dropped. gridWidth 0 throws.
         this.gridX = displayWidth / this.gridWidth;
-        this.addForce = float.Parse((string)data["addForce"]);
+        this.addForce = float.Parse((string)data["addForce"], CultureInfo.InvariantCulture);
 
-        this.longTapTime = float.Parse((string)data["longTapTime"]);
-        this.longTapForce = float.Parse((string)data["longTapForce"]);
+        this.longTapTime = float.Parse((string)data["longTapTime"], CultureInfo.InvariantCulture);
+        this.longTapForce = float.Parse((string)data["longTapForce"], CultureInfo.InvariantCulture);
 
-        this.itemJumpValue = float.Parse((string)data["itemJumpValue"]);
+        this.itemJumpValue = float.Parse((string)data["itemJumpValue"], CultureInfo.InvariantCulture);
 
         this.spoonScore = int.Parse((string)data["spoonScore"]);
         this.puddingScore = int.Parse((string)data["puddingScore"]);
