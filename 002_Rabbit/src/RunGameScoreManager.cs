@@ -44,8 +44,14 @@ public class RunGameScoreManager : ContentsBehaviour
 
 	public void InitScoreView(int score, bool isBonus)
 	{
-		// Takes a view from the pool; with all 15 pool views in use, index 0 does not exist and
-		// this throws.
+		// Takes a view from the pool; with all pool views in use, a new view is loaded into the
+		// pool first.
+		if (poolViewList.Count == 0)
+		{
+			RunGameScoreView addView = PrefabBehaviour.Load<RunGameScoreView>(PREFAB_PATH.PARTS.RUN_GAME.SCORE_VIEW, poolTrans);
+			addView.ViewWillApper();
+			poolViewList.Add(addView);
+		}
 		RunGameScoreView runGameScoreView = poolViewList[0];
 		poolViewList.Remove(runGameScoreView);
 		if (isBonus)
