@@ -577,16 +577,15 @@ public partial class SceneMonoManager : ContentsBehaviour
     /// <returns></returns>
     private int GetElapsedTime()
     {
-        // Counts seconds since 2000-01-01 and keeps only the last six decimal digits, so the
-        // result is always 0 to 999999. For example, 789012345 becomes "012345", which parses to
-        // 12345.
+        // Counts whole seconds since 2000-01-01 (UTC) and returns the full count, so the
+        // difference between two calls is the real span between them.
         System.DateTime dt1 = new System.DateTime(2000, 1, 1, 0, 0, 0, 0);
         System.DateTime dt2 = System.DateTime.Now;
         dt2 = dt2.ToUniversalTime();
         System.TimeSpan ts = dt2 - dt1;
         int tempSecounds = (int)ts.TotalSeconds;
         string tempString = tempSecounds.ToString();
-        string cutString = tempString.Substring(tempString.Length - 6);
+        string cutString = tempString;
         int secounds = int.Parse(cutString);
         return secounds;
     }
