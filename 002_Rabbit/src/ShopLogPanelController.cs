@@ -19,6 +19,7 @@ public class ShopLogPanelController : PanelController {
 
     private int currentReadCount;
     private int offset;
+    private GameObject clonedNextButton;
 
     /// <summary>表示の準備</summary>
     protected override void ViewActionPrep() {
@@ -74,6 +75,7 @@ public class ShopLogPanelController : PanelController {
         if(getCount >= MST_CONFING.PAID_COIN_HISTORY_COUNT) {
             var btn = GameObject.Instantiate(nextButton, List.transform, false);
             btn.SetActive(true);
+            clonedNextButton = btn;
         }
         List.Reposition();
     }
@@ -104,6 +106,10 @@ public class ShopLogPanelController : PanelController {
     /// Advances one page; rows already shown stay, and the new page is appended below them.
     /// </summary>
     public void OnNext() {
+        if (clonedNextButton != null) {
+            GameObject.Destroy(clonedNextButton);
+            clonedNextButton = null;
+        }
         offset += MST_CONFING.PAID_COIN_HISTORY_COUNT;
         ApiGetShopLogData();
     }
