@@ -21,6 +21,7 @@ public class ShopUseLogPanelController : PanelController {
 
     private int currentReadCount;
     private int offset;
+    private GameObject spawnedNextButton;
 
     /// <summary>表示の準備</summary>
     protected override void ViewActionPrep() {
@@ -72,8 +73,8 @@ public class ShopUseLogPanelController : PanelController {
 
         // Only a full page adds a next button; a shorter page ends the list.
         if( getCount >= MST_CONFING.PAID_COIN_HISTORY_COUNT ) {
-            var btn = GameObject.Instantiate(nextButton, List.transform, false);
-            btn.SetActive(true);
+            spawnedNextButton = GameObject.Instantiate(nextButton, List.transform, false);
+            spawnedNextButton.SetActive(true);
         }
         List.Reposition();
     }
@@ -104,6 +105,10 @@ public class ShopUseLogPanelController : PanelController {
     /// Moves to the next page; new rows are appended to those already shown.
     /// </summary>
     public void OnNext() {
+        if( spawnedNextButton != null ) {
+            GameObject.Destroy(spawnedNextButton);
+            spawnedNextButton = null;
+        }
         offset += MST_CONFING.PAID_COIN_HISTORY_COUNT;
         ApiGetShopLogData();
     }
