@@ -196,9 +196,9 @@ public class SkipMusicGame{
 		//アイテム獲得率を考慮して加算
 		bool isItemGetCheck = false;
 		if(itemGetProbability > 0){
-			// Range(0, 100) gives 0 to 99 and the check uses <=, so a value of 10 passes 11 draws
-			// in 100.
-			isItemGetCheck = UnityEngine.Random.Range(0, 100) <= itemGetProbability;
+			// Range(0, 1000) gives 0 to 999 and the value is in tenths of a percent, so a value of
+			// 10 passes 10 draws in 1000.
+			isItemGetCheck = UnityEngine.Random.Range(0, 1000) < itemGetProbability;
 		}
 		//タップ精度の判定
 		switch(judge.quality) {
