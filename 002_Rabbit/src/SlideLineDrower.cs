@@ -320,7 +320,7 @@ public class SlideLineDrower : MeshDrower
     };
 	private int[] innerIndicBase4 = new int[] 
 	{
-		2,4,5
+		2,5,4
 	};
 	private int[] innerIndicBase5 = new int[] 
 	{
@@ -378,7 +378,7 @@ public class SlideLineDrower : MeshDrower
 	};
 	private int[] outerIndicBaseR4 = new int[] 
 	{
-		10, 5,13
+		5,10,13
 	};
 	private int[] outerIndicBaseR5 = new int[] 
 	{
@@ -386,6 +386,6 @@ public class SlideLineDrower : MeshDrower
 	};
 	private int[] outerIndicBaseR6 = new int[] 
 	{
-		13, 6,14
+		6,13,14
 	};
 }
