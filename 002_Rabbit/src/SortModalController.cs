@@ -67,13 +67,13 @@ public class SortModalController : ModalController
 		// Children are cleared first so buttons from an earlier build are not stacked on the grid
 		// twice.
 		UtilComponent.DestroyChildren( this.gridSortButtonParent.gameObject );
+		this.sortBtns.Clear();
 		foreach( CARD_SORT_TYPE sortType in sortTypeList ) {
 			// Each button is named by the integer value of its sort type.
 			SortButton sortButton = PrefabBehaviour.Load<SortButton>( PREFAB_PATH.PARTS.SORT.SORT_BUTTON_VIEW, this.gridSortButtonParent.transform, string.Format( "{0}", (int)sortType ) );
 			sortButton.SetButton( sortType );
 			sortButton.InitBtn( sortButton.buttonComponent, OnSortButton );
-			// sortBtns is only appended to here; the list is not cleared alongside the grid
-			// children.
+			// sortBtns is cleared alongside the grid children and then filled here.
 			this.sortBtns.Add( sortButton );
 			sortButton.ViewWillApper( null );
 		}
