@@ -297,13 +297,18 @@ public class StaffRollDataView : BaseDataView
 
     private IEnumerator StartMovie()
     {
+        int index = playMovieNo;
         foreach (var item in movieDic)
         {
-            // Stops at the first group whose list is shorter than playMovieNo, leaving any later
-            // groups unplayed.
-            if (item.Value.Count <= playMovieNo) break;
+            // playMovieNo counts movie rows across all groups in order; groups already played are
+            // skipped.
+            if (item.Value.Count <= index)
+            {
+                index -= item.Value.Count;
+                continue;
+            }
 
-            var mStaffRoll = item.Value[playMovieNo];
+            var mStaffRoll = item.Value[index];
 
             var fileName = APP_DEFINE.FILE.GetTempPath(APP_DEFINE.FILE.RESOURCE_TYPE.CRI_USM, mStaffRoll.movieName);
             yield return StartCoroutine(PrepMovie(fileName, false, mStaffRoll.startFrame));
@@ -312,6 +317,7 @@ public class StaffRollDataView : BaseDataView
             while (isMoviePrep == false) { }
 
             yield return StartCoroutine(PrepCheck(mStaffRoll.endFrame));
+            yield break;
         }
     }
 
