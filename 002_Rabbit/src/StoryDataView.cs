@@ -269,9 +269,9 @@ public class StoryDataView : BaseDataView
 		int chapterNo = mStoryData.chapterData.chapterNo;
 		int storyNo = mStoryData.storyNo;
 		string storyName = mStoryData.storyName;
-		// conditionDataViewDic is null when the unlock has no conditions, and then this lookup
-		// throws.
-		if (conditionDataViewDic.ContainsKey(APP_DEFINE.MST_UNLOCK.CONDITIONS_TYPE.API))
+		// conditionDataViewDic is null when the unlock has no conditions, so it is checked before
+		// this lookup.
+		if (conditionDataViewDic != null && conditionDataViewDic.ContainsKey(APP_DEFINE.MST_UNLOCK.CONDITIONS_TYPE.API))
 		{
 			StoryReleaseCheck(partNo, chapterNo, storyNo, storyName);
 			return;
