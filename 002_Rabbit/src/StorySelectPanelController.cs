@@ -130,7 +130,7 @@ public class StorySelectPanelController : PanelController
         Observable.Timer(TimeSpan.FromSeconds(duration)).TakeUntilDisable(gameObject)
             .Subscribe(_ =>
             {
-                ViewDidApper();
+                ViewDidDisappear();
             })
             .AddTo(this);
 
