@@ -7,8 +7,7 @@ public class StorySideUnlockCheckDisplayOption : ModalDisplayOption {
 	public System.Action canselCallBack;
 
 	/// <summary>
-	/// The cancel callback defaults to null, and OnLiveButton checks for null only on the
-	/// life-limit path.
+	/// The cancel callback defaults to null, and OnLiveButton checks for null before invoking it.
 	/// </summary>
 	public StorySideUnlockCheckDisplayOption(string prefabPath, System.Action liveCallback, System.Action storyCallback, System.Action canselCallback = null) : base(prefabPath, false) {
 			this.liveCallback = liveCallback;
@@ -55,10 +54,10 @@ public class StorySideUnlockCheckModalController : StoryUnlockCheckModalControll
 			//モーダルの表示依頼
 			ModalDisplayOption nextModalDispOpt = new ModalDisplayOption(PREFAB_PATH.MODAL.CHARA_OVER_MODAL, false);
 			AppMgrs.scene.ShowModal(nextModalDispOpt, false, true);
-			// On this path the cancel callback is invoked without a null check, unlike the
+			// On this path the cancel callback is invoked only when it is set, as on the
 			// life-limit path above.
 			var storySideUnlockCheckDisplayOption = modalDispOpt as StorySideUnlockCheckDisplayOption;
-			if(storySideUnlockCheckDisplayOption != null){
+			if(storySideUnlockCheckDisplayOption != null && storySideUnlockCheckDisplayOption.canselCallBack != null){
 				storySideUnlockCheckDisplayOption.canselCallBack.Invoke();
 			}
 			return;
