@@ -87,6 +87,10 @@ public class SubTutorialObjectBase : PrefabBehaviour
                     }
 					animAlpha.alpha = nowAlpha;
                 }
+                else
+                {
+                    state = STATE.END;
+                }
                 break;
 
             // END is handled one frame after alpha reaches zero, so the last alpha write is
