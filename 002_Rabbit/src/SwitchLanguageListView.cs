@@ -56,7 +56,7 @@ public class SwitchLanguageListView : MonoBehaviour
             dictLanguageButton[lang].Switch(true);
             DialogManager.Show<ButtonStandardDialogController>()
                     .SetButtonType(APP_DEFINE.MODAL.BUTTON_TYPE.TWO)
-                    .SetMessage(string.Format(MST_MESSAGE.LOCALIZE.NOTICE_ALREADY_SELECTED, MST_MESSAGE.LOCALIZE.GetApplicationLanguage(lang)))
+                    .SetMessage(string.Format(MST_MESSAGE.LOCALIZE.CHECK_SWITCH_LANGUAGE, MST_MESSAGE.LOCALIZE.GetApplicationLanguage(lang)))
                     .SetDecideButton(MESSAGE_DEFINE.BUTTON.DONE, APP_DEFINE.SE_ID.DONE, (object[] obj) =>
                     {
                         // The flag is cleared before saving, so the list takes taps again even if
