@@ -48,6 +48,7 @@ public class SystemDataPack
 			_infoData = new Dictionary<int, SysInfoData>();
 			_infoDataWithInfoType = new Dictionary<int, IDictionary<int, SysInfoData>>();
 			_infoTopicData = new Dictionary<int, SysInfoData>();
+			_infoBanner = new Dictionary<int, SysInfoBannerData>();
 			SetSysInfoData(infoData["sys_info"]);
 		}
 
