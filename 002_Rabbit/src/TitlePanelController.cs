@@ -919,7 +919,7 @@ public class TitlePanelController : PanelController
 		// non-int value throws here rather than skipping the notice.
 		int revision = (int)jumpPanelData["revision"];
 		bool isLookd = Cache.kvsUser.IsLookedSpEvent(revision);
-		// The event page opens automatically only when this revision is already recorded as
+		// The event page opens automatically only when this revision is not yet recorded as
 		// looked.
 		if( isLookd )
 		{
