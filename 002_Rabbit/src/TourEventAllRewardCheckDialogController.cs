@@ -98,8 +98,6 @@ public class TourEventAllRewardCheckDialogController : BaseDialogController
 
     protected override void ViewActionWillApper()
     {
-        base.ViewActionWillApper();
-
         CreateRewardGroupDataView();
     }
 
