@@ -167,7 +167,9 @@ public class TourEventMissionCheckModalController : ModalController {
 				//■transition モーダルを全て削除する
 				AppMgrs.scene.HideAllModal();
 				
-				endAction(mMissionData.tourMissionId);
+				if(endAction != null) {
+					endAction(mMissionData.tourMissionId);
+				}
 				
 			});
 
@@ -175,7 +177,9 @@ public class TourEventMissionCheckModalController : ModalController {
 		} else {
 			// Without a confirmation only this modal needs closing.
 			HideModal();
-			endAction(mMissionData.tourMissionId);
+			if(endAction != null) {
+				endAction(mMissionData.tourMissionId);
+			}
 		}
 	}
 }
