@@ -52,9 +52,9 @@ public class TourEventTopApiData
         // fail.
         UpdataUserMissionData(appData["user_event_mission"] as AppData);
 
+        clearMissionIds = new List<int>();
         if (appData.ContainsKey("clear_mission_ids"))
         {
-            clearMissionIds = new List<int>();
             AppData clearMissionIdsData = this.appData["clear_mission_ids"];
             foreach (AppData clearMissionid in clearMissionIdsData)
             {
@@ -128,7 +128,6 @@ public class TourEventTopApiData
     /// </summary>
     public void ResetClearFlg()
     {
-        // Throws when "clear_mission_ids" was absent, because the list then stays null.
         clearMissionIds.Clear();
         openAreaId = 0;
         isComplete = false;
