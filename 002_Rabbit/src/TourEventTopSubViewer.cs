@@ -268,11 +268,16 @@ public class TourEventTopSubViewer : ContentsBehaviour
 		foreach ( var tourMissionData in tourMissionDataDict )
 		{
 			// Extra missions beyond the fixed rows are dropped. If there are fewer missions, the
-			// rows past the count keep their previous contents.
+			// rows past the count are hidden.
 			if ( viewIndex >= missionDataViewArray.Length ) { break; }	// 表示枠を超えたら抜ける
+			UtilComponent.SetActive( missionDataViewArray[ viewIndex ].gameObject, true );
 			missionDataViewArray[ viewIndex ].Init( tourMissionData.Value );
 			missionDataViewArray[ viewIndex ].InitBtn( missionDataViewArray[ viewIndex ].buttonComponent, SelectMissionDataView );
 			viewIndex += 1;
+		}
+		for ( int i = viewIndex; i < missionDataViewArray.Length; ++i )
+		{
+			UtilComponent.SetActive( missionDataViewArray[ i ].gameObject, false );
 		}
 	}
 
@@ -355,6 +360,7 @@ public class TourEventTopSubViewer : ContentsBehaviour
 				if ( isViewArea )
 				{
 					SetScreenShot( topApiData.userAreaData[ tourAreaDataDictAtID.Key ].mTourAreaData.areaNo );
+					selectTransform = obj.transform;
 				}
 				obj.ChangeViewArea( isViewArea );
 
