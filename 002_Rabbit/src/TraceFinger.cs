@@ -41,6 +41,7 @@ public class TraceFinger : MonoBehaviour
 			isTouching = true;
 			// Only the first touch is followed; other fingers are ignored.
 			var result = (Vector3)Input.touches[0].position;
+			result.z = worldDepth - _camera.transform.position.z;
 			Vector3 touchPosition = _camera.ScreenToWorldPoint(result);
 			
 			
