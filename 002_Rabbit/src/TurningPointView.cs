@@ -116,6 +116,8 @@ public class TurningPointView : ContentsBehaviour
         // Input is ignored unless the choice view is fully shown, which blocks taps during the
         // open or close animation.
         if (info.fullPathHash != hash && info.fullPathHash != hash2) { return; }
+        // A choice has already been made for this view.
+        if (!this.episodeInfoMgr.isTurningPointView) { return; }
 
         int selectType = int.Parse(strNomber);
 
