@@ -110,7 +110,7 @@ public class TutorialDispOnlyTarget : PrefabBehaviour {
 
     public void Update() {
         // The animator is only set on frames where the reserved state has changed.
-        if (openReservation != preOpenReservation) {
+        if (this.panelAnimator != null && openReservation != preOpenReservation) {
             this.wasAnimatorSeted = true;
             this.panelAnimator.SetBool(boolKeyActivate, openReservation);
             this.preOpenReservation = openReservation;
