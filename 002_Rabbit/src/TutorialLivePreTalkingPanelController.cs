@@ -102,7 +102,7 @@ public class TutorialLivePreTalkingPanelController : TutorialPanelControllerBase
         // APIを投げる.
         var call = new ApiAccess("tutorial/stage/start/index",
             requestParams,
-            SuccessedStartApi
+            (access, appData) => MoveToMusicGame(Cache.mst.GetMstStageDataOne(stageData.stage_id))
             );
         AppMgrs.access.AccessSet(call, APP_DEFINE.ACCESS.LOADER_TYPE.DownloadMusic);
     }
