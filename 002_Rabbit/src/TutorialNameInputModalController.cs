@@ -33,7 +33,7 @@ public class TutorialNameInputModalController : ModalController {
 		//入力終了した名前を更新
 		Dictionary<object, object> requestData = new Dictionary<object, object>{
 			{"user_name"	,inputUserName.value},
-			{"story_name"	,inputUserName.value}
+			{"story_name"	,inputCharactorName.value}
 		};
 		ApiAccess apiAccess = new ApiAccess("tutorial/name/index", requestData, this.ApiSuccessSetName);
 		AppMgrs.access.AccessSet(apiAccess);
