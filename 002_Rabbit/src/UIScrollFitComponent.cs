@@ -185,8 +185,8 @@ public class UIScrollFitComponent : ContentsBehaviour
 		// upper position.
 		if(this.fitType != FIT_TYPE.BASE)
 		{
-			SpringPanel.Begin(this.objUpperContens, Vector3.zero, 13f).strength = 3f;
-			SpringPanel.Begin (this.scrollView.panel.gameObject, this.tmpImagePos, 13f).strength = 8f;
+			SpringPanel.Begin(this.objUpperContens, this.tmpImagePos, 13f).strength = 3f;
+			SpringPanel.Begin (this.scrollView.panel.gameObject, Vector3.zero, 13f).strength = 8f;
 			this.fitType = FIT_TYPE.BASE;
 		}
 		else
