@@ -57,8 +57,9 @@ public class UserEventBoxGachaData : BaseUserData
 			drawCount = val;
 		});
 		isEnableReset = false;
-		// totalCount is never reset, so calling UpdateData again adds the stock of every item a
-		// second time. isEnableReset is cleared first and set again only when nothing remains.
+		totalCount = 0;
+		// totalCount is cleared first, so calling UpdateData again counts the stock of every item
+		// only once. isEnableReset is cleared first and set again only when nothing remains.
 		MstEventBoxGachaStepData eventBoxGachaStep = Cache.mst.GetEventBoxGachaStep(gachaId, stepId);
 		if (eventBoxGachaStep != null)
 		{
