@@ -114,7 +114,7 @@ public class UserParamDataView : BaseDataView {
             UtilComponent.SetLabel( lblLife, string.Format("[ED5298]{0}[-]+{1}/{2}",
             getCurrentHp - Cache.user.param.hpMax , Cache.user.param.hpMax, Cache.user.param.hpMax ));
         } else {
-            UtilComponent.SetLabel( lblLife, string.Format( formatLife, userParamData.hp, userParamData.hpMax ) );
+            UtilComponent.SetLabel( lblLife, string.Format( formatLife, getCurrentHp, userParamData.hpMax ) );
         }
 
         // ゲームコイン
