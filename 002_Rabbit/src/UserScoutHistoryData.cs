@@ -4,7 +4,7 @@ using UnityEngine;
 /// One scout history record read from a server response. createDate and updateDate are never set by
 /// the constructor and stay null.
 /// </summary>
-public class UserScoutHistoryData : MonoBehaviour {	
+public class UserScoutHistoryData {	
 
     public UserScoutHistoryData( AppData appData )
     {
