@@ -171,9 +171,9 @@ public class UtilAppData
                 continue;
             }
 
-            var keyValue = trimData.Split(new char[] { '=' });
+            var keyValue = trimData.Split(new char[] { '=' }, 2);
             var key = keyValue[0];
-            var value = keyValue[1];
+            var value = keyValue.Length > 1 ? keyValue[1] : string.Empty;
 
             // The whole arraySplitType is needed to switch to array mode, but each of its
             // characters then acts as a separator.
