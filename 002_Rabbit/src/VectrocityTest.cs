@@ -30,6 +30,10 @@ public class VectrocityTest : MonoBehaviour {
 		_vectorLine.joins = Joins.Weld;
 		_vectorLine.textureScale = (float)1;
 		_vectorLine.lineWidth = 15f;
+		for (int i = 0; i < curveWidth.Length; i++)
+		{
+			curveWidth[i] = _vectorLine.lineWidth;
+		}
 		_vectorLine.smoothWidth = true;
 
 		if (lineMaterial != null)
