@@ -13,7 +13,7 @@ public class WidgetMarkChangedInScreen : ContentsBehaviour
     public float screenLeft = -1.6f;    //左画面外と画面内の判定位置
     public float screenRight = 1.6f;    //右画面外と画面内の判定位置
     public float screenTop = 1.0f;      //上画面外と外画面内の判定位置
-    public float screenBottom = 1.0f;   //下画面外と外外画面内の判定位置
+    public float screenBottom = -1.0f;  //下画面外と外外画面内の判定位置
 
     private UIWidget widget;            //UIWidget
     private float preX;                 //前フレームのX座標
