@@ -134,11 +134,11 @@ public class OtoFlickMarker : OtoPinpointNoteMarker
 	{
 		int time = input.Timestamp2;
 
-		// A forced tap at or after the note's start is turned into a left flick press so it passes
-		// the flick checks below.
+		// A forced tap at or after the note's start is turned into a flick press in this marker's
+		// direction (left for an ALL marker) so it passes the flick checks below.
 		if ( isForceTap && ( time >= Note.Spans.From ) ) {
 			input.Type = OtoInput.TYPE.PRESS;
-			input.FlickType = OtoInput.FLICKTYPE.LEFT;
+			input.FlickType = ( Flicktype == OtoInput.FLICKTYPE.ALL ) ? OtoInput.FLICKTYPE.LEFT : Flicktype;
 		}
 
 		switch (State) {
