@@ -139,9 +139,9 @@ public class InfoDataView : BaseDataView
             Queue<int> imageIdQue = new Queue<int>();
             // Ids are parsed as float and then truncated to int; values of 0 or below mean no
             // image.
-            int imageId1 = (int)float.Parse(this.mInfoData.detailImgId1);
-            int imageId2 = (int)float.Parse(this.mInfoData.detailImgId2);
-            int imageId3 = (int)float.Parse(this.mInfoData.detailImgId3);
+            int imageId1 = (int)float.Parse(this.mInfoData.detailImgId1, System.Globalization.CultureInfo.InvariantCulture);
+            int imageId2 = (int)float.Parse(this.mInfoData.detailImgId2, System.Globalization.CultureInfo.InvariantCulture);
+            int imageId3 = (int)float.Parse(this.mInfoData.detailImgId3, System.Globalization.CultureInfo.InvariantCulture);
 
             if (imageId1 > 0)
             {
