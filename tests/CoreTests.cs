@@ -389,6 +389,20 @@ public class CoreTests : IDisposable
 		Assert.Equal(1, map.ItemGroupDict[101]);
 	}
 
+	/// <summary>The config's decimals read the same under a comma-decimal locale: long tap "0.2" stays 0.2 s, not 2.</summary>
+	[Fact]
+	public void RunConfigDecimalsReadTheSameUnderACommaLocale()
+	{
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			var p = new RunGameParameter(Row(System.IO.File.ReadAllText(E2E.FindUp("002_Rabbit/data/rungame/rungame_config.json"))), 1140, "player", 0);
+			Assert.Equal(0.2f, p.longTapTime);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
 	// ---- helpers ----
 
 	static AppData Row(string json)
