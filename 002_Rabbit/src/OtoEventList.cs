@@ -445,10 +445,10 @@ public class OtoEventList{
 		tapNoteEvent.eventItemType = OtoEvent.EVENT_ITEM_TYPE.NONE;
 		if (!tapNoteEvent.isFlick) {
 			if (conf.colorItemProbability > 0) {
-				// Random.Range(0, 100) returns a value from 0 to 99 and the check uses <=, so
-				// probability p succeeds in p+1 out of 100 rolls. For example, p=10 gives 11%.
-				int rand = UnityEngine.Random.Range(0, 100);
-				if (rand <= conf.colorItemProbability) {
+				// Random.Range(0, 1000) returns a value from 0 to 999 and the probability is in
+				// tenths of a percent, so p succeeds in p out of 1000 rolls. For example, p=10 gives 1%.
+				int rand = UnityEngine.Random.Range(0, 1000);
+				if (rand < conf.colorItemProbability) {
 					tapNoteEvent.eventItemType = OtoEvent.EVENT_ITEM_TYPE.COLOR_ITEM;
 				}
 			}
