@@ -91,9 +91,10 @@ public class SortDialogController : BaseDialogController
     // ボタンの生成
     private void CreateSortButton(APP_DEFINE.SORT.CARD_SORT_TYPE[] sortTypes)
     {
-        // Old children are destroyed before new buttons are made, but sortBtns is never cleared
-        // here, so calling this twice leaves stale entries in the list.
+        // Old children are destroyed before new buttons are made, and sortBtns is cleared with
+        // them, so calling this twice leaves no stale entries in the list.
         UtilComponent.DestroyChildren(gridSortButtonParent.gameObject);
+        sortBtns.Clear();
         foreach (var sortType in sortTypes)
         {
             // Each button object is named after the numeric value of its sort type.
