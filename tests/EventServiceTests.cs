@@ -36,7 +36,7 @@ public class EventServiceTests
 	[Fact]
 	public void TourMissionStartsItsLiveInOneTap()
 	{
-		var screens = Play(4, "tap objSpcialEventButton", "settle", "tap missionDataViewArray1/buttonComponent", "settle", "screen", "tap buttonComponent[4]", "settle", "screen");
+		var screens = Play(4, "tap objSpcialEventButton", "settle", "tap missionDataViewArray1/buttonComponent", "settle", "screen", "tap buttonComponent[3]", "settle", "screen");
 		Assert.True(screens.Length == 3, string.Join("\n", screens));
 		Assert.Contains("<TourEventMissionCheckDialogController>", screens[1]);
 		Assert.DoesNotContain("decideButton", screens[1]);

@@ -98,7 +98,7 @@ public class EventTests
 	[Fact]
 	public void TourMissionMovesOnWithALive()
 	{
-		var take = new[] { "tap missionDataViewArray1/buttonComponent", "settle", "tap buttonComponent[4]", "settle" };
+		var take = new[] { "tap missionDataViewArray1/buttonComponent", "settle", "tap buttonComponent[3]", "settle" };
 		var screens = Play(4, Join("screen", take, take, take, Live, "tap displayResultPage1/okButton", "settle", "tap displayResultPage2/okButton", "settle",
 			"tap cancelButton", "settle", "screen"));
 		Assert.True(screens.Length == 3, string.Join("\n", screens));
