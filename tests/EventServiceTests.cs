@@ -73,6 +73,7 @@ public class EventServiceTests
 		Assert.Contains("lblMissionName  \"First steps in town\"", screens[1]);
 		Assert.Contains("lblClearCount  \"0/2\"", screens[1]);
 		Assert.DoesNotContain("lblClearCount  \"最高 -\"", screens[1]);
+		Assert.DoesNotContain("missionDataViewArray2", screens[1]);   // the town's two missions leave the third card hidden
 	}
 
 	/// <summary>
