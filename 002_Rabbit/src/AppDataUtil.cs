@@ -39,8 +39,8 @@ public class AppDataUtil
             }
 
             // A pair with no kvsDelimiter yields one token and gets an empty value. Only the first
-            // two tokens are used, so in "a=b=c" the value is "b".
-            string[] tokens = _pair.Split(kvsDelimiter);
+            // kvsDelimiter splits, so in "a=b=c" the value is "b=c".
+            string[] tokens = _pair.Split(new char[] { kvsDelimiter }, 2);
 
             string key = tokens[0];
             string value = tokens.Length > 1 ? tokens[1] : "";
