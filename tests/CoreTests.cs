@@ -238,7 +238,7 @@ public class CoreTests : IDisposable
 	// ---- job 40: Mofu care points ----
 
 	/// <summary>Points below the server's target are saved; a claimed reward keeps the excess for the next gauge;
-	/// with no target left, points stop adding up.</summary>
+	/// with no target left, points stop adding up and nothing is claimed.</summary>
 	[Fact]
 	public void MofuCarePointsSaveAndCarryOver()
 	{
@@ -265,6 +265,8 @@ public class CoreTests : IDisposable
 		model.Initialize(0);
 		model.AddRewardPoint(5);
 		Assert.Equal(30, model.CurrentRewardPoint.Value);
+		model.ExecCheckPoint();
+		Assert.Null(rewards.Last());
 	}
 
 	// ---- job 21: gacha odds ----
