@@ -92,7 +92,6 @@ public class MissionEventAllRewardCheckDialogController : BaseDialogController
 
     protected override void ViewActionWillApper()
     {
-        base.ViewActionWillApper();
         CreateRewardGroupDataView();
     }
 
