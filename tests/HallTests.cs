@@ -105,6 +105,22 @@ public class HallTests
 		Assert.DoesNotContain("ArgumentOutOfRangeException", log);
 	}
 
+	/// <summary>Job 38: a friend request sent in a visited hall shows as sent on the next visit (Cancel request, not Accept), and withdrawing it offers the request again.</summary>
+	[Fact]
+	public void AFriendRequestSentInAVisitedHallCanBeWithdrawnOnTheNextVisit()
+	{
+		string log;
+		var screens = RunOnSeed(seed => seed["users"].AsArray().RemoveAt(3), out log,
+			Hall.Concat(new[] { "tap friendButton", "settle", "tap _friendPrefab(Clone)/button", "settle", "tap randomVisitButton", "settle",
+				"tap _friendRequestButton", "settle", "tap ButtonStandardDialog/decideButton", "settle", "tap randomVisitButton", "settle", "tap randomVisitButton", "settle",
+				"screen", "tap _friendRejectButton", "settle", "tap ButtonStandardDialog/decideButton", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("_nickname  \"Kuro\"", screens[1]);
+		Assert.Contains("_friendRejectButton  (button)", screens[1]);
+		Assert.DoesNotContain("_friendWaitButton  (button)", screens[1]);
+		Assert.Contains("_friendRequestButton  (button)", screens[2]);
+	}
+
 	/// <summary>Job 39: from the home banner to Rabbit Run; taps jump for spoons, a zombie ends the run, and the result shows the score the server keeps as best.</summary>
 	[Fact]
 	public void RabbitRunScoresSpoonsAndTheServerKeepsTheBest()
