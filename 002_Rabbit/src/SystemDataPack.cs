@@ -45,10 +45,7 @@ public class SystemDataPack
 
 		if (infoData.ContainsKey("sys_info"))
 		{
-			_infoData = new Dictionary<int, SysInfoData>();
-			_infoDataWithInfoType = new Dictionary<int, IDictionary<int, SysInfoData>>();
-			_infoTopicData = new Dictionary<int, SysInfoData>();
-			_infoBanner = new Dictionary<int, SysInfoBannerData>();
+			ResetData();
 			SetSysInfoData(infoData["sys_info"]);
 		}
 
