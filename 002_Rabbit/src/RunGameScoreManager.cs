@@ -25,7 +25,7 @@ public class RunGameScoreManager : ContentsBehaviour
 		score = 0;
 		countUplabel.countUpLabel.text = "0";
 		poolViewList = new List<RunGameScoreView>();
-		PoolScoreView();
+		PoolScoreView(POOL_COUNT);
 	}
 
 	public void AddScore(int addScore)
@@ -48,9 +48,7 @@ public class RunGameScoreManager : ContentsBehaviour
 		// pool first.
 		if (poolViewList.Count == 0)
 		{
-			RunGameScoreView addView = PrefabBehaviour.Load<RunGameScoreView>(PREFAB_PATH.PARTS.RUN_GAME.SCORE_VIEW, poolTrans);
-			addView.ViewWillApper();
-			poolViewList.Add(addView);
+			PoolScoreView(1);
 		}
 		RunGameScoreView runGameScoreView = poolViewList[0];
 		poolViewList.Remove(runGameScoreView);
@@ -72,9 +70,9 @@ public class RunGameScoreManager : ContentsBehaviour
 		poolViewList.Add(view);
 	}
 
-	private void PoolScoreView()
+	private void PoolScoreView(int count)
 	{
-		for (int i = 0; i < POOL_COUNT; i++)
+		for (int i = 0; i < count; i++)
 		{
 			RunGameScoreView runGameScoreView = PrefabBehaviour.Load<RunGameScoreView>(PREFAB_PATH.PARTS.RUN_GAME.SCORE_VIEW, poolTrans);
 			runGameScoreView.ViewWillApper();
