@@ -107,11 +107,6 @@ public class TutorialLivePreTalkingPanelController : TutorialPanelControllerBase
         AppMgrs.access.AccessSet(call, APP_DEFINE.ACCESS.LOADER_TYPE.DownloadMusic);
     }
 
-    private void SuccessedStartApi(ServerAccess access, AppData appData)
-    {
-        MoveToMusicGame(Cache.mst.GetMstStageDataOne(preTalkPanelDispOpt.stageId));
-    }
-
     private void MoveToMusicGame(MstStageData stageData)
     {
         var stageGroupData = Cache.mst.GetTutorialStageGroupData(stageData.stage_group_id);
