@@ -199,18 +199,7 @@ namespace Rabbit.Mail
                         .Select(response => new { offset = e, response = response })
                     ;
                 })
-                .SelectMany(e =>
-                {
-                    var offset = _isDesc.Value ? e.offset :
-                        Mathf.Max(e.response.MailAllCount - MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, 0);
-                    if (offset == e.offset)
-                    {
-                        return Observable.Return(e);
-                    }
-                    return Observable.FromMicroCoroutine<MailResponse>((observer, token) =>
-                            _repository.GetMailTopResponseCoroutine(observer, offset, MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, GetSortOption(), token))
-                        .Select(response => new { offset = offset, response = response });
-                })
+                .SelectMany(e => RefetchAscendingLastPage(e, e.offset, e.response, (offset, response) => new { offset = offset, response = response }))
                 .Do(e => Update(e.response, e.offset, _isDesc.Value))
                 .Do(_ => _guardUseCase.SetGuard(false))
                 .Select(_ => Unit.Default);
@@ -233,18 +222,7 @@ namespace Rabbit.Mail
                         .Select(response => new { offset = e, response = response })
                     ;
                 })
-                .SelectMany(e =>
-                {
-                    var offset = _isDesc.Value ? e.offset :
-                        Mathf.Max(e.response.MailAllCount - MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, 0);
-                    if (offset == e.offset)
-                    {
-                        return Observable.Return(e);
-                    }
-                    return Observable.FromMicroCoroutine<MailResponse>((observer, token) =>
-                            _repository.GetMailTopResponseCoroutine(observer, offset, MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, GetSortOption(), token))
-                        .Select(response => new { offset = offset, response = response });
-                })
+                .SelectMany(e => RefetchAscendingLastPage(e, e.offset, e.response, (offset, response) => new { offset = offset, response = response }))
                 .Do(e => Update(e.response, e.offset, _isDesc.Value))
                 .Do(_ => _guardUseCase.SetGuard(false))
                 .Select(_ => Unit.Default);
@@ -267,18 +245,7 @@ namespace Rabbit.Mail
                         .Select(response => new { offset = e, response = response })
                     ;
                 })
-                .SelectMany(e =>
-                {
-                    var offset = _isDesc.Value ? e.offset :
-                        Mathf.Max(e.response.MailAllCount - MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, 0);
-                    if (offset == e.offset)
-                    {
-                        return Observable.Return(e);
-                    }
-                    return Observable.FromMicroCoroutine<MailResponse>((observer, token) =>
-                            _repository.GetMailTopResponseCoroutine(observer, offset, MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, GetSortOption(), token))
-                        .Select(response => new { offset = offset, response = response });
-                })
+                .SelectMany(e => RefetchAscendingLastPage(e, e.offset, e.response, (offset, response) => new { offset = offset, response = response }))
                 .Do(e => Update(e.response, e.offset, _isDesc.Value))
                 .Do(_ => _guardUseCase.SetGuard(false))
                 .Select(_ => Unit.Default);
@@ -352,6 +319,24 @@ namespace Rabbit.Mail
         private SortOption GetSortOption()
         {
             return new SortOption(_tabType.Value, _isDesc.Value);
+        }
+
+        /// <summary>
+        /// In ascending order the shown page is the last one by the server's count; when the cached
+        /// count gave another offset than that, the page is fetched again. pair builds the chain's
+        /// own { offset, response } value.
+        /// </summary>
+        private IObservable<T> RefetchAscendingLastPage<T>(T fetched, int fetchedOffset, MailResponse response, Func<int, MailResponse, T> pair)
+        {
+            var offset = _isDesc.Value ? fetchedOffset :
+                Mathf.Max(response.MailAllCount - MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, 0);
+            if (offset == fetchedOffset)
+            {
+                return Observable.Return(fetched);
+            }
+            return Observable.FromMicroCoroutine<MailResponse>((observer, token) =>
+                    _repository.GetMailTopResponseCoroutine(observer, offset, MST_CONFING.MAIL_DISPLAY_COUNT_PER_PAGE, GetSortOption(), token))
+                .Select(e => pair(offset, e));
         }
     }
 }
