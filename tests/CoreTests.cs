@@ -162,14 +162,20 @@ public class CoreTests : IDisposable
 		return new byte[] { 0, 0x90, (byte)num, 100, 0x83, 0x60, 0x80, (byte)num, 0 }; // 480 ticks
 	}
 
+	/// <summary>A five-track SMF at 480 ticks a beat: the given first track, then one note on each of the other four.</summary>
+	static byte[] Smf(byte[] first)
+	{
+		var header = new byte[] { (byte)'M', (byte)'T', (byte)'h', (byte)'d', 0, 0, 0, 6, 0, 1, 0, 5, 0x01, 0xE0 };
+		return header.Concat(first).Concat(Track(Note(72, 60))).Concat(Track(Note(84, 60)))
+			.Concat(Track(Note(96, 60))).Concat(Track(Note(57, 60))).ToArray();
+	}
+
 	[Fact]
 	public void SmfBecomesFiveTracksWithNoteCounts()
 	{
-		var header = new byte[] { (byte)'M', (byte)'T', (byte)'h', (byte)'d', 0, 0, 0, 6, 0, 1, 0, 5, 0x01, 0xE0 };
 		var first = Track(new byte[] { 0, 0xFF, 0x51, 3, 0x07, 0xA1, 0x20, 0, 0xFF, 0x58, 4, 4, 2, 24, 8 }
 			.Concat(Note(60, 60)).Concat(Hold(60)).Concat(Hold(72)).Concat(Hold(64)).ToArray());
-		var smf = header.Concat(first).Concat(Track(Note(72, 60))).Concat(Track(Note(84, 60)))
-			.Concat(Track(Note(96, 60))).Concat(Track(Note(57, 60))).ToArray();
+		var smf = Smf(first);
 		string error = "";
 
 		var tracks = OtoMidiConverter.SmfToEventTracks(smf, ref error);
@@ -189,10 +195,8 @@ public class CoreTests : IDisposable
 	[Fact]
 	public void SmfWithADeviceNameMetaEventStillBecomesTracks()
 	{
-		var header = new byte[] { (byte)'M', (byte)'T', (byte)'h', (byte)'d', 0, 0, 0, 6, 0, 1, 0, 5, 0x01, 0xE0 };
 		var first = Track(new byte[] { 0, 0xFF, 0x09, 3, (byte)'P', (byte)'a', (byte)'d', 0, 0xFF, 0x51, 3, 0x07, 0xA1, 0x20 }.Concat(Note(60, 60)).ToArray());
-		var smf = header.Concat(first).Concat(Track(Note(72, 60))).Concat(Track(Note(84, 60)))
-			.Concat(Track(Note(96, 60))).Concat(Track(Note(57, 60))).ToArray();
+		var smf = Smf(first);
 		string error = "";
 
 		var tracks = OtoMidiConverter.SmfToEventTracks(smf, ref error);
