@@ -291,7 +291,7 @@ public class ServerAccess : Access
 			// statusが取得できない場合はErrorActionを実行して終了
 			base.ExecuteErrorAction();
 		}
-		else if (Response.Status == 211)
+		else if (Response.Status == (int)APP_DEFINE.ACCESS.SERVER_STATUS.VERTION)
 		{
 			// クライアントアプリの更新を促すエラー
 			string url = (string)Response.Common["url"];
@@ -304,7 +304,7 @@ public class ServerAccess : Access
 				AppMgrs.app.Reboot();
 			}, 0);
 		}
-		else if (Response.Status == 210)
+		else if (Response.Status == (int)APP_DEFINE.ACCESS.SERVER_STATUS.MAINTENANCE)
 		{
 			ExecMaintenance(Response.Message);
 		}

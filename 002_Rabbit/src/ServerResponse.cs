@@ -72,7 +72,7 @@ public class ServerResponse
         }
 
         // Only status 200 is success; an early return above leaves Success false.
-        Success = (Status == 200);
+        Success = (Status == (int)APP_DEFINE.ACCESS.SERVER_STATUS.SUCCESS);
     }
 
 	private AppData data;
