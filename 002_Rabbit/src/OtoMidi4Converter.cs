@@ -152,7 +152,7 @@ public class OtoMidi4Converter
             return 3;
     }
 
-	protected static OtoTempo _otoTempo(OtoEventData.SetTempoEvent tempo, int sampleRate = 48000)
+	protected static OtoTempo _otoTempo(OtoEventData.SetTempoEvent tempo, int sampleRate = FIXED_SEQUENCE_CLOCK_FREQUENCY)
 	{
 		var result = OtoTempo.CreateOtoTempo(
 		                 FIXED_SEQUENCE_CLOCK_FREQUENCY,
