@@ -91,13 +91,13 @@ public class HomeBgListView : BaseDataView
   /// </summary>
   private void AutoActivateButtons(int currentPageIndex)
   {
-    bool flag1 = true;
-    bool flag2 = true;
+    bool showRightButton = true;
+    bool showLeftButton = true;
     if (currentPageIndex == 0)
-      flag2 = false;
+      showLeftButton = false;
     if (currentPageIndex == this.PageNum - 1)
-      flag1 = false;
-    UtilComponent.SetActive(this.rightButton, flag1);
-    UtilComponent.SetActive(this.leftButton, flag2);
+      showRightButton = false;
+    UtilComponent.SetActive(this.rightButton, showRightButton);
+    UtilComponent.SetActive(this.leftButton, showLeftButton);
   }
 }
