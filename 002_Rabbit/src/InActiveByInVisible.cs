@@ -45,10 +45,10 @@ public class InActiveByInVisible : MonoBehaviour
     void Update()
     {
         // Only x and y of the world position are tested; targets toggle every frame.
-        var flag = rect.Contains(trCache.position);
-        foreach (var obj in targets)
+        var isInside = rect.Contains(trCache.position);
+        foreach (var target in targets)
         {
-            obj.SetActive(flag);
+            target.SetActive(isInside);
         }
     }
 
