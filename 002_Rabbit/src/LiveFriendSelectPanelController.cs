@@ -240,7 +240,7 @@ public class LiveFriendSelectPanelController : FriendSortPanelController
 		this.prefabParent.transform.DestroyChildren();
 		transitionerItems.rightObjects = new List<GameObject>();
 		listDisplayChecker.ResetTargetList();
-		int num = 0;
+		int rowIndex = 0;
 		foreach (FriendParamData friendData in supporterList)
 		{
 			SupportDataView so = PrefabBehaviour.Load<SupportDataView>(PREFAB_PATH.PARTS.LIVE.FRIEND_INFO, prefabParent.transform, friendData.userId);
@@ -271,9 +271,9 @@ public class LiveFriendSelectPanelController : FriendSortPanelController
 			transitionerItems.rightObjects.Add (so.gameObject);
 			
 			// Rows stack downward by itemHeight; with 110 the third row sits at y = -220.
-			float offsetY = num * (-this.itemHeight);
+			float offsetY = rowIndex * (-this.itemHeight);
 			so.transform.localPosition = new Vector3 (0, offsetY);
-			num++;
+			rowIndex++;
 		}
 		this.listDisplayChecker.AddTargetParent(this.prefabParent.transform);
 		this.transitionerItems.SetMoveActive(null);
