@@ -104,9 +104,9 @@ public class LiveSelectPanelController : BaseMusicSelectController
 
     void ChangeStageGroupListColor(int difficulty)
     {
-        for (int num = 0; num < sortedGroupIdList.Count; num++)
+        for (int i = 0; i < sortedGroupIdList.Count; i++)
         {
-            int id = sortedGroupIdList[num];
+            int id = sortedGroupIdList[i];
             // Throws if a sorted id has no view in dispGroupDataViewList, so the two must hold the
             // same ids.
             StageGroupDataView dataView = dispGroupDataViewList[id];
@@ -156,11 +156,11 @@ public class LiveSelectPanelController : BaseMusicSelectController
         {
             sortd.Add(item);
         }
-        foreach (KeyValuePair<MstStageCategory, MstStageGroupData> item2 in sortd)
+        foreach (KeyValuePair<MstStageCategory, MstStageGroupData> sortedItem in sortd)
         {
             StageCategoryDataView stageCategoryDataView = PrefabBehaviour.Load<StageCategoryDataView>(PREFAB_PATH.PARTS.LIVE.STAGE_CATEGORY, scrollButtonGrid.transform);
-            MstStageCategory categoryData = stageCategory[item2.Key.categoryId];
-            stageCategoryDataView.Init(categoryData, item2.Value.stage_group_id, OnTapScrollButton);
+            MstStageCategory categoryData = stageCategory[sortedItem.Key.categoryId];
+            stageCategoryDataView.Init(categoryData, sortedItem.Value.stage_group_id, OnTapScrollButton);
             stageCategoryDataView.ViewWillApper();
         }
         scrollButtonGrid.Reposition();
@@ -271,9 +271,9 @@ public class LiveSelectPanelController : BaseMusicSelectController
     {
         // ガチャで入手した楽曲がライブ選曲画面に反映されない対応
         unlockedStageDict = new Dictionary<int, List<MstStageData>>();
-        for (int num = 0; num < unloackedStageIds.Count; num++)
+        for (int i = 0; i < unloackedStageIds.Count; i++)
         {
-            MstStageData mstStageData = Cache.mst.GetMstStageDataOne(unloackedStageIds[num]);
+            MstStageData mstStageData = Cache.mst.GetMstStageDataOne(unloackedStageIds[i]);
             if (mstStageData == null)
             {
                 continue;
@@ -325,27 +325,27 @@ public class LiveSelectPanelController : BaseMusicSelectController
 
         for (int i = 0; i < dataViewList.Count; i++)
         {
-            int num = screenNum;
+            int slot = screenNum;
             // With a loop-sized list, rows too far above the selection wrap below the end, and
             // rows needed above it come from the end of the list.
-            int num2 = APP_DEFINE.LIVE.LOOP_TOP_STAGE_COUNT - selectObjIndex;
+            int rowsFromEnd = APP_DEFINE.LIVE.LOOP_TOP_STAGE_COUNT - selectObjIndex;
             if (dataViewList.Count >= APP_DEFINE.LIVE.LOOP_LIMIT_COUNT) //最大ループ数に達している場合、表示上下にabsを置く。
             {
                 if (i < selectObjIndex - APP_DEFINE.LIVE.LOOP_TOP_STAGE_COUNT)
                 {
                     // Example: 20 rows, selection at 10, LOOP_TOP_STAGE_COUNT 3: rows 0 to 6 move
                     // 20 slots down and sit below the last row.
-                    num += dataViewList.Count;
+                    slot += dataViewList.Count;
                 }
-                else if (num2 > 0 && i >= dataViewList.Count - num2)
+                else if (rowsFromEnd > 0 && i >= dataViewList.Count - rowsFromEnd)
                 {
-                    num -= dataViewList.Count;
+                    slot -= dataViewList.Count;
                 }
             }
             Vector3 localPosition = dataViewList[i].transform.localPosition;
             localPosition.x = 0;
             // Each slot moves the row down by listHeight, so slot numbers grow downward on screen.
-            localPosition.y = (float)(num - selectObjIndex) * (0 - listHeight);
+            localPosition.y = (float)(slot - selectObjIndex) * (0 - listHeight);
             dataViewList[i].transform.localPosition = localPosition;
             screenNum++;
 
@@ -442,8 +442,8 @@ public class LiveSelectPanelController : BaseMusicSelectController
     {
         StageGroupDataView stageGroupDataView = centerObject.GetComponent<StageGroupDataView>();
         // A difficulty of 0 means none has been chosen yet, and falls back to 1.
-        int num = (lastSelectDifficulty != 0) ? lastSelectDifficulty : 1;
-        UpdateTargetDataview(base.selectStageGroup, stageGroupDataView.unlockedStages, num, ChangeDifficult);
+        int difficulty = (lastSelectDifficulty != 0) ? lastSelectDifficulty : 1;
+        UpdateTargetDataview(base.selectStageGroup, stageGroupDataView.unlockedStages, difficulty, ChangeDifficult);
     }
 
     protected override void InitTargetStageGroupDataView(MstStageGroupData stageGroupData)
@@ -471,13 +471,13 @@ public class LiveSelectPanelController : BaseMusicSelectController
             return;
         }
 
-        StageGroupDataView component = centerObject.GetComponent<StageGroupDataView>();
-        if (component == null)
+        StageGroupDataView centerDataView = centerObject.GetComponent<StageGroupDataView>();
+        if (centerDataView == null)
         {
             return;
         }
 
-        base.selectStageGroup = component.mstStageGroupData;
+        base.selectStageGroup = centerDataView.mstStageGroupData;
         if (selectStageGroup != null)
         {
             ChangeStageGroupDataView();
@@ -609,14 +609,14 @@ public class LiveSelectPanelController : BaseMusicSelectController
     int GetNextStageGroupIndex(int currentId, bool isUpper)
     {
         int i = isUpper ? 1 : -1;
-        int num = sortedGroupIdList.IndexOf(currentId) + i;
+        int nextIndex = sortedGroupIdList.IndexOf(currentId) + i;
 
-        if (num < 0)
-            num = sortedGroupIdList.Count - 1;
-        else if (num > sortedGroupIdList.Count - 1)
-            num = 0;
+        if (nextIndex < 0)
+            nextIndex = sortedGroupIdList.Count - 1;
+        else if (nextIndex > sortedGroupIdList.Count - 1)
+            nextIndex = 0;
 
-        return sortedGroupIdList[num];
+        return sortedGroupIdList[nextIndex];
     }
 
     public override void OnBack()
