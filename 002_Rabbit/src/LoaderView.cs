@@ -193,9 +193,9 @@ public class LoaderView : PrefabBehaviour
 			for (int j = 0; j < tipsList.Count; j++)
 			{
 				int index = random.Next(tipsList.Count);
-				object value2 = tipsList[index];
+				object pickedTip = tipsList[index];
 				tipsList[index] = tipsList[0];
-				tipsList[0] = value2;
+				tipsList[0] = pickedTip;
 			}
 			SetHintText();
 			ViewDidApper();
@@ -209,8 +209,8 @@ public class LoaderView : PrefabBehaviour
 		// 3 tips the display goes 0, 1, 2, pause, 0. An empty list never sets the label.
 		if (tipsList.Count > hintCount)
 		{
-			object obj = tipsList[hintCount];
-			string text = ((obj != null) ? obj.ToString() : null);
+			object tip = tipsList[hintCount];
+			string text = ((tip != null) ? tip.ToString() : null);
 			lblHint.SetLabel(text);
 			hintCount++;
 		}
