@@ -55,8 +55,8 @@ public class MissionEventUnlockDataView : EventUnlockDataView {
 		//報酬の作成
 		if(rewardBase != null){
 			foreach(var item in mContentData.reward){
-				var obj = UtilComponent.CopyGameObject(rewardBase, tbRewardItem.transform);
-				var dataView = obj.GetComponent<ItemInfoDataView>();
+				var rewardObject = UtilComponent.CopyGameObject(rewardBase, tbRewardItem.transform);
+				var dataView = rewardObject.GetComponent<ItemInfoDataView>();
 				dataView.SetItemLabel(item, 0);
 			}
 		}
