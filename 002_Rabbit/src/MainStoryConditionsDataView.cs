@@ -9,28 +9,28 @@ public class MainStoryConditionsDataView : ConditionsDataView
 {
 	protected override void SetConditionsInfo()
 	{
-		string empty = string.Empty;
+		string stageGroupName = string.Empty;
 		// MinValue marks "no story_id"; it is printed as is if a STORY condition has no story_id
 		// key.
-		int num = int.MinValue;
-		int num2 = int.MinValue;
+		int chapterNo = int.MinValue;
+		int storyNo = int.MinValue;
 		if (unlockcConditionData.appData.ContainsKey("stage_id"))
 		{
 			MstStageData mstStageDataOne = Cache.mst.GetMstStageDataOne(unlockcConditionData.appData["stage_id"]);
-			empty = Cache.mst.stageGroup[mstStageDataOne.stage_group_id].name;
+			stageGroupName = Cache.mst.stageGroup[mstStageDataOne.stage_group_id].name;
 		}
 		if (unlockcConditionData.appData.ContainsKey("story_id"))
 		{
-			num = Cache.mst.scenarioStory[unlockcConditionData.appData["story_id"]].chapterData.chapterNo;
-			num2 = Cache.mst.scenarioStory[unlockcConditionData.appData["story_id"]].storyNo;
+			chapterNo = Cache.mst.scenarioStory[unlockcConditionData.appData["story_id"]].chapterData.chapterNo;
+			storyNo = Cache.mst.scenarioStory[unlockcConditionData.appData["story_id"]].storyNo;
 		}
 		switch (unlockcConditionData.conditionGroup)
 		{
 		case CONDITION_GROUP.LIVE:
-			UtilComponent.SetLabel(lblUnlockMessage, $"{empty}");
+			UtilComponent.SetLabel(lblUnlockMessage, $"{stageGroupName}");
 			break;
 		case CONDITION_GROUP.STORY:
-			UtilComponent.SetLabel(lblUnlockMessage, $"{string.Format(MST_MESSAGE.MST_UNLOCK.STORY_CLEAR,num,num2)}");
+			UtilComponent.SetLabel(lblUnlockMessage, $"{string.Format(MST_MESSAGE.MST_UNLOCK.STORY_CLEAR,chapterNo,storyNo)}");
 			break;
 		// Only LIVE and STORY conditions reach this view; any other group that gets here throws.
 		default:
