@@ -93,16 +93,16 @@ public class ModelChangeController : BaseDialogController
 			UtilComponent.SetLabel(this.lblLoginBtn, MESSAGE_DEFINE.BUTTON.DONE);
 			// An account ID counts only when the user param is active and non-empty; either way
 			// selects the second caution text.
-			string text = (!Cache.user.param.isActive) ? null : Cache.user.param.account_id;
-			string text2 = MST_MESSAGE.MODEL_CHANGE.MODEL_CHANGE_CAUTION_1;
-			if (text != null && text.Length != 0)
+			string accountId = (!Cache.user.param.isActive) ? null : Cache.user.param.account_id;
+			string cautionMessage = MST_MESSAGE.MODEL_CHANGE.MODEL_CHANGE_CAUTION_1;
+			if (accountId != null && accountId.Length != 0)
 			{
-				text2 = MST_MESSAGE.MODEL_CHANGE.MODEL_CHANGE_CAUTION_2;
+				cautionMessage = MST_MESSAGE.MODEL_CHANGE.MODEL_CHANGE_CAUTION_2;
 			}
-			UtilComponent.SetLabel(this.lblModalMessage, text2);
-			foreach (GameObject go2 in this.objLoginType)
+			UtilComponent.SetLabel(this.lblModalMessage, cautionMessage);
+			foreach (GameObject go in this.objLoginType)
 			{
-				UtilComponent.SetActive(go2, true);
+				UtilComponent.SetActive(go, true);
 			}
 			break;
 		}
@@ -115,20 +115,20 @@ public class ModelChangeController : BaseDialogController
 	/// </summary>
 	public void OnLoginAccount()
 	{
-		bool flag = false;
+		bool hasLengthError = false;
 		foreach (UIInput uIInput in this.uiInput)
 		{
 			if (uIInput.label.text == null)
 			{
-				flag = true;
+				hasLengthError = true;
 			}
 			// A null label text would already throw here, so the null check above cannot stop it.
 			if (uIInput.label.text.Length < 8 || uIInput.label.text.Length > 12)
 			{
-				flag = true;
+				hasLengthError = true;
 			}
 		}
-		if (flag)
+		if (hasLengthError)
 		{
 			DialogManager.Show<MessageDialogController>(false).SetMessage(MST_MESSAGE.MODEL_CHANGE.MODEL_CHANGE_PASS_ERROR, 0);
 			return;
@@ -142,55 +142,55 @@ public class ModelChangeController : BaseDialogController
 	/// </summary>
 	public void OnCreateAccount()
 	{
-		string text = null;
-		bool b = false;
-		bool b2 = false;
+		string password = null;
+		bool hasMismatch = false;
+		bool hasLengthError = false;
 		foreach (UIInput uIInput in this.uiInput)
 		{
 			if (uIInput.label.text == null)
 			{
-				b2 = true;
+				hasLengthError = true;
 			}
 			if (uIInput.label.text.Length < 8 || uIInput.label.text.Length > 12)
 			{
-				b2 = true;
+				hasLengthError = true;
 			}
 			// Compares each input with the one before it, so with two inputs this is a plain
 			// equality check.
-			if (text != null && text != uIInput.label.text)
+			if (password != null && password != uIInput.label.text)
 			{
-				b = true;
+				hasMismatch = true;
 			}
-			text = uIInput.label.text;
+			password = uIInput.label.text;
 		}
-		if (b2)
+		if (hasLengthError)
 		{
 			DialogManager.Show<MessageDialogController>(false).SetMessage(MST_MESSAGE.MODEL_CHANGE.MODEL_CHANGE_PASS_ERROR, 0);
 			return;
 		}
-		if (b)
+		if (hasMismatch)
 		{
 			DialogManager.Show<MessageDialogController>(false).SetMessage(MST_MESSAGE.MODEL_CHANGE.MODEL_CHANGE_PASS_DIFF, 0);
 			return;
 		}
-		bool flag = false;
-		bool flag2 = false;
+		bool hasLetter = false;
+		bool hasDigit = false;
 		// The password must hold at least one digit and one ASCII letter; char.IsNumber also
 		// accepts non-ASCII digits.
-		foreach (char c in text)
+		foreach (char c in password)
 		{
 			if (char.IsNumber(c))
 			{
-				flag2 = true;
+				hasDigit = true;
 			}
 			if (('A' <= c && c <= 'Z') || ('a' <= c && c <= 'z'))
 			{
-				flag = true;
+				hasLetter = true;
 			}
 		}
-		if (flag2 && flag)
+		if (hasDigit && hasLetter)
 		{
-			this.CreateModelChangeAccount(text);
+			this.CreateModelChangeAccount(password);
 		}
 		else
 		{
@@ -229,7 +229,7 @@ public class ModelChangeController : BaseDialogController
 	private void LoginAccount(string account_id, string account_pass)
 	{
 		// Sends this device's keychain uuid as new_uuid so the account is bound to this device.
-		string text = KeyChainAccess.BindGetKeyChainUser("uuid");
+		string uuid = KeyChainAccess.BindGetKeyChainUser("uuid");
 		IDictionary<object, object> data = new Dictionary<object, object>
 		{
 			{
@@ -242,7 +242,7 @@ public class ModelChangeController : BaseDialogController
 			},
 			{
 				"new_uuid",
-				text
+				uuid
 			}
 		};
 		ApiAccess apiAccess = new ApiAccess("auth/overwrite/account", data, delegate(ServerAccess access, AppData resultData)
