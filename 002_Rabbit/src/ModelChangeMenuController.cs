@@ -34,10 +34,10 @@ public class ModelChangeMenuController : BaseDialogController
 
 	protected override void ViewActionPrep()
 	{
-		string text = (!Cache.user.param.isActive) ? null : Cache.user.param.account_id;
+		string accountId = (!Cache.user.param.isActive) ? null : Cache.user.param.account_id;
 		// With an account ID the login entries are hidden, otherwise the create entries are
 		// hidden.
-		if (text != null && text.Length != 0)
+		if (accountId != null && accountId.Length != 0)
 		{
 			foreach (GameObject go in this.objLoginMode)
 			{
@@ -46,9 +46,9 @@ public class ModelChangeMenuController : BaseDialogController
 		}
 		else
 		{
-			foreach (GameObject go2 in this.objCreateMode)
+			foreach (GameObject go in this.objCreateMode)
 			{
-				UtilComponent.SetActive(go2, false);
+				UtilComponent.SetActive(go, false);
 			}
 		}
 		UtilComponent.SetLabel(this.lblTitle, MST_MESSAGE.MODEL_CHANGE.MODEL_CHANGE_TITLE);
