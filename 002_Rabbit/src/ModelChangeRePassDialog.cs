@@ -43,63 +43,63 @@ public class ModelChangeRePassDialog : BaseDialogController
 
 	public void OnResetPassword()
 	{
-		string text = null;
-		bool b = false;
-		bool b2 = false;
+		string newPassword = null;
+		bool hasMismatch = false;
+		bool hasLengthError = false;
 		if (this.uiNowPassWardInput.label.text == null)
 		{
-			b2 = true;
+			hasLengthError = true;
 		}
 		// The current password gets the same 8 to 12 length rule as the new one.
 		if (this.uiNowPassWardInput.label.text.Length < 8 || this.uiNowPassWardInput.label.text.Length > 12)
 		{
-			b2 = true;
+			hasLengthError = true;
 		}
 		foreach (UIInput uIInput in this.uiInput)
 		{
 			if (uIInput.label.text == null)
 			{
-				b2 = true;
+				hasLengthError = true;
 			}
 			if (uIInput.label.text.Length < 8 || uIInput.label.text.Length > 12)
 			{
-				b2 = true;
+				hasLengthError = true;
 			}
 			// Only the two new-password inputs are compared; the current password is not part of
 			// the match.
-			if (text != null && text != uIInput.label.text)
+			if (newPassword != null && newPassword != uIInput.label.text)
 			{
-				b = true;
+				hasMismatch = true;
 			}
-			text = uIInput.label.text;
+			newPassword = uIInput.label.text;
 		}
-		if (b2)
+		if (hasLengthError)
 		{
 			DialogManager.Show<MessageDialogController>(false).SetMessage(MST_MESSAGE.MODEL_CHANGE.MODEL_CHANGE_PASS_ERROR, 0);
 			return;
 		}
-		if (b)
+		if (hasMismatch)
 		{
 			DialogManager.Show<MessageDialogController>(false).SetMessage(MST_MESSAGE.MODEL_CHANGE.MODEL_CHANGE_PASS_DIFF, 0);
 			return;
 		}
-		bool flag = false;
-		bool flag2 = false;
+		bool hasLetter = false;
+		bool hasDigit = false;
 		// Only the new password must hold a digit and an ASCII letter.
-		foreach (char c in text)
+		foreach (char c in newPassword)
 		{
 			if (char.IsNumber(c))
 			{
-				flag2 = true;
+				hasDigit = true;
 			}
 			if (('A' <= c && c <= 'Z') || ('a' <= c && c <= 'z'))
 			{
-				flag = true;
+				hasLetter = true;
 			}
 		}
-		if (flag2 && flag)
+		if (hasDigit && hasLetter)
 		{
-			this.ResetPassWordAccount(this.uiNowPassWardInput.label.text, text);
+			this.ResetPassWordAccount(this.uiNowPassWardInput.label.text, newPassword);
 		}
 		else
 		{
