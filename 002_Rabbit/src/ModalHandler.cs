@@ -81,17 +81,17 @@ public class ModalHandler
 				}
 				if (current.ContainsKey("type"))
 				{
-					string text = (string)current["type"];
-					bool flag = tagList.Contains(text);
+					string noticeType = (string)current["type"];
+					bool isTagListed = tagList.Contains(noticeType);
 					// Pins entries ignore the tag filter. For other typed entries, tagIsShowList
 					// true makes tagList an allow list and false makes it a block list. Entries
 					// without a type are always queued.
-					if (text == "pins")
+					if (noticeType == "pins")
 					{
 						queue.Enqueue(new Param((string)current["message"], (int)current["pins_id"]));
 						continue;
 					}
-					if (flag != tagIsShowList)
+					if (isTagListed != tagIsShowList)
 					{
 						continue;
 					}
@@ -107,22 +107,22 @@ public class ModalHandler
 
 	public void NextDialog()
 	{
-		int? num;
+		int? redirectCount;
 		if (queue.Count == 0)
 		{
 			if (redirect != null)
 			{
-				num = redirect.Count;
+				redirectCount = redirect.Count;
 				// A redirect with no entries counts as none, and endAction runs instead.
-				if (num.HasValue && num.GetValueOrDefault() > 0)
+				if (redirectCount.HasValue && redirectCount.GetValueOrDefault() > 0)
 				{
 					PageDisplayOption pageDisplayOption = AppDisplayOptions.GetPageDisplayOption((APP_DEFINE.PAGE_ID)Enum.ToObject(typeof(APP_DEFINE.PAGE_ID), (int)redirect["page_id"]), string.Empty);
 					AppData appData = ((!redirect.ContainsKey("parameter")) ? null : AppDataUtil.ConvertToAppData((string)redirect["parameter"]));
 					List<PanelDisplayOption> list = new List<PanelDisplayOption>();
 					if (appData != null && appData.ContainsKey("panels"))
 					{
-						AppData appData2 = MiniJsonData.Deserialize((string)appData["panels"]);
-						IEnumerator enumerator = appData2.GetEnumerator();
+						AppData panels = MiniJsonData.Deserialize((string)appData["panels"]);
+						IEnumerator enumerator = panels.GetEnumerator();
 						try
 						{
 							while (enumerator.MoveNext())
