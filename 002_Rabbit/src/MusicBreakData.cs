@@ -138,8 +138,8 @@ public class MusicBreakData : BreakDataBase
 		}
 		set
 		{
-			int num = (int)value;
-			this.treeData[MusicBreakData.KEY.BREAK_STATE] = (TreeData)num;
+			int state = (int)value;
+			this.treeData[MusicBreakData.KEY.BREAK_STATE] = (TreeData)state;
 		}
 	}
 
@@ -436,9 +436,9 @@ public class MusicBreakData : BreakDataBase
 				foreach (object obj in treeData)
 				{
 					KeyValuePair<object, object> keyValuePair = (KeyValuePair<object, object>)obj;
-					int num = int.Parse(keyValuePair.Key.ToString());
+					int skillTypeId = int.Parse(keyValuePair.Key.ToString());
 					int value = (int)(keyValuePair.Value as AppData);
-					dictionary.Add((EVENT.EVENT_SKILL_TYPE)Enum.ToObject(typeof(EVENT.EVENT_SKILL_TYPE), num), value);
+					dictionary.Add((EVENT.EVENT_SKILL_TYPE)Enum.ToObject(typeof(EVENT.EVENT_SKILL_TYPE), skillTypeId), value);
 				}
 			}
 			return dictionary;
@@ -731,11 +731,11 @@ public class MusicBreakData : BreakDataBase
 			}
 			foreach (object obj in appData)
 			{
-				AppData treeData = (AppData)obj;
-				int num = (int)treeData["panel_id"];
-				AppData appData2 = treeData["appData"];
-				PANEL_ID panelId = (PANEL_ID)Enum.ToObject(typeof(PANEL_ID), num);
-				AppDisplayOptions.PanelMakeSet item = new AppDisplayOptions.PanelMakeSet(panelId, appData2);
+				AppData panelEntry = (AppData)obj;
+				int panelIdNumber = (int)panelEntry["panel_id"];
+				AppData panelAppData = panelEntry["appData"];
+				PANEL_ID panelId = (PANEL_ID)Enum.ToObject(typeof(PANEL_ID), panelIdNumber);
+				AppDisplayOptions.PanelMakeSet item = new AppDisplayOptions.PanelMakeSet(panelId, panelAppData);
 				list.Add(item);
 			}
 			return list;
@@ -747,10 +747,10 @@ public class MusicBreakData : BreakDataBase
 			{
 				foreach (AppDisplayOptions.PanelMakeSet panelMakeSet in value)
 				{
-					TreeData treeData2 = TreeData.Map;
-					treeData2["panel_id"] = (TreeData)((int)panelMakeSet.panelId);
-					treeData2["appData"] = panelMakeSet.appData;
-					treeData[-1] = treeData2;
+					TreeData panelEntry = TreeData.Map;
+					panelEntry["panel_id"] = (TreeData)((int)panelMakeSet.panelId);
+					panelEntry["appData"] = panelMakeSet.appData;
+					treeData[-1] = panelEntry;
 				}
 			}
 			this.SetAppData(MusicBreakData.KEY.PREB_PANEL_OPTIONS, treeData);
