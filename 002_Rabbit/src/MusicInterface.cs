@@ -368,16 +368,16 @@ public class MusicInterface{
 		var param = TreeData.Map;
 		param["event_id"] = (TreeData)stage.eventId;
 
-		var param2 = TreeData.Map;
-		param2["event_id"] = (TreeData)stage.eventId;
-		param2["area_id"] = (TreeData)eventMissionAreaId;
+		var panelParam = TreeData.Map;
+		panelParam["event_id"] = (TreeData)stage.eventId;
+		panelParam["area_id"] = (TreeData)eventMissionAreaId;
 		APP_DEFINE.PANEL_ID panelIdx = APP_DEFINE.PANEL_ID.EVENT_MISSION_MAP;
 
 		// A known area opens its stage panel. Its index is areaNo minus one, so area number 1
 		// gives index 0. An unknown area opens the map instead.
 		if(Cache.mst.eventMissionAreaData[playEventId].ContainsKey(eventMissionAreaId)){
 			panelIdx = APP_DEFINE.PANEL_ID.EVENT_MISSION_STAGE;
-			param2["index"] = (TreeData)(Cache.mst.eventMissionAreaData[playEventId][eventMissionAreaId].areaNo - 1);
+			panelParam["index"] = (TreeData)(Cache.mst.eventMissionAreaData[playEventId][eventMissionAreaId].areaNo - 1);
 		}
 
 		var prebPageMakeSet = new List<AppDisplayOptions.PanelMakeSet>();
@@ -385,7 +385,7 @@ public class MusicInterface{
 			APP_DEFINE.PANEL_ID.EVENT_MISSION_MAP,
 			param
 		));
-		SetNextPageInfo(APP_DEFINE.PAGE_ID.EVENT, param, panelIdx, param2);
+		SetNextPageInfo(APP_DEFINE.PAGE_ID.EVENT, param, panelIdx, panelParam);
 	}
 
 	public void SetTourEventNextPageInfo()
