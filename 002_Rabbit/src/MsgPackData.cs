@@ -268,9 +268,7 @@ public class MsgPackData : AppData
             {
                 return null;
             }
-            object obj = ary[index];
-
-            return new MsgPackData(obj);
+            return new MsgPackData(ary[index]);
         }
         // The value is dropped; arrays cannot be changed through this wrapper.
         set { }
@@ -362,7 +360,7 @@ public class MsgPackData : AppData
             byte[] data = this.data as byte[];
             if (data != null)
             {
-                string str = Encoding.UTF8.GetString((byte[])data);
+                string str = Encoding.UTF8.GetString(data);
                 switch (str)
                 {
                     // Any text other than exactly "true" reads as false, "True" included.
