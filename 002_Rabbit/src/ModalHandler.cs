@@ -71,24 +71,24 @@ public class ModalHandler
 		{
 			while (enumerator.MoveNext())
 			{
-				AppData current = (AppData)enumerator.Current;
+				AppData entry = (AppData)enumerator.Current;
 				// Entries with an asset bundle id are queued whole and skip the type and tag
 				// filtering below.
-				if (current.ContainsKey("asset_bundle_id"))
+				if (entry.ContainsKey("asset_bundle_id"))
 				{
-					queue.Enqueue(new Param(current));
+					queue.Enqueue(new Param(entry));
 					continue;
 				}
-				if (current.ContainsKey("type"))
+				if (entry.ContainsKey("type"))
 				{
-					string noticeType = (string)current["type"];
+					string noticeType = (string)entry["type"];
 					bool isTagListed = tagList.Contains(noticeType);
 					// Pins entries ignore the tag filter. For other typed entries, tagIsShowList
 					// true makes tagList an allow list and false makes it a block list. Entries
 					// without a type are always queued.
 					if (noticeType == "pins")
 					{
-						queue.Enqueue(new Param((string)current["message"], (int)current["pins_id"]));
+						queue.Enqueue(new Param((string)entry["message"], (int)entry["pins_id"]));
 						continue;
 					}
 					if (isTagListed != tagIsShowList)
@@ -96,7 +96,7 @@ public class ModalHandler
 						continue;
 					}
 				}
-				queue.Enqueue(new Param((string)current["message"]));
+				queue.Enqueue(new Param((string)entry["message"]));
 			}
 		}
 		finally
@@ -127,8 +127,8 @@ public class ModalHandler
 						{
 							while (enumerator.MoveNext())
 							{
-								AppData current = (AppData)enumerator.Current;
-								list.Add(AppDisplayOptions.GetPanelDisplayOption(IntExtension.ToEnum<APP_DEFINE.PANEL_ID>((int)current["panel_id"]), current));
+								AppData panel = (AppData)enumerator.Current;
+								list.Add(AppDisplayOptions.GetPanelDisplayOption(IntExtension.ToEnum<APP_DEFINE.PANEL_ID>((int)panel["panel_id"]), panel));
 							}
 						}
 						finally
