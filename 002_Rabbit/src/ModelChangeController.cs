@@ -48,9 +48,9 @@ public class ModelChangeController : BaseDialogController
 		if (args.Length > 1)
 		{
 			UIInput.KeyboardType keyboardType = (UIInput.KeyboardType)args[1];
-			foreach (UIInput uIInput in this.uiInput)
+			foreach (UIInput input in this.uiInput)
 			{
-				uIInput.keyboardType = keyboardType;
+				input.keyboardType = keyboardType;
 			}
 		}
 		if (args.Length > 2)
@@ -116,14 +116,14 @@ public class ModelChangeController : BaseDialogController
 	public void OnLoginAccount()
 	{
 		bool hasLengthError = false;
-		foreach (UIInput uIInput in this.uiInput)
+		foreach (UIInput input in this.uiInput)
 		{
-			if (uIInput.label.text == null)
+			if (input.label.text == null)
 			{
 				hasLengthError = true;
 			}
 			// A null label text would already throw here, so the null check above cannot stop it.
-			if (uIInput.label.text.Length < 8 || uIInput.label.text.Length > 12)
+			if (input.label.text.Length < 8 || input.label.text.Length > 12)
 			{
 				hasLengthError = true;
 			}
@@ -145,23 +145,23 @@ public class ModelChangeController : BaseDialogController
 		string password = null;
 		bool hasMismatch = false;
 		bool hasLengthError = false;
-		foreach (UIInput uIInput in this.uiInput)
+		foreach (UIInput input in this.uiInput)
 		{
-			if (uIInput.label.text == null)
+			if (input.label.text == null)
 			{
 				hasLengthError = true;
 			}
-			if (uIInput.label.text.Length < 8 || uIInput.label.text.Length > 12)
+			if (input.label.text.Length < 8 || input.label.text.Length > 12)
 			{
 				hasLengthError = true;
 			}
 			// Compares each input with the one before it, so with two inputs this is a plain
 			// equality check.
-			if (password != null && password != uIInput.label.text)
+			if (password != null && password != input.label.text)
 			{
 				hasMismatch = true;
 			}
-			password = uIInput.label.text;
+			password = input.label.text;
 		}
 		if (hasLengthError)
 		{

@@ -55,23 +55,23 @@ public class ModelChangeRePassDialog : BaseDialogController
 		{
 			hasLengthError = true;
 		}
-		foreach (UIInput uIInput in this.uiInput)
+		foreach (UIInput input in this.uiInput)
 		{
-			if (uIInput.label.text == null)
+			if (input.label.text == null)
 			{
 				hasLengthError = true;
 			}
-			if (uIInput.label.text.Length < 8 || uIInput.label.text.Length > 12)
+			if (input.label.text.Length < 8 || input.label.text.Length > 12)
 			{
 				hasLengthError = true;
 			}
 			// Only the two new-password inputs are compared; the current password is not part of
 			// the match.
-			if (newPassword != null && newPassword != uIInput.label.text)
+			if (newPassword != null && newPassword != input.label.text)
 			{
 				hasMismatch = true;
 			}
-			newPassword = uIInput.label.text;
+			newPassword = input.label.text;
 		}
 		if (hasLengthError)
 		{
