@@ -36,10 +36,10 @@ public class MstUnlockData
 	/// </summary>
 	public AppData destData{
 		get{ 
-			var str = (string)appData[ "dest_data" ];
+			var json = (string)appData[ "dest_data" ];
 			// An empty string yields null, so callers must check before enumerating.
-			if(string.IsNullOrEmpty(str) == false){
-				return MiniJsonData.Deserialize( str );
+			if(string.IsNullOrEmpty(json) == false){
+				return MiniJsonData.Deserialize( json );
 			}
 			return null;
 		}
@@ -51,9 +51,9 @@ public class MstUnlockData
 	public AppData displayCondition{
 		get
 		{
-			var str = (string)appData[ "display_condition" ];
-			if(string.IsNullOrEmpty(str) == false){
-				return MiniJsonData.Deserialize( str );
+			var json = (string)appData[ "display_condition" ];
+			if(string.IsNullOrEmpty(json) == false){
+				return MiniJsonData.Deserialize( json );
 			}
 			return null;
 		}
@@ -64,9 +64,9 @@ public class MstUnlockData
 	/// </summary>
 	public AppData unlockCondition{
 		get{ 
-			var str = (string)appData[ "unlock_condition" ];
-			if(string.IsNullOrEmpty(str) == false){
-				return MiniJsonData.Deserialize( str );
+			var json = (string)appData[ "unlock_condition" ];
+			if(string.IsNullOrEmpty(json) == false){
+				return MiniJsonData.Deserialize( json );
 			}
 			return null;
 		}
