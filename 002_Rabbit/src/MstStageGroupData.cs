@@ -125,10 +125,10 @@ public class MstStageGroupData
         if ( appData.ContainsKey( "category_ids" ) && !string.IsNullOrEmpty( (string)appData["category_ids"] ) )
         {
             var strCategories = (string)appData[ "category_ids" ];
-            var array = strCategories.Split( new char[] { ',' } );
-            for ( int i = 0; i < array.Length; i++ )
+            var categoryIds = strCategories.Split( new char[] { ',' } );
+            for ( int i = 0; i < categoryIds.Length; i++ )
             {
-                category_id_list.Add( int.Parse( array[i] ) );
+                category_id_list.Add( int.Parse( categoryIds[i] ) );
             }
         }
     }
