@@ -16,7 +16,7 @@ public class CharaTests
 	static string[] Play(params string[][] steps) { return RunFromHome(steps.SelectMany(s => s).ToArray()); }
 
 	/// <summary>
-	/// Job 18: a card with no over-limit form is locked out of the over-limit list; the mailed practice card is awakened (its result page is
+	/// A card with no over-limit form is locked out of the over-limit list; the mailed practice card is awakened (its result page is
 	/// reached from the run's answer, and back on its top the red value is the answer's) and its copy breaks its limit into the SR card.
 	/// </summary>
 	[Fact]
@@ -40,7 +40,7 @@ public class CharaTests
 	}
 
 	/// <summary>
-	/// Job 30: after a live the "play lives" sticky is done; the screen tap takes its reward (gold in the header) and the
+	/// After a live the "play lives" sticky is done; the screen tap takes its reward (gold in the header) and the
 	/// bubble moves it to the next rank, while the unplayed daily lessons' sticky gives nothing.
 	/// </summary>
 	[Fact]
@@ -62,7 +62,7 @@ public class CharaTests
 		Assert.Contains("lblGameCoin  \"4,300\"", screens[3]);
 	}
 
-	/// <summary>Job 19: an empty deck is not made the main deck; the formation itself refuses it (the server's empty center reads as none).</summary>
+	/// <summary>An empty deck is not made the main deck; the formation itself refuses it (the server's empty center reads as none).</summary>
 	[Fact]
 	public void AnEmptyDeckIsRefusedAsTheMainDeck()
 	{
@@ -72,7 +72,7 @@ public class CharaTests
 		Assert.Contains("\"The deck has no center.\"", screens[1]);
 	}
 
-	/// <summary>Job 17: the sort dialog's skill filter keeps the cards whose appeal skill is of a chosen kind (both cards cheer: score up, none heals).</summary>
+	/// <summary>The sort dialog's skill filter keeps the cards whose appeal skill is of a chosen kind (both cards cheer: score up, none heals).</summary>
 	[Fact]
 	public void TheSkillFilterKeepsTheCardsOfTheChosenSkills()
 	{

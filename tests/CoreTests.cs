@@ -7,7 +7,7 @@ using UniRx;
 using Xunit;
 using EV = OtoEventData.EVENT_TYPE;
 
-/// <summary>Computational cores (JOBS 11, 49 MIDI, 15, 39, 40, 41, 21, 20) driven through the game's own entries.</summary>
+/// <summary>Computational cores (charts, MIDI, the adventure script, Mofu care, gacha odds, the pudding factory, the Rabbit Note grid, the run game map) driven through the game's own entries.</summary>
 public class CoreTests : IDisposable
 {
 	/// <summary>Master tables a test filled in are read from master.db again afterwards.</summary>
@@ -17,7 +17,7 @@ public class CoreTests : IDisposable
 			SetMst(table, null);
 	}
 
-	// ---- job 11: chart JSON -> OtoEventList -> skip play ----
+	// ---- chart JSON -> OtoEventList -> skip play ----
 
 	/// <summary>One tap at tick 480 and one hold over ticks 960-1920.</summary>
 	const string TapHold = "{\"type\":2,\"lineNum\":0,\"spans\":{\"from\":480,\"to\":480}},{\"type\":3,\"lineNum\":1,\"spans\":{\"from\":960,\"to\":1920}}";
@@ -143,7 +143,7 @@ public class CoreTests : IDisposable
 		Assert.Equal(expected, quality);
 	}
 
-	// ---- job 49: MIDI -> chart ----
+	// ---- MIDI -> chart ----
 
 	static byte[] Track(params byte[] events)
 	{
@@ -206,7 +206,7 @@ public class CoreTests : IDisposable
 		Assert.Equal(1, tracks[0].NumTapNotes);
 	}
 
-	// ---- job 15: adventure script ----
+	// ---- adventure script ----
 
 	static string AdvRow(int seq, string cmd, string param, string msg)
 	{
@@ -239,7 +239,7 @@ public class CoreTests : IDisposable
 		Assert.Equal(4, info.sequenceEndingNo);
 	}
 
-	// ---- job 40: Mofu care points ----
+	// ---- Mofu care points ----
 
 	/// <summary>Points below the server's target are saved; a claimed reward keeps the excess for the next gauge;
 	/// with no target left, points stop adding up and nothing is claimed.</summary>
@@ -273,7 +273,7 @@ public class CoreTests : IDisposable
 		Assert.Null(rewards.Last());
 	}
 
-	// ---- job 21: gacha odds ----
+	// ---- gacha odds ----
 
 	[Fact]
 	public void GachaRarityShareIsRoundedPercentOfGroup()
@@ -290,7 +290,7 @@ public class CoreTests : IDisposable
 		Assert.Equal("4%", percent.text);
 	}
 
-	// ---- job 41: pudding factory ----
+	// ---- pudding factory ----
 
 	static string SavedPudding()
 	{
@@ -343,7 +343,7 @@ public class CoreTests : IDisposable
 		Assert.Equal("11=#FF0000,21=#00FF00", SavedPudding());
 	}
 
-	// ---- job 20: Rabbit Note grid ----
+	// ---- Rabbit Note grid ----
 
 	static Rabbit.Model.RabbitNote.Map.GridModel Grid(string fields, Rabbit.Data.RabbitNote.Defines.GridStatus status, object prev)
 	{
@@ -378,7 +378,7 @@ public class CoreTests : IDisposable
 		Assert.True(cell.IsDisplayIconOutline.Value);
 	}
 
-	// ---- job 39: run game map ----
+	// ---- run game map ----
 
 	/// <summary>The map CSV's last line is row 0; grouped items (1000-1999) are counted per group (value / 10) for the
 	/// group bonus.</summary>

@@ -6,8 +6,8 @@ using MsgPack;
 using Xunit;
 
 /// <summary>
-/// Data paths the jobs rest on, driven through the game's own classes without the UI: local save (47), server
-/// answers and sync (4), errors (48), boot pieces (1), login bonus (8), rank-up (12), synthesis math (18).
+/// Data paths the screens rest on, driven through the game's own classes without the UI: local save, server
+/// answers and sync, errors, boot pieces, login bonus, rank-up, synthesis math.
 /// </summary>
 public class DataTests
 {

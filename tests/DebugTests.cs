@@ -5,7 +5,7 @@ using Xunit;
 using static E2E;
 
 /// <summary>
-/// Job 49, end to end through the host program (a debug build: RABBIT_DEBUG_MENU=1) against the stand-in game server:
+/// The debug tools, end to end through the host program (a debug build: RABBIT_DEBUG_MENU=1) against the stand-in game server:
 /// the menu's debug area, the debug page's test APIs, reboot and server switch, and the music test tool.
 /// </summary>
 public class DebugTests
@@ -19,7 +19,7 @@ public class DebugTests
 	}
 
 	/// <summary>
-	/// Job 49: the menu's debug area shows the server type and the player; on the debug page a rank at the present one is
+	/// The menu's debug area shows the server type and the player; on the debug page a rank at the present one is
 	/// refused and 25 is taken (the header shows it); the reboot button starts the app again at the title.
 	/// </summary>
 	[Fact]

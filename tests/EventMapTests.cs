@@ -4,7 +4,7 @@ using Xunit;
 using static EventTests;
 
 /// <summary>
-/// Jobs 32 and 33 end to end (the stand-in server with one event open, the host from its start to the home's event button):
+/// The bingo and map events end to end (the stand-in server with one event open, the host from its start to the home's event button):
 /// bingo cards cleared by lives and tickets, the bingo item gacha, the bingo story map, the mission, area-mission and appeal maps.
 /// </summary>
 public class EventMapTests
@@ -20,7 +20,7 @@ public class EventMapTests
 	}
 
 	/// <summary>
-	/// Job 32: a grid naming only a difficulty opens the song list for the card; its live (every note hit) stamps the grids it met
+	/// A grid naming only a difficulty opens the song list for the card; its live (every note hit) stamps the grids it met
 	/// and the line they make with the free centre gives its reward on the card.
 	/// </summary>
 	[Fact]
@@ -36,7 +36,7 @@ public class EventMapTests
 		Assert.Contains("ItemQuantity  \"3000\"", screens[2]);
 	}
 
-	/// <summary>Job 32: the bingo item gacha spends a medal for tickets: its count dialog, confirmation, effect and result.</summary>
+	/// <summary>The bingo item gacha spends a medal for tickets: its count dialog, confirmation, effect and result.</summary>
 	[Fact]
 	public void BingoItemGachaSpendsAMedalForTickets()
 	{
@@ -49,7 +49,7 @@ public class EventMapTests
 	}
 
 	/// <summary>
-	/// Job 32: the bingo story's map refuses its second story before the first is cleared; the first story's invitation takes
+	/// The bingo story's map refuses its second story before the first is cleared; the first story's invitation takes
 	/// a card for an invitation, and back on the map the story is the card being played.
 	/// </summary>
 	[Fact]
@@ -66,7 +66,7 @@ public class EventMapTests
 	}
 
 	/// <summary>
-	/// Job 33: the mission event's map refuses an area still closed; an open area's map takes its missions, and a live (every
+	/// The mission event's map refuses an area still closed; an open area's map takes its missions, and a live (every
 	/// note hit) clears one: its reward and its map's are given, the progress counts it and the next map opens; the map's missions show the live's progress.
 	/// </summary>
 	[Fact]
@@ -87,7 +87,7 @@ public class EventMapTests
 	}
 
 	/// <summary>
-	/// Job 33: the mission event's first area has its guide chosen on the first visit: the chara select dialog (from its bundle prefab)
+	/// The mission event's first area has its guide chosen on the first visit: the chara select dialog (from its bundle prefab)
 	/// takes the tapped chara, its confirmation chooses it and closes the dialog, and the area shows the guide, on a later visit too.
 	/// </summary>
 	[Fact]
@@ -105,7 +105,7 @@ public class EventMapTests
 	}
 
 	/// <summary>
-	/// Job 33: the area-mission map reads a map's story (its mission cleared, its rewards received, the next map opened), and
+	/// The area-mission map reads a map's story (its mission cleared, its rewards received, the next map opened), and
 	/// the next map's live mission, taken from its list and played from the map's live button, is counted by the live.
 	/// </summary>
 	[Fact]
@@ -123,7 +123,7 @@ public class EventMapTests
 		Assert.Matches("<EventMissionGetItemModalController>(\\n.*)*ItemQuantity  \"1500\"", screens[3]);
 	}
 
-	/// <summary>Job 33: the area-mission map's arrows page its areas under the finger (an event with no hidden area counts its last page).</summary>
+	/// <summary>The area-mission map's arrows page its areas under the finger (an event with no hidden area counts its last page).</summary>
 	[Fact]
 	public void AreaMissionArrowsPageTheAreas()
 	{
@@ -134,7 +134,7 @@ public class EventMapTests
 	}
 
 	/// <summary>
-	/// Job 33: an appeal event's map takes a mission, a live (every note hit) clears it and earns appeal points; the top gives
+	/// An appeal event's map takes a mission, a live (every note hit) clears it and earns appeal points; the top gives
 	/// the mission's reward and opens the map those points reach, whose missions can then be checked. The closed map's release modal closes.
 	/// </summary>
 	[Fact]
@@ -153,7 +153,7 @@ public class EventMapTests
 	}
 
 	/// <summary>
-	/// Job 33: an appeal mission whose stage needs more HP than the player has offers the cure dialog and stays on the top
+	/// An appeal mission whose stage needs more HP than the player has offers the cure dialog and stays on the top
 	/// (no friend select); closed, the map's missions can be taken again.
 	/// </summary>
 	[Fact]

@@ -6,7 +6,7 @@ using Xunit;
 using static E2E;
 
 /// <summary>
-/// Jobs 31, 34-36 end to end, beyond EventTests: the stand-in server with one event open (seed.json's open_event), the
+/// Events end to end, beyond EventTests: the stand-in server with one event open (seed.json's open_event), the
 /// host from its start to Home, and the event's screens played by taps.
 /// </summary>
 public class EventServiceTests
@@ -32,7 +32,7 @@ public class EventServiceTests
 		return Play(openEvent, seed => seed["new_user"]["event_points"] = JsonNode.Parse(eventPoints), out log, commands);
 	}
 
-	/// <summary>Job 34: the mission check dialog shows no bare decide button (nothing hands it the mission: IndexOutOfRangeException); its mission starts the live's friend select in one tap.</summary>
+	/// <summary>The mission check dialog shows no bare decide button (nothing hands it the mission: IndexOutOfRangeException); its mission starts the live's friend select in one tap.</summary>
 	[Fact]
 	public void TourMissionStartsItsLiveInOneTap()
 	{
@@ -43,7 +43,7 @@ public class EventServiceTests
 		Assert.Contains("<TourEventFriendSelectPanelController>", screens[2]);
 	}
 
-	/// <summary>Issue 46: the tour top's Rabbiter button opens its dialog (RabbiterDialogController named no prefab of its own) with the posts, newest first.</summary>
+	/// <summary>The tour top's Rabbiter button opens its dialog (RabbiterDialogController named no prefab of its own) with the posts, newest first.</summary>
 	[Fact]
 	public void TourRabbiterButtonListsThePosts()
 	{
@@ -52,7 +52,7 @@ public class EventServiceTests
 		Assert.Matches("<RabbiterDialogController>(\\n.*)*lblDate  \"30 minutes ago\"\\n.*lblComment  \"Moonlight Hill is open. See you on the hill!\"(\\n.*)*lblDate  \"2026/12/12\"", screens[1]);
 	}
 
-	/// <summary>Job 35: the medley's mission button shows each difficulty's set-list missions and rewards; its arrow pages to the next difficulty.</summary>
+	/// <summary>The medley's mission button shows each difficulty's set-list missions and rewards; its arrow pages to the next difficulty.</summary>
 	[Fact]
 	public void MedleyMissionButtonShowsTheSetListMissions()
 	{
@@ -64,7 +64,7 @@ public class EventServiceTests
 		Assert.Contains("leftArrow  (button)", screens[2]);
 	}
 
-	/// <summary>Job 34: the finger drags the tour's areas to the first town, whose missions replace the last town's on the same cards (no rows of the one before).</summary>
+	/// <summary>The finger drags the tour's areas to the first town, whose missions replace the last town's on the same cards (no rows of the one before).</summary>
 	[Fact]
 	public void TourAreaDraggedShowsItsOwnMissions()
 	{
@@ -77,7 +77,7 @@ public class EventServiceTests
 	}
 
 	/// <summary>
-	/// Job 36: the shop's event rewards list the ended event the player ranks in; its ranking gift is received once (the
+	/// The shop's event rewards list the ended event the player ranks in; its ranking gift is received once (the
 	/// banner is off after it) and mailed to the gift box; the exchange list offers the open exchanges and box gacha.
 	/// </summary>
 	[Fact]
@@ -96,7 +96,7 @@ public class EventServiceTests
 		Assert.DoesNotContain("banner_event_0006", screens[4]);
 	}
 
-	/// <summary>Jobs 35 and 36, issue 40.1: the loop event's exchange trades its event points (the exchange's hall coin stock) for coins; its row (direct_flg 0) mails them to the gift box.</summary>
+	/// <summary>The loop event's exchange trades its event points (the exchange's hall coin stock) for coins; its row (direct_flg 0) mails them to the gift box.</summary>
 	[Fact]
 	public void LoopExchangeTradesEventPoints()
 	{
@@ -109,7 +109,7 @@ public class EventServiceTests
 	}
 
 	/// <summary>
-	/// Job 31, guerrilla lives: at 12:30 the song select shows the pudding time on, its schedule today's two times; with
+	/// Guerrilla lives: at 12:30 the song select shows the pudding time on, its schedule today's two times; with
 	/// the pudding notice on (options), a pause registers the notice of the next time (20:00, 7.5 hours on).
 	/// </summary>
 	[Fact]
@@ -127,7 +127,7 @@ public class EventServiceTests
 	}
 
 	/// <summary>
-	/// Job 36, event story: the loop event's first visit plays its story through the adventure after the title animation;
+	/// Event story: the loop event's first visit plays its story through the adventure after the title animation;
 	/// its result gives the first-read coins and returns to the loop top (the loop's own page: the event page cast failed).
 	/// </summary>
 	[Fact]
@@ -144,7 +144,7 @@ public class EventServiceTests
 		Assert.Contains("<LoopEventTopPanelController>", screens[4]);
 	}
 
-	/// <summary>Job 35: a loop live with every note hit by the finger grades SS, past the clear border (grade C): the set list moves on to its second song.</summary>
+	/// <summary>A loop live with every note hit by the finger grades SS, past the clear border (grade C): the set list moves on to its second song.</summary>
 	[Fact]
 	public void LoopLiveOfEveryNoteMovesTheSetListOn()
 	{
@@ -158,7 +158,7 @@ public class EventServiceTests
 		Assert.Contains("totalPointLabel  \"400pt\"", screens[2]);
 	}
 
-	/// <summary>Job 31: each row of the event's song list shows its own group's stage: the special song's row costs no stamina (ribbons pay), not the first song's 10.</summary>
+	/// <summary>Each row of the event's song list shows its own group's stage: the special song's row costs no stamina (ribbons pay), not the first song's 10.</summary>
 	[Fact]
 	public void EventSongListRowShowsItsOwnGroupsStage()
 	{
@@ -168,7 +168,7 @@ public class EventServiceTests
 		Assert.Equal("0", row.Groups[2].Value);
 	}
 
-	/// <summary>Job 35: the loop rewards dialog's toggle lists the round rewards on a tab strip of the rounds' tabs only (the exchange tab on the strip's point is removed: UtilComponent.GetAllChildren reaches it), and its arrow lists the next round's.</summary>
+	/// <summary>The loop rewards dialog's toggle lists the round rewards on a tab strip of the rounds' tabs only (the exchange tab on the strip's point is removed: UtilComponent.GetAllChildren reaches it), and its arrow lists the next round's.</summary>
 	[Fact]
 	public void LoopRewardsToggleListsTheRoundsAndTheArrowTheNextRound()
 	{
@@ -180,7 +180,7 @@ public class EventServiceTests
 		Assert.Matches("<LoopEventRoundRewardView>\\n\\s+itemView  <ItemInfoDataView>\\n\\s+ItemName  \"Coins\"\\n\\s+ItemQuantity  \"10000\"", screens[2]);
 	}
 
-	/// <summary>Job 32: the bingo song list (EventMusicSelectPanelController) reads each group's own stages, not the first group's for every group.</summary>
+	/// <summary>The bingo song list (EventMusicSelectPanelController) reads each group's own stages, not the first group's for every group.</summary>
 	[Fact]
 	public void BingoSongListReadsEachGroupsOwnStages()
 	{
@@ -200,7 +200,7 @@ public class EventServiceTests
 		finally { field.SetValue(Cache.mst, null); }
 	}
 
-	/// <summary>Job 31: a Home banner to the event page hands the page its own parameters (event_id), so the collection event's top opens.</summary>
+	/// <summary>A Home banner to the event page hands the page its own parameters (event_id), so the collection event's top opens.</summary>
 	[Fact]
 	public void HomeBannerToTheEventPageOpensItsEventTop()
 	{
@@ -216,7 +216,7 @@ public class EventServiceTests
 	}
 
 	/// <summary>
-	/// Job 31: the finger drags the collection event's song list (its rows pass the drag to the scroll view) up to the
+	/// The finger drags the collection event's song list (its rows pass the drag to the scroll view) up to the
 	/// special song, which stays chosen when its NORMAL is tapped (the rebuilt list lays it under the selection target),
 	/// whose live is paid with 3 of the day's blue ribbons instead of stamina and earns its points; back on the list it is still chosen.
 	/// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 using static E2E;
 
 /// <summary>
-/// Jobs 31-36 end to end: the stand-in server with one event open (seed.json's open_event), the host from its start to
+/// Events end to end: the stand-in server with one event open (seed.json's open_event), the host from its start to
 /// Home, the home's event button, and the event played by taps; every live is finished with no taps (notes MISS).
 /// </summary>
 public class EventTests
@@ -25,7 +25,7 @@ public class EventTests
 		return parts.SelectMany(p => p is string ? new[] { (string)p } : (string[])p).ToArray();
 	}
 
-	/// <summary>Job 31, issue 20.9 and 21.6: the song's next button starts an event live, its points show, and the ranking holds the seed's player and the player.</summary>
+	/// <summary>The song's next button starts an event live, its points show, and the ranking holds the seed's player and the player.</summary>
 	[Fact]
 	public void CollectionEventLiveEarnsPointsAndRanksThePlayer()
 	{
@@ -41,7 +41,7 @@ public class EventTests
 		Assert.Matches("labelRank0  \"2\"\\n\\s+labelUserName  \"Usagi\"\\n\\s+labelUserRank  \"1\"\\n\\s+labelScore  \"0000100\"", screens[4]);
 	}
 
-	/// <summary>Job 31: the collection event's reward list labels its only tab with all four rewards (it ended one short, 1 - 3).</summary>
+	/// <summary>The collection event's reward list labels its only tab with all four rewards (it ended one short, 1 - 3).</summary>
 	[Fact]
 	public void CollectionEventRewardTabCoversEveryReward()
 	{
@@ -50,7 +50,7 @@ public class EventTests
 		Assert.Contains("lblTabName  \"1 - 4\"", screens[1]);
 	}
 
-	/// <summary>Job 31: a high-score event live shows its high score dialog, earns points, and the ranking is by score.</summary>
+	/// <summary>A high-score event live shows its high score dialog, earns points, and the ranking is by score.</summary>
 	[Fact]
 	public void HighScoreEventLiveEarnsPointsAndRanksByScore()
 	{
@@ -63,7 +63,7 @@ public class EventTests
 		Assert.Contains("labelScore  \"0052000\"", screens[3]);
 	}
 
-	/// <summary>Jobs 35 and 36: a loop live below the clear border keeps the set list, spends the event stamina and earns its cure item, which refills the stamina past its maximum.</summary>
+	/// <summary>A loop live below the clear border keeps the set list, spends the event stamina and earns its cure item, which refills the stamina past its maximum.</summary>
 	[Fact]
 	public void LoopEventLiveSpendsEventStaminaAndItsItemRefillsIt()
 	{
@@ -80,7 +80,7 @@ public class EventTests
 		Assert.Contains("staminaLabel  \"[1D79E8]5[-]+20/20\"", screens[5]);
 	}
 
-	/// <summary>Job 35: a medley's set list plays its songs one after another (the next-song modal between them) and its points show on the top.</summary>
+	/// <summary>A medley's set list plays its songs one after another (the next-song modal between them) and its points show on the top.</summary>
 	[Fact]
 	public void MedleyPlaysItsSongsInARow()
 	{
@@ -94,7 +94,7 @@ public class EventTests
 		Assert.Contains("lblEventPoint  \"200\"", screens[2]);
 	}
 
-	/// <summary>Job 34: a tour mission is taken and a live moves its play count on.</summary>
+	/// <summary>A tour mission is taken and a live moves its play count on.</summary>
 	[Fact]
 	public void TourMissionMovesOnWithALive()
 	{
@@ -107,7 +107,7 @@ public class EventTests
 		Assert.Contains("lblClearCount  \"1/1\"", screens[2]);
 	}
 
-	/// <summary>Job 36: the exchange trades ribbons for coins (mailed to the gift box); the box gacha refuses its reset before the box is out, then empties it (its top prize noticed) and moves to the next box.</summary>
+	/// <summary>The exchange trades ribbons for coins (mailed to the gift box); the box gacha refuses its reset before the box is out, then empties it (its top prize noticed) and moves to the next box.</summary>
 	[Fact]
 	public void ExchangeAndBoxGachaSpendTheRibbons()
 	{
@@ -124,7 +124,7 @@ public class EventTests
 		Assert.Contains("lblCount  \"5\"", screens[3]);
 	}
 
-	/// <summary>Job 36: the box gacha's result draws again with its own Draw 1 and goes back to the box with its Back.</summary>
+	/// <summary>The box gacha's result draws again with its own Draw 1 and goes back to the box with its Back.</summary>
 	[Fact]
 	public void BoxGachaResultDrawsAgainAndGoesBack()
 	{
@@ -136,7 +136,7 @@ public class EventTests
 	}
 
 	/// <summary>
-	/// Issue 46: the loop event's box gacha shows its how-to on the first visit (EventSubTutorialModel asks the master for every
+	/// The loop event's box gacha shows its how-to on the first visit (EventSubTutorialModel asks the master for every
 	/// display timing with 0 and keeps its own, 102), its arrow pages to the second box, and the lineup's next button lists the
 	/// box once (it stacked a second copy of the rows).
 	/// </summary>
@@ -151,7 +151,7 @@ public class EventTests
 		Assert.Single(Regex.Matches(screens[2], "<EventBoxGachaLineupDataView>"));
 	}
 
-	/// <summary>Job 32: the bingo story's top (its card-select option) shows its story map.</summary>
+	/// <summary>The bingo story's top (its card-select option) shows its story map.</summary>
 	[Fact]
 	public void BingoStoryTopShowsItsMap()
 	{
@@ -161,7 +161,7 @@ public class EventTests
 		Assert.Contains("<BingoEventMapDataView>", screens[1]);
 	}
 
-	/// <summary>Job 33: the mission event's map top shows its progress and its areas; its special story button opens the special part's chapters (OnTapStory).</summary>
+	/// <summary>The mission event's map top shows its progress and its areas; its special story button opens the special part's chapters (OnTapStory).</summary>
 	[Fact]
 	public void MissionMapShowsItsAreas()
 	{

@@ -3,12 +3,12 @@ using static E2E;
 
 /// <summary>
 /// End to end through the host program and the stand-in server: the gallery's card list, card detail, photos,
-/// idol profiles and panorama, and the PV (job 42), each from the host's start.
+/// idol profiles and panorama, and the PV, each from the host's start.
 /// </summary>
 public class GalleryTests
 {
 	/// <summary>
-	/// Job 42: the card gallery sorted by card number and a held card's detail at its max level; the photo a serial
+	/// The card gallery sorted by card number and a held card's detail at its max level; the photo a serial
 	/// code's mail brings, opened from the album; an open idol's profile and its memo; the panorama from its Home
 	/// banner, a group opening the panorama view.
 	/// </summary>
@@ -34,7 +34,7 @@ public class GalleryTests
 	}
 
 	/// <summary>
-	/// Job 42: the PV from its Home banner; the download warning with the PV's banner, refused once, then accepted:
+	/// The PV from its Home banner; the download warning with the PV's banner, refused once, then accepted:
 	/// the movie plays and its dialog closes at its end; a second play needs no download.
 	/// </summary>
 	[Fact]

@@ -5,7 +5,7 @@ using static E2E;
 
 /// <summary>
 /// End to end through the host program and the stand-in server: the hall's wardrobe, shop, placement and friend
-/// visits and talks (job 38), Rabbit Run (39), Mofu (40) and the pudding factory (41), each from the host's start.
+/// visits and talks, Rabbit Run, Mofu and the pudding factory, each from the host's start.
 /// </summary>
 public class HallTests
 {
@@ -18,7 +18,7 @@ public class HallTests
 	static string[] Play(params string[] commands) { string log; return RunOnSeed(null, out log, commands); }
 
 	/// <summary>
-	/// Issue 21 item 5 and issue 20 item 8: with the hall's config rows in force no placement is refused on entry,
+	/// With the hall's config rows in force no placement is refused on entry,
 	/// and loading a saved slot closes the slot dialogs.
 	/// </summary>
 	[Fact]
@@ -35,7 +35,7 @@ public class HallTests
 		Assert.DoesNotContain("<HallSlotLoadDialogController>", screens[3]);
 	}
 
-	/// <summary>Issue 37 item 5: after a paused hall live is stopped, the next live's first pause tap pauses it (its play image shows).</summary>
+	/// <summary>After a paused hall live is stopped, the next live's first pause tap pauses it (its play image shows).</summary>
 	[Fact]
 	public void ASecondHallLivePausesAfterAPausedOneIsStopped()
 	{
@@ -47,7 +47,7 @@ public class HallTests
 	}
 
 	/// <summary>
-	/// Job 38: the shop sells a costume and a frame for coins and refuses an item the account cannot pay for; the
+	/// The shop sells a costume and a frame for coins and refuses an item the account cannot pay for; the
 	/// costume is worn from the wardrobe and the frame placed on the stage, both kept by the server (a second start
 	/// shows them); the costume opens the talk that needs it; a friend's hall loads from the server.
 	/// </summary>
@@ -80,7 +80,7 @@ public class HallTests
 		});
 	}
 
-	/// <summary>Job 38: the shop's count buttons keep the count at one or more, and a count the coins do not cover is refused.</summary>
+	/// <summary>The shop's count buttons keep the count at one or more, and a count the coins do not cover is refused.</summary>
 	[Fact]
 	public void ShopCountStaysAboveZeroAndWithinTheCoins()
 	{
@@ -93,7 +93,7 @@ public class HallTests
 		Assert.Contains("\"You do not have enough coins.\"", screens[2]);
 	}
 
-	/// <summary>Job 38: visiting the only other hall on the list (Kuro and Hana left out), the random visit has no one else to pick and throws nothing.</summary>
+	/// <summary>Visiting the only other hall on the list (Kuro and Hana left out), the random visit has no one else to pick and throws nothing.</summary>
 	[Fact]
 	public void RandomVisitWithNoOtherHallThrowsNothing()
 	{
@@ -105,7 +105,7 @@ public class HallTests
 		Assert.DoesNotContain("ArgumentOutOfRangeException", log);
 	}
 
-	/// <summary>Job 38: a friend request sent in a visited hall shows as sent on the next visit (Cancel request, not Accept), and withdrawing it offers the request again.</summary>
+	/// <summary>A friend request sent in a visited hall shows as sent on the next visit (Cancel request, not Accept), and withdrawing it offers the request again.</summary>
 	[Fact]
 	public void AFriendRequestSentInAVisitedHallCanBeWithdrawnOnTheNextVisit()
 	{
@@ -121,7 +121,7 @@ public class HallTests
 		Assert.Contains("_friendRequestButton  (button)", screens[2]);
 	}
 
-	/// <summary>Job 39: from the home banner to Rabbit Run; taps jump for spoons, a zombie ends the run, and the result shows the score the server keeps as best.</summary>
+	/// <summary>From the home banner to Rabbit Run; taps jump for spoons, a zombie ends the run, and the result shows the score the server keeps as best.</summary>
 	[Fact]
 	public void RabbitRunScoresSpoonsAndTheServerKeepsTheBest()
 	{
@@ -134,7 +134,7 @@ public class HallTests
 		Assert.DoesNotContain("The result could not be sent.", screens[1]);
 	}
 
-	/// <summary>Job 40: from the home banner to the mofu; ten cares reach the server's target and it pays coins; the item shop refuses a trade the coins do not cover.</summary>
+	/// <summary>From the home banner to the mofu; ten cares reach the server's target and it pays coins; the item shop refuses a trade the coins do not cover.</summary>
 	[Fact]
 	public void MofuCaresEarnCoinsAndTheShopWantsEnough()
 	{
@@ -147,8 +147,8 @@ public class HallTests
 	}
 
 	/// <summary>
-	/// Job 41: from the home banner to the pudding factory; a background chosen for the pudding is still chosen on the next
-	/// start; the item icons load from the images the factory downloads (issue 30 item 10: not from a CPK).
+	/// From the home banner to the pudding factory; a background chosen for the pudding is still chosen on the next
+	/// start; the item icons load from the images the factory downloads (not from a CPK).
 	/// </summary>
 	[Fact]
 	public void PuddingFactoryKeepsTheChosenPart()

@@ -6,8 +6,8 @@ using Xunit;
 using static E2E;
 
 /// <summary>
-/// End to end through the host program and the stand-in server: Home's news, banners and badges (job 7), song
-/// select's stage ranking (job 9), stamina recovery with stones (job 10) and the exp a live result shows (job 12).
+/// End to end through the host program and the stand-in server: Home's news, banners and badges, song
+/// select's stage ranking, stamina recovery with stones and the exp a live result shows.
 /// </summary>
 public class HomeLiveTests
 {
@@ -33,7 +33,7 @@ public class HomeLiveTests
 		return screens;
 	}
 
-	/// <summary>Job 7: Home opens with the two news topics and the notice of the new player's gifts, shows the banners and the mail badge; the second banner opens the song select.</summary>
+	/// <summary>Home opens with the two news topics and the notice of the new player's gifts, shows the banners and the mail badge; the second banner opens the song select.</summary>
 	[Fact]
 	public void HomeShowsNewsBannersAndTheMailBadgeAndABannerOpensItsPage()
 	{
@@ -48,7 +48,7 @@ public class HomeLiveTests
 		Assert.Contains("<LiveSelectPanelController>", screens[4]);
 	}
 
-	/// <summary>Job 9: the song select's ranking lists the seeded player's high score of each difficulty.</summary>
+	/// <summary>The song select's ranking lists the seeded player's high score of each difficulty.</summary>
 	[Fact]
 	public void StageRankingListsTheHighScoreOfEachDifficulty()
 	{
@@ -59,7 +59,7 @@ public class HomeLiveTests
 		Assert.Contains("labelScore  \"0096500\"", screens[2]);
 	}
 
-	/// <summary>Job 10: short of stamina, the recovery dialog's stones refuse with 10 stones, and after the serial code's 50 stones restore the stamina for 50.</summary>
+	/// <summary>Short of stamina, the recovery dialog's stones refuse with 10 stones, and after the serial code's 50 stones restore the stamina for 50.</summary>
 	[Fact]
 	public void StaminaRecoveryWithStonesRefusesTooFewStones()
 	{
@@ -75,7 +75,7 @@ public class HomeLiveTests
 		Assert.Equal(10, account.GetProperty("free_paid_coin").GetInt32());
 	}
 
-	/// <summary>Job 12: after an EASY live the result shows the user exp from 0 to the 20 gained and each card's +50, as the server gave them; the cards keep the level the result's gauge reached.</summary>
+	/// <summary>After an EASY live the result shows the user exp from 0 to the 20 gained and each card's +50, as the server gave them; the cards keep the level the result's gauge reached.</summary>
 	[Fact]
 	public void LiveResultShowsTheExpTheServerGave()
 	{

@@ -4,12 +4,12 @@ using static E2E;
 
 /// <summary>
 /// End to end through the host program and the stand-in server: a locked stage's unlock condition on song select and
-/// the unlock check of a locked daily lesson (job 9), assist items chosen before a live and used in it (job 10).
+/// the unlock check of a locked daily lesson, assist items chosen before a live and used in it.
 /// </summary>
 public class LiveTests
 {
 	/// <summary>
-	/// Issue 20 item 13: tapping the locked HARD on song select shows its unlock condition, clearing NORMAL (the condition format table
+	/// Tapping the locked HARD on song select shows its unlock condition, clearing NORMAL (the condition format table
 	/// holds LIVE_CLEAR); the daily missions' Go to the locked daily lesson opens the same dialog, whose live button asks
 	/// stage/check/index about HARD and, still locked, says so.
 	/// </summary>
@@ -28,7 +28,7 @@ public class LiveTests
 	}
 
 	/// <summary>
-	/// Job 10: before the live the assist dialog takes the held Flick Helper (no coins) and the Score Booster (3,000 of the
+	/// Before the live the assist dialog takes the held Flick Helper (no coins) and the Score Booster (3,000 of the
 	/// 3,000 coins) and refuses the Start Dash the coins left don't cover; the live shows both items' icons and the booster
 	/// raises the score of 24 PERFECTs (594 without it); the start took the coins and one Flick Helper, which the next
 	/// dialog shows.

@@ -16,7 +16,7 @@ public class MenuTests
 		return RunHost(runDir, ((start ?? Home) + "|" + script).Split('|'));
 	}
 
-	/// <summary>Job 29: the daily lesson's first Next after the difficulty (which starts the cast's download) opens the friend select; its live ends on the result; its archives have their rows.</summary>
+	/// <summary>The daily lesson's first Next after the difficulty (which starts the cast's download) opens the friend select; its live ends on the result; its archives have their rows.</summary>
 	[Fact]
 	public void DailyLessonRunsFromTheRouletteThroughOneNextToTheResult()
 	{
@@ -33,7 +33,7 @@ public class MenuTests
 		});
 	}
 
-	/// <summary>Job 43: volume, a setting switch and the home background set on the options screen are read back on the next start.</summary>
+	/// <summary>Volume, a setting switch and the home background set on the options screen are read back on the next start.</summary>
 	[Fact]
 	public void OptionsAreSavedAndReadBackOnTheNextStart()
 	{
@@ -49,7 +49,7 @@ public class MenuTests
 		});
 	}
 
-	/// <summary>Job 27: the own profile from the menu; a friend request to the invite code of a second install on the same server, which approves it.</summary>
+	/// <summary>The own profile from the menu; a friend request to the invite code of a second install on the same server, which approves it.</summary>
 	[Fact]
 	public void FriendRequestByInviteCodeIsApprovedFromASecondInstall()
 	{

@@ -3,7 +3,7 @@ using Xunit;
 using static E2E;
 
 /// <summary>
-/// Issue 21 item 3: the texts the common screens read from m_message (MST_MESSAGE getters) have their rows: the terms
+/// The texts the common screens read from m_message (MST_MESSAGE getters) have their rows: the terms
 /// dialog, the login bonus dialog, the header on Home (user name, rank, exp; a top shows no panel name), the member top's buttons and
 /// the menu dialog, through the host program against the stand-in server.
 /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 using static E2E;
 
 /// <summary>
-/// Jobs 4, 5, 11, 12, 13 by use: the host's finger on the rhythm game, the result it sends, the live settings and timing
+/// End to end by use: the host's finger on the rhythm game, the result it sends, the live settings and timing
 /// check, the title's offer after an interrupted live, the resources of the README's start.
 /// </summary>
 public class PlayTests
@@ -39,7 +39,7 @@ public class PlayTests
 
 	static JsonElement Account() { return LoggedIn().GetProperty("param"); }
 
-	/// <summary>Jobs 11, 12 (and 4: the live page's resources have their rows): every note hit by the finger is PERFECT, the result sent grades the score SS and the grade's item drops.</summary>
+	/// <summary>Every note hit by the finger is PERFECT (the live page's resources have their rows), the result sent grades the score SS and the grade's item drops.</summary>
 	[Fact]
 	public void FingerOnEveryNoteGivesPerfectsAndTheResultSentGradesAndRewardsThem()
 	{
@@ -59,7 +59,7 @@ public class PlayTests
 	}
 
 	/// <summary>
-	/// Job 13: the live settings (the deck screen's option button) keep the note speed the slider was set to, and the timing
+	/// The live settings (the deck screen's option button) keep the note speed the slider was set to, and the timing
 	/// check's buttons move the saved offset; a second start reads both again.
 	/// </summary>
 	[Fact]
@@ -80,7 +80,7 @@ public class PlayTests
 	}
 
 	/// <summary>
-	/// Job 5: the host quits during a live's lead-in; the next start's title offers to play it again (MusicBreakData
+	/// The host quits during a live's lead-in; the next start's title offers to play it again (MusicBreakData
 	/// START_API_END), and the live played then sends its result: the stage's coins reach the account.
 	/// </summary>
 	[Fact]
@@ -97,7 +97,7 @@ public class PlayTests
 		});
 	}
 
-	/// <summary>Job 4: the README's new-player start logs no resource without its row and no file missing from a bound CPK archive.</summary>
+	/// <summary>The README's new-player start logs no resource without its row and no file missing from a bound CPK archive.</summary>
 	[Fact]
 	public void ReadmeStartFindsARowForEveryResourceAndEveryArchivedFile()
 	{

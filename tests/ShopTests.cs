@@ -23,7 +23,7 @@ public class ShopTests
 		return int.Parse(System.Text.RegularExpressions.Regex.Match(screen, "lblLife  \"(\\d+)/").Groups[1].Value);
 	}
 
-	/// <summary>Job 22: the scout group's catalog lists its members from master rows, a card opens its check panel, a scout spends the points and locks the card for the day.</summary>
+	/// <summary>The scout group's catalog lists its members from master rows, a card opens its check panel, a scout spends the points and locks the card for the day.</summary>
 	[Fact]
 	public void ScoutCatalogListsTheGroupsMembersAndAScoutSpendsItsPoints()
 	{
@@ -46,7 +46,7 @@ public class ShopTests
 		});
 	}
 
-	/// <summary>Job 23: a stamina item raises stamina by its value and lowers its count; at full stamina it is refused.</summary>
+	/// <summary>A stamina item raises stamina by its value and lowers its count; at full stamina it is refused.</summary>
 	[Fact]
 	public void StaminaItemsRaiseStaminaAndAreRefusedAtFullStamina()
 	{
@@ -69,7 +69,7 @@ public class ShopTests
 		});
 	}
 
-	/// <summary>Job 24: a stone pack goes through the shop's transaction paths to the billing stand-in, which answers unpaid: the cancel message, no stone added, the transaction cancelled.</summary>
+	/// <summary>A stone pack goes through the shop's transaction paths to the billing stand-in, which answers unpaid: the cancel message, no stone added, the transaction cancelled.</summary>
 	[Fact]
 	public void StonePurchaseEndsInTheCancelMessageAndAddsNoStone()
 	{
@@ -86,7 +86,7 @@ public class ShopTests
 		});
 	}
 
-	/// <summary>Issue 20 item 10: "Draw again" on a gacha result opens its confirmation and takes input (the draw buttons lead to the draw's confirmation).</summary>
+	/// <summary>"Draw again" on a gacha result opens its confirmation and takes input (the draw buttons lead to the draw's confirmation).</summary>
 	[Fact]
 	public void DrawAgainOpensTheConfirmationAndTakesInput()
 	{

@@ -31,7 +31,7 @@ public class StartTestsLast : ITestCollectionOrderer
 /// </summary>
 public class StartTests
 {
-	/// <summary>Jobs 1-3, 6: boot, splash, title, terms, new account, tutorial name entry; then a second start logs in as the same account.</summary>
+	/// <summary>Boot, splash, title, terms, new account, tutorial name entry; then a second start logs in as the same account.</summary>
 	[Fact]
 	public void NewUserNamesHimselfInTheTutorialAndComesBackAsTheSameUser()
 	{
@@ -95,7 +95,7 @@ public class StartTests
 		return before.GetProperty("uuid").GetString();
 	}
 
-	/// <summary>Jobs 7, 8, 25, 26: an account past the tutorial reaches Home with the login bonus (then the news and the notice of its gifts), enters a serial code and receives its mail with the gifts it started with; back at Home no notice tells of the received gifts.</summary>
+	/// <summary>An account past the tutorial reaches Home with the login bonus (then the news and the notice of its gifts), enters a serial code and receives its mail with the gifts it started with; back at Home no notice tells of the received gifts.</summary>
 	[Fact]
 	public void HomeLoginBonusSerialCodeAndMailRaiseTheCoins()
 	{
@@ -121,7 +121,7 @@ public class StartTests
 		});
 	}
 
-	/// <summary>Job 26: an opened gift locked from the list (MailListUseCase.OnLockAsObservable) shows the game's message with the lock count, and the list's count follows.</summary>
+	/// <summary>An opened gift locked from the list (MailListUseCase.OnLockAsObservable) shows the game's message with the lock count, and the list's count follows.</summary>
 	[Fact]
 	public void AGiftLockedFromTheListShowsTheLockCount()
 	{

@@ -4,15 +4,15 @@ using Xunit;
 using static E2E;
 
 /// <summary>
-/// End to end (host program and stand-in server): a main story played in auto mode (job 15), and a card's character
-/// episode and character story (job 16).
+/// End to end (host program and stand-in server): a main story played in auto mode, and a card's character
+/// episode and character story.
 /// </summary>
 public class StoryTests
 {
 	static string[] Run(params string[] commands) { return RunFromHome(commands); }
 
 	/// <summary>
-	/// Job 15: story 1 in auto mode goes on after each line's voice and text by itself to the result, through its
+	/// Story 1 in auto mode goes on after each line's voice and text by itself to the result, through its
 	/// background, actor and effect commands; auto turned off with the menu closed leaves the log button working.
 	/// </summary>
 	[Fact]
@@ -32,7 +32,7 @@ public class StoryTests
 	}
 
 	/// <summary>
-	/// Job 16: Mio's card detail lists her episodes (the switch icon then points to her stories); the one locked by the card's level is refused, the open one
+	/// Mio's card detail lists her episodes (the switch icon then points to her stories); the one locked by the card's level is refused, the open one
 	/// plays to its end and its first read gives 5 stars; back on her detail (a card with both kinds) her episode list shows again; the switch then
 	/// shows her character stories without the episode rows, and her character story plays to its end and gives 1,000 gold.
 	/// </summary>

@@ -8,8 +8,8 @@ using Xunit;
 using static E2E;
 
 /// <summary>
-/// End to end, host and stand-in server: pins (job 28), login bonus kinds (job 8), pause/resume (job 46), errors and
-/// maintenance (job 48), and a refused input that keeps the player on the screen.
+/// End to end, host and stand-in server: pins, login bonus kinds, pause/resume, errors and
+/// maintenance, and a refused input that keeps the player on the screen.
 /// </summary>
 public class SystemTests
 {
@@ -26,7 +26,7 @@ public class SystemTests
 		return RunHost(runDir, ToHome.Concat(more).ToArray());
 	}
 
-	/// <summary>Job 28: a new pin opens its unlock dialog; a pin not owned is refused; wearing the new one reaches the server and the header's pin.</summary>
+	/// <summary>A new pin opens its unlock dialog; a pin not owned is refused; wearing the new one reaches the server and the header's pin.</summary>
 	[Fact]
 	public void PinsWearANewPinAndTheHeaderShowsIt()
 	{
@@ -45,7 +45,7 @@ public class SystemTests
 		});
 	}
 
-	/// <summary>Job 8: on the server's 1 January 2099 the special, cycle and sub bonuses show; the next day's login shows the cycle's day 2 and the career bonus; February, a month with no calendar, shows no daily bonus.</summary>
+	/// <summary>On the server's 1 January 2099 the special, cycle and sub bonuses show; the next day's login shows the cycle's day 2 and the career bonus; February, a month with no calendar, shows no daily bonus.</summary>
 	[Fact]
 	public void LoginBonusKindsAndTheNextDay()
 	{
@@ -79,7 +79,7 @@ public class SystemTests
 		return int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value);
 	}
 
-	/// <summary>Job 46: three seconds in the background (no frames run) move the header's stamina timer on by them after the resume.</summary>
+	/// <summary>Three seconds in the background (no frames run) move the header's stamina timer on by them after the resume.</summary>
 	[Fact]
 	public void ThePauseMovesTheStaminaTimer()
 	{
@@ -92,7 +92,7 @@ public class SystemTests
 		});
 	}
 
-	/// <summary>Job 48: while the server answers 210 a start shows the maintenance panel with its message; once cleared, its data reboot reaches the title.</summary>
+	/// <summary>While the server answers 210 a start shows the maintenance panel with its message; once cleared, its data reboot reaches the title.</summary>
 	[Fact]
 	public void MaintenanceShowsItsPanelAndItsRebootReachesTheTitle()
 	{
