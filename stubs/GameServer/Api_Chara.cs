@@ -1,4 +1,4 @@
-// The stand-in game server (stubs/GameServer): the card handlers (jobs 17-20): the card list top (card/deck/top),
+// The stand-in game server (stubs/GameServer): the card handlers: the card list top (card/deck/top),
 // lock, favourite (home card), is-new, sale, storage (send, pick, sell, lock, expand), power-up, over-limit,
 // arousal, deck formation (edit, slot, reset, name, main deck) and the Rabbit Note growth board (top, grid open).
 // Exp, gold and sale prices follow the client's CalculatingFormula so that the server agrees with what it shows.

@@ -65,7 +65,7 @@ namespace GameServer
 			h["user/pins/change/index"] = PinsChange;
 		}
 
-		// ---- pins (job 28) ----
+		// ---- pins ----
 
 		/// <summary>The account's pins: the worn one and the seed's new_user pins_list are owned, its new_pins not yet looked at.</summary>
 		internal static MenuState PinsOf(ServerState st, User u)

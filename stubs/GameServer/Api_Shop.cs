@@ -194,7 +194,7 @@ namespace GameServer
 			return true;
 		}
 
-		// ---- gacha (job 21) ----
+		// ---- gacha ----
 
 		/// <summary>BaseGachaData.coin: item_quantity when the row has it, else coin.</summary>
 		static int Coin(Dictionary<string, string> g)
@@ -437,7 +437,7 @@ namespace GameServer
 			c.Out["user_gacha_log"] = new List<Map>(Bag(c.User).GachaLog);
 		}
 
-		// ---- scout catalog (job 22) ----
+		// ---- scout catalog ----
 
 		static int Counted(Dictionary<int, Dictionary<string, int>> counts, int charaId, string key)
 		{
@@ -537,7 +537,7 @@ namespace GameServer
 			c.Out["scout_history"] = new List<Map>(Bag(c.User).ScoutHistory);
 		}
 
-		// ---- items (job 23) ----
+		// ---- items ----
 
 		static Map HeldItem(int itemId, int count)
 		{
@@ -638,7 +638,7 @@ namespace GameServer
 			c.Out["item_data"] = items;
 		}
 
-		// ---- shop (job 24) ----
+		// ---- shop ----
 
 		/// <summary>PurchaseManager: payment_warning_flg, open_shop_data [{shop_id, lock_flg}] of the m_shop rows on sale now.</summary>
 		static void ShopTop(ServerState st, Call c)
@@ -711,7 +711,7 @@ namespace GameServer
 			c.Out["material_storage_max"] = u.MaterialStorageMax;
 		}
 
-		// ---- serial codes (job 25) ----
+		// ---- serial codes ----
 
 		static List<object> serials;
 
@@ -783,7 +783,7 @@ namespace GameServer
 			c.Out["serial_code"] = code;
 		}
 
-		// ---- mail / gift box (job 26) ----
+		// ---- mail / gift box ----
 
 		/// <summary>Puts a mail with rewards into the account's gift box (serial codes send theirs this way).</summary>
 		public static void SendMail(ServerState st, User u, string title, string content, List<Map> items)
