@@ -1,4 +1,4 @@
--- Master rows for the card screens (jobs 17-20): sale / storage settings, appeal skill levels, pudding (power-up)
+-- Master rows for the card screens: sale / storage settings, appeal skill levels, pudding (power-up)
 -- items, over-limit and arousal items, two cards with an over-limit and arousal steps, and one Rabbit Note board
 -- per idol. Formats the stand-in server reads: arousal_data_N and need_item are JSON lists
 -- [{"item_id":..,"item_count":..}]; clear_reward is {"chara_status_up":{shout,beat,melody},"reward":[ItemApiData]}.

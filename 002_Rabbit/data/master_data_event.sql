@@ -678,7 +678,7 @@ INSERT INTO m_guerrilla_timetable (guerrilla_id, day_id, comment, start_time, en
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('LIVE_GUERRILLA_TITLE', 'Today''s pudding times');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GUERRILLA_ON_TIME', 'Pudding time: {0}:{1:D2}:{2:D2} left');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('GUERRILLA_OFF_TIME', 'Next pudding time in {0}:{1:D2}:{2:D2}');
--- bingo cards, grids, story map and card choice (job 32)
+-- bingo cards, grids, story map and card choice
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_ACHIEVEMENT', 'Cards cleared');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_CARD_DETAIL', 'Open this card');
 INSERT OR IGNORE INTO m_message (key, message) VALUES ('BINGO_CARD_EASY_DESCRIPTION', 'Easy: lines on Easy lives');

@@ -157,10 +157,10 @@ INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario_chara/scenario_chara_01011', '81', '', '0', '0', '');
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('scenario_chara/scenario_chara_01021', '81', '', '0', '0', '');
 
--- The debug page's tools (job 49): the level meter panel's voice (DebugLevelMeterPanelController.strAddAcb), a blank placeholder.
+-- The debug page's tools: the level meter panel's voice (DebugLevelMeterPanelController.strAddAcb), a blank placeholder.
 INSERT INTO resource_file (file_name, file_type, md5_value, dl_point, is_dl_must, file_size) VALUES ('cri_acb/VOICE_0001.acb', '52', '0f44bdbb81d9aca88bbdaf63b3cb2c1f', '0', '0', '16');
 
--- The files the other jobs' screens download (gacha, events, hall, mofu and run games, pudding factory, story, login
+-- The files the other screens download (gacha, events, hall, mofu and run games, pudding factory, story, login
 -- bonus, item and card icons ...), so they log no 'not md5': the blank placeholders the stand-in serves (16 bytes), and
 -- the events' asset bundles and the scripts it serves with content, whose md5 and size the server writes from what it
 -- serves. dl_point 0 and is_dl_must 0 keep them out of the pre-download lists.
