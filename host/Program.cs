@@ -303,7 +303,7 @@ public static class HostScenes
 	static IEnumerable<GameObject> Build(string name)
 	{
 		if (!Roots.ContainsKey(name)) throw new ArgumentException("no such scene: " + name);
-		var root = (GameObject)UnityEngine.Object.Instantiate(Prefabs.Prefab("Scenes/" + name));
+		var root = UnityEngine.Object.Instantiate(Prefabs.Prefab("Scenes/" + name));
 		root.name = name;
 		foreach (var extra in Extras)
 		{
@@ -315,7 +315,7 @@ public static class HostScenes
 		foreach (var more in MoreRoots)
 		{
 			if (more[0] != name) continue;
-			var other = (GameObject)UnityEngine.Object.Instantiate(Prefabs.Prefab("Scenes/" + more[0] + "/" + more[1]));
+			var other = UnityEngine.Object.Instantiate(Prefabs.Prefab("Scenes/" + more[0] + "/" + more[1]));
 			other.name = more[1];
 			if (other.GetComponent<Camera>() != null) other.tag = "MainCamera";
 			roots.Add(other);
