@@ -16,7 +16,7 @@ static class Program
 	static int Main(string[] args)
 	{
 		string runDir = Environment.GetEnvironmentVariable("RABBIT_RUN_DIR");
-		string server = Environment.GetEnvironmentVariable("RABBIT_SERVER_URL");
+		string server = Environment.GetEnvironmentVariable(APP_CONFIG.ENV_SERVER_URL);
 		TextReader input = Console.In;
 		for (int i = 0; i + 1 < args.Length; i += 2)
 		{
@@ -29,7 +29,7 @@ static class Program
 			}
 		}
 		if (runDir != null) Environment.SetEnvironmentVariable("RABBIT_RUN_DIR", Path.GetFullPath(runDir));
-		if (server != null) Environment.SetEnvironmentVariable("RABBIT_SERVER_URL", server);
+		if (server != null) Environment.SetEnvironmentVariable(APP_CONFIG.ENV_SERVER_URL, server);
 
 		HostScenes.PresetStreamingAssets();
 		HostScenes.Register();

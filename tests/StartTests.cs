@@ -38,7 +38,7 @@ public class StartTests
 		using (new Server(FindUp("stubs/GameServer/seed.json")))
 		{
 			// Other tests of this process may have read the settings and filled the caches: the game's own resets, as on a reboot.
-			Environment.SetEnvironmentVariable("RABBIT_SERVER_URL", Url);
+			Environment.SetEnvironmentVariable(APP_CONFIG.ENV_SERVER_URL, Url);
 			APP_CONFIG.Reset();
 			MasterDataPack.Reset();
 			UserDataPack.Reset();
