@@ -316,7 +316,7 @@ namespace GameServer
 		{
 			User u = c.User;
 			LoginBonus(st, c);
-			c.Out["is_review"] = (st.Seed.ReviewAfterLogins > 0 && u.ReviewState != (int)3 && u.ReviewState != 2 && u.LoginCount >= st.Seed.ReviewAfterLogins && u.ReviewAskedOn != st.Now.Date) ? 1 : 0;
+			c.Out["is_review"] = (st.Seed.ReviewAfterLogins > 0 && u.ReviewState != 3 && u.ReviewState != 2 && u.LoginCount >= st.Seed.ReviewAfterLogins && u.ReviewAskedOn != st.Now.Date) ? 1 : 0;
 			if ((int)c.Out["is_review"] == 1) { u.ReviewAskedOn = st.Now.Date; }
 			c.Out["info_version"] = st.Seed.InfoVersion;
 			Map sub = GrantSub(st, u);
