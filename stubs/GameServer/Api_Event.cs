@@ -2346,10 +2346,10 @@ namespace GameServer
 				b.Lines.Add(bingoNo);
 				Dictionary<string, string> reward = rows.Find(r => Databases.IntOf(r, "bingo_no") == bingoNo);
 				Give(st, u, Databases.IntOf(reward, "reword_type"), Databases.IntOf(reward, "reword_id"), Databases.IntOf(reward, "reword_quantity"));
-				Map r2 = new Map();
-				r2["bingo_no"] = bingoNo;
-				r2["bingo_pattern"] = pattern;
-				lines[S(lines.Count)] = r2;
+				Map madeLine = new Map();
+				madeLine["bingo_no"] = bingoNo;
+				madeLine["bingo_pattern"] = pattern;
+				lines[S(lines.Count)] = madeLine;
 			}
 			if (lines.Count > 0 && CardCleared(st, b))
 			{

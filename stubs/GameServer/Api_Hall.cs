@@ -533,10 +533,10 @@ namespace GameServer
 				if (b == null) { continue; }
 				int id = Wire.Int(b, "avatar_item_id");
 				OwnedItem it;
-				int n0;
-				used.TryGetValue(id, out n0);
-				if (!s.Items.TryGetValue(id, out it) || n0 >= it.Count) { Fail(c, "avatar item " + id + " is not owned (enough)", AVATAR_SHOP_UPDATE_FAILED); return; }
-				used[id] = n0 + 1;
+				int alreadyUsed;
+				used.TryGetValue(id, out alreadyUsed);
+				if (!s.Items.TryGetValue(id, out it) || alreadyUsed >= it.Count) { Fail(c, "avatar item " + id + " is not owned (enough)", AVATAR_SHOP_UPDATE_FAILED); return; }
+				used[id] = alreadyUsed + 1;
 				body.Add(Body(id, Float(b, "x"), Float(b, "y"), Wire.Int(b, "z"), Wire.Int(b, "direction")));
 			}
 			Slot slot = s.Slots[n];

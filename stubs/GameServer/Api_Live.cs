@@ -455,18 +455,18 @@ namespace GameServer
 			}
 
 			Map afterChallenge = ChallengeMap(rec);
-			Map o2 = c.Out;
-			o2["clear_data"] = clearData ?? newlyOpened;
-			o2["before_challenge_clear_counts"] = beforeChallenge;
-			o2["after_challenge_clear_counts"] = afterChallenge;
+			Map answer = c.Out;
+			answer["clear_data"] = clearData ?? newlyOpened;
+			answer["before_challenge_clear_counts"] = beforeChallenge;
+			answer["after_challenge_clear_counts"] = afterChallenge;
 			Map ud = new Map();
 			Map udCounts = new Map();
 			udCounts[stageId.ToString(CultureInfo.InvariantCulture)] = afterChallenge;
 			ud["after_challenge_clear_counts"] = udCounts;
-			o2["user_data"] = ud;
+			answer["user_data"] = ud;
 			s.LastResultToken = token;
 			s.LastResult = new Map();
-			foreach (KeyValuePair<string, object> kv in o2) { s.LastResult[kv.Key] = kv.Value; }
+			foreach (KeyValuePair<string, object> kv in answer) { s.LastResult[kv.Key] = kv.Value; }
 		}
 
 		/// <summary>
@@ -528,35 +528,35 @@ namespace GameServer
 			List<object> items = new List<object>();
 			if (grade > 0) { Drop(st, u, items, Databases.IntOf(stage, "drop_grade_" + GradeNames[grade] + "_item_id")); }
 			if (master) { Drop(st, u, items, Databases.IntOf(stage, "drop_perfect_item_id")); }
-			Map o2 = c.Out;
+			Map answer = c.Out;
 			// PlayResultApiData: now_exp the exp before the gain (after_exp = now_exp + get_exp)
-			o2["now_exp"] = u.Exp - exp;
-			o2["get_exp"] = exp;
-			o2["clear_count"] = count;
-			o2["finish_count"] = count;
-			o2["get_coin"] = coin;
-			o2["high_score"] = Math.Max(before, score);
-			o2["before_high_score"] = before;
-			o2["last_hi_score"] = before;
-			o2["update_high_score_flg"] = score > before;
-			o2["max_combo"] = combo;
-			o2["get_friend_point"] = friendPoint;
-			o2["stage_type"] = Databases.IntOf(stage, "difficulty_id");
-			o2["pins_effect_flg"] = 0;
-			o2["grade"] = GradeNames[grade];
-			o2["before_trusts"] = new Map();
-			o2["after_trusts"] = new Map();
-			o2["chara_exp"] = charaExp;
-			o2["get_item_data"] = items;
-			o2["notice_trust"] = new List<object>();
-			o2["rank_up_flg"] = up ? 1 : 0;
+			answer["now_exp"] = u.Exp - exp;
+			answer["get_exp"] = exp;
+			answer["clear_count"] = count;
+			answer["finish_count"] = count;
+			answer["get_coin"] = coin;
+			answer["high_score"] = Math.Max(before, score);
+			answer["before_high_score"] = before;
+			answer["last_hi_score"] = before;
+			answer["update_high_score_flg"] = score > before;
+			answer["max_combo"] = combo;
+			answer["get_friend_point"] = friendPoint;
+			answer["stage_type"] = Databases.IntOf(stage, "difficulty_id");
+			answer["pins_effect_flg"] = 0;
+			answer["grade"] = GradeNames[grade];
+			answer["before_trusts"] = new Map();
+			answer["after_trusts"] = new Map();
+			answer["chara_exp"] = charaExp;
+			answer["get_item_data"] = items;
+			answer["notice_trust"] = new List<object>();
+			answer["rank_up_flg"] = up ? 1 : 0;
 			if (up)
 			{
 				Map rankUp = new Map();
 				rankUp["before_rank"] = beforeRank;
 				rankUp["after_rank"] = u.Rank;
 				rankUp["modals"] = new List<object>();
-				o2["rank_up_data"] = rankUp;
+				answer["rank_up_data"] = rankUp;
 			}
 		}
 
