@@ -334,8 +334,7 @@ namespace GameServer
 
 		static string RandomHex(int bytes)
 		{
-			byte[] b = RandomNumberGenerator.GetBytes(bytes);
-			return Convert.ToHexString(b).ToLowerInvariant();
+			return Convert.ToHexString(RandomNumberGenerator.GetBytes(bytes)).ToLowerInvariant();
 		}
 
 		static string InviteCode(int id)
