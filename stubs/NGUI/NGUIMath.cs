@@ -66,8 +66,7 @@ public static class NGUIMath
 		}
 		if (!found)
 		{
-			Vector3 p = relativeTo.InverseTransformPoint(content.position);
-			return new Bounds(p, Vector3.zero);
+			return new Bounds(relativeTo.InverseTransformPoint(content.position), Vector3.zero);
 		}
 		Bounds b = new Bounds(min, Vector3.zero);
 		b.Encapsulate(max);

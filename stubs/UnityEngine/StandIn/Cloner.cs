@@ -138,8 +138,7 @@ namespace UnityEngine.StandIn
 				if (vt.IsValueType) return v;
 				try
 				{
-					var d = Activator.CreateInstance(vt, true);
-					return d;
+					return Activator.CreateInstance(vt, true);
 				}
 				catch (MissingMethodException) { return v; }
 			}
