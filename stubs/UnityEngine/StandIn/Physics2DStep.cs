@@ -138,8 +138,8 @@ namespace UnityEngine.StandIn
 				{
 					var a = boxes[i]; var b = boxes[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
-					var ra = bodies[a]; var rbb = bodies[b];
-					if ((ra == null && rbb == null) || ra == rbb) continue;
+					var bodyA = bodies[a]; var bodyB = bodies[b];
+					if ((bodyA == null && bodyB == null) || bodyA == bodyB) continue;
 					if (!Overlap(Box(a), Box(b))) continue;
 					int x = a.GetInstanceIdInternal(), y = b.GetInstanceIdInternal();
 					long key = x < y ? ((long)x << 32) | (uint)y : ((long)y << 32) | (uint)x;
