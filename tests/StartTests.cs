@@ -125,10 +125,10 @@ public class StartTests
 	[Fact]
 	public void AGiftLockedFromTheListShowsTheLockCount()
 	{
-		var s = RunFromHome("tap btnMenu", "settle", "tap menuMail", "settle", "tap btnReadAll", "settle", "tap decideButton", "settle",
+		var screens = RunFromHome("tap btnMenu", "settle", "tap menuMail", "settle", "tap btnReadAll", "settle", "tap decideButton", "settle",
 			"tap btnRead", "settle", "tap btnLock", "settle", "screen");
-		Assert.True(s.Length == 2, string.Join("\n", s));
-		Assert.Contains("lblMessage  \"The gift is locked.\\n\\nLocked: 1/50\"", s[1]);
-		Assert.Contains("_lblLockCount  \"1/50\"", s[1]);
+		Assert.True(screens.Length == 2, string.Join("\n", screens));
+		Assert.Contains("lblMessage  \"The gift is locked.\\n\\nLocked: 1/50\"", screens[1]);
+		Assert.Contains("_lblLockCount  \"1/50\"", screens[1]);
 	}
 }

@@ -32,15 +32,15 @@ public class SystemTests
 	{
 		OnSeed(null, runDir =>
 		{
-			var s = Home(runDir, "tap btnMenu", "settle", "tap menuPins", "settle", "screen",
+			var screens = Home(runDir, "tap btnMenu", "settle", "tap menuPins", "settle", "screen",
 				"tap buttonComponent[3]", "tap Wear", "settle", "screen", "tap decideButton", "settle",
 				"tap buttonComponent[2]", "settle", "screen", "tap decideButton", "settle", "tap Wear", "settle", "fields userParamData/pinsImage");
-			Assert.True(s.Length == 4, string.Join("\n", s));
-			Assert.Contains("lblAchievementRate  \"66%\"", s[1]);
-			Assert.Contains("You have not got this pin yet.", s[2]);
-			Assert.Contains("<PinsUnlockDialogController>", s[3]);
-			Assert.Contains("lblMessage  \"Star Pin\"", s[3]);
-			Assert.Contains("currentFileName>k__BackingField = pins/pins_0002.png", s[3]);
+			Assert.True(screens.Length == 4, string.Join("\n", screens));
+			Assert.Contains("lblAchievementRate  \"66%\"", screens[1]);
+			Assert.Contains("You have not got this pin yet.", screens[2]);
+			Assert.Contains("<PinsUnlockDialogController>", screens[3]);
+			Assert.Contains("lblMessage  \"Star Pin\"", screens[3]);
+			Assert.Contains("currentFileName>k__BackingField = pins/pins_0002.png", screens[3]);
 			Assert.Equal(2, LoggedIn().GetProperty("param").GetProperty("pins_id").GetInt32());
 		});
 	}
@@ -85,9 +85,9 @@ public class SystemTests
 	{
 		OnSeed(seed => seed["new_user"]["hp"] = 5, runDir =>
 		{
-			var s = Home(runDir, "screen", "pause", "run 180", "resume", "run 90", "screen");
-			Assert.True(s.Length == 3, string.Join("\n", s));
-			int before = Seconds(s[1]), after = Seconds(s[2]);
+			var screens = Home(runDir, "screen", "pause", "run 180", "resume", "run 90", "screen");
+			Assert.True(screens.Length == 3, string.Join("\n", screens));
+			int before = Seconds(screens[1]), after = Seconds(screens[2]);
 			Assert.InRange(before - after, 3, 6);
 		});
 	}
@@ -99,11 +99,11 @@ public class SystemTests
 		OnSeed(null, runDir =>
 		{
 			Admin("{\"status\":210,\"message\":\"Down for maintenance\"}");
-			var s = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "screen");
+			var screens = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "screen");
 			Admin("{\"status\":200,\"message\":\"\"}");
 			var again = RunHost(runDir, "run 200", "tap SplashPanel", "run 600", "settle", "screen", "tap TitlePanel", "settle", "screen");
-			Assert.Contains("<MaintenancePanelController>", s[1]);
-			Assert.Contains("lblMaintenanceMessage  \"Down for maintenance\"", s[1]);
+			Assert.Contains("<MaintenancePanelController>", screens[1]);
+			Assert.Contains("lblMaintenanceMessage  \"Down for maintenance\"", screens[1]);
 			Assert.Contains("<TitlePanelController>", again[1]);
 			Assert.Contains("<CheckTermsPrivacyPolicyDialog>", again[2]);
 		});
@@ -115,12 +115,12 @@ public class SystemTests
 	{
 		OnSeed(null, runDir =>
 		{
-			var s = Home(runDir, "tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type WRONGCODE", "tap btnSendCode", "settle", "screen",
+			var screens = Home(runDir, "tap btnMenu", "settle", "tap menuSerial", "settle", "tap serialCode", "type WRONGCODE", "tap btnSendCode", "settle", "screen",
 				"tap decideButton", "run 700", "settle", "screen");
-			Assert.True(s.Length == 3, string.Join("\n", s));
-			Assert.Contains("This code is not valid.", s[1]);
-			Assert.Contains("<SerialTopPanelController>", s[2]);
-			Assert.DoesNotContain("<SplashPanelController>", s[2]);
+			Assert.True(screens.Length == 3, string.Join("\n", screens));
+			Assert.Contains("This code is not valid.", screens[1]);
+			Assert.Contains("<SerialTopPanelController>", screens[2]);
+			Assert.DoesNotContain("<SplashPanelController>", screens[2]);
 		});
 	}
 }
