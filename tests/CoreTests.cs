@@ -152,14 +152,14 @@ public class CoreTests : IDisposable
 	}
 
 	/// <summary>Note on at delta 0, off after len ticks (len &lt; 128).</summary>
-	static byte[] Note(int num, int len)
+	static byte[] Note(int noteNumber, int len)
 	{
-		return new byte[] { 0, 0x90, (byte)num, 100, (byte)len, 0x80, (byte)num, 0 };
+		return new byte[] { 0, 0x90, (byte)noteNumber, 100, (byte)len, 0x80, (byte)noteNumber, 0 };
 	}
 
-	static byte[] Hold(int num)
+	static byte[] Hold(int noteNumber)
 	{
-		return new byte[] { 0, 0x90, (byte)num, 100, 0x83, 0x60, 0x80, (byte)num, 0 }; // 480 ticks
+		return new byte[] { 0, 0x90, (byte)noteNumber, 100, 0x83, 0x60, 0x80, (byte)noteNumber, 0 }; // 480 ticks
 	}
 
 	/// <summary>A five-track SMF at 480 ticks a beat: the given first track, then one note on each of the other four.</summary>
