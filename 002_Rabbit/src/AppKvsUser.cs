@@ -642,11 +642,10 @@ public sealed class AppKvsUser : AppKvsBase
         set { SetString(KEY.MOFU_DUST_REACH_LIMIT_DATE, value.ToString()); }
     }
 
-    public bool IsLookedSpEvent(int revision)
+    public bool IsNotLookedSpEvent(int revision)
     {
         var lookedRevision = GetInt(KEY.LOOKED_SP_EVENT, int.MinValue);
-        // Returns true while the stored revision differs from the one passed in, so it means "not
-        // yet looked" despite its name.
+        // Returns true while the stored revision differs from the one passed in.
         return revision == lookedRevision ? false : true;
     }
 

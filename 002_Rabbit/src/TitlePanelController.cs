@@ -918,10 +918,10 @@ public class TitlePanelController : PanelController
 		// The revision is cast straight from the jump-panel data; a missing "revision" key or a
 		// non-int value throws here rather than skipping the notice.
 		int revision = (int)jumpPanelData["revision"];
-		bool isLookd = Cache.kvsUser.IsLookedSpEvent(revision);
+		bool isNotLooked = Cache.kvsUser.IsNotLookedSpEvent(revision);
 		// The event page opens automatically only when this revision is not yet recorded as
 		// looked.
-		if( isLookd )
+		if( isNotLooked )
 		{
 			OnSpecialEventButton();
 		}
