@@ -45,7 +45,7 @@ public class EpisodeItemDataView : BaseDataView
 	/// <summary>
 	/// ロック中のエピソードか
 	/// </summary>
-	public bool isUnlock { get; private set; }
+	public bool isLocked { get; private set; }
 
 	/// <summary>
 	/// 表示サンプル状態のエピソードか
@@ -116,9 +116,8 @@ public class EpisodeItemDataView : BaseDataView
 		{
 			case (int)STATUS.LOCK:
 				{
-					// isUnlock is true for a locked row despite its name; the list checks it to
-					// show the lock notice.
-					isUnlock = true;
+					// The list checks isLocked to show the lock notice.
+					isLocked = true;
 					UtilComponent.SetActive(objLock, true);
 					CreateUnlockIcon();
 					break;

@@ -172,7 +172,7 @@ public class EpisodeListDataView : BaseDataView
 		// later for locked or preview rows.
 		UtilComponent.SetActive(objCover, true);
 
-		if (episodeItemData.isUnlock)
+		if (episodeItemData.isLocked)
 		{
 			MessageDialogController dialogController = DialogManager.Show<MessageDialogController>(false);
 			// Rarity limits here are 5 for UR and 4 or lower for SSR, one above the story list's 4
