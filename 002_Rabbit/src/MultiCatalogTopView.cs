@@ -182,28 +182,27 @@ public class MultiCatalogTopView : PrefabBehaviour
                     break;
                 // 未所持カード絞込
                 case APP_DEFINE.SORT.CARD_FILTER_TYPE.NOT_OWNED:
-                    // Despite its name, isNotOwned is true when the character IS owned. The entry
-                    // is added only when both scans find no match.
-                    bool isNotOwned = false;
+                    // The entry is added only when both scans find no match.
+                    bool isCharaOwned = false;
                     foreach (UserCharaData charaData in Cache.user.chara.Values)
                     {
                         if (charaData.mstChara.charaId == this.mCharaList[i].CharaId)
                         {
-                            isNotOwned = true;
+                            isCharaOwned = true;
                             break;
                         }
                     }
-                    if (!isNotOwned)
+                    if (!isCharaOwned)
                     {
                         foreach (UserCharaStorageData charaStorageData in Cache.user.charaStorage.Values)
                         {
                             if (charaStorageData.mstChara.charaId == this.mCharaList[i].CharaId)
                             {
-                                isNotOwned = true;
+                                isCharaOwned = true;
                                 break;
                             }
                         }
-                        if (!isNotOwned)
+                        if (!isCharaOwned)
                         {
                             displayCharaList.Add(this.mCharaList[i]);
                         }
