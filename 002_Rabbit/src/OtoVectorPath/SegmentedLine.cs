@@ -266,9 +266,8 @@ namespace OtoVectorPath
                 firstProgress = _progress[initialVertIndex];
             }
 
-            // Despite the name, this is the total length.
-            var minProgress = _progress[vertMax];
-            var neededPathLen = minProgress * advance;
+            var totalLength = _progress[vertMax];
+            var neededPathLen = totalLength * advance;
 
             int step;
             // Searches backwards when the target lies at or before the starting vertex's progress,
