@@ -77,17 +77,16 @@ namespace Rabbit.MofuGame.Top
 
             var dustTime = Cache.kvsUser.MofuDustReachLimitDate;
 
-            // dustTime is when dust reaches its limit, so this is the time still left, not time
-            // already passed, despite the name.
-            TimeSpan pastTime = dustTime - AppDateTime.Now;
+            // dustTime is when dust reaches its limit, so this is the time still left.
+            TimeSpan leftTime = dustTime - AppDateTime.Now;
 
-            double pastMinute = pastTime.TotalMinutes;
+            double leftMinute = leftTime.TotalMinutes;
 
             if (dustTime >= AppDateTime.Now)
             {
                 // Time until the next dust step. With a 60-minute step and 150 minutes left, 150 %
                 // 60 = 30, so the interval is 30 minutes; a whole step left waits a full step.
-                var remainMinute = Mathf.CeilToInt((float)(pastMinute % maxInterval));
+                var remainMinute = Mathf.CeilToInt((float)(leftMinute % maxInterval));
                 interval = remainMinute == 0 ? maxInterval : Mathf.Min(remainMinute, maxInterval);
                 // At least one minute, so the timer is never zero.
                 interval = Mathf.Max(interval, 1);
@@ -108,7 +107,7 @@ namespace Rabbit.MofuGame.Top
                 // Each step still left removes one dust. With 10 objects and 150 minutes left, 10
                 // − ceil(2.5) = 7 are shown. Once the limit has passed, the remaining time is
                 // negative, so more than the object count results, which ShowDustObject caps.
-                var activeDustCount = dustObjects.Count - Mathf.CeilToInt((float)pastMinute / MST_CONFING.MOFU_DUST_STACK_MINUTES);
+                var activeDustCount = dustObjects.Count - Mathf.CeilToInt((float)leftMinute / MST_CONFING.MOFU_DUST_STACK_MINUTES);
                 if (activeDustCount >= 1)
                 {
                     // One less, because ShowDustObject adds one before it shows.
@@ -117,7 +116,7 @@ namespace Rabbit.MofuGame.Top
                 }
 
                 AppDebug.Log($"ほこりプッシュ時刻: {dustTime}");
-                AppDebug.Log($"経過時刻差分: {pastMinute}分");
+                AppDebug.Log($"経過時刻差分: {leftMinute}分");
             }
         }
 
