@@ -19,9 +19,9 @@ namespace Rabbit.Model.RabbitNote.Map
 		ReactiveProperty<int> HaveCount { get; }
 
 		/// <summary>
-		/// アイテムアイコンのパス.
+		/// アイテムアイコンのアイテムID.
 		/// </summary>
-		ReactiveProperty<int> ImagePath { get; }
+		ReactiveProperty<int> ItemId { get; }
 
 		/// <summary>
 		/// 消費されるアイテム名.

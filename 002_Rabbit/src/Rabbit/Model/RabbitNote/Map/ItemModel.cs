@@ -17,9 +17,9 @@ namespace Rabbit.Model.RabbitNote.Map
 		/// </summary>
 		private ReactiveProperty<int> _haveCount;
 		/// <summary>
-		/// 画像パス
+		/// 画像のアイテムID
 		/// </summary>
-		private ReactiveProperty<int> _imagePath;
+		private ReactiveProperty<int> _itemId;
         /// <summary>
         /// 小物名
         /// </summary>        
@@ -67,7 +67,7 @@ namespace Rabbit.Model.RabbitNote.Map
 
 			_needCount = new ReactiveProperty<int>();
 			_haveCount = new ReactiveProperty<int>();
-			_imagePath = new ReactiveProperty<int>();
+			_itemId = new ReactiveProperty<int>();
             _itemName = new ReactiveProperty<string>();
 			_isDisplayShadow = new ReactiveProperty<bool>();
 			_isDisplayOpened = new ReactiveProperty<bool>();
@@ -77,7 +77,7 @@ namespace Rabbit.Model.RabbitNote.Map
 
 		public ReactiveProperty<int> NeedCount { get { return _needCount; } }
 		public ReactiveProperty<int> HaveCount { get { return _haveCount; } }
-		public ReactiveProperty<int> ImagePath { get { return _imagePath; } }
+		public ReactiveProperty<int> ItemId { get { return _itemId; } }
         public ReactiveProperty<string> ItemName { get { return _itemName; } }
 		public ReactiveProperty<bool> IsDisplayShadow { get { return _isDisplayShadow; } }
 		public ReactiveProperty<bool> IsDisplayOpened { get { return _isDisplayOpened; } }
@@ -105,8 +105,7 @@ namespace Rabbit.Model.RabbitNote.Map
             else
             {
                 _isSp.Value = false;
-                // Despite the name, ImagePath holds the item ID, not a path.
-                _imagePath.Value = data.itemId;
+                _itemId.Value = data.itemId;
                 _itemName.Value = data.mst.name;
             }
 		}

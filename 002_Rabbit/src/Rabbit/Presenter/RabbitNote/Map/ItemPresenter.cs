@@ -42,7 +42,7 @@ namespace Rabbit.Presenter.RabbitNote.Map
                 .Subscribe(cnt => SetHaveCount(cnt))
                 .AddTo(gameObject);
 
-            this.itemModel.ImagePath
+            this.itemModel.ItemId
                 .Where(id => id > 0)
                 .Subscribe(id => SetImage(id))
                 .AddTo(gameObject);
