@@ -153,38 +153,38 @@ public sealed class AppKvsOption : AppKvsBase
         ret[KEY.MUSIC_VOLUME] = (TreeData)1f;
 
 		//スペック・ムービー系
-        ret[KEY.SPEC_FLG] = (TreeData)(int)0;
+        ret[KEY.SPEC_FLG] = (TreeData)0;
         // Stored as int and read through GetBool, so 0 reads as off.
-        ret[KEY.LOWEST_SPEC_FLG] = (TreeData)(int)0;
+        ret[KEY.LOWEST_SPEC_FLG] = (TreeData)0;
         // Movies are on by default. ResetLive restores this.
-        ret[KEY.MOVIE_FLG] = (TreeData)(int)1;
+        ret[KEY.MOVIE_FLG] = (TreeData)1;
 
-        // The explicit float casts keep these stored as floats, matching the GetFloat reads.
-        ret[KEY.TAP_VOLUME] = (TreeData)(float)1f;
-        ret[KEY.SKILL_SE_VOLUME] = (TreeData)(float)1f;
+        // The float literals keep these stored as floats, matching the GetFloat reads.
+        ret[KEY.TAP_VOLUME] = (TreeData)1f;
+        ret[KEY.SKILL_SE_VOLUME] = (TreeData)1f;
 
         //冒険の会話速度
         ret[KEY.ADVENTURE_TEXT_SPEED] = (TreeData)APP_DEFINE.STORY.TEXT_SPEED[APP_DEFINE.STORY.TEXT_DEFULT_SPEED];
         //冒険のキャラ会話時のボイスを流すフラグ
-        ret[KEY.ADVENTURE_VOICE_FLG] = (TreeData)((int)1);
+        ret[KEY.ADVENTURE_VOICE_FLG] = (TreeData)1;
 
 		// 邂逅シンクロが出たかどうかの表示
-		ret[KEY.USER_SYNCRO_CIRCLE] = (TreeData)(int)0;
+		ret[KEY.USER_SYNCRO_CIRCLE] = (TreeData)0;
 
         // 0.5f is a plain float stored through SetFloat, so it is not clamped to the 0..1 range
         // SetVolume applies.
-        ret[KEY.MARKER_SPEED] = (TreeData)(float)0.5f;
-		ret[KEY.CHANGE_INNNER_MARKER_COLOR] = (TreeData)(int)0;
+        ret[KEY.MARKER_SPEED] = (TreeData)0.5f;
+		ret[KEY.CHANGE_INNNER_MARKER_COLOR] = (TreeData)0;
 
         // Enjoy SE defaults to on, unlike the other live flags, which default to 0.
-        ret[KEY.USE_ENJOY_SE] = (TreeData)(int)1;
+        ret[KEY.USE_ENJOY_SE] = (TreeData)1;
 		// This key is in no reset group, so its value survives every Reset* call.
-		ret[KEY.GOOGLE_PLAY_GAME_SERVICE] = (TreeData)(int)0;
+		ret[KEY.GOOGLE_PLAY_GAME_SERVICE] = (TreeData)0;
 
         // 通知ON/OFF系
-        ret[KEY.NOTIFICATION_LIFE_FLG] = (TreeData)(int)1;
-        ret[KEY.NOTIFICATION_YELL_FLG] = (TreeData)(int)1;
-        ret[KEY.NOTIFICATION_PUDDING_FLG] = (TreeData)(int)1;
+        ret[KEY.NOTIFICATION_LIFE_FLG] = (TreeData)1;
+        ret[KEY.NOTIFICATION_YELL_FLG] = (TreeData)1;
+        ret[KEY.NOTIFICATION_PUDDING_FLG] = (TreeData)1;
 
 		return ret;
 	}
