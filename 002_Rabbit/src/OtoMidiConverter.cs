@@ -182,13 +182,13 @@ public class OtoMidiConverter
             // Period notes get their own slots (8–11) so they can overlap lane notes without
             // overwriting a pending note-on.
             case ((int)NOTE_NUM_MAPPING.PERIOD_GREEN):
-                return (int)9;
+                return 9;
             case ((int)NOTE_NUM_MAPPING.PERIOD_RED):
-                return (int)10;
+                return 10;
             case ((int)NOTE_NUM_MAPPING.PERIOD_BLUE):
-                return (int)11;
+                return 11;
             case ((int)NOTE_NUM_MAPPING.PERIOD_FEVER):
-                return (int)8;
+                return 8;
 
             // Turn notes use slots 4–7, apart from the base notes of the same lane, so a turn can
             // sound while its slide is held. _noteToEvent subtracts 4 to get back to lanes 0–3.
