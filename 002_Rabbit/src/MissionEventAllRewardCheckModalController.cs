@@ -153,11 +153,9 @@ public class MissionEventAllRewardCheckModalController : ModalController {
                 tbMapList.transform, "rewardGroup");
             areaRewardView.ViewWillApper();
 
-            var mapId = areaMapReward.Key;
-            var contentId = missionContentData.mapId;
-            // Despite their names, mapId holds the content id and contentId holds the map id; the
-            // lookups use them accordingly.
-            var isClear = apiData.uEventData[currentAreaId].uMapDataDict[contentId].userMissionContentData[mapId]
+            var contentId = areaMapReward.Key;
+            var mapId = missionContentData.mapId;
+            var isClear = apiData.uEventData[currentAreaId].uMapDataDict[mapId].userMissionContentData[contentId]
                 .missionStatus == APP_DEFINE.EVENT.MISSION_STATUS.CLEAR;
 
             areaRewardView.CreateRewardData(areaMapReward.Value, isClear, Cache.mst.eventMissionContentData[eventId][areaMapReward.Key]);
