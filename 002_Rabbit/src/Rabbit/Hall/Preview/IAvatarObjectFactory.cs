@@ -5,8 +5,7 @@ using System;
 namespace Rabbit.Hall.Preview
 {
     /// <summary>
-    /// Despite the file name, this is the factory for avatar objects. It emits each Transform
-    /// together with its use case.
+    /// The factory for avatar objects. It emits each Transform together with its use case.
     /// </summary>
     public interface IAvatarObjectFactory
     {
