@@ -34,8 +34,8 @@ public class CharaDetailChatButton : ContentsBehaviour
         Process = false;
         this.callBack = callBack;
 
-        string backSpriteName = string.Empty;
         string frontSpriteName = string.Empty;
+        string backSpriteName = string.Empty;
 
         // For BOTH and unknown types, both names stay empty and the empty names are still passed
         // to SetSprite.
@@ -44,29 +44,27 @@ public class CharaDetailChatButton : ContentsBehaviour
             case APP_DEFINE.CARD.SCENARIO_TYPE.CHAT:
                 // Only the chat icon is tilted; the rotation is not reset for other types.
                 chatIconRoot.transform.localEulerAngles = new Vector3(0, 0, -20);
-                // The "back" name goes to spPhoneBack and the "front" name to spPhoneFront, even
-                // though the variable names are swapped.
-                frontSpriteName = "lime_phone_back";
+                backSpriteName = "lime_phone_back";
 
                 if (mstCharaData.isRarityOverUR)
                 {
-                    backSpriteName = "UR_lime_phone_front";
+                    frontSpriteName = "UR_lime_phone_front";
                 }
                 else
                 {
-                    backSpriteName = "lime_phone_front";
+                    frontSpriteName = "lime_phone_front";
                 }
                 break;
             case APP_DEFINE.CARD.SCENARIO_TYPE.CHARA_STORY:
-                frontSpriteName = "tv_back";
+                backSpriteName = "tv_back";
 
                 if (mstCharaData.isRarityOverUR)
                 {
-                    backSpriteName = "UR_tv_front";
+                    frontSpriteName = "UR_tv_front";
                 }
                 else
                 {
-                    backSpriteName = "tv_front";
+                    frontSpriteName = "tv_front";
                 }
                 break;
             case APP_DEFINE.CARD.SCENARIO_TYPE.BOTH:
@@ -74,8 +72,8 @@ public class CharaDetailChatButton : ContentsBehaviour
             default:
                 break;
         }
-        UtilComponent.SetSprite(spPhoneFront, backSpriteName);
-        UtilComponent.SetSprite(spPhoneBack, frontSpriteName);
+        UtilComponent.SetSprite(spPhoneFront, frontSpriteName);
+        UtilComponent.SetSprite(spPhoneBack, backSpriteName);
     }
 
     public void OnTapChatButton()
