@@ -140,9 +140,8 @@ public class AreaMissionEventMapSubViewer : ContentsBehaviour {
     /// </summary>
     private void OnCheckArrow()
     {
-        // Area 1 is the leftmost page, so being on it disables the left arrow; the variable names
-        // are swapped relative to the covers they drive.
-        bool isRight = selectAreaNo == 1;
+        // Area 1 is the leftmost page, so being on it disables the left arrow.
+        bool isLeft = selectAreaNo == 1;
         int cnt = areaDataViewList.Count;
         // While the hidden area is still locked its page is not counted, so the last reachable
         // page is one earlier; with 4 views and the hidden area locked, the right arrow is
@@ -150,10 +149,10 @@ public class AreaMissionEventMapSubViewer : ContentsBehaviour {
         if(!isOpenHideArea) {
             cnt -= 1;
         }
-        bool isLeft = (selectAreaNo >= cnt);
+        bool isRight = (selectAreaNo >= cnt);
 
-        UtilComponent.SetActive(leftArrowCover, isRight);
-        UtilComponent.SetActive(rightArrowCover, isLeft);
+        UtilComponent.SetActive(leftArrowCover, isLeft);
+        UtilComponent.SetActive(rightArrowCover, isRight);
     }
     #endregion // NOTE: 入り口、ゲート選択系
     ////////////////////////////////////////////////////////////
