@@ -126,9 +126,9 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 			}
 			// Four line vertices per slide item match the four SetLinePosition calls per iteration
 			// in UpdateMidLines.
-			int num = this._slideItems.Count * 4;
-			this._vectorPositions = new Vector3[num];
-			this._vectorWides = new float[num];
+			int lineVertexCount = this._slideItems.Count * 4;
+			this._vectorPositions = new Vector3[lineVertexCount];
+			this._vectorWides = new float[lineVertexCount];
 		}
 		if (this._slideLine != null)
 		{
@@ -288,8 +288,8 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 					// The final judgement always uses the last slide item's lane, so this path
 					// assumes at least one slide item.
 					OtoSlideEventItem item = this._slideItems[count - 1];
-					bool flag = OtoInputPort.Instance.isTouching(item.lineNumber);
-					flag = (flag || OtoInputPort.Instance.wasTouched(item.lineNumber));
+					bool isLastLineTouched = OtoInputPort.Instance.isTouching(item.lineNumber);
+					isLastLineTouched = (isLastLineTouched || OtoInputPort.Instance.wasTouched(item.lineNumber));
 					// Ending the release before the last item, or with fewer successes than items,
 					// drops the perfect-slide bonus. slideSuccessCount is then reset for the next
 					// use.
@@ -303,7 +303,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 					}
 					this.slideSuccessCount = 0;
 					// No touch on the final lane at release means a miss, signalled by span 1.
-					if (!flag)
+					if (!isLastLineTouched)
 					{
 						this.EndFullSlideEffect();
 						this.performed = new OtoTimeSpan(1);
@@ -378,14 +378,14 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 			if (this.nowSlideItem < this._slideItems.Count && !this.isReleased)
 			{
 				OtoSlideEventItem otoSlideEventItem = this._slideItems[this.nowSlideItem];
-				// num is a fixed half window, 19200 ticks. Touching the lane earlier than To -
+				// halfWindow is a fixed half window, 19200 ticks. Touching the lane earlier than To -
 				// 38400 gives an early slide result (span 0), and not touching it until later than
 				// To + 38400 gives a missed slide result.
-				float num = 19200f;
+				float halfWindow = 19200f;
 				int to = this._slideItems[this.nowSlideItem].span.To;
-				bool flag = OtoInputPort.Instance.isTouching(otoSlideEventItem.lineNumber);
-				bool flag2 = OtoInputPort.Instance.wasTouched(otoSlideEventItem.lineNumber);
-				flag = (flag || flag2);
+				bool isLineTouched = OtoInputPort.Instance.isTouching(otoSlideEventItem.lineNumber);
+				bool wasLineTouched = OtoInputPort.Instance.wasTouched(otoSlideEventItem.lineNumber);
+				isLineTouched = (isLineTouched || wasLineTouched);
 				if (isForceTap)
 				{
 					if (timestamp >= to)
@@ -396,9 +396,9 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 						this.slideIsPerformed = true;
 					}
 				}
-				else if (flag)
+				else if (isLineTouched)
 				{
-					if ((float)timestamp < (float)to - num * 2f)
+					if ((float)timestamp < (float)to - halfWindow * 2f)
 					{
 						otoTimeSpan = new OtoTimeSpan(0);
 						otoTimeSpan.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
@@ -429,8 +429,8 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 				}
 				else
 				{
-					int num2 = to;
-					if ((float)timestamp > (float)num2 + num * 2f)
+					int slideEnd = to;
+					if ((float)timestamp > (float)slideEnd + halfWindow * 2f)
 					{
 						otoTimeSpan = new OtoTimeSpan(0);
 						otoTimeSpan.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
@@ -442,9 +442,9 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 			// example, with a span from 0 to 10000, a flick at 8000 or later releases it.
 			if (this._isFlick && input.FlickType != OtoInput.FLICKTYPE.OFFSET)
 			{
-				int num3 = base.Note.Spans.To - timestamp;
-				int num4 = (base.Note.Spans.To - base.Note.Spans.From) / 5;
-				if (num3 <= num4)
+				int ticksToEnd = base.Note.Spans.To - timestamp;
+				int flickReleaseWindow = (base.Note.Spans.To - base.Note.Spans.From) / 5;
+				if (ticksToEnd <= flickReleaseWindow)
 				{
 					this.isReleased = true;
 					otoTimeSpan = new OtoTimeSpan(timestamp);
@@ -495,7 +495,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 
 	private void UpdateHeadTail(int time)
 	{
-		float num = this.TailDistance(time);
+		float tailDistance = this.TailDistance(time);
 		if (this.headDistance > 0f && this.State == OtoMarker2.STATE.INITIAL)
 		{
 			this._head.localPosition = Vector3.zero;
@@ -511,25 +511,25 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 		}
 		// Once tapped, the tail distance is clamped to the range 0 to 1, so the tail stays between
 		// the judge line and the spawn point.
-		if (this._isTaped && num < 0f)
+		if (this._isTaped && tailDistance < 0f)
 		{
-			num = 0f;
+			tailDistance = 0f;
 		}
-		if (num > 1f)
+		if (tailDistance > 1f)
 		{
-			num = 1f;
+			tailDistance = 1f;
 		}
 		if (this.tailLightSprite)
 		{
-			this.SetLightScale(this.tailLightSprite.transform, num);
+			this.SetLightScale(this.tailLightSprite.transform, tailDistance);
 		}
 		if (this._slideItems.Count > 0)
 		{
-			this._tail.position = this.GetPositionFromTimeLine(num, this._slideItems[this._slideItems.Count - 1].lineNumber);
+			this._tail.position = this.GetPositionFromTimeLine(tailDistance, this._slideItems[this._slideItems.Count - 1].lineNumber);
 		}
 		if (this.IsPerforming)
 		{
-			float performingSeVolume = this.GetPerformingSeVolume(num);
+			float performingSeVolume = this.GetPerformingSeVolume(tailDistance);
 			if (performingSeVolume >= OtoSpanningNoteMarker._game.PerformingLongMarkerVolume)
 			{
 				OtoSpanningNoteMarker._game.PerformingLongMarkerVolume = performingSeVolume;
@@ -544,89 +544,89 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 	{
 		int nowIndex = -1;
 		int line = this.lineNumber;
-		int num = 1200;
-		int num2 = 2;
-		int num3 = OtoStage.Instance.Anchors.TimelineSub.Length - 1;
+		int cornerOffset = 1200;
+		int outerLaneMultiplier = 2;
+		int lastLane = OtoStage.Instance.Anchors.TimelineSub.Length - 1;
 		// Outer lanes (the first and the last) use a doubled offset of 2 × 1200 = 2400 ticks for
 		// the corner points; inner lanes use 1200.
-		int num4 = (line != 0 && line < num3) ? 1 : num2;
-		int num5 = 0;
-		bool flag = true;
+		int offsetMultiplier = (line != 0 && line < lastLane) ? 1 : outerLaneMultiplier;
+		int vertexIndex = 0;
+		bool isFirstItem = true;
 		for (int i = 0; i < this._slideItems.Count; i++)
 		{
-			PositionInfo positionFromTimeLine = this.GetPositionFromTimeLine(time, nowIndex, line);
+			PositionInfo segmentStart = this.GetPositionFromTimeLine(time, nowIndex, line);
 			nowIndex++;
-			int num6 = line;
+			int nextLine = line;
 			if (nowIndex >= 0 && nowIndex < this._slideItems.Count)
 			{
-				num6 = this._slideItems[nowIndex].lineNumber;
+				nextLine = this._slideItems[nowIndex].lineNumber;
 			}
-			PositionInfo positionFromTimeLine2;
-			PositionInfo positionFromTimeLine3;
-			if (flag)
+			PositionInfo bendStart;
+			PositionInfo bendEnd;
+			if (isFirstItem)
 			{
-				positionFromTimeLine2 = this.GetPositionFromTimeLine(time + num * num4, nowIndex, line);
-				positionFromTimeLine3 = this.GetPositionFromTimeLine(time - num * num4, nowIndex, num6);
+				bendStart = this.GetPositionFromTimeLine(time + cornerOffset * offsetMultiplier, nowIndex, line);
+				bendEnd = this.GetPositionFromTimeLine(time - cornerOffset * offsetMultiplier, nowIndex, nextLine);
 			}
 			else
 			{
-				positionFromTimeLine2 = this.GetPositionFromTimeLine(time, nowIndex, line);
-				positionFromTimeLine3 = this.GetPositionFromTimeLine(time, nowIndex, num6);
+				bendStart = this.GetPositionFromTimeLine(time, nowIndex, line);
+				bendEnd = this.GetPositionFromTimeLine(time, nowIndex, nextLine);
 			}
 			// Items whose span has already started are drawn pinned to the head, so the line does
 			// not trail behind it.
 			if (this._slideItems[i].span.From < time)
 			{
-				positionFromTimeLine.distance = this.headDistance;
-				positionFromTimeLine.position = this._head.position;
-				positionFromTimeLine.scaleRate = this._head.localScale.y;
-				positionFromTimeLine2.distance = this.headDistance;
-				positionFromTimeLine2.position = this._head.position;
-				positionFromTimeLine3.scaleRate = this._head.localScale.y;
+				segmentStart.distance = this.headDistance;
+				segmentStart.position = this._head.position;
+				segmentStart.scaleRate = this._head.localScale.y;
+				bendStart.distance = this.headDistance;
+				bendStart.position = this._head.position;
+				bendEnd.scaleRate = this._head.localScale.y;
 			}
 			// isUpdateLine flips every frame. While the head is far off (distance over 0.5), full
 			// rebuilds happen only on alternate frames, and the other frames just move the first
 			// point.
 			if (!this.isUpdateLine && this.headDistance > 0.5f)
 			{
-				this._slideLine.UpdateFirstPosition(positionFromTimeLine3.position);
+				this._slideLine.UpdateFirstPosition(bendEnd.position);
 				break;
 			}
-			float num7 = 0f;
-			if (this._spriteLine != null && flag)
+			float bendBlend = 0f;
+			if (this._spriteLine != null && isFirstItem)
 			{
-				this._startPositions[0] = positionFromTimeLine.position;
-				this._startPositions[1] = positionFromTimeLine2.position * (1f - num7) + positionFromTimeLine3.position * num7;
-				this.SetLinePosition(num5, positionFromTimeLine2.scaleRate, positionFromTimeLine2.position * (1f - num7) + positionFromTimeLine3.position * num7);
-				num5++;
-				flag = false;
+				this._startPositions[0] = segmentStart.position;
+				this._startPositions[1] = bendStart.position * (1f - bendBlend) + bendEnd.position * bendBlend;
+				this.SetLinePosition(vertexIndex, bendStart.scaleRate, bendStart.position * (1f - bendBlend) + bendEnd.position * bendBlend);
+				vertexIndex++;
+				isFirstItem = false;
 			}
 			else
 			{
-				this.SetLinePosition(num5, positionFromTimeLine2.scaleRate, positionFromTimeLine2.position * (1f - num7) + positionFromTimeLine3.position * num7);
-				num5++;
+				this.SetLinePosition(vertexIndex, bendStart.scaleRate, bendStart.position * (1f - bendBlend) + bendEnd.position * bendBlend);
+				vertexIndex++;
 			}
-			this.SetLinePosition(num5, positionFromTimeLine2.scaleRate, positionFromTimeLine2.position * (1f - num7) + positionFromTimeLine3.position * num7);
-			num5++;
-			this.SetLinePosition(num5, positionFromTimeLine3.scaleRate, positionFromTimeLine3.position);
-			num5++;
-			PositionInfo positionFromTimeLine4 = this.GetPositionFromTimeLine(time, nowIndex + 1, num6);
+			this.SetLinePosition(vertexIndex, bendStart.scaleRate, bendStart.position * (1f - bendBlend) + bendEnd.position * bendBlend);
+			vertexIndex++;
+			this.SetLinePosition(vertexIndex, bendEnd.scaleRate, bendEnd.position);
+			vertexIndex++;
+			PositionInfo segmentEnd = this.GetPositionFromTimeLine(time, nowIndex + 1, nextLine);
 			// On the last item, the final segment is handed to the tail line rather than written
 			// into the slide line vertices.
-			bool flag2 = nowIndex + 1 == this._slideItems.Count;
-			if (flag2 && this._tailLine != null)
+			bool isLastItem = nowIndex + 1 == this._slideItems.Count;
+			if (isLastItem && this._tailLine != null)
 			{
-				this._tailPositions[0] = (positionFromTimeLine2.position * num7 + positionFromTimeLine3.position * (1f - num7));
-				this._tailPositions[1] = positionFromTimeLine4.position;
-				this.SetLinePosition(num5, positionFromTimeLine3.scaleRate, positionFromTimeLine3.position);
-				num5++;
+				this._tailPositions[0] = (bendStart.position * bendBlend + bendEnd.position * (1f - bendBlend));
+				this._tailPositions[1] = segmentEnd.position;
+				this.SetLinePosition(vertexIndex, bendEnd.scaleRate, bendEnd.position);
+				vertexIndex++;
 			}
 			else
 			{
-				this.SetLinePosition(num5, positionFromTimeLine4.scaleRate, positionFromTimeLine4.position);
-				num5++;
+				this.SetLinePosition(vertexIndex, segmentEnd.scaleRate, segmentEnd.position);
+				vertexIndex++;
 			}
-			line = num6;
+			line = nextLine;
 		}
 		if (this._spriteLine != null && this._slideLine != null)
 		{
@@ -649,45 +649,45 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 
 	private Vector3 GetPerformingHeadPos(int now)
 	{
-		int num = this.dispSlideItem;
+		int itemIndex = this.dispSlideItem;
 		// Clamping keeps the index in range after the last item has advanced; an empty item list
 		// would still index -1 here.
-		if (num >= this._slideItems.Count)
+		if (itemIndex >= this._slideItems.Count)
 		{
-			num = this._slideItems.Count - 1;
+			itemIndex = this._slideItems.Count - 1;
 		}
 		// The head starts moving 4800 ticks before the item's end time and settles 9600 ticks
 		// after it. For example, with To = 20000 the head lerps from the previous lane at 15200 to
 		// the new lane at 29600, and is halfway at 22400.
-		int num2 = this._slideItems[num].span.To - 4800;
-		int num3 = this._slideItems[num].span.To + 9600;
+		int moveStartTime = this._slideItems[itemIndex].span.To - 4800;
+		int moveEndTime = this._slideItems[itemIndex].span.To + 9600;
 		// For the first item the starting lane is the note's own lane; after that it is the
 		// previous item's lane.
-		int lineNumber = (num <= 0) ? base.lineNumber : this._slideItems[num - 1].lineNumber;
-		int num4 = this._slideItems[num].lineNumber;
+		int fromLine = (itemIndex <= 0) ? base.lineNumber : this._slideItems[itemIndex - 1].lineNumber;
+		int toLine = this._slideItems[itemIndex].lineNumber;
 		Transform[] timelineSub = OtoStage.Instance.Anchors.TimelineSub;
-		if (now < num2)
+		if (now < moveStartTime)
 		{
-			return timelineSub[lineNumber].position;
+			return timelineSub[fromLine].position;
 		}
-		if (num3 < now)
+		if (moveEndTime < now)
 		{
-			return timelineSub[num4].position;
+			return timelineSub[toLine].position;
 		}
-		float num5 = 1f / (float)(num3 - num2);
-		float num6 = (float)(now - num2) * num5;
-		if (num6 > 1f)
+		float inverseDuration = 1f / (float)(moveEndTime - moveStartTime);
+		float progress = (float)(now - moveStartTime) * inverseDuration;
+		if (progress > 1f)
 		{
-			num6 = 1f;
+			progress = 1f;
 		}
-		else if (num6 < 0f)
+		else if (progress < 0f)
 		{
-			num6 = 0f;
+			progress = 0f;
 		}
-		float num7 = 1f - num6;
-		Vector3 vector = timelineSub[lineNumber].position;
-		Vector3 vector2 = timelineSub[num4].position;
-		Vector3 a = vector * num7 + vector2 * num6;
+		float fromWeight = 1f - progress;
+		Vector3 fromPosition = timelineSub[fromLine].position;
+		Vector3 toPosition = timelineSub[toLine].position;
+		Vector3 a = fromPosition * fromWeight + toPosition * progress;
 		return a;
 	}
 
@@ -736,9 +736,9 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 
 	private Vector3 GetPositionFromTimeLine(float distance, int _lineNum)
 	{
-		OtoTimeline east = OtoGameRunner.Instance.Game.timelineSub[_lineNum];
-		Vector3 vector = base.Position(base.UseDistance(distance), east);
-		this._eachLineLocalPositionConverter[_lineNum].localPosition = new Vector3(vector.x, vector.y, vector.z);
+		OtoTimeline timeline = OtoGameRunner.Instance.Game.timelineSub[_lineNum];
+		Vector3 localPosition = base.Position(base.UseDistance(distance), timeline);
+		this._eachLineLocalPositionConverter[_lineNum].localPosition = new Vector3(localPosition.x, localPosition.y, localPosition.z);
 		Vector3 position = this._eachLineLocalPositionConverter[_lineNum].position;
 		return position;
 	}
@@ -840,39 +840,39 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 			{
 				return;
 			}
-			bool flag = !finish;
-			Color color = (!flag) ? Color.clear : this.Color;
+			bool useNoteColor = !finish;
+			Color color = (!useNoteColor) ? Color.clear : this.Color;
 			instance.EmitSlidePerfectParticlePool(OtoGameRunner.Instance.Game.GetGimicLevel(), level, instance.UIRoot, instance.Anchors.TimelineSub[linenum].position, instance.Anchors.TimelineSub[linenum].localScale, color);
 		}
 	}
 
 	protected override void MakeLongNoteEffect(OtoJudge.QUALITY quality)
 	{
-		int num = this.lineNumber;
+		int effectLine = this.lineNumber;
 		// emitCount 0 uses the note's own lane; later calls use the lane of the previous slide
 		// item. Each lane gets at most one hold effect, and only two slots exist, so a third
 		// distinct lane gets none.
 		if (this.emitCount == 0)
 		{
-			num = this.lineNumber;
+			effectLine = this.lineNumber;
 		}
 		else if (this._slideItems.Count > this.emitCount - 1)
 		{
-			num = this._slideItems[this.emitCount - 1].lineNumber;
+			effectLine = this._slideItems[this.emitCount - 1].lineNumber;
 		}
 		for (int i = 0; i < this._slideEffectedLines.Length; i++)
 		{
-			if (this._slideEffectedLines[i] == num)
+			if (this._slideEffectedLines[i] == effectLine)
 			{
 				break;
 			}
 			if (this._slideEffectedLines[i] == -2147483648)
 			{
-				this._slideEffectedLines[i] = num;
+				this._slideEffectedLines[i] = effectLine;
 				base.holdWaitCount = 1;
 				this.reserveHoldEffect = true;
 				this.reserveHoldEffectQuality = quality;
-				this.reserveHoldeEffectLineNum = num;
+				this.reserveHoldeEffectLineNum = effectLine;
 				break;
 			}
 		}
@@ -883,10 +883,10 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 	{
 		for (int i = 0; i < this._slideEffectedLines.Length; i++)
 		{
-			int num = this._slideEffectedLines[i];
-			if (num >= 0)
+			int effectedLine = this._slideEffectedLines[i];
+			if (effectedLine >= 0)
 			{
-				OtoStage.Instance.UI.EndHoldEffect(num, true);
+				OtoStage.Instance.UI.EndHoldEffect(effectedLine, true);
 			}
 		}
 	}
