@@ -429,8 +429,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 				}
 				else
 				{
-					int slideEnd = to;
-					if ((float)timestamp > (float)slideEnd + halfWindow * 2f)
+					if ((float)timestamp > (float)to + halfWindow * 2f)
 					{
 						otoTimeSpan = new OtoTimeSpan(0);
 						otoTimeSpan.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
@@ -502,8 +501,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 		}
 		else
 		{
-			Vector3 position = OtoStage.Instance.Anchors.TimelineSub[this.lineNumber].position;
-			this._head.position = position;
+			this._head.position = OtoStage.Instance.Anchors.TimelineSub[this.lineNumber].position;
 			if (this.State == OtoMarker2.STATE.PERFORMING)
 			{
 				this._head.position = this.GetPerformingHeadPos(time);
@@ -687,8 +685,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 		float fromWeight = 1f - progress;
 		Vector3 fromPosition = timelineSub[fromLine].position;
 		Vector3 toPosition = timelineSub[toLine].position;
-		Vector3 a = fromPosition * fromWeight + toPosition * progress;
-		return a;
+		return fromPosition * fromWeight + toPosition * progress;
 	}
 
 	private PositionInfo GetPositionFromTimeLine(int time, int nowIndex, int line)
@@ -739,8 +736,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 		OtoTimeline timeline = OtoGameRunner.Instance.Game.timelineSub[_lineNum];
 		Vector3 localPosition = base.Position(base.UseDistance(distance), timeline);
 		this._eachLineLocalPositionConverter[_lineNum].localPosition = new Vector3(localPosition.x, localPosition.y, localPosition.z);
-		Vector3 position = this._eachLineLocalPositionConverter[_lineNum].position;
-		return position;
+		return this._eachLineLocalPositionConverter[_lineNum].position;
 	}
 
 	public override void ChangeSprite(OtoStageConf conf)
