@@ -905,9 +905,9 @@ public class OtoStage
         // Indexes InUseObjects directly; UpdateApearance must not return bullets to the pool
         // during this loop, or entries would be skipped.
         for (int i = 0; i < _flickObjectPool.InUseObjects.Count; i++){
-            var obj = _flickObjectPool.InUseObjects[i];
-            if(obj!=null){
-                obj.UpdateApearance(time);
+            var bullet = _flickObjectPool.InUseObjects[i];
+            if(bullet!=null){
+                bullet.UpdateApearance(time);
             }
         }
     }
@@ -994,9 +994,9 @@ public class OtoStage
             Anchors.RewardGreat
         };
         // 30 banners are prefilled per judge level.
-        var num = 30;
+        var numPrefill = 30;
         OtoGameRunner.Instance.StartCoroutine(
-            CreateReardBannerPools(prefabs,parents,num,delegate(OtoComponentPool<OtoBannerDeleater>[] pools){
+            CreateReardBannerPools(prefabs,parents,numPrefill,delegate(OtoComponentPool<OtoBannerDeleater>[] pools){
                     this._rewardBannerPools = pools;
                 }
             )
@@ -1022,9 +1022,9 @@ public class OtoStage
             Anchors.RewardGood
         };
         // 15 banners are prefilled per slide level.
-        num = 15;
+        numPrefill = 15;
         OtoGameRunner.Instance.StartCoroutine(
-            CreateReardBannerPools(prefabs,parents,num,delegate(OtoComponentPool<OtoBannerDeleater>[] pools){
+            CreateReardBannerPools(prefabs,parents,numPrefill,delegate(OtoComponentPool<OtoBannerDeleater>[] pools){
                 this._slideRewardBannerPools = pools;
             })
         );
@@ -1330,17 +1330,17 @@ public class OtoStage
         var parent = UI.transform;
         // 34 pooled objects are created for each hit, syncro and flick prefab; finish particles
         // get only BufferLeveledParticlePools.
-        var num    = 34;
+        var numPrefill = 34;
 
         OtoGameRunner.Instance.StartCoroutine(
             CreateLeveledParticleSystemPools
-            (prefabs, num, parent, delegate(OtoComponentPool<OtoLeveledParticleDeleater>[] pools) {
+            (prefabs, numPrefill, parent, delegate(OtoComponentPool<OtoLeveledParticleDeleater>[] pools) {
                 this._hitParticlePools = pools;
             })
         );
         OtoGameRunner.Instance.StartCoroutine(
             CreateLeveledParticleSystemPools
-            (syncroPrefabs, num, parent, delegate(OtoComponentPool<OtoLeveledParticleDeleater>[] pools) {
+            (syncroPrefabs, numPrefill, parent, delegate(OtoComponentPool<OtoLeveledParticleDeleater>[] pools) {
                 this._syncroParticle = pools;
             })
         );
@@ -1366,7 +1366,7 @@ public class OtoStage
         _flickObjectPool = new OtoComponentPool<OtoFlickBullet>(conf.FlickHitBullet.GetComponent<OtoFlickBullet>(), 0);   // Without prefilling
         var prefilList = new List<OtoFlickBullet>();
         _flickObjectPool.isForceActiate = false;
-        for (int j = 0; j < num; j++)
+        for (int j = 0; j < numPrefill; j++)
         {
             // Unlike the particle pools, flick bullets are created synchronously in one frame and
             // returned right away.
