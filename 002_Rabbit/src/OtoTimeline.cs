@@ -46,12 +46,12 @@ public class OtoTimeline
 	public void CreateInitial(Transform anchor, OtoTimelineConf timelineConf, float width)
 	{
 		SBR_Main instance = SBR_Main.Instance;
-		float num = timelineConf.BeatsPerShape;
-		float num2 = timelineConf.MarkerSpeed;
+		float beatsPerShape = timelineConf.BeatsPerShape;
+		float markerSpeed = timelineConf.MarkerSpeed;
 		// The cast truncates toward zero. For example, 8 beats per shape at marker speed 3 gives
 		// 2, not 2.67.
-		_onlineDurationInBeats = (int)(num / num2);
-		_invMarkerSpeed = 1f / num2;
+		_onlineDurationInBeats = (int)(beatsPerShape / markerSpeed);
+		_invMarkerSpeed = 1f / markerSpeed;
 		_lineWidth = width;
 		_gameObject = new GameObject("TimeLine");
 		_transform = _gameObject.transform;
@@ -122,10 +122,10 @@ public class OtoTimeline
 	/// </summary>
 	public int Pixels2Samples(float pixels, OtoTempo tempo)
 	{
-		float num = OnlineDurationInBeats * InvLength;
-		float beats = pixels * num;
-		float num2 = (float)tempo.Beats2Samples(beats);
-		return (int)num2;
+		float beatsPerPixel = OnlineDurationInBeats * InvLength;
+		float beats = pixels * beatsPerPixel;
+		float samples = (float)tempo.Beats2Samples(beats);
+		return (int)samples;
 	}
 
 	public Vector2 CoordAt(float advance)
@@ -216,12 +216,12 @@ public class OtoTimeline
 		// The step is applied once per UpdateTimeline call, so duration counts calls, not seconds.
 		// For example, at 500000 µs per beat this gives 30 per beat, and morphing 0 to 2 over 1
 		// beat adds 2/30 per call.
-		float num = (float)(60.0 * (tempo.MicrosecPerBeat / 1000000.0));
+		float framesPerBeat = (float)(60.0 * (tempo.MicrosecPerBeat / 1000000.0));
 		_morphFrom = morphFrom;
 		_morphTo = morphTo;
 		_morphPhase = _morphFrom;
-		float num2 = _morphTo - _morphFrom;
-		_morphStep = num2 / (num * durationInBeats);
+		float morphRange = _morphTo - _morphFrom;
+		_morphStep = morphRange / (framesPerBeat * durationInBeats);
 	}
 
 	public bool IsMorphing
