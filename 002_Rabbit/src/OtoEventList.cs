@@ -678,7 +678,7 @@ public class OtoEventList{
 		int lim = time + onlineDur;
 		int lastChanceFr = int.MaxValue;
 		int lastChanceTo = int.MinValue;
-		int num = 0;
+		int numTaken = 0;
 		// At most four period events and four notes are taken per frame, which spreads a dense
 		// burst across several frames.
 		int numMax = 4;
@@ -700,8 +700,8 @@ public class OtoEventList{
 			//ヒントマーカーの色変更イベント
 			markerManager.SetPeriodEvent(ev);
 			
-			num++;
-			if (num >= numMax) break;
+			numTaken++;
+			if (numTaken >= numMax) break;
 		}
 
 		// At most one timing event advances per frame, and the index passed on is the count after
@@ -720,7 +720,7 @@ public class OtoEventList{
 
 		lastChanceFr = int.MaxValue;
 		lastChanceTo = int.MinValue;
-		num = 0;
+		numTaken = 0;
 		for (i = _nextEventIndex; i<_events.Count; ++i) {
 			OtoEvent ev = _events[i];
 			int evFr = ev.Spans.From;
@@ -755,8 +755,8 @@ public class OtoEventList{
 			} else {
 				_ongoingEvents.Add(ev);
 			}
-			num++;
-			if (num >= numMax) {
+			numTaken++;
+			if (numTaken >= numMax) {
 				// The cap is allowed to run over while the next event starts at the same time, so
 				// the partner of a double is not left for a later frame.
 				if (i+1 < _events.Count && evFr == _events[i+1].Spans.From) continue;
