@@ -1048,9 +1048,9 @@ public class OtoGameRunner : OtoStateMachine
             }
 
 
-            var obj = InstantiateObjects("OtoItems/Objects/", "dispResult", _stage.UIRoot);
-            obj.SetActive(true);
-            obj.GetComponent<OtoDispResult>().InitResult(stgResult, DisplayEndSkillEffect, ExecFadeOut);
+            var dispResult = InstantiateObjects("OtoItems/Objects/", "dispResult", _stage.UIRoot);
+            dispResult.SetActive(true);
+            dispResult.GetComponent<OtoDispResult>().InitResult(stgResult, DisplayEndSkillEffect, ExecFadeOut);
         }
     }
 
@@ -1081,8 +1081,8 @@ public class OtoGameRunner : OtoStateMachine
             {
                 // Tuning does not go to the conclusion scene directly. It hands the scene name to
                 // the calibration object.
-                var obj = Instantiate( Resources.Load<PlayCalibration>( "OtoItems/Objects/playGameTuningRealtime") );
-                obj.ExecCalibration(OtoGameLauncher.Instance.ConclusionSceneName);
+                var calibration = Instantiate( Resources.Load<PlayCalibration>( "OtoItems/Objects/playGameTuningRealtime") );
+                calibration.ExecCalibration(OtoGameLauncher.Instance.ConclusionSceneName);
             }
             else
             {
