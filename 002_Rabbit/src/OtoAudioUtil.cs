@@ -30,8 +30,8 @@ public static class OtoAudioUtil
 	/// </summary>
 	public static AudioSource CreateAudioSource(string name, AudioClip clip)
 	{
-		var obj = new GameObject(name);
-		AudioSource audio = obj.AddComponent<AudioSource>();
+		var sourceObject = new GameObject(name);
+		AudioSource audio = sourceObject.AddComponent<AudioSource>();
 		audio.playOnAwake = false;
 		audio.clip = clip;
 		return audio;
@@ -54,10 +54,10 @@ public static class OtoAudioUtil
 	/// </summary>
 	public static OtoPolyAudioSource CreatePolyAudioSource(string name, float volume)
 	{
-		var obj = new GameObject(name);
-		AudioSource audio = obj.AddComponent<AudioSource>();
+		var sourceObject = new GameObject(name);
+		AudioSource audio = sourceObject.AddComponent<AudioSource>();
 		audio.playOnAwake = false;
-		OtoPolyAudioSource source = obj.AddComponent<OtoPolyAudioSource>();
+		OtoPolyAudioSource source = sourceObject.AddComponent<OtoPolyAudioSource>();
 		source.SetVolume(volume);
 		return source;
 	}
