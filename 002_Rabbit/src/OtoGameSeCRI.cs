@@ -47,14 +47,14 @@ public class OtoGameSeCRI : OtoGameSe
 		seFileList.Add(SE_TYPE.MISS, "SE_Tap_Miss.wav");
 		seFileList.Add(SE_TYPE.LONG_START, "SE_Slide_Loop_start.wav");
 		seFileList.Add(SE_TYPE.FLICK, "SE_Flick_Fire.wav");
-		string text = "LiveMusic";
+		string acbName = "LiveMusic";
 		// A positive seType picks a variant file. For example, 3 loads "LiveMusic_0003.acb". Zero
 		// or less loads "LiveMusic.acb".
 		if (0 < conf.seType)
 		{
-			text = "LiveMusic" + string.Format("_{0:D4}", conf.seType);
+			acbName = "LiveMusic" + string.Format("_{0:D4}", conf.seType);
 		}
-		string tempPathCriAcb = APP_DEFINE.FILE.GetTempPathCriAcb(string.Format("{0}.acb", text));
+		string tempPathCriAcb = APP_DEFINE.FILE.GetTempPathCriAcb(string.Format("{0}.acb", acbName));
 		addedCueSheetNameList = new List<string>();
 		// Whichever file is loaded, it is registered under the name "LiveMusic", and every source
 		// refers to the sheet by that name.
@@ -63,8 +63,8 @@ public class OtoGameSeCRI : OtoGameSe
 		tapSourceData = new Dictionary<SE_TYPE, CriAtomSource>(new SeTypeCompare());
 		foreach (KeyValuePair<SE_TYPE, string> item in seFileList)
 		{
-			GameObject gameObject = new GameObject(item.Value);
-			CriAtomSource criAtomSource = gameObject.AddComponent<CriAtomSource>();
+			GameObject tapSeObject = new GameObject(item.Value);
+			CriAtomSource criAtomSource = tapSeObject.AddComponent<CriAtomSource>();
 			criAtomSource.playOnStart = false;
 			criAtomSource.cueSheet = "LiveMusic";
 			// The cue name is the file name without its extension, so "SE_Tap_Perfect.wav" maps to
@@ -74,8 +74,8 @@ public class OtoGameSeCRI : OtoGameSe
 			criAtomSource.androidUseLowLatencyVoicePool = true;
 			tapSourceData.Add(item.Key, criAtomSource);
 		}
-		GameObject gameObject2 = new GameObject("longSe");
-		longSource = gameObject2.AddComponent<CriAtomSource>();
+		GameObject longSeObject = new GameObject("longSe");
+		longSource = longSeObject.AddComponent<CriAtomSource>();
 		longSource.loop = true;
 		longSource.playOnStart = false;
 		longSource.cueSheet = "LiveMusic";
