@@ -60,21 +60,21 @@ public class OtoTensionGimicAudience : OtoTensionGimicBase
 	
 	void EmitStayingParticle ()
     {
-		int num = emitStayingCounts[gimicLevel];
+		int emitCount = emitStayingCounts[gimicLevel];
 		foreach (var v in stayingParticles) {
 			if (v != null) {
 				if (v.gameObject.activeInHierarchy) {
-					v.Emit(num);
+					v.Emit(emitCount);
 				}
 			}
 		}
 		
-		num = emitStayingElementCounts[gimicLevel];
+		emitCount = emitStayingElementCounts[gimicLevel];
 		
 		foreach (var v in stayingElementParticles) {
 			if (v != null) {
 				if (v.gameObject.activeInHierarchy) {
-					v.Emit(num);
+					v.Emit(emitCount);
 				}
 			}
 		}
