@@ -800,7 +800,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 		OtoGameRunner.Instance.Game.PlayMarkerSound(quality, OtoInput.TYPE.PRESS);
 	}
 
-	public override void PopupRewardBanner(OtoJudge.QUALITY quality, bool isSkillSupport = false, int linenum = -2147483648)
+	public override void PopupRewardBanner(OtoJudge.QUALITY quality, bool isSkillSupport = false, int linenum = int.MinValue)
 	{
 		// With slide items present, the passed linenum is ignored in favour of the last item's
 		// lane.
@@ -815,7 +815,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 		}
 	}
 
-	protected override void _emitTailParticles(OtoJudge.QUALITY quality, bool finish = false, int linenum = -2147483648)
+	protected override void _emitTailParticles(OtoJudge.QUALITY quality, bool finish = false, int linenum = int.MinValue)
 	{
 		if (finish)
 		{
@@ -862,7 +862,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 			{
 				break;
 			}
-			if (this._slideEffectedLines[i] == -2147483648)
+			if (this._slideEffectedLines[i] == int.MinValue)
 			{
 				this._slideEffectedLines[i] = effectLine;
 				base.holdWaitCount = 1;
