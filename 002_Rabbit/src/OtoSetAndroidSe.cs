@@ -89,29 +89,29 @@ public class OtoSetAndroidSe : OtoBehavior
 	}
 
 	/// <summary>
-	/// Creates the parent directory of a file path. With no '/' in the path, Substring throws and
-	/// the directory is left empty, so nothing is created.
+	/// Creates the parent directoryPath of a file path. With no '/' in the path, Substring throws and
+	/// the directoryPath is left empty, so nothing is created.
 	/// </summary>
 	private void CheckPath(string file_name)
 	{
-		string str = string.Empty;
+		string directoryPath = string.Empty;
 		try
 		{
 			global::UnityEngine.Debug.Log(file_name.Substring(0, file_name.LastIndexOf('/')));
-			str = file_name.Substring(0, file_name.LastIndexOf('/'));
+			directoryPath = file_name.Substring(0, file_name.LastIndexOf('/'));
 		}
 		catch
 		{
-			str = string.Empty;
+			directoryPath = string.Empty;
 		}
-		if (str.Length == file_name.Length)
+		if (directoryPath.Length == file_name.Length)
 		{
-			str = string.Empty;
+			directoryPath = string.Empty;
 		}
-		global::UnityEngine.Debug.Log("MakeDirectory:" + str);
-		if (str != string.Empty)
+		global::UnityEngine.Debug.Log("MakeDirectory:" + directoryPath);
+		if (directoryPath != string.Empty)
 		{
-			Directory.CreateDirectory(str);
+			Directory.CreateDirectory(directoryPath);
 		}
 	}
 }
