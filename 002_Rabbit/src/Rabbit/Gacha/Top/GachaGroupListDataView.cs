@@ -141,7 +141,7 @@ namespace Rabbit.Gacha.Top
             // Each pass writes the same values, so the outcome matches a single assignment; with
             // no children nothing is moved.
             var list = grid.GetChildList();
-            foreach (var count in list)
+            foreach (var child in list)
             {
                 float gridWidth = grid.cellWidth;
 
