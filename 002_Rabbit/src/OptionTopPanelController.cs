@@ -982,10 +982,10 @@ public class OptionTopPanelController : PanelController
   /// <summary>
   /// テキスト速度切り替え
   /// </summary>
-  /// <param name='num'>
+  /// <param name='speedIndex'>
   /// 変更先の値
   /// </param>
-  private void TextSwitchChange(int num)
+  private void TextSwitchChange(int speedIndex)
   {
     // スイッチをすべてオフ
     foreach (var switchComponent in this.spswTextSwitchList)
@@ -994,11 +994,11 @@ public class OptionTopPanelController : PanelController
     }
 
     // 対象スイッチのみオン
-    this.BtnTextActive(num);
+    this.BtnTextActive(speedIndex);
 
-    // num must be below TEXT_SPEED.Length or this throws. BtnTextActive checks against the switch
+    // speedIndex must be below TEXT_SPEED.Length or this throws. BtnTextActive checks against the switch
     // list length instead, which can differ.
-    var speed = APP_DEFINE.STORY.TEXT_SPEED[num];
+    var speed = APP_DEFINE.STORY.TEXT_SPEED[speedIndex];
 
     Cache.kvsOption.textSpeedVolume = speed;
     // The sample typewriter uses the same value as characters per second, so the preview matches
@@ -1006,12 +1006,12 @@ public class OptionTopPanelController : PanelController
     this.typeTextSample.charsPerSecond = speed;
   }
 
-  private void BtnTextActive(int num)
+  private void BtnTextActive(int speedIndex)
   {
     // An index with no matching switch sprite leaves every text switch off instead of throwing.
-    if (this.spswTextSwitchList.Length > num)
+    if (this.spswTextSwitchList.Length > speedIndex)
     {
-      this.spswTextSwitchList[num].SetViewSpriteImage(true);
+      this.spswTextSwitchList[speedIndex].SetViewSpriteImage(true);
     }
   }
 
