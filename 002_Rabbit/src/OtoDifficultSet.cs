@@ -23,7 +23,7 @@ public class OtoDifficultSet : MonoBehaviour
         this.SetLabels(level - 1);
     }
 
-    private void SetLabels(int num)
+    private void SetLabels(int labelIndex)
     {
         foreach (UILabel uil in levelLabels)
         {
@@ -31,7 +31,7 @@ public class OtoDifficultSet : MonoBehaviour
         }
 
         // There is no bounds check: a level beyond the label count throws.
-        levelLabels[num].color = Color.white;
+        levelLabels[labelIndex].color = Color.white;
     }
 
     // ボタンラベルの押下

@@ -21,16 +21,16 @@ public class OtoMusicSet : OtoBehavior
         if (playData != null) GameObject.Destroy(playData.gameObject);
     }
 
-    private void SetLabels(int num)
+    private void SetLabels(int labelIndex)
     {
         foreach (UILabel uil in levelLabels)
         {
             uil.color = Color.gray;
         }
-        Debug.Log("item:" + num);
+        Debug.Log("item:" + labelIndex);
         // Unlike OtoDifficultSet, an index out of range is ignored here.
-        if(levelLabels.Length > num)
-            levelLabels[num].color = Color.white;
+        if(levelLabels.Length > labelIndex)
+            levelLabels[labelIndex].color = Color.white;
     }
 
     // ボタンラベルの押下
