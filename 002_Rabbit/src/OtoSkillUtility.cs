@@ -163,12 +163,12 @@ public static class OtoSkillUtility
         // アピール  かつ センターしか判別できないスキルを除く
         // センターを基準（2）にして、前３、後ろ３という数え方をしている為、順番を補正している
         deckData.slotList.Select((kvp, index) => new { Value = kvp.Value, index })
-            .Foreach(a =>
+            .Foreach(slot =>
             {
-                 var chara = a.Value;
+                 var chara = slot.Value;
                  // Slots at list positions 0 to 2 keep their index, and later ones shift up by one
                  // to skip the center's index; for example, position 3 becomes 4.
-                 var deckindex = a.index < 3 ? a.index : a.index + 1;
+                 var deckindex = slot.index < 3 ? slot.index : slot.index + 1;
 
 
                  if (chara != null && chara.appealSkill != null)
