@@ -56,18 +56,18 @@ public class OtoSetAndroidSe : OtoBehavior
 					global::UnityEngine.Debug.Log("LoadMissedPath:" + filePath);
 					string filePathBase = "file://";
 					filePath = filePathBase + Application.streamingAssetsPath + "/" + pathList[i];
-					WWW www2 = new WWW(filePath);
-					yield return www2;
-					if (www2.error == null || www2.error.Length == 0)
+					WWW retryWww = new WWW(filePath);
+					yield return retryWww;
+					if (retryWww.error == null || retryWww.error.Length == 0)
 					{
 						this.CheckPath(savePath);
 						global::UnityEngine.Debug.Log("FileSave2");
-						File.WriteAllBytes(savePath, www2.bytes);
+						File.WriteAllBytes(savePath, retryWww.bytes);
 						global::UnityEngine.Debug.Log("FileSaved2:" + savePath);
 					}
 					else
 					{
-						global::UnityEngine.Debug.Log("LoadMissed2:" + www2.error);
+						global::UnityEngine.Debug.Log("LoadMissed2:" + retryWww.error);
 						global::UnityEngine.Debug.Log("LoadMissedPath2:" + filePath);
 					}
 				}
