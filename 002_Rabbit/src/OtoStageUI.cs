@@ -381,8 +381,7 @@ public class OtoStageUI : OtoBehavior
 		if(LiveNormaGauge)
 		{
 			// The input is a percentage. Example: 75 gives a slider value of 0.75.
-			var value = normaPercent * 0.01f;
-			LiveNormaGauge.value = value;
+			LiveNormaGauge.value = normaPercent * 0.01f;
 		}
 	}
 	protected void _initializeTensionGauge(OtoStage stage, OtoStageConf conf)
