@@ -54,9 +54,8 @@ namespace OtoMidi
         ToString()
         {
             // Prints the subtype name, e.g. <META_SET_TEMPO microsecPerQuarterNote=500000/>.
-            var str =
+            return
                 "<META_" + Subtype + _dataAsString + "/>";
-            return str;
         }
     }
 
