@@ -22,15 +22,15 @@ public class OtoGameSeAndroid : OtoGameSeBasic
 	/// </summary>
 	public OtoGameSeAndroid(OtoStageConf conf) : base(conf)
 	{
-		Dictionary<SE_TYPE, string> dictionary = new Dictionary<SE_TYPE, string>();
-		dictionary.Add(SE_TYPE.GREAT, "PerfectSe");
-		dictionary.Add(SE_TYPE.GOOD, "GoodSe");
-		dictionary.Add(SE_TYPE.BAD, "BadSe");
-		dictionary.Add(SE_TYPE.MISS, "MissSe");
-		seFileList = dictionary;
+		Dictionary<SE_TYPE, string> seFiles = new Dictionary<SE_TYPE, string>();
+		seFiles.Add(SE_TYPE.GREAT, "PerfectSe");
+		seFiles.Add(SE_TYPE.GOOD, "GoodSe");
+		seFiles.Add(SE_TYPE.BAD, "BadSe");
+		seFiles.Add(SE_TYPE.MISS, "MissSe");
+		seFileList = seFiles;
 		AppDebug.Log("_initializeAndroidSe");
 		AndroidBinding.InitAndroidSe(seFileList.Count);
-		string str = APP_DEFINE.FILE.TEMP_PATH + APP_DEFINE.FILE.RESOURCE_DIRS[APP_DEFINE.FILE.RESOURCE_TYPE.MUSIC_SE] + "temp/";
+		string seDirectory = APP_DEFINE.FILE.TEMP_PATH + APP_DEFINE.FILE.RESOURCE_DIRS[APP_DEFINE.FILE.RESOURCE_TYPE.MUSIC_SE] + "temp/";
 		seKeyList = new Dictionary<SE_TYPE, string>();
 		foreach (KeyValuePair<SE_TYPE, string> item in seFileList)
 		{
@@ -40,7 +40,7 @@ public class OtoGameSeAndroid : OtoGameSeBasic
 			AppDebug.Log("Key:" + seKeyList[item.Key] + ", value:" + seFileList[item.Key]);
 			// Files are loaded from the MUSIC_SE resource directory's "temp/" subfolder under the
 			// temp path, using names with no extension.
-			AndroidBinding.LoadOpenSLSe(seKeyList[item.Key], str + seFileList[item.Key]);
+			AndroidBinding.LoadOpenSLSe(seKeyList[item.Key], seDirectory + seFileList[item.Key]);
 		}
 		AppDebug.Log("_initializeAndroidSe.End");
 	}
