@@ -392,8 +392,7 @@ public class OtoStage
         var anchor = GameObject.Find(anchorName);
         // Falls back to GamesRoot2D when no object with that name exists. During Initialize,
         // Anchors is still null at this point, so the "UI Root (2D)" lookup must succeed.
-        var t      = !anchor ? this.Anchors.GamesRoot2D : anchor.transform;
-        return t;
+        return !anchor ? this.Anchors.GamesRoot2D : anchor.transform;
     }
 
     // =========================================================================
