@@ -33,8 +33,7 @@ public abstract class OtoStateMachine : OtoBehavior
     protected abstract Dictionary<string, Action<int, int>> _stateActionsDefinition();
     protected int _hash(string str)
     {
-        var id = Animator.StringToHash(str);
-        return id;
+        return Animator.StringToHash(str);
     }
     protected int _addHashedString(string str)
     {
