@@ -370,29 +370,29 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 	private OtoTimeSpan GetSlidePerformingInput(OtoInput input, bool isForceTap = false)
 	{
 		int timestamp = input.Timestamp2;
-		OtoTimeSpan otoTimeSpan;
+		OtoTimeSpan result;
 		if (base.Note.Spans.Covers(timestamp))
 		{
-			otoTimeSpan = OtoTimeSpan.Never;
-			otoTimeSpan.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE_THROUGH;
+			result = OtoTimeSpan.Never;
+			result.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE_THROUGH;
 			if (this.nowSlideItem < this._slideItems.Count && !this.isReleased)
 			{
-				OtoSlideEventItem otoSlideEventItem = this._slideItems[this.nowSlideItem];
+				OtoSlideEventItem slideItem = this._slideItems[this.nowSlideItem];
 				// halfWindow is a fixed half window, 19200 ticks. Touching the lane earlier than To -
 				// 38400 gives an early slide result (span 0), and not touching it until later than
 				// To + 38400 gives a missed slide result.
 				float halfWindow = 19200f;
 				int to = this._slideItems[this.nowSlideItem].span.To;
-				bool isLineTouched = OtoInputPort.Instance.isTouching(otoSlideEventItem.lineNumber);
-				bool wasLineTouched = OtoInputPort.Instance.wasTouched(otoSlideEventItem.lineNumber);
+				bool isLineTouched = OtoInputPort.Instance.isTouching(slideItem.lineNumber);
+				bool wasLineTouched = OtoInputPort.Instance.wasTouched(slideItem.lineNumber);
 				isLineTouched = (isLineTouched || wasLineTouched);
 				if (isForceTap)
 				{
 					if (timestamp >= to)
 					{
 						this.slideSuccessCount++;
-						otoTimeSpan = new OtoTimeSpan(timestamp, int.MinValue);
-						otoTimeSpan.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
+						result = new OtoTimeSpan(timestamp, int.MinValue);
+						result.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
 						this.slideIsPerformed = true;
 					}
 				}
@@ -400,14 +400,14 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 				{
 					if ((float)timestamp < (float)to - halfWindow * 2f)
 					{
-						otoTimeSpan = new OtoTimeSpan(0);
-						otoTimeSpan.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
+						result = new OtoTimeSpan(0);
+						result.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
 						this.slideIsPerformed = true;
 					}
 					else if (timestamp < to + OtoSlideMarker.slidePermissibleRange)
 					{
-						OtoInput lineInput = OtoInputPort.Instance.GetLineInput(otoSlideEventItem.lineNumber);
-						if (!otoSlideEventItem.isJudged)
+						OtoInput lineInput = OtoInputPort.Instance.GetLineInput(slideItem.lineNumber);
+						if (!slideItem.isJudged)
 						{
 							bool flag3 = false;
 							if (!flag3)
@@ -415,15 +415,15 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 								if (lineInput.FlickType == OtoInput.FLICKTYPE.OFFSET || lineInput.FlickType == OtoInput.FLICKTYPE.RIGHT)
 								{
 									this.slideSuccessCount++;
-									otoSlideEventItem.isJudged = true;
+									slideItem.isJudged = true;
 								}
 							}
 						}
 					}
 					else
 					{
-						otoTimeSpan = new OtoTimeSpan(timestamp, int.MinValue);
-						otoTimeSpan.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
+						result = new OtoTimeSpan(timestamp, int.MinValue);
+						result.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
 						this.slideIsPerformed = true;
 					}
 				}
@@ -431,8 +431,8 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 				{
 					if ((float)timestamp > (float)to + halfWindow * 2f)
 					{
-						otoTimeSpan = new OtoTimeSpan(0);
-						otoTimeSpan.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
+						result = new OtoTimeSpan(0);
+						result.performType = OtoTimeSpan.PERFORM_TYPE.SLIDE;
 						this.slideIsPerformed = true;
 					}
 				}
@@ -446,17 +446,17 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 				if (ticksToEnd <= flickReleaseWindow)
 				{
 					this.isReleased = true;
-					otoTimeSpan = new OtoTimeSpan(timestamp);
+					result = new OtoTimeSpan(timestamp);
 				}
 			}
 		}
 		else
 		{
-			otoTimeSpan = OtoTimeSpan.Never;
-			otoTimeSpan.performType = OtoTimeSpan.PERFORM_TYPE.NORMAL;
+			result = OtoTimeSpan.Never;
+			result.performType = OtoTimeSpan.PERFORM_TYPE.NORMAL;
 		}
 		this.prevFlick = input.inputVector;
-		return otoTimeSpan;
+		return result;
 	}
 
 	public override void UpdateAppearance(int time)
@@ -829,7 +829,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 			{
 				linenum = this.lineNumber;
 			}
-			OtoStage instance = OtoStage.Instance;
+			OtoStage stage = OtoStage.Instance;
 			int level = this.GetLevel(finish, quality);
 			// A negative level means no particle is emitted for this quality.
 			if (level < 0)
@@ -838,7 +838,7 @@ public class OtoSlideMarker : OtoSpanningNoteMarker
 			}
 			bool useNoteColor = !finish;
 			Color color = (!useNoteColor) ? Color.clear : this.Color;
-			instance.EmitSlidePerfectParticlePool(OtoGameRunner.Instance.Game.GetGimicLevel(), level, instance.UIRoot, instance.Anchors.TimelineSub[linenum].position, instance.Anchors.TimelineSub[linenum].localScale, color);
+			stage.EmitSlidePerfectParticlePool(OtoGameRunner.Instance.Game.GetGimicLevel(), level, stage.UIRoot, stage.Anchors.TimelineSub[linenum].position, stage.Anchors.TimelineSub[linenum].localScale, color);
 		}
 	}
 
