@@ -878,9 +878,9 @@ public class OtoStageUI : OtoBehavior
 	
 	private void ActivateObjects(bool isActive, GameObject[] targets)
 	{
-		foreach(var obj in targets)
+		foreach(var target in targets)
 		{
-			obj.SetActive(isActive);
+			target.SetActive(isActive);
 		}
 	}
 
