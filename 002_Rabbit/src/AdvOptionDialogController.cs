@@ -81,24 +81,23 @@ public class AdvOptionDialogController : BaseDialogController
     public void SelectSwitch(string buttonName)
     {
         AppMgrs.audio.PlaySe(APP_DEFINE.SE_ID.SELECT);
-        var num = int.Parse(buttonName);
-        TextSwitchChenge(num);
+        TextSwitchChenge(int.Parse(buttonName));
     }
 
     /// <summary>
     /// Clears every highlight first so exactly one button stays selected, then writes the speed to
     /// both the saved options and the sample.
     /// </summary>
-    private void TextSwitchChenge(int num)
+    private void TextSwitchChenge(int switchNumber)
     {
         foreach(SpriteSwitchingComponent spsw in spswTextSwitchList)
         {
             spsw.SetViewSpriteImage(false);
         }
-        spswTextSwitchList[num-1].SetViewSpriteImage(true);
+        spswTextSwitchList[switchNumber-1].SetViewSpriteImage(true);
 
-        Cache.kvsOption.textSpeedVolume = textSpeedDic[num];
-        typeTextSample.charsPerSecond = textSpeedDic[num];
+        Cache.kvsOption.textSpeedVolume = textSpeedDic[switchNumber];
+        typeTextSample.charsPerSecond = textSpeedDic[switchNumber];
     }
 
     /// <summary>

@@ -80,21 +80,21 @@ public class AdvOptionModalController : ModalController
 	/// <summary>
 	/// テキストスイッチの変更
 	/// </summary>
-	/// <param name="num">Number.</param>
-	private void TextSwitchChenge(int num)
+	/// <param name="switchNumber">Number.</param>
+	private void TextSwitchChenge(int switchNumber)
 	{
 		foreach (SpriteSwitchingComponent compo in spswTextSwitchList)
 		{
 			compo.SetViewSpriteImage(false);
 		}
 
-		// Switch number num maps to list index num - 1, so the list needs at least five entries in
+		// Switch number switchNumber maps to list index switchNumber - 1, so the list needs at least five entries in
 		// order.
-		spswTextSwitchList[num - 1].SetViewSpriteImage(true);
+		spswTextSwitchList[switchNumber - 1].SetViewSpriteImage(true);
 
 		// Picking a speed saves it straight away, so there is no separate confirm step.
-		Cache.kvsOption.textSpeedVolume = textSpeedDic[num];
-		typeTextSample.charsPerSecond = textSpeedDic[num];
+		Cache.kvsOption.textSpeedVolume = textSpeedDic[switchNumber];
+		typeTextSample.charsPerSecond = textSpeedDic[switchNumber];
 	}
 
 	/// <summary>
