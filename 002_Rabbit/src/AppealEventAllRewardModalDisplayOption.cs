@@ -361,12 +361,12 @@ public class AppealEventAllRewardModalController : ModalController
 	/// </summary>
 	protected void DestoryTabLabels() {
 
-		int num;
+		int labelNumber;
 		//sceneからオブジェクト達を収集しています
 		foreach(GameObject child in UtilComponent.GetAllChildren(_loopContents.gameObject)) {
 			// Only objects with numeric names are removed, so the template label and other
 			// children stay.
-			if(int.TryParse(child.name, out num)) {
+			if(int.TryParse(child.name, out labelNumber)) {
 				Destroy(child);
 			}
 		}

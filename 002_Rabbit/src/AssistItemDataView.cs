@@ -169,13 +169,13 @@ public class AssistItemDataView : BaseDataView
 
 		// While selected, the shown count drops by one to preview the item being spent, e.g. 3
 		// owned shows 2.
-		int num = userItemCount;
+		int shownCount = userItemCount;
 
 		if( this.isActive )
 		{
-			--num;
+			--shownCount;
 		}
-		UtilComponent.SetLabel( lblItemCount, string.Format( strFormatItemCount, num ) );
+		UtilComponent.SetLabel( lblItemCount, string.Format( strFormatItemCount, shownCount ) );
 
 		UtilComponent.SetActive( objItemOn, this.isActive );
 		UtilComponent.SetActive( objItemOff, !this.isActive );

@@ -253,8 +253,8 @@ public class AutoScrollComponent : ContentsBehaviour
 
 		foreach(var obj in scrollObject)
 		{
-			var vector = obj.localPosition;
-			if(vector.x > maxValue)
+			var position = obj.localPosition;
+			if(position.x > maxValue)
 			{
 				maxValue = obj.localPosition.x;
 				edgeRightObj = obj;
