@@ -58,12 +58,12 @@ public class ChapterDataView : BaseDataView
 	public void SettingBadge(AppData infoData)
 	{
 		// Any nonzero flag shows the badge; a missing key is whatever AppData's indexer yields.
-		int num = infoData["new_flg"];
-		bool isActive = num != 0;
-		int num2 = infoData["side_flg"];
-		bool isActive2 = num2 != 0;
-		UtilComponent.SetActive(spNewBadge, isActive);
-		UtilComponent.SetActive(objSideStory, isActive2);
+		int newFlag = infoData["new_flg"];
+		bool isNew = newFlag != 0;
+		int sideFlag = infoData["side_flg"];
+		bool isSideStory = sideFlag != 0;
+		UtilComponent.SetActive(spNewBadge, isNew);
+		UtilComponent.SetActive(objSideStory, isSideStory);
 	}
 
 	private void SetChapterInfo()
@@ -147,10 +147,10 @@ public class ChapterDataView : BaseDataView
 		twTransform.onFinished.Clear();
 		twTransform.SetOnFinished(delegate
 		{
-			UIPanel component = twTransform.GetComponent<UIPanel>();
-			if (component != null)
+			UIPanel panel = twTransform.GetComponent<UIPanel>();
+			if (panel != null)
 			{
-				UnityEngine.Object.Destroy(component);
+				UnityEngine.Object.Destroy(panel);
 			}
 			twTransform.onFinished.Clear();
 			callback();

@@ -39,7 +39,7 @@ public class CharaPowerUpResultPanelController : BaseSynthesisResultController
 		// Replaces the selection with the refreshed entry from the user cache, so the image, name
 		// and max level below reflect the result.
 		Cache.charaSynthesisData.selectedBaseChara = Cache.user.chara[Cache.charaSynthesisData.selectedBaseChara.charaUniqueId];
-		AppData appData2 = appData["action"];
+		AppData actionData = appData["action"];
 		if (resultCharaImage != null)
 		{
 			resultCharaImage.LoadCharaImage(Cache.charaSynthesisData.selectedBaseChara.charaId, Cache.charaSynthesisData.selectedBaseChara.isSecret);
@@ -54,19 +54,19 @@ public class CharaPowerUpResultPanelController : BaseSynthesisResultController
 		this.lblSuccessBlue.color = new Color(this.lblSuccessBlue.color.r, this.lblSuccessBlue.color.g, this.lblSuccessBlue.color.b, 0f);
 		UtilComponent.SetLabel(lblName, Cache.charaSynthesisData.selectedBaseChara.mstChara.name);
 		UtilComponent.SetLabel(lblMaxLevel, string.Format("/{0}", Cache.charaSynthesisData.selectedBaseChara.mstChara.maxLv));
-		UtilComponent.SetLabel(lblBeforeRed, (int)appData2["before_red_value"]);
-		UtilComponent.SetLabel(lblBeforeGreen, (int)appData2["before_green_value"]);
-		UtilComponent.SetLabel(lblBeforeBlue, (int)appData2["before_blue_value"]);
+		UtilComponent.SetLabel(lblBeforeRed, (int)actionData["before_red_value"]);
+		UtilComponent.SetLabel(lblBeforeGreen, (int)actionData["before_green_value"]);
+		UtilComponent.SetLabel(lblBeforeBlue, (int)actionData["before_blue_value"]);
 		// Gain is computed from before and after values, e.g. red 120 to 150 gives
 		// GetAddValue(120, 150).
-		UtilComponent.SetLabel(lblAddRed, GetAddValue((int)appData2["before_red_value"], (int)appData2["after_red_value"]));
-		UtilComponent.SetLabel(lblAddGreen, GetAddValue((int)appData2["before_green_value"], (int)appData2["after_green_value"]));
-		UtilComponent.SetLabel(lblAddBlue, GetAddValue((int)appData2["before_blue_value"], (int)appData2["after_blue_value"]));
-		UtilComponent.SetLabel(lblSuccessRed, (int)appData2["after_red_value"]);
-		UtilComponent.SetLabel(lblSuccessGreen, (int)appData2["after_green_value"]);
-		UtilComponent.SetLabel(lblSuccessBlue, (int)appData2["after_blue_value"]);
+		UtilComponent.SetLabel(lblAddRed, GetAddValue((int)actionData["before_red_value"], (int)actionData["after_red_value"]));
+		UtilComponent.SetLabel(lblAddGreen, GetAddValue((int)actionData["before_green_value"], (int)actionData["after_green_value"]));
+		UtilComponent.SetLabel(lblAddBlue, GetAddValue((int)actionData["before_blue_value"], (int)actionData["after_blue_value"]));
+		UtilComponent.SetLabel(lblSuccessRed, (int)actionData["after_red_value"]);
+		UtilComponent.SetLabel(lblSuccessGreen, (int)actionData["after_green_value"]);
+		UtilComponent.SetLabel(lblSuccessBlue, (int)actionData["after_blue_value"]);
 		// Values other than 1, 2 or 3 leave the sprite name unchanged.
-		switch ((int)appData2["success_bonus"])
+		switch ((int)actionData["success_bonus"])
 		{
 		case 1:
 			spriteSuccess.spriteName = "success_n";
@@ -78,10 +78,10 @@ public class CharaPowerUpResultPanelController : BaseSynthesisResultController
 			spriteSuccess.spriteName = "success_b";
 			break;
 		}
-		int num = (int)appData2["before_exp"];
+		int beforeExp = (int)actionData["before_exp"];
 		// End exp is before plus gained, e.g. 300 + 450 gives 750.
-		int endExp = num + (int)appData2["add_exp"];
-		this.charaExpGauge.InitExpRate(selectedBaseChara, num, endExp, EndExpRate);
+		int endExp = beforeExp + (int)actionData["add_exp"];
+		this.charaExpGauge.InitExpRate(selectedBaseChara, beforeExp, endExp, EndExpRate);
 	}
 
 	/// <summary>

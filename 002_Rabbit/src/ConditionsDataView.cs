@@ -105,10 +105,10 @@ public class ConditionsDataView : BaseDataView
 		UtilComponent.SetActive(objEventItemIcon, false);
 		// The stock is counted for the part last viewed, not the part of the story; the dictionary
 		// indexer throws if that part has no entry.
-		bool isActive = Cache.storySelectData.storyItemCountDic[Cache.kvsUser.lastViewPartId] >= unlockcConditionData.appData["count"];
-		UtilComponent.SetActive(transItemClear, isActive);
-		UtilComponent.SetActive(transItemNotClear, !isActive);
-		if (isActive)
+		bool isCleared = Cache.storySelectData.storyItemCountDic[Cache.kvsUser.lastViewPartId] >= unlockcConditionData.appData["count"];
+		UtilComponent.SetActive(transItemClear, isCleared);
+		UtilComponent.SetActive(transItemNotClear, !isCleared);
+		if (isCleared)
 		{
 			UtilComponent.SetLabel(lblUnlockMessage, MST_MESSAGE.STORY.UNLOCK);
 		}
@@ -123,17 +123,17 @@ public class ConditionsDataView : BaseDataView
 		UtilComponent.SetActive(objDefalutIcon, false);
 		UtilComponent.SetActive(objItemIcon, false);
 		UtilComponent.SetActive(objEventItemIcon, true);
-		int num = unlockcConditionData.appData["item_id"];
+		int eventItemId = unlockcConditionData.appData["item_id"];
 		// An event item missing from the stock counts as 0, so a count of 0 still clears and a
 		// positive count shows the not-cleared state.
-		int num2 = (!Cache.storySelectData.stockEventItemCountDic.ContainsKey(num)) ? 0 : Cache.storySelectData.stockEventItemCountDic[num];
-		bool flag2 = num2 >= unlockcConditionData.appData["count"];
-		imageViewEventItem.LoadImageName(Cache.mst.eventItem[num].imageUrl);
-		UtilComponent.SetActive(transEventClear, flag2);
-		UtilComponent.SetActive(transEventNotClear, !flag2);
+		int stockCount = (!Cache.storySelectData.stockEventItemCountDic.ContainsKey(eventItemId)) ? 0 : Cache.storySelectData.stockEventItemCountDic[eventItemId];
+		bool isCleared = stockCount >= unlockcConditionData.appData["count"];
+		imageViewEventItem.LoadImageName(Cache.mst.eventItem[eventItemId].imageUrl);
+		UtilComponent.SetActive(transEventClear, isCleared);
+		UtilComponent.SetActive(transEventNotClear, !isCleared);
 		// The item's position tween runs only once the condition is met.
-		twEventItem.enabled = flag2;
-		if (flag2)
+		twEventItem.enabled = isCleared;
+		if (isCleared)
 		{
 			// A cleared event condition writes to lblUnlockMessage, but a pending one writes to
 			// lblEventUnlockMessage.
@@ -141,7 +141,7 @@ public class ConditionsDataView : BaseDataView
 		}
 		else
 		{
-			imageViewEventItemShadow.LoadImageName(Cache.mst.eventItem[num].imageUrl);
+			imageViewEventItemShadow.LoadImageName(Cache.mst.eventItem[eventItemId].imageUrl);
 			UtilComponent.SetActive(imageViewEventItemShadow, true);
 			UtilComponent.SetLabel(lblEventUnlockMessage, unlockcConditionData.unlockMessage);
 		}
