@@ -133,28 +133,28 @@ public class DifficultStarGrid : ContentsBehaviour
         }
     }
 
-    void SetColor (UISprite sprite, int num, bool isActive)
+    void SetColor (UISprite sprite, int round, bool isActive)
     {
         // Rounds past the end of the colour list leave the star unchanged.
-        if (activeColorList.Length <= num) {
+        if (activeColorList.Length <= round) {
             return;
         }
         
         if (isActive) {
-            UtilComponent.SetWidgetColor (sprite, activeColorList [num]);
+            UtilComponent.SetWidgetColor (sprite, activeColorList [round]);
         } else {
             UtilComponent.SetWidgetColor (sprite, unActiveColor);
         }
     }
 
-    void SetScale (UISprite sprite, int num, bool isActive)
+    void SetScale (UISprite sprite, int round, bool isActive)
     {
         // Rounds past the end of the scale list leave the star's scale unchanged.
-        if (starScaleList.Length <= num) {
+        if (starScaleList.Length <= round) {
             return;
         }
         if (isActive) {
-            sprite.transform.localScale = starScaleList [num];
+            sprite.transform.localScale = starScaleList [round];
         } else {
             sprite.transform.localScale = Vector3.one;
         }
