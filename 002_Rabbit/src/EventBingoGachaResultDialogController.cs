@@ -28,8 +28,8 @@ public class EventBingoGachaResultDialogController : BaseDialogController{
 
 	public override DialogController SetData(params object[] args)
 	{
-		this.getItemList = (List<MstEventBingoGachaItemData>)this.GetArgs<List<MstEventBingoGachaItemData>>(0, args);
-		this.maxRare     = (int)this.GetArgs<int>(1, args);
+		this.getItemList = this.GetArgs<List<MstEventBingoGachaItemData>>(0, args);
+		this.maxRare     = this.GetArgs<int>(1, args);
 		return this;
 	}
 
@@ -60,13 +60,13 @@ public class EventBingoGachaResultDialogController : BaseDialogController{
 				}
 			}
 		}
-		// num starts at 1 and is formatted as four digits, so the third item is named with the
+		// itemNumber starts at 1 and is formatted as four digits, so the third item is named with the
 		// suffix "0003", keeping object names in draw order.
-		int num = 1;
+		int itemNumber = 1;
 		foreach (MstEventBingoGachaItemData gachaItem in getItemList) {
-			this.MakeItem(gachaItem, this.itemRoot.transform, num);
+			this.MakeItem(gachaItem, this.itemRoot.transform, itemNumber);
 
-			num++;
+			itemNumber++;
 		}
 		this.itemRoot.Reposition();
 	}
@@ -76,7 +76,7 @@ public class EventBingoGachaResultDialogController : BaseDialogController{
 	/// </summary>
 	private ItemInfoDataView MakeItem(MstEventBingoGachaItemData getItemData, Transform parent, int num)
 	{
-		ItemInfoDataView view = (ItemInfoDataView)UnityEngine.Object.Instantiate(this.prefabItenInfo);
+		ItemInfoDataView view = UnityEngine.Object.Instantiate(this.prefabItenInfo);
 		view.transform.ReParentTransform(parent);
 		// The numbered suffix keeps sibling names unique and sortable for the grid.
 		view.name = this.prefabItenInfo.name + string.Format("{0:D4}", num);
