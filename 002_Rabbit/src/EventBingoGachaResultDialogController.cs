@@ -74,12 +74,12 @@ public class EventBingoGachaResultDialogController : BaseDialogController{
 	/// <summary>
 	/// 報酬の表示を生成
 	/// </summary>
-	private ItemInfoDataView MakeItem(MstEventBingoGachaItemData getItemData, Transform parent, int num)
+	private ItemInfoDataView MakeItem(MstEventBingoGachaItemData getItemData, Transform parent, int itemNumber)
 	{
 		ItemInfoDataView view = UnityEngine.Object.Instantiate(this.prefabItenInfo);
 		view.transform.ReParentTransform(parent);
 		// The numbered suffix keeps sibling names unique and sortable for the grid.
-		view.name = this.prefabItenInfo.name + string.Format("{0:D4}", num);
+		view.name = this.prefabItenInfo.name + string.Format("{0:D4}", itemNumber);
 		view.SetItemLabel(
 			getItemData
 		);

@@ -49,10 +49,10 @@ public class EventBingoGachaResultModalController : ModalController {
 		itemRoot.Reposition();
 	}
 
-	private ItemInfoDataView MakeItem(MstEventBingoGachaItemData getItemData, Transform parent, int num) {
+	private ItemInfoDataView MakeItem(MstEventBingoGachaItemData getItemData, Transform parent, int itemNumber) {
 		ItemInfoDataView item = UnityEngine.Object.Instantiate(prefabItenInfo);
 		UtilComponent.ReParentTransform(item.transform, parent);
-		item.name = prefabItenInfo.name + string.Format("{0:D4}", num);
+		item.name = prefabItenInfo.name + string.Format("{0:D4}", itemNumber);
 
 		item.SetItemLabel(getItemData);
 		UtilComponent.SetActive(item, true);
