@@ -636,9 +636,9 @@ public class EventBingoGridDataView : BaseDataView
 		// transparent black.
 		ColorUtility.TryParseHtmlString(color, out difficultColor);
 
-		foreach (var component in this.bingoBordColor)
+		foreach (var borderSprite in this.bingoBordColor)
 		{
-			component.color = difficultColor;
+			borderSprite.color = difficultColor;
 		}
 	}
 

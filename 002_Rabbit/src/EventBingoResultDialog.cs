@@ -77,15 +77,15 @@ public class EventBingoResultDialog : EventDialogController
         foreach(KeyValuePair<int,int> item in this.goodsList){
 
             var obj = UtilComponent.CopyGameObject(this.objBaseGoods, this.goodsParent.transform, true, item.Key.ToString());
-            var component = obj.GetComponent<EventResultGoodsDataView>();
+            var goodsView = obj.GetComponent<EventResultGoodsDataView>();
             // Items with no tap reward count as 0 added.
             var addGoodsCount = this.addGoodsList.ContainsKey(item.Key) ? this.addGoodsList[item.Key] : 0;
             var itemCount = item.Value;
             var itemRateSkill = MusicInterface.Instance.targetEventItemSkillValues.ContainsKey(item.Key) ? MusicInterface.Instance.targetEventItemSkillValues[item.Key] : 0;
             // The rate shown is the global skill rate plus the per-item rate; for example 10 and 5
             // are passed as 15.
-            component.SetGoodsInfo(item.Key, itemCount, addGoodsCount, this.ptRateEventSkill + itemRateSkill);
-            component.ViewWillApper();
+            goodsView.SetGoodsInfo(item.Key, itemCount, addGoodsCount, this.ptRateEventSkill + itemRateSkill);
+            goodsView.ViewWillApper();
 
         }
         this.goodsParent.Reposition();
