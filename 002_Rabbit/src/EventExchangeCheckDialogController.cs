@@ -79,13 +79,13 @@ public class EventExchangeCheckDialogController : BaseDialogController
 	}
 
 	// 通貨種ごとに単位を付ける
-	private string AddUnit(Constant.DROP_TYPE type, int num)
+	private string AddUnit(Constant.DROP_TYPE type, int amount)
 	{
 		// Drop types with no format entry fall back to the number followed by the generic unit.
 		if(Constant.ITEM.DROP_UNIT_FORMAT.ContainsKey(type))
-			return string.Format(Constant.ITEM.DROP_UNIT_FORMAT[type], num);
+			return string.Format(Constant.ITEM.DROP_UNIT_FORMAT[type], amount);
 		
-		return num.ToString() + unit;
+		return amount.ToString() + unit;
 	}
 
 	// 準備をする

@@ -72,9 +72,9 @@ public class EventMofuExchangeDialogController : BaseDialogController
         return this;
     }
 
-    private string AddUnit(int num)
+    private string AddUnit(int amount)
     {
-        return num.ToString() + unit;
+        return amount.ToString() + unit;
     }
 
     protected override void ViewActionPrep()
