@@ -15,11 +15,11 @@ public class GachaTopPanelController : GachaTopPanelLayer {
 		if (gachaListParent.GetChildList().Count == 0) { return; }
 
 		// 監視対象を生成
-		GameObject obj = gachaListCenterOnChild.centeredObject;
+		GameObject centeredObj = gachaListCenterOnChild.centeredObject;
 		// Only runs when the centered view changes, so the arrows, points and animations are not
 		// reset every frame.
-		if (obj != activeObj) {
-			activeObj = obj;
+		if (centeredObj != activeObj) {
+			activeObj = centeredObj;
 			GachaGroupDataView view = activeObj.GetComponent<GachaGroupDataView>();
 			// 番号による挙動
 			{
@@ -42,8 +42,8 @@ public class GachaTopPanelController : GachaTopPanelLayer {
 					foreach (KeyValuePair<int, GachaGroupDataView> viewModel in gachaGroupDict) {
 						// Converts the key to a string and parses it back, which gives the same
 						// int.
-						int num01 = int.Parse(viewModel.Key.ToString());
-						if (num01 != activeGachaGroupDataViewIndex) {
+						int groupIndex = int.Parse(viewModel.Key.ToString());
+						if (groupIndex != activeGachaGroupDataViewIndex) {
 							GachaGroupDataView diactiveView = viewModel.Value;
 							diactiveView.StopAnimation(true);
 						}
@@ -402,13 +402,13 @@ public class GachaTopPanelController : GachaTopPanelLayer {
 		// SE
 		AppMgrs.audio.PlaySe(APP_DEFINE.SE_ID.DONE);
 
-		int num = -1;
+		int step = -1;
 		// An arrow placed right of center steps forward; one on the left steps back.
 		if (0 < transform.localPosition.x) {
-			num = 1;
+			step = 1;
 		}
 		// The index is not clamped, so stepping past either end makes the dictionary lookup throw.
-		activeGachaGroupDataViewIndex += num;
+		activeGachaGroupDataViewIndex += step;
 
 		centerOnChild.CenterOn(gachaGroupDict[activeGachaGroupDataViewIndex].transform);
 	}

@@ -18,9 +18,9 @@ public class HomeBgListPageView : BaseDataView
   internal bool CanAdd()
   {
     int maxPerLine = this.innerContainer.maxPerLine;
-    int num1 = Mathf.RoundToInt(this.widget.localSize.x / this.innerContainer.cellWidth);
-    int num2 = maxPerLine * num1;
-    return this.BgCount < num2;
+    int columnCount = Mathf.RoundToInt(this.widget.localSize.x / this.innerContainer.cellWidth);
+    int capacity = maxPerLine * columnCount;
+    return this.BgCount < capacity;
   }
 
   /// <summary>
