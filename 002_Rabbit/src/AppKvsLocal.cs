@@ -290,9 +290,9 @@ public class AppKvsLocal : AppKvsBase
 			// The stored value is the string written by SetViewInfoTopic, so the DateTime.Parse
 			// calls here depend on that "yyyy/MM/dd HH:mm:ss" form being readable under the device
 			// culture.
-			string data = (string)appData[infoType.ToString()];
-			AppDebug.Log(infoType + ": readDate=" + DateTime.Parse(data) + ", updateDate=" + updateDate);
-			return AppDateTime.IsFuture(DateTime.Parse(data), updateDate);
+			string readDateText = (string)appData[infoType.ToString()];
+			AppDebug.Log(infoType + ": readDate=" + DateTime.Parse(readDateText) + ", updateDate=" + updateDate);
+			return AppDateTime.IsFuture(DateTime.Parse(readDateText), updateDate);
 		}
 		return true;
 	}
@@ -315,17 +315,17 @@ public class AppKvsLocal : AppKvsBase
 	/// </summary>
 	internal APP_DEFINE.SORT.CARD_SORT_TYPE GetBaseSelectListSortType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType)
 	{
-		int num = int.MinValue;
+		int sortType = int.MinValue;
 		switch (tabType)
 		{
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.IDOL:
-			num = GetInt(KEY.BASE_SELECT_LIST_SORT_TYPE, int.MinValue);
+			sortType = GetInt(KEY.BASE_SELECT_LIST_SORT_TYPE, int.MinValue);
 			break;
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.MATERIAL:
-			num = GetInt(KEY.PRIN_BASE_SELECT_LIST_SORT_TYPE, int.MinValue);
+			sortType = GetInt(KEY.PRIN_BASE_SELECT_LIST_SORT_TYPE, int.MinValue);
 			break;
 		}
-		return UtilComponent.ConvertEnumVaule<APP_DEFINE.SORT.CARD_SORT_TYPE>(num);
+		return UtilComponent.ConvertEnumVaule<APP_DEFINE.SORT.CARD_SORT_TYPE>(sortType);
 	}
 
 	/// <summary>
@@ -379,17 +379,17 @@ public class AppKvsLocal : AppKvsBase
 
 	internal APP_DEFINE.CARD.ATTRIBUTE GetBaseSelectListAttrType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType)
 	{
-		int num = int.MinValue;
+		int attrType = int.MinValue;
 		switch (tabType)
 		{
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.IDOL:
-			num = GetInt(KEY.BASE_SELECT_LIST_ATTR_TYPE, int.MinValue);
+			attrType = GetInt(KEY.BASE_SELECT_LIST_ATTR_TYPE, int.MinValue);
 			break;
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.MATERIAL:
-			num = GetInt(KEY.PRIN_BASE_SELECT_LIST_ATTR_TYPE, int.MinValue);
+			attrType = GetInt(KEY.PRIN_BASE_SELECT_LIST_ATTR_TYPE, int.MinValue);
 			break;
 		}
-		return UtilComponent.ConvertEnumVaule<APP_DEFINE.CARD.ATTRIBUTE>(num);
+		return UtilComponent.ConvertEnumVaule<APP_DEFINE.CARD.ATTRIBUTE>(attrType);
 	}
 
 	internal void SetBaseSelectListAttrType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType, APP_DEFINE.CARD.ATTRIBUTE attribute)
@@ -407,17 +407,17 @@ public class AppKvsLocal : AppKvsBase
 
 	internal APP_DEFINE.SORT.CARD_SORT_TYPE GetMatSelectListSortType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType)
 	{
-		int num = int.MinValue;
+		int sortType = int.MinValue;
 		switch (tabType)
 		{
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.IDOL:
-			num = GetInt(KEY.MAT_SELECT_LIST_SORT_TYPE, int.MinValue);
+			sortType = GetInt(KEY.MAT_SELECT_LIST_SORT_TYPE, int.MinValue);
 			break;
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.MATERIAL:
-			num = GetInt(KEY.PRIN_MAT_SELECT_LIST_SORT_TYPE, int.MinValue);
+			sortType = GetInt(KEY.PRIN_MAT_SELECT_LIST_SORT_TYPE, int.MinValue);
 			break;
 		}
-		return UtilComponent.ConvertEnumVaule<APP_DEFINE.SORT.CARD_SORT_TYPE>(num);
+		return UtilComponent.ConvertEnumVaule<APP_DEFINE.SORT.CARD_SORT_TYPE>(sortType);
 	}
 
 	internal void SetMatSelectListSortType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType, APP_DEFINE.SORT.CARD_SORT_TYPE sortType)
@@ -463,17 +463,17 @@ public class AppKvsLocal : AppKvsBase
 
 	internal APP_DEFINE.CARD.ATTRIBUTE GetMatSelectListAttrType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType)
 	{
-		int num = int.MinValue;
+		int attrType = int.MinValue;
 		switch (tabType)
 		{
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.IDOL:
-			num = GetInt(KEY.MAT_SELECT_LIST_ATTR_TYPE, int.MinValue);
+			attrType = GetInt(KEY.MAT_SELECT_LIST_ATTR_TYPE, int.MinValue);
 			break;
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.MATERIAL:
-			num = GetInt(KEY.PRIN_MAT_SELECT_LIST_ATTR_TYPE, int.MinValue);
+			attrType = GetInt(KEY.PRIN_MAT_SELECT_LIST_ATTR_TYPE, int.MinValue);
 			break;
 		}
-		return UtilComponent.ConvertEnumVaule<APP_DEFINE.CARD.ATTRIBUTE>(num);
+		return UtilComponent.ConvertEnumVaule<APP_DEFINE.CARD.ATTRIBUTE>(attrType);
 	}
 
 	internal void SetMatSelectListAttrType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType, APP_DEFINE.CARD.ATTRIBUTE attribute)
@@ -491,17 +491,17 @@ public class AppKvsLocal : AppKvsBase
 
 	internal APP_DEFINE.SORT.CARD_SORT_TYPE GetListSortType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType)
 	{
-		int num = int.MinValue;
+		int sortType = int.MinValue;
 		switch (tabType)
 		{
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.IDOL:
-			num = GetInt(KEY.LIST_SORT_TYPE, int.MinValue);
+			sortType = GetInt(KEY.LIST_SORT_TYPE, int.MinValue);
 			break;
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.MATERIAL:
-			num = GetInt(KEY.PRIN_LIST_SORT_TYPE, int.MinValue);
+			sortType = GetInt(KEY.PRIN_LIST_SORT_TYPE, int.MinValue);
 			break;
 		}
-		return UtilComponent.ConvertEnumVaule<APP_DEFINE.SORT.CARD_SORT_TYPE>(num);
+		return UtilComponent.ConvertEnumVaule<APP_DEFINE.SORT.CARD_SORT_TYPE>(sortType);
 	}
 
 	internal void SetListSortType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType, APP_DEFINE.SORT.CARD_SORT_TYPE sortType)
@@ -547,17 +547,17 @@ public class AppKvsLocal : AppKvsBase
 
 	internal APP_DEFINE.CARD.ATTRIBUTE GetListAttrType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType)
 	{
-		int num = int.MinValue;
+		int attrType = int.MinValue;
 		switch (tabType)
 		{
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.IDOL:
-			num = GetInt(KEY.LIST_ATTR_TYPE, int.MinValue);
+			attrType = GetInt(KEY.LIST_ATTR_TYPE, int.MinValue);
 			break;
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.MATERIAL:
-			num = GetInt(KEY.PRIN_LIST_ATTR_TYPE, int.MinValue);
+			attrType = GetInt(KEY.PRIN_LIST_ATTR_TYPE, int.MinValue);
 			break;
 		}
-		return UtilComponent.ConvertEnumVaule<APP_DEFINE.CARD.ATTRIBUTE>(num);
+		return UtilComponent.ConvertEnumVaule<APP_DEFINE.CARD.ATTRIBUTE>(attrType);
 	}
 
 	internal void SetListAttrType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType, APP_DEFINE.CARD.ATTRIBUTE attribute)
@@ -575,17 +575,17 @@ public class AppKvsLocal : AppKvsBase
 
 	internal APP_DEFINE.SORT.CARD_SORT_TYPE GetFormationListSortType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType)
 	{
-		int num = int.MinValue;
+		int sortType = int.MinValue;
 		switch (tabType)
 		{
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.IDOL:
-			num = GetInt(KEY.FORMATION_LIST_SORT_TYPE, int.MinValue);
+			sortType = GetInt(KEY.FORMATION_LIST_SORT_TYPE, int.MinValue);
 			break;
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.MATERIAL:
-			num = GetInt(KEY.PRIN_FORMATION_LIST_SORT_TYPE, int.MinValue);
+			sortType = GetInt(KEY.PRIN_FORMATION_LIST_SORT_TYPE, int.MinValue);
 			break;
 		}
-		return UtilComponent.ConvertEnumVaule<APP_DEFINE.SORT.CARD_SORT_TYPE>(num);
+		return UtilComponent.ConvertEnumVaule<APP_DEFINE.SORT.CARD_SORT_TYPE>(sortType);
 	}
 
 	internal void SetFormationListSortType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType, APP_DEFINE.SORT.CARD_SORT_TYPE sortType)
@@ -631,17 +631,17 @@ public class AppKvsLocal : AppKvsBase
 
 	internal APP_DEFINE.CARD.ATTRIBUTE GetFormationListAttrType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType)
 	{
-		int num = int.MinValue;
+		int attrType = int.MinValue;
 		switch (tabType)
 		{
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.IDOL:
-			num = GetInt(KEY.FORMATION_LIST_ATTR_TYPE, int.MinValue);
+			attrType = GetInt(KEY.FORMATION_LIST_ATTR_TYPE, int.MinValue);
 			break;
 		case APP_DEFINE.SORT.CARD_TAB_TYPE.MATERIAL:
-			num = GetInt(KEY.PRIN_FORMATION_LIST_ATTR_TYPE, int.MinValue);
+			attrType = GetInt(KEY.PRIN_FORMATION_LIST_ATTR_TYPE, int.MinValue);
 			break;
 		}
-		return UtilComponent.ConvertEnumVaule<APP_DEFINE.CARD.ATTRIBUTE>(num);
+		return UtilComponent.ConvertEnumVaule<APP_DEFINE.CARD.ATTRIBUTE>(attrType);
 	}
 
 	internal void SetFormationListAttrType(APP_DEFINE.SORT.CARD_TAB_TYPE tabType, APP_DEFINE.CARD.ATTRIBUTE attribute)
@@ -967,13 +967,13 @@ public class AppKvsLocal : AppKvsBase
 	public int GetLoopEventDifficulty(int _eventId)
 	{
 		int result = 1;
-		string key = _eventId.ToString();
+		string eventKey = _eventId.ToString();
 		AppData appData = GetAppData(KEY.EVENT_LOOP_DIFFICULTY);
-		if (appData.ContainsKey(key))
+		if (appData.ContainsKey(eventKey))
 		{
 			// Keys are the event id as a decimal string, matching what SetLoopEventDifficulty
 			// writes.
-			result = (int)appData[key];
+			result = (int)appData[eventKey];
 		}
 		return result;
 	}
@@ -992,30 +992,30 @@ public class AppKvsLocal : AppKvsBase
 	/// </summary>
 	public void SetLoopEventEffectFlg(int _eventId, int _round, int _stageNumber)
 	{
-		string key = _eventId.ToString();
-		string key2 = _round.ToString();
+		string eventKey = _eventId.ToString();
+		string roundKey = _round.ToString();
 		AppData appData = GetAppData(KEY.EVENT_LOOP_EFFECT_FLG);
-		if (!appData.ContainsKey(key))
+		if (!appData.ContainsKey(eventKey))
 		{
-			appData[key] = TreeData.Map;
+			appData[eventKey] = TreeData.Map;
 		}
-		if (!appData[key].ContainsKey(key2))
+		if (!appData[eventKey].ContainsKey(roundKey))
 		{
-			appData[key][key2] = TreeData.Array;
+			appData[eventKey][roundKey] = TreeData.Array;
 		}
-		bool flag = false;
-		foreach (AppData item in appData[key][key2].GetArray())
+		bool isRecorded = false;
+		foreach (AppData item in appData[eventKey][roundKey].GetArray())
 		{
 			if ((int)item == _stageNumber)
 			{
-				flag = true;
+				isRecorded = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!isRecorded)
 		{
 			// Index -1 appends to the array, as SetHomeVoiceEventId also does.
-			appData[key][key2][-1] = _stageNumber;
+			appData[eventKey][roundKey][-1] = _stageNumber;
 		}
 		SetValue(KEY.EVENT_LOOP_EFFECT_FLG, appData, true);
 	}
@@ -1026,13 +1026,13 @@ public class AppKvsLocal : AppKvsBase
 	/// </summary>
 	public bool IsLoopEventEffectAppeared(int _eventId, int _round, int _stageNumber)
 	{
-		string key = _eventId.ToString();
-		string key2 = _round.ToString();
+		string eventKey = _eventId.ToString();
+		string roundKey = _round.ToString();
 		bool result = false;
 		AppData appData = GetAppData(KEY.EVENT_LOOP_EFFECT_FLG);
-		if (appData.ContainsKey(key) && appData[key].ContainsKey(key2))
+		if (appData.ContainsKey(eventKey) && appData[eventKey].ContainsKey(roundKey))
 		{
-			foreach (AppData item in appData[key][key2].GetArray())
+			foreach (AppData item in appData[eventKey][roundKey].GetArray())
 			{
 				if ((int)item == _stageNumber)
 				{
