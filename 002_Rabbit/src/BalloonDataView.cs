@@ -72,20 +72,20 @@ public class BalloonDataView : BaseDataView
     {
         messageOrigin = message;
 
-        int tmp = 0;
+        int messageFontSize = 0;
         if (isFull)
         {
-            tmp = fullFontSize;
+            messageFontSize = fullFontSize;
         }
         else
         {
-            tmp = fontSize;
+            messageFontSize = fontSize;
         }
-        lblMessage.fontSize = tmp;
+        lblMessage.fontSize = messageFontSize;
         // The message is a format string; {0} becomes the player's story name. Stray braces in the
         // text would make Format throw.
-        string s = InsertNewLine(string.Format(message, Cache.user.param.storyName), isFull);
-        UtilComponent.SetLabel(lblMessage, s);
+        string wrappedMessage = InsertNewLine(string.Format(message, Cache.user.param.storyName), isFull);
+        UtilComponent.SetLabel(lblMessage, wrappedMessage);
     }
 
     /// <summary>

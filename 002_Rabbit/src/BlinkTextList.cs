@@ -226,24 +226,24 @@ public class BlinkTextList : ContentsBehaviour
 	{
 		if(this.lblBlinkText!=null)
 		{
-			var temp = this.lblBlinkText.color;
-			temp.a = alpha;
-			this.lblBlinkText.color = temp;
+			var color = this.lblBlinkText.color;
+			color.a = alpha;
+			this.lblBlinkText.color = color;
 		}
 		if(this.txtBlinkText!=null)
 		{
-			var temp = this.txtBlinkText.color;
-			temp.a = alpha;
-			this.txtBlinkText.color = temp;
+			var color = this.txtBlinkText.color;
+			color.a = alpha;
+			this.txtBlinkText.color = color;
 		}
 		// colorWidgets must be assigned; a null array throws here, though null entries are
 		// skipped.
 		foreach(var widget in colorWidgets)
 		{
 			if(widget==null) continue;
-			var temp = widget.color;
-			temp.a = alpha;
-			widget.color = temp;
+			var color = widget.color;
+			color.a = alpha;
+			widget.color = color;
 		}
 
 	}
