@@ -36,9 +36,9 @@ public class DebugSkillListPanelData
         // expectted init
         expecteds = new Dictionary<int, int>();
         // The scores for every level are computed once here, so sorting never recomputes them.
-        for (int n = 1; n < maxLv + 1; n++)
+        for (int level = 1; level < maxLv + 1; level++)
         {
-            expecteds.Add(n, GetExpectedValue(n));
+            expecteds.Add(level, GetExpectedValue(level));
         }
     }
 
@@ -92,21 +92,21 @@ public class DebugSkillListPanelData
     /// <returns>キャラ名の出力</returns>
     public string GetMatchCharaDataString()
     {
-        string str = string.Empty;
+        string matchCharaText = string.Empty;
 
         AppDebug.Log("idMatchChara.Count" + idMatchChara.Count);
         for (int i = 0; i < idMatchChara.Count; i++)
         {
             // rareId is looked up in the 1 to 4 rarity table, and any other value throws. Entries
             // are separated by newlines, with none after the last.
-            str = str + "ID:" + idMatchChara[i].charaId + "  " + idMatchChara[i].name + "  Rarity:" + rarity[idMatchChara[i].rareId];
+            matchCharaText = matchCharaText + "ID:" + idMatchChara[i].charaId + "  " + idMatchChara[i].name + "  Rarity:" + rarity[idMatchChara[i].rareId];
             if (i < idMatchChara.Count - 1)
             {
-                str += "\n";
+                matchCharaText += "\n";
             }
         }
 
-        return str;
+        return matchCharaText;
     }
 
     /// <summary>
@@ -115,7 +115,7 @@ public class DebugSkillListPanelData
     /// <returns>期待値の返却</returns>
     public int GetExpectedValue(int level)
     {
-        int n = 1;
+        int expectedValue = 1;
 
         int triggerCount = ReturnTrrigerCount(skills[level].activateType, (int)skills[level].activateValue);
         // Integer division: anything below 10000 becomes 0, and ZeroCheck then turns that into 1.
@@ -128,7 +128,7 @@ public class DebugSkillListPanelData
         finishNum = ZeroCheck(finishNum);
         effectNum = ZeroCheck(effectNum);
 
-        n = triggerCount * activeRate * finishNum;
+        expectedValue = triggerCount * activeRate * finishNum;
 
         //効果の種類によって数字の増加に倍率をかける処理です。
         if (skills[level].effectKind == MstSkillData.EFFECT_KIND.EFFECT_JUDGE_UP)
@@ -136,19 +136,19 @@ public class DebugSkillListPanelData
             switch (skills[level].effectParam)
             {
                 case 1:
-                    n *= 1;
+                    expectedValue *= 1;
                     break;
                 case 2:
-                    n *= 10;
+                    expectedValue *= 10;
                     break;
                 case 3:
-                    n *= 100;
+                    expectedValue *= 100;
                     break;
                 case 10:
-                    n *= 100;
+                    expectedValue *= 100;
                     break;
                 case 11:
-                    n *= 150;
+                    expectedValue *= 150;
                     break;
                 default:
                     AppDebug.LogError("ExpectedValue値出力エラーです。値：" + skills[level].effectParam);
@@ -157,10 +157,10 @@ public class DebugSkillListPanelData
         }
         else
         {
-            n = n * effectNum;
+            expectedValue = expectedValue * effectNum;
         }
 
-        return n;
+        return expectedValue;
     }
 
     /// <summary>
@@ -174,7 +174,7 @@ public class DebugSkillListPanelData
         // Rough number of activations in one play. Types with no case, such as NONE, give 0, which
         // makes the score 0. For example, PASS_TIME every 10 s gives 90/10 = 9, an attribute
         // trigger gives 400/3 = 133, and a fever trigger gives 400/6 = 66.
-        int n = 0;
+        int triggerCount = 0;
 
         int passTimes = 90;
         int normalGameMaxTime = 450;
@@ -185,31 +185,31 @@ public class DebugSkillListPanelData
         switch (activeType)
         {
             case MstSkillData.ACTIVATE_TYPE.GAME_START:
-                n = 1;
+                triggerCount = 1;
                 break;
             case MstSkillData.ACTIVATE_TYPE.PERFECT_COUNT:
-                n = normalGameMaxTime / activeParam;
+                triggerCount = normalGameMaxTime / activeParam;
                 break;
             case MstSkillData.ACTIVATE_TYPE.COMBO_COUNT:
-                n = normalGameMaxTime / activeParam;
+                triggerCount = normalGameMaxTime / activeParam;
                 break;
             case MstSkillData.ACTIVATE_TYPE.PASS_TIME:
-                n = passTimes / activeParam;
+                triggerCount = passTimes / activeParam;
                 break;
             case MstSkillData.ACTIVATE_TYPE.ATTRIBUTE_EVENT:
-                n = runningTime / attributeTypeNumber;
+                triggerCount = runningTime / attributeTypeNumber;
                 break;
             case MstSkillData.ACTIVATE_TYPE.FEVER_EVENT:
-                n = runningTime / feverRunningTime;
+                triggerCount = runningTime / feverRunningTime;
                 break;
             case MstSkillData.ACTIVATE_TYPE.FULL_COMBO:
-                n = 1;
+                triggerCount = 1;
                 break;
             case MstSkillData.ACTIVATE_TYPE.PERFECT_COMBO:
-                n = 1;
+                triggerCount = 1;
                 break;
         }
-        return n;
+        return triggerCount;
     }
 
 
