@@ -162,14 +162,14 @@ public static class DebugLogic
         string query = "SELECT * FROM sqlite_master;";
         SQLiteQuery sql = db.CreateOuery(query);
         List<string> tableNameList = new List<string>();
-        string name_;
+        string tableName;
         // Only rows whose type is "table" are kept, which skips indexes, views and triggers.
         while (sql.Step())
         {
             if (sql.GetString("type").Equals("table"))
             {
-                name_ = sql.GetString("tbl_name");
-                tableNameList.Add(name_);
+                tableName = sql.GetString("tbl_name");
+                tableNameList.Add(tableName);
             }
         }
         sql.Release();
@@ -193,19 +193,19 @@ public static class DebugLogic
         TimeMeasurement.instance.Log("db","-------");
         
         // json出力
-        object obj = AppDataDump.GetObject(data);
+        object dumpObject = AppDataDump.GetObject(data);
         TimeMeasurement.instance.Log("db","GetObject");
-        string text = MiniJSON.Json.Serialize(obj);
+        string json = MiniJSON.Json.Serialize(dumpObject);
         TimeMeasurement.instance.Log("db","Serialize");
 
         var domStr = APP_DEFINE.FILE.TEMP_PATH + "data.json";
         TimeMeasurement.instance.Log("db","DeserializeSTART");
         // Result is not used further; this only times a round trip of the JSON.
-        AppData dat = MiniJsonData.Deserialize(text);
+        AppData dat = MiniJsonData.Deserialize(json);
         TimeMeasurement.instance.Log("db","Deserialize");
         // Stream Writer作成
         StreamWriter sw = new StreamWriter(domStr, false, System.Text.Encoding.GetEncoding("UTF-8"));
-        sw.WriteLine(text);
+        sw.WriteLine(json);
         sw.Close();
     }
 }

@@ -22,7 +22,7 @@ public class DebugStageReleaseModalController : ModalController
     protected override void ViewActionPrep()
     {
         int id = 0;
-        string buff = string.Empty;
+        string stageName = string.Empty;
         string level = string.Empty;
         stageList.items.Clear();
 
@@ -34,19 +34,19 @@ public class DebugStageReleaseModalController : ModalController
             // 選曲と同じく、m_stage_groupにないグループ（チュートリアルのステージ）は除く
             if (!Cache.mst.stageGroup.TryGetValue(keyValue.Key, out stageGroupData)) continue;
 
-            buff = stageGroupData.stageName;
+            stageName = stageGroupData.stageName;
 
             foreach (KeyValuePair<int, MstStageData> keyValueInner in keyValue.Value)
             {
                 int diff = keyValueInner.Value.difficulty_label;
                 level = APP_DEFINE.LIVE.DEFFICULTY_NAME[(APP_DEFINE.LIVE.DIFFICULTY)diff];
                 id = keyValueInner.Value.stage_id;
-                StringBuilder text = new StringBuilder();
-                text.Append(id.ToString());
-                text.Append(".");
-                text.Append(buff);
-                text.Append(string.Format("({0})", level));
-                stageList.items.Add(text.ToString());
+                StringBuilder entryText = new StringBuilder();
+                entryText.Append(id.ToString());
+                entryText.Append(".");
+                entryText.Append(stageName);
+                entryText.Append(string.Format("({0})", level));
+                stageList.items.Add(entryText.ToString());
             }
         }
 

@@ -40,9 +40,9 @@ public class EventBoxGachaLineupDataView : ItemInfoDataView {
         // entries.
         int colorIndex = (mstData.stepNo % 2);
 
-        foreach (var s in backSprites)
+        foreach (var backSprite in backSprites)
         {
-            s.color = backColors[colorIndex];
+            backSprite.color = backColors[colorIndex];
         }
     }
 }
