@@ -140,9 +140,7 @@ public class AppealEventMapReleaseModalController : ModalController
     AppealEventMapReleaseConditionView CreateReleaseCondition(Transform target)
     {
         var obj = UtilComponent.CopyGameObject(_conditionViewBase.gameObject, target, true, null);
-        var view = obj.GetComponent<AppealEventMapReleaseConditionView>();
-
-        return view;
+        return obj.GetComponent<AppealEventMapReleaseConditionView>();
     }
 
     /// <summary>

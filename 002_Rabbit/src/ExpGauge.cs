@@ -623,7 +623,6 @@ public class ExpGauge:BaseDataView
 			value = 0;
 		}
 		
-		var str = string.Format(strFormat, value);
-		label.SetLabel(str);
+		label.SetLabel(string.Format(strFormat, value));
 	}
 }
