@@ -174,8 +174,8 @@ public class DialogManager : ContentsBehaviour
         }
         else
         {
-            var work = ObjectManager.Instantiate(prefab);
-            dialog = work.GetComponent<DialogController>();
+            var dialogObject = ObjectManager.Instantiate(prefab);
+            dialog = dialogObject.GetComponent<DialogController>();
             dialog.Initialize(new DisplayOption(), target, null);
         }
 
