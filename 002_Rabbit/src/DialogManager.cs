@@ -201,7 +201,7 @@ public class DialogManager : ContentsBehaviour
         return dialog.GetComponent<T>();
     }
 
-    private System.Collections.IEnumerator ShowCoroutine(DialogController component)
+    private System.Collections.IEnumerator ShowCoroutine(DialogController dialog)
     {
         // Waits one frame so the caller can configure the returned dialog before it is prepared
         // and appears.
@@ -209,12 +209,12 @@ public class DialogManager : ContentsBehaviour
 
         var coroutineChecker = new CoroutineChecker();
 
-        StartCoroutine(PrepPrefab(component, coroutineChecker));
+        StartCoroutine(PrepPrefab(dialog, coroutineChecker));
         while (coroutineChecker.isDoing)
         {
             yield return null;
         }
-        StartCoroutine(AppearPrefab(component, coroutineChecker));
+        StartCoroutine(AppearPrefab(dialog, coroutineChecker));
         while (coroutineChecker.isDoing)
         {
             yield return null;
