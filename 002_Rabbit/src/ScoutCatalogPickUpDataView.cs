@@ -48,10 +48,10 @@ public class ScoutCatalogPickUpDataView : BaseDataView
         // With zero pages there is no active page to compare, so the arrow update is skipped.
         if (maxListViewCount != 0)
         {
-            bool active = activeListView.index != 0;
-            bool active2 = activeListView.index != maxListViewCount - 1;
-            UtilComponent.SetActive(leftArrow, active);
-            UtilComponent.SetActive(rightArrow, active2);
+            bool hasPreviousPage = activeListView.index != 0;
+            bool hasNextPage = activeListView.index != maxListViewCount - 1;
+            UtilComponent.SetActive(leftArrow, hasPreviousPage);
+            UtilComponent.SetActive(rightArrow, hasNextPage);
         }
     }
 
@@ -62,97 +62,97 @@ public class ScoutCatalogPickUpDataView : BaseDataView
     public void Init(List<MstScoutPickUpData> selectPickUpDatas, ScoutDetailData scoutData)
     {
         this.scoutData = scoutData;
-        IDictionary<int, Dictionary<int, List<ViewCharaData>>> dictionary = new Dictionary<int, Dictionary<int, List<ViewCharaData>>>();
-        IDictionary<int, List<int>> dictionary2 = new Dictionary<int, List<int>>();
-        int num = 0;
+        IDictionary<int, Dictionary<int, List<ViewCharaData>>> charasBySortNo = new Dictionary<int, Dictionary<int, List<ViewCharaData>>>();
+        IDictionary<int, List<int>> rareIdsBySortNo = new Dictionary<int, List<int>>();
+        int shownCharaCount = 0;
         foreach (MstScoutPickUpData item in selectPickUpDatas)
         {
-            if (!dictionary2.ContainsKey(item.sortNo))
+            if (!rareIdsBySortNo.ContainsKey(item.sortNo))
             {
-                dictionary2.Add(item.sortNo, new List<int>());
+                rareIdsBySortNo.Add(item.sortNo, new List<int>());
             }
-            if (!dictionary.ContainsKey(item.sortNo))
+            if (!charasBySortNo.ContainsKey(item.sortNo))
             {
-                dictionary.Add(item.sortNo, new Dictionary<int, List<ViewCharaData>>());
+                charasBySortNo.Add(item.sortNo, new Dictionary<int, List<ViewCharaData>>());
             }
             foreach (KeyValuePair<int, int> scoutPickUpCharaIdsDict in item.scoutPickUpCharaIdsDict)
             {
-                int value = scoutPickUpCharaIdsDict.Value;
-                MstScoutCharaData mstScoutCharaData = Cache.mst.scoutChara[scoutData.holdingScoutId][value];
+                int scoutCharaId = scoutPickUpCharaIdsDict.Value;
+                MstScoutCharaData mstScoutCharaData = Cache.mst.scoutChara[scoutData.holdingScoutId][scoutCharaId];
                 if (mstScoutCharaData.isShow)
                 {
                     MstCharaData mstCharaData = Cache.mst.chara[mstScoutCharaData.charaId];
                     int rareId = Cache.mst.chara[mstScoutCharaData.charaId].mstCharaRare.rareId;
-                    if (!dictionary[item.sortNo].ContainsKey(rareId))
+                    if (!charasBySortNo[item.sortNo].ContainsKey(rareId))
                     {
-                        dictionary[item.sortNo].Add(rareId, new List<ViewCharaData>());
+                        charasBySortNo[item.sortNo].Add(rareId, new List<ViewCharaData>());
                         // Keeps a separate list of rarity ids per sort number so they can be
                         // ordered later; the dictionary keys themselves are not sorted.
-                        dictionary2[item.sortNo].Add(rareId);
+                        rareIdsBySortNo[item.sortNo].Add(rareId);
                     }
-                    dictionary[item.sortNo][rareId].Add(new ViewCharaData(mstCharaData, mstScoutCharaData.isSecret));
-                    num++;
+                    charasBySortNo[item.sortNo][rareId].Add(new ViewCharaData(mstCharaData, mstScoutCharaData.isSecret));
+                    shownCharaCount++;
                 }
             }
             foreach (KeyValuePair<int, int> scoutPickUpSecretCharaIdsDict in item.scoutPickUpSecretCharaIdsDict)
             {
-                int value2 = scoutPickUpSecretCharaIdsDict.Value;
-                MstScoutCharaData mstScoutCharaData2 = Cache.mst.scoutChara[scoutData.holdingScoutId][value2];
-                if (mstScoutCharaData2.isShow)
+                int scoutCharaId = scoutPickUpSecretCharaIdsDict.Value;
+                MstScoutCharaData mstScoutCharaData = Cache.mst.scoutChara[scoutData.holdingScoutId][scoutCharaId];
+                if (mstScoutCharaData.isShow)
                 {
-                    MstCharaData mstCharaData2 = Cache.mst.chara[mstScoutCharaData2.charaId];
-                    int rareId2 = Cache.mst.chara[mstScoutCharaData2.charaId].mstCharaRare.rareId;
-                    if (!dictionary[item.sortNo].ContainsKey(rareId2))
+                    MstCharaData mstCharaData = Cache.mst.chara[mstScoutCharaData.charaId];
+                    int rareId = Cache.mst.chara[mstScoutCharaData.charaId].mstCharaRare.rareId;
+                    if (!charasBySortNo[item.sortNo].ContainsKey(rareId))
                     {
-                        dictionary[item.sortNo].Add(rareId2, new List<ViewCharaData>());
-                        dictionary2[item.sortNo].Add(rareId2);
+                        charasBySortNo[item.sortNo].Add(rareId, new List<ViewCharaData>());
+                        rareIdsBySortNo[item.sortNo].Add(rareId);
                     }
-                    dictionary[item.sortNo][rareId2].Add(new ViewCharaData(mstCharaData2, mstScoutCharaData2.isSecret));
-                    num++;
+                    charasBySortNo[item.sortNo][rareId].Add(new ViewCharaData(mstCharaData, mstScoutCharaData.isSecret));
+                    shownCharaCount++;
                 }
             }
         }
         // The "no characters" label appears only when every entry was hidden or none was given.
-        UtilComponent.SetActive(lblNoChara, num == 0);
-        foreach (KeyValuePair<int, Dictionary<int, List<ViewCharaData>>> item2 in dictionary)
+        UtilComponent.SetActive(lblNoChara, shownCharaCount == 0);
+        foreach (KeyValuePair<int, Dictionary<int, List<ViewCharaData>>> sortNoCharas in charasBySortNo)
         {
-            foreach (KeyValuePair<int, List<ViewCharaData>> item3 in item2.Value)
+            foreach (KeyValuePair<int, List<ViewCharaData>> rareCharas in sortNoCharas.Value)
             {
                 // Pages per rarity are the card count divided by three, rounded up; for example, 7
                 // cards gives 3 pages. The marker array must be sized before the pages are
                 // created, because CreatePickUpListView writes into it by index.
-                maxListViewCount += (int)Math.Ceiling((float)item3.Value.Count / 3f);
+                maxListViewCount += (int)Math.Ceiling((float)rareCharas.Value.Count / 3f);
             }
         }
         scrollPoint.points = new SpriteSwitchingComponent[maxListViewCount];
         List<ViewCharaData> list = new List<ViewCharaData>();
-        using (IEnumerator<KeyValuePair<int, List<int>>> enumerator5 = dictionary2.GetEnumerator())
+        using (IEnumerator<KeyValuePair<int, List<int>>> enumerator = rareIdsBySortNo.GetEnumerator())
         {
-            while (enumerator5.MoveNext())
+            while (enumerator.MoveNext())
             {
-                KeyValuePair<int, List<int>> current5 = enumerator5.Current;
-                List<int> value3 = current5.Value;
+                KeyValuePair<int, List<int>> sortNoRareIds = enumerator.Current;
+                List<int> rareIds = sortNoRareIds.Value;
                 // Sort and then reverse, so that within each sort number the highest rarity id
                 // gets its pages first.
-                value3.Sort();
-                value3.Reverse();
-                for (int j = 0; j < value3.Count; j++)
+                rareIds.Sort();
+                rareIds.Reverse();
+                for (int j = 0; j < rareIds.Count; j++)
                 {
                     list.Clear();
-                    int key4 = value3[j];
-                    foreach (ViewCharaData item4 in dictionary[current5.Key][key4])
+                    int rareId = rareIds[j];
+                    foreach (ViewCharaData charaData in charasBySortNo[sortNoRareIds.Key][rareId])
                     {
                         // Fills a page up to three cards, then flushes it and starts the next page
                         // with the current card. The call after the loop flushes the final page,
                         // which may hold fewer than three.
                         if (list.Count < 3)
                         {
-                            list.Add(item4);
+                            list.Add(charaData);
                             continue;
                         }
                         CreatePickUpListView(list);
                         list.Clear();
-                        list.Add(item4);
+                        list.Add(charaData);
                     }
                     CreatePickUpListView(list);
                 }
@@ -177,8 +177,8 @@ public class ScoutCatalogPickUpDataView : BaseDataView
         scoutCatalogPickUpListView.Init(charaList, scoutData, scrollPointNum);
         scoutCatalogPickUpListView.ViewWillApper();
         listViewDic.Add(scrollPointNum, scoutCatalogPickUpListView);
-        GameObject gameObject = UtilComponent.CopyGameObject(objScrollPointer, scrollPoint.transform, true);
-        scrollPoint.points[scrollPointNum] = gameObject.GetComponent<SpriteSwitchingComponent>();
+        GameObject scrollPointObject = UtilComponent.CopyGameObject(objScrollPointer, scrollPoint.transform, true);
+        scrollPoint.points[scrollPointNum] = scrollPointObject.GetComponent<SpriteSwitchingComponent>();
         scrollPointNum++;
         gridCharaCard.Reposition();
     }
@@ -191,11 +191,11 @@ public class ScoutCatalogPickUpDataView : BaseDataView
     public void OnArrow(Transform transform)
     {
         AppMgrs.audio.PlaySe(APP_DEFINE.SE_ID.DONE);
-        int num = -1;
+        int pageStep = -1;
         if (0f < transform.localScale.x)
         {
-            num = 1;
+            pageStep = 1;
         }
-        centerOnChild.CenterOn(listViewDic[activeListView.index + num].transform);
+        centerOnChild.CenterOn(listViewDic[activeListView.index + pageStep].transform);
     }
 }
