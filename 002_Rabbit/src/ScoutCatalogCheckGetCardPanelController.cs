@@ -104,16 +104,16 @@ public class ScoutCatalogCheckGetCardPanelController : PanelController
 		useCost = cost;
 		// The period ends at the earlier of the scout end date and the card's display end date.
 		TimeSpan timeSpan = AppDateTime.LimitTime((Cache.mst.scoutData[scoutData.holdingScoutId].endDate > scoutCharaData.displayEndDate) ? scoutCharaData.displayEndDate : Cache.mst.scoutData[scoutData.holdingScoutId].endDate);
-		int num = scoutCharaData.scoutMaxCount;
+		int remainingCount = scoutCharaData.scoutMaxCount;
 		// The remaining count is the maximum less this month's recruits of this card, e.g. 5 minus
 		// 2 leaves 3.
 		if (scoutData.monthlyScoutDataList.Count != 0 && scoutData.monthlyScoutDataList.ContainsKey(scoutCharaData.scoutCharaId))
 		{
-			num -= scoutData.monthlyScoutDataList[scoutCharaData.scoutCharaId].scoutCount;
+			remainingCount -= scoutData.monthlyScoutDataList[scoutCharaData.scoutCharaId].scoutCount;
 		}
 		viewCharaData = new ViewCharaData(Cache.mst.chara[scoutCharaData.charaId], scoutCharaData.isSecret);
 		lblCharaName.SetLabel(string.Format("{0} {1}", viewCharaData.MCharaData.mstCharaRare.name, viewCharaData.MCharaData.name));
-		lblCount.SetLabel(string.Format(MST_MESSAGE.SCOUT_CATALOG.SCOUT_COUNT, num));
+		lblCount.SetLabel(string.Format(MST_MESSAGE.SCOUT_CATALOG.SCOUT_COUNT, remainingCount));
 		lblHaveSP.SetLabel(scoutData.haveSP.ToString("#,0"));
 		if (isPickUp)
 		{
