@@ -213,7 +213,7 @@ public class StoryDataView : BaseDataView
 	/// </summary>
 	private void SetReleaseConditions(AppData lockedFlgData)
 	{
-		int num = 0;
+		int conditionIndex = 0;
 		mUnlockData = Cache.mst.unlock[mStoryData.selfUnlockId];
 		if (mUnlockData.unlockCondition != null)
 		{
@@ -244,7 +244,7 @@ public class StoryDataView : BaseDataView
 				// conditions throws here.
 				if (lockedFlgList.Count > 0)
 				{
-					bool isClear = lockedFlgList[num] != 0;
+					bool isClear = lockedFlgList[conditionIndex] != 0;
 					// Item conditions work out their own clear state from the item stock, so the
 					// server flag is skipped.
 					if (conditionsDataView.unlockcConditionData.conditionGroup != APP_DEFINE.MST_UNLOCK.CONDITION_GROUP.ITEM)
@@ -254,7 +254,7 @@ public class StoryDataView : BaseDataView
 				}
 				conditionsDataView.SetItemSprite(string.Format(APP_DEFINE.STORY.SCENARIO_UNLOCK_ITEM_NAME, mStoryData.partData.partId, 2), string.Format(APP_DEFINE.STORY.SCENARIO_UNLOCK_ITEM_NAME, mStoryData.partData.partId, 1));
 				conditionsDataView.ViewWillApper();
-				num++;
+				conditionIndex++;
 			}
 		}
 	}
@@ -329,17 +329,17 @@ public class StoryDataView : BaseDataView
 	private void StoryReleaseCheck(int partNo, int chapterNo, int storyNo, string storyName)
 	{
 		ConditionsDataView conditionsDataView = conditionDataViewDic[APP_DEFINE.MST_UNLOCK.CONDITIONS_TYPE.API];
-		int num = conditionsDataView.unlockcConditionData.appData["count"];
+		int requiredCount = conditionsDataView.unlockcConditionData.appData["count"];
 		// Uses the same stock lookup as the item icon, keyed by the part last viewed.
-		int num2 = Cache.storySelectData.storyItemCountDic[Cache.kvsUser.lastViewPartId];
-		bool isClear = num2 >= num;
+		int ownedCount = Cache.storySelectData.storyItemCountDic[Cache.kvsUser.lastViewPartId];
+		bool isClear = ownedCount >= requiredCount;
 		string decideLabel = MESSAGE_DEFINE.BUTTON.CLOSE;
 		if (isClear)
 		{
 			decideLabel = MST_MESSAGE.STORY.UNLOCK_BUTTON;
 		}
 		// With too few items the button only closes the dialog, and no request is sent.
-		DialogManager.Show<ButtonStandardDialogController>().SetButtonType(APP_DEFINE.MODAL.BUTTON_TYPE.ONE).SetMessage(string.Format(MST_MESSAGE.STORY.UNLOCK_STORY_ITEM_TEXT, num, num2)).SetDecideButton(decideLabel, APP_DEFINE.SE_ID.DONE, delegate
+		DialogManager.Show<ButtonStandardDialogController>().SetButtonType(APP_DEFINE.MODAL.BUTTON_TYPE.ONE).SetMessage(string.Format(MST_MESSAGE.STORY.UNLOCK_STORY_ITEM_TEXT, requiredCount, ownedCount)).SetDecideButton(decideLabel, APP_DEFINE.SE_ID.DONE, delegate
 		{
 			if (isClear)
 			{
@@ -374,9 +374,9 @@ public class StoryDataView : BaseDataView
 		// Assumes an EVENT_ITEM condition whenever eventId > 0; both lookups throw if the
 		// condition or stocked item is missing.
 		UnlockConditionApiData unlockcConditionData = conditionDataViewDic[APP_DEFINE.MST_UNLOCK.CONDITIONS_TYPE.EVENT_ITEM].unlockcConditionData;
-		int num = unlockcConditionData.appData["count"];
-		int num2 = Cache.storySelectData.stockEventItemCountDic[unlockcConditionData.appData["item_id"]];
-		DialogManager.Show<ButtonStandardDialogController>().SetButtonType(APP_DEFINE.MODAL.BUTTON_TYPE.CONFIRM).SetMessage(string.Format(MST_MESSAGE.STORY.EVENT_STORY_MODAL_TEXT, num, num2)).SetDecideButton(MST_MESSAGE.STORY.GO_EVENT_BUTTON, APP_DEFINE.SE_ID.DONE, delegate
+		int requiredCount = unlockcConditionData.appData["count"];
+		int ownedCount = Cache.storySelectData.stockEventItemCountDic[unlockcConditionData.appData["item_id"]];
+		DialogManager.Show<ButtonStandardDialogController>().SetButtonType(APP_DEFINE.MODAL.BUTTON_TYPE.CONFIRM).SetMessage(string.Format(MST_MESSAGE.STORY.EVENT_STORY_MODAL_TEXT, requiredCount, ownedCount)).SetDecideButton(MST_MESSAGE.STORY.GO_EVENT_BUTTON, APP_DEFINE.SE_ID.DONE, delegate
 		{
 			EventDisplayOption option = new EventDisplayOption(mUnlockData.eventId);
 			AppMgrs.scene.Next(option);
