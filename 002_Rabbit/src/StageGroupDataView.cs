@@ -190,15 +190,15 @@ public class StageGroupDataView : BaseDataView
       {
         KeyValuePair<int, MstStageData> current = enumerator.Current;
         // A null unlock list means every stage is shown as locked.
-        bool flag = this.unlockedStages != null && this.unlockedStages.Contains(current.Value);
-        int index2 = current.Value.difficulty_label - 1;
-        if (0 <= index2 && index2 < this.stageViewList.Length)
+        bool isUnlocked = this.unlockedStages != null && this.unlockedStages.Contains(current.Value);
+        int index = current.Value.difficulty_label - 1;
+        if (0 <= index && index < this.stageViewList.Length)
         {
-          this.stageViewList[index2].Init(current.Value, flag, new System.Action<StageDataView>(this.SelectStageOne), caller);
+          this.stageViewList[index].Init(current.Value, isUnlocked, new System.Action<StageDataView>(this.SelectStageOne), caller);
           // Among unlocked stages, the one whose label equals difficulty_label wins; otherwise the
           // first unlocked stage seen is used.
-          if (flag && (current.Value.difficulty_label == difficulty_label || firstStageView == null))
-            firstStageView = this.stageViewList[index2];
+          if (isUnlocked && (current.Value.difficulty_label == difficulty_label || firstStageView == null))
+            firstStageView = this.stageViewList[index];
         }
       }
     }
@@ -216,18 +216,18 @@ public class StageGroupDataView : BaseDataView
   {
     if (stageView == null)
       return;
-    bool flag = true;
+    bool isAccepted = true;
     if (this.funcSelectStage != null)
-      flag = this.funcSelectStage(stageView.mstStageData);
-    if (!flag)
+      isAccepted = this.funcSelectStage(stageView.mstStageData);
+    if (!isAccepted)
       return;
     this.selectStageData = stageView.mstStageData;
     // Exactly one view is marked selected, and every view refreshes so the old highlight is
     // cleared.
-    foreach (StageDataView stageView1 in this.stageViewList)
+    foreach (StageDataView eachStageView in this.stageViewList)
     {
-      stageView1.isSelected = stageView1 == stageView;
-      stageView1.UpdateActiveStatus();
+      eachStageView.isSelected = eachStageView == stageView;
+      eachStageView.UpdateActiveStatus();
     }
     if ((bool)(Object)this.challengeButton)
       this.challengeButton.OnButtonActivate(Cache.mst.challengeData.ContainsKey(this.selectStageData.stage_id));
