@@ -87,8 +87,8 @@ public class StoryPartUnlockCheckModalController : UnlockCheckModalController
 				// state.
 				if (lockedFlgList.Count > conditionCount) {
 					// A flag of 0 means not cleared; any other value means cleared.
-					bool flag = ((lockedFlgList [conditionCount]) == 0 ? false : true);
-					createdConditionView.IsConditionsClaer (flag);
+					bool isClear = ((lockedFlgList [conditionCount]) == 0 ? false : true);
+					createdConditionView.IsConditionsClaer (isClear);
 				}
 				createdConditionView.ViewWillApper( null );
 				conditionCount++;
