@@ -20,8 +20,8 @@ public class TutorialUserDeckData : UserDeckData
 		_totalAttributeRedValue = 0;
 		_totalAttributeBlueValue = 0;
 		_totalAttributeGreenValue = 0;
-		int num = 1;
-		int num2 = 1;
+		int slotIdNumber = 1;
+		int slotNo = 1;
 		slotDataDic = new Dictionary<string, UserDeckSlotData>();
 		slotList = new Dictionary<string, UserCharaData>();
 		slotNoList = new Dictionary<string, int>();
@@ -38,9 +38,9 @@ public class TutorialUserDeckData : UserDeckData
 			_totalAttributeRedValue += userCharaData.redValue;
 			_totalAttributeBlueValue += userCharaData.blueValue;
 			_totalAttributeGreenValue += userCharaData.greenValue;
-			SetSlot(num.ToString(), num2, userCharaData.charaUniqueId, userCharaData);
-			num++;
-			num2++;
+			SetSlot(slotIdNumber.ToString(), slotNo, userCharaData.charaUniqueId, userCharaData);
+			slotIdNumber++;
+			slotNo++;
 		}
 	}
 
