@@ -94,10 +94,10 @@ public class UserEventBoxGachaData : BaseUserData
 			{
 				data.GetData((string)datum.Key, delegate(AppData val)
 				{
-					int num = val;
+					int itemDrawCount = val;
 					if (dicContentsInfo.ContainsKey(_lineupNo))
 					{
-						dicContentsInfo[_lineupNo].UpdateData(num);
+						dicContentsInfo[_lineupNo].UpdateData(itemDrawCount);
 						UserEventBoxGachaItemData userEventBoxGachaItemData = dicContentsInfo[_lineupNo];
 						// Reset is also allowed once any item marked isReset has been fully drawn,
 						// even if other stock remains.
