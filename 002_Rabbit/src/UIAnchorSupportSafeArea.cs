@@ -16,12 +16,12 @@ public class UIAnchorSupportSafeArea : UIAnchor
         {
             return;
         }
-        bool flag = false;
-        UIWidget component = this.container != null ? this.container.GetComponent<UIWidget>() : null;
-        UIPanel panel = (this.container != null || component != null) ? this.container.GetComponent<UIPanel>() : null;
-        if (component != null)
+        bool isPixelRect = false;
+        UIWidget widget = this.container != null ? this.container.GetComponent<UIWidget>() : null;
+        UIPanel panel = (this.container != null || widget != null) ? this.container.GetComponent<UIPanel>() : null;
+        if (widget != null)
         {
-            Bounds bounds = component.CalculateBounds(this.container.transform.parent);
+            Bounds bounds = widget.CalculateBounds(this.container.transform.parent);
             this.mRect.x = bounds.min.x;
             this.mRect.y = bounds.min.y;
             this.mRect.width = bounds.size.x;
@@ -33,9 +33,9 @@ public class UIAnchorSupportSafeArea : UIAnchor
             {
                 // This gives half the UI units per pixel. activeHeight 720 on a 1440-pixel screen
                 // gives 0.25, so the rect spans ±width*0.25.
-                float num = (!(this.mRoot != null)) ? 0.5f : ((float)this.mRoot.activeHeight / (float)Screen.height * 0.5f);
-                this.mRect.xMin = -(float)Screen.width * num;
-                this.mRect.yMin = -(float)Screen.height * num;
+                float halfUnitsPerPixel = (!(this.mRoot != null)) ? 0.5f : ((float)this.mRoot.activeHeight / (float)Screen.height * 0.5f);
+                this.mRect.xMin = -(float)Screen.width * halfUnitsPerPixel;
+                this.mRect.yMin = -(float)Screen.height * halfUnitsPerPixel;
                 this.mRect.xMax = -this.mRect.xMin;
                 this.mRect.yMax = -this.mRect.yMin;
             }
@@ -53,11 +53,11 @@ public class UIAnchorSupportSafeArea : UIAnchor
         else if (this.container != null)
         {
             Transform parent = this.container.transform.parent;
-            Bounds bounds2 = (!(parent != null)) ? NGUIMath.CalculateRelativeWidgetBounds(this.container.transform) : NGUIMath.CalculateRelativeWidgetBounds(parent, this.container.transform);
-            this.mRect.x = bounds2.min.x;
-            this.mRect.y = bounds2.min.y;
-            this.mRect.width = bounds2.size.x;
-            this.mRect.height = bounds2.size.y;
+            Bounds bounds = (!(parent != null)) ? NGUIMath.CalculateRelativeWidgetBounds(this.container.transform) : NGUIMath.CalculateRelativeWidgetBounds(parent, this.container.transform);
+            this.mRect.x = bounds.min.x;
+            this.mRect.y = bounds.min.y;
+            this.mRect.width = bounds.size.x;
+            this.mRect.height = bounds.size.y;
         }
         else
         {
@@ -66,7 +66,7 @@ public class UIAnchorSupportSafeArea : UIAnchor
                 return;
             }
             // Marks the rect as screen pixels, converted to world space through the camera below.
-            flag = true;
+            isPixelRect = true;
             this.mRect = this.uiCamera.pixelRect;
 
             // IHPHONEセーフエリア対応
@@ -83,83 +83,83 @@ public class UIAnchorSupportSafeArea : UIAnchor
         float xMax = this.mRect.xMax;
         float yMin = this.mRect.yMin;
         float yMax = this.mRect.yMax;
-        float num2 = (xMin + xMax) * 0.5f;
-        float num3 = (yMin + yMax) * 0.5f;
-        Vector3 zero = Vector3.zero;
-        zero.x = num2;
-        zero.y = num3;
+        float centerX = (xMin + xMax) * 0.5f;
+        float centerY = (yMin + yMax) * 0.5f;
+        Vector3 position = Vector3.zero;
+        position.x = centerX;
+        position.y = centerY;
         if (this.side != UIAnchor.Side.Center)
         {
             // Right-hand sides take xMax, Top and Bottom take the centre, and the remaining sides
             // take xMin.
             if (this.side == UIAnchor.Side.Right || this.side == UIAnchor.Side.TopRight || this.side == UIAnchor.Side.BottomRight)
             {
-                zero.x = xMax;
+                position.x = xMax;
             }
             else if (this.side == UIAnchor.Side.Top || this.side == UIAnchor.Side.Center || this.side == UIAnchor.Side.Bottom)
             {
-                zero.x = num2;
+                position.x = centerX;
             }
             else
             {
-                zero.x = xMin;
+                position.x = xMin;
             }
             if (this.side == UIAnchor.Side.Top || this.side == UIAnchor.Side.TopRight || this.side == UIAnchor.Side.TopLeft)
             {
-                zero.y = yMax;
+                position.y = yMax;
             }
             else if (this.side == UIAnchor.Side.Left || this.side == UIAnchor.Side.Center || this.side == UIAnchor.Side.Right)
             {
-                zero.y = num3;
+                position.y = centerY;
             }
             else
             {
-                zero.y = yMin;
+                position.y = yMin;
             }
         }
         float width = this.mRect.width;
         float height = this.mRect.height;
         // relativeOffset scales with the rect, e.g. 0.1 of a 1125-wide rect adds 112.5.
-        zero.x += this.pixelOffset.x + this.relativeOffset.x * width;
-        zero.y += this.pixelOffset.y + this.relativeOffset.y * height;
-        if (flag)
+        position.x += this.pixelOffset.x + this.relativeOffset.x * width;
+        position.y += this.pixelOffset.y + this.relativeOffset.y * height;
+        if (isPixelRect)
         {
             // Rounding happens only for orthographic cameras, snapping the anchor to whole pixels.
             if (this.uiCamera.orthographic)
             {
-                zero.x = Mathf.Round(zero.x);
-                zero.y = Mathf.Round(zero.y);
+                position.x = Mathf.Round(position.x);
+                position.y = Mathf.Round(position.y);
             }
             // Keeps the current depth from the camera so the converted point stays at the same
             // distance.
-            Vector3 vector = this.uiCamera.WorldToScreenPoint(this.mTrans.position);
-            zero.z = vector.z;
-            zero = this.uiCamera.ScreenToWorldPoint(zero);
+            Vector3 screenPoint = this.uiCamera.WorldToScreenPoint(this.mTrans.position);
+            position.z = screenPoint.z;
+            position = this.uiCamera.ScreenToWorldPoint(position);
         }
         else
         {
-            zero.x = Mathf.Round(zero.x);
-            zero.y = Mathf.Round(zero.y);
+            position.x = Mathf.Round(position.x);
+            position.y = Mathf.Round(position.y);
             if (panel != null)
             {
-                zero = panel.cachedTransform.TransformPoint(zero);
+                position = panel.cachedTransform.TransformPoint(position);
             }
             else if (this.container != null)
             {
                 Transform parent = this.container.transform.parent;
                 if (parent != null)
                 {
-                    zero = parent.TransformPoint(zero);
+                    position = parent.TransformPoint(position);
                 }
             }
             // The anchored object keeps its own z.
-            zero.z = this.mTrans.position.z;
+            position.z = this.mTrans.position.z;
         }
         // The position is assigned only when it differs, so the transform is not rewritten every
         // frame.
-        if (this.mTrans.position != zero)
+        if (this.mTrans.position != position)
         {
-            this.mTrans.position = zero;
+            this.mTrans.position = position;
         }
         // Disabled after the first placement only in play mode. In the editor it keeps updating.
         if (this.runOnlyOnce && Application.isPlaying)
