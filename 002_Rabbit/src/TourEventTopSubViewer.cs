@@ -343,29 +343,29 @@ public class TourEventTopSubViewer : ContentsBehaviour
 			areaDataViewList = new List<TourEventAreaDataView>();
 			foreach ( var tourAreaDataDictAtID in areaData )
 			{
-				var obj = UtilComponent.CopyGameObject(
+				var areaDataView = UtilComponent.CopyGameObject(
 					baseAreaDataView.gameObject,
 					areaParent,
 					true,
 					"area_" + tourAreaDataDictAtID.Key ).GetComponent<TourEventAreaDataView>();
 
 				// 位置補正
-				obj.transform.localPosition = new Vector3( 0, -diffCount * wrapContent.itemSize, 0 );
+				areaDataView.transform.localPosition = new Vector3( 0, -diffCount * wrapContent.itemSize, 0 );
 
-				areaDataViewList.Add( obj );	// リストに格納
-				obj.Init( topApiData.userAreaData[ tourAreaDataDictAtID.Key ], tourAreaDataDictAtID.Value );
+				areaDataViewList.Add( areaDataView );	// リストに格納
+				areaDataView.Init( topApiData.userAreaData[ tourAreaDataDictAtID.Key ], tourAreaDataDictAtID.Value );
 
 				// エリアDataView１つ分の処理
-				bool isViewArea = obj.uTourAreaData.mTourAreaData.tourAreaId == viewTourAreaId;
+				bool isViewArea = areaDataView.uTourAreaData.mTourAreaData.tourAreaId == viewTourAreaId;
 				if ( isViewArea )
 				{
 					SetScreenShot( topApiData.userAreaData[ tourAreaDataDictAtID.Key ].mTourAreaData.areaNo );
-					selectTransform = obj.transform;
+					selectTransform = areaDataView.transform;
 				}
-				obj.ChangeViewArea( isViewArea );
+				areaDataView.ChangeViewArea( isViewArea );
 
 				// ViewWillAppear(Callerがnullなら初期化処理だけ)
-				obj.ViewWillApper();
+				areaDataView.ViewWillApper();
 				diffCount++;
 			}
 		}
@@ -374,28 +374,28 @@ public class TourEventTopSubViewer : ContentsBehaviour
 			int index = 0;
 			foreach ( var tourAreaDataDictAtID in areaData )
 			{
-				TourEventAreaDataView obj = areaDataViewList[ index ];
+				TourEventAreaDataView areaDataView = areaDataViewList[ index ];
 
 				// 位置補正
 				// ObjectPool化と同じ
 				//   子（次にスクロールビュー上の表示位置になるアイテム）を先頭に並び替えてオブジェクトをセット
-				obj.transform.localPosition = new Vector3( 0, -diffCount * wrapContent.itemSize, 0 );
+				areaDataView.transform.localPosition = new Vector3( 0, -diffCount * wrapContent.itemSize, 0 );
 
 				// 名前合わせ
-				obj.gameObject.name = diffCount.ToString();
-				obj.Init( topApiData.userAreaData[ tourAreaDataDictAtID.Key ], tourAreaDataDictAtID.Value );
+				areaDataView.gameObject.name = diffCount.ToString();
+				areaDataView.Init( topApiData.userAreaData[ tourAreaDataDictAtID.Key ], tourAreaDataDictAtID.Value );
 
 				// エリアDataView１つ分の処理
-				bool isViewArea = obj.uTourAreaData.mTourAreaData.tourAreaId == viewTourAreaId;
+				bool isViewArea = areaDataView.uTourAreaData.mTourAreaData.tourAreaId == viewTourAreaId;
 				if ( isViewArea )
 				{
 					SetScreenShot( topApiData.userAreaData[ tourAreaDataDictAtID.Key ].mTourAreaData.areaNo );
-					selectTransform = obj.transform;
+					selectTransform = areaDataView.transform;
 				}
 
-				obj.ChangeViewArea( isViewArea );
+				areaDataView.ChangeViewArea( isViewArea );
 				// ViewWillAppear(Callerがnullなら初期化処理だけ)
-				obj.ViewWillApper();
+				areaDataView.ViewWillApper();
 
 				diffCount++;
 				index++;
