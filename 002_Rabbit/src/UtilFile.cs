@@ -133,10 +133,8 @@ public static class UtilFile
         Type type = typeof(T);
         // A throwaway instance is created just to read PrefabName, so T needs a public
         // parameterless constructor and a string PrefabName property.
-        var obj = System.Activator.CreateInstance(type);
-        var tmpResult =  (string)type.InvokeMember("PrefabName", BindingFlags.GetProperty, null, obj, null);
-
-        return tmpResult;
+        var instance = System.Activator.CreateInstance(type);
+        return (string)type.InvokeMember("PrefabName", BindingFlags.GetProperty, null, instance, null);
     }
 
 }
