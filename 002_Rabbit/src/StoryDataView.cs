@@ -350,12 +350,11 @@ public class StoryDataView : BaseDataView
 
 	private void ApiScenarioListChangeStatus(int partNo, int chapterNo, int storyNo, string storyName)
 	{
-		IDictionary<object, object> dictionary;
-		IDictionary<object, object> dictionary2 = dictionary = new Dictionary<object, object>();
-		dictionary.Add("story_id", mStoryData.storyId);
+		IDictionary<object, object> sendApiData = new Dictionary<object, object>();
+		sendApiData.Add("story_id", mStoryData.storyId);
 		// On success the row is unlocked in place without a reload, and the failure callback does
 		// nothing.
-		ApiAccess apiAccessor = new ApiAccess("scenario/list/change_status", dictionary2, delegate
+		ApiAccess apiAccessor = new ApiAccess("scenario/list/change_status", sendApiData, delegate
 		{
 			UtilComponent.SetActive(objShadow, false);
 			UtilComponent.SetActive(gridRelease.gameObject, false);
