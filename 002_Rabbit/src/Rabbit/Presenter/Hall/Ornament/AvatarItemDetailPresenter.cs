@@ -158,11 +158,11 @@ namespace Rabbit.Presenter.Hall.Ornament
 		#region
 		public void OnSubmitCount(string txt)
 		{
-			int num;
+			int selectCount;
 			// Text that fails to parse becomes 0. The input is then rewritten with the count the
 			// model actually holds.
-			int.TryParse(txt, out num);
-			this._itemDetailModel.SetSelectCount(num);
+			int.TryParse(txt, out selectCount);
+			this._itemDetailModel.SetSelectCount(selectCount);
 			this._countInput.value = this._itemDetailModel.ItemCount.Value + "";
 		}
 
