@@ -8,10 +8,10 @@ public class RenderFrontThanNGUI : ContentsBehaviour {
         // Direct children get the same queue; deeper descendants keep their own.
         GetComponent<Renderer>().material.renderQueue = rQueue;
 
-        var obj = transform;
+        var parent = transform;
 
-       for(var i=0; i<obj.childCount; i++){
-            obj.GetChild(i).gameObject.GetComponent<Renderer>().material.renderQueue = rQueue;
+       for(var i=0; i<parent.childCount; i++){
+            parent.GetChild(i).gameObject.GetComponent<Renderer>().material.renderQueue = rQueue;
         }
     }
 }
