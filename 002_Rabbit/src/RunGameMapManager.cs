@@ -145,16 +145,16 @@ public class RunGameMapManager : ContentsBehaviour
 
             for(var i = 0; i < count; ++i)
             {
-                var component = PrefabBehaviour.Load<RunGameItemView>(string.Format(PREFAB_PATH.PARTS.RUN_GAME.ITEM_VIEW, itemNo), itemRoot);
+                var itemView = PrefabBehaviour.Load<RunGameItemView>(string.Format(PREFAB_PATH.PARTS.RUN_GAME.ITEM_VIEW, itemNo), itemRoot);
 
                 var itemType = UtilComponent.ConvertEnumVaule<RunGameItemView.RUN_GAME_ITEM_TYPE>(itemNo);
-                component.SetParameter(itemType, gameParameter.playerName, collisionCallback);
+                itemView.SetParameter(itemType, gameParameter.playerName, collisionCallback);
 
                 if(!poolItemDict.ContainsKey(itemNo))
                 {
                     poolItemDict.Add(itemNo, new List<RunGameItemView>());
                 }
-                poolItemDict[itemNo].Add(component);
+                poolItemDict[itemNo].Add(itemView);
             }
         }
     }
