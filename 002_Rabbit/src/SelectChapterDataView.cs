@@ -59,10 +59,10 @@ public class SelectChapterDataView : ChapterDataView
 		{
 			// Removes the panel from twTransform, while SelectionBtn adds it to this object; both
 			// coincide only when the tween sits on this same object.
-			UIPanel component = twTransform.GetComponent<UIPanel>();
-			if (component != null)
+			UIPanel panel = twTransform.GetComponent<UIPanel>();
+			if (panel != null)
 			{
-				UnityEngine.Object.Destroy(component);
+				UnityEngine.Object.Destroy(panel);
 			}
 		}
 	}
