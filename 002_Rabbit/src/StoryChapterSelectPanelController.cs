@@ -345,13 +345,13 @@ public class StoryChapterSelectPanelController : StoryChapterSelectPnaelLayer
 			int chapterGroupId = kvp.Key;
 			// Each group of three chapters sits 200 units further down; group 2 gives y = 2*200 +
 			// 20 = 420.
-			Vector3 vec3 = new Vector3(0, chapterGroupId * 200) + new Vector3(0, 20, 0);
+			Vector3 targetPosition = new Vector3(0, chapterGroupId * 200) + new Vector3(0, 20, 0);
 
 			var isTweenPos = false;
 			// The finish callback is replaced for each group so that only the current tween
 			// releases the wait below.
 			this.twPosSubStory.SetOnFinished( () => { isTweenPos = true; } );
-			TweenPosition.Begin(this.twPosSubStory.gameObject, 0.2f, vec3);
+			TweenPosition.Begin(this.twPosSubStory.gameObject, 0.2f, targetPosition);
 			
 			while (!isTweenPos)
 			{
