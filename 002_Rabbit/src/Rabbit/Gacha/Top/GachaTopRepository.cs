@@ -311,8 +311,8 @@ namespace Rabbit.Gacha.Top {
 				// Each effect type is instantiated once and reused; later calls only replay it.
 				if (!this.effects.ContainsKey(viewEffectType)) {
 					var effect = assetBundle.LoadAsset<GameObject>(APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_GACHA_TOP_EFFECT);
-					var obj = UnityEngine.Object.Instantiate(effect);
-					var effectObject = obj.GetComponent<AssetBundleGachaTopEffect>();
+					var effectInstance = UnityEngine.Object.Instantiate(effect);
+					var effectObject = effectInstance.GetComponent<AssetBundleGachaTopEffect>();
 					this.effects.Add(viewEffectType, effectObject);
 					createAction(effectObject);
 					// Unload(false) frees the bundle but keeps the instantiated object alive.
