@@ -13,8 +13,8 @@ namespace Rabbit.Generator.Hall.Shop
         /// </summary>
         public Transform Generate(MstAvatarAttribute attribute)
         {
-            var obj = Instantiate(_attributePrefab);
-            var presenter = obj.GetComponent<AttributePresenter>();
+            var attributeObject = Instantiate(_attributePrefab);
+            var presenter = attributeObject.GetComponent<AttributePresenter>();
             presenter.Init(attribute);
             return presenter.transform;
         }
