@@ -93,8 +93,8 @@ namespace Rabbit.Hall.Preview
                 // polygon is closed.
                 var v2 = avatarAreaCorners[i != 0 ? i - 1 : avatarAreaCorners.Length - 1] - position;
                 var det = v1.x * v2.y - v1.y * v2.x;
-                var flag = (v1.y >= 0 && v2.y < 0 && det > 0) || (v1.y < 0 && v2.y >= 0 && det < 0);
-                if (flag)
+                var crossesEdge = (v1.y >= 0 && v2.y < 0 && det > 0) || (v1.y < 0 && v2.y >= 0 && det < 0);
+                if (crossesEdge)
                 {
                     count++;
                 }
