@@ -126,13 +126,13 @@ namespace Rabbit.Helper.Hall
 
             foreach (var t in targets)
             {
-                var obj = t.gameObject.GetComponent<EffectDepth>();
+                var effectDepth = t.gameObject.GetComponent<EffectDepth>();
                 // Existing components are kept, so their recorded baseline order is not
                 // overwritten.
-                if (obj == null)
+                if (effectDepth == null)
                 {
-                    obj = t.gameObject.AddComponent<EffectDepth>();
-                    obj.Set();
+                    effectDepth = t.gameObject.AddComponent<EffectDepth>();
+                    effectDepth.Set();
                 }
             }
         }
