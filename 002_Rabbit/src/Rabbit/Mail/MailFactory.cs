@@ -75,11 +75,11 @@ namespace Rabbit.Mail {
 				count++;
                 // 一つ分のアイテム情報
                 ItemApiData item = new ItemApiData(iteminfo);
-                var obj = Instantiate(_itemPrefab).transform;
+                var itemTransform = Instantiate(_itemPrefab).transform;
                 // Items go under the box's first child, so the root prefab must have at least one
                 // child.
-                obj.SetParent(itemRoot.GetChild(0), false);
-                var itemDataView = obj.GetComponent<ItemInfoDataView>();
+                itemTransform.SetParent(itemRoot.GetChild(0), false);
+                var itemDataView = itemTransform.GetComponent<ItemInfoDataView>();
                 itemDataView.SetItemLabel(item);
                 itemDataView.SetItemQuanitity(APP_DEFINE.DROP_TYPE.NONE, item.itemQuantity);
                 itemDataView.ViewWillApper();
