@@ -152,9 +152,9 @@ namespace Rabbit.MofuGame
 
                 for (int i = 0; i < count; i++)
                 {
-                    var obj = UtilComponent.CopyGameObject(objScrollPointer, scrollPoint.transform);
+                    var scrollPointObject = UtilComponent.CopyGameObject(objScrollPointer, scrollPoint.transform);
 
-                    scrollPoint.points[i] = obj.GetComponent<SpriteSwitchingComponent>();
+                    scrollPoint.points[i] = scrollPointObject.GetComponent<SpriteSwitchingComponent>();
                 }
 
                 // With no pages there is no pointer to highlight, so index 0 is not selected.
