@@ -61,8 +61,7 @@ public class SystemDataPack
 		try
 		{
 			ResetData();
-			string str = System.Text.Encoding.UTF8.GetString(data);
-			AppData appData = MiniJsonData.Deserialize(str);
+			AppData appData = MiniJsonData.Deserialize(System.Text.Encoding.UTF8.GetString(data));
 			AppDataDump.DumpData(appData, null, AppDebug.LogType.Devlop);
 			Cache.kvsLocal.InfoVersion = (int)appData["version"];
 			SetSysInfoData(appData["data"]);
