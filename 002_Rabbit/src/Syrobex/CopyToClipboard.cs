@@ -17,9 +17,7 @@ namespace Syrobex {
     /// </summary>
     public static string GetClipboard(){
 
-      string text = string.Empty;
-
-      return text;
+      return string.Empty;
     }
 
   }
