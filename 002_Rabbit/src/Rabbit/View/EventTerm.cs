@@ -17,8 +17,7 @@ namespace Rabbit.View
 		{
 			var fromDate = from.ConvertFromLanguage().ToString(_dateFormat);
 			var toDate = to.ConvertFromLanguage().ToString(_dateFormat);
-			string text = String.Format(_termFormat, fromDate, toDate);
-			_term.text = text;
+			_term.text = String.Format(_termFormat, fromDate, toDate);
 		}
 	}
 }
