@@ -139,8 +139,7 @@ namespace Rabbit.Helper.Hall.TopAndPreview
         /// <param name="exp"></param>
         public void PlayGetYellPtAnimation(int exp)
         {
-            string text = "+" + exp.ToString();
-            PlayNumericAnimation(text);
+            PlayNumericAnimation("+" + exp.ToString());
         }
         /// <summary>
         /// レベルアップ演出を再生します
