@@ -73,9 +73,8 @@ public class RabbiterModalController : ModalController
 				// ラビッターリストの表示
 				dataListView.InitSetting (PREFAB_PATH.PARTS.RABITTER.RABITTER_DATA_VIEW, CreateRabitterDataView, gridItem);
 				// The whole accumulated list is passed again, not just the new page.
-				var list = new List<MstRabitterData> (rabitterDatas.Values);
 				// ラビッターリストの作成
-				dataListView.InitData (list);
+				dataListView.InitData (new List<MstRabitterData> (rabitterDatas.Values));
 				StartCoroutine (WaitCreateRabitter ());
 	
 		}
