@@ -185,8 +185,7 @@ public class TutorialCharactorSlectPanelController : TutorialPanelControllerBase
 
             if (lblSelectedMemberName != null)
             {
-                string str = string.Format(MST_MESSAGE.TUTORIAL.CHARA_SELECT, selectedChara.mstProfile.name);
-                UtilComponent.SetLabel(lblSelectedMemberName, str);
+                UtilComponent.SetLabel(lblSelectedMemberName, string.Format(MST_MESSAGE.TUTORIAL.CHARA_SELECT, selectedChara.mstProfile.name));
                 UtilComponent.SetLabel(lblSelectMemberProfile, MST_MESSAGE.CHARA_SELECT.SELECT_CHARA_PROFILE);
             }
         }
