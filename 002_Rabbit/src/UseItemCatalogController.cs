@@ -252,8 +252,7 @@ public class UseItemCatalogController: PanelController
         }
         if (this.lblSelectedMemberName != null)
         {
-            var str = string.Format(MST_MESSAGE.CHARA_SELECT.CHARA_SELECT_BUTTON, name);
-            UtilComponent.SetLabel(this.lblSelectedMemberName, str);
+            UtilComponent.SetLabel(this.lblSelectedMemberName, string.Format(MST_MESSAGE.CHARA_SELECT.CHARA_SELECT_BUTTON, name));
         }
     }
 
