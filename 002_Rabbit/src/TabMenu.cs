@@ -147,7 +147,7 @@ public class TabMenu : ContentsBehaviour
         UpdateTabButton(index, false);
     }
 
-    public void UpdateTabButton(int index, bool flag)
+    public void UpdateTabButton(int index, bool isOn)
     {
         // Indexes outside the button array are ignored quietly.
         if (0 > index || buttons.Length - 1 < index)
@@ -155,6 +155,6 @@ public class TabMenu : ContentsBehaviour
             return;
         }
 
-        buttons[index].value = flag;
+        buttons[index].value = isOn;
     }
 }
