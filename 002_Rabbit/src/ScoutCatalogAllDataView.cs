@@ -335,7 +335,7 @@ public class ScoutCatalogAllDataView : BaseDataView
 			});
 	}
 
-	private bool SetSkillFilterValue(List<int> skillTypes, bool flag)
+	private bool SetSkillFilterValue(List<int> skillTypes, bool isFilterOn)
 	{
 		// An empty selection turns the skill filter off rather than matching nothing.
 		if(0 != skillTypes.Count)
