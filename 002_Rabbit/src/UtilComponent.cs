@@ -218,7 +218,7 @@ public class UtilComponent : MonoBehaviour
 	public static GameObject CopyGameObject(GameObject original, Transform parent, bool isActive = true, string name = null)
 	{
 		if (original == null) return null;
-		GameObject copy = (GameObject)Instantiate(original);
+		GameObject copy = Instantiate(original);
 		ReParentTransform(copy.transform, parent);
 		copy.name = string.IsNullOrEmpty(name) ? original.name : name;
 		copy.SetActive(isActive);
