@@ -42,8 +42,7 @@ public class Util {
 
 	public static int GetIPhoneFrameRate() {
 		// IsIPhoneLowTerminal always returns false, so this always returns 60.
-		var result = Util.IsIPhoneLowTerminal() ? Util.GetLowSpecFrameRate() : Util.GetHighSpecFrameRate();
-		return result;
+		return Util.IsIPhoneLowTerminal() ? Util.GetLowSpecFrameRate() : Util.GetHighSpecFrameRate();
 	}
 
 	/// <summary>
