@@ -94,9 +94,9 @@ public class ScoutCatalogAllDataView : BaseDataView
 			{
 				// Re-reads the same dictionary by scoutCharaId, so this only works while the key
 				// equals the value's scoutCharaId.
-				MstScoutCharaData mstsc = Cache.mst.scoutChara[this.scoutData.holdingScoutId][kvp.Value.scoutCharaId];
-				scoutCharaIdsList.Add(mstsc);
-				this.charaDataList.Add(mstsc);
+				MstScoutCharaData mstScoutCharaData = Cache.mst.scoutChara[this.scoutData.holdingScoutId][kvp.Value.scoutCharaId];
+				scoutCharaIdsList.Add(mstScoutCharaData);
+				this.charaDataList.Add(mstScoutCharaData);
 			}
 		}
 
@@ -503,10 +503,10 @@ public class ScoutCatalogAllDataView : BaseDataView
 			// character and skill filters.
 			for(int i = 0;  i<charaDataList.Count; i++)
 			{
-				MstScoutCharaData scid = charaDataList[i];
+				MstScoutCharaData mstScoutCharaData = charaDataList[i];
 				// Throws if two shown entries share a charaId, for example a secret and a normal
 				// variant.
-				changeCharaIds.Add(scid.charaId, scid);
+				changeCharaIds.Add(mstScoutCharaData.charaId, mstScoutCharaData);
 			}
 
 			//入手済みキャラを消去
