@@ -227,12 +227,12 @@ public class UseItemCatalogController: PanelController
         if (this.lblCharaName != null)
         {
             UtilComponent.SetLabel(this.lblCharaName, catalogName);
-            // f is the distance from the middle of the row. For example, with 6 items and index 1,
-            // f = |1 - 3| = 2, so x is scaled by 1 - 0.16 = 0.84, which pulls the label toward the
-            // world origin.
-            var f = Mathf.Abs(targetIndex - (float)this.dictCatalogItems.Count / 2.0f);
+            // distanceFromMiddle is the distance from the middle of the row. For example, with 6
+            // items and index 1, it is |1 - 3| = 2, so x is scaled by 1 - 0.16 = 0.84, which pulls
+            // the label toward the world origin.
+            var distanceFromMiddle = Mathf.Abs(targetIndex - (float)this.dictCatalogItems.Count / 2.0f);
             targetWorldPosition.x = this.dictCatalogItems[targetIndex].charaImageView.texture.transform.position.x;
-            targetWorldPosition.x *= 1.0f -  f * 0.08f;
+            targetWorldPosition.x *= 1.0f -  distanceFromMiddle * 0.08f;
             targetWorldPosition.y = this.lblCharaName.transform.position.y;
             targetWorldPosition.z = this.lblCharaName.transform.position.z;
             this.lblCharaName.transform.position = targetWorldPosition;
