@@ -115,8 +115,7 @@ public class TutorialCharactorSlectPanelController : TutorialPanelControllerBase
         AppDebug.Log(despleyed);
         if (!despleyed)
         {
-            int actorId2 = GetActorId();
-            LoadPrecidentModal(actorId2, messageList);
+            LoadPrecidentModal(GetActorId(), messageList);
         }
         ViewDidApper();
     }
