@@ -121,7 +121,7 @@ public class ScoutCatalogPickUpDataView : BaseDataView
                 // Pages per rarity are the card count divided by three, rounded up; for example, 7
                 // cards gives 3 pages. The marker array must be sized before the pages are
                 // created, because CreatePickUpListView writes into it by index.
-                maxListViewCount += (int)Math.Ceiling((float)rareCharas.Value.Count / 3f);
+                maxListViewCount += (int)Math.Ceiling((float)rareCharas.Value.Count / MAX_PAGE_ITEM_COUNT);
             }
         }
         scrollPoint.points = new SpriteSwitchingComponent[maxListViewCount];
@@ -145,7 +145,7 @@ public class ScoutCatalogPickUpDataView : BaseDataView
                         // Fills a page up to three cards, then flushes it and starts the next page
                         // with the current card. The call after the loop flushes the final page,
                         // which may hold fewer than three.
-                        if (list.Count < 3)
+                        if (list.Count < MAX_PAGE_ITEM_COUNT)
                         {
                             list.Add(charaData);
                             continue;
