@@ -119,7 +119,7 @@ public class ScoutCatalogCheckGetCardPanelController : PanelController
 		{
 			// Integer math rounds the discount down, e.g. cost 1,000 at 15% gives 1,000 - 150 =
 			// 850; cost 999 at 15% gives 999 - 149 = 850.
-			useCost = cost - cost * pickUpData.discount / 100;
+			useCost = cost - cost * pickUpData.discount / PERCENTAGE;
 			// A pick-up uses the earlier of the pick-up end and the display end instead.
 			timeSpan = AppDateTime.LimitTime((pickUpData.endDate > scoutCharaData.displayEndDate) ? scoutCharaData.displayEndDate : pickUpData.endDate);
 			lblPiriodText.SetLabel(MST_MESSAGE.SCOUT_CATALOG.PICKUP_PIRIOD_TEXT);
