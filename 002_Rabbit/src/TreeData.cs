@@ -211,18 +211,18 @@ public class TreeData : AppData
     {
         get
         {
-            List<object> dic = this.data as List<object>;
+            List<object> list = this.data as List<object>;
 
-            if (dic == null)
+            if (list == null)
             {
                 return null;
             }
-            if (index < 0 || index >= dic.Count)
+            if (index < 0 || index >= list.Count)
             {
                 return null;
             }
 
-            return new TreeData(dic[index]);
+            return new TreeData(list[index]);
         }
 
         set
@@ -230,25 +230,25 @@ public class TreeData : AppData
             // A null tree becomes a list on its first index assignment.
             this.data = this.data ?? new List<object>();
 
-            List<object> dic = this.data as List<object>;
-            if (dic == null)
+            List<object> list = this.data as List<object>;
+            if (list == null)
             {
                 throw new AppException(APP_DEFINE.ERROR.FE11109, new InvalidOperationException());
             }
             // Existing slots can only be overwritten. Appending needs a negative index, so with
             // Count 3, index 3 throws and index -1 appends.
-            if (index >= dic.Count)
+            if (index >= list.Count)
             {
                 //配列生成時矛盾
                 throw new AppException(APP_DEFINE.ERROR.FE11110, new ArgumentOutOfRangeException());
             }
             if (index < 0)
             {
-                dic.Add(this.getData(value));
+                list.Add(this.getData(value));
             }
             else
             {
-                dic[index] = this.getData(value);
+                list[index] = this.getData(value);
             }
         }
     }
