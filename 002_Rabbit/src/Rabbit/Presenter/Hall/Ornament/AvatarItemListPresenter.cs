@@ -136,15 +136,15 @@ namespace Rabbit.Presenter.Hall.Ornament
 
 		void SetUserItemCount(int userItemCount, int maxCount)
 		{
-			string text = "{0}/{1}";
+			string countFormat = "{0}/{1}";
 
 			// At or above the maximum, the count is wrapped in NGUI red color tags.
 			if (userItemCount >= maxCount)
 			{
-				text = "[FF0000]{0}[-]/{1}";
+				countFormat = "[FF0000]{0}[-]/{1}";
 			}
 
-			this._lblUserItemCount.text = string.Format(text, userItemCount, maxCount);
+			this._lblUserItemCount.text = string.Format(countFormat, userItemCount, maxCount);
 		}
 	}
 }
