@@ -75,18 +75,18 @@ public class CharaStoryListDataView : BaseDataView
 			{
 				// Stays LOCK only when some character of this style has rareId below 4; otherwise
 				// the locked chapter is shown as preview.
-				var isureedd = false;
+				var hasCharaBelowRare4 = false;
 				MstCharaStyleData _charaStyleData = Cache.mst.charaStyle[mstCharaData.charaStyleId];
-				foreach (MstCharaData item1 in Cache.mst.chara.Values)
+				foreach (MstCharaData mstChara in Cache.mst.chara.Values)
 				{
-					if (item1.charaStyleId == _charaStyleData.charaStyleId && item1.rareId < 4)
+					if (mstChara.charaStyleId == _charaStyleData.charaStyleId && mstChara.rareId < 4)
 					{
-						isureedd = true;
+						hasCharaBelowRare4 = true;
 						break;
 					}
 
 				}
-				if (!isureedd)
+				if (!hasCharaBelowRare4)
 				{
 					episodeStatus = CharaStoryItemDataView.STATUS.DISPLAY;
 				}

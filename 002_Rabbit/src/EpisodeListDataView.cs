@@ -138,18 +138,18 @@ public class EpisodeListDataView : BaseDataView
 			// with rareId below 4; everything else becomes DISPLAY.
 			if (episodeStatus == (int)EpisodeItemDataView.STATUS.LOCK)
 			{
-				var isureedd = false;
+				var hasCharaBelowRare4 = false;
 				MstCharaStyleData _charaStyleData = Cache.mst.charaStyle[viewCharaData.MCharaData.charaStyleId];
-				foreach (MstCharaData item1 in Cache.mst.chara.Values)
+				foreach (MstCharaData mstChara in Cache.mst.chara.Values)
 				{
-					if (item1.charaStyleId == _charaStyleData.charaStyleId && item1.rareId < 4)
+					if (mstChara.charaStyleId == _charaStyleData.charaStyleId && mstChara.rareId < 4)
 					{
-						isureedd = true;
+						hasCharaBelowRare4 = true;
 						break;
 					}
 
 				}
-				if (!isureedd)
+				if (!hasCharaBelowRare4)
 				{
 					episodeStatus = (int)EpisodeItemDataView.STATUS.DISPLAY;
 				}
