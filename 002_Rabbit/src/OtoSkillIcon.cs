@@ -338,16 +338,16 @@ public class OtoSkillIcon : OtoBehavior
 		
 		if(dispCount >= 10) {
 			// Example: 23 gives 2 for the tens digit and 3 for the ones digit.
-			int tmp1	= (int)(drawCount * 0.1F);
-			int tmp2	= drawCount - tmp1 * 10;
+			int tensDigit	= (int)(drawCount * 0.1F);
+			int onesDigit	= drawCount - tensDigit * 10;
 			
-			DisplayDispCount(numberSprite_10, tmp1);
+			DisplayDispCount(numberSprite_10, tensDigit);
 			
 			if(alphaNumber_10 != null) {
 				alphaNumber_10.alpha 	= 1F;
 			}
 			numberSprite.transform.localPosition 	= posOver10;
-			DisplayDispCount(numberSprite, tmp2);
+			DisplayDispCount(numberSprite, onesDigit);
 		} else {
 			numberSprite.transform.localPosition	= posBase;
 			
