@@ -111,18 +111,18 @@ public class OtoMarkerManager
     {
         GameObject instance = prefab.CloneAs<GameObject>();
 
-        OtoNoteMarker component = instance.GetComponent<OtoNoteMarker>();
+        OtoNoteMarker templateMarker = instance.GetComponent<OtoNoteMarker>();
         // After logging, execution continues into SetActivate, so a prefab without OtoNoteMarker
         // does not get past this point.
-        if (component == null)
+        if (templateMarker == null)
         {
             Debug.LogError("the marker prefab lacks OtoMarker2 component");
         }
         {
-            component.SetActivate(false);
+            templateMarker.SetActivate(false);
         }
 
-        OtoMarker2Pool pool = new OtoMarker2Pool(component, initialCapacity);
+        OtoMarker2Pool pool = new OtoMarker2Pool(templateMarker, initialCapacity);
         pool.isForceActiate = false;
         this.isMarkerInPool = true;
 
