@@ -408,11 +408,11 @@ public class CharaFormationPanelController : PanelController
 			// expects.
 			foreach (KeyValuePair<string, int> data in activeDeckData.userDeckData.slotNoList)
 			{
-				foreach (KeyValuePair<int, string> data2 in tmpDic)
+				foreach (KeyValuePair<int, string> slotChara in tmpDic)
 				{
-					if (data.Value == data2.Key)
+					if (data.Value == slotChara.Key)
 					{
-						params_.Add(data.Key, data2.Value);
+						params_.Add(data.Key, slotChara.Value);
 						break;
 					}
 				}

@@ -34,16 +34,16 @@ public class MstLoginBonusData : ItemApiData
 					foreach (KeyValuePair<object, object> keyValuePair in itemData)
 					{
 						// A map value that is not AppData is passed on as null.
-						ItemApiData item2 = new ItemApiData(keyValuePair.Value as AppData);
-						this.itemDataList.Add(item2);
+						ItemApiData mapItem = new ItemApiData(keyValuePair.Value as AppData);
+						this.itemDataList.Add(mapItem);
 					}
 				}
 			}
 		}
 		else
 		{
-			ItemApiData item3 = new ItemApiData(this.appData);
-			this.itemDataList.Add(item3);
+			ItemApiData singleItem = new ItemApiData(this.appData);
+			this.itemDataList.Add(singleItem);
 		}
 	}
 

@@ -99,9 +99,9 @@ public class RabbiterDialogController : BaseDialogController {
 	{
 		MstRabitterData mstData = data as MstRabitterData;
 
-		RabitterDataView component = prefabComponent as RabitterDataView;
-		component.Init(mstData);
-		component.ViewWillApper();
+		RabitterDataView dataView = prefabComponent as RabitterDataView;
+		dataView.Init(mstData);
+		dataView.ViewWillApper();
 	}
 
 	protected IEnumerator WaitCreateRabitter()

@@ -67,8 +67,8 @@ public class ScoutCatalogGetCardPanelController : PanelController
 			AppData appData = resultData["action"]["additional_item_data"];
 			foreach (AppData item in appData)
 			{
-				ItemApiData item2 = new ItemApiData(item);
-				additionalItemDataList.Add(item2);
+				ItemApiData additionalItem = new ItemApiData(item);
+				additionalItemDataList.Add(additionalItem);
 			}
 		}
 		charaCardDataView.InitMaster(new ViewCharaData(scoutCharaData.mChara, scoutCharaData.isSecret));

@@ -154,11 +154,11 @@ public class SupportDataView : BaseDataView
   /// </summary>
   public void ActivateTapShowCharaDetail()
   {
-    LongTapContents component = this.charaDataView.GetComponent<LongTapContents>();
+    LongTapContents longTapContents = this.charaDataView.GetComponent<LongTapContents>();
     EventDelegate eventDelegate = new EventDelegate((MonoBehaviour) this, "OnDisplayCharaDetail");
     List<EventDelegate> eventDelegateList = new List<EventDelegate>(1);
     eventDelegateList.Add(eventDelegate);
-    component.onLongTap = eventDelegateList;
+    longTapContents.onLongTap = eventDelegateList;
     this.charaDataView.pressBtn.BtnInit(new System.Action(this.OnDisplayCharaDetail), ButtonComponent.Trigger.OnClick);
     UtilComponent.SetBoxCollider(this.charaDataView.cardBoxCollider, true);
   }

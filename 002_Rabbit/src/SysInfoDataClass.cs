@@ -266,8 +266,8 @@ public class SysInfoData
 		List<PanelDisplayOption> list = new List<PanelDisplayOption>();
 		if (appData.ContainsKey("panels"))
 		{
-			AppData appData2 = MiniJsonData.Deserialize((string)appData["panels"]);
-			foreach (AppData item in appData2)
+			AppData panels = MiniJsonData.Deserialize((string)appData["panels"]);
+			foreach (AppData item in panels)
 			{
 				list.Add(AppDisplayOptions.GetPanelDisplayOption(((int)item["panel_id"]).ToEnum<APP_DEFINE.PANEL_ID>(), item));
 			}
