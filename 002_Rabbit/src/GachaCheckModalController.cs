@@ -258,15 +258,13 @@ public class GachaCheckModalController : ModalController {
 	{
 		var option = GetOption<GachaCheckModalDisplayOption>();
 		gachaData = option.gachaData;
-		// haveCount is read through gachaData before the null check below, so a missing gachaData
-		// fails here rather than skipping the refresh.
 		selectAction = option.selectAction;
-		haveCount = gachaData.haveCount;
 
 		// Only the refresh is skipped without data; the button handlers below are still
 		// registered.
 		if (gachaData != null)
 		{
+			haveCount = gachaData.haveCount;
 			//情報更新
 			InitGachaCheckModal();
 		}
