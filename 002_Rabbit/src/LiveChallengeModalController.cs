@@ -62,6 +62,7 @@ public class LiveChallengeModalDisplayOption : ModalDisplayOption {
 		// A result-screen option is recognised only by a non-null after-clear data; without it the
 		// screen acts as the pre-stage view.
 		isResult = _resultChallenge != null;
+		Callback = endAction;
 	}
 
 	/// <summary>
@@ -349,7 +350,7 @@ public class LiveChallengeModalController : ModalController {
 	/// 戻るボタン.
 	/// </summary>
 	public void OnPushClose() {
-		this.HideModal();
+		this.HideModal(modalDispOpt.Callback);
 	}
 
 }
