@@ -200,10 +200,8 @@ public class MissionEventAreaChipDataView : MissionEventAreaChipLayer {
 	}
 
 	public IEnumerator AnimEventMissionClear() {
-		// Effect flag is set before the null check, so a missing controller leaves isEffectExce
-		// true and isProcess stays busy.
-		SetIsEffect(true, isModalOpen);
 		if (null == this.clearAnimCtrl) yield break;
+		SetIsEffect(true, isModalOpen);
 
 		if( null != this.clearAnimCtrl ) {
 			SetIsEffect(true, isModalOpen);
