@@ -8,9 +8,7 @@ public class MstEventMofuChara
         MofuCharaId = (int)appData["mofu_chara_id"];
         Type = (int)appData["type"];
         CharaProfileId = (int)appData["chara_profile_id"];
-        // Name is read from the chara_profile_id column, the same key used for CharaProfileId just
-        // above.
-        Name = (string)appData["chara_profile_id"];
+        Name = (string)appData["name"];
     }
 
     public int MofuCharaId
