@@ -48,4 +48,12 @@ public class MstBroochSkillData : IBroochSkillViewData
     {
         get; set;
     }
+
+    /// <summary>
+    /// A copy for one brooch, so that setting its BroochId leaves the master entry as it is.
+    /// </summary>
+    public MstBroochSkillData Clone()
+    {
+        return (MstBroochSkillData)MemberwiseClone();
+    }
 }

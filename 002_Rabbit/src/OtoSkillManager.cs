@@ -133,12 +133,12 @@ public class OtoSkillManager
 
         if (_game != null && _game.Conf != null && _game.Conf.BroochSkills != null && MusicInterface.Instance.mstMusicData != null)
         {
-            // Brooch skills that share the same skill are reduced to one by the comparer before
-            // their skill data is looked up.
+            // Brooch skills that share the same skill are reduced to one by the comparer; the kept
+            // brooch's own entry, with its BroochId, is then taken from the conf's list.
             broochComboSkills = OtoSkillUtility.GetActiveBroochSkillList(userSkills, _game.Conf.BroochSkills, MusicInterface.Instance.mstMusicData.music_id)
                                     .Select(e => Cache.mst.Brooch[e.BroochId])
                                     .Distinct(new MstBroochData.SkillCompare())
-                                    .Select(e => Cache.mst.BroochSkill[e.BroochSkillId])
+                                    .Select(e => _game.Conf.BroochSkills.First(b => b.BroochId == e.BroochId))
                                     .ToList();
         }
 

@@ -96,9 +96,8 @@ public static class OtoSkillUtility
             .Where(e => Cache.mst.BroochSkill.ContainsKey(e.BroochSkillId))
             .Select(e =>
             {
-                // This sets BroochId on the cached master object itself, so another brooch sharing
-                // the same skill id overwrites the value seen by earlier entries.
-                var mstSkill = Cache.mst.BroochSkill[e.BroochSkillId];
+                // Each brooch gets its own copy, so brooches sharing a skill id keep their own BroochId.
+                var mstSkill = Cache.mst.BroochSkill[e.BroochSkillId].Clone();
                 mstSkill.BroochId = e.BroochId;
                 
                 return mstSkill;
@@ -113,8 +112,8 @@ public static class OtoSkillUtility
                 .Where(e => Cache.mst.BroochSkill.ContainsKey(e.BroochSkillId))
                 .Select(e =>
                 {
-                    // The same write onto the shared master entry applies to friend brooches.
-                    var mstSkill = Cache.mst.BroochSkill[e.BroochSkillId];
+                    // The same per-brooch copy applies to friend brooches.
+                    var mstSkill = Cache.mst.BroochSkill[e.BroochSkillId].Clone();
                     mstSkill.BroochId = e.BroochId;
 
                     return mstSkill;
