@@ -141,7 +141,8 @@ namespace OtoUtil {
     {
         public int Min, Max;
         /// <summary>
-        /// NaN means the reciprocal has not been computed yet; Ratio fills it on first use.
+        /// The reciprocal of Extent as Ratio last computed it; Ratio computes it on each call, so a
+        /// changed Min or Max or a range built without the constructor gives the right ratio.
         /// </summary>
         private double _invExtent;
         public RangeI(int min, int max)
@@ -182,11 +183,8 @@ namespace OtoUtil {
         }
         public float Ratio(int val)
         {
-            if (double.IsNaN(_invExtent))
-            {
-                // A zero-width range gives ratio 0 for every value instead of dividing by zero.
-                _invExtent = (Extent != 0) ? 1.0 / Extent : 0;
-            }
+            // A zero-width range gives ratio 0 for every value instead of dividing by zero.
+            _invExtent = (Extent != 0) ? 1.0 / Extent : 0;
             // Unclamped: for Min 10, Max 20, a value of 25 gives 1.5.
             return (float)((val - Min) * _invExtent);
         }
@@ -236,11 +234,8 @@ namespace OtoUtil {
         }
         public float Ratio(float val)
         {
-            if (float.IsNaN(_invExtent))
-            {
-                // For Min 2, Max 6, the factor is 0.25, so Ratio(4) returns 0.5.
-                _invExtent = (Extent != 0) ? 1f / Extent : 0;
-			}
+            // For Min 2, Max 6, the factor is 0.25, so Ratio(4) returns 0.5.
+            _invExtent = (Extent != 0) ? 1f / Extent : 0;
 			return (val - Min) * _invExtent;
 		}
 		public override string ToString() {
@@ -293,10 +288,7 @@ namespace OtoUtil {
         }
         public double Ratio(double val)
         {
-            if (double.IsNaN(_invExtent))
-            {
-                _invExtent = (Extent != 0) ? 1.0 / Extent : 0;
-            }
+            _invExtent = (Extent != 0) ? 1.0 / Extent : 0;
             return (val - Min) * _invExtent;
         }
         public override string ToString()
