@@ -482,12 +482,11 @@ public abstract class PanelController : PrefabBehaviour
       return;
     }
     
+    var redirect = Cache.kvsLocal.RedirectData;
     // Both stored values are reset before the notices are shown, so each held notice is shown only
     // once.
     Cache.kvsLocal.HoldNotice = TreeData.Array;
     Cache.kvsLocal.RedirectData = TreeData.Map;
-    // Read again after the reset, so the redirect passed on is the new empty map.
-    var redirect = Cache.kvsLocal.RedirectData;
     ServerAccess.ShowNotice( param, redirect, endAction );
   }
 #endregion
