@@ -774,7 +774,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// FriendDetailRepository {user_id}: that hall's stage (slot 0's bodies), friend_status as FriendMenuUseCase reads it
+		/// FriendDetailRepository {user_id}: that hall's stage (slot 0), friend_status as FriendMenuUseCase reads it
 		/// (1 I asked them, 2 friends, 3 neither, 4 they asked me), new_flg (changed since my last visit).
 		/// </summary>
 		static void FriendDetail(ServerState st, Call c)
@@ -791,8 +791,7 @@ namespace GameServer
 			if (Api_Story.Of(u).Friends.ContainsKey(o.Id)) { status = 2; }
 			else if (Api_Story.Of(u).SentRequests.ContainsKey(o.Id)) { status = 1; }
 			else if (Api_Story.Of(o).SentRequests.ContainsKey(u.Id)) { status = 4; }
-			// Rabbit.Hall.Preview.AvatarSet reads avatar_set as the list of bodies itself
-			c.Out["avatar_set"] = SlotMap(hall, 0)["body"];
+			c.Out["avatar_set"] = SlotMap(hall, 0);
 			c.Out["friend_status"] = status;
 			c.Out["new_flg"] = isNew ? 1 : 0;
 		}

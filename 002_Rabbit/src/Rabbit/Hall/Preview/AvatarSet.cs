@@ -28,9 +28,9 @@ namespace Rabbit.Hall.Preview
             // The server sends the flag as an int, and only 1 counts as true.
             if ( response.ContainsKey("new_flg"     ) ) { newFlg = (int)      response["new_flg"    ] == 1; }
             body = new List<Body>();
-            // Every child entry of the response becomes a Body, so each one must have an
+            // Every entry of the response's body list becomes a Body, so each one must have an
             // avatar_item_id key.
-            foreach (AppData data in response) {
+            foreach (AppData data in response["body"]) {
                 body.Add(new Body(data));
             }
         }
