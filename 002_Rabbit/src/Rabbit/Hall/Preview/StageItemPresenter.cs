@@ -116,9 +116,8 @@ namespace Rabbit.Hall.Preview
                     }
 
                     var localEulerAngles = _boxColliderTransform.localEulerAngles;
-                    // The collider turns 180 degrees on each true value and is not turned back on
-                    // false.
-                    localEulerAngles.y += e ? 180.0f : 0.0f;
+                    // The collider faces back (180 degrees) when flipped and front (0) when not.
+                    localEulerAngles.y = e ? 180.0f : 0.0f;
                     _boxColliderTransform.localEulerAngles = localEulerAngles;
 
                     foreach (var directionTarget in _directionTargets)
