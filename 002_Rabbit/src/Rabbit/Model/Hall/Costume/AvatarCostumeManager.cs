@@ -70,11 +70,9 @@ namespace Rabbit.Model.Hall.Costume
                     // アバターのキャッシュを削除する
                     Rabbit.Hall.AvatarCache.GetInstance().ClearPerPanel();
 
-                    // The list result arrives asynchronously, so the preview call below runs with
-                    // the costume chosen before the rebuild; it is null on the very first
-                    // selection.
+                    // The list result arrives asynchronously; the preview switches once it is
+                    // built (OnCostumeListUpdated).
                     OnCostumeListUpdated(e);
-                    OnCostumeChanged(_currentAvatarCostume);
                 })
                 .AddTo(_disposables);
             // ソートが切り替わるごとにアバターリストを更新する
@@ -82,7 +80,6 @@ namespace Rabbit.Model.Hall.Costume
                 .Subscribe(_ =>
                 {
                     OnCostumeListUpdated(idolIconManager.SelectedCharaProfileId.Value);
-                    OnCostumeChanged(_currentAvatarCostume);
                 })
                 .AddTo(_disposables);
             //アイドルのモデルから着用要求をうけつけたらアバターを着用するようにする
@@ -160,6 +157,7 @@ namespace Rabbit.Model.Hall.Costume
                 .Subscribe(costumeModels =>
                 {
                     UpdateCostumeList(charaProfileId, costumeModels);
+                    OnCostumeChanged(_currentAvatarCostume);
                 })
                 .AddTo(_costumeListDisposables);
         }
