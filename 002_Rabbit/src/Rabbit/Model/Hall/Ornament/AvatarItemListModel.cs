@@ -117,15 +117,14 @@ namespace Rabbit.Model.Hall.Ornament
         public void UpdataViewItem(CATEGORY category, SORT sort, SORT_ORDER order)
         {            
             var viewItemList = new List<AvatarItemIconModel>(_itemModels.Count);
-            // The branches look swapped, but the sort parameters are negative time spans, so
-            // ascending order puts the newest first.
+            // Descending puts the newest, most-owned or rarest first.
             if (order == SORT_ORDER.DESCENDTING)
             {
                 // Items with a count of zero are always hidden.
                 _itemModels
                 .Where(e => e.UserItemData.Value.Count > 0)
                 .Where(e => category == CATEGORY.DEFAULT || e.UserItemData.Value.Category == category)
-                .OrderBy(e => GetSortParam(e, sort, order))
+                .OrderByDescending(e => GetSortParam(e, sort, order))
                 .ThenBy(e => (int)e.UserItemData.Value.Category)
                 .ThenBy(e => e.UserItemData.Value.SlaveNum)
                 .Foreach(viewItemList.Add);
@@ -135,7 +134,7 @@ namespace Rabbit.Model.Hall.Ornament
                 _itemModels
                 .Where(e => e.UserItemData.Value.Count > 0)
                 .Where(e => category == CATEGORY.DEFAULT || e.UserItemData.Value.Category == category)
-                .OrderByDescending(e => GetSortParam(e, sort, order))
+                .OrderBy(e => GetSortParam(e, sort, order))
                 .ThenBy(e => (int)e.UserItemData.Value.Category)
                 .ThenBy(e => e.UserItemData.Value.SlaveNum)
                 .Foreach(viewItemList.Add);
