@@ -174,14 +174,15 @@ public class SBR_Main : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A second instance destroys only this component, not its GameObject. It still overwrites
-	/// _instance afterwards, so the newest instance wins.
+	/// A second instance destroys only this component, not its GameObject, and the first one stays
+	/// the instance.
 	/// </summary>
 	public void Awake()
 	{
 		if (SBR_Main._instance != null)
 		{
 			UnityEngine.Object.Destroy(this);
+			return;
 		}
 		this._game = null;
 		SBR_Main._instance = this;
@@ -193,7 +194,7 @@ public class SBR_Main : MonoBehaviour
 	private void OnDestroy()
 	{
 		this._game = null;
-		SBR_Main._instance = null;
+		if (SBR_Main._instance == this) SBR_Main._instance = null;
 	}
 
 	public void PlaySe(AudioClip se)
