@@ -163,7 +163,7 @@ public class ServerAccess : Access
 		Dictionary<object,object> common = new Dictionary<object, object>
 		{
 			{"token"         , token},
-			{"mst_diff_last_update_mst_revision", "mst_diff_last_update_mst_revision"},
+			{"mst_diff_last_update_mst_revision", MasterSqlite.Instance.Version},
 			{"device_kbn"    , deviceKbn},
 		};
 		if( commonParameters != null )
