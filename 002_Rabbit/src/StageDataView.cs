@@ -235,7 +235,7 @@ public class StageDataView : BaseDataView
 
     protected virtual void SetUsePoint() 
     {
-        UtilComponent.SetLabel(needHeartLabel, string.Format(formatneedHeart, mstStageData.lost_hp.ToString()));
+        UtilComponent.SetLabel(needHeartLabel, string.Format(formatneedHeart, (mstStageData.lost_hp * costRatio).ToString()));
     }
 
     protected virtual void SetBgWidgetColor(Color difficultColor)
