@@ -534,9 +534,8 @@ public class UserEventDeckData
 		_totalAttributeGreenValue = userEventDeck.TotalAttributeGreenValue;
 		_totalAttributeBlueValue = userEventDeck.TotalAttributeBlueValuetal;
 
-		// The copy shares the slot array with its source, so Add, Remove and Reset on one deck
-		// change the other.
-		_slotCharaUniqueIdArray = userEventDeck.SlotCharaUniqueId;
+		// The copy has its own slot array, so Add, Remove and Reset on it leave the source as it was.
+		_slotCharaUniqueIdArray = (string[])userEventDeck.SlotCharaUniqueId.Clone();
 	}
 
 	public string Id { get { return _id; } }
