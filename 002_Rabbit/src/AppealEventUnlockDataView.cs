@@ -42,7 +42,7 @@ public class AppealEventUnlockDataView : EventUnlockDataView {
 
 		UtilComponent.SetLabel(this.lblMissionContent, this._mstContentData.missionText);
 
-		foreach (KeyValuePair<int, EventUnlockApiData> item in this._mstContentData.missionContent) {
+		foreach (KeyValuePair<int, EventUnlockApiData> item in userContetnData._missionContentData) {
 			EventUnlockApiData appealUnlockApiData = item.Value;
 
 			GameObject contentObject = UtilComponent.CopyGameObject(this.contentDataViewBase.gameObject, this.gridDetail.transform);

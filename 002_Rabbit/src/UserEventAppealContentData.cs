@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The user's state for one appeal mission, starting from master defaults and then filled from
@@ -32,9 +33,8 @@ public class UserEventAppealContentData {
         _missionUniqueId = string.Empty;
         _missionStatus = APP_DEFINE.EVENT.MISSION_STATUS.NONE;
 
-        // Copies the master dictionary so updates change only this user's entries, not the
-        // master's key set.
-        _missionContentData = new Dictionary<int, EventUnlockApiData>(_mstContentData.missionContent);
+        // Copies the master's entries so updates change only this user's entries, not the master's.
+        _missionContentData = _mstContentData.missionContent.ToDictionary(e => e.Key, e => new EventUnlockApiData(e.Value.appData));
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using AppDefine = APP_DEFINE.EVENT;
 
 /// <summary>
@@ -15,7 +16,7 @@ public class UserEventMissionContentData
 		this.missionUniqueId = string.Empty;
 		this.missionStatus = AppDefine.MISSION_STATUS.NONE;
 
-		this.missionContentData = new Dictionary<int, EventUnlockApiData>(this.mContentData.missionContent);
+		this.missionContentData = this.mContentData.missionContent.ToDictionary(e => e.Key, e => new EventUnlockApiData(e.Value.appData));
 	}
 	
 	public MstEventMissionContentData mContentData { get; private set; }

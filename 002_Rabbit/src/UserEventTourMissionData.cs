@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using AppDefine = APP_DEFINE.EVENT;
 
 /// <summary>
@@ -16,7 +17,7 @@ public class UserEventTourMissionData
 		this.missionStatus = AppDefine.MISSION_STATUS.NONE;
 		this.isSelect = false;
 
-		this.missionContentData = new Dictionary<int, EventUnlockApiData>(mTourMissionData.missionContent);
+		this.missionContentData = mTourMissionData.missionContent.ToDictionary(e => e.Key, e => new EventUnlockApiData(e.Value.appData));
 	}
 
 	public MstEventTourMissionData mTourMissionData { get; private set; }
