@@ -7,14 +7,16 @@ using UniRx;
 using Xunit;
 using EV = OtoEventData.EVENT_TYPE;
 
-/// <summary>Computational cores (charts, MIDI, the adventure script, Mofu care, gacha odds, the pudding factory, the Rabbit Note grid, the run game map) driven through the game's own entries.</summary>
+/// <summary>Computational cores (charts, MIDI, the adventure script, Mofu care, gacha odds, the pudding factory, the Rabbit Note grid, the run game map, value ranges, the live's scene object, brooch skills) driven through the game's own entries.</summary>
 public class CoreTests : IDisposable
 {
-	/// <summary>Master tables a test filled in are read from master.db again afterwards.</summary>
+	/// <summary>Master tables a test filled in are read from master.db again afterwards; the user's brooches are emptied.</summary>
 	public void Dispose()
 	{
-		foreach (var table in new[] { "_mstPins", "_puddingFactoryCategory", "_puddingFactoryItem", "_puddingFactoryDefaultItem", "_growthBoardGridRewardData" })
+		foreach (var table in new[] { "_mstPins", "_puddingFactoryCategory", "_puddingFactoryItem", "_puddingFactoryDefaultItem", "_growthBoardGridRewardData", "_brooch", "_broochSkill" })
 			SetMst(table, null);
+		Cache.user.userBrooch.Clear();
+		Cache.user.userCharaBrooch.Clear();
 	}
 
 	// ---- chart JSON -> OtoEventList -> skip play ----
@@ -407,6 +409,66 @@ public class CoreTests : IDisposable
 			Assert.Equal(0.2f, p.longTapTime);
 		}
 		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
+	// ---- ranges ----
+
+	/// <summary>A range's ratio follows a Max changed after its first use, and a range made without its constructor and then given Min and Max.</summary>
+	[Fact]
+	public void RangeRatioFollowsMinAndMaxSetAfterward()
+	{
+		var ticks = new OtoUtil.RangeI(0, 10);
+		Assert.Equal(0.5f, ticks.Ratio(5));
+		ticks.Max = 20;
+		Assert.Equal(0.25f, ticks.Ratio(5));
+
+		var extent = default(OtoUtil.RangeF);
+		extent.Min = 2;
+		extent.Max = 6;
+		Assert.Equal(0.5f, extent.Ratio(4));
+	}
+
+	// ---- the live's scene object ----
+
+	/// <summary>A second SBR_Main destroys itself on waking; once it is gone the first is still the instance.</summary>
+	[Fact]
+	public void SecondLiveMainLeavesTheFirstAsTheInstance()
+	{
+		var first = new GameObject().AddComponent<SBR_Main>();
+		try
+		{
+			new GameObject().AddComponent<SBR_Main>();
+			UnityEngine.StandIn.Player.Frame();
+			Assert.Same(first, SBR_Main.Instance);
+		}
+		finally { UnityEngine.Object.DestroyImmediate(first.gameObject); }
+	}
+
+	// ---- brooch skills ----
+
+	/// <summary>Two deck cards each wearing a brooch of the same brooch skill give two skill entries, each with its own
+	/// brooch id; the master's skill entry is left as it was.</summary>
+	[Fact]
+	public void BroochesSharingASkillEachKeepTheirOwnBroochId()
+	{
+		SetMst("_broochSkill", new Dictionary<int, MstBroochSkillData> { { 5, new MstBroochSkillData(Row("{\"brooch_skill_id\":5,\"detail_comment\":\"\","
+			+ "\"active_kind\":0,\"active_param\":0,\"active_ratio\":0,\"finish_kind\":0,\"finish_param\":0,\"effect_kind\":0,\"effect_param\":0}")) } });
+		var brooches = new Dictionary<int, MstBroochData>();
+		SetMst("_brooch", brooches);
+		var deck = new UserDeckData(Row("{\"center_chara_unique_id\":\"0\",\"total_attribute_red_value\":0,\"total_attribute_blue_value\":0,\"total_attribute_green_value\":0}"),
+			new Dictionary<string, UserCharaData>());
+		foreach (var n in new[] { 1, 2 })
+		{
+			brooches[n] = new MstBroochData(Row("{\"brooch_id\":" + n + ",\"name\":\"\",\"comment\":\"\",\"brooch_skill_id\":5,\"brooch_passive_skill_id\":0,\"can_equip_duplicate\":0}"));
+			Cache.user.userBrooch["b" + n] = new UserBroochData(Row("{\"brooch_unique_id\":\"b" + n + "\",\"brooch_id\":" + n + ",\"equip_lock_status\":0,\"brooch_skill_lv\":1}"));
+			Cache.user.userCharaBrooch["c" + n] = new UserCharaBroochData(Row("{\"chara_unique_id\":\"c" + n + "\",\"open_brooch_frame_count\":1,\"set_brooch_unique_ids\":\"b" + n + "\"}"));
+			deck.SetSlot(n.ToString(), n, "c" + n, new UserCharaData(Row("{\"chara_unique_id\":\"c" + n + "\"}")));
+		}
+
+		var skills = OtoSkillUtility.CreateBroochSkillList(deck, null);
+
+		Assert.Equal(new[] { 1, 2 }, skills.Select(s => s.BroochId).ToArray());
+		Assert.Equal(0, Cache.mst.BroochSkill[5].BroochId);
 	}
 
 	// ---- helpers ----

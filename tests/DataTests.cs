@@ -128,6 +128,15 @@ public class DataTests
 		Assert.True(FileManager.Instance.AppStatus);
 	}
 
+	/// <summary>A call's common parameters send the local master.db's version as the last master revision the app holds.</summary>
+	[Fact]
+	public void DataSync_CallSendsTheLocalMasterVersion()
+	{
+		MasterDb();
+		var common = (Dictionary<object, object>)new FedAccess((s, d) => { }, a => { }).Parameter()["common"];
+		Assert.Equal(1, common["mst_diff_last_update_mst_revision"]);
+	}
+
 	[Fact]
 	public void DataSync_MsgPackReadsKeysAndValuesOfEveryWireType()
 	{
@@ -207,6 +216,7 @@ public class DataTests
 		public void Quit() { ExecuteQuitAction(); }
 		public string Message { get { return message; } }
 		public string Url() { return CreateWWWUrl(); }
+		public Dictionary<object, object> Parameter() { return CreateParameter(); }
 	}
 
 	/// <summary>The login call, fed the same way.</summary>
