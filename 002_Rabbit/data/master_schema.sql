@@ -1796,7 +1796,7 @@ CREATE TABLE m_event_mofu_chara (
 	mofu_chara_id TEXT NOT NULL,
 	type TEXT,
 	chara_profile_id TEXT,
-	name TEXT,
+	name TEXT DEFAULT '',
 	PRIMARY KEY (mofu_chara_id)
 );
 
