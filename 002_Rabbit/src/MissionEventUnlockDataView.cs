@@ -41,9 +41,9 @@ public class MissionEventUnlockDataView : EventUnlockDataView {
 
 		//解除条件の表示
 		EventUnlockApiData unlockData = null;
-		// Only the first entry in missionContent is used. An empty dictionary passes null to
+		// Only the user's first entry (its progress) is used. An empty dictionary passes null to
 		// SetMissionDetail, which reads it without a check.
-		foreach(KeyValuePair<int, EventUnlockApiData> pair in uContentData.mContentData.missionContent) {
+		foreach(KeyValuePair<int, EventUnlockApiData> pair in uContentData.missionContentData) {
 			unlockData = pair.Value;
 			break;
 		}
