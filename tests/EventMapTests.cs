@@ -1,11 +1,14 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
 using static EventTests;
 
 /// <summary>
 /// The bingo and map events end to end (the stand-in server with one event open, the host from its start to the home's event button):
-/// bingo cards cleared by lives and tickets, the bingo item gacha, the bingo story map, the mission, area-mission and appeal maps.
+/// bingo cards cleared by lives and tickets, the bingo item gacha, the bingo story map, the mission, area-mission and appeal maps;
+/// in process, the missions' progress from the server kept apart from the master's missions.
 /// </summary>
 public class EventMapTests
 {
@@ -168,5 +171,63 @@ public class EventMapTests
 		Assert.Contains("<AppealEventTopPanelController>", screens[2]);
 		Assert.DoesNotContain("<AppealEventFriendSelectPanel>", screens[2]);
 		Assert.Contains("<CureItemShowDialogController>", screens[3]);
+	}
+
+	/// <summary>A score mission's one content (1,000 in total) and the server's progress of it (675).</summary>
+	const string ScoreContent = "[{\"id\":1,\"mission_type\":6,\"clear_score\":1000,\"increment_flg\":1}]", Progress = "[{\"id\":1,\"score\":675,\"clear_flg\":0}]";
+
+	/// <summary>
+	/// The server's progress of an appeal, mission-event or tour mission moves the player's mission only: the master
+	/// mission it was made from keeps its own, so a mission made from it again (the next top) starts at 0.
+	/// </summary>
+	[Fact]
+	public void MissionProgressFromTheServerLeavesTheMasterMissionAsItWas()
+	{
+		var appeal = new MstEventAppealContentData(Row("mission_id", 502, "event_id", 5, "map_id", 51, "mission_name", "Crowd pleaser", "mission_text", "",
+			"scene_id", -1, "clear_count", 1, "reward", "", "stage_id", "35011", "mission_content", ScoreContent));
+		var mission = new MstEventMissionContentData(Row("mission_id", 8112, "event_id", 8, "map_id", 811, "difficulty_id", 1, "mission_name", "Wave rhythm",
+			"mission_text", "", "increment_type", 1, "mission_group", 1, "clear_exclude_flg", 0, "stage_id", "38011", "reward", "", "mission_content", ScoreContent, "gauge_color", ""));
+		var tour = new MstEventTourMissionData(Row("tour_mission_id", 402, "event_id", 4, "tour_area_id", 41, "mission_name", "Street performance", "mission_text", "",
+			"clear_count", 1, "stage_id", "34011", "reward", "", "mission_content", ScoreContent));
+		SetMst("_eventAppealContentData", Nested(5, 502, appeal));
+		SetMst("_eventMissionContentData", Nested(8, 8112, mission));
+		SetMst("_eventTourMissionData", Nested(4, 402, tour));
+		try
+		{
+			var userAppeal = new UserEventAppealContentData(appeal);
+			userAppeal.UpdataUserMissionContentData(Row("mission_unique_id", "1-1", "appeal_mission_id", 502, "status", 1, "clear_flg", 0, "mission_data", Progress), 5);
+			var userMission = new UserEventMissionContentData(mission);
+			userMission.UpdataUserMissionContentData(Row("mission_unique_id", "1-2", "mission_id", 8112, "status", 1, "clear_flg", 0, "mission_data", Progress), 8);
+			var userTour = new UserEventTourMissionData(tour);
+			userTour.CreateUserMissionData(Row("mission_unique_id", "1-3", "tour_mission_id", 402, "status", 1, "clear_flg", 0, "mission_data", Progress), 4);
+			Assert.Equal(675, userAppeal._missionContentData[1].progressScore);
+			Assert.Equal(675, userMission.missionContentData[1].progressScore);
+			Assert.Equal(675, userTour.missionContentData[1].progressScore);
+			Assert.Equal(0, new UserEventAppealContentData(appeal)._missionContentData[1].progressScore);
+			Assert.Equal(0, new UserEventMissionContentData(mission).missionContentData[1].progressScore);
+			Assert.Equal(0, new UserEventTourMissionData(tour).missionContentData[1].progressScore);
+		}
+		finally
+		{
+			foreach (var table in new[] { "_eventAppealContentData", "_eventMissionContentData", "_eventTourMissionData" })
+				SetMst(table, null);
+		}
+	}
+
+	static AppData Row(params object[] kv)
+	{
+		var d = new Dictionary<string, object>();
+		for (int i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
+		return new TreeData(d);
+	}
+
+	static IDictionary<int, IDictionary<int, T>> Nested<T>(int eventId, int missionId, T mst)
+	{
+		return new Dictionary<int, IDictionary<int, T>> { { eventId, new Dictionary<int, T> { { missionId, mst } } } };
+	}
+
+	static void SetMst(string field, object value)
+	{
+		typeof(MasterDataPack).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Cache.mst, value);
 	}
 }
