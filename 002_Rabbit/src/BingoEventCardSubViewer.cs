@@ -117,6 +117,9 @@ public class BingoEventCardSubViewer : BingoBaseEventSubViewer
 		}
 
 		bingoBoardObj.InitBingoBoard(eventId, bingoCardId, userBingoCardStatus, isRandomSelect, isEffectSelect);
+		// 管理者配布イベントアイテムを覚えさせる
+		// (before the flash animation, which is handed the item views this makes)
+		SetUseEventItemData(response["user_event_item"]);
 		// After a cell opens: counts update first so the flash animation sees the new
 		// instanceItemDict values, then the server data is stored.
 		bingoBoardObj.SetGridOpenCallback((_resultData) =>
@@ -130,9 +133,6 @@ public class BingoEventCardSubViewer : BingoBaseEventSubViewer
 		{
 			bingoBoardObj.StartFlashAnimation(userBingoCardStatus, instanceItemDict, EndBingoAction);
 		}
-
-		// 管理者配布イベントアイテムを覚えさせる
-		SetUseEventItemData(response["user_event_item"]);
 
 		if (charaImgaeView != null && BingoEventData.instance.charaSelectId > 0)
 		{
