@@ -80,6 +80,21 @@ public class HallTests
 		});
 	}
 
+	/// <summary>Under the rarity sort the ornament list shows the rarest item (the bought gold frame) first in descending order and last in ascending.</summary>
+	[Fact]
+	public void OrnamentListDescendingShowsTheRarestFirst()
+	{
+		var screens = Play(Hall.Concat(new[] { "tap shopButton", "settle", "tap button[4]", "settle", "tap _purchaseButton", "settle", "tap decideButton", "settle", "tap decideButton", "settle",
+			"tap backButton", "settle", "tap costumeButton", "settle", "tap ornamentButton", "settle", "tap _lblfilterText", "settle", "tap _lblfilterText", "settle", "screen",
+			"tap sortOrderButton", "settle", "screen" }).ToArray());
+		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		Assert.Contains("_lblfilterText  \"Rarity\"", screens[1]);
+		var descending = screens[1].Substring(screens[1].IndexOf("_itemListPresenter"));
+		var ascending = screens[2].Substring(screens[2].IndexOf("_itemListPresenter"));
+		Assert.True(descending.IndexOf("\"Gold frame\"") < descending.IndexOf("\"Starry backdrop\""), descending);
+		Assert.True(ascending.IndexOf("\"Gold frame\"") > ascending.IndexOf("\"Spotlight roof\""), ascending);
+	}
+
 	/// <summary>The shop's count buttons keep the count at one or more, and a count the coins do not cover is refused.</summary>
 	[Fact]
 	public void ShopCountStaysAboveZeroAndWithinTheCoins()
