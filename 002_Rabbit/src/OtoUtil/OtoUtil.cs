@@ -140,16 +140,10 @@ namespace OtoUtil {
     public struct RangeI
     {
         public int Min, Max;
-        /// <summary>
-        /// The reciprocal of Extent as Ratio last computed it; Ratio computes it on each call, so a
-        /// changed Min or Max or a range built without the constructor gives the right ratio.
-        /// </summary>
-        private double _invExtent;
         public RangeI(int min, int max)
         {
             this.Min = min;
             this.Max = max;
-            _invExtent = double.NaN;
         }
         public bool IsValid
         {
@@ -184,9 +178,10 @@ namespace OtoUtil {
         public float Ratio(int val)
         {
             // A zero-width range gives ratio 0 for every value instead of dividing by zero.
-            _invExtent = (Extent != 0) ? 1.0 / Extent : 0;
+            // It is worked out on each call, as Min and Max can change after construction.
+            var invExtent = (Extent != 0) ? 1.0 / Extent : 0;
             // Unclamped: for Min 10, Max 20, a value of 25 gives 1.5.
-            return (float)((val - Min) * _invExtent);
+            return (float)((val - Min) * invExtent);
         }
         public override string ToString()
         {
@@ -197,12 +192,10 @@ namespace OtoUtil {
     public struct RangeF
     {
         public float Min, Max;
-        private float _invExtent;
         public RangeF(float min, float max)
         {
             this.Min = min;
             this.Max = max;
-            _invExtent = float.NaN;
         }
         public bool IsValid
         {
@@ -235,8 +228,8 @@ namespace OtoUtil {
         public float Ratio(float val)
         {
             // For Min 2, Max 6, the factor is 0.25, so Ratio(4) returns 0.5.
-            _invExtent = (Extent != 0) ? 1f / Extent : 0;
-			return (val - Min) * _invExtent;
+            var invExtent = (Extent != 0) ? 1f / Extent : 0;
+			return (val - Min) * invExtent;
 		}
 		public override string ToString() {
 			return "{Min = "+Min+", Max = "+Max+" }";
@@ -247,7 +240,6 @@ namespace OtoUtil {
         public double Min { get; private set; }
         public double Max { get; private set; }
 
-        private double _invExtent;
         /// <summary>
         /// this() is required so that the auto-property backing fields are assigned before the
         /// properties are set.
@@ -256,7 +248,6 @@ namespace OtoUtil {
         {
             this.Min = min;
             this.Max = max;
-            _invExtent = double.NaN;
         }
         public bool IsValid
         {
@@ -288,8 +279,8 @@ namespace OtoUtil {
         }
         public double Ratio(double val)
         {
-            _invExtent = (Extent != 0) ? 1.0 / Extent : 0;
-            return (val - Min) * _invExtent;
+            var invExtent = (Extent != 0) ? 1.0 / Extent : 0;
+            return (val - Min) * invExtent;
         }
         public override string ToString()
         {
