@@ -1,7 +1,7 @@
 
 
 /// <summary>
-/// Read-only wrapper over one user story record. Note that userId reads the camelCase key "userId".
+/// Read-only wrapper over one user story record; its keys are snake_case, as the server sends them.
 /// </summary>
 public class UserScenarioStoryData
 {
@@ -15,7 +15,7 @@ public class UserScenarioStoryData
 
     public string id { get { return (string)appData["id"]; } }
 
-    public string userId { get { return (string)appData["userId"]; } }
+    public string userId { get { return (string)appData["user_id"]; } }
 
     public int story_id { get { return (int)appData["story_id"]; } }
 
