@@ -51,7 +51,8 @@ public class SystemDataPack
 
 		if (infoData.ContainsKey("sys_info_banner"))
 		{
-			_infoBanner = new Dictionary<int, SysInfoBannerData>();
+			// sys_info が同時に来た場合は、そのお知らせから作ったバナーを残して追加する
+			if (!infoData.ContainsKey("sys_info")) { _infoBanner = new Dictionary<int, SysInfoBannerData>(); }
 			SetSysInfoBannerData(infoData["sys_info_banner"]);
 		}
 	}
@@ -126,7 +127,7 @@ public class SystemDataPack
 		foreach (KeyValuePair<object, object> pair in infoData)
 		{
 			int id = int.Parse((string)pair.Key);
-			_infoBanner.Add(id, new SysInfoBannerData((AppData)pair.Value));
+			_infoBanner[id] = new SysInfoBannerData((AppData)pair.Value);
 		}
 	}
 
