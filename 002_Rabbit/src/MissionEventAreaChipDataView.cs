@@ -14,11 +14,10 @@ public class MissionEventAreaChipDataView : MissionEventAreaChipLayer {
 	[Multiline]
 	public string fmtWarningSelectMap;
 
-	public void Init( UserEventMissionMapData uMapData, int index, MissionEventTopApiData topApiData = null ) {
+	public void Init( UserEventMissionMapData uMapData, int index, MissionEventTopApiData topApiData ) {
 		this.uMapData = uMapData;
 		this.topApiData = topApiData;
-		// topApiData defaults to null but is dereferenced here and in InitSetMapPicture, so this
-		// overload needs it.
+		// topApiData is dereferenced here and in InitSetMapPicture, so every caller passes it.
 		eventId = this.topApiData.eventId;
 		isEffectExce = false;
 		this.index = index;
