@@ -151,12 +151,12 @@ public class MissionEventTopPanelColtroller : EventTopPanelControllerBase
 		}
 
 		// The second condition alone lets an event without a story flag still fetch its story
-		// bundle. The indexer on eventMissionData throws if the event has no mission entry.
-		if (Cache.mst.eventMissionData[getEventId].isStoryFlg || Cache.mst.eventSpecialStoryData.ContainsKey(getEventId))
+		// bundle. An event without a mission entry counts as not flagged.
+		if ((mstMissionData != null && mstMissionData.isStoryFlg) || Cache.mst.eventSpecialStoryData.ContainsKey(getEventId))
         {
-            // FirstOrDefault returns 0 on an empty key set, and the ContainsKey check below then
-            // decides whether the bundle is needed.
-            var eventStoryId = Cache.mst.eventSpecialStoryData[getEventId].Keys.FirstOrDefault();
+            // An event flagged without a special story, or an empty key set, gives 0, and the
+            // ContainsKey check below then decides whether the bundle is needed.
+            var eventStoryId = Cache.mst.eventSpecialStoryData.ContainsKey(getEventId) ? Cache.mst.eventSpecialStoryData[getEventId].Keys.FirstOrDefault() : 0;
             if (Cache.mst.eventStoryScene.ContainsKey(getEventId) && Cache.mst.eventStoryScene[getEventId].ContainsKey(eventStoryId))
             { PreDownloader.AddUnityAsset(string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.BUNDLE_EVENT_STORY, targetEventId)); }
         }
