@@ -73,6 +73,7 @@ public class EventMapTests
 	/// <summary>
 	/// The mission event's map refuses an area still closed; an open area's map takes its missions, and a live (every
 	/// note hit) clears one: its reward and its map's are given, the progress counts it and the next map opens; the map's missions show the live's progress.
+	/// The next map's item mission, paid with the live's shells, clears the area: back on the top, after its clear, the area shows it cleared.
 	/// </summary>
 	[Fact]
 	public void MissionEventLiveClearsAMissionAndOpensTheNextMap()
@@ -80,8 +81,9 @@ public class EventMapTests
 		var screens = Play(8, Join("tap missionEventAreaDataViewList1/buttonComponent", "settle", "screen", "tap cancelButton", "settle",
 			"tap missionEventAreaDataViewList0/buttonComponent", "settle", "tap btnSelect", "settle", "tap decideButton", "settle", "screen",
 			"tap mapListView0/buttonComponent", "settle", "tap objLiveButton", "settle", HitLive, "screen", "tap decideButton", "settle", "tap decideButton", "settle",
-			"tap mapListView0/buttonComponent", "settle", "screen"));
-		Assert.True(screens.Length == 5, string.Join("\n", screens));
+			"tap mapListView0/buttonComponent", "settle", "screen", "back", "settle", "tap mapListView1/buttonComponent", "settle", "tap objItemButton", "settle",
+			"tap buttonComp", "settle", "tap decideButton", "settle", "tap decideButton", "settle", "tap lblMoveMap", "settle", "tap decideButton", "settle", "screen"));
+		Assert.True(screens.Length == 6, string.Join("\n", screens));
 		Assert.Contains("lblMessage  \"Clear 3 missions to open this area.\"", screens[1]);
 		Assert.Matches("objNotSelect  \\[sprite map_new\\]\\n\\s+lblChipName  \"Pier\"", screens[2]);
 		Assert.Contains("lblMissionProgress  \"1 / 5\"", screens[3]);
@@ -89,6 +91,7 @@ public class EventMapTests
 		Assert.Matches("lblChipName  \"Pier\"\\n.*\\n.*\\n\\s+objUnActive  \\[sprite map_open\\]", screens[3]);
 		Assert.Matches("<MissionEventGetItemDialogController>(\\n.*)*ItemName  \"Coins\"\\n\\s+ItemQuantity  \"1000\"", screens[3]);
 		Assert.Contains("lblClearCount  \"675/1,000\"", screens[4]);
+		Assert.Matches("lblChipName  \"Beach\"\\n.*\\n.*\\n\\s+objClear  \\[sprite area_clear\\]", screens[5]);
 	}
 
 	/// <summary>

@@ -94,7 +94,8 @@ public class MissionEventAreaDataView : MissionEventAreaChipLayer {
 
 	/// <summary>
 	/// An area listed in openAreaIds is drawn as NOT_SELECT, and one in clearAreaIds as ACTIVE,
-	/// whatever the stored status says. This holds until ResetOpenAreaDataView clears the flag.
+	/// whatever the stored status says. This holds until ResetOpenAreaDataView or
+	/// ResetClearAreaDataView clears the flag.
 	/// openAreaIds is checked first, so it wins when an id is in both lists.
 	/// </summary>
 	private void SetAreaPicture(){
@@ -257,6 +258,7 @@ public class MissionEventAreaDataView : MissionEventAreaChipLayer {
 	}
 
 	void ResetClearAreaDataView(){
+		topApiData.clearAreaIds.Remove(uAreaData.mAreaData.areaId);
 		SetAreaPicture();
 	}
 
