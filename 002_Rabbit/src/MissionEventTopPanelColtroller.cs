@@ -62,11 +62,11 @@ public class MissionEventTopPanelColtroller : EventTopPanelControllerBase
         if (AppMgrs.page.Transitioner.status == TransitionComponent.Status.OPENED) AppMgrs.page.Transitioner.Close();
 
         var mEventData = Cache.mst.mstEventData[targetEventId];
-        if (!Cache.kvsUser.IsLookedEventTitleEffect(targetEventId, mEventData.eventType))
+        if (titleEffectViewer != null && !Cache.kvsUser.IsLookedEventTitleEffect(targetEventId, mEventData.eventType))
         {
-            // Only shown when the title effect for this event and event type has not been marked
-            // as seen. The flag is set right after showing (line 80), so it is seen once even if
-            // the dialog is closed early.
+            // Only shown when the title effect was loaded (a sub viewer assigned in the inspector
+            // loads none) and has not been marked as seen for this event and event type. The flag
+            // is set right after showing, so it is seen once even if the dialog is closed early.
             var dialog = DialogManager.Show<EventTitleAnimController>(titleEffectViewer.gameObject, false);
             dialog.SetData(targetEventId);
             dialog.SetDecideAction((args) =>
