@@ -122,11 +122,7 @@ public class EventItemGachaManager : ContentsBehaviour
 		{
 			string assetBundle 	= string.Format(APP_DEFINE.FILE.ASSET_BUNDLE.BUNDLE_EVENT_TOP, this.eventId);
 			string prefabName 	= APP_DEFINE.FILE.ASSET_BUNDLE.PREFAB_EVENT_GACHA_RESULT;
-			// The loaded prefab sets up the effect later in GetGachaEffectPrefab, while
-			// EndGachaEffect runs right away below.
 			AppMgrs.assettBndle.LoadPrefab(assetBundle, prefabName, this.GetGachaEffectPrefab);
-
-			this.EndGachaEffect();
 		}
 	}
 	
