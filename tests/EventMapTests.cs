@@ -41,16 +41,24 @@ public class EventMapTests
 		Assert.Contains("ItemQuantity  \"3000\"", screens[2]);
 	}
 
-	/// <summary>The bingo item gacha spends a medal for tickets: its count dialog, confirmation, effect and result.</summary>
+	/// <summary>
+	/// The bingo item gacha spends a medal for tickets: its count dialog, confirmation, effect and result. The second draw's
+	/// effect (loaded from the top's bundle) leaves the counts until its result is closed, and the gacha opens again after it.
+	/// </summary>
 	[Fact]
 	public void BingoItemGachaSpendsAMedalForTickets()
 	{
-		var screens = Play(6, "tap eventBingoGachaItem", "settle", "tap btnExec", "settle", "tap btnSingle", "settle", "tap decideButton", "settle",
-			"tap btnStart", "settle", "tap btnNext", "settle", "screen", "tap decideButton", "settle", "screen");
-		Assert.True(screens.Length == 3, string.Join("\n", screens));
+		string[] draw = { "tap eventBingoGachaItem", "settle", "tap btnExec", "settle", "tap btnSingle", "settle", "tap decideButton", "settle" };
+		var screens = Play(6, Join(draw, "tap btnStart", "settle", "tap btnNext", "settle", "screen", "tap decideButton", "settle", "screen",
+			draw, "screen", "tap btnStart", "settle", "tap btnNext", "settle", "tap decideButton", "settle", "tap eventBingoGachaItem", "settle", "screen"));
+		Assert.True(screens.Length == 5, string.Join("\n", screens));
 		Assert.Contains("<EventBingoGachaResultDialogController>", screens[1]);
 		Assert.Contains("ItemName  \"Bingo Ticket\"", screens[1]);
 		Assert.Matches("event_item_602\\]\\n\\s+lblUserHaving  \"004\"", screens[2]);
+		Assert.Contains("GachaEffect(Clone)  <EventGachaEffectDataView>", screens[3]);
+		Assert.Matches("event_item_602\\]\\n\\s+lblUserHaving  \"004\"", screens[3]);
+		Assert.Matches("event_item_602\\]\\n\\s+lblUserHaving  \"003\"", screens[4]);
+		Assert.Contains("<EventBingoGachaDialogController>", screens[4]);
 	}
 
 	/// <summary>
