@@ -145,35 +145,35 @@ public class UnlockCheckDialogController : BaseDialogController
     /// </summary>
     private void SetNextPageInfo()
     {
-        // conditionGroup ends up holding the last recognised group in dictionary order. nextPageId
-        // is set only for an uncleared group whose page is not already the current one. If nothing
-        // qualifies, nextPageId keeps its default.
+        // nextPageId and conditionGroup are set together, only for an uncleared group whose page is
+        // not already the current one, so the notice tells of the group the button goes to. If
+        // several qualify, the last in dictionary order wins; if none, both keep their defaults.
         foreach (var item in unlockStatsDic)
         {
             switch (item.Key)
             {
                 case APP_DEFINE.MST_UNLOCK.CONDITION_GROUP.RANK:
-                    this.conditionGroup = item.Key;
                     if (item.Value == false && AppMgrs.page.CurrentPageDisplayOption.PageId != APP_DEFINE.PAGE_ID.LIVE)//LIVE
                     {
+                        this.conditionGroup = item.Key;
                         this.nextPageId = APP_DEFINE.PAGE_ID.LIVE;
                         UtilComponent.SetLabel(this.lblButtonName, MST_MESSAGE.MST_UNLOCK.UNLOCK_CHECK_LIVE_BUTTON);
                     }
                     break;
 
                 case APP_DEFINE.MST_UNLOCK.CONDITION_GROUP.LIVE:
-                    this.conditionGroup = item.Key;
                     if (item.Value == false && AppMgrs.page.CurrentPageDisplayOption.PageId != APP_DEFINE.PAGE_ID.LIVE)//LIVE
                     {
+                        this.conditionGroup = item.Key;
                         this.nextPageId = APP_DEFINE.PAGE_ID.LIVE;
                         UtilComponent.SetLabel(this.lblButtonName, MST_MESSAGE.MST_UNLOCK.UNLOCK_CHECK_LIVE_BUTTON);
                     }
                     break;
 
                 case APP_DEFINE.MST_UNLOCK.CONDITION_GROUP.STORY:
-                    this.conditionGroup = item.Key;
                     if (item.Value == false && AppMgrs.page.CurrentPageDisplayOption.PageId != APP_DEFINE.PAGE_ID.STORY)//STORY
                     {
+                        this.conditionGroup = item.Key;
                         this.nextPageId = APP_DEFINE.PAGE_ID.STORY;
                         UtilComponent.SetLabel(this.lblButtonName, MST_MESSAGE.MST_UNLOCK.UNLOCK_CHECK_STORY_BUTTON);
                     }
