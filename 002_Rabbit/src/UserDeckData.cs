@@ -193,10 +193,14 @@ public class UserDeckData
 		this.slotList[slotId] = userChara;
 		this.slotNoList[slotId] = slotNo;
 		this.slotGroupDict [slotNo] = charaUniqueId;
+		// The card that left this slot drops its entry (a card already moved to another slot keeps
+		// its own); a null card adds no entry.
+		foreach (string oldCharaUniqueId in this.slotCharaUniqueList.Where(e => e.Value == slotId).Select(e => e.Key).ToList())
+		{
+			this.slotCharaUniqueList.Remove(oldCharaUniqueId);
+		}
 		if (userChara != null)
 		{
-			// This reverse map is never cleared here. Replacing a slot's card leaves the old
-			// card's entry pointing at that slot, and a null card adds no entry.
 			this.slotCharaUniqueList[userChara.charaUniqueId] = slotId;
 		}
 
