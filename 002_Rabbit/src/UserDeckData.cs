@@ -406,10 +406,12 @@ public class UserDeckData
 
 	public void UpdateCharaFromCache()
 	{
-		// This throws when centerCharaData is null, such as for a deck made by the three-argument
-		// constructor that has no centre yet. It also throws when the centre card is no longer in
-		// the user cache.
-		this.centerCharaData = Cache.user.chara [this.centerCharaData.charaUniqueId];
+		// A deck with no centre yet (the three-argument constructor) keeps none, and a centre card
+		// that has left the cache keeps its old data, as the slots below do.
+		if (this.centerCharaData != null && Cache.user.chara.ContainsKey(this.centerCharaData.charaUniqueId))
+		{
+			this.centerCharaData = Cache.user.chara [this.centerCharaData.charaUniqueId];
+		}
 
 		// The keys are copied because writing to slotList while enumerating it would throw.
 		List<string> keys = new List<string>(slotList.Keys);
