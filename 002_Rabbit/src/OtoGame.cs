@@ -971,9 +971,9 @@ public class OtoGame
                 tapPositions[i] = this.cachedVector2Zero;
             }
 
-            // Touches are stored by their index, so only the first eight can be stored; a ninth
-            // touch would go past the array.
-            for (int fingerId = 0; fingerId < Input.touchCount; fingerId++)
+            // Touches are stored by their index; only the first eight are stored, later ones are
+            // ignored.
+            for (int fingerId = 0; fingerId < Input.touchCount && fingerId < this.tapPositions.Length; fingerId++)
             {
                 Vector3 screenTapPosition = Input.touches[fingerId].position;
                 screenTapPosition.z = this.screenPosZ;
