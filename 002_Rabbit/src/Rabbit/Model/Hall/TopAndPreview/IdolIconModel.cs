@@ -122,10 +122,10 @@ namespace Rabbit.Model.Hall.TopAndPreview
                     .Count(e => e.Value.AvatarLv <= Cache.mst.AvatarSkill[_userAvatarItemInfo.SkillID].AvatarLv);
             }
 
-            // Single throws unless exactly one skill row has this SkillID.
-            var mstAvatarSkill = Cache.mst.AvatarSkill.Single(e => e.Value.SkillID == _userAvatarItemInfo.SkillID).Value;
+            // With no skill row for this SkillID, the name and description are left empty.
+            var mstAvatarSkill = Cache.mst.AvatarSkill.SingleOrDefault(e => e.Value.SkillID == _userAvatarItemInfo.SkillID).Value;
 
-            var skillData = new SkillData(mstAvatarSkill.Name, mstAvatarSkill.Description
+            var skillData = new SkillData(mstAvatarSkill != null ? mstAvatarSkill.Name : string.Empty, mstAvatarSkill != null ? mstAvatarSkill.Description : string.Empty
                 , skillCurrentLv, skillMaxLv);
 
             // Attributes are listed in master table order, not in the order of the item's
