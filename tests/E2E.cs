@@ -95,10 +95,30 @@ static class E2E
 	/// <summary>A new install's run folder of the seed's past-tutorial player (RunDirWithSeed, edited by the caller) and its own server, for the test; the folder is removed after.</summary>
 	public static void OnSeed(Action<JsonNode> edit, Action<string> test)
 	{
+		OnData(edit, null, null, null, test);
+	}
+
+	/// <summary>As OnSeed, the server started on a copy of the game's data (002_Rabbit/data) whose file has one text replaced.</summary>
+	public static void OnData(Action<JsonNode> edit, string file, string from, string to, Action<string> test)
+	{
 		var runDir = RunDirWithSeed(edit);
 		try
 		{
-			using (new Server(Path.Combine(runDir, "seed.json")))
+			string data = null;
+			if (file != null)
+			{
+				var source = Path.GetDirectoryName(FindUp("002_Rabbit/data/" + file));
+				data = Path.Combine(runDir, "server-data");
+				foreach (var f in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+				{
+					Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, Path.GetRelativePath(source, f))));
+					File.Copy(f, Path.Combine(data, Path.GetRelativePath(source, f)));
+				}
+				var text = File.ReadAllText(Path.Combine(data, file));
+				Assert.Contains(from, text);
+				File.WriteAllText(Path.Combine(data, file), text.Replace(from, to));
+			}
+			using (new Server(Path.Combine(runDir, "seed.json"), data))
 				test(runDir);
 		}
 		finally { try { Directory.Delete(runDir, true); } catch (IOException) { } }
@@ -148,11 +168,11 @@ static class E2E
 		readonly string outDir = Path.Combine(Path.GetTempPath(), "rabbit-e2e-server-" + Guid.NewGuid().ToString("N"));
 
 		/// <summary>Starts the server; a start that ends before it listens (the last test's port not yet free) is tried again.</summary>
-		public Server(string seed)
+		public Server(string seed, string data = null)
 		{
 			for (int attempt = 0; attempt < 20; attempt++)
 			{
-				process = Run("GameServer.dll", "8080", "--out", outDir, "--seed", seed);
+				process = data == null ? Run("GameServer.dll", "8080", "--out", outDir, "--seed", seed) : Run("GameServer.dll", "8080", "--out", outDir, "--seed", seed, "--data", data);
 				string line = null;
 				for (int i = 0; i < 100; i++)
 				{

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -127,38 +125,13 @@ public class EventMapTests
 	[Fact]
 	public void MissionEventFlaggedForAStoryWithoutOneOpensItsTop()
 	{
-		var source = Path.GetDirectoryName(E2E.FindUp("002_Rabbit/data/master_data_event.sql"));
-		var runDir = E2E.RunDirWithSeed(seed => seed["open_event"] = 8);
-		var data = Path.Combine(runDir, "server-data");
-		foreach (var f in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+		E2E.OnData(seed => seed["open_event"] = 8, "master_data_event.sql", "all_clear_reward) VALUES ('8', '0'", "all_clear_reward) VALUES ('8', '1'", runDir =>
 		{
-			Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, Path.GetRelativePath(source, f))));
-			File.Copy(f, Path.Combine(data, Path.GetRelativePath(source, f)));
-		}
-		var sql = Path.Combine(data, "master_data_event.sql");
-		File.WriteAllText(sql, File.ReadAllText(sql).Replace("all_clear_reward) VALUES ('8', '0'", "all_clear_reward) VALUES ('8', '1'"));
-		Process server = null;
-		try
-		{
-			string line = null;
-			for (int attempt = 0; line == null && attempt < 20; attempt++)
-			{
-				server = E2E.Run("GameServer.dll", "8080", "--out", Path.Combine(runDir, "server-out"), "--seed", Path.Combine(runDir, "seed.json"), "--data", data);
-				do line = server.StandardOutput.ReadLine(); while (line != null && !line.Contains("listening"));
-				if (line == null) System.Threading.Thread.Sleep(500); // started before the last test's port was free
-			}
-			server.StandardOutput.ReadToEndAsync();
 			var screens = E2E.RunHost(runDir, Join(E2E.ToHome, "tap objSpcialEventButton", "settle", "screen"));
 			Assert.True(screens.Length == 2, string.Join("\n", screens));
 			Assert.Contains("<MissionEventTopPanelColtroller>", screens[1]);
 			Assert.DoesNotContain("FE31001", screens[1]);
-		}
-		finally
-		{
-			server.Kill();
-			server.WaitForExit();
-			Directory.Delete(runDir, true);
-		}
+		});
 	}
 
 	/// <summary>

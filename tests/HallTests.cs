@@ -95,6 +95,18 @@ public class HallTests
 		Assert.True(ascending.IndexOf("\"Gold frame\"") > ascending.IndexOf("\"Spotlight roof\""), ascending);
 	}
 
+	/// <summary>A long press on a placed idol whose skill has no master row (Rin's, taken out of a copy of the data) opens its detail with no skill name.</summary>
+	[Fact]
+	public void AnIdolWithNoSkillRowOpensItsDetail()
+	{
+		OnData(null, "master_data_hall.sql", "INSERT OR IGNORE INTO m_avatar_skill (skill_id, avatar_item_id, name, description, avatar_lv) VALUES ('3', '102',", "-- ", runDir =>
+		{
+			var screens = RunHost(runDir, Hall.Concat(new[] { "press 840 360", "run 90", "release", "run 30", "screen" }).ToArray());
+			Assert.True(screens.Length == 2, string.Join("\n", screens));
+			Assert.Matches("_idolDetail\\n\\s+_name  \"Rin \\(stage wear\\)\"", screens[1]);
+		});
+	}
+
 	/// <summary>The shop's count buttons keep the count at one or more, and a count the coins do not cover is refused.</summary>
 	[Fact]
 	public void ShopCountStaysAboveZeroAndWithinTheCoins()

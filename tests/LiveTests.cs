@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Xunit;
 using static E2E;
@@ -36,45 +35,16 @@ public class LiveTests
 	[Fact]
 	public void AStoryConditionRefusedOnSongSelectTellsOfTheStory()
 	{
-		var src = Path.GetDirectoryName(FindUp("002_Rabbit/data/master_schema.sql"));
-		var data = Path.Combine(Path.GetTempPath(), "rabbit-data-" + System.Guid.NewGuid().ToString("N"));
-		foreach (var f in Directory.GetFiles(src, "*", SearchOption.AllDirectories))
+		OnData(null, "master_data_live.sql", "('103', '', '[]', '[{\"type\":\"LIVE_CLEAR\",\"stage_id\":102}]', '103', '0'",
+			"('103', '', '[]', '[{\"type\":\"STORY_CLEAR\",\"story_id\":103},{\"type\":\"LIVE_CLEAR\",\"stage_id\":102}]', '103', '103'", runDir =>
 		{
-			Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, Path.GetRelativePath(src, f))));
-			File.Copy(f, Path.Combine(data, Path.GetRelativePath(src, f)));
-		}
-		var live = Path.Combine(data, "master_data_live.sql");
-		File.WriteAllText(live, File.ReadAllText(live).Replace("('103', '', '[]', '[{\"type\":\"LIVE_CLEAR\",\"stage_id\":102}]', '103', '0'",
-			"('103', '', '[]', '[{\"type\":\"STORY_CLEAR\",\"story_id\":103},{\"type\":\"LIVE_CLEAR\",\"stage_id\":102}]', '103', '103'"));
-		var runDir = RunDirWithSeed();
-		System.Diagnostics.Process server = null;
-		try
-		{
-			// As E2E.Server, with the edited data: a start that ends before it listens (the port not yet free) is tried again.
-			for (int attempt = 0; attempt < 20; attempt++)
-			{
-				server = Run("GameServer.dll", "8080", "--out", Path.Combine(runDir, "server"), "--seed", Path.Combine(runDir, "seed.json"), "--data", data);
-				string line = "";
-				while (line != null && !line.Contains("listening")) line = server.StandardOutput.ReadLine();
-				if (line != null) break;
-				server.WaitForExit(5000);
-				System.Threading.Thread.Sleep(500);
-			}
-			new System.Threading.Thread(() => server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
 			var screens = RunHost(runDir, ToHome.Concat(new[] { "tap btnLive", "settle", "tap stageViewList2/buttonDifficult", "settle", "screen",
 				"tap UnlockCheckDialog/objLiveButton", "settle", "screen", "tap ButtonStandardDialog/decideButton", "settle", "screen" }).ToArray());
 			Assert.True(screens.Length == 4, string.Join("\n", screens));
 			Assert.Contains("lblButtonName  \"Read story\"", screens[1]);
 			Assert.Contains("lblMessage  \"Unlock the story it needs first.\"", screens[2]);
 			Assert.Contains("<StoryChapterSelectPanelController>", screens[3]);
-		}
-		finally
-		{
-			server.Kill();
-			server.WaitForExit();
-			Directory.Delete(data, true);
-			Directory.Delete(runDir, true);
-		}
+		});
 	}
 
 	/// <summary>
